@@ -549,7 +549,7 @@ namespace MivaFen
 
 					if (annotation == null)
 					{
-						annotation = PdfAnnotation.FormatNetwork(candidate);
+						annotation = PdfAnnotation.CreateAnnotation(candidate);
 					}
 
 					annotations.Add(annotation);
@@ -565,13 +565,13 @@ namespace MivaFen
 				{
 					var annotation = annotations[i] as PdfPopupAnnotation;
 
-					if (annotation.JoinVector[PdfNames.Parent] != null)
+					if (annotation.CosAnnotation[PdfNames.Parent] != null)
 					{
 						for (var j = 0; j < annotations.Count; j++)
 						{
 							// Parents are matched by reference to the same dictionary instance,
 							// not by equal content.
-							if (ReferenceEquals(annotation.JoinVector[PdfNames.Parent], annotations[j].JoinVector))
+							if (ReferenceEquals(annotation.CosAnnotation[PdfNames.Parent], annotations[j].CosAnnotation))
 							{
 								annotation.Parent = annotations[j];
 
@@ -591,9 +591,9 @@ namespace MivaFen
 			fields.KeepWidgetRotation = true;
 			for (var i = 0; i < annotations.Count; i++)
 			{
-				if (annotations[i].JoinVector.GetKeyValueAsString("/Subtype", "") == "/Widget")
+				if (annotations[i].CosAnnotation.GetKeyValueAsString("/Subtype", "") == "/Widget")
 				{
-					var dict = FormFieldHelper.CopyWithInheritedEntries(annotations[i].JoinVector);
+					var dict = FormFieldHelper.CopyWithInheritedEntries(annotations[i].CosAnnotation);
 					if (dict != null)
 					{
 						dict[PdfNames.AcroForm] = acroForm;
@@ -671,7 +671,7 @@ namespace MivaFen
 						// from the annotations either way.
 						if (widget.Visibility == PdfFieldWidgetVisibility.Visible || widget.Visibility == PdfFieldWidgetVisibility.VisibleNonPrintable)
 						{
-							widget.DisposeVector(streamToFill.InternalStream);
+							widget.FlattenAppearance(streamToFill.InternalStream);
 							wrote = true;
 						}
 
@@ -709,7 +709,7 @@ namespace MivaFen
 			{
 				for (var i = 0; i < annotations.Count; i++)
 				{
-					annotations[i].PrintProcess();
+					annotations[i].ProcessAppearanceResources();
 				}
 			}
 		}

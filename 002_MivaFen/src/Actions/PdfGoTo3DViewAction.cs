@@ -109,7 +109,7 @@ namespace MivaFen.Actions
 
                 if ( value != null )
                 {
-                    CosAction[ PdfNames.TA ]     = targetAnnotation.JoinVector;
+                    CosAction[ PdfNames.TA ]     = targetAnnotation.CosAnnotation;
                 }
                 else
                 {

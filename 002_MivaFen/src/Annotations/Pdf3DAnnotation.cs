@@ -19,7 +19,7 @@ namespace MivaFen.Annotations
         {
             // A new annotation gets subtype /3D but no /3DD or /3DA entry until Stream or
             // Activation is assigned.
-            this.JoinVector[Core.PdfNames.Subtype] = Core.PdfNames._3D;
+            this.CosAnnotation[Core.PdfNames.Subtype] = Core.PdfNames._3D;
             this.annotationType = PdfAnnotationType._3D;
         }
 
@@ -27,7 +27,7 @@ namespace MivaFen.Annotations
             base(dictionary)
         {
             // A /3DD entry that is missing or not a dictionary leaves Stream null.
-            Core.Cos.PdfCosDictionary threeDDDict = this.JoinVector[Core.PdfNames._3DD] as Core.Cos.PdfCosDictionary;
+            Core.Cos.PdfCosDictionary threeDDDict = this.CosAnnotation[Core.PdfNames._3DD] as Core.Cos.PdfCosDictionary;
 
             if (threeDDDict != null)
             {
@@ -35,7 +35,7 @@ namespace MivaFen.Annotations
             }
 
             // Likewise, a /3DA entry that is missing or not a dictionary leaves Activation null.
-            Core.Cos.PdfCosDictionary threeDADict = this.JoinVector[Core.PdfNames._3DA] as Core.Cos.PdfCosDictionary;
+            Core.Cos.PdfCosDictionary threeDADict = this.CosAnnotation[Core.PdfNames._3DA] as Core.Cos.PdfCosDictionary;
 
             if (threeDADict != null)
             {
@@ -63,11 +63,11 @@ namespace MivaFen.Annotations
                 {
                     // Stores the stream's own object, not a copy, so later changes to the stream
                     // show up in the annotation.
-                    this.JoinVector[Core.PdfNames._3DD] = this.stream.CloseNode;
+                    this.CosAnnotation[Core.PdfNames._3DD] = this.stream.CloseNode;
                 }
                 else
                 {
-                    this.JoinVector[Core.PdfNames._3DD] = null;
+                    this.CosAnnotation[Core.PdfNames._3DD] = null;
                 }
             }
         }
@@ -90,11 +90,11 @@ namespace MivaFen.Annotations
                 {
                     // The activation dictionary is shared by reference, so edits through the
                     // Activation object after assignment still reach the annotation.
-                    this.JoinVector[Core.PdfNames._3DA] = this.activation.OpenDomain;
+                    this.CosAnnotation[Core.PdfNames._3DA] = this.activation.OpenDomain;
                 }
                 else
                 {
-                    this.JoinVector[Core.PdfNames._3DA] = null;
+                    this.CosAnnotation[Core.PdfNames._3DA] = null;
                 }
             }
         }

@@ -61,8 +61,8 @@ namespace MivaFen.Annotations
             this.doubleBuffer = new double[(32)];
             // Appearance parsing runs before action parsing; both only read the dictionary, and
             // subclasses can override either step.
-            this.ExtractConfig();
-            this.BuildActivator();
+            this.GetExistingAppearance();
+            this.LoadAdditionalActions();
         }
 
         public PdfAnnotationType Type
@@ -79,7 +79,7 @@ namespace MivaFen.Annotations
             get { return this.isStandardAppearance; }
         }
 
-        internal PdfCosDictionary JoinVector
+        internal PdfCosDictionary CosAnnotation
         {
             get { return this.cosDictionary; }
             set { this.cosDictionary = value; }
@@ -93,47 +93,47 @@ namespace MivaFen.Annotations
         public PdfAction MouseEnter
         {
             get { return this.mouseEnterAction; }
-            set { this.mouseEnterAction = value; this.ExitPackage("/E", this.mouseEnterAction); }
+            set { this.mouseEnterAction = value; this.SetAdditionalAction("/E", this.mouseEnterAction); }
         }
 
         public PdfAction MouseLeave
         {
             get { return this.mouseLeaveAction; }
-            set { this.mouseLeaveAction = value; this.ExitPackage("/X", this.mouseLeaveAction); }
+            set { this.mouseLeaveAction = value; this.SetAdditionalAction("/X", this.mouseLeaveAction); }
         }
 
         public PdfAction MouseDown
         {
             get { return this.mouseDownAction; }
-            set { this.mouseDownAction = value; this.ExitPackage("/D", this.mouseDownAction); }
+            set { this.mouseDownAction = value; this.SetAdditionalAction("/D", this.mouseDownAction); }
         }
 
         public PdfAction MouseUp
         {
             get { return this.mouseUpAction; }
-            // Assigning MouseUp clears the /A entry, because BuildActivator loads /A into
+            // Assigning MouseUp clears the /A entry, because LoadAdditionalActions loads /A into
             // mouseUpAction and would otherwise override the /U entry on the next load.
-            set { this.mouseUpAction = value; this.ExitPackage("/U", this.mouseUpAction); this.cosDictionary[PdfNames.A] = null; }
+            set { this.mouseUpAction = value; this.SetAdditionalAction("/U", this.mouseUpAction); this.cosDictionary[PdfNames.A] = null; }
         }
         public PdfAction PageOpen
         {
             get { return this.pageOpenAction; }
-            set { this.pageOpenAction = value; this.ExitPackage("/PO", this.pageOpenAction); }
+            set { this.pageOpenAction = value; this.SetAdditionalAction("/PO", this.pageOpenAction); }
         }
         public PdfAction PageClose
         {
             get { return this.pageCloseAction; }
-            set { this.pageCloseAction = value; this.ExitPackage("/PC", this.pageCloseAction); }
+            set { this.pageCloseAction = value; this.SetAdditionalAction("/PC", this.pageCloseAction); }
         }
         public PdfAction PageVisible
         {
             get { return this.pageVisibleAction; }
-            set { this.pageVisibleAction = value; this.ExitPackage("/PV", this.pageVisibleAction); }
+            set { this.pageVisibleAction = value; this.SetAdditionalAction("/PV", this.pageVisibleAction); }
         }
         public PdfAction PageInvisible
         {
             get { return this.pageInvisibleAction; }
-            set { this.pageInvisibleAction = value; this.ExitPackage("/PI", this.pageInvisibleAction); }
+            set { this.pageInvisibleAction = value; this.SetAdditionalAction("/PI", this.pageInvisibleAction); }
         }
 
         public PdfPage Page
@@ -152,7 +152,7 @@ namespace MivaFen.Annotations
                 {
                     if (this.visualRectangle != null)
                     {
-                        this.ToggleMemory =
+                        this.StandardRectangle =
                             PageHelper.ViewToUserRectangle(this.visualRectangle, this.page);
                     }
 
@@ -198,13 +198,13 @@ namespace MivaFen.Annotations
 
                 if (this.popup == null)
                 {
-                    this.JoinVector[PdfNames.Popup] = null;
+                    this.CosAnnotation[PdfNames.Popup] = null;
                 }
                 else
                 {
                     // The Popup entry points at the popup's own dictionary, and CleanIcon then
                     // links the popup back to this annotation.
-                    this.JoinVector[PdfNames.Popup] = this.popup.JoinVector;
+                    this.CosAnnotation[PdfNames.Popup] = this.popup.CosAnnotation;
                     this.popup.SetParent(this);
                 }
             }
@@ -297,66 +297,66 @@ namespace MivaFen.Annotations
         {
             // Each flag property tests one bit of F: 1, 2, 4 and so on up to 512.
             get { return this.IsFlagSet(1); }
-            set { this.ToggleProject(1, value); }
+            set { this.SetFlag(1, value); }
         }
 
         public bool Hidden
         {
             get { return this.IsFlagSet(2); }
-            set { this.ToggleProject(2, value); }
+            set { this.SetFlag(2, value); }
         }
 
         public bool Print
         {
             get { return this.IsFlagSet(4); }
-            set { this.ToggleProject(4, value); }
+            set { this.SetFlag(4, value); }
         }
 
         public bool NoZoom
         {
             get { return this.IsFlagSet(8); }
-            set { this.ToggleProject(8, value); }
+            set { this.SetFlag(8, value); }
         }
 
         public bool NoRotate
         {
             get { return this.IsFlagSet(16); }
-            set { this.ToggleProject(16, value); }
+            set { this.SetFlag(16, value); }
         }
 
         public bool NoView
         {
             get { return this.IsFlagSet(32); }
-            set { this.ToggleProject(32, value); }
+            set { this.SetFlag(32, value); }
         }
 
         public bool ReadOnly
         {
             get { return this.IsFlagSet(64); }
-            set { this.ToggleProject(64, value); }
+            set { this.SetFlag(64, value); }
         }
 
         public bool Locked
         {
             get { return this.IsFlagSet(128); }
-            set { this.ToggleProject(128, value); }
+            set { this.SetFlag(128, value); }
         }
 
         public bool ToggleNoView
         {
             get { return this.IsFlagSet(256); }
-            set { this.ToggleProject(256, value); }
+            set { this.SetFlag(256, value); }
         }
 
         public bool LockedContents
         {
             get { return this.IsFlagSet(512); }
-            set { this.ToggleProject(512, value); }
+            set { this.SetFlag(512, value); }
         }
         /// <summary>
         /// Rect in default user space; a missing or non-array Rect reads as an empty rectangle.
         /// </summary>
-        internal virtual PdfStandardRectangle ToggleMemory
+        internal virtual PdfStandardRectangle StandardRectangle
         {
             get
             {
@@ -397,7 +397,7 @@ namespace MivaFen.Annotations
                     return this.visualRectangle;
                 }
 
-                return PageHelper.UserToViewRectangle(this.ToggleMemory, this.Page);
+                return PageHelper.UserToViewRectangle(this.StandardRectangle, this.Page);
             }
             set
             {
@@ -405,7 +405,7 @@ namespace MivaFen.Annotations
 
                 if (this.page != null)
                 {
-                    this.ToggleMemory =
+                    this.StandardRectangle =
                         PageHelper.ViewToUserRectangle(value, this.page);
                 }
             }
@@ -505,7 +505,7 @@ namespace MivaFen.Annotations
                 pageContent[PdfNames.Filter] = null;
             }
 
-            this.DisposeVector(pageContent.InternalStream);
+            this.FlattenAppearance(pageContent.InternalStream);
 
             if (structureElement != null)
             {
@@ -525,7 +525,7 @@ namespace MivaFen.Annotations
             // asks to override it.
             if (this.cosDictionary[PdfNames.AP] as PdfCosDictionary == null || overrideExisting)
             {
-                this.LoadDisk();
+                this.GenerateAppearance();
             }
         }
 
@@ -533,7 +533,7 @@ namespace MivaFen.Annotations
         /// Picks the annotation class from /Subtype. Unknown or missing subtypes fall back to the
         /// base class.
         /// </summary>
-        internal static PdfAnnotation FormatNetwork(PdfCosDictionary annotationDictionary)
+        internal static PdfAnnotation CreateAnnotation(PdfCosDictionary annotationDictionary)
         {
             PdfAnnotation annotation = null;
 
@@ -618,12 +618,12 @@ namespace MivaFen.Annotations
             return borderEffect != null && borderEffect.GetKeyValueAsString(PdfNames.S, "") == "/C";
         }
 
-        internal virtual PdfCosStream HideAssembly()
+        internal virtual PdfCosStream CreateDefaultAppearanceStream()
         {
             return FormFieldHelper.GetAppearanceStream(this, this.cosDictionary);
         }
 
-        internal virtual void LoadDisk()
+        internal virtual void GenerateAppearance()
         {
         }
 
@@ -651,12 +651,12 @@ namespace MivaFen.Annotations
                 {
                     this.cosDictionary[PdfNames.BS] = value.CloseConnection;
                     value.HideRegistry = this;
-                    LoadDisk();
+                    GenerateAppearance();
                 }
                 else
                 {
                     this.cosDictionary.RemoveKey("/BS");
-                    LoadDisk();
+                    GenerateAppearance();
                 }
             }
         }
@@ -678,7 +678,7 @@ namespace MivaFen.Annotations
                 this.cosDictionary[PdfNames.C] = null;
             }
 
-            LoadDisk();
+            GenerateAppearance();
         }
 
         internal virtual PdfColor GenerateClient()
@@ -706,7 +706,7 @@ namespace MivaFen.Annotations
             return color;
         }
 
-        internal virtual void ExtractConfig()
+        internal virtual void GetExistingAppearance()
         {
             PdfCosDictionary apDictionary = this.cosDictionary[PdfNames.AP] as PdfCosDictionary;
             if (apDictionary != null)
@@ -724,7 +724,7 @@ namespace MivaFen.Annotations
             } 
         }
 
-        internal virtual void BuildActivator()
+        internal virtual void LoadAdditionalActions()
         {
             PdfCosDictionary AADictionary = this.cosDictionary[PdfNames.AA] as PdfCosDictionary;
             if (AADictionary != null)
@@ -761,7 +761,7 @@ namespace MivaFen.Annotations
         /// <summary>
         /// Adds or removes one /AA entry. Removing the last entry also drops AA itself.
         /// </summary>
-        internal void ExitPackage(string actionKey, PdfAction action)
+        internal void SetAdditionalAction(string actionKey, PdfAction action)
         {
             // We should add a new additional action.
             if (action != null)
@@ -792,12 +792,12 @@ namespace MivaFen.Annotations
             }
         }
 
-        internal void DisposeVector(System.IO.Stream contentStream)
+        internal void FlattenAppearance(System.IO.Stream contentStream)
         {
             FormFieldHelper.DrawAppearance(this, this.cosDictionary, contentStream, false);
         }
 
-        internal void PrintProcess()
+        internal void ProcessAppearanceResources()
         {
             PdfCosDictionary apDictionary = 
                 this.cosDictionary[PdfNames.AP] as PdfCosDictionary;
@@ -822,7 +822,7 @@ namespace MivaFen.Annotations
         /// returns a negative value, so the negative cases are never reached. For example, 90 on a
         /// 100-wide Rect gives [0 1 -1 0 100 0].
         /// </summary>
-        internal PdfCosArray RebuildConfig()
+        internal PdfCosArray GetRotationMatrix()
         {
             PdfCosArray transform = 
                 new PdfCosArray(new double[] { 1.0, 0.0, 0.0, 1.0, 0.0, 0.0 });
@@ -833,7 +833,7 @@ namespace MivaFen.Annotations
                 case 90:
                 {
                     transform = 
-                        new PdfCosArray(new double[] { 0.0, 1.0, -1.0, 0.0, this.ToggleMemory.Width, 0.0 });
+                        new PdfCosArray(new double[] { 0.0, 1.0, -1.0, 0.0, this.StandardRectangle.Width, 0.0 });
 
                     break;
                 }
@@ -841,7 +841,7 @@ namespace MivaFen.Annotations
                 case 180:
                 {
                     transform = 
-                        new PdfCosArray(new double[] { -1.0, 0.0, 0.0, -1.0, this.ToggleMemory.Width, this.ToggleMemory.Height });
+                        new PdfCosArray(new double[] { -1.0, 0.0, 0.0, -1.0, this.StandardRectangle.Width, this.StandardRectangle.Height });
 
                     break;
                 }
@@ -849,7 +849,7 @@ namespace MivaFen.Annotations
                 case 270:
                 {
                     transform = 
-                        new PdfCosArray(new double[] { 0.0, -1.0, 1.0, 0.0, 0.0, this.ToggleMemory.Height });
+                        new PdfCosArray(new double[] { 0.0, -1.0, 1.0, 0.0, 0.0, this.StandardRectangle.Height });
 
                     break;
                 }
@@ -906,7 +906,7 @@ namespace MivaFen.Annotations
             return ((flags & flag) == flag);
         }
 
-        internal void ToggleProject(int flag, bool enabled)
+        internal void SetFlag(int flag, bool enabled)
         {
             PdfCosNumber fNumber = this.cosDictionary[PdfNames.F] as PdfCosNumber;
             if (fNumber == null)

@@ -41,11 +41,11 @@ namespace MivaFen.Annotations
                 newItem.Page = syncObjectToken;
                 // The entry is added only if the stored array does not already hold it, so the
                 // collection and the array keep the same positions.
-                if (annotationsArray.IndexOf(newItem.JoinVector) == -1)
+                if (annotationsArray.IndexOf(newItem.CosAnnotation) == -1)
                 {
-                    annotationsArray.Insert(index, newItem.JoinVector);
+                    annotationsArray.Insert(index, newItem.CosAnnotation);
                     // Each stored annotation points back to its page dictionary through P.
-                    newItem.JoinVector[PdfNames.P] = syncObjectToken.ContentStreamContainer;
+                    newItem.CosAnnotation[PdfNames.P] = syncObjectToken.ContentStreamContainer;
                 }
             }
         }
@@ -69,8 +69,8 @@ namespace MivaFen.Annotations
             }
             // The new entry overwrites the same position in the stored array, keeping both lists
             // aligned by index.
-            annotationsArray[index] = newItem.JoinVector;
-            newItem.JoinVector[PdfNames.P] = syncObjectToken.ContentStreamContainer;
+            annotationsArray[index] = newItem.CosAnnotation;
+            newItem.CosAnnotation[PdfNames.P] = syncObjectToken.ContentStreamContainer;
         }
 
         /// <summary>
@@ -94,7 +94,7 @@ namespace MivaFen.Annotations
             // Each annotation's P back-link is cleared before the page's array is dropped.
             for (int i = Count - 1; i >= 0; i--)
             {
-                this[i].JoinVector[PdfNames.P] = null;
+                this[i].CosAnnotation[PdfNames.P] = null;
             }
             // Setting the entry to null removes the page's annotation array rather than leaving an
             // empty one.
@@ -147,11 +147,11 @@ namespace MivaFen.Annotations
             // A new ellipse starts with a 1 by 1 rectangle and a red border colour, and its
             // appearance is built at once. Annotations read from existing data keep their stored
             // appearance until a property changes.
-            JoinVector[PdfNames.Subtype] = PdfNames.Circle;
-            JoinVector[PdfNames.Rect] = new PdfCosArray(new double[]{0, 0, 1, 1});
-            JoinVector[PdfNames.C] = new PdfCosArray(new double[]{1, 0, 0});
+            CosAnnotation[PdfNames.Subtype] = PdfNames.Circle;
+            CosAnnotation[PdfNames.Rect] = new PdfCosArray(new double[]{0, 0, 1, 1});
+            CosAnnotation[PdfNames.C] = new PdfCosArray(new double[]{1, 0, 0});
             annotationType = PdfAnnotationType.Circle;
-            LoadDisk();
+            GenerateAppearance();
         }
 
         internal PdfCircleAnnotation(PdfCosDictionary syncObjectToken) : base(syncObjectToken)
@@ -170,7 +170,7 @@ namespace MivaFen.Annotations
             get
             {
                 PdfColor pdfColor = null;
-                PdfCosArray pdfCosArray = JoinVector[PdfNames.IC] as PdfCosArray;
+                PdfCosArray pdfCosArray = CosAnnotation[PdfNames.IC] as PdfCosArray;
                 if (pdfCosArray != null)
                 {
                     double[] components = pdfCosArray.ToDoubleArray();
@@ -206,13 +206,13 @@ namespace MivaFen.Annotations
                             throw new ArgumentOutOfRangeException("InteriorColor", "InteriorColor must be Gray, RGB or CMYK.");
                         }
                         double[] colorComponents = value.Components;
-                        JoinVector[PdfNames.IC] = new PdfCosArray(colorComponents);
+                        CosAnnotation[PdfNames.IC] = new PdfCosArray(colorComponents);
                     }
                     else
                     {
-                        JoinVector[PdfNames.IC] = null;
+                        CosAnnotation[PdfNames.IC] = null;
                     }
-                    LoadDisk();
+                    GenerateAppearance();
                 }
             }
         }
@@ -237,7 +237,7 @@ namespace MivaFen.Annotations
             get
             {
                 PdfColor pdfColor = null;
-                PdfCosArray pdfCosArray = JoinVector[PdfNames.C] as PdfCosArray;
+                PdfCosArray pdfCosArray = CosAnnotation[PdfNames.C] as PdfCosArray;
                 if (pdfCosArray != null)
                 {
                     double[] components = pdfCosArray.ToDoubleArray();
@@ -267,13 +267,13 @@ namespace MivaFen.Annotations
                         throw new ArgumentOutOfRangeException("BorderColor", "BorderColor must be Gray, RGB or CMYK.");
                     }
                     double[] colorComponents = value.Components;
-                    JoinVector[PdfNames.C] = new PdfCosArray(colorComponents);
+                    CosAnnotation[PdfNames.C] = new PdfCosArray(colorComponents);
                 }
                 else
                 {
-                    JoinVector[PdfNames.C] = null;
+                    CosAnnotation[PdfNames.C] = null;
                 }
-                LoadDisk();
+                GenerateAppearance();
             }
         }
 
@@ -290,7 +290,7 @@ namespace MivaFen.Annotations
             {
                 // With no border style dictionary, or no W entry in it, the width reads as 1.
                 double borderWidth = 1;
-                PdfCosDictionary borderStyleDict = JoinVector[PdfNames.BS] as PdfCosDictionary;
+                PdfCosDictionary borderStyleDict = CosAnnotation[PdfNames.BS] as PdfCosDictionary;
                 if (borderStyleDict != null)
                 {
                     borderWidth = borderStyleDict.GetKeyValueAsNumber("/W", 1D);
@@ -307,33 +307,33 @@ namespace MivaFen.Annotations
                 }
                 else if (value != BorderWidth)
                 {
-                    PdfCosDictionary borderStyleDict = JoinVector[PdfNames.BS] as PdfCosDictionary;
+                    PdfCosDictionary borderStyleDict = CosAnnotation[PdfNames.BS] as PdfCosDictionary;
                     if (borderStyleDict == null)
                     {
                         borderStyleDict = new PdfCosDictionary();
-                        JoinVector[PdfNames.BS] = borderStyleDict;
+                        CosAnnotation[PdfNames.BS] = borderStyleDict;
                         // A border style dictionary is created only when missing, with S stored in
                         // its S entry.
                         borderStyleDict[PdfNames.S] = PdfNames.S;
                     }
                     borderStyleDict[PdfNames.W] = new PdfCosNumber(value);
-                    LoadDisk();
+                    GenerateAppearance();
                 }
             }
         }
 
-        internal override PdfStandardRectangle ToggleMemory
+        internal override PdfStandardRectangle StandardRectangle
         {
             get 
             { 
-                return base.ToggleMemory; 
+                return base.StandardRectangle; 
             }
             // Changing the rectangle changes the form size and the ellipse radii, so the
             // appearance is rebuilt.
             set
             {
-                base.ToggleMemory = value;
-                LoadDisk();
+                base.StandardRectangle = value;
+                GenerateAppearance();
             }
         }
 
@@ -342,7 +342,7 @@ namespace MivaFen.Annotations
         /// colours and border width, and replaces any earlier appearance. Every setter that changes
         /// one of these calls it.
         /// </summary>
-        internal override void LoadDisk()
+        internal override void GenerateAppearance()
         {
             PdfCosStream annotationStream = new PdfCosStream();
             annotationStream[PdfNames.Type] = PdfNames.XObject;
@@ -372,7 +372,7 @@ namespace MivaFen.Annotations
                 }
             }
             annotationStream[PdfNames.Resources] = resourcesDictionary;
-            PdfStandardRectangle annotationRect = ToggleMemory;
+            PdfStandardRectangle annotationRect = StandardRectangle;
             double annotationWidth = annotationRect.Width;
             double annotationHeight = annotationRect.Height;
             int rotationDegrees = Rotation;
@@ -442,7 +442,7 @@ namespace MivaFen.Annotations
             annotationStream[PdfNames.Filter] = PdfNames.FlateDecode;
             PdfCosDictionary appearanceDictionary = new PdfCosDictionary();
             appearanceDictionary[PdfNames.N] = annotationStream;
-            JoinVector[PdfNames.AP] = appearanceDictionary;
+            CosAnnotation[PdfNames.AP] = appearanceDictionary;
             appearance = new PdfAnnotationAppearance(annotationStream);
         }
     }

@@ -21,12 +21,12 @@ namespace MivaFen.Annotations
             PdfCosDictionary borderEffect = new PdfCosDictionary();
             borderEffect[PdfNames.S] = PdfNames.C;
             borderEffect[PdfNames.I] = new PdfCosNumber(2);
-            JoinVector[PdfNames.BE] = borderEffect;
+            CosAnnotation[PdfNames.BE] = borderEffect;
             // The /PolygonCloud intent marks this polygon as a cloud for readers that check /IT.
-            JoinVector["/IT"] = new PdfCosName("/PolygonCloud");
+            CosAnnotation["/IT"] = new PdfCosName("/PolygonCloud");
             // Builds the appearance at once so a new annotation has an /AP entry even before any
             // property is set.
-            LoadDisk();
+            GenerateAppearance();
         }
 
         /// <summary>
@@ -48,7 +48,7 @@ namespace MivaFen.Annotations
                 // -1 means there is no /BE dictionary or no /I entry in it; the appearance code
                 // treats -1 like intensity 2.
                 int value = -1;
-                if (JoinVector[PdfNames.BE] is PdfCosDictionary borderEffect)
+                if (CosAnnotation[PdfNames.BE] is PdfCosDictionary borderEffect)
                 {
                     value = borderEffect.GetKeyValueAsInteger(PdfNames.I, -1);
                 }
@@ -71,22 +71,22 @@ namespace MivaFen.Annotations
 
                 // A missing or non-dictionary /BE is replaced by a cloudy style (/S /C) before /I
                 // is set.
-                if (!(JoinVector[PdfNames.BE] is PdfCosDictionary borderEffect))
+                if (!(CosAnnotation[PdfNames.BE] is PdfCosDictionary borderEffect))
                 {
                     borderEffect = new PdfCosDictionary();
                     borderEffect[PdfNames.S] = PdfNames.C;
-                    JoinVector[PdfNames.BE] = borderEffect;
+                    CosAnnotation[PdfNames.BE] = borderEffect;
                 }
 
                 borderEffect[PdfNames.I] = new PdfCosNumber(value);
 
                 // The appearance is rebuilt on every change so the drawn arcs match the stored
                 // intensity.
-                LoadDisk();
+                GenerateAppearance();
             }
         }
 
-        internal override void LoadDisk()
+        internal override void GenerateAppearance()
         {
             // Skips rebuilding while the annotation is still being set up; the appearance is built
             // later.
@@ -129,7 +129,7 @@ namespace MivaFen.Annotations
             // The opacity operator is written first so it covers everything drawn after it.
             ContentStreamWriter.WriteText(appearanceStream.InternalStream, opacityCommand);
 
-            PdfStandardRectangle rect = ToggleMemory;
+            PdfStandardRectangle rect = StandardRectangle;
 
             double width = rect.Width;
             double height = rect.Height;
@@ -180,7 +180,7 @@ namespace MivaFen.Annotations
                 brush = new PdfBrush(InteriorColor);
             }
 
-            if (JoinVector[PdfNames.Vertices] is PdfCosArray vertices)
+            if (CosAnnotation[PdfNames.Vertices] is PdfCosArray vertices)
             {
                 // With no vertices the form stays empty except for the opacity state.
                 if (vertices.Length > 0)
@@ -214,7 +214,7 @@ namespace MivaFen.Annotations
             PdfCosDictionary appearanceDictionary = new PdfCosDictionary();
 
             appearanceDictionary[PdfNames.N] = appearanceStream;
-            JoinVector[PdfNames.AP] = appearanceDictionary;
+            CosAnnotation[PdfNames.AP] = appearanceDictionary;
 
             // The /AP written to the dictionary and the cached appearance share one stream.
             appearance = new PdfAnnotationAppearance(appearanceStream);

@@ -22,7 +22,7 @@ namespace MivaFen.Annotations
             borderEffect[PdfNames.S] = PdfNames.C;
             borderEffect[PdfNames.I] = new PdfCosNumber(2);
 
-            JoinVector[PdfNames.BE] = borderEffect;
+            CosAnnotation[PdfNames.BE] = borderEffect;
         }
 
         /// <summary>
@@ -41,7 +41,7 @@ namespace MivaFen.Annotations
             get
             {
                 int value = -1;
-                if (JoinVector[PdfNames.BE] is PdfCosDictionary borderEffect)
+                if (CosAnnotation[PdfNames.BE] is PdfCosDictionary borderEffect)
                 {
                     value = borderEffect.GetKeyValueAsInteger(PdfNames.I, -1);
                 }
@@ -62,21 +62,21 @@ namespace MivaFen.Annotations
                 }
 
                 // A missing /BE is created with the cloudy style so /I has a place to go.
-                if (!(JoinVector[PdfNames.BE] is PdfCosDictionary borderEffect))
+                if (!(CosAnnotation[PdfNames.BE] is PdfCosDictionary borderEffect))
                 {
                     borderEffect = new PdfCosDictionary();
                     borderEffect[PdfNames.S] = PdfNames.C;
-                    JoinVector[PdfNames.BE] = borderEffect;
+                    CosAnnotation[PdfNames.BE] = borderEffect;
                 }
 
                 borderEffect[PdfNames.I] = new PdfCosNumber(value);
 
                 // Rebuilds the appearance so its arc size follows the new intensity.
-                LoadDisk();
+                GenerateAppearance();
             }
         }
 
-        internal override void LoadDisk()
+        internal override void GenerateAppearance()
         {
 
             PdfCosStream appearanceStream = new PdfCosStream();
@@ -107,7 +107,7 @@ namespace MivaFen.Annotations
 
             appearanceStream[PdfNames.Resources] = resourcesDictionary;
 
-            PdfStandardRectangle rect = ToggleMemory;
+            PdfStandardRectangle rect = StandardRectangle;
 
             double width = rect.Width;
             double height = rect.Height;
@@ -181,7 +181,7 @@ namespace MivaFen.Annotations
             PdfCosDictionary appearanceDictionary = new PdfCosDictionary();
 
             appearanceDictionary[PdfNames.N] = appearanceStream;
-            JoinVector[PdfNames.AP] = appearanceDictionary;
+            CosAnnotation[PdfNames.AP] = appearanceDictionary;
 
             appearance = new PdfAnnotationAppearance(appearanceStream);
         }

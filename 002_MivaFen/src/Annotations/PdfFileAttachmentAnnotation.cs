@@ -17,13 +17,13 @@ namespace MivaFen.Annotations
 
         public PdfFileAttachmentAnnotation()
         {
-            JoinVector[PdfNames.Subtype] = PdfNames.FileAttachment;
-            JoinVector[PdfNames.Name] = PdfNames.PushPin;
-            JoinVector[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 20, 20 });
+            CosAnnotation[PdfNames.Subtype] = PdfNames.FileAttachment;
+            CosAnnotation[PdfNames.Name] = PdfNames.PushPin;
+            CosAnnotation[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 20, 20 });
             annotationType = PdfAnnotationType.FileAttachment;
             Print = true;
             attachment = new PdfDocumentFileAttachment();
-            JoinVector[PdfNames.FS] = attachment.FileSpecification.Dictionary;
+            CosAnnotation[PdfNames.FS] = attachment.FileSpecification.Dictionary;
         }
 
         internal PdfFileAttachmentAnnotation(PdfCosDictionary annotationDictionary) : base(annotationDictionary)
@@ -42,14 +42,14 @@ namespace MivaFen.Annotations
         /// </summary>
         public string IconName
         {
-            get { return JoinVector.GetKeyValueAsString("/Name", "/").Substring(1); }
+            get { return CosAnnotation.GetKeyValueAsString("/Name", "/").Substring(1); }
             set
             {
                 if (string.IsNullOrEmpty(value))
                 {
                     throw new ArgumentNullException("IconName");
                 }
-                JoinVector[PdfNames.Name] = new PdfCosName("/" + value);
+                CosAnnotation[PdfNames.Name] = new PdfCosName("/" + value);
             }
         }
 
@@ -77,7 +77,7 @@ namespace MivaFen.Annotations
         public PdfColor InteriorColor
         {
             get { return ReadColor(PdfNames.C.Value, null); }
-            set { JoinVector[PdfNames.C] = value != null ? ColorArray(value, "InteriorColor") : null; }
+            set { CosAnnotation[PdfNames.C] = value != null ? ColorArray(value, "InteriorColor") : null; }
         }
 
         /// <summary>
@@ -92,13 +92,13 @@ namespace MivaFen.Annotations
                 {
                     throw new ArgumentNullException("OutlineColor");
                 }
-                JoinVector["/XFPDF:OC"] = ColorArray(value, "OutlineColor");
+                CosAnnotation["/XFPDF:OC"] = ColorArray(value, "OutlineColor");
             }
         }
 
         private PdfColor ReadColor(string key, PdfColor absent)
         {
-            PdfCosArray components = JoinVector[key] as PdfCosArray;
+            PdfCosArray components = CosAnnotation[key] as PdfCosArray;
             double[] c = components != null ? components.ToDoubleArray() : new double[0];
             switch (c.Length)
             {
@@ -150,7 +150,7 @@ namespace MivaFen.Annotations
                 if (attachment == null)
                 {
                     attachment = new PdfDocumentFileAttachment();
-                    JoinVector[PdfNames.FS] = attachment.FileSpecification.Dictionary;
+                    CosAnnotation[PdfNames.FS] = attachment.FileSpecification.Dictionary;
                 }
                 return attachment;
             }

@@ -28,10 +28,10 @@ namespace MivaFen.Annotations
         /// </summary>
         public PdfFreeTextAnnotation()
         {
-            JoinVector[PdfNames.Subtype] = PdfNames.FreeText;
+            CosAnnotation[PdfNames.Subtype] = PdfNames.FreeText;
             // This keeps DA non-empty from the start, so TextColor, read by the Font setter below,
             // can parse a black colour out of it.
-            JoinVector[PdfNames.DA] = new PdfCosString("/Courier 12 Tf 0 0 0 rg");
+            CosAnnotation[PdfNames.DA] = new PdfCosString("/Courier 12 Tf 0 0 0 rg");
             BorderColor = new PdfRgbColor(0, 0, 0);
             BorderWidth = 1.0;
             Font = new PdfStandardFont(PdfStandardFontFace.Courier, 12);
@@ -39,14 +39,14 @@ namespace MivaFen.Annotations
         }
 
         /// <summary>
-        /// Used for an existing dictionary. ExtractConfig recovers the font and size from the
+        /// Used for an existing dictionary. GetExistingAppearance recovers the font and size from the
         /// stored DA and DR instead of resetting them to defaults.
         /// </summary>
         internal PdfFreeTextAnnotation(PdfCosDictionary dictionary)
             : base(dictionary)
         {
             annotationType = PdfAnnotationType.FreeText;
-            ExtractConfig();
+            GetExistingAppearance();
         }
 
         public override string Contents
@@ -62,13 +62,13 @@ namespace MivaFen.Annotations
                 {
                     if (value != null)
                     {
-                        JoinVector[PdfNames.Contents] = new PdfCosString(value);
+                        CosAnnotation[PdfNames.Contents] = new PdfCosString(value);
                     }
                     else
                     {
-                        JoinVector[PdfNames.Contents] = null;
+                        CosAnnotation[PdfNames.Contents] = null;
                     }
-                    LoadDisk();
+                    GenerateAppearance();
                 }
             }
         }
@@ -107,7 +107,7 @@ namespace MivaFen.Annotations
             get
             {
                 PdfColor result = null;
-                PdfCosArray cPDF = JoinVector[PdfNames.C] as PdfCosArray;
+                PdfCosArray cPDF = CosAnnotation[PdfNames.C] as PdfCosArray;
                 if (cPDF != null)
                 {
                     double[] dbs = cPDF.ToDoubleArray();
@@ -135,13 +135,13 @@ namespace MivaFen.Annotations
                     // The number of components written here decides which space the getter reports
                     // later.
                     double[] dbs = value.Components;
-                    JoinVector[PdfNames.C] = new PdfCosArray(dbs);
+                    CosAnnotation[PdfNames.C] = new PdfCosArray(dbs);
                 }
                 else
                 {
-                    JoinVector[PdfNames.C] = null;
+                    CosAnnotation[PdfNames.C] = null;
                 }
-                LoadDisk();
+                GenerateAppearance();
             }
         }
 
@@ -150,7 +150,7 @@ namespace MivaFen.Annotations
             get
             {
                 PdfColor result = null;
-                PdfCosDictionary bSPDF = JoinVector[PdfNames.BS] as PdfCosDictionary;
+                PdfCosDictionary bSPDF = CosAnnotation[PdfNames.BS] as PdfCosDictionary;
                 if (bSPDF != null)
                 {
                     PdfCosArray bCPDF = bSPDF[PdfNames.BC] as PdfCosArray;
@@ -169,11 +169,11 @@ namespace MivaFen.Annotations
             }
             set
             {
-                PdfCosDictionary bSPDF = JoinVector[PdfNames.BS] as PdfCosDictionary;
+                PdfCosDictionary bSPDF = CosAnnotation[PdfNames.BS] as PdfCosDictionary;
                 if (bSPDF == null)
                 {
                     bSPDF = new PdfCosDictionary();
-                    JoinVector[PdfNames.BS] = bSPDF;
+                    CosAnnotation[PdfNames.BS] = bSPDF;
                     bSPDF[PdfNames.S] = PdfNames.S;
                 }
                 if (value != null)
@@ -189,7 +189,7 @@ namespace MivaFen.Annotations
                 {
                     bSPDF[PdfNames.BC] = null;
                 }
-                LoadDisk();
+                GenerateAppearance();
             }
         }
 
@@ -198,7 +198,7 @@ namespace MivaFen.Annotations
             get
             {
                 double result = 1.0;
-                PdfCosDictionary bSPDF = JoinVector[PdfNames.BS] as PdfCosDictionary;
+                PdfCosDictionary bSPDF = CosAnnotation[PdfNames.BS] as PdfCosDictionary;
                 if (bSPDF != null)
                 {
                     // A missing /W, or a missing /BS, reads as width 1.
@@ -217,15 +217,15 @@ namespace MivaFen.Annotations
                 // An unchanged width neither touches /BS nor rebuilds the appearance.
                 if (value != this.BorderWidth)
                 {
-                    PdfCosDictionary bSPDF = JoinVector[PdfNames.BS] as PdfCosDictionary;
+                    PdfCosDictionary bSPDF = CosAnnotation[PdfNames.BS] as PdfCosDictionary;
                     if (bSPDF == null)
                     {
                         bSPDF = new PdfCosDictionary();
-                        JoinVector[PdfNames.BS] = bSPDF;
+                        CosAnnotation[PdfNames.BS] = bSPDF;
                         bSPDF[PdfNames.S] = PdfNames.S;
                     }
                     bSPDF[PdfNames.W] = new PdfCosNumber(value);
-                    LoadDisk();
+                    GenerateAppearance();
                 }
             }
         }
@@ -242,7 +242,7 @@ namespace MivaFen.Annotations
                 // Font and text colour share the single DA string, so changing either rewrites
                 // both parts.
                 SetDefaultAppearance(this.font, this.TextColor);
-                LoadDisk();
+                GenerateAppearance();
             }
         }
 
@@ -253,7 +253,7 @@ namespace MivaFen.Annotations
                 PdfColor result = null;
                 // DA is scanned from the end, so the last colour operator in the string decides
                 // the colour.
-                string da = FormFieldHelper.GetDefaultAppearance(JoinVector);
+                string da = FormFieldHelper.GetDefaultAppearance(CosAnnotation);
                 if (da != "")
                 {
                     string[] toks = da.Split(new char[] { ' ', '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries);
@@ -335,32 +335,32 @@ namespace MivaFen.Annotations
                 // The colour is stored only inside DA, together with the current font. No separate
                 // colour entry exists.
                 SetDefaultAppearance(this.font, value);
-                LoadDisk();
+                GenerateAppearance();
             }
         }
 
-        internal override PdfStandardRectangle ToggleMemory
+        internal override PdfStandardRectangle StandardRectangle
         {
             get
             {
-                return base.ToggleMemory;
+                return base.StandardRectangle;
             }
             set
             {
-                base.ToggleMemory = value;
+                base.StandardRectangle = value;
                 // Changing the rectangle changes the appearance size, so the appearance is
                 // rebuilt.
-                LoadDisk();
+                GenerateAppearance();
             }
         }
 
-        internal override void ExtractConfig()
+        internal override void GetExistingAppearance()
         {
-            base.ExtractConfig();
+            base.GetExistingAppearance();
             string font = "";
             double fontSize = 0;
 
-            string da = FormFieldHelper.GetDefaultAppearance(JoinVector);
+            string da = FormFieldHelper.GetDefaultAppearance(CosAnnotation);
             if (da != "")
             {
                 // Splitting on '/' drops the slash from the font name, and the slash is added back
@@ -383,7 +383,7 @@ namespace MivaFen.Annotations
 
             if (font != "")
             {
-                PdfCosDictionary dRPDF = FormFieldHelper.FindFontDictionary(JoinVector, font);
+                PdfCosDictionary dRPDF = FormFieldHelper.FindFontDictionary(CosAnnotation, font);
                 if (dRPDF != null)
                 {
                     this.font = PdfFont.LoadFont(dRPDF);
@@ -400,15 +400,15 @@ namespace MivaFen.Annotations
         private void SetDefaultAppearance(PdfFont font, PdfColor color)
         {
             string da = BuildDefaultAppearance(font, color);
-            JoinVector[PdfNames.DA] = new PdfCosString(da);
+            CosAnnotation[PdfNames.DA] = new PdfCosString(da);
 
             if (font != null)
             {
-                PdfCosDictionary dRPDF = JoinVector[PdfNames.DR] as PdfCosDictionary;
+                PdfCosDictionary dRPDF = CosAnnotation[PdfNames.DR] as PdfCosDictionary;
                 if (dRPDF == null)
                 {
                     dRPDF = new PdfCosDictionary();
-                    JoinVector[PdfNames.DR] = dRPDF;
+                    CosAnnotation[PdfNames.DR] = dRPDF;
                 }
 
                 PdfCosDictionary dRFontPDF = new PdfCosDictionary();
@@ -454,16 +454,16 @@ namespace MivaFen.Annotations
         }
 
         // Loads appearance stream data based on annotation properties.
-        internal override void LoadDisk()
+        internal override void GenerateAppearance()
         {
             // While this flag on the rectangle is set, nothing is rebuilt and the current
             // appearance stays as it is.
-            if (this.ToggleMemory.IsEmpty)
+            if (this.StandardRectangle.IsEmpty)
             {
                 return;
             }
 
-            PdfStandardRectangle rectangle = this.ToggleMemory;
+            PdfStandardRectangle rectangle = this.StandardRectangle;
             int rotate = this.Rotation;
             double width = rectangle.Width;
             double height = rectangle.Height;
@@ -478,7 +478,7 @@ namespace MivaFen.Annotations
             NormalAppearance = new PdfAnnotationAppearance(width, height);
             NormalAppearance.Graphics.ClearContent();
 
-            PdfCosArray matrix = RebuildConfig();
+            PdfCosArray matrix = GetRotationMatrix();
             this.appearance.ContentStreamContainer[PdfNames.Matrix] = matrix;
 
             PdfCosDictionary resources = this.appearance.ContentStreamContainer[PdfNames.Resources] as PdfCosDictionary;
@@ -529,11 +529,11 @@ namespace MivaFen.Annotations
 
             if (this.Font != null)
             {
-                PdfCosDictionary dRPDF = JoinVector[PdfNames.DR] as PdfCosDictionary;
+                PdfCosDictionary dRPDF = CosAnnotation[PdfNames.DR] as PdfCosDictionary;
                 if (dRPDF == null)
                 {
                     dRPDF = new PdfCosDictionary();
-                    JoinVector[PdfNames.DR] = dRPDF;
+                    CosAnnotation[PdfNames.DR] = dRPDF;
                 }
                 PdfCosDictionary dRFontPDF = new PdfCosDictionary();
                 dRPDF[PdfNames.Font] = dRFontPDF;
@@ -542,7 +542,7 @@ namespace MivaFen.Annotations
                 // DA is refreshed from Font and TextColor here as well, so it matches what the
                 // stream draws even if the dictionary was edited directly.
                 string da = BuildDefaultAppearance(this.Font, this.TextColor);
-                JoinVector[PdfNames.DA] = new PdfCosString(da);
+                CosAnnotation[PdfNames.DA] = new PdfCosString(da);
                 string value = this.Contents;
 
                 // If no appearance font is set, a TrueType Font is swapped for the FindAssembly

@@ -16,12 +16,12 @@ namespace MivaFen.Annotations
         /// </summary>
         public PdfInkAnnotation()
         {
-            JoinVector[PdfNames.Subtype] = PdfNames.Ink;
-            JoinVector[PdfNames.InkList] = new PdfCosArray();
+            CosAnnotation[PdfNames.Subtype] = PdfNames.Ink;
+            CosAnnotation[PdfNames.InkList] = new PdfCosArray();
             // This placeholder Rect stays in place until points are assigned.
-            JoinVector[PdfNames.Rect] = new PdfCosArray(0, 0, 1, 1);
+            CosAnnotation[PdfNames.Rect] = new PdfCosArray(0, 0, 1, 1);
             // This gives a new annotation a default red ink colour.
-            JoinVector[PdfNames.C] = new PdfCosArray(1, 0, 0); //for display purposes only
+            CosAnnotation[PdfNames.C] = new PdfCosArray(1, 0, 0); //for display purposes only
             annotationType = PdfAnnotationType.Ink;
         }
 
@@ -45,7 +45,7 @@ namespace MivaFen.Annotations
             {
                 PdfPoint[][] points = null;
 
-                PdfCosArray inklist = JoinVector[PdfNames.InkList] as PdfCosArray;
+                PdfCosArray inklist = CosAnnotation[PdfNames.InkList] as PdfCosArray;
                 if (inklist != null)
                 {
                     if (inklist.Length > 0)
@@ -95,7 +95,7 @@ namespace MivaFen.Annotations
                 {
                     // A null value removes InkList completely and leaves Rect and the appearance
                     // untouched.
-                    JoinVector[PdfNames.InkList] = null;
+                    CosAnnotation[PdfNames.InkList] = null;
                     return;
                 }
 
@@ -109,7 +109,7 @@ namespace MivaFen.Annotations
                 bool havepoint = false;
 
                 PdfCosArray inklist = new PdfCosArray();
-                JoinVector[PdfNames.InkList] = inklist;
+                CosAnnotation[PdfNames.InkList] = inklist;
 
                 for (int i = 0; i < value.Length; i++)
                 {
@@ -155,11 +155,11 @@ namespace MivaFen.Annotations
                 // If there are no points at all, the previous Rect is kept.
                 if (havepoint)
                 {
-                    JoinVector[PdfNames.Rect] = new PdfCosArray(minx - 25.0, miny - 25.0, maxx + 25.0, maxy + 25.0); //arbitrary, but ok
+                    CosAnnotation[PdfNames.Rect] = new PdfCosArray(minx - 25.0, miny - 25.0, maxx + 25.0, maxy + 25.0); //arbitrary, but ok
                 }
 
                 // The appearance is rebuilt so it matches the new strokes and Rect.
-                LoadDisk();
+                GenerateAppearance();
             }
         }
 
@@ -181,7 +181,7 @@ namespace MivaFen.Annotations
             {
                 PdfColor color = null;
 
-                PdfCosArray c = JoinVector[PdfNames.C] as PdfCosArray;
+                PdfCosArray c = CosAnnotation[PdfNames.C] as PdfCosArray;
                 if (c != null)
                 {
                     double[] arr = c.ToDoubleArray();
@@ -218,14 +218,14 @@ namespace MivaFen.Annotations
                     // The colour's components are stored as given. The setter only checks the
                     // colour space type.
                     double[] v = value.Components;
-                    JoinVector[PdfNames.C] = new PdfCosArray(v);
+                    CosAnnotation[PdfNames.C] = new PdfCosArray(v);
                 }
                 else
                 {
-                    JoinVector[PdfNames.C] = null;
+                    CosAnnotation[PdfNames.C] = null;
                 }
 
-                LoadDisk();
+                GenerateAppearance();
             }
         }
 
@@ -238,7 +238,7 @@ namespace MivaFen.Annotations
             get 
             {
                 double w = 1d;
-                PdfCosDictionary bs = JoinVector[PdfNames.BS] as PdfCosDictionary;
+                PdfCosDictionary bs = CosAnnotation[PdfNames.BS] as PdfCosDictionary;
                 if (bs != null)
                 {
                     w = bs.GetKeyValueAsNumber("/W", 1.0d);
@@ -256,18 +256,18 @@ namespace MivaFen.Annotations
                 // changes, so setting the same value does no work.
                 if (value != InkWidth)
                 {
-                    PdfCosDictionary bs = JoinVector[PdfNames.BS] as PdfCosDictionary;
+                    PdfCosDictionary bs = CosAnnotation[PdfNames.BS] as PdfCosDictionary;
                     if (bs == null)
                     {
                         bs = new PdfCosDictionary();
-                        JoinVector[PdfNames.BS] = bs;
+                        CosAnnotation[PdfNames.BS] = bs;
                         // A new BS dictionary is marked as a solid border before its width is set.
                         bs[PdfNames.S] = PdfNames.S; //solid border, dash is not supported
                     }
 
                     bs[PdfNames.W] = new PdfCosNumber(value);
 
-                    LoadDisk();
+                    GenerateAppearance();
                 }
             }
         }
@@ -299,7 +299,7 @@ namespace MivaFen.Annotations
 
             bool havepoint = false;
 
-            PdfCosArray inklist = JoinVector[PdfNames.InkList] as PdfCosArray;
+            PdfCosArray inklist = CosAnnotation[PdfNames.InkList] as PdfCosArray;
             if (inklist != null)
             {
                 if (inklist.Length > 0)
@@ -338,7 +338,7 @@ namespace MivaFen.Annotations
                 }
             }
 
-            PdfStandardRectangle rect = ToggleMemory;
+            PdfStandardRectangle rect = StandardRectangle;
             // The Rect is rebuilt only when the stroke extremes fall outside the current
             // rectangle. A Rect that already contains the strokes is kept unchanged, even if it is
             // much larger.
@@ -346,11 +346,11 @@ namespace MivaFen.Annotations
             {
                 // The 25 point margin matches the one the Points setter uses, so wide strokes are
                 // not clipped at the edge of the rectangle.
-                JoinVector[PdfNames.Rect] = new PdfCosArray(minx - 25.0, miny - 25.0, maxx + 25.0, maxy + 25.0); //arbitrary, but ok
+                CosAnnotation[PdfNames.Rect] = new PdfCosArray(minx - 25.0, miny - 25.0, maxx + 25.0, maxy + 25.0); //arbitrary, but ok
             }
         }
 
-        internal override void LoadDisk()
+        internal override void GenerateAppearance()
         {
             //update appearance
             PdfCosStream stream = new PdfCosStream();
@@ -391,7 +391,7 @@ namespace MivaFen.Annotations
             ContentStreamWriter.WriteText(stream.InternalStream, opacityString);
 
             //check rotation
-            PdfStandardRectangle smr = ToggleMemory;
+            PdfStandardRectangle smr = StandardRectangle;
             double w = smr.Width;
             double h = smr.Height;
 
@@ -439,7 +439,7 @@ namespace MivaFen.Annotations
                 ContentStreamWriter.WriteText(stream.InternalStream, "1 j 1 J\n");
 
                 //write points
-                PdfCosArray inklist = JoinVector[PdfNames.InkList] as PdfCosArray;
+                PdfCosArray inklist = CosAnnotation[PdfNames.InkList] as PdfCosArray;
                 if (inklist != null)
                 {
                     for (int i = 0; i < inklist.Length; i++)
@@ -492,7 +492,7 @@ namespace MivaFen.Annotations
             PdfCosDictionary ap = new PdfCosDictionary();
             ap[PdfNames.N] = stream;
 
-            JoinVector[PdfNames.AP] = ap;
+            CosAnnotation[PdfNames.AP] = ap;
 
             // The cached appearance is replaced along with the AP entry, so both refer to the same
             // stream.

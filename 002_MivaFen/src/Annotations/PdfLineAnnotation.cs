@@ -19,12 +19,12 @@ namespace MivaFen.Annotations
 		{
 			// New annotations default to a red line from (0,0) to (1,1). The appearance is built
 			// at once so a stream exists before any property is set.
-			this.JoinVector[PdfNames.Subtype] = PdfNames.Line;
-			this.JoinVector[PdfNames.C] = new PdfCosArray(new double[] { 1.0, 0.0, 0.0 });
-			this.JoinVector[PdfNames.Rect] = new PdfCosArray(new double[] { 0.0, 0.0, 1.0, 1.0 });
-			this.JoinVector[PdfNames.L] = new PdfCosArray(new double[] { 0.0, 0.0, 1.0, 1.0 });
+			this.CosAnnotation[PdfNames.Subtype] = PdfNames.Line;
+			this.CosAnnotation[PdfNames.C] = new PdfCosArray(new double[] { 1.0, 0.0, 0.0 });
+			this.CosAnnotation[PdfNames.Rect] = new PdfCosArray(new double[] { 0.0, 0.0, 1.0, 1.0 });
+			this.CosAnnotation[PdfNames.L] = new PdfCosArray(new double[] { 0.0, 0.0, 1.0, 1.0 });
 			this.annotationType = PdfAnnotationType.Line;
-			this.LoadDisk();
+			this.GenerateAppearance();
 		}//method
 
 		/// <summary>
@@ -44,7 +44,7 @@ namespace MivaFen.Annotations
 			get
 			{
 				PdfColor interiorColor = null;
-				PdfCosArray cArray = this.JoinVector[PdfNames.IC] as PdfCosArray;
+				PdfCosArray cArray = this.CosAnnotation[PdfNames.IC] as PdfCosArray;
 				if(cArray != null)
 				{
 					double[] opts = cArray.ToDoubleArray();
@@ -81,13 +81,13 @@ namespace MivaFen.Annotations
 							throw new ArgumentOutOfRangeException("InteriorColor", "InteriorColor must be Gray, RGB or CMYK.");
 						}//if
 						double[] opts = value.Components;
-						this.JoinVector[PdfNames.IC] = new PdfCosArray(opts);
+						this.CosAnnotation[PdfNames.IC] = new PdfCosArray(opts);
 					}
 					else
 					{
-						this.JoinVector[PdfNames.IC] = null;
+						this.CosAnnotation[PdfNames.IC] = null;
 					}//if
-					this.LoadDisk();
+					this.GenerateAppearance();
 				}//if
 			}//set
 		}//InteriorColor
@@ -109,7 +109,7 @@ namespace MivaFen.Annotations
 			get
 			{
 				PdfColor lineColor = null;
-				PdfCosArray cArray = this.JoinVector[PdfNames.C] as PdfCosArray;
+				PdfCosArray cArray = this.CosAnnotation[PdfNames.C] as PdfCosArray;
 				if(cArray != null)
 				{
 					double[] opts = cArray.ToDoubleArray();
@@ -140,13 +140,13 @@ namespace MivaFen.Annotations
 						throw new ArgumentOutOfRangeException("LineColor", "LineColor must be Gray, RGB or CMYK.");
 					}//if
 					double[] opts = value.Components;
-					this.JoinVector[PdfNames.C] = new PdfCosArray(opts);
+					this.CosAnnotation[PdfNames.C] = new PdfCosArray(opts);
 				}
 				else
 				{
-					this.JoinVector[PdfNames.C] = null;
+					this.CosAnnotation[PdfNames.C] = null;
 				}//if
-				this.LoadDisk();
+				this.GenerateAppearance();
 			}//set
 		}//LineColor
 
@@ -159,7 +159,7 @@ namespace MivaFen.Annotations
 			{
 				// Without a border style dictionary, or without /W inside it, the width is 1.
 				double lineWidth = 1.0;
-				PdfCosDictionary bsDictionary = this.JoinVector[PdfNames.BS] as PdfCosDictionary;
+				PdfCosDictionary bsDictionary = this.CosAnnotation[PdfNames.BS] as PdfCosDictionary;
 				if(bsDictionary != null)
 				{
 					lineWidth = bsDictionary.GetKeyValueAsNumber("/W", 1.0);
@@ -175,11 +175,11 @@ namespace MivaFen.Annotations
 				}//if
 				if(value != this.LineWidth)
 				{
-					PdfCosDictionary bsDictionary = this.JoinVector[PdfNames.BS] as PdfCosDictionary;
+					PdfCosDictionary bsDictionary = this.CosAnnotation[PdfNames.BS] as PdfCosDictionary;
 					if(bsDictionary == null)
 					{
 						bsDictionary = new PdfCosDictionary();
-						this.JoinVector[PdfNames.BS] = bsDictionary;
+						this.CosAnnotation[PdfNames.BS] = bsDictionary;
 						// A border style dictionary is created only on the first width change. It
 						// gets a style entry next to the width.
 						bsDictionary[PdfNames.S] = PdfNames.S;
@@ -187,7 +187,7 @@ namespace MivaFen.Annotations
 					// The new width is written before the rectangle is recomputed, because the
 					// padding below reads LineWidth back.
 					bsDictionary[PdfNames.W] = new PdfCosNumber(value);
-					PdfCosArray lArray = this.JoinVector[PdfNames.L] as PdfCosArray;
+					PdfCosArray lArray = this.CosAnnotation[PdfNames.L] as PdfCosArray;
 					if(lArray != null)
 					{
 						if(lArray.Length == 4)
@@ -200,10 +200,10 @@ namespace MivaFen.Annotations
 							// The rectangle pads the line by five widths on each side, leaving
 							// room for the end markers. For the line (10,20)-(110,70) with width 2
 							// it is [0, 10, 120, 80].
-							this.JoinVector[PdfNames.Rect] = new PdfCosArray(new double[] {Math.Min(x1, x2) - 5.0 * w, Math.Min(y1, y2) - 5.0 * w, Math.Max(x1, x2) + 5.0 * w, Math.Max(y1, y2) + 5.0 * w });
+							this.CosAnnotation[PdfNames.Rect] = new PdfCosArray(new double[] {Math.Min(x1, x2) - 5.0 * w, Math.Min(y1, y2) - 5.0 * w, Math.Max(x1, x2) + 5.0 * w, Math.Max(y1, y2) + 5.0 * w });
 						}//if
 					}//if
-					this.LoadDisk();
+					this.GenerateAppearance();
 				}//if
 			}//set
 		}//LineWidth
@@ -216,7 +216,7 @@ namespace MivaFen.Annotations
 			get
 			{
 				PdfLineEndSymbol symbol = PdfLineEndSymbol.None;
-				PdfCosArray leArray = this.JoinVector.GetKeyValueAsArray("/LE", null);
+				PdfCosArray leArray = this.CosAnnotation.GetKeyValueAsArray("/LE", null);
 				if(leArray != null)
 				{
 					// Any name not matched below leaves the result at None.
@@ -254,18 +254,18 @@ namespace MivaFen.Annotations
 				// so setting one end leaves the other with no marker.
 				if (value != this.StartLineSymbol)
 				{
-					PdfCosArray leArray = this.JoinVector[PdfNames.LE] as PdfCosArray;
+					PdfCosArray leArray = this.CosAnnotation[PdfNames.LE] as PdfCosArray;
 					if (leArray == null)
 					{
 						leArray = new PdfCosArray();
 						leArray.Add(new PdfCosName("/None"));
 						leArray.Add(new PdfCosName("/None"));
-						this.JoinVector[PdfNames.LE] = leArray;
+						this.CosAnnotation[PdfNames.LE] = leArray;
 					}//if
 					// The PDF name is built from the enum member name, so member names must match
 					// the marker names exactly.
 					leArray[0] = new PdfCosName("/" + value.ToString());
-					this.LoadDisk();
+					this.GenerateAppearance();
 				}//if
 			}
 		}//StartLineSymbol
@@ -278,7 +278,7 @@ namespace MivaFen.Annotations
 			get
 			{				
 				PdfLineEndSymbol symbol = PdfLineEndSymbol.None;
-				PdfCosArray leArray = this.JoinVector.GetKeyValueAsArray("/LE", null);
+				PdfCosArray leArray = this.CosAnnotation.GetKeyValueAsArray("/LE", null);
 				if(leArray != null)
 				{
 					string symbolName = (leArray[1] as PdfCosName).Value;
@@ -313,16 +313,16 @@ namespace MivaFen.Annotations
 			{
 				if(value != this.EndLineSymbol)
 				{
-					PdfCosArray leArray = this.JoinVector[PdfNames.LE] as PdfCosArray;
+					PdfCosArray leArray = this.CosAnnotation[PdfNames.LE] as PdfCosArray;
 					if(leArray == null)
 					{
 						leArray = new PdfCosArray();
 						leArray.Add(new PdfCosName("/None"));
 						leArray.Add(new PdfCosName("/None"));
-						this.JoinVector[PdfNames.LE] = leArray;
+						this.CosAnnotation[PdfNames.LE] = leArray;
 					}//if
 					leArray[1] = new PdfCosName("/" + value.ToString());
-					this.LoadDisk();
+					this.GenerateAppearance();
 				}//if
 			}//set
 		}//EndLineSymbol
@@ -352,7 +352,7 @@ namespace MivaFen.Annotations
 			get
 			{
 				PdfPoint startPoint = null;
-				PdfCosArray lArray = this.JoinVector[PdfNames.L] as PdfCosArray;
+				PdfCosArray lArray = this.CosAnnotation[PdfNames.L] as PdfCosArray;
 				if(lArray != null)
 				{
 					if(lArray.Length == 4)
@@ -382,7 +382,7 @@ namespace MivaFen.Annotations
 					throw new ArgumentNullException("StartPoint");
 				}//if
 
-				PdfCosArray lArray = this.JoinVector[PdfNames.L] as PdfCosArray;
+				PdfCosArray lArray = this.CosAnnotation[PdfNames.L] as PdfCosArray;
 				// A missing or malformed line array is replaced with the default diagonal, so the
 				// untouched end point reads as (1,1) or (0,0).
 				if(lArray == null || lArray.Length != 4)
@@ -392,7 +392,7 @@ namespace MivaFen.Annotations
 					lArray.Add(new PdfCosNumber(0.0));
 					lArray.Add(new PdfCosNumber(1.0));
 					lArray.Add(new PdfCosNumber(1.0));
-					this.JoinVector[PdfNames.L] = lArray;
+					this.CosAnnotation[PdfNames.L] = lArray;
 				}//if
 
 				value = PageHelper.ViewToUser(value, this.Page);
@@ -403,8 +403,8 @@ namespace MivaFen.Annotations
 				double x2 = lArray.GetElementAsNumber(2);
 				double y2 = lArray.GetElementAsNumber(3);
 				double w = this.LineWidth;
-				this.JoinVector[PdfNames.Rect] = new PdfCosArray(new double[] {Math.Min(value.X, x2) - 5.0 * w, Math.Min(value.Y, y2) - 5.0 * w, Math.Max(value.X, x2) + 5.0 * w, Math.Max(value.Y, y2) + 5.0 * w });
-				this.LoadDisk();				
+				this.CosAnnotation[PdfNames.Rect] = new PdfCosArray(new double[] {Math.Min(value.X, x2) - 5.0 * w, Math.Min(value.Y, y2) - 5.0 * w, Math.Max(value.X, x2) + 5.0 * w, Math.Max(value.Y, y2) + 5.0 * w });
+				this.GenerateAppearance();				
 			}//set
 		}//StartPoint
 		
@@ -416,7 +416,7 @@ namespace MivaFen.Annotations
 			get
 			{
 				PdfPoint endPoint = null;
-				PdfCosArray lArray = this.JoinVector[PdfNames.L] as PdfCosArray;
+				PdfCosArray lArray = this.CosAnnotation[PdfNames.L] as PdfCosArray;
 				if(lArray != null)
 				{
 					if(lArray.Length == 4)
@@ -443,7 +443,7 @@ namespace MivaFen.Annotations
 					throw new ArgumentNullException("EndPoint");
 				}//if
 
-				PdfCosArray lArray = this.JoinVector[PdfNames.L] as PdfCosArray;
+				PdfCosArray lArray = this.CosAnnotation[PdfNames.L] as PdfCosArray;
 				if(lArray == null || lArray.Length != 4)
 				{
 					lArray = new PdfCosArray();
@@ -451,7 +451,7 @@ namespace MivaFen.Annotations
 					lArray.Add(new PdfCosNumber(0.0));
 					lArray.Add(new PdfCosNumber(1.0));
 					lArray.Add(new PdfCosNumber(1.0));
-					this.JoinVector[PdfNames.L] = lArray;
+					this.CosAnnotation[PdfNames.L] = lArray;
 				}//if
 
 				value = PageHelper.ViewToUser(value, this.Page);
@@ -462,8 +462,8 @@ namespace MivaFen.Annotations
 				double x1 = lArray.GetElementAsNumber(0);
 				double y1 = lArray.GetElementAsNumber(1);
 				double w = this.LineWidth;
-				this.JoinVector[PdfNames.Rect] = new PdfCosArray(new double[] {Math.Min(value.X, x1) - 5.0 * w, Math.Min(value.Y, y1) - 5.0 * w, Math.Max(value.X, x1) + 5.0 * w, Math.Max(value.Y, y1) + 5.0 * w });
-				this.LoadDisk();				
+				this.CosAnnotation[PdfNames.Rect] = new PdfCosArray(new double[] {Math.Min(value.X, x1) - 5.0 * w, Math.Min(value.Y, y1) - 5.0 * w, Math.Max(value.X, x1) + 5.0 * w, Math.Max(value.Y, y1) + 5.0 * w });
+				this.GenerateAppearance();				
 			}//set
 		}//EndPoint
 
@@ -508,7 +508,7 @@ namespace MivaFen.Annotations
 		/// Rebuilds the normal appearance stream from the current entries and replaces /AP. Every
 		/// setter calls this, so the drawing never lags behind the data.
 		/// </summary>
-		internal override void LoadDisk()
+		internal override void GenerateAppearance()
 		{
 			PdfCosStream appearanceStream = new PdfCosStream();
 			appearanceStream[PdfNames.Type] = PdfNames.XObject;
@@ -538,7 +538,7 @@ namespace MivaFen.Annotations
 			appearanceStream.InternalStream = new PdfBlockStream();
 			ContentStreamWriter.WriteText(appearanceStream.InternalStream, content);
 			
-			PdfStandardRectangle r = this.ToggleMemory;
+			PdfStandardRectangle r = this.StandardRectangle;
 			double width = r.Width;
 			double height = r.Height;
 			int rotation = this.Rotation;
@@ -588,7 +588,7 @@ namespace MivaFen.Annotations
 				ContentStreamWriter.WriteText(appearanceStream.InternalStream, "w\n");
 			}//if
 
-			PdfCosArray lArray = this.JoinVector[PdfNames.L] as PdfCosArray;
+			PdfCosArray lArray = this.CosAnnotation[PdfNames.L] as PdfCosArray;
 			if(lArray != null)
 			{
 				if(lArray.Length == 4)
@@ -614,7 +614,7 @@ namespace MivaFen.Annotations
 			appearanceStream[PdfNames.Filter] = PdfNames.FlateDecode;
 			PdfCosDictionary apDictionary = new PdfCosDictionary();
 			apDictionary[PdfNames.N] = appearanceStream;
-			this.JoinVector[PdfNames.AP] = apDictionary;
+			this.CosAnnotation[PdfNames.AP] = apDictionary;
 			this.appearance = new PdfAnnotationAppearance(appearanceStream);
 		}//method
 		

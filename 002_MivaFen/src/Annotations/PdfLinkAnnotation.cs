@@ -21,13 +21,13 @@ namespace MivaFen.Annotations
 		public PdfLinkAnnotation()
 		{
 			// Subtype must be /Link
-			JoinVector[PdfNames.Subtype] = PdfNames.Link;
+			CosAnnotation[PdfNames.Subtype] = PdfNames.Link;
 
 			// default: I
-			JoinVector[PdfNames.H] = PdfNames.I;
+			CosAnnotation[PdfNames.H] = PdfNames.I;
 
 			// default [0, 0, 1, 1]
-			JoinVector[PdfNames.Rect] = new PdfCosArray(0.0, 0.0, 1.0, 1.0);
+			CosAnnotation[PdfNames.Rect] = new PdfCosArray(0.0, 0.0, 1.0, 1.0);
 
 			// Set abstract annotation type
 			annotationType = PdfAnnotationType.Link;
@@ -36,7 +36,7 @@ namespace MivaFen.Annotations
 		internal PdfLinkAnnotation(PdfCosDictionary syncObjectToken) : base(syncObjectToken)
 		{
 			// An /A entry that is not a dictionary is ignored and Action stays null.
-			PdfCosDictionary action = JoinVector[PdfNames.A] as PdfCosDictionary;
+			PdfCosDictionary action = CosAnnotation[PdfNames.A] as PdfCosDictionary;
 			if (action != null)
 			{
 				// Create action from dictionary
@@ -45,7 +45,7 @@ namespace MivaFen.Annotations
 
 			// A /Dest array whose first element is a number is read as a page-number destination,
 			// any other array as a direct page destination.
-			PdfCosArray array = JoinVector[PdfNames.Dest] as PdfCosArray;
+			PdfCosArray array = CosAnnotation[PdfNames.Dest] as PdfCosArray;
 			if (array != null)
 			{
 				// /Dest not null
@@ -63,7 +63,7 @@ namespace MivaFen.Annotations
 			{
 				// /Dest may also be a string or a name; both become a named destination, and any
 				// other type leaves Destination null.
-				PdfCosString pdfString = JoinVector[PdfNames.Dest] as PdfCosString;
+				PdfCosString pdfString = CosAnnotation[PdfNames.Dest] as PdfCosString;
 				if (pdfString != null)
 				{
 					destination = new PdfNamedDestination
@@ -73,7 +73,7 @@ namespace MivaFen.Annotations
 				}
 				else
 				{
-					PdfCosName name = JoinVector[PdfNames.Dest] as PdfCosName;
+					PdfCosName name = CosAnnotation[PdfNames.Dest] as PdfCosName;
 					if (name != null)
 					{
 						destination = new PdfNamedDestination
@@ -105,10 +105,10 @@ namespace MivaFen.Annotations
 					if (content != null)
 					{
 						// Add action
-						JoinVector[PdfNames.A] = content.CosAction;
+						CosAnnotation[PdfNames.A] = content.CosAction;
 
 						// Ensure destination is removed
-						JoinVector[PdfNames.Dest] = null;
+						CosAnnotation[PdfNames.Dest] = null;
 						// Clearing the field as well as /Dest keeps Destination in step with the
 						// dictionary.
 						destination = null;
@@ -116,7 +116,7 @@ namespace MivaFen.Annotations
 					else
 					{
 						// Remove action
-						JoinVector[PdfNames.A] = null;
+						CosAnnotation[PdfNames.A] = null;
 					}
 				}
 			}
@@ -137,15 +137,15 @@ namespace MivaFen.Annotations
 					if (destination == null)
 					{
 						// Remove destination
-						JoinVector[PdfNames.Dest] = null;
+						CosAnnotation[PdfNames.Dest] = null;
 					}
 					else
 					{
 						// Add destination
-						JoinVector[PdfNames.Dest] = destination.CloseNode;
+						CosAnnotation[PdfNames.Dest] = destination.CloseNode;
 
 						// Ensure action is removed
-						JoinVector[PdfNames.A] = null;
+						CosAnnotation[PdfNames.A] = null;
 						// Clearing the field as well as /A keeps Action in step with the
 						// dictionary.
 						content = null;
@@ -161,7 +161,7 @@ namespace MivaFen.Annotations
 				PdfLinkAnnotationHighlightStyle highlightStyle = PdfLinkAnnotationHighlightStyle.None;
 				// A missing or unknown /H value reads as None, even though the viewer default for
 				// a missing entry is Invert.
-				switch (JoinVector.GetKeyValueAsString("/H", ""))
+				switch (CosAnnotation.GetKeyValueAsString("/H", ""))
 				{
 					case "/I":
 						highlightStyle = PdfLinkAnnotationHighlightStyle.Invert;
@@ -180,7 +180,7 @@ namespace MivaFen.Annotations
 			{
 				// Only the first letter of the enum name is written, so None becomes /N, Invert
 				// /I, Outline /O and Push /P.
-				JoinVector[PdfNames.H] = new PdfCosName("/" + value.ToString().Substring(0, 1));
+				CosAnnotation[PdfNames.H] = new PdfCosName("/" + value.ToString().Substring(0, 1));
 			}
 		}
 
@@ -201,7 +201,7 @@ namespace MivaFen.Annotations
 			get
 			{
 				PdfColor result = null;
-				PdfCosArray array = JoinVector[PdfNames.C] as PdfCosArray;
+				PdfCosArray array = CosAnnotation[PdfNames.C] as PdfCosArray;
 				if (array != null)
 				{
 					// Only 1, 3 or 4 components map to a color; any other count, including an
@@ -237,15 +237,15 @@ namespace MivaFen.Annotations
 					}
 
 					double[] numbers = value.Components;
-					JoinVector[PdfNames.C] = new PdfCosArray(numbers);
+					CosAnnotation[PdfNames.C] = new PdfCosArray(numbers);
 				}
 				else
 				{
-					JoinVector[PdfNames.C] = null;
+					CosAnnotation[PdfNames.C] = null;
 				}
 
 				// Regenerate appearance
-				LoadDisk();
+				GenerateAppearance();
 			}
 		}
 
@@ -258,7 +258,7 @@ namespace MivaFen.Annotations
 			{
 				// Without /BS the width reads as 1, even if /Border gives another width.
 				double borderWidth = 1;
-				PdfCosDictionary borderStyle = JoinVector[PdfNames.BS] as PdfCosDictionary;
+				PdfCosDictionary borderStyle = CosAnnotation[PdfNames.BS] as PdfCosDictionary;
 				if (borderStyle != null)
 				{
 					// Get border width
@@ -274,17 +274,17 @@ namespace MivaFen.Annotations
 					throw new ArgumentOutOfRangeException("BorderWidth");
 				}
 
-				if (value != BorderWidth || !(JoinVector[PdfNames.BS] is PdfCosDictionary))
+				if (value != BorderWidth || !(CosAnnotation[PdfNames.BS] is PdfCosDictionary))
 				{
 					// Get border style
-					PdfCosDictionary borderStyle = JoinVector[PdfNames.BS] as PdfCosDictionary;
+					PdfCosDictionary borderStyle = CosAnnotation[PdfNames.BS] as PdfCosDictionary;
 
 					// if /BS = null
 					if (borderStyle == null)
 					{
 						// Create Border Style dictionary
 						borderStyle = new PdfCosDictionary();
-						JoinVector[PdfNames.BS] = borderStyle;
+						CosAnnotation[PdfNames.BS] = borderStyle;
 						// This /S entry receives the name PdfNames.S.
 						borderStyle[PdfNames.S] = PdfNames.S;
 					}
@@ -293,27 +293,27 @@ namespace MivaFen.Annotations
 					borderStyle[PdfNames.W] = new PdfCosNumber(value);
 
 					// Regenerate appearance
-					LoadDisk();
+					GenerateAppearance();
 				}
 			}
 		}
 
-		internal override PdfStandardRectangle ToggleMemory
+		internal override PdfStandardRectangle StandardRectangle
 		{
 			get
 			{
-				return base.ToggleMemory;
+				return base.StandardRectangle;
 			}
 			set
 			{
-				base.ToggleMemory = value;
+				base.StandardRectangle = value;
 
 				// Regenerate appearance
-				LoadDisk();
+				GenerateAppearance();
 			}
 		}
 
-		internal override void LoadDisk()
+		internal override void GenerateAppearance()
 		{
 			PdfCosStream apStream = new PdfCosStream();
 			apStream[PdfNames.Type] = PdfNames.XObject;
@@ -329,7 +329,7 @@ namespace MivaFen.Annotations
 
 			// Rotation by a quarter turn swaps width and height so the form box matches the
 			// unrotated page space.
-			PdfStandardRectangle rectangle = ToggleMemory;
+			PdfStandardRectangle rectangle = StandardRectangle;
 			double width = rectangle.Width;
 			double height = rectangle.Height;
 
@@ -350,13 +350,13 @@ namespace MivaFen.Annotations
 			// /BS takes precedence over /Border; with neither, the width is 0 and no border is
 			// drawn.
 			double borderWidth = 0;
-			if (JoinVector[PdfNames.BS] != null)
+			if (CosAnnotation[PdfNames.BS] != null)
 			{
 				borderWidth = BorderWidth;
 			}
 			else
 			{
-				PdfCosArray border = JoinVector[PdfNames.Border] as PdfCosArray;
+				PdfCosArray border = CosAnnotation[PdfNames.Border] as PdfCosArray;
 				if (border != null)
 				{
 					// /Border is [h v width ...], so the width is the third element and shorter
@@ -386,7 +386,7 @@ namespace MivaFen.Annotations
 			PdfCosDictionary appearanceDictionary = new PdfCosDictionary();
 			appearanceDictionary[PdfNames.N] = apStream;
 			// The whole /AP dictionary is replaced, so any /D or /R appearances are dropped.
-			JoinVector[PdfNames.AP] = appearanceDictionary;
+			CosAnnotation[PdfNames.AP] = appearanceDictionary;
 			appearance = new PdfAnnotationAppearance(apStream);
 		}
 	}

@@ -13,7 +13,7 @@ namespace MivaFen.Annotations
 		{
 			// New notes are stamped with the local creation time, and the subject defaults to the
 			// class name, such as PdfTextAnnotation.
-			JoinVector[PdfNames.CreationDate] = new PdfCosString(PdfStreamLiteralValue.ToPdfDateString(DateTime.Now));
+			CosAnnotation[PdfNames.CreationDate] = new PdfCosString(PdfStreamLiteralValue.ToPdfDateString(DateTime.Now));
 			Subject = GetType().Name;
 		}
 
@@ -26,7 +26,7 @@ namespace MivaFen.Annotations
 			get
 			{
 				// Out-of-range /CA values are clamped on read, so 1.5 reads as 1 and -0.2 as 0.
-				double opacity = JoinVector.GetKeyValueAsNumber("/CA", 1.0);
+				double opacity = CosAnnotation.GetKeyValueAsNumber("/CA", 1.0);
 				if (opacity > 1)
 				{
 					opacity = 1;
@@ -55,10 +55,10 @@ namespace MivaFen.Annotations
 						value = 0;
 					}
 
-					JoinVector[PdfNames.CA] = new PdfCosNumber(value);
+					CosAnnotation[PdfNames.CA] = new PdfCosNumber(value);
 
 					// Regenerate appearance
-					LoadDisk();
+					GenerateAppearance();
 				}
 			}
 		}
@@ -68,13 +68,13 @@ namespace MivaFen.Annotations
 			get
 			{
 				// A missing /T reads as an empty string.
-				return JoinVector.GetKeyValueAsString("/T", "");
+				return CosAnnotation.GetKeyValueAsString("/T", "");
 			}
 			set
 			{
 				if (value != Author)
 				{
-					JoinVector[PdfNames.T] = new PdfCosString(value);
+					CosAnnotation[PdfNames.T] = new PdfCosString(value);
 				}
 			}
 		}
@@ -83,13 +83,13 @@ namespace MivaFen.Annotations
 		{
 			get
 			{
-				return JoinVector.GetKeyValueAsString("/Subj", "");
+				return CosAnnotation.GetKeyValueAsString("/Subj", "");
 			}
 			set
 			{
 				if (value != Subject)
 				{
-					JoinVector[PdfNames.Subj] = new PdfCosString(value);
+					CosAnnotation[PdfNames.Subj] = new PdfCosString(value);
 				}
 			}
 		}
@@ -109,24 +109,24 @@ namespace MivaFen.Annotations
 					if (replyTo == null)
 					{
 						// Clearing the reply also removes /RT, whatever reply type it held.
-						JoinVector[PdfNames.IRT] = null;
-						JoinVector[PdfNames.RT] = null;
+						CosAnnotation[PdfNames.IRT] = null;
+						CosAnnotation[PdfNames.RT] = null;
 					}
 					else
 					{
 						// A reply is hidden, is typed /R unless /RT is already set, and borrows
 						// the parent's /Rect only when it has none.
-						JoinVector[PdfNames.IRT] = value.JoinVector;
+						CosAnnotation[PdfNames.IRT] = value.CosAnnotation;
 						Hidden = true;
-						if (JoinVector[PdfNames.RT] == null)
+						if (CosAnnotation[PdfNames.RT] == null)
 						{
 							// Reply - PdfNames.R
-							JoinVector[PdfNames.RT] = PdfNames.R;
+							CosAnnotation[PdfNames.RT] = PdfNames.R;
 						}
 
-						if (JoinVector[PdfNames.Rect] == null)
+						if (CosAnnotation[PdfNames.Rect] == null)
 						{
-							JoinVector[PdfNames.Rect] = replyTo.JoinVector[PdfNames.Rect];
+							CosAnnotation[PdfNames.Rect] = replyTo.CosAnnotation[PdfNames.Rect];
 						}
 					}
 				}

@@ -15,19 +15,19 @@ namespace MivaFen.Annotations
 		public PdfPolygonAnnotation()
 		{
 			// Subtype must be /Polygon
-			JoinVector[PdfNames.Subtype] = PdfNames.Polygon;
+			CosAnnotation[PdfNames.Subtype] = PdfNames.Polygon;
 
 			// default [0, 0, 1, 1]
-			JoinVector[PdfNames.Rect] = new PdfCosArray(0.0, 0.0, 1.0, 1.0);
+			CosAnnotation[PdfNames.Rect] = new PdfCosArray(0.0, 0.0, 1.0, 1.0);
 
 			// Sets '/C [1 0 0]' - RGB red
-			JoinVector[PdfNames.C] = new PdfCosArray(1.0, 0.0, 0.0);
+			CosAnnotation[PdfNames.C] = new PdfCosArray(1.0, 0.0, 0.0);
 
 			// Set abstract annotation type
 			annotationType = PdfAnnotationType.Polygon;
 
 			// Regenerate appearance
-			LoadDisk();
+			GenerateAppearance();
 		}
 
 		/// <summary>

@@ -17,19 +17,19 @@ namespace MivaFen.Annotations
 		public PdfPolylineAnnotation()
 		{
 			// Initialize the dictionary.
-			JoinVector[PdfNames.Subtype] = PdfNames.PolyLine;
+			CosAnnotation[PdfNames.Subtype] = PdfNames.PolyLine;
 			// Placeholder 1x1 rectangle; the Points setter replaces it with the padded bounds of
 			// the vertices.
-			JoinVector[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
+			CosAnnotation[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
 			// Default line colour is one RGB component triple, so LineColor reads back as red
 			// until changed.
-			JoinVector[PdfNames.C] = new PdfCosArray(new double[] { 1, 0, 0 });
+			CosAnnotation[PdfNames.C] = new PdfCosArray(new double[] { 1, 0, 0 });
 
 			// Initialize the internal data.
 			annotationType = PdfAnnotationType.Polyline;
 
 			// Create the appearance of the annotation.
-			LoadDisk();
+			GenerateAppearance();
 		}
 
 		/// <summary>
@@ -52,7 +52,7 @@ namespace MivaFen.Annotations
 				PdfPoint[] points = null;
 
 				// Vertices is a flat array x0 y0 x1 y1 and so on; each point takes two entries.
-				PdfCosArray cosPoints = JoinVector[PdfNames.Vertices] as PdfCosArray;
+				PdfCosArray cosPoints = CosAnnotation[PdfNames.Vertices] as PdfCosArray;
 				if (cosPoints != null)
 				{
 					if (cosPoints.Length > 0)
@@ -95,8 +95,8 @@ namespace MivaFen.Annotations
 				if (value == null)
 				{
 					// Null removes the vertices but keeps the old Rect and appearance, since this
-					// returns before LoadDisk.
-					JoinVector[PdfNames.Vertices] = null;
+					// returns before GenerateAppearance.
+					CosAnnotation[PdfNames.Vertices] = null;
 					return;
 				}
 				else
@@ -109,7 +109,7 @@ namespace MivaFen.Annotations
 					PdfCosArray points = new PdfCosArray();
 					// The new array is stored before filling, so any earlier vertices are replaced
 					// even if every point is null.
-					JoinVector[PdfNames.Vertices] = points;
+					CosAnnotation[PdfNames.Vertices] = points;
 
 					for (int i = 0; i < value.Length; i++)
 					{
@@ -146,11 +146,11 @@ namespace MivaFen.Annotations
 						// Rect pads the vertex bounds by 25 on each side; points (10,20) and
 						// (110,70) give Rect [-15 -5 135 95]. If all points were null the old Rect
 						// stays.
-						JoinVector[PdfNames.Rect] = new PdfCosArray(new double[] { llx - 25, lly - 25, urx + 25, ury + 25 });
+						CosAnnotation[PdfNames.Rect] = new PdfCosArray(new double[] { llx - 25, lly - 25, urx + 25, ury + 25 });
 					}
 				}
 
-				LoadDisk();
+				GenerateAppearance();
 			}
 		}
 
@@ -180,7 +180,7 @@ namespace MivaFen.Annotations
 			{
 				PdfColor color = null;
 
-				PdfCosArray cosColor = JoinVector[PdfNames.IC] as PdfCosArray;
+				PdfCosArray cosColor = CosAnnotation[PdfNames.IC] as PdfCosArray;
 				if (cosColor != null)
 				{
 					double[] queue = cosColor.ToDoubleArray();
@@ -224,14 +224,14 @@ namespace MivaFen.Annotations
 						// Any other length of IC array reads back as null, so only gray, RGB and
 						// CMYK are accepted here.
 						double[] queue = value.Components;
-						JoinVector[PdfNames.IC] = new PdfCosArray(queue);
+						CosAnnotation[PdfNames.IC] = new PdfCosArray(queue);
 					}
 					else
 					{
-						JoinVector[PdfNames.IC] = null;
+						CosAnnotation[PdfNames.IC] = null;
 					}
 
-					LoadDisk();
+					GenerateAppearance();
 				}
 			}
 		}
@@ -254,7 +254,7 @@ namespace MivaFen.Annotations
 			{
 				PdfColor color = null;
 
-				PdfCosArray cosColor = JoinVector[PdfNames.C] as PdfCosArray;
+				PdfCosArray cosColor = CosAnnotation[PdfNames.C] as PdfCosArray;
 				if (cosColor != null)
 				{
 					double[] queue = cosColor.ToDoubleArray();
@@ -292,14 +292,14 @@ namespace MivaFen.Annotations
 					}
 
 					double[] queue = value.Components;
-					JoinVector[PdfNames.C] = new PdfCosArray(queue);
+					CosAnnotation[PdfNames.C] = new PdfCosArray(queue);
 				}
 				else
 				{
-					JoinVector[PdfNames.C] = null;
+					CosAnnotation[PdfNames.C] = null;
 				}
 
-				LoadDisk();
+				GenerateAppearance();
 			}
 		}
 
@@ -312,7 +312,7 @@ namespace MivaFen.Annotations
 			{
 				double lineWidth = 1;
 
-				PdfCosDictionary cosBorderStyleDictionary = JoinVector[PdfNames.BS] as PdfCosDictionary;
+				PdfCosDictionary cosBorderStyleDictionary = CosAnnotation[PdfNames.BS] as PdfCosDictionary;
 				if (cosBorderStyleDictionary != null)
 				{
 					// Width defaults to 1 both when BS is absent and when BS has no W entry.
@@ -331,17 +331,17 @@ namespace MivaFen.Annotations
 
 				if (value != this.LineWidth)
 				{
-					PdfCosDictionary cosBorderStyleDictionary = JoinVector[PdfNames.BS] as PdfCosDictionary;
+					PdfCosDictionary cosBorderStyleDictionary = CosAnnotation[PdfNames.BS] as PdfCosDictionary;
 					if (cosBorderStyleDictionary == null)
 					{
 						cosBorderStyleDictionary = new PdfCosDictionary();
-						JoinVector[PdfNames.BS] = cosBorderStyleDictionary;
+						CosAnnotation[PdfNames.BS] = cosBorderStyleDictionary;
 						// Created BS dictionary gets its S entry set before W is written.
 						cosBorderStyleDictionary[PdfNames.S] = PdfNames.S;
 					}
 
 					cosBorderStyleDictionary[PdfNames.W] = new PdfCosNumber(value);
-					LoadDisk();
+					GenerateAppearance();
 				}
 			}
 		}
@@ -350,7 +350,7 @@ namespace MivaFen.Annotations
 		/// Rebuilds the normal appearance stream from Vertices, colours, width and opacity and
 		/// replaces AP; every setter calls it so the shown look follows the data.
 		/// </summary>
-		internal override void LoadDisk()
+		internal override void GenerateAppearance()
 		{
 			// XObject
 			PdfCosStream cosDictionary = new PdfCosStream();
@@ -397,7 +397,7 @@ namespace MivaFen.Annotations
 			// Render the content.
 			ContentStreamWriter.WriteText(cosDictionary.InternalStream, strDetailActivateList);
 
-			PdfStandardRectangle GetInternalRectangle = ToggleMemory;
+			PdfStandardRectangle GetInternalRectangle = StandardRectangle;
 			double newWidth = GetInternalRectangle.Width;
 			double newHeight = GetInternalRectangle.Height;
 			int currentRotation = Rotation;
@@ -454,7 +454,7 @@ namespace MivaFen.Annotations
 			}
 
 			// Add points
-			PdfCosArray points = JoinVector[PdfNames.Vertices] as PdfCosArray;
+			PdfCosArray points = CosAnnotation[PdfNames.Vertices] as PdfCosArray;
 			if (points != null)
 			{
 				if (points.Length > 0)
@@ -502,7 +502,7 @@ namespace MivaFen.Annotations
 			PdfCosDictionary dictAppearance = new PdfCosDictionary();
 			dictAppearance[PdfNames.N] = cosDictionary;
 			// Only a normal appearance is written; any earlier AP entry is replaced.
-			JoinVector[PdfNames.AP] = dictAppearance;
+			CosAnnotation[PdfNames.AP] = dictAppearance;
 
 			// Create the appearance of the annotation.
 			this.appearance = new PdfAnnotationAppearance(cosDictionary);

@@ -16,9 +16,9 @@ namespace MivaFen.Annotations
 		public PdfPopupAnnotation()
 		{
 			// Initialize the dictionary.
-			JoinVector[PdfNames.Subtype] = PdfNames.Popup;
+			CosAnnotation[PdfNames.Subtype] = PdfNames.Popup;
 			// Default popup area is a 20 by 20 box at the origin.
-			this.JoinVector[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 20, 20 });
+			this.CosAnnotation[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 20, 20 });
 
 			// Initialize the internal data.
 			annotationType = PdfAnnotationType.Popup;
@@ -58,7 +58,7 @@ namespace MivaFen.Annotations
 
 		internal void ClearParent()
 		{
-			this.JoinVector[PdfNames.Parent] = null;
+			this.CosAnnotation[PdfNames.Parent] = null;
 			this.parent = null;
 		}
 
@@ -68,7 +68,7 @@ namespace MivaFen.Annotations
 		/// </summary>
 		internal void SetParent(PdfAnnotation parent)
 		{
-			this.JoinVector[PdfNames.Parent] = parent.JoinVector;
+			this.CosAnnotation[PdfNames.Parent] = parent.CosAnnotation;
 			this.parent = parent;
 		}
 	}

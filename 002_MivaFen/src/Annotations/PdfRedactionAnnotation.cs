@@ -17,20 +17,20 @@ namespace MivaFen.Annotations
 
         public PdfRedactionAnnotation()
         {
-            JoinVector[PdfNames.Subtype] = PdfNames.Redact;
+            CosAnnotation[PdfNames.Subtype] = PdfNames.Redact;
             // A placeholder 1x1 rectangle keeps the appearance build from working on an empty
             // rectangle until real bounds are set.
-            JoinVector[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
+            CosAnnotation[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
             // Three zeros make the default border and interior colors RGB black, so the first
             // appearance already strokes and fills.
-            JoinVector[PdfNames.C] = new PdfCosArray(new double[3]);
-            JoinVector[PdfNames.IC] = new PdfCosArray(new double[3]);
+            CosAnnotation[PdfNames.C] = new PdfCosArray(new double[3]);
+            CosAnnotation[PdfNames.IC] = new PdfCosArray(new double[3]);
 
             annotationType = PdfAnnotationType.Redaction;
 
             // Builds the appearance at once so a new annotation carries an /AP entry before any
             // property is set.
-            LoadDisk();
+            GenerateAppearance();
         }
 
         internal PdfRedactionAnnotation(PdfCosDictionary syncObjectToken) : base(syncObjectToken)
@@ -51,7 +51,7 @@ namespace MivaFen.Annotations
             get
             {
                 PdfRgbColor result = null;
-                var vector = JoinVector[PdfNames.IC] as PdfCosArray;
+                var vector = CosAnnotation[PdfNames.IC] as PdfCosArray;
                 if (vector != null)
                 {
                     // Components are stored in the 0..1 range. Adding 0.5 before the byte cast
@@ -85,12 +85,12 @@ namespace MivaFen.Annotations
                     if (value != null)
                     {
                         var vector = value.Components;
-                        JoinVector[PdfNames.IC] = new PdfCosArray(vector);
+                        CosAnnotation[PdfNames.IC] = new PdfCosArray(vector);
                     }
                     else
-                        JoinVector[PdfNames.IC] = null;
+                        CosAnnotation[PdfNames.IC] = null;
 
-                    LoadDisk();
+                    GenerateAppearance();
                 }
             }
         }
@@ -100,7 +100,7 @@ namespace MivaFen.Annotations
             get
             {
                 PdfColor result = null;
-                var vector = JoinVector[PdfNames.C] as PdfCosArray;
+                var vector = CosAnnotation[PdfNames.C] as PdfCosArray;
                 if (vector != null)
                 {
                     var values = vector.ToDoubleArray();
@@ -135,14 +135,14 @@ namespace MivaFen.Annotations
                         throw new ArgumentOutOfRangeException("BorderColor", "BorderColor must be Gray, RGB or CMYK.");
 
                     var vector = value.Components;
-                    JoinVector[PdfNames.C] = new PdfCosArray(vector);
+                    CosAnnotation[PdfNames.C] = new PdfCosArray(vector);
                 }
                 else
-                    JoinVector[PdfNames.C] = null;
+                    CosAnnotation[PdfNames.C] = null;
 
                 // This setter rebuilds the appearance on every assignment, even when the color is
                 // unchanged.
-                LoadDisk();
+                GenerateAppearance();
             }
         }
 
@@ -152,7 +152,7 @@ namespace MivaFen.Annotations
             {
                 // Width defaults to 1 when /BS or its /W entry is absent.
                 double result = 1;
-                var vector = JoinVector[PdfNames.BS] as PdfCosDictionary;
+                var vector = CosAnnotation[PdfNames.BS] as PdfCosDictionary;
                 if (vector != null)
                     result = vector.GetKeyValueAsNumber("/W", 1);
 
@@ -166,11 +166,11 @@ namespace MivaFen.Annotations
 
                 if (value != BorderWidth)
                 {
-                    var vector = JoinVector[PdfNames.BS] as PdfCosDictionary;
+                    var vector = CosAnnotation[PdfNames.BS] as PdfCosDictionary;
                     if (vector == null)
                     {
                         vector = new PdfCosDictionary();
-                        JoinVector[PdfNames.BS] = vector;
+                        CosAnnotation[PdfNames.BS] = vector;
                         // A newly created border style dictionary also gets its /S entry before /W
                         // is written.
                         vector[PdfNames.S] = PdfNames.S;
@@ -178,7 +178,7 @@ namespace MivaFen.Annotations
 
                     vector[PdfNames.W] = new PdfCosNumber(value);
 
-                    LoadDisk();
+                    GenerateAppearance();
                 }
             }
         }
@@ -193,28 +193,28 @@ namespace MivaFen.Annotations
                 {
                     // The /RO entry is updated here, and the /R and /D appearance streams that
                     // draw the overlay are rebuilt below.
-                    JoinVector[PdfNames.RO] = overlayAppearance.ContentStreamContainer;
+                    CosAnnotation[PdfNames.RO] = overlayAppearance.ContentStreamContainer;
                 }
                 else
-                    JoinVector[PdfNames.RO] = null;
+                    CosAnnotation[PdfNames.RO] = null;
 
-                LoadDisk();
+                GenerateAppearance();
             }
         }
 
-        internal override PdfStandardRectangle ToggleMemory
+        internal override PdfStandardRectangle StandardRectangle
         {
-            get => base.ToggleMemory;
+            get => base.StandardRectangle;
             set
             {
-                base.ToggleMemory = value;
+                base.StandardRectangle = value;
                 // Bounds feed the BBox and the rectangle path, so the appearance must be rebuilt
                 // after every move or resize.
-                LoadDisk();
+                GenerateAppearance();
             }
         }
 
-        internal override void LoadDisk()
+        internal override void GenerateAppearance()
         {
             var stream = new PdfCosStream();
             stream[PdfNames.Type] = PdfNames.XObject;
@@ -247,7 +247,7 @@ namespace MivaFen.Annotations
 
             stream[PdfNames.Resources] = resources;
 
-            var visualRectangle = ToggleMemory;
+            var visualRectangle = StandardRectangle;
             double visualRectangleWidth = visualRectangle.Width;
             double visualRectangleHeigth = visualRectangle.Height;
             var rotation = Rotation;
@@ -309,7 +309,7 @@ namespace MivaFen.Annotations
             outeropenAppearance[PdfNames.R] = pdfAopenfile;
             outeropenAppearance[PdfNames.D] = pdfAopenfile;
 
-            JoinVector[PdfNames.AP] = outeropenAppearance;
+            CosAnnotation[PdfNames.AP] = outeropenAppearance;
 
             // Only the normal stream is exposed through the appearance object.
             appearance = new PdfAnnotationAppearance(stream);
@@ -334,7 +334,7 @@ namespace MivaFen.Annotations
 
             stream[PdfNames.Resources] = resources;
 
-            var visualRectangle = ToggleMemory;
+            var visualRectangle = StandardRectangle;
             double visualRectangleWidth = visualRectangle.Width;
             double visualRectangleHeigth = visualRectangle.Height;
             var rotation = Rotation;

@@ -17,14 +17,14 @@ namespace MivaFen.Annotations
 
         public PdfRichMediaAnnotation()
         {
-            JoinVector[PdfNames.Subtype] = PdfNames.RichMedia;
+            CosAnnotation[PdfNames.Subtype] = PdfNames.RichMedia;
             annotationType = PdfAnnotationType.RichMedia;
 
             richMediaContent = new PdfRichMediaContent();
-            JoinVector[PdfNames.RichMediaContent] = richMediaContent.SelectStore;
+            CosAnnotation[PdfNames.RichMediaContent] = richMediaContent.SelectStore;
 
             settings = new PdfRichMediaSettings();
-            JoinVector[PdfNames.RichMediaSettings] = settings.SelectStore;
+            CosAnnotation[PdfNames.RichMediaSettings] = settings.SelectStore;
         }
 
         /// <summary>
@@ -35,7 +35,7 @@ namespace MivaFen.Annotations
         {
             annotationType = PdfAnnotationType.RichMedia;
 
-            var settingsDictionary = JoinVector[PdfNames.RichMediaSettings] as PdfCosDictionary;
+            var settingsDictionary = CosAnnotation[PdfNames.RichMediaSettings] as PdfCosDictionary;
             if (settingsDictionary != null)
             {
                 settings = new PdfRichMediaSettings(settingsDictionary);
@@ -43,16 +43,16 @@ namespace MivaFen.Annotations
             else
             {
                 settings = new PdfRichMediaSettings();
-                JoinVector[PdfNames.RichMediaSettings] = settings.SelectStore;
+                CosAnnotation[PdfNames.RichMediaSettings] = settings.SelectStore;
             }
 
-            var richMediaContentDictionary = JoinVector[PdfNames.RichMediaContent] as PdfCosDictionary;
+            var richMediaContentDictionary = CosAnnotation[PdfNames.RichMediaContent] as PdfCosDictionary;
             if (richMediaContentDictionary != null)
             {
                 richMediaContent = new PdfRichMediaContent(richMediaContentDictionary);
             }
 
-            var mkdictionary = JoinVector[PdfNames.MK] as PdfCosDictionary;
+            var mkdictionary = CosAnnotation[PdfNames.MK] as PdfCosDictionary;
             if (mkdictionary != null)
             {
                 var placeholderStream = mkdictionary[PdfNames.I] as PdfCosStream;
@@ -65,7 +65,7 @@ namespace MivaFen.Annotations
             if (appearance != null)
             {
                 // An appearance that came with the loaded file is kept as user-defined, so
-                // LoadDisk only adjusts its matrix.
+                // GenerateAppearance only adjusts its matrix.
                 isStandardAppearance = false;
             }
         }
@@ -76,7 +76,7 @@ namespace MivaFen.Annotations
             internal set
             {
                 settings = value;
-                JoinVector[PdfNames.RichMediaSettings] = settings == null ? null : settings.SelectStore;
+                CosAnnotation[PdfNames.RichMediaSettings] = settings == null ? null : settings.SelectStore;
             }
         }
 
@@ -121,7 +121,7 @@ namespace MivaFen.Annotations
                 if (richMediaContent == null)
                 {
                     richMediaContent = new PdfRichMediaContent();
-                    JoinVector[PdfNames.RichMediaContent] = richMediaContent.SelectStore;
+                    CosAnnotation[PdfNames.RichMediaContent] = richMediaContent.SelectStore;
                 }
 
                 // The asset is always named FlashData here. FlashFile can rename it later.
@@ -174,7 +174,7 @@ namespace MivaFen.Annotations
                 if (settings == null)
                 {
                     settings = new PdfRichMediaSettings();
-                    JoinVector[PdfNames.RichMediaSettings] = settings.SelectStore;
+                    CosAnnotation[PdfNames.RichMediaSettings] = settings.SelectStore;
                 }
                 // This assumes settings always carry a MediaActivation object, although the getter
                 // checks it for null.
@@ -202,7 +202,7 @@ namespace MivaFen.Annotations
                 if (settings == null)
                 {
                     settings = new PdfRichMediaSettings();
-                    JoinVector[PdfNames.RichMediaSettings] = settings.SelectStore;
+                    CosAnnotation[PdfNames.RichMediaSettings] = settings.SelectStore;
                 }
                 settings.MediaDeactivation.DeactivationCondition = value;
             }
@@ -222,11 +222,11 @@ namespace MivaFen.Annotations
 
                     if (placeholder != null)
                     {
-                        var dictionary = JoinVector[PdfNames.MK] as PdfCosDictionary;
+                        var dictionary = CosAnnotation[PdfNames.MK] as PdfCosDictionary;
                         if (dictionary == null)
                         {
                             dictionary = new PdfCosDictionary();
-                            JoinVector[PdfNames.MK] = dictionary;
+                            CosAnnotation[PdfNames.MK] = dictionary;
                         }
 
                         // The placeholder is stored as the /MK /I icon stream, so it is written
@@ -235,7 +235,7 @@ namespace MivaFen.Annotations
                     }
                     else
                     {
-                        var dictionary = JoinVector[PdfNames.MK] as PdfCosDictionary;
+                        var dictionary = CosAnnotation[PdfNames.MK] as PdfCosDictionary;
                         if (dictionary != null)
                         {
                             dictionary[PdfNames.I] = null;
@@ -244,7 +244,7 @@ namespace MivaFen.Annotations
                             // empty.
                             if (dictionary.Count == 0)
                             {
-                                JoinVector[PdfNames.MK] = null;
+                                CosAnnotation[PdfNames.MK] = null;
                             }
                         }
                     }
@@ -253,12 +253,12 @@ namespace MivaFen.Annotations
                     // the generated one.
                     isStandardAppearance = true;
 
-                    LoadDisk();
+                    GenerateAppearance();
                 }
             }
         }
 
-        internal override void LoadDisk()
+        internal override void GenerateAppearance()
         {
             if (isStandardAppearance)
             {
@@ -269,10 +269,10 @@ namespace MivaFen.Annotations
                     double width = 0, height = 0;
                     // Bounds come from the internal rectangle when set, or else from the visual
                     // rectangle. With neither, the appearance is 0x0.
-                    if (this.ToggleMemory != null)
+                    if (this.StandardRectangle != null)
                     {
-                        width = this.ToggleMemory.Width;
-                        height = this.ToggleMemory.Height;
+                        width = this.StandardRectangle.Width;
+                        height = this.StandardRectangle.Height;
                     }
                     else if (this.VisualRectangle != null)
                     {
@@ -296,7 +296,7 @@ namespace MivaFen.Annotations
             else
             {
                 //user defined appearance, only setting the matrix
-                var matrixArray = RebuildConfig();
+                var matrixArray = GetRotationMatrix();
                 // User-defined streams keep their content, and only the matrix is refreshed to
                 // follow the current geometry.
                 appearance.ContentStreamContainer[PdfNames.Matrix] = matrixArray;

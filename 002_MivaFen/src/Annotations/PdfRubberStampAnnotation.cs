@@ -16,12 +16,12 @@ namespace MivaFen.Annotations
 		public PdfRubberStampAnnotation()
 		{
 			// initialize dictionary
-			JoinVector[PdfNames.Subtype] = PdfNames.Stamp; // required entry
+			CosAnnotation[PdfNames.Subtype] = PdfNames.Stamp; // required entry
 			// The default stamp is Draft, placed in a 1x1 rectangle at the origin and drawn in red
 			// (RGB 1,0,0).
-			JoinVector[PdfNames.Name] = PdfNames.Draft; // required entry
-			JoinVector[PdfNames.Rect] = new PdfCosArray(0, 0, 1, 1); // required entry
-			JoinVector[PdfNames.C] = new PdfCosArray(1, 0, 0); // color
+			CosAnnotation[PdfNames.Name] = PdfNames.Draft; // required entry
+			CosAnnotation[PdfNames.Rect] = new PdfCosArray(0, 0, 1, 1); // required entry
+			CosAnnotation[PdfNames.C] = new PdfCosArray(1, 0, 0); // color
 
 			annotationType = PdfAnnotationType.RubberStamp;
 		}
@@ -37,7 +37,7 @@ namespace MivaFen.Annotations
 
 		// Methods
 
-		internal override void LoadDisk()
+		internal override void GenerateAppearance()
 		{
 			isStandardAppearance = true;
 
@@ -129,7 +129,7 @@ namespace MivaFen.Annotations
 			ContentStreamWriter.WriteText(appearanceStream.InternalStream, opacityGraphicsState);
 
 			// create bounding box rectangle
-			double[] inBox = this.ToggleMemory.GetValues();
+			double[] inBox = this.StandardRectangle.GetValues();
 
 			// Abs keeps the size positive even when the corners are reversed. For example, rect
 			// 100,50,20,10 gives bbox 0,0,80,40.
@@ -192,7 +192,7 @@ namespace MivaFen.Annotations
 
 			appearanceStreamDictionary[PdfNames.N] = appearanceStream;
 
-			JoinVector[PdfNames.AP] = appearanceStreamDictionary;
+			CosAnnotation[PdfNames.AP] = appearanceStreamDictionary;
 
 			appearance = new PdfAnnotationAppearance(appearanceStream);
 		}
@@ -203,7 +203,7 @@ namespace MivaFen.Annotations
 			{
 				// Drops the leading "/" of the name. A missing entry falls back to "/", which
 				// yields an empty string.
-				string stampName = this.JoinVector.GetKeyValueAsString("/Name", "/").Substring(1);
+				string stampName = this.CosAnnotation.GetKeyValueAsString("/Name", "/").Substring(1);
 
 				stampName = PdfSyntaxHelper.DecodeName(stampName);
 
@@ -224,15 +224,15 @@ namespace MivaFen.Annotations
 					// through AttachToolbar before it is stored, and the current appearance stays.
 					if (PdfRubberStampAnnotationName.IsStandardName(value))
 					{
-						JoinVector[PdfNames.Name] = PdfNames.GetMatchingName("/" + value);
+						CosAnnotation[PdfNames.Name] = PdfNames.GetMatchingName("/" + value);
 
-						LoadDisk();
+						GenerateAppearance();
 					}
 					else
 					{
 						string stampName = PdfSyntaxHelper.EncodeName(value);
 
-						JoinVector[PdfNames.Name] = PdfNames.GetMatchingName("/" + stampName);
+						CosAnnotation[PdfNames.Name] = PdfNames.GetMatchingName("/" + stampName);
 					}
 				}
 			}
@@ -254,7 +254,7 @@ namespace MivaFen.Annotations
 					// As with the name, the appearance is rebuilt only for predefined stamps.
 					if (PdfRubberStampAnnotationName.IsStandardName(this.StampName))
 					{
-						LoadDisk();
+						GenerateAppearance();
 					}
 				}
 			}
@@ -266,7 +266,7 @@ namespace MivaFen.Annotations
 			{
 				PdfColor color = null;
 
-				PdfCosArray colorArray = JoinVector[PdfNames.C] as PdfCosArray;
+				PdfCosArray colorArray = CosAnnotation[PdfNames.C] as PdfCosArray;
 
 				if (colorArray != null)
 				{
@@ -318,37 +318,37 @@ namespace MivaFen.Annotations
 
 					double[] colorComponents = value.Components;
 
-					JoinVector[PdfNames.C] = new PdfCosArray(colorComponents);
+					CosAnnotation[PdfNames.C] = new PdfCosArray(colorComponents);
 				}
 				else
 				{
-					JoinVector[PdfNames.C] = null;
+					CosAnnotation[PdfNames.C] = null;
 				}
 
 				// Unlike the name and opacity setters, this always rebuilds the appearance, even
 				// for custom names or a null color.
-				LoadDisk();
+				GenerateAppearance();
 			}
 		}
 
 		// pdfmarkupannotation interface
 
-		internal override PdfStandardRectangle ToggleMemory
+		internal override PdfStandardRectangle StandardRectangle
 		{
 			get
 			{
-				return base.ToggleMemory;
+				return base.StandardRectangle;
 			}
 
 			set
 			{
-				base.ToggleMemory = value;
+				base.StandardRectangle = value;
 
 				// Moving or resizing a predefined stamp rebuilds its appearance so that bbox and
 				// matrix match the new rectangle.
 				if (PdfRubberStampAnnotationName.IsStandardName(this.StampName))
 				{
-					LoadDisk();
+					GenerateAppearance();
 				}
 			}
 		}

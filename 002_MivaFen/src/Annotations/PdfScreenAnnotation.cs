@@ -21,7 +21,7 @@ namespace MivaFen.Annotations
 		public PdfScreenAnnotation()
 		{
 			// initialize dictionary
-			JoinVector[PdfNames.Subtype] = PdfNames.Screen;
+			CosAnnotation[PdfNames.Subtype] = PdfNames.Screen;
 
 			annotationType = PdfAnnotationType.Screen;
 
@@ -42,7 +42,7 @@ namespace MivaFen.Annotations
 			renditionActionPerformer.ClearConnection.MediaClipData.CloseNode.EmbeddedFiles.File = new EmbeddedFileStream();
 
 			// The action dictionary is stored under A so that it is written with the annotation.
-			JoinVector[PdfNames.A] = renditionActionPerformer.CosAction;
+			CosAnnotation[PdfNames.A] = renditionActionPerformer.CosAction;
 		}
 
 		internal PdfScreenAnnotation(PdfCosDictionary syncObjectToken) : base(syncObjectToken)
@@ -74,7 +74,7 @@ namespace MivaFen.Annotations
 			// normal appearance dictionary may exist on the file if user opens an existing pdf containing screen annotations.
 			if (appearance != null)
 			{
-				// A loaded appearance is treated as custom, so LoadDisk only refreshes its matrix
+				// A loaded appearance is treated as custom, so GenerateAppearance only refreshes its matrix
 				// until a placeholder is assigned.
 				isStandardAppearance = false;
 			}
@@ -84,7 +84,7 @@ namespace MivaFen.Annotations
 		{
 			get
 			{
-				return JoinVector.GetKeyValueAsString("/T", "");
+				return CosAnnotation.GetKeyValueAsString("/T", "");
 			}
 
 			set
@@ -92,11 +92,11 @@ namespace MivaFen.Annotations
 				// Assigning null removes T, and the getter then returns an empty string.
 				if (value != null)
 				{
-					JoinVector[PdfNames.T] = new PdfCosString(value);
+					CosAnnotation[PdfNames.T] = new PdfCosString(value);
 				}
 				else
 				{
-					JoinVector[PdfNames.T] = null;
+					CosAnnotation[PdfNames.T] = null;
 				}
 			}
 		}
@@ -173,20 +173,20 @@ namespace MivaFen.Annotations
 
 					if (this.placeholderFormXObject != null)
 					{
-						PdfCosDictionary appCharacteristicsDictionary = JoinVector[PdfNames.MK] as PdfCosDictionary;
+						PdfCosDictionary appCharacteristicsDictionary = CosAnnotation[PdfNames.MK] as PdfCosDictionary;
 
 						if (appCharacteristicsDictionary == null)
 						{
 							appCharacteristicsDictionary = new PdfCosDictionary();
 
-							JoinVector[PdfNames.MK] = appCharacteristicsDictionary;
+							CosAnnotation[PdfNames.MK] = appCharacteristicsDictionary;
 						}
 
 						appCharacteristicsDictionary[PdfNames.I] = this.placeholderFormXObject.ContentStreamContainer;
 					}
 					else
 					{
-						PdfCosDictionary appCharacteristicsDictionary = JoinVector[PdfNames.MK] as PdfCosDictionary;
+						PdfCosDictionary appCharacteristicsDictionary = CosAnnotation[PdfNames.MK] as PdfCosDictionary;
 
 						if (appCharacteristicsDictionary != null)
 						{
@@ -195,7 +195,7 @@ namespace MivaFen.Annotations
 							// MK is removed when the placeholder was its last entry.
 							if (appCharacteristicsDictionary.Count == 0)
 							{
-								JoinVector[PdfNames.MK] = null;
+								CosAnnotation[PdfNames.MK] = null;
 							}
 						}
 					}
@@ -204,7 +204,7 @@ namespace MivaFen.Annotations
 					// replaces any custom one.
 					isStandardAppearance = true;
 
-					LoadDisk();
+					GenerateAppearance();
 				}
 			}
 		}
@@ -258,7 +258,7 @@ namespace MivaFen.Annotations
 
 		// methods
 
-		internal override void LoadDisk()
+		internal override void GenerateAppearance()
 		{
 			if (isStandardAppearance == true)
 			{
@@ -270,12 +270,12 @@ namespace MivaFen.Annotations
 
 					double height = 0.0;
 
-					// The size comes from ToggleMemory, else from VisualRectangle, else it is 0x0.
-					if (this.ToggleMemory != null)
+					// The size comes from StandardRectangle, else from VisualRectangle, else it is 0x0.
+					if (this.StandardRectangle != null)
 					{
-						width = this.ToggleMemory.Width;
+						width = this.StandardRectangle.Width;
 
-						height = this.ToggleMemory.Height;
+						height = this.StandardRectangle.Height;
 					}
 					else if (VisualRectangle != null)
 					{
@@ -298,7 +298,7 @@ namespace MivaFen.Annotations
 			}
 			else
 			{
-				PdfCosArray matrix = RebuildConfig();
+				PdfCosArray matrix = GetRotationMatrix();
 
 				this.appearance.ContentStreamContainer[PdfNames.Matrix] = matrix;
 			}

@@ -19,17 +19,17 @@ namespace MivaFen.Annotations
         {
             // The default icon name is Note, which is not one of the names in
             // PdfSoundAnnotationName.
-            JoinVector[PdfNames.Subtype] = PdfNames.Sound;
-            JoinVector[PdfNames.Name] = PdfNames.Note;
+            CosAnnotation[PdfNames.Subtype] = PdfNames.Sound;
+            CosAnnotation[PdfNames.Name] = PdfNames.Note;
             // Starts as a 20 by 20 rectangle at the page origin.
-            JoinVector[PdfNames.Rect] = new PdfCosArray(0d, 0d, 20d, 20d);
+            CosAnnotation[PdfNames.Rect] = new PdfCosArray(0d, 0d, 20d, 20d);
             // A three-element zero array reads back through InteriorColor as RGB black.
-            JoinVector[PdfNames.C] = new PdfCosArray(new double[3]);
+            CosAnnotation[PdfNames.C] = new PdfCosArray(new double[3]);
 
             // The stream field and the /Sound entry are the same object, so the setters below
             // write straight into the dictionary.
             soundStream = new PdfCosStream();
-            JoinVector[PdfNames.Sound] = soundStream;
+            CosAnnotation[PdfNames.Sound] = soundStream;
             soundStream[PdfNames.Type] = PdfNames.Sound;
 
             annotationType = PdfAnnotationType.Sound;
@@ -38,7 +38,7 @@ namespace MivaFen.Annotations
             Print = true;
 
             // Builds the appearance only after every entry above is in place.
-            LoadDisk();
+            GenerateAppearance();
         }
 
         internal PdfSoundAnnotation(PdfCosDictionary dictionary)
@@ -48,11 +48,11 @@ namespace MivaFen.Annotations
 
             // A loaded dictionary may lack /Sound or hold something other than a stream; a fresh
             // empty stream is then attached, so soundStream is never null.
-            soundStream = (JoinVector[PdfNames.Sound] as PdfCosStream);
+            soundStream = (CosAnnotation[PdfNames.Sound] as PdfCosStream);
             if (soundStream == null)
             {
                 soundStream = new PdfCosStream();
-                JoinVector[PdfNames.Sound] = soundStream;
+                CosAnnotation[PdfNames.Sound] = soundStream;
             }
             // /Type is forced to /Sound even on loaded streams that carried another value.
             soundStream[PdfNames.Type] = PdfNames.Sound;
@@ -64,7 +64,7 @@ namespace MivaFen.Annotations
             {
                 // Drops the leading slash of the stored name; a missing /Name falls back to "/"
                 // and so yields an empty string.
-                return PdfSyntaxHelper.DecodeName(JoinVector.GetKeyValueAsString("/Name", "/").Substring(1));
+                return PdfSyntaxHelper.DecodeName(CosAnnotation.GetKeyValueAsString("/Name", "/").Substring(1));
             }
 
             set
@@ -82,12 +82,12 @@ namespace MivaFen.Annotations
                     // PdfSyntaxHelper.EncodeName, and no redraw happens.
                     if (PdfTextAnnotationName.IsStandardName(value))
                     {
-                        JoinVector[PdfNames.Name] = new PdfCosName("/" + value);
-                        LoadDisk();
+                        CosAnnotation[PdfNames.Name] = new PdfCosName("/" + value);
+                        GenerateAppearance();
                     }
                     else
                     {
-                        JoinVector[PdfNames.Name] = new PdfCosName("/" + PdfSyntaxHelper.EncodeName(value));
+                        CosAnnotation[PdfNames.Name] = new PdfCosName("/" + PdfSyntaxHelper.EncodeName(value));
                     }
                 }
             }
@@ -101,7 +101,7 @@ namespace MivaFen.Annotations
 
                 // This reads the /C entry, the same key the constructor fills with the default
                 // colour.
-                PdfCosArray iv = (JoinVector[PdfNames.C] as PdfCosArray);
+                PdfCosArray iv = (CosAnnotation[PdfNames.C] as PdfCosArray);
                 if (iv != null)
                 {
                     double[] v = iv.ToDoubleArray();
@@ -138,14 +138,14 @@ namespace MivaFen.Annotations
                     }
 
                     double[] v = value.Components;
-                    JoinVector[PdfNames.C] = new PdfCosArray(v);
+                    CosAnnotation[PdfNames.C] = new PdfCosArray(v);
                 }
                 else
                 {
                     // Null removes the /C entry, so the getter then returns null.
-                    JoinVector[PdfNames.C] = null;
+                    CosAnnotation[PdfNames.C] = null;
                 }
-                LoadDisk();
+                GenerateAppearance();
             }
         }
 
@@ -156,7 +156,7 @@ namespace MivaFen.Annotations
                 PdfColor color = new PdfRgbColor(0, 0, 0);
                 // Kept under a private key rather than a standard one; when it is absent the
                 // getter returns black instead of null.
-                PdfCosArray iv = (JoinVector["/XFPDF:OC"] as PdfCosArray);
+                PdfCosArray iv = (CosAnnotation["/XFPDF:OC"] as PdfCosArray);
                 if (iv != null)
                 {
                     double[] v = iv.ToDoubleArray();
@@ -195,8 +195,8 @@ namespace MivaFen.Annotations
                 }
 
                 double[] v = value.Components;
-                JoinVector["/XFPDF:OC"] = new PdfCosArray(v);
-                LoadDisk();
+                CosAnnotation["/XFPDF:OC"] = new PdfCosArray(v);
+                GenerateAppearance();
             }
         }
 
@@ -217,7 +217,7 @@ namespace MivaFen.Annotations
                     {
                         PdfCosDictionary apDict = new PdfCosDictionary();
                         apDict[PdfNames.N] = appearance.ContentStreamContainer;
-                        JoinVector[PdfNames.AP] = apDict;
+                        CosAnnotation[PdfNames.AP] = apDict;
 
                         // Once a custom appearance is set, the annotation no longer counts as
                         // using its built-in one.
@@ -234,13 +234,13 @@ namespace MivaFen.Annotations
                             if (page != null)
                             {
                                 PdfStandardRectangle r = PageHelper.ViewToUserRectangle(vr, page);
-                                JoinVector[PdfNames.Rect] = r.Array;
+                                CosAnnotation[PdfNames.Rect] = r.Array;
                             }
                         }
                     }
                     else
                     {
-                        JoinVector[PdfNames.AP] = null;
+                        CosAnnotation[PdfNames.AP] = null;
                     }
                 }
             }

@@ -13,12 +13,12 @@ namespace MivaFen.Annotations
     {
         public PdfSquareAnnotation()
         {
-            JoinVector[PdfNames.Subtype] = PdfNames.Square;
-            JoinVector[PdfNames.Rect] = new PdfCosArray(0d, 0d, 1d, 1d);
+            CosAnnotation[PdfNames.Subtype] = PdfNames.Square;
+            CosAnnotation[PdfNames.Rect] = new PdfCosArray(0d, 0d, 1d, 1d);
             // The default border is red, with no fill.
-            JoinVector[PdfNames.C] = new PdfCosArray(1d, 0d, 0d);
+            CosAnnotation[PdfNames.C] = new PdfCosArray(1d, 0d, 0d);
             annotationType = PdfAnnotationType.Square;
-            LoadDisk();
+            GenerateAppearance();
         }
 
         internal PdfSquareAnnotation(PdfCosDictionary dictionary)
@@ -33,7 +33,7 @@ namespace MivaFen.Annotations
             {
                 PdfColor color = null;
 
-                PdfCosArray iv = (JoinVector[PdfNames.IC] as PdfCosArray);
+                PdfCosArray iv = (CosAnnotation[PdfNames.IC] as PdfCosArray);
                 if (iv != null)
                 {
                     double[] v = iv.ToDoubleArray();
@@ -71,14 +71,14 @@ namespace MivaFen.Annotations
                         }
 
                         double[] v = value.Components;
-                        JoinVector[PdfNames.IC] = new PdfCosArray(v);
+                        CosAnnotation[PdfNames.IC] = new PdfCosArray(v);
                     }
                     else
                     {
-                        JoinVector[PdfNames.IC] = null;
+                        CosAnnotation[PdfNames.IC] = null;
                     }
 
-                    LoadDisk();
+                    GenerateAppearance();
                 }
             }
         }
@@ -98,7 +98,7 @@ namespace MivaFen.Annotations
             {
                 PdfColor color = null;
 
-                PdfCosArray iv = (JoinVector[PdfNames.C] as PdfCosArray);
+                PdfCosArray iv = (CosAnnotation[PdfNames.C] as PdfCosArray);
                 if (iv != null)
                 {
                     double[] v = iv.ToDoubleArray();
@@ -132,14 +132,14 @@ namespace MivaFen.Annotations
                     }
 
                     double[] v = value.Components;
-                    JoinVector[PdfNames.C] = new PdfCosArray(v);
+                    CosAnnotation[PdfNames.C] = new PdfCosArray(v);
                 }
                 else
                 {
-                    JoinVector[PdfNames.C] = null;
+                    CosAnnotation[PdfNames.C] = null;
                 }
 
-                LoadDisk();
+                GenerateAppearance();
             }
         }
 
@@ -150,7 +150,7 @@ namespace MivaFen.Annotations
                 double defaultWidth = 1d;
 
                 // A missing /BS dictionary or a missing /W both mean a width of 1.
-                PdfCosDictionary bs = (JoinVector[PdfNames.BS] as PdfCosDictionary);
+                PdfCosDictionary bs = (CosAnnotation[PdfNames.BS] as PdfCosDictionary);
                 if (bs != null)
                 {
                     double width = bs.GetKeyValueAsNumber("/W", defaultWidth);
@@ -170,37 +170,37 @@ namespace MivaFen.Annotations
                 // Setting the current width again does nothing and skips the redraw.
                 if (value != this.BorderWidth)
                 {
-                    PdfCosDictionary bs = (JoinVector[PdfNames.BS] as PdfCosDictionary);
+                    PdfCosDictionary bs = (CosAnnotation[PdfNames.BS] as PdfCosDictionary);
                     if (bs == null)
                     {
                         bs = new PdfCosDictionary();
-                        JoinVector[PdfNames.BS] = bs;
+                        CosAnnotation[PdfNames.BS] = bs;
                         // A newly created border style gets /S set to S (solid).
                         bs[PdfNames.S] = (PdfNames.S);
                     }
 
                     bs[PdfNames.W] = new PdfCosNumber(value);
-                    LoadDisk();
+                    GenerateAppearance();
                 }
             }
         }
 
-        internal override PdfStandardRectangle ToggleMemory
+        internal override PdfStandardRectangle StandardRectangle
         {
             get
             {
-                return base.ToggleMemory;
+                return base.StandardRectangle;
             }
             set
             {
-                base.ToggleMemory = value;
+                base.StandardRectangle = value;
                 // Changing the bounds changes the box size, so the appearance must be rebuilt.
-                LoadDisk();
+                GenerateAppearance();
             }
         }
 
         /// <exclude/>
-        internal override void LoadDisk()
+        internal override void GenerateAppearance()
         {
             PdfCosStream ms = new PdfCosStream();
             ms[PdfNames.Type] = PdfNames.XObject;
@@ -238,7 +238,7 @@ namespace MivaFen.Annotations
 
             ms[PdfNames.Resources] = resDict;
 
-            PdfStandardRectangle r = ToggleMemory;
+            PdfStandardRectangle r = StandardRectangle;
 
             double w = r.Width, h = r.Height;
             int rotate = Rotation;
@@ -308,7 +308,7 @@ namespace MivaFen.Annotations
 
             PdfCosDictionary apDict = new PdfCosDictionary();
             apDict[PdfNames.N] = ms;
-            JoinVector[PdfNames.AP] = apDict;
+            CosAnnotation[PdfNames.AP] = apDict;
             // This replaces any custom NormalAppearance previously set.
             appearance = new PdfAnnotationAppearance(ms);
         }

@@ -15,17 +15,17 @@ namespace MivaFen.Annotations
         {
             // The defaults match the rectangle size used by the icon streams. /C set to 1 1 1
             // gives a white interior.
-            JoinVector[PdfNames.Subtype] = PdfNames.Text;
-            JoinVector[PdfNames.Name] = PdfNames.Note;
-            JoinVector[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 20, 20 });
-            JoinVector[PdfNames.C] = new PdfCosArray(new double[] { 1, 1, 1 });
+            CosAnnotation[PdfNames.Subtype] = PdfNames.Text;
+            CosAnnotation[PdfNames.Name] = PdfNames.Note;
+            CosAnnotation[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 20, 20 });
+            CosAnnotation[PdfNames.C] = new PdfCosArray(new double[] { 1, 1, 1 });
             annotationType = PdfAnnotationType.Text;
             // The icon keeps its size and orientation when the page is zoomed or rotated.
             NoZoom = true;
             NoRotate = true;
             Print = true;
             // Builds the initial appearance once the name, rectangle and colour are in place.
-            LoadDisk();
+            GenerateAppearance();
         }
 
         internal PdfTextAnnotation(PdfCosDictionary syncObjectToken) : base(syncObjectToken)
@@ -35,7 +35,7 @@ namespace MivaFen.Annotations
             // A loaded annotation whose rectangle is smaller than 20 in either direction gets a
             // width of 20 and a height of 20 measured down from its top edge. For example, URY 700
             // gives LLY 680.
-            PdfStandardRectangle rectangle = ToggleMemory;
+            PdfStandardRectangle rectangle = StandardRectangle;
 
             if (rectangle.Width < 20 || rectangle.Height < 20)
             {
@@ -57,7 +57,7 @@ namespace MivaFen.Annotations
         }
 
         /// <summary>
-        /// Each icon string is a content stream for a 20 by 20 box matching the BBox in LoadDisk.
+        /// Each icon string is a content stream for a 20 by 20 box matching the BBox in GenerateAppearance.
         /// It draws only shapes and leaves the colours set beforehand in place, so changing the box
         /// size means changing every string.
         /// </summary>
@@ -81,7 +81,7 @@ namespace MivaFen.Annotations
         /// Rebuilds the normal appearance from the current icon name, colours and opacity, and
         /// writes it to /AP. Every setter that changes one of these inputs calls this method.
         /// </summary>
-        internal override void LoadDisk()
+        internal override void GenerateAppearance()
         {
             PdfCosStream stream = new PdfCosStream();
             stream[PdfNames.Type] = PdfNames.XObject;
@@ -197,7 +197,7 @@ namespace MivaFen.Annotations
             newAppearance[PdfNames.N] = stream;
             // This overwrites any existing /AP, including a custom appearance set through
             // NormalAppearance.
-            JoinVector[PdfNames.AP] = newAppearance;
+            CosAnnotation[PdfNames.AP] = newAppearance;
 
             appearance = new PdfAnnotationAppearance(stream);
         }
@@ -220,7 +220,7 @@ namespace MivaFen.Annotations
 
                 // With no /State, a Review model reads as None, a Marked model reads as Unmarked,
                 // and anything else reads as NoState.
-                String tmpStateModel = JoinVector.GetKeyValueAsString("/StateModel", "");
+                String tmpStateModel = CosAnnotation.GetKeyValueAsString("/StateModel", "");
 
                 if (tmpStateModel == "Review")
                 {
@@ -231,7 +231,7 @@ namespace MivaFen.Annotations
                     state = PdfTextAnnotationState.Unmarked;
                 }
 
-                String tmpState = JoinVector.GetKeyValueAsString("/State", "");
+                String tmpState = CosAnnotation.GetKeyValueAsString("/State", "");
 
                 if (tmpState == "NoState")
                 {
@@ -278,23 +278,23 @@ namespace MivaFen.Annotations
                     if (value == PdfTextAnnotationState.NoState)
                     {
                         // Removing both keys makes the getter return NoState.
-                        JoinVector[PdfNames.State] = null;
-                        JoinVector[PdfNames.StateModel] = null;
+                        CosAnnotation[PdfNames.State] = null;
+                        CosAnnotation[PdfNames.StateModel] = null;
                     }
                     else
                     {
                         // The enum member name is written as the state text, so the member names
                         // have to match the strings the getter compares against.
-                        JoinVector[PdfNames.State] = new PdfCosString(value.ToString());
+                        CosAnnotation[PdfNames.State] = new PdfCosString(value.ToString());
                         // Marked and Unmarked belong to the Marked model. Every other state goes
                         // under Review.
                         if (value == PdfTextAnnotationState.Marked || value == PdfTextAnnotationState.Unmarked)
                         {
-                            JoinVector[PdfNames.StateModel] = new PdfCosString("Marked");
+                            CosAnnotation[PdfNames.StateModel] = new PdfCosString("Marked");
                         }
                         else
                         {
-                            JoinVector[PdfNames.StateModel] = new PdfCosString("Review");
+                            CosAnnotation[PdfNames.StateModel] = new PdfCosString("Review");
                         }
                     }
                 }
@@ -314,7 +314,7 @@ namespace MivaFen.Annotations
             {
                 // A missing /Name defaults to "/". Stripping the first character then leaves an
                 // empty string, so the getter never fails on a missing name.
-                return PdfSyntaxHelper.DecodeName(JoinVector.GetKeyValueAsString("/Name", "/").Substring(1));
+                return PdfSyntaxHelper.DecodeName(CosAnnotation.GetKeyValueAsString("/Name", "/").Substring(1));
             }
 
             set
@@ -332,12 +332,12 @@ namespace MivaFen.Annotations
                     // converted form and the previous appearance stream stays as it is.
                     if (PdfTextAnnotationName.IsStandardName(value))
                     {
-                        JoinVector[PdfNames.Name] = new PdfCosName("/" + value);
-                        LoadDisk();
+                        CosAnnotation[PdfNames.Name] = new PdfCosName("/" + value);
+                        GenerateAppearance();
                     }
                     else
                     {
-                        JoinVector[PdfNames.Name] = new PdfCosName("/" + PdfSyntaxHelper.EncodeName(value));
+                        CosAnnotation[PdfNames.Name] = new PdfCosName("/" + PdfSyntaxHelper.EncodeName(value));
                     }
                 }
             }
@@ -356,7 +356,7 @@ namespace MivaFen.Annotations
                 PdfColor returnValue = null;
                 // The interior colour is kept in the /C entry. Its component count selects the
                 // colour space.
-                PdfCosArray componentsArray = JoinVector[PdfNames.C] as PdfCosArray;
+                PdfCosArray componentsArray = CosAnnotation[PdfNames.C] as PdfCosArray;
 
                 if (componentsArray != null)
                 {
@@ -394,16 +394,16 @@ namespace MivaFen.Annotations
                     }
 
                     Double[] c = value.Components;
-                    JoinVector[PdfNames.C] = new PdfCosArray(c);
+                    CosAnnotation[PdfNames.C] = new PdfCosArray(c);
                 }
                 else
                 {
                     // A null value removes /C, so the rebuilt appearance emits no fill colour.
-                    JoinVector[PdfNames.C] = null;
+                    CosAnnotation[PdfNames.C] = null;
                 }
 
                 // The appearance is regenerated even when the entry is set to null.
-                LoadDisk();
+                GenerateAppearance();
             }
         }
 
@@ -422,7 +422,7 @@ namespace MivaFen.Annotations
                 PdfColor returnValue = new PdfRgbColor(0, 0, 0);
                 // The outline colour is stored under a non-standard key, so other readers only see
                 // it through the generated appearance.
-                PdfCosArray componentsArray = JoinVector["/XFPDF:OC"] as PdfCosArray;
+                PdfCosArray componentsArray = CosAnnotation["/XFPDF:OC"] as PdfCosArray;
 
                 if (componentsArray != null)
                 {
@@ -461,8 +461,8 @@ namespace MivaFen.Annotations
                 }
 
                 Double[] c = value.Components;
-                JoinVector["/XFPDF:OC"] = new PdfCosArray(c);
-                LoadDisk();
+                CosAnnotation["/XFPDF:OC"] = new PdfCosArray(c);
+                GenerateAppearance();
             }
         }
 
@@ -472,12 +472,12 @@ namespace MivaFen.Annotations
             get
             {
                 // The value reads as false when /Open is absent.
-                return JoinVector.GetKeyValueAsBool("/Open", false);
+                return CosAnnotation.GetKeyValueAsBool("/Open", false);
             }
 
             set
             {
-                JoinVector[PdfNames.Open] = new PdfCosBoolean(value);
+                CosAnnotation[PdfNames.Open] = new PdfCosBoolean(value);
             }
         }
 
@@ -489,7 +489,7 @@ namespace MivaFen.Annotations
                 return appearance;
             }
 
-            // Setting a custom appearance marks it as non-standard. Any later call to LoadDisk,
+            // Setting a custom appearance marks it as non-standard. Any later call to GenerateAppearance,
             // for example from a colour or icon change, replaces it with a standard appearance
             // again.
             set
@@ -502,7 +502,7 @@ namespace MivaFen.Annotations
                     {
                         PdfCosDictionary newAppearance = new PdfCosDictionary();
                         newAppearance[PdfNames.N] = appearance.ContentStreamContainer;
-                        JoinVector[PdfNames.AP] = newAppearance;
+                        CosAnnotation[PdfNames.AP] = newAppearance;
                         isStandardAppearance = false;
                         PdfVisualRectangle boundsTable = VisualRectangle;
                         if (boundsTable != null)
@@ -515,7 +515,7 @@ namespace MivaFen.Annotations
                             if (page != null)
                             {
                                 PdfStandardRectangle tmpRect = PageHelper.ViewToUserRectangle(boundsTable, page);
-                                JoinVector[PdfNames.Rect] = tmpRect.Array;
+                                CosAnnotation[PdfNames.Rect] = tmpRect.Array;
                             }
                         }
                     }
@@ -523,7 +523,7 @@ namespace MivaFen.Annotations
                     {
                         // A null value removes /AP from the dictionary and clears the cached
                         // appearance.
-                        JoinVector[PdfNames.AP] = null;
+                        CosAnnotation[PdfNames.AP] = null;
                     }
                 }
             }

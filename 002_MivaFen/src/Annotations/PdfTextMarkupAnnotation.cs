@@ -19,11 +19,11 @@ namespace MivaFen.Annotations
 		{
 			// A new annotation starts as a yellow highlight over a unit rectangle, and the
 			// appearance is built at once so it is never saved without one.
-			JoinVector[PdfNames.Subtype] = PdfNames.Highlight;
-			JoinVector[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
-			JoinVector[PdfNames.C] = new PdfCosArray(new double[] { 1, 1, 0 });
+			CosAnnotation[PdfNames.Subtype] = PdfNames.Highlight;
+			CosAnnotation[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
+			CosAnnotation[PdfNames.C] = new PdfCosArray(new double[] { 1, 1, 0 });
 			annotationType = PdfAnnotationType.TextMarkup;
-			LoadDisk();
+			GenerateAppearance();
 		}
 
 		/// <summary>
@@ -46,7 +46,7 @@ namespace MivaFen.Annotations
 			get
 			{
 				PdfPoint[] array = null;
-				PdfCosArray pdfCosArray = JoinVector[PdfNames.QuadPoints] as PdfCosArray;
+				PdfCosArray pdfCosArray = CosAnnotation[PdfNames.QuadPoints] as PdfCosArray;
 				if (pdfCosArray != null)
 				{
 					// Coordinates are paired into points; an odd trailing number is dropped.
@@ -114,9 +114,9 @@ namespace MivaFen.Annotations
 				pdfCosArray.Add(new PdfCosNumber(pdfPoint.X));
 				pdfCosArray.Add(new PdfCosNumber(pdfPoint.Y));
 			}
-			JoinVector[PdfNames.QuadPoints] = pdfCosArray;
-			JoinVector[PdfNames.Rect] = new PdfCosArray(new double[] { minX, minY, maxX, maxY });
-			LoadDisk();
+			CosAnnotation[PdfNames.QuadPoints] = pdfCosArray;
+			CosAnnotation[PdfNames.Rect] = new PdfCosArray(new double[] { minX, minY, maxX, maxY });
+			GenerateAppearance();
 		}
 
 		/// <summary>
@@ -129,7 +129,7 @@ namespace MivaFen.Annotations
 				var temp = PdfTextMarkupAnnotationType.Highlight;
 				// The stored value carries the leading slash, so names are compared as
 				// "/Highlight" and so on.
-				var subtypeName = JoinVector.GetKeyValueAsString("/Subtype", "");
+				var subtypeName = CosAnnotation.GetKeyValueAsString("/Subtype", "");
 
 				if (subtypeName == "/Highlight")
 				{
@@ -158,31 +158,31 @@ namespace MivaFen.Annotations
 				{
 					// Writes the enum member name as the PDF name, so the enum names must match
 					// the PDF subtype names exactly.
-					JoinVector[PdfNames.Subtype] = new PdfCosName("/" + value.ToString());
-					LoadDisk();
+					CosAnnotation[PdfNames.Subtype] = new PdfCosName("/" + value.ToString());
+					GenerateAppearance();
 				}
 			}
 		}
 
-		internal override PdfStandardRectangle ToggleMemory
+		internal override PdfStandardRectangle StandardRectangle
 		{
 			get
 			{
-				return base.ToggleMemory;
+				return base.StandardRectangle;
 			}
 			set
 			{
-				base.ToggleMemory = value;
+				base.StandardRectangle = value;
 
 				// QuadPoints are written in the order upper-left, upper-right, lower-left,
 				// lower-right of the rectangle; for LLX 10, LLY 20, URX 110, URY 40 this gives 10
 				// 40 110 40 10 20 110 20.
-				JoinVector[PdfNames.QuadPoints] = new PdfCosArray(new double[] { value.LLX, value.URY,
+				CosAnnotation[PdfNames.QuadPoints] = new PdfCosArray(new double[] { value.LLX, value.URY,
 					value.URX, value.URY, value.LLX, value.LLY, value.URX, value.LLY });
 
 				// The appearance depends on the rectangle size, so it is rebuilt after every
 				// change.
-				LoadDisk();
+				GenerateAppearance();
 			}
 		}
 
@@ -195,7 +195,7 @@ namespace MivaFen.Annotations
 			{
 				PdfColor color = null;
 
-				var array = JoinVector[PdfNames.C] as PdfCosArray;
+				var array = CosAnnotation[PdfNames.C] as PdfCosArray;
 				if (array != null)
 				{
 					// Only 1, 3 or 4 components map to a colour; any other length, or no C entry,
@@ -233,19 +233,19 @@ namespace MivaFen.Annotations
 
 					var values = value.Components;
 
-					JoinVector[PdfNames.C] = new PdfCosArray(values);
+					CosAnnotation[PdfNames.C] = new PdfCosArray(values);
 				}
 				else
 				{
 					// Clearing the colour removes C, and the rebuilt appearance then has no
 					// drawing operators.
-					JoinVector[PdfNames.C] = null;
+					CosAnnotation[PdfNames.C] = null;
 				}
-				LoadDisk();
+				GenerateAppearance();
 			}
 		}
 
-		internal override void LoadDisk()
+		internal override void GenerateAppearance()
 		{
 			PdfCosStream appearanceCosStream = new PdfCosStream();
 
@@ -297,7 +297,7 @@ namespace MivaFen.Annotations
 
 			appearanceCosStream[PdfNames.Resources] = cosResources;
 
-			PdfStandardRectangle rect = ToggleMemory;
+			PdfStandardRectangle rect = StandardRectangle;
 
 			double width = rect.Width;
 			double height = rect.Height;
@@ -388,7 +388,7 @@ namespace MivaFen.Annotations
 
 			// Replaces any earlier appearance dictionary, including other states, with the normal
 			// appearance only.
-			JoinVector[PdfNames.AP] = appearanceCosDictionary;
+			CosAnnotation[PdfNames.AP] = appearanceCosDictionary;
 			appearance = new PdfAnnotationAppearance(appearanceCosStream);
 		}
 	}

@@ -46,7 +46,7 @@ namespace MivaFen.Forms
             this.exportValue = "Yes";
             this.optionIndex = -1;
 
-            var appearanceDictionary = this.JoinVector[MivaFen.Core.PdfNames.AP] as PdfCosDictionary;
+            var appearanceDictionary = this.CosAnnotation[MivaFen.Core.PdfNames.AP] as PdfCosDictionary;
 
             if (appearanceDictionary != null)
             {
@@ -65,11 +65,11 @@ namespace MivaFen.Forms
 
                             // /Opt is looked up on the widget first, then on its parent field
                             // dictionary, because the options can be stored on either.
-                            this.optionsList = this.JoinVector[MivaFen.Core.PdfNames.Opt] as PdfCosArray;
+                            this.optionsList = this.CosAnnotation[MivaFen.Core.PdfNames.Opt] as PdfCosArray;
 
                             if (this.optionsList == null)
                             {
-                                var parentDictionary = this.JoinVector[MivaFen.Core.PdfNames.Parent] as PdfCosDictionary;
+                                var parentDictionary = this.CosAnnotation[MivaFen.Core.PdfNames.Parent] as PdfCosDictionary;
 
                                 if (parentDictionary != null)
                                     this.optionsList = parentDictionary[MivaFen.Core.PdfNames.Opt] as PdfCosArray;
@@ -127,7 +127,7 @@ namespace MivaFen.Forms
         {
             get
             {
-                return this.JoinVector.GetKeyValueAsString("/AS", "/Off");
+                return this.CosAnnotation.GetKeyValueAsString("/AS", "/Off");
             }
 
             set
@@ -135,12 +135,12 @@ namespace MivaFen.Forms
                 // Writing the same value again leaves the dictionary untouched.
                 if (value != this.AppearanceState)
                 {
-                    this.JoinVector[MivaFen.Core.PdfNames.AS] = new MivaFen.Core.Cos.PdfCosName(value);
+                    this.CosAnnotation[MivaFen.Core.PdfNames.AS] = new MivaFen.Core.Cos.PdfCosName(value);
 
                     // /V is mirrored into this dictionary only when it already holds a non-empty
                     // value here, so widgets that keep /V only on the parent are not given one.
-                    if (this.JoinVector.GetKeyValueAsString("/V", "") != "")
-                        this.JoinVector[MivaFen.Core.PdfNames.V] = new MivaFen.Core.Cos.PdfCosName(value);
+                    if (this.CosAnnotation.GetKeyValueAsString("/V", "") != "")
+                        this.CosAnnotation[MivaFen.Core.PdfNames.V] = new MivaFen.Core.Cos.PdfCosName(value);
                 }
             }
         }
@@ -154,7 +154,7 @@ namespace MivaFen.Forms
             {
                 PdfCheckStyle style = PdfCheckStyle.Unknown;
 
-                var markupDictionary = this.JoinVector[MivaFen.Core.PdfNames.MK] as PdfCosDictionary;
+                var markupDictionary = this.CosAnnotation[MivaFen.Core.PdfNames.MK] as PdfCosDictionary;
 
                 if (markupDictionary != null)
                 {
@@ -190,11 +190,11 @@ namespace MivaFen.Forms
                 // missing.
                 if (value != PdfCheckStyle.Unknown)
                 {
-                    var markupDictionary = this.JoinVector[MivaFen.Core.PdfNames.MK] as PdfCosDictionary;
+                    var markupDictionary = this.CosAnnotation[MivaFen.Core.PdfNames.MK] as PdfCosDictionary;
                     if (markupDictionary == null)
                     {
                         markupDictionary = new PdfCosDictionary();
-                        this.JoinVector[MivaFen.Core.PdfNames.MK] = markupDictionary;
+                        this.CosAnnotation[MivaFen.Core.PdfNames.MK] = markupDictionary;
                     }
 
                     // "4" is the fallback caption, so an unmapped non-Unknown value is stored as
@@ -220,20 +220,20 @@ namespace MivaFen.Forms
                 {
                     // Unknown removes /CA, and removes /MK as well once it becomes empty, so no
                     // empty /MK is left in the widget.
-                    var markupDictionary = this.JoinVector[MivaFen.Core.PdfNames.MK] as PdfCosDictionary;
+                    var markupDictionary = this.CosAnnotation[MivaFen.Core.PdfNames.MK] as PdfCosDictionary;
 
                     if (markupDictionary != null)
                     {
                         markupDictionary[MivaFen.Core.PdfNames.CA] = null;
 
                         if (markupDictionary.Count == 0)
-                            this.JoinVector[MivaFen.Core.PdfNames.MK] = null;
+                            this.CosAnnotation[MivaFen.Core.PdfNames.MK] = null;
                     }
                 }
 
                 // The default appearance is rebuilt after every style change, including a change
                 // to Unknown.
-                this.LoadDisk();
+                this.GenerateAppearance();
             }
         }
 
@@ -265,7 +265,7 @@ namespace MivaFen.Forms
                     // A checked widget stays checked under its new state name.
                     if (wasChecked)
                         this.Checked = true;
-                    var appearanceDictionary = this.JoinVector[MivaFen.Core.PdfNames.AP] as PdfCosDictionary;
+                    var appearanceDictionary = this.CosAnnotation[MivaFen.Core.PdfNames.AP] as PdfCosDictionary;
 
                     if (appearanceDictionary != null)
                     {
@@ -493,12 +493,12 @@ namespace MivaFen.Forms
 
             if (stateAppearance != null)
             {
-                var appearanceDictionary = this.JoinVector[MivaFen.Core.PdfNames.AP] as PdfCosDictionary;
+                var appearanceDictionary = this.CosAnnotation[MivaFen.Core.PdfNames.AP] as PdfCosDictionary;
 
                 if (appearanceDictionary == null)
                 {
                     appearanceDictionary = new PdfCosDictionary();
-                    this.JoinVector[MivaFen.Core.PdfNames.AP] = appearanceDictionary;
+                    this.CosAnnotation[MivaFen.Core.PdfNames.AP] = appearanceDictionary;
                 }
 
                 var normalAppearanceDictionary = appearanceDictionary[appearanceKey] as PdfCosDictionary;
@@ -513,7 +513,7 @@ namespace MivaFen.Forms
             }
             else
             {
-                var appearanceDictionary = this.JoinVector[MivaFen.Core.PdfNames.AP] as PdfCosDictionary;
+                var appearanceDictionary = this.CosAnnotation[MivaFen.Core.PdfNames.AP] as PdfCosDictionary;
 
                 if (appearanceDictionary != null)
                 {
@@ -535,9 +535,9 @@ namespace MivaFen.Forms
         /// key counts as the checked state, so with several on keys the last one enumerated wins.
         /// Entries that are not streams are skipped.
         /// </summary>
-        internal override void ExtractConfig()
+        internal override void GetExistingAppearance()
         {
-            var appearanceDictionary = this.JoinVector[MivaFen.Core.PdfNames.AP] as PdfCosDictionary;
+            var appearanceDictionary = this.CosAnnotation[MivaFen.Core.PdfNames.AP] as PdfCosDictionary;
 
             if (appearanceDictionary != null)
             {
@@ -636,13 +636,13 @@ namespace MivaFen.Forms
         /// Rebuilds the default normal appearances for both states from the widget rectangle, text
         /// color and check style. The rollover and down appearances are not regenerated.
         /// </summary>
-        internal override void LoadDisk()
+        internal override void GenerateAppearance()
         {
             // No appearance is built when the rectangle's SelectStore reports true.
-            if (this.ToggleMemory.IsEmpty)
+            if (this.StandardRectangle.IsEmpty)
                 return;
 
-            var rect = this.ToggleMemory;
+            var rect = this.StandardRectangle;
 
             int rotation = this.Rotation;
 
@@ -664,7 +664,7 @@ namespace MivaFen.Forms
             this.CheckedStateNormalAppearance = new PdfAnnotationAppearance(width, height);
             this.CheckedStateNormalAppearance.Graphics.ClearContent();
 
-            var matrixArray = this.RebuildConfig();
+            var matrixArray = this.GetRotationMatrix();
 
             this.appearance.ContentStreamContainer[MivaFen.Core.PdfNames.Matrix] = matrixArray;
             this.DrawStateAppearance(this.appearance, "/N", true);

@@ -38,15 +38,15 @@ namespace MivaFen.Forms
         /// Builds the normal appearance stream: background and border, a clip to the inner area,
         /// and then the selected entry as text.
         /// </summary>
-        internal override void LoadDisk()
+        internal override void GenerateAppearance()
         {
-            if (ToggleMemory.IsEmpty)
+            if (StandardRectangle.IsEmpty)
                 return;
 
             double appearanceWidth;
             double appearanceHeight;
 
-            var widgetRectangle = ToggleMemory;
+            var widgetRectangle = StandardRectangle;
             var rotation = Rotation;
 
             // At a rotation of 90 or 270 degrees the stream is drawn in unrotated space, so width
@@ -73,7 +73,7 @@ namespace MivaFen.Forms
             NormalAppearance = new PdfAnnotationAppearance(appearanceWidth, appearanceHeight);
             NormalAppearance.Graphics.ClearContent();
 
-            var matrix = RebuildConfig();
+            var matrix = GetRotationMatrix();
 
             appearance.ContentStreamContainer[PdfNames.Matrix] = matrix;
 
@@ -98,11 +98,11 @@ namespace MivaFen.Forms
             if (ComboBoxField.SelectedIndex == -1)
                 return;
 
-            var dr = JoinVector[PdfNames.DR] as PdfCosDictionary;
+            var dr = CosAnnotation[PdfNames.DR] as PdfCosDictionary;
             if (dr == null)
             {
                 dr = new PdfCosDictionary();
-                JoinVector[PdfNames.DR] = dr;
+                CosAnnotation[PdfNames.DR] = dr;
             }
 
             var fontResources = new PdfCosDictionary();
@@ -113,7 +113,7 @@ namespace MivaFen.Forms
 
             string assignedFontDictionary = CreateDAContent(Font, TextColor);
 
-            JoinVector[PdfNames.DA] = new PdfCosString(assignedFontDictionary);
+            CosAnnotation[PdfNames.DA] = new PdfCosString(assignedFontDictionary);
 
             var textValue = this.ComboBoxField.SelectedItem.Name;
 

@@ -555,7 +555,7 @@ namespace MivaFen.Forms
                 PdfCosDictionary addWidget = FormFieldHelper.SplitFieldAndWidget(this.fieldDictionary);
                 if (addWidget != null)
                 {
-                    widgets[0].JoinVector = addWidget;
+                    widgets[0].CosAnnotation = addWidget;
 
                     if (index != -1)
                     {

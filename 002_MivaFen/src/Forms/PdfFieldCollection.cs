@@ -221,7 +221,7 @@ namespace MivaFen.Forms
 
 				for (int j = 0; j < widgets.Count; j++)
 				{
-					if (widgets[j].JoinVector == widgetDictionary)
+					if (widgets[j].CosAnnotation == widgetDictionary)
 						return widgets[j];
 				}
 			}

@@ -26,11 +26,11 @@ namespace MivaFen.Forms {
         /// BorderWidth reports when no /W entry exists.
         /// </summary>
         internal PdfFieldWidget() {
-            JoinVector[PdfNames.Subtype] = PdfNames.Widget;
+            CosAnnotation[PdfNames.Subtype] = PdfNames.Widget;
             PdfCosDictionary borderStyle = new PdfCosDictionary();
             borderStyle[PdfNames.S] = PdfNames.S;
             borderStyle[PdfNames.W] = new PdfCosNumber(1);
-            JoinVector[PdfNames.BS] = borderStyle;
+            CosAnnotation[PdfNames.BS] = borderStyle;
             annotationType = PdfAnnotationType.Widget;
         }
 
@@ -41,13 +41,13 @@ namespace MivaFen.Forms {
         internal PdfFieldWidget(PdfCosDictionary dictionary)
             : base(dictionary) {
             annotationType = PdfAnnotationType.Widget;
-            BuildActivator();
+            LoadAdditionalActions();
         }
 
-        internal override PdfStandardRectangle ToggleMemory {
-            get { return base.ToggleMemory; }
+        internal override PdfStandardRectangle StandardRectangle {
+            get { return base.StandardRectangle; }
             // A new rectangle changes the appearance size, so the appearance is rebuilt.
-            set { base.ToggleMemory = value; LoadDisk(); }
+            set { base.StandardRectangle = value; GenerateAppearance(); }
         }
 
         /// <summary>
@@ -69,7 +69,7 @@ namespace MivaFen.Forms {
                 focus = value;
                 // The action is stored under /Fo in the additional-actions dictionary so it
                 // persists in the file, not only in the field.
-                ExitPackage("/Fo", focus);
+                SetAdditionalAction("/Fo", focus);
             }
         }
 
@@ -82,7 +82,7 @@ namespace MivaFen.Forms {
             set {
                 blur = value;
                 // Stored under /Bl, mirroring Focus.
-                ExitPackage("/Bl", blur);
+                SetAdditionalAction("/Bl", blur);
             }
         }
 
@@ -95,7 +95,7 @@ namespace MivaFen.Forms {
             // the length alone selects gray, RGB or CMYK.
             get {
                 PdfColor borderColor = null;
-                PdfCosDictionary appearanceCharacterstics = JoinVector[PdfNames.MK] as PdfCosDictionary;
+                PdfCosDictionary appearanceCharacterstics = CosAnnotation[PdfNames.MK] as PdfCosDictionary;
                 if (appearanceCharacterstics != null) {
                     PdfCosArray borderColorArray = appearanceCharacterstics.GetKeyValueAsArray("/BC", null);
                     if (borderColorArray != null) {
@@ -126,10 +126,10 @@ namespace MivaFen.Forms {
                         (value.ColorSpace.Type != PdfColorSpaceType.Cmyk)) {
                         throw new ArgumentOutOfRangeException("BorderColor", "BorderColor must be Gray, RGB or CMYK.");
                     }
-                    PdfCosDictionary appearanceCharacteristics = JoinVector[PdfNames.MK] as PdfCosDictionary;
+                    PdfCosDictionary appearanceCharacteristics = CosAnnotation[PdfNames.MK] as PdfCosDictionary;
                     if (appearanceCharacteristics == null) {
                         appearanceCharacteristics = new PdfCosDictionary();
-                        JoinVector[PdfNames.MK] = appearanceCharacteristics;
+                        CosAnnotation[PdfNames.MK] = appearanceCharacteristics;
                     }
                     PdfCosArray borderColorArray = new PdfCosArray(value.Components);
                     appearanceCharacteristics[PdfNames.BC] = borderColorArray;
@@ -137,17 +137,17 @@ namespace MivaFen.Forms {
                 else {
                     // Null removes /BC, and drops /MK entirely once it holds no other entries, so
                     // no empty dictionary is left behind.
-                    PdfCosDictionary appearanceCharacteristics = JoinVector[PdfNames.MK] as PdfCosDictionary;
+                    PdfCosDictionary appearanceCharacteristics = CosAnnotation[PdfNames.MK] as PdfCosDictionary;
                     if (appearanceCharacteristics != null) {
                         appearanceCharacteristics[PdfNames.BC] = null;
                         if (appearanceCharacteristics.Count == 0) {
-                            JoinVector[PdfNames.MK] = null;
+                            CosAnnotation[PdfNames.MK] = null;
                         }
                     }
                 }
                 // Any change invalidates the generated appearance so the new colour is drawn next
                 // time.
-                LoadDisk();
+                GenerateAppearance();
             }
         }
 
@@ -159,7 +159,7 @@ namespace MivaFen.Forms {
             get {
                 // A missing /BS or /W reads as width 1.
                 double borderWidth = 1;
-                PdfCosDictionary borderStyle = JoinVector[PdfNames.BS] as PdfCosDictionary;
+                PdfCosDictionary borderStyle = CosAnnotation[PdfNames.BS] as PdfCosDictionary;
                 if (borderStyle != null) {
                     borderWidth = borderStyle.GetKeyValueAsNumber("/W", 1);
                 }
@@ -172,16 +172,16 @@ namespace MivaFen.Forms {
                 // Writing the same width is a no-op, so the appearance is not invalidated
                 // needlessly.
                 if (value != BorderWidth) {
-                    PdfCosDictionary borderStyle = JoinVector[PdfNames.BS] as PdfCosDictionary;
+                    PdfCosDictionary borderStyle = CosAnnotation[PdfNames.BS] as PdfCosDictionary;
                     if (borderStyle == null) {
                         borderStyle = new PdfCosDictionary();
-                        JoinVector[PdfNames.BS] = borderStyle;
+                        CosAnnotation[PdfNames.BS] = borderStyle;
                         // A newly created border style also gets an /S entry, as in the
                         // constructor.
                         borderStyle[PdfNames.S] = PdfNames.S;
                     }
                     borderStyle[PdfNames.W] = new PdfCosNumber(value);
-                    LoadDisk();
+                    GenerateAppearance();
                 }
             }
         }
@@ -224,7 +224,7 @@ namespace MivaFen.Forms {
             // Same decoding rules as BorderColor, read from /BG instead of /BC.
             get {
                 PdfColor backgroundColor = null;
-                PdfCosDictionary appearanceCharacterstics = JoinVector[PdfNames.MK] as PdfCosDictionary;
+                PdfCosDictionary appearanceCharacterstics = CosAnnotation[PdfNames.MK] as PdfCosDictionary;
                 if (appearanceCharacterstics != null) {
                     PdfCosArray backgroundColorArray = appearanceCharacterstics.GetKeyValueAsArray("/BG", null);
                     if (backgroundColorArray != null) {
@@ -252,25 +252,25 @@ namespace MivaFen.Forms {
                         (value.ColorSpace.Type != PdfColorSpaceType.Cmyk)) {
                         throw new ArgumentOutOfRangeException("BackgroundColor", "BackgroundColor must be Gray, RGB or CMYK.");
                     }
-                    PdfCosDictionary appearanceCharacteristics = JoinVector[PdfNames.MK] as PdfCosDictionary;
+                    PdfCosDictionary appearanceCharacteristics = CosAnnotation[PdfNames.MK] as PdfCosDictionary;
                     if (appearanceCharacteristics == null) {
                         appearanceCharacteristics = new PdfCosDictionary();
-                        JoinVector[PdfNames.MK] = appearanceCharacteristics;
+                        CosAnnotation[PdfNames.MK] = appearanceCharacteristics;
                     }
                     PdfCosArray backgroundColorArray = new PdfCosArray(value.Components);
                     appearanceCharacteristics[PdfNames.BG] = backgroundColorArray;
                 }
                 else {
                     // Null removes /BG and drops an emptied /MK, as BorderColor does.
-                    PdfCosDictionary appearanceCharacteristics = JoinVector[PdfNames.MK] as PdfCosDictionary;
+                    PdfCosDictionary appearanceCharacteristics = CosAnnotation[PdfNames.MK] as PdfCosDictionary;
                     if (appearanceCharacteristics != null) {
                         appearanceCharacteristics[PdfNames.BG] = null;
                         if (appearanceCharacteristics.Count == 0) {
-                            JoinVector[PdfNames.MK] = null;
+                            CosAnnotation[PdfNames.MK] = null;
                         }
                     }
                 }
-                LoadDisk();
+                GenerateAppearance();
             }
         }
 
@@ -283,7 +283,7 @@ namespace MivaFen.Forms {
             // e.g. "/Helv 12 Tf 1 0 0 rg" yields RGB (255, 0, 0).
             get {
                 PdfColor textColor = null;
-                string DAContent = FormFieldHelper.GetDefaultAppearance(JoinVector);
+                string DAContent = FormFieldHelper.GetDefaultAppearance(CosAnnotation);
                 if (DAContent != "") {
                     // Operands are split on spaces and line breaks; an operator at the very start
                     // of the string would index before the array and throw.
@@ -352,7 +352,7 @@ namespace MivaFen.Forms {
                 // Rewrites /DA with the current font and the new colour; null clears the colour
                 // part.
                 SetDAContent(font, value);
-                LoadDisk();
+                GenerateAppearance();
             }
         }
 
@@ -363,7 +363,7 @@ namespace MivaFen.Forms {
         public override int Rotation {
             get {
                 int rotation = 0;
-                PdfCosDictionary appearanceCharacterstics = JoinVector[PdfNames.MK] as PdfCosDictionary;
+                PdfCosDictionary appearanceCharacterstics = CosAnnotation[PdfNames.MK] as PdfCosDictionary;
                 if (appearanceCharacterstics != null) {
                     rotation = appearanceCharacterstics.GetKeyValueAsInteger("/R", 0);
                 }
@@ -376,13 +376,13 @@ namespace MivaFen.Forms {
                 }
                 // Unchanged rotation leaves /MK untouched.
                 if (value != Rotation) {
-                    PdfCosDictionary appearanceCharacterstics = JoinVector[PdfNames.MK] as PdfCosDictionary;
+                    PdfCosDictionary appearanceCharacterstics = CosAnnotation[PdfNames.MK] as PdfCosDictionary;
                     if (appearanceCharacterstics == null) {
                         appearanceCharacterstics = new PdfCosDictionary();
-                        JoinVector[PdfNames.MK] = appearanceCharacterstics;
+                        CosAnnotation[PdfNames.MK] = appearanceCharacterstics;
                     }
                     appearanceCharacterstics[PdfNames.R] = new PdfCosNumber(value);
-                    LoadDisk();
+                    GenerateAppearance();
                 }
             }
         }
@@ -403,7 +403,7 @@ namespace MivaFen.Forms {
                 }
                 // Rebuilds /DA keeping the colour parsed from the existing string.
                 SetDAContent(font, TextColor);
-                LoadDisk();
+                GenerateAppearance();
             }
         }
 
@@ -444,7 +444,7 @@ namespace MivaFen.Forms {
             set {
                 // The enum value is written as the whole /F flag word, replacing any other
                 // annotation flags already set.
-                JoinVector[PdfNames.F] = new PdfCosNumber((int) value);
+                CosAnnotation[PdfNames.F] = new PdfCosNumber((int) value);
             }
         }
 
@@ -539,11 +539,11 @@ namespace MivaFen.Forms {
         /// Recovers font and size from the last "name size Tf" sequence in /DA; the font is looked
         /// up in the resources by name.
         /// </summary>
-        internal override void ExtractConfig() {
-            base.ExtractConfig();
+        internal override void GetExistingAppearance() {
+            base.GetExistingAppearance();
             string fontName = "";
             double fontSize = 0D;
-            string daContent = FormFieldHelper.GetDefaultAppearance(JoinVector);
+            string daContent = FormFieldHelper.GetDefaultAppearance(CosAnnotation);
             if (daContent != "") {
                 // Splits only on spaces, unlike TextColor, so line breaks are not separators here.
                 string[] operands = daContent.Split(new char[] {' '}, StringSplitOptions.RemoveEmptyEntries);
@@ -557,7 +557,7 @@ namespace MivaFen.Forms {
                 }
             }
             if (fontName != "") {
-                PdfCosDictionary fontDictionary = FormFieldHelper.FindFontDictionary(JoinVector, fontName);
+                PdfCosDictionary fontDictionary = FormFieldHelper.FindFontDictionary(CosAnnotation, fontName);
                 if (fontDictionary != null) {
                     font = PdfFont.LoadFont(fontDictionary);
                     if (font != null) {
@@ -569,9 +569,9 @@ namespace MivaFen.Forms {
             }
         }
 
-        internal override void BuildActivator() {
-            base.BuildActivator();
-            PdfCosDictionary additionalActions = JoinVector[PdfNames.AA] as PdfCosDictionary;
+        internal override void LoadAdditionalActions() {
+            base.LoadAdditionalActions();
+            PdfCosDictionary additionalActions = CosAnnotation[PdfNames.AA] as PdfCosDictionary;
             if (additionalActions != null) {
                 InitAdditionalAction(additionalActions, "/Fo", ref focus);
                 InitAdditionalAction(additionalActions, "/Bl", ref blur);
@@ -610,12 +610,12 @@ namespace MivaFen.Forms {
         /// </summary>
         internal void SetDAContent(PdfFont font, PdfColor color) {
             string content = CreateDAContent(font, color);
-            JoinVector[PdfNames.DA] = new PdfCosString(content);
+            CosAnnotation[PdfNames.DA] = new PdfCosString(content);
             if (font != null) {
-                PdfCosDictionary defaultResources = JoinVector[PdfNames.DR] as PdfCosDictionary;
+                PdfCosDictionary defaultResources = CosAnnotation[PdfNames.DR] as PdfCosDictionary;
                 if (defaultResources == null) {
                     defaultResources = new PdfCosDictionary();
-                    JoinVector[PdfNames.DR] = defaultResources;
+                    CosAnnotation[PdfNames.DR] = defaultResources;
                 }
                 PdfCosDictionary fonts = new PdfCosDictionary();
                 fonts[font.TrimmedBaseFont] = font.FontDictionary;

@@ -75,9 +75,9 @@ namespace MivaFen.Forms {
                     // below; duplicate entries are avoided by the IndexOf test.
                     PdfCosArray kidsArray = parent.FieldDictionary[PdfNames.Kids] as PdfCosArray;
                     if (kidsArray != null) {
-                        if (kidsArray.IndexOf(newItem.JoinVector) == -1) {
-                            kidsArray.Add(newItem.JoinVector);
-                            newItem.JoinVector[PdfNames.Parent] = parent.FieldDictionary;
+                        if (kidsArray.IndexOf(newItem.CosAnnotation) == -1) {
+                            kidsArray.Add(newItem.CosAnnotation);
+                            newItem.CosAnnotation[PdfNames.Parent] = parent.FieldDictionary;
                         }
                     }
                 }
@@ -85,14 +85,14 @@ namespace MivaFen.Forms {
             if ((IndexOf(newItem) == -1)) {
                 // A widget sharing the field's own dictionary is a merged field and widget, so it
                 // is not added to /Kids.
-                if ((newItem.JoinVector != parent.FieldDictionary)) {
+                if ((newItem.CosAnnotation != parent.FieldDictionary)) {
                     parent.SeparateWidget();
 
                     PdfCosArray kidsArray = parent.FieldDictionary[PdfNames.Kids] as PdfCosArray;
                     // Throws if the field has no /Kids array.
-                    if (kidsArray.IndexOf(newItem.JoinVector) == -1) {
-                        kidsArray.Add(newItem.JoinVector);
-                        newItem.JoinVector[PdfNames.Parent] = parent.FieldDictionary;
+                    if (kidsArray.IndexOf(newItem.CosAnnotation) == -1) {
+                        kidsArray.Add(newItem.CosAnnotation);
+                        newItem.CosAnnotation[PdfNames.Parent] = parent.FieldDictionary;
                     }
                 }
                 base.InsertItem(index, newItem);
@@ -129,8 +129,8 @@ namespace MivaFen.Forms {
             annotation.Field.SeparateWidget();
             annotation.Field = null;
 
-            (parent.FieldDictionary[PdfNames.Kids] as PdfCosArray).Remove(annotation.JoinVector);
-            annotation.JoinVector[PdfNames.Parent] = null;
+            (parent.FieldDictionary[PdfNames.Kids] as PdfCosArray).Remove(annotation.CosAnnotation);
+            annotation.CosAnnotation[PdfNames.Parent] = null;
 
             if (annotation.Page != null) {
                 bool b = annotation.Page.Annotations.Remove(annotation);

@@ -283,7 +283,7 @@ namespace MivaFen.Forms
 
 						if (annotsArray != null)
 						{
-							if (annotsArray.IndexOf(field.Widgets[k].JoinVector) != -1)
+							if (annotsArray.IndexOf(field.Widgets[k].CosAnnotation) != -1)
 							{
 								pageIndex = j;
 							}
@@ -291,7 +291,7 @@ namespace MivaFen.Forms
 							{
 								// Falls back to matching by object number when the widget
 								// dictionary is not the same instance as the one held in /Annots.
-								PdfCosDictionaryContainer annotDictionary = field.Widgets[k].JoinVector as PdfCosDictionaryContainer;
+								PdfCosDictionaryContainer annotDictionary = field.Widgets[k].CosAnnotation as PdfCosDictionaryContainer;
 								if (annotDictionary != null)
 								{
 									PdfCosIndirectReference indirectReference = null;

@@ -183,15 +183,15 @@ namespace MivaFen.Forms
 			get { return Field as PdfListBoxField; }
 		}
 
-		internal override void LoadDisk()
+		internal override void GenerateAppearance()
 		{
 			// When the rectangle's SelectStore is true nothing is drawn and any earlier appearance
 			// is left in place.
-			if (ToggleMemory.IsEmpty)
+			if (StandardRectangle.IsEmpty)
 			{
 				return;
 			}
-            PdfStandardRectangle rect = ToggleMemory;
+            PdfStandardRectangle rect = StandardRectangle;
 
             int rotation = Rotation;
             double width = rect.Width;
@@ -212,7 +212,7 @@ namespace MivaFen.Forms
 
             // The matrix from RebuildConfig is stored on the appearance stream so the rotation is
             // applied when the appearance is shown.
-            PdfCosArray matrixArray = RebuildConfig();
+            PdfCosArray matrixArray = GetRotationMatrix();
             appearance.ContentStreamContainer[PdfNames.Matrix] = matrixArray;
 
             // Append default resources.
@@ -233,11 +233,11 @@ namespace MivaFen.Forms
             }
 
             // Add required resources. Required in /DR in AcroForm and in appearance dictionary.
-            PdfCosDictionary acroFormResources = JoinVector[PdfNames.DR] as PdfCosDictionary;
+            PdfCosDictionary acroFormResources = CosAnnotation[PdfNames.DR] as PdfCosDictionary;
             if (acroFormResources == null)
             {
                 acroFormResources = new PdfCosDictionary();
-                JoinVector[PdfNames.DR] = acroFormResources;
+                CosAnnotation[PdfNames.DR] = acroFormResources;
             }
 
             // A new font dictionary replaces any existing /DR /Font entry, so fonts already listed
@@ -249,7 +249,7 @@ namespace MivaFen.Forms
             string da = CreateDAContent(Font, TextColor);
             // /DA receives the same font and colour string that is written into the text block
             // below, so the two stay in agreement.
-            JoinVector[PdfNames.DA] = new PdfCosString(da);
+            CosAnnotation[PdfNames.DA] = new PdfCosString(da);
 
             PdfCosDictionary appearanceResources = appearance.ContentStreamContainer[PdfNames.Resources] as PdfCosDictionary;
             if (appearanceResources == null)
@@ -477,7 +477,7 @@ namespace MivaFen.Forms
                     int index = 0;
                     while (index < Widgets.Count)
                     {
-                        Widgets[index].LoadDisk();
+                        Widgets[index].GenerateAppearance();
                         index++;
                     }
                 }
@@ -592,7 +592,7 @@ namespace MivaFen.Forms
 
 				for (int index = 0; index < Widgets.Count; ++index)
 				{
-					Widgets[index].LoadDisk();
+					Widgets[index].GenerateAppearance();
 				}
 			}
 		}

@@ -46,19 +46,19 @@ namespace MivaFen.Forms
                     {
                         // The rollover stream goes under /R of the shared /AP dictionary, which is
                         // created on demand so that /N and /D entries already there are kept.
-                        var ap = this.JoinVector[Core.PdfNames.AP] as Core.Cos.PdfCosDictionary;
+                        var ap = this.CosAnnotation[Core.PdfNames.AP] as Core.Cos.PdfCosDictionary;
 
                         if (ap == null)
                         {
                             ap = new Core.Cos.PdfCosDictionary();
-                            this.JoinVector[Core.PdfNames.AP] = ap;
+                            this.CosAnnotation[Core.PdfNames.AP] = ap;
                         }
 
                         ap[Core.PdfNames.R] = this.rolloverAppearance.ContentStreamContainer;
                     }
                     else
                     {
-                        var ap = this.JoinVector[Core.PdfNames.AP] as Core.Cos.PdfCosDictionary;
+                        var ap = this.CosAnnotation[Core.PdfNames.AP] as Core.Cos.PdfCosDictionary;
 
                         if (ap != null)
                         {
@@ -67,7 +67,7 @@ namespace MivaFen.Forms
                             ap[Core.PdfNames.R] = null;
                             if (ap.Count == 0)
                             {
-                                this.JoinVector[Core.PdfNames.AP] = null;
+                                this.CosAnnotation[Core.PdfNames.AP] = null;
                             }
                         }
                     }
@@ -90,12 +90,12 @@ namespace MivaFen.Forms
 
                     if (this.downAppearance != null)
                     {
-                        var ap = this.JoinVector[Core.PdfNames.AP] as Core.Cos.PdfCosDictionary;
+                        var ap = this.CosAnnotation[Core.PdfNames.AP] as Core.Cos.PdfCosDictionary;
 
                         if (ap == null)
                         {
                             ap = new Core.Cos.PdfCosDictionary();
-                            this.JoinVector[Core.PdfNames.AP] = ap;
+                            this.CosAnnotation[Core.PdfNames.AP] = ap;
                         }
 
                         // The pressed look goes under /D of /AP, created on demand the same way as
@@ -104,7 +104,7 @@ namespace MivaFen.Forms
                     }
                     else
                     {
-                        var ap = this.JoinVector[Core.PdfNames.AP] as Core.Cos.PdfCosDictionary;
+                        var ap = this.CosAnnotation[Core.PdfNames.AP] as Core.Cos.PdfCosDictionary;
 
                         if (ap != null)
                         {
@@ -113,7 +113,7 @@ namespace MivaFen.Forms
                             // empty.
                             if (ap.Count == 0)
                             {
-                                this.JoinVector[Core.PdfNames.AP] = null;
+                                this.CosAnnotation[Core.PdfNames.AP] = null;
                             }
                         }
                     }
@@ -128,7 +128,7 @@ namespace MivaFen.Forms
                 // A missing /H, or any name other than /I, /O or /P, reads back as None.
                 var mode = PdfPushButtonHighlightMode.None;
 
-                var highlight = this.JoinVector.GetKeyValueAsString("/H", "");
+                var highlight = this.CosAnnotation.GetKeyValueAsString("/H", "");
 
                 switch (highlight)
                 {
@@ -151,7 +151,7 @@ namespace MivaFen.Forms
                 // The name is built from the first letter of the enum member, so Invert, Outline
                 // and Push give /I, /O and /P, and None gives /N. Renaming an enum member changes
                 // what gets written.
-                this.JoinVector[Core.PdfNames.H] = new Core.Cos.PdfCosName("/" + value.ToString().Substring(0, 1));
+                this.CosAnnotation[Core.PdfNames.H] = new Core.Cos.PdfCosName("/" + value.ToString().Substring(0, 1));
             }
         }
 
@@ -161,7 +161,7 @@ namespace MivaFen.Forms
             {
                 var caption = "";
 
-                var mk = this.JoinVector[Core.PdfNames.MK] as Core.Cos.PdfCosDictionary;
+                var mk = this.CosAnnotation[Core.PdfNames.MK] as Core.Cos.PdfCosDictionary;
 
                 if (mk != null)
                 {
@@ -177,33 +177,33 @@ namespace MivaFen.Forms
                 // is dropped once it is empty.
                 if ((!string.IsNullOrEmpty(value)))
                 {
-                    var mk = this.JoinVector[Core.PdfNames.MK] as Core.Cos.PdfCosDictionary;
+                    var mk = this.CosAnnotation[Core.PdfNames.MK] as Core.Cos.PdfCosDictionary;
 
                     if (mk == null)
                     {
                         mk = new Core.Cos.PdfCosDictionary();
-                        this.JoinVector[Core.PdfNames.MK] = mk;
+                        this.CosAnnotation[Core.PdfNames.MK] = mk;
                     }
 
                     mk[Core.PdfNames.CA] = new Core.Cos.PdfCosString(value);
                 }
                 else
                 {
-                    var mk = this.JoinVector[Core.PdfNames.MK] as Core.Cos.PdfCosDictionary;
+                    var mk = this.CosAnnotation[Core.PdfNames.MK] as Core.Cos.PdfCosDictionary;
 
                     if (mk != null)
                     {
                         mk[Core.PdfNames.CA] = null;
                         if (mk.Count == 0)
                         {
-                            this.JoinVector[Core.PdfNames.MK] = null;
+                            this.CosAnnotation[Core.PdfNames.MK] = null;
                         }
                     }
                 }
 
                 // The normal appearance is redrawn after every caption assignment, even when the
                 // value has not changed.
-                LoadDisk();
+                GenerateAppearance();
             }
         }
 
@@ -230,12 +230,12 @@ namespace MivaFen.Forms
                             this.iconSize = new Graphics.PdfSize(this.icon.Width, this.icon.Height);
                         }
 
-                        var mk = this.JoinVector[Core.PdfNames.MK] as Core.Cos.PdfCosDictionary;
+                        var mk = this.CosAnnotation[Core.PdfNames.MK] as Core.Cos.PdfCosDictionary;
 
                         if (mk == null)
                         {
                             mk = new Core.Cos.PdfCosDictionary();
-                            this.JoinVector[Core.PdfNames.MK] = mk;
+                            this.CosAnnotation[Core.PdfNames.MK] = mk;
                         }
 
                         // The icon form's stream goes under /I in /MK; DrawAppearance draws from
@@ -244,19 +244,19 @@ namespace MivaFen.Forms
                     }
                     else
                     {
-                        var mk = this.JoinVector[Core.PdfNames.MK] as Core.Cos.PdfCosDictionary;
+                        var mk = this.CosAnnotation[Core.PdfNames.MK] as Core.Cos.PdfCosDictionary;
 
                         if (mk != null)
                         {
                             mk[Core.PdfNames.I] = null;
                             if (mk.Count == 0)
                             {
-                                this.JoinVector[Core.PdfNames.MK] = null;
+                                this.CosAnnotation[Core.PdfNames.MK] = null;
                             }
                         }
                     }
 
-                    LoadDisk();
+                    GenerateAppearance();
                 }
             }
         }
@@ -273,7 +273,7 @@ namespace MivaFen.Forms
                 if (this.iconSize != value)
                 {
                     this.iconSize = value;
-                    LoadDisk();
+                    GenerateAppearance();
                 }
             }
         }
@@ -284,7 +284,7 @@ namespace MivaFen.Forms
             {
                 var layout = PdfPushButtonIconLayout.NoIcon;
 
-                var mk = this.JoinVector[Core.PdfNames.MK] as Core.Cos.PdfCosDictionary;
+                var mk = this.CosAnnotation[Core.PdfNames.MK] as Core.Cos.PdfCosDictionary;
 
                 if (mk != null)
                 {
@@ -302,16 +302,16 @@ namespace MivaFen.Forms
                 // avoids creating an empty /MK for a no-op assignment.
                 if (this.IconLayout != value)
                 {
-                    var mk = this.JoinVector[Core.PdfNames.MK] as Core.Cos.PdfCosDictionary;
+                    var mk = this.CosAnnotation[Core.PdfNames.MK] as Core.Cos.PdfCosDictionary;
 
                     if (mk == null)
                     {
                         mk = new Core.Cos.PdfCosDictionary();
-                        this.JoinVector[Core.PdfNames.MK] = mk;
+                        this.CosAnnotation[Core.PdfNames.MK] = mk;
                     }
 
                     mk[Core.PdfNames.TP] = new Core.Cos.PdfCosNumber((int)value);
-                    LoadDisk();
+                    GenerateAppearance();
                 }
             }
         }
@@ -321,15 +321,15 @@ namespace MivaFen.Forms
             get
             {
                 // When /Q is missing, the default value is 1.
-                return (MivaFen.Graphics.PdfStringHorizontalAlign)this.JoinVector.GetKeyValueAsInteger("/Q", 1);
+                return (MivaFen.Graphics.PdfStringHorizontalAlign)this.CosAnnotation.GetKeyValueAsInteger("/Q", 1);
             }
 
             set
             {
                 if (value != Align)
                 {
-                    this.JoinVector[Core.PdfNames.Q] = new Core.Cos.PdfCosNumber((int)value);
-                    LoadDisk();
+                    this.CosAnnotation[Core.PdfNames.Q] = new Core.Cos.PdfCosNumber((int)value);
+                    GenerateAppearance();
                 }
             }
         }
@@ -338,11 +338,11 @@ namespace MivaFen.Forms
         /// Rebuilds the cached appearance and icon objects from the /AP and /MK entries of a loaded
         /// dictionary. Entries that are not streams are skipped, leaving those fields as they were.
         /// </summary>
-        internal override void ExtractConfig()
+        internal override void GetExistingAppearance()
         {
-            base.ExtractConfig();
+            base.GetExistingAppearance();
 
-            var ap = this.JoinVector[Core.PdfNames.AP] as Core.Cos.PdfCosDictionary;
+            var ap = this.CosAnnotation[Core.PdfNames.AP] as Core.Cos.PdfCosDictionary;
 
             if (ap != null)
             {
@@ -362,7 +362,7 @@ namespace MivaFen.Forms
                 }
             }
 
-            var mk = this.JoinVector[Core.PdfNames.MK] as Core.Cos.PdfCosDictionary;
+            var mk = this.CosAnnotation[Core.PdfNames.MK] as Core.Cos.PdfCosDictionary;
 
             if (mk != null)
             {
@@ -374,15 +374,15 @@ namespace MivaFen.Forms
             }
         }
 
-        internal override void LoadDisk()
+        internal override void GenerateAppearance()
         {
             // When SelectStore reports true for the widget rectangle, no appearance is generated.
-            if (this.ToggleMemory.IsEmpty)
+            if (this.StandardRectangle.IsEmpty)
             {
                 return;
             }
 
-            Graphics.PdfStandardRectangle r = this.ToggleMemory;
+            Graphics.PdfStandardRectangle r = this.StandardRectangle;
 
             var rotation = this.Rotation;
             var width = r.Width;
@@ -408,7 +408,7 @@ namespace MivaFen.Forms
             NormalAppearance = new Annotations.PdfAnnotationAppearance(width, height);
             NormalAppearance.Graphics.ClearContent();
 
-            var mat = RebuildConfig();
+            var mat = GetRotationMatrix();
 
             this.appearance.ContentStreamContainer[Core.PdfNames.Matrix] = mat;
 

@@ -18,18 +18,18 @@ namespace MivaFen.Forms
 		/// </summary>
 		public PdfRadioButtonWidget()
 		{
-			JoinVector[PdfNames.Type] = PdfNames.Annot;
-			JoinVector[PdfNames.Subtype] = PdfNames.Widget;
+			CosAnnotation[PdfNames.Type] = PdfNames.Annot;
+			CosAnnotation[PdfNames.Subtype] = PdfNames.Widget;
 
-			JoinVector[PdfNames.H] = PdfNames.I;
-			JoinVector[PdfNames.AS] = PdfNames.Off;
-			JoinVector[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
-			JoinVector[PdfNames.F] = new PdfCosNumber(4);
+			CosAnnotation[PdfNames.H] = PdfNames.I;
+			CosAnnotation[PdfNames.AS] = PdfNames.Off;
+			CosAnnotation[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
+			CosAnnotation[PdfNames.F] = new PdfCosNumber(4);
 			PdfCosDictionary upcaseNFirstForm = new PdfCosDictionary();
 			upcaseNFirstForm[PdfNames.Yes] = PdfCosNull.Instance;
 			PdfCosDictionary nForm = new PdfCosDictionary();
 			nForm[PdfNames.N] = upcaseNFirstForm;
-			JoinVector[PdfNames.AP] = nForm;
+			CosAnnotation[PdfNames.AP] = nForm;
 
 			Font = new PdfStandardFont(PdfStandardFontFace.ZapfDingbats, 1);
 			TextColor = new PdfRgbColor(0, 0, 0);

@@ -147,7 +147,7 @@ namespace MivaFen.Forms
 				return;
 			}
 
-			widget.LoadDisk();
+			widget.GenerateAppearance();
 		}
 	}
 }

@@ -37,14 +37,14 @@ namespace MivaFen.Forms
 		/// Draws the visible block from the signature's contact info, reason, location and signing
 		/// time; nothing is drawn while unsigned.
 		/// </summary>
-		internal override void LoadDisk()
+		internal override void GenerateAppearance()
 		{
 			if (this.SignatureField.Signature == null)
 			{
 				return;
 			}
 
-			PdfStandardRectangle rect = this.ToggleMemory;
+			PdfStandardRectangle rect = this.StandardRectangle;
 			int rotation = this.Rotation;
 			double width = rect.Width;
 			double height = rect.Height;
@@ -65,7 +65,7 @@ namespace MivaFen.Forms
 				return;
 			}
 
-			PdfCosArray matrix = this.RebuildConfig();
+			PdfCosArray matrix = this.GetRotationMatrix();
 			appearance.ContentStreamContainer[PdfNames.Matrix] = matrix;
 
 			PdfStandardFont systemFont = new PdfStandardFont(PdfStandardFontFace.Helvetica, 10);

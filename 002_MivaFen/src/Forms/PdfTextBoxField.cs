@@ -314,7 +314,7 @@ namespace MivaFen.Forms
 
 				for (int i = 0; i < this.Widgets.Count; i++)
 				{
-					this.Widgets[i].LoadDisk();
+					this.Widgets[i].GenerateAppearance();
 				}
 			}
 		}

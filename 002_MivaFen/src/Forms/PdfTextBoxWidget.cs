@@ -40,8 +40,8 @@ namespace MivaFen.Forms
 				// The alignment is inherited: the widget's own Q entry wins, then each Parent up
 				// the chain; with none found it falls back to 0, which is cast to the first
 				// alignment value.
-				PdfCosDictionary d = (this.JoinVector[PdfNames.Parent] as PdfCosDictionary);
-				int align = this.JoinVector.GetKeyValueAsInteger(PdfNames.Q, -1);
+				PdfCosDictionary d = (this.CosAnnotation[PdfNames.Parent] as PdfCosDictionary);
+				int align = this.CosAnnotation.GetKeyValueAsInteger(PdfNames.Q, -1);
 				while (align == -1 && d != null)
 				{
 					align = d.GetKeyValueAsInteger(PdfNames.Q, -1);
@@ -60,21 +60,21 @@ namespace MivaFen.Forms
 				// value costs nothing.
 				if (value != this.Align)
 				{
-					this.JoinVector[PdfNames.Q] = new PdfCosNumber((int)value);
-					this.LoadDisk();
+					this.CosAnnotation[PdfNames.Q] = new PdfCosNumber((int)value);
+					this.GenerateAppearance();
 				}
 			}
 		}
 
 
-		internal override void LoadDisk()
+		internal override void GenerateAppearance()
 		{
-			if (this.ToggleMemory.IsEmpty)
+			if (this.StandardRectangle.IsEmpty)
 			{
 				return;
 			}
 
-			PdfStandardRectangle voff = ToggleMemory;
+			PdfStandardRectangle voff = StandardRectangle;
 
 			// For a rotation of a quarter or three quarters of a turn the appearance box is built
 			// with width and height swapped, so the text runs along the rotated edge.
@@ -98,7 +98,7 @@ namespace MivaFen.Forms
 
 			// The array from RebuildConfig is stored under the appearance stream's Matrix key, so
 			// the drawn content follows the widget's rotation.
-			PdfCosArray bboxArray = this.RebuildConfig();
+			PdfCosArray bboxArray = this.GetRotationMatrix();
 			this.appearance.ContentStreamContainer[PdfNames.Matrix] = bboxArray;
 			this.CreateBackgroundAppearance(this.appearance);
 
@@ -132,11 +132,11 @@ namespace MivaFen.Forms
 				return;
 			}
 
-			PdfCosDictionary f = this.JoinVector[PdfNames.DR] as PdfCosDictionary;
+			PdfCosDictionary f = this.CosAnnotation[PdfNames.DR] as PdfCosDictionary;
 			if (f == null)
 			{
 				f = new PdfCosDictionary();
-				this.JoinVector[PdfNames.DR] = f;
+				this.CosAnnotation[PdfNames.DR] = f;
 			}
 			// The DR font dictionary is replaced rather than merged, so it always lists only the
 			// current font.
@@ -144,7 +144,7 @@ namespace MivaFen.Forms
 			f[PdfNames.Font] = fedit;
 			fedit[this.Font.TrimmedBaseFont] = this.Font.FontDictionary;
 			string DA = this.CreateDAContent(this.Font, this.TextColor);
-			this.JoinVector[PdfNames.DA] = new PdfCosString(DA);
+			this.CosAnnotation[PdfNames.DA] = new PdfCosString(DA);
 
 			string text1 = this.TextBoxField.Text ?? "";
 

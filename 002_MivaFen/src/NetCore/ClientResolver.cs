@@ -79,7 +79,7 @@ internal class ClientResolver : PdfAction
         set
             {
             // A null annotation throws here, because JoinVector is read on it.
-            CosAction[PdfNames.AN] = value.JoinVector;
+            CosAction[PdfNames.AN] = value.CosAnnotation;
             }
 
         }

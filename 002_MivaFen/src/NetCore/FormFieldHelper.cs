@@ -671,7 +671,7 @@ namespace MivaFen.NetCore
             {
                 // A missing AP gives the annotation one chance to generate its appearance before
                 // giving up.
-                annotation.LoadDisk();
+                annotation.GenerateAppearance();
                 AP = annotationDictionary[PdfNames.AP] as PdfCosDictionary;
             }
 

@@ -151,7 +151,7 @@ namespace MivaFen.Redaction
                 PdfRedactionAnnotation redactionAnnot = this.page.Annotations[i] as PdfRedactionAnnotation;
                 if (redactionAnnot != null)
                 {
-                    redactionAreaList.Add(redactionAnnot.ToggleMemory);
+                    redactionAreaList.Add(redactionAnnot.StandardRectangle);
                     redactionColorList.Add(null);
                     contentRedactTypeList.Add(PdfContentRedactType.Image | PdfContentRedactType.Text);
                     includePartialCharsList.Add(true);
@@ -188,7 +188,7 @@ namespace MivaFen.Redaction
             }
 
             List<PdfStandardRectangle> redactionAreaList = new List<PdfStandardRectangle>();
-            redactionAreaList.Add(redactionAnnotation.ToggleMemory);
+            redactionAreaList.Add(redactionAnnotation.StandardRectangle);
 
             List<PdfColor> redactionColorList = new List<PdfColor>();
             redactionColorList.Add(null);
