@@ -202,7 +202,7 @@ namespace MivaFen.Graphics
 		{
 			// Top and bottom quiet zones are in X-dimension units; text adds font size only for
 			// Top or Bottom, embedded text sits inside the bars.
-			double actualHeight = yDimension + (BatchBuildAddin + CleanIcon) * xDimension;
+			double actualHeight = yDimension + (TopQuietZone + BottomQuietZone) * xDimension;
 
 			if ((barcodeTextPosition == PdfBarcodeTextPosition.Top) || (barcodeTextPosition == PdfBarcodeTextPosition.Bottom))
 			{
@@ -268,8 +268,8 @@ namespace MivaFen.Graphics
 			double width = Width;
 
 			// Bars start after the left and top quiet zones, converted from units to points.
-			double actualTop = JoinEmulator + BatchBuildAddin * xDimension;
-			double actualLeft = ShowActivator * xDimension;
+			double actualTop = Top + TopQuietZone * xDimension;
+			double actualLeft = LeftQuietZone * xDimension;
 
 			string barcodeText = GetBarcodeText();
 
@@ -281,12 +281,12 @@ namespace MivaFen.Graphics
 
 			if (backgroundColor != null)
 			{
-				nextSession.DrawBar(left, activeLog, width, height, backgroundColor);
+				renderer.DrawBar(left, top, width, height, backgroundColor);
 			}
 
 			// Text space is taken from the bar height: with Height 63.6, zones 6 units at 0.864
 			// and 10pt text at Bottom, bars get 63.6-5.184-10-1 = 47.416.
-			height -= ((BatchBuildAddin + CleanIcon) * xDimension);
+			height -= ((TopQuietZone + BottomQuietZone) * xDimension);
 			double actualHeight = height;
 
 			if (barcodeTextPosition != PdfBarcodeTextPosition.None && font != null)
@@ -306,19 +306,19 @@ namespace MivaFen.Graphics
 
 			for (int i = 0; i < size; i++)
 			{
-				double actualSymbolWidth = LoadConfig(barcodeSymbols[i], actualLeft, actualTop, actualHeight, xDimension);
+				double actualSymbolWidth = RenderSymbol(barcodeSymbols[i], actualLeft, actualTop, actualHeight, xDimension);
 				actualLeft = actualLeft + actualSymbolWidth + intercharacterGapSize * xDimension;
 			}
 
 			if (barcodeTextPosition != PdfBarcodeTextPosition.None && font != null)
 			{
 				PdfStringVerticalAlign verticalAlign = (barcodeTextPosition == PdfBarcodeTextPosition.Top || barcodeTextPosition == PdfBarcodeTextPosition.TopEmbedded ? PdfStringVerticalAlign.Top : PdfStringVerticalAlign.Bottom);
-				nextSession.DrawText(barcodeText, this.font, left, JoinEmulator + BatchBuildAddin * xDimension,
+				renderer.DrawText(barcodeText, this.font, left, Top + TopQuietZone * xDimension,
 					actualContentWidth, height, textWidth, verticalAlign, textColor, backgroundColor);
 			}
 		}
 
-		internal override double LoadConfig(char symbol, double symbolLeft, double top, double height, double barWidth)
+		internal override double RenderSymbol(char symbol, double symbolLeft, double top, double height, double barWidth)
 		{
 			// Throws KeyNotFoundException for a symbol with no pattern, so every encoded
 			// character, start, stop and check symbol included, must be in the table.
@@ -338,7 +338,7 @@ namespace MivaFen.Graphics
 						// skipped, while the advance stays at full width.
 						if ((pattern.Bars[i] * barWidth - barWidthReduction) > 0)
 						{
-							nextSession.DrawBar(symbolLeft + barWidthReduction / 2, top, pattern.Bars[i] * barWidth - barWidthReduction, height, barColor);
+							renderer.DrawBar(symbolLeft + barWidthReduction / 2, top, pattern.Bars[i] * barWidth - barWidthReduction, height, barColor);
 						}
 					}
 
@@ -366,7 +366,7 @@ namespace MivaFen.Graphics
 		/// </summary>
 		protected internal virtual double GetBarcodeWidth()
 		{
-			double width = ShowActivator;
+			double width = LeftQuietZone;
 			string data = GetBarcodeSymbols();
 			for (int i = 0; i < data.Length; i++) {
 				width += CloneOptions(data[i]);
@@ -375,7 +375,7 @@ namespace MivaFen.Graphics
 				}
 			}
 
-			width += SortPackage;
+			width += RightQuietZone;
 			return width;
 		}
 

@@ -10,7 +10,7 @@ namespace MivaFen.Graphics
 			backgroundColor = new PdfRgbColor((byte)255, (byte)255, (byte)255);
 			barColor = new PdfRgbColor((byte)0, (byte)0, (byte)0);
 			textColor = new PdfRgbColor((byte)0, (byte)0, (byte)0);
-			nextSession = new BarcodeRenderer();
+			renderer = new BarcodeRenderer();
 			xDimension = 0.864;
 			yDimension = 50;
 
@@ -21,23 +21,23 @@ namespace MivaFen.Graphics
 			quietZones.Left = quietZones.Right = quietZones.Top = quietZones.Bottom = 3;
 		}
 
-		internal BarcodeRenderer nextSession;
+		internal BarcodeRenderer renderer;
 
-		internal PdfGraphics AllocateCommand
+		internal PdfGraphics Graphics
 		{
 			get
 			{
-				return nextSession.PdfGraphics;
+				return renderer.PdfGraphics;
 			}
 			set
 			{
-				nextSession.PdfGraphics = value;
+				renderer.PdfGraphics = value;
 			}
 		}
 
 		protected double left;
 
-		internal double ShowActivator
+		internal double LeftQuietZone
 		{
 			get
 			{
@@ -45,7 +45,7 @@ namespace MivaFen.Graphics
 			}
 		}
 
-		internal double SortPackage
+		internal double RightQuietZone
 		{
 			get
 			{
@@ -53,7 +53,7 @@ namespace MivaFen.Graphics
 			}
 		}
 
-		internal double BatchBuildAddin
+		internal double TopQuietZone
 		{
 			get
 			{
@@ -61,7 +61,7 @@ namespace MivaFen.Graphics
 			}
 		}
 
-		internal double CleanIcon
+		internal double BottomQuietZone
 		{
 			get
 			{
@@ -69,7 +69,7 @@ namespace MivaFen.Graphics
 			}
 		}
 
-		internal double UnregisterPackage 
+		internal double Left 
 		{ 
 			get
 			{
@@ -81,17 +81,17 @@ namespace MivaFen.Graphics
 			}
 		}
 
-		internal double activeLog;
+		internal double top;
 
-		internal double JoinEmulator 
+		internal double Top 
 		{ 
 			get
 			{
-				return activeLog;
+				return top;
 			}
 			set
 			{
-				activeLog = value;
+				top = value;
 			}
 		}
 
@@ -259,7 +259,7 @@ namespace MivaFen.Graphics
 			{
 				if (isBar)
 				{
-					nextSession.DrawBar(left, top, bars[i] * barWidth, barHeight, barColor);
+					renderer.DrawBar(left, top, bars[i] * barWidth, barHeight, barColor);
 				}
 
 				left += bars[i] * barWidth;
@@ -316,7 +316,7 @@ namespace MivaFen.Graphics
 			return tmpbars;
 		}
 
-		internal virtual double LoadConfig(char symbol, double symbolLeft, double top, double height, double barWidth)
+		internal virtual double RenderSymbol(char symbol, double symbolLeft, double top, double height, double barWidth)
 		{
 			return 0;
 		}

@@ -109,7 +109,7 @@ namespace MivaFen.Graphics {
 		/// offset. With a narrow width of 1 and a ratio of 3, digit '0' (two wide, seven narrow)
 		/// advances 13.
 		/// </summary>
-		internal override double LoadConfig(char symbol, double x, double y, double height, double narrowBarWidth) {
+		internal override double RenderSymbol(char symbol, double x, double y, double height, double narrowBarWidth) {
 
 			BarcodeCharacter container = containerInitialized[symbol];
 			double startX = x;
@@ -125,11 +125,11 @@ namespace MivaFen.Graphics {
 							// The bar is drawn narrower by barWidthReduction and shifted by half
 							// that amount, keeping it centred. The advance below still uses the
 							// full width, so symbol spacing does not change.
-							nextSession.DrawBar((x + (barWidthReduction / 2)), y, (narrowBarWidth * wideToNarrowRatio) - barWidthReduction, height, barColor);
+							renderer.DrawBar((x + (barWidthReduction / 2)), y, (narrowBarWidth * wideToNarrowRatio) - barWidthReduction, height, barColor);
 							x += narrowBarWidth * wideToNarrowRatio;
 						}
 						else { // Used Narrow Bar
-							nextSession.DrawBar((x + (barWidthReduction / 2)), y, narrowBarWidth - barWidthReduction, height, barColor);
+							renderer.DrawBar((x + (barWidthReduction / 2)), y, narrowBarWidth - barWidthReduction, height, barColor);
 							x += narrowBarWidth;
 						}
 					}

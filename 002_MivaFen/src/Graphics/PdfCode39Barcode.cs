@@ -112,7 +112,7 @@ namespace MivaFen.Graphics
 		/// the left offset. Bars are narrowed by barWidthReduction and centred; the advance keeps
 		/// the full width; a bar the reduction would leave empty is not drawn.
 		/// </summary>
-		internal override double LoadConfig(char symbol, double x, double y, double height, double narrowBarWidth)
+		internal override double RenderSymbol(char symbol, double x, double y, double height, double narrowBarWidth)
 		{
 			byte[] widths = containerInitialized[symbol].Bars;
 			double start = x;
@@ -121,7 +121,7 @@ namespace MivaFen.Graphics
 				double width = widths[i] > 1 ? narrowBarWidth * wideToNarrowRatio : narrowBarWidth;
 				if (i % 2 == 0 && width > barWidthReduction)
 				{
-					nextSession.DrawBar(left + x + barWidthReduction / 2, y, width - barWidthReduction, height, barColor);
+					renderer.DrawBar(left + x + barWidthReduction / 2, y, width - barWidthReduction, height, barColor);
 				}
 				x += width;
 			}

@@ -114,7 +114,7 @@ namespace MivaFen.Graphics
 			SymbolSize barcodeInfo = this.GetBarcodeInfo(dataWithPadding);
 			if (barcodeInfo != null)
 			{
-				width = barcodeInfo.Columns * this.xDimension + (this.ShowActivator + this.SortPackage) * this.xDimension;
+				width = barcodeInfo.Columns * this.xDimension + (this.LeftQuietZone + this.RightQuietZone) * this.xDimension;
 			}
 
 			return width;
@@ -128,7 +128,7 @@ namespace MivaFen.Graphics
 			SymbolSize barcodeInfo = this.GetBarcodeInfo(dataWithPadding);
 			if (barcodeInfo != null)
 			{
-				height = barcodeInfo.Rows * this.xDimension + (this.BatchBuildAddin + this.CleanIcon) * this.xDimension;
+				height = barcodeInfo.Rows * this.xDimension + (this.TopQuietZone + this.BottomQuietZone) * this.xDimension;
 			}
 
 			return height;
@@ -428,17 +428,17 @@ namespace MivaFen.Graphics
 			// starting from left-bottom corner
 
 			double xStart = this.left;
-			double yStart = this.activeLog;
+			double yStart = this.top;
 
 			// The background covers the full Width x Height, quiet zones included, so it is drawn
 			// before the origin moves past them.
 			if (this.backgroundColor != null)
 			{
-				this.nextSession.DrawBar(xStart, yStart, this.Width, this.Height, this.backgroundColor);
+				this.renderer.DrawBar(xStart, yStart, this.Width, this.Height, this.backgroundColor);
 			}
 
-			xStart += this.ShowActivator * this.xDimension;
-			yStart += this.BatchBuildAddin * this.xDimension;
+			xStart += this.LeftQuietZone * this.xDimension;
+			yStart += this.TopQuietZone * this.xDimension;
 
 			// Each region spans its data modules plus 2 finder modules, for example 8 data columns
 			// give 10 modules.
@@ -451,8 +451,8 @@ namespace MivaFen.Graphics
 			{
 				for (int j = 0; j < barcodeInfo.HorizontalRegions; j++)
 				{
-					this.nextSession.DrawBar(xStart + j * hDistance, yStart + i * vDistance, cellWidth, vDistance, this.barColor); // vertical line
-					this.nextSession.DrawBar(xStart + j * hDistance, yStart + i * vDistance + vDistance - cellHeight, hDistance, cellHeight, this.barColor); // horizontal line.
+					this.renderer.DrawBar(xStart + j * hDistance, yStart + i * vDistance, cellWidth, vDistance, this.barColor); // vertical line
+					this.renderer.DrawBar(xStart + j * hDistance, yStart + i * vDistance + vDistance - cellHeight, hDistance, cellHeight, this.barColor); // horizontal line.
 
 					for (int k = 0; k < barcodeInfo.RegionColumns; k++)
 					{
@@ -460,7 +460,7 @@ namespace MivaFen.Graphics
 						// light next to the solid line.
 						if (k % 2 == 1)
 						{
-							this.nextSession.DrawBar(xStart + j * hDistance + cellWidth + k * cellWidth, yStart + i * vDistance, cellWidth, cellHeight, this.barColor); // upper blocks
+							this.renderer.DrawBar(xStart + j * hDistance + cellWidth + k * cellWidth, yStart + i * vDistance, cellWidth, cellHeight, this.barColor); // upper blocks
 						}
 					}
 
@@ -468,15 +468,15 @@ namespace MivaFen.Graphics
 					{
 						if (k % 2 == 1)
 						{
-							this.nextSession.DrawBar(xStart + j * hDistance + hDistance - cellWidth, yStart + i * vDistance + k * cellHeight, cellWidth, cellHeight, this.barColor); // vertical right rows
+							this.renderer.DrawBar(xStart + j * hDistance + hDistance - cellWidth, yStart + i * vDistance + k * cellHeight, cellWidth, cellHeight, this.barColor); // vertical right rows
 						}
 					}
 				}
 			}
 
 			// The data grid starts one module inside, past the solid finder edges.
-			xStart = this.left + this.ShowActivator * this.xDimension + cellWidth;
-			yStart = this.activeLog + this.BatchBuildAddin * this.xDimension + cellHeight;
+			xStart = this.left + this.LeftQuietZone * this.xDimension + cellWidth;
+			yStart = this.top + this.TopQuietZone * this.xDimension + cellHeight;
 
 			for (int i = 0; i < barcodeInfo.MappingRows; i++)
 			{
@@ -494,7 +494,7 @@ namespace MivaFen.Graphics
 
 						if (bit == 1)
 						{
-							this.nextSession.DrawBar(x, y, cellWidth, cellHeight, this.barColor);
+							this.renderer.DrawBar(x, y, cellWidth, cellHeight, this.barColor);
 						}
 						else
 						{
@@ -505,7 +505,7 @@ namespace MivaFen.Graphics
 							int bitConsider = bit % 10;
 							if (((completeData[byteToConsider] >> (8 - bitConsider)) & 1) == 1)
 							{
-								this.nextSession.DrawBar(x, y, cellWidth, cellHeight, this.barColor);
+								this.renderer.DrawBar(x, y, cellWidth, cellHeight, this.barColor);
 							}
 						}
 					}

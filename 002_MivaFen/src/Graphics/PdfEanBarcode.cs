@@ -40,7 +40,7 @@ namespace MivaFen.Graphics
         #endregion
 
         /// <summary>
-        /// Width adjustment in modules that LoadConfig applies to bars of digits 1, 2, 7 and 8.
+        /// Width adjustment in modules that RenderSymbol applies to bars of digits 1, 2, 7 and 8.
         /// Both constructors set it to zero, so as shown no adjustment is made.
         /// </summary>
         private double m_Gap;
@@ -274,7 +274,7 @@ namespace MivaFen.Graphics
             m_SupplementPatterns2[9] = new byte[5] { 0, 0, 16, 0, 16 };
 
             // Keys 0-9 and 16-25 are the two left-half digit sets. Each starts with a 0 entry, so
-            // LoadConfig begins with a space, not a bar. Keys '0'-'9' are the right-half set and
+            // RenderSymbol begins with a space, not a bar. Keys '0'-'9' are the right-half set and
             // start with a bar.
             containerInitialized['\x0000'] = new BarcodeCharacter('\x0000', 0, new byte[5] { 0, 3, 2, 1, 1 });
             containerInitialized['\x0001'] = new BarcodeCharacter('\x0001', 1, new byte[5] { 0, 2, 2, 2, 1 });
@@ -373,7 +373,7 @@ namespace MivaFen.Graphics
         {
             // The bar height plus the top and bottom quiet zones. The quiet zones are counted in
             // modules, so they scale with xDimension.
-            double height = yDimension + (BatchBuildAddin + CleanIcon) * xDimension;
+            double height = yDimension + (TopQuietZone + BottomQuietZone) * xDimension;
 
             if (barcodeTextPosition != PdfBarcodeTextPosition.None)
             {
@@ -609,7 +609,7 @@ namespace MivaFen.Graphics
 
                 // Adds the gap before the supplement and the right quiet zone. RenderSupplement
                 // subtracts the gap again to place the supplement.
-                width = width + m_SupplementGap * xDimension + SortPackage * xDimension;
+                width = width + m_SupplementGap * xDimension + RightQuietZone * xDimension;
             }
 
             return width;
@@ -635,7 +635,7 @@ namespace MivaFen.Graphics
             if (barcodeTextPosition != PdfBarcodeTextPosition.TopEmbedded && barcodeTextPosition != PdfBarcodeTextPosition.BottomEmbedded)
             {
                 base.Render();
-                RenderSupplement(height - (BatchBuildAddin + CleanIcon) * moduleWidth, textHeight);
+                RenderSupplement(height - (TopQuietZone + BottomQuietZone) * moduleWidth, textHeight);
                 return;
             }
 
@@ -646,15 +646,15 @@ namespace MivaFen.Graphics
                 return;
             }
 
-            double y = activeLog + BatchBuildAddin * moduleWidth;
+            double y = top + TopQuietZone * moduleWidth;
 
             if (backgroundColor != null)
             {
-                nextSession.DrawBar(left, activeLog, width, height, backgroundColor);
+                renderer.DrawBar(left, top, width, height, backgroundColor);
             }
 
             // From here on, height excludes the quiet zones.
-            height -= (BatchBuildAddin + CleanIcon) * moduleWidth;
+            height -= (TopQuietZone + BottomQuietZone) * moduleWidth;
 
             double firstDigitWidth = font.CalculateTextWidth(GetFirstDigit());
             double checkDigitWidth = 0.0;
@@ -666,7 +666,7 @@ namespace MivaFen.Graphics
             }
 
             // Bars start after the first-digit text, so the leading digit sits in the left margin.
-            double x = firstDigitWidth + ShowActivator * moduleWidth;
+            double x = firstDigitWidth + LeftQuietZone * moduleWidth;
             double symbolWidth = 0.0;
             double textSpace = 0.0;
             double textOffset = 0.0;
@@ -691,7 +691,7 @@ namespace MivaFen.Graphics
                     textOffset = textSpace + textHeight / 2.0;
                 }
 
-                symbolWidth = LoadConfig(symbols[i], x, y + textOffset, barHeight - textSpace, moduleWidth);
+                symbolWidth = RenderSymbol(symbols[i], x, y + textOffset, barHeight - textSpace, moduleWidth);
                 x += symbolWidth;
                 i++;
             }
@@ -704,7 +704,7 @@ namespace MivaFen.Graphics
                 double firstDigitY = m_FirstDigitOnSameBaseline ? y : y + textHeight / 2.0;
                 double firstDigitHeight = m_FirstDigitOnSameBaseline ? height : height - textHeight;
 
-                nextSession.DrawText(GetFirstDigit(), font, left + ShowActivator * moduleWidth, firstDigitY, firstDigitWidth, firstDigitHeight,
+                renderer.DrawText(GetFirstDigit(), font, left + LeftQuietZone * moduleWidth, firstDigitY, firstDigitWidth, firstDigitHeight,
                     firstDigitWidth, PdfStringHorizontalAlign.Left, verticalAlign, textColor, null);
             }
 
@@ -718,7 +718,7 @@ namespace MivaFen.Graphics
 
                 string leftGroup = text.Substring(startIndex, groupDisplayCount);
                 textWidth = font.CalculateTextWidth(leftGroup);
-                nextSession.DrawText(leftGroup, font, left + ShowActivator * moduleWidth + firstDigitWidth + guardWidth, y, groupWidth, height,
+                renderer.DrawText(leftGroup, font, left + LeftQuietZone * moduleWidth + firstDigitWidth + guardWidth, y, groupWidth, height,
                     textWidth, verticalAlign, textColor, null);
 
                 string rightGroup = text.Substring(groupDisplayCount + startIndex);
@@ -731,7 +731,7 @@ namespace MivaFen.Graphics
                 // The right group is placed after the start guard, the left group and a middle
                 // guard. The middle guard is five modules, written here as the 3-module guardWidth
                 // plus another guardWidth minus two.
-                nextSession.DrawText(rightGroup, font, left + ShowActivator * moduleWidth + firstDigitWidth + guardWidth + groupWidth + guardWidth + moduleWidth, y,
+                renderer.DrawText(rightGroup, font, left + LeftQuietZone * moduleWidth + firstDigitWidth + guardWidth + groupWidth + guardWidth + moduleWidth, y,
                     groupWidth, height, textWidth, verticalAlign, textColor, null);
             }
             else
@@ -749,7 +749,7 @@ namespace MivaFen.Graphics
                     dataText = dataText.Substring(0, dataText.Length - 1);
                 }
 
-                nextSession.DrawText(dataText, font, left + ShowActivator * moduleWidth + firstDigitWidth + 1.0 + guardWidth, y, textWidth, height,
+                renderer.DrawText(dataText, font, left + LeftQuietZone * moduleWidth + firstDigitWidth + 1.0 + guardWidth, y, textWidth, height,
                     textWidth, verticalAlign, textColor, null);
             }
 
@@ -757,10 +757,10 @@ namespace MivaFen.Graphics
             {
                 // The check digit is placed just right of the bars: the base width minus both
                 // quiet zones gives the span of the bars.
-                double checkDigitX = base.GetActualWidth() - (ShowActivator + SortPackage) * moduleWidth;
+                double checkDigitX = base.GetActualWidth() - (LeftQuietZone + RightQuietZone) * moduleWidth;
                 string checkDigit = text.Substring(text.Length - 1);
 
-                nextSession.DrawText(checkDigit, font, left + ShowActivator * moduleWidth + firstDigitWidth + checkDigitX, y + textHeight / 2.0,
+                renderer.DrawText(checkDigit, font, left + LeftQuietZone * moduleWidth + firstDigitWidth + checkDigitX, y + textHeight / 2.0,
                     checkDigitWidth, height - textHeight, checkDigitWidth, PdfStringHorizontalAlign.Right, verticalAlign, textColor, null);
             }
 
@@ -768,7 +768,7 @@ namespace MivaFen.Graphics
             RenderSupplement(height, textHeight);
         }
 
-        internal override double LoadConfig(char symbol, double x, double y, double height, double moduleWidth)
+        internal override double RenderSymbol(char symbol, double x, double y, double height, double moduleWidth)
         {
             int lineWidth = 1;
             double scaleOffset = 0.0;
@@ -798,7 +798,7 @@ namespace MivaFen.Graphics
                     // still advanced.
                     if (i % 2 == 0 && aspectProvider.Bars[i] * moduleWidth - barWidthReduction > 0)
                     {
-                        nextSession.DrawBar(x + barWidthReduction / 2.0, y, aspectProvider.Bars[i] * moduleWidth - barWidthReduction - scaledWidth, height, barColor);
+                        renderer.DrawBar(x + barWidthReduction / 2.0, y, aspectProvider.Bars[i] * moduleWidth - barWidthReduction - scaledWidth, height, barColor);
                     }
                     // A zero entry, the leading space of a left-set digit, neither advances x nor
                     // flips the sign.
@@ -833,7 +833,7 @@ namespace MivaFen.Graphics
                 double x = Width - supplementWidth;
                 double suppW = 0;
                 // The supplement is centred vertically on the bar area passed in as offsetY.
-                double offsetY2 = activeLog + BatchBuildAddin * actualXDimension + (offsetY - barHeight) / 2.0;
+                double offsetY2 = top + TopQuietZone * actualXDimension + (offsetY - barHeight) / 2.0;
                 double suppY = offsetY2;
 
                 if (supplementTextPosition == PdfBarcodeTextPosition.Top ||
@@ -847,7 +847,7 @@ namespace MivaFen.Graphics
                 int i = 0;
                 while (i < encode.Length)
                 {
-                    suppW = LoadConfig(encode[i], x, suppY, actualYDimension, actualXDimension);
+                    suppW = RenderSymbol(encode[i], x, suppY, actualYDimension, actualXDimension);
                     x += suppW;
                     i++;
                 }
@@ -862,7 +862,7 @@ namespace MivaFen.Graphics
 
                     double suppSW = font.CalculateTextWidth(supplement);
 
-                    nextSession.DrawText(supplement, font, left + Width - supplementWidth, offsetY2, supplementWidth, barHeight, suppSW, sav, textColor, null);
+                    renderer.DrawText(supplement, font, left + Width - supplementWidth, offsetY2, supplementWidth, barHeight, suppSW, sav, textColor, null);
                 }
             }
         }

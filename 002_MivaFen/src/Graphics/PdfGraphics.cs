@@ -2321,9 +2321,9 @@ namespace MivaFen.Graphics
 		/// </summary>
 		public void DrawBarcode(PdfBarcode barcode, double x, double y)
 		{
-			barcode.UnregisterPackage = x;
-			barcode.JoinEmulator = y;
-			barcode.AllocateCommand = this;
+			barcode.Left = x;
+			barcode.Top = y;
+			barcode.Graphics = this;
 			barcode.Render();
 		}
 

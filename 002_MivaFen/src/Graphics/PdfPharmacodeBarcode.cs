@@ -66,7 +66,7 @@ namespace MivaFen.Graphics
 			intercharacterGapSize = 2.8f;
 			allowedSymbols = "0123456789";
 
-            // Only the first entry of a pattern is read, in LoadConfig: a value greater than 1
+            // Only the first entry of a pattern is read, in RenderSymbol: a value greater than 1
             // gives a wide bar and 1 gives a narrow one.
             containerInitialized['0'] = new MivaFen.NetCore.BarcodeCharacter('0', 0, new byte[]
             {
@@ -87,7 +87,7 @@ namespace MivaFen.Graphics
 		/// <param name="height">Value indicating the height of the barcode.</param>
 		/// <param name="barWidth">Value indicating the width of a narrow bar.</param>
 		/// <returns>Barcode width.</returns>
-		internal override double LoadConfig(char symbol, double x, double y, double height, double barWidth)
+		internal override double RenderSymbol(char symbol, double x, double y, double height, double barWidth)
 		{
 			var box = containerInitialized[symbol];
 			var oldX = x;
@@ -98,13 +98,13 @@ namespace MivaFen.Graphics
 			{
 				// barWidthReduction is split evenly, so the bar narrows on both sides and stays
 				// centred on its slot.
-				nextSession.DrawBar(x + barWidthReduction / 2, y, barWidth * wideToNarrowRatio - barWidthReduction, height, barColor);
+				renderer.DrawBar(x + barWidthReduction / 2, y, barWidth * wideToNarrowRatio - barWidthReduction, height, barColor);
 				x += barWidth * wideToNarrowRatio;
 
 			}
 			else
 			{
-				nextSession.DrawBar(x + barWidthReduction / 2, y, barWidth - barWidthReduction, height, barColor);
+				renderer.DrawBar(x + barWidthReduction / 2, y, barWidth - barWidthReduction, height, barColor);
 				x += barWidth;
 			}
 			// The left offset and the starting x are taken away, so only the advance of this

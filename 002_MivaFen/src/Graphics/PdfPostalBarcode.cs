@@ -48,9 +48,9 @@ namespace MivaFen.Graphics
             double textWidth = 0.0;
             double textHeight = 0.0;
             double height = Height;
-            double barHeight = height - (BatchBuildAddin + CleanIcon) * xDimension;
+            double barHeight = height - (TopQuietZone + BottomQuietZone) * xDimension;
             double width = Width;
-            double y = activeLog + BatchBuildAddin * xDimension;
+            double y = top + TopQuietZone * xDimension;
             string text = GetBarcodeText();
 
             if (barcodeTextPosition != PdfBarcodeTextPosition.None)
@@ -63,19 +63,19 @@ namespace MivaFen.Graphics
                 if (barcodeTextPosition == PdfBarcodeTextPosition.Top || barcodeTextPosition == PdfBarcodeTextPosition.TopEmbedded)
                 {
                     // For top text the bars start below the top quiet zone and the text.
-                    y = activeLog + BatchBuildAddin * xDimension + textHeight + 1.0;
+                    y = top + TopQuietZone * xDimension + textHeight + 1.0;
                 }
             }
 
             if (backgroundColor != null)
             {
-                nextSession.DrawBar(left, activeLog, width, height, backgroundColor);
+                renderer.DrawBar(left, top, width, height, backgroundColor);
             }
 
-            double x = ShowActivator * xDimension;
+            double x = LeftQuietZone * xDimension;
             for (int i = 0; i < symbols.Length; i++)
             {
-                double symbolWidth = LoadConfig(symbols[i], x, y, barHeight, xDimension);
+                double symbolWidth = RenderSymbol(symbols[i], x, y, barHeight, xDimension);
                 x = x + symbolWidth + intercharacterGapSize * xDimension;
             }
 
@@ -85,14 +85,14 @@ namespace MivaFen.Graphics
                     (barcodeTextPosition == PdfBarcodeTextPosition.Top || barcodeTextPosition == PdfBarcodeTextPosition.TopEmbedded)
                         ? PdfStringVerticalAlign.Top : PdfStringVerticalAlign.Bottom;
 
-                nextSession.DrawText(text, font, left, activeLog + BatchBuildAddin * xDimension, Width, height - (BatchBuildAddin + CleanIcon) * xDimension,
+                renderer.DrawText(text, font, left, top + TopQuietZone * xDimension, Width, height - (TopQuietZone + BottomQuietZone) * xDimension,
                     textWidth, verticalAlign, textColor, backgroundColor);
             }
         }
 
         #endregion
 
-        internal override double LoadConfig(char symbol, double x, double y, double height, double moduleWidth)
+        internal override double RenderSymbol(char symbol, double x, double y, double height, double moduleWidth)
         {
             // The value is cast through object, so an entry that is not a FixedWidthBarcodeCharacter throws
             // InvalidCastException.
@@ -108,23 +108,23 @@ namespace MivaFen.Graphics
                     // quarter, 6 bottom 62.5%. Any other value leaves a gap.
                     if (provider.Bars[i] == 1)
                     {
-                        nextSession.DrawBar(x + barWidthReduction / 2.0, y + height / 2.0, moduleWidth - barWidthReduction, height / 2.0, barColor);
+                        renderer.DrawBar(x + barWidthReduction / 2.0, y + height / 2.0, moduleWidth - barWidthReduction, height / 2.0, barColor);
                     }
                     if (provider.Bars[i] == 2)
                     {
-                        nextSession.DrawBar(x + barWidthReduction / 2.0, y, moduleWidth - barWidthReduction, height, barColor);
+                        renderer.DrawBar(x + barWidthReduction / 2.0, y, moduleWidth - barWidthReduction, height, barColor);
                     }
                     if (provider.Bars[i] == 3)
                     {
-                        nextSession.DrawBar(x + barWidthReduction / 2.0, y, moduleWidth - barWidthReduction, 0.625 * height, barColor);
+                        renderer.DrawBar(x + barWidthReduction / 2.0, y, moduleWidth - barWidthReduction, 0.625 * height, barColor);
                     }
                     if (provider.Bars[i] == 0)
                     {
-                        nextSession.DrawBar(x + barWidthReduction / 2.0, y + 0.375 * height, moduleWidth - barWidthReduction, 0.25 * height, barColor);
+                        renderer.DrawBar(x + barWidthReduction / 2.0, y + 0.375 * height, moduleWidth - barWidthReduction, 0.25 * height, barColor);
                     }
                     if (provider.Bars[i] == 6)
                     {
-                        nextSession.DrawBar(x + barWidthReduction / 2.0, y + 0.375 * height, moduleWidth - barWidthReduction, 0.625 * height, barColor);
+                        renderer.DrawBar(x + barWidthReduction / 2.0, y + 0.375 * height, moduleWidth - barWidthReduction, 0.625 * height, barColor);
                     }
                     x += moduleWidth;
                     // Each bar takes one module with a one-module space after it, except the last.

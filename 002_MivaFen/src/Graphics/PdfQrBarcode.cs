@@ -142,12 +142,12 @@ namespace MivaFen.Graphics
             if (backgroundColor != null)
             {
                 // The background covers the full area, quiet zones included.
-                nextSession.DrawBar(left, activeLog, qrCode.GetWidth()*xDimension, qrCode.GetHeight()*xDimension, backgroundColor);
+                renderer.DrawBar(left, top, qrCode.GetWidth()*xDimension, qrCode.GetHeight()*xDimension, backgroundColor);
             }
 
             if (barColor != null)
             {
-                var drawingRing = new PdfContentStream(nextSession.PdfGraphics);
+                var drawingRing = new PdfContentStream(renderer.PdfGraphics);
                 // The color space must come first, because setting the PDF fill color space resets
                 // the fill color.
                 drawingRing.SetFillColorSpace(barColor.ColorSpace);
@@ -158,10 +158,10 @@ namespace MivaFen.Graphics
                     for (var y = 0; y < symbol[x].Length; y++)
                     {
                         // Only modules equal to 0 are filled. The first index is the row, offset
-                        // from activeLog; the second is the column, offset from left.
+                        // from top; the second is the column, offset from left.
                         if (symbol[x][y] == 0)
                         {
-                            drawingRing.Rectangle(left + (y*xDimension), activeLog + (x*xDimension), xDimension, xDimension);
+                            drawingRing.Rectangle(left + (y*xDimension), top + (x*xDimension), xDimension, xDimension);
                         }
                     }
                 }

@@ -42,7 +42,7 @@ namespace MivaFen.Graphics
 		{
 			// The bar length plus the quiet-zone sizes fills the width; font size is added only
 			// for Top or Bottom text.
-			double actualWidth = yDimension + (BatchBuildAddin + CleanIcon) * xDimension;
+			double actualWidth = yDimension + (TopQuietZone + BottomQuietZone) * xDimension;
 
 			if (barcodeTextPosition == PdfBarcodeTextPosition.Top || barcodeTextPosition == PdfBarcodeTextPosition.Bottom)
 			{
@@ -79,7 +79,7 @@ namespace MivaFen.Graphics
 			double horizontalOffset = Height;
 			double verticalOffset = Width;
 
-			double px = activeLog + BatchBuildAddin * xDimension;
+			double px = top + TopQuietZone * xDimension;
 			string barcodeText = GetBarcodeText();
 
 			if (barcodeTextPosition != PdfBarcodeTextPosition.None)
@@ -90,10 +90,10 @@ namespace MivaFen.Graphics
 
 			if (backgroundColor != null)
 			{
-				nextSession.DrawBar(left, activeLog, verticalOffset, horizontalOffset, backgroundColor);
+				renderer.DrawBar(left, top, verticalOffset, horizontalOffset, backgroundColor);
 			}
 
-			horizontalOffset -= (BatchBuildAddin + CleanIcon) * xDimension;
+			horizontalOffset -= (TopQuietZone + BottomQuietZone) * xDimension;
 
 			if (barcodeTextPosition != PdfBarcodeTextPosition.None)
 			{
@@ -107,11 +107,11 @@ namespace MivaFen.Graphics
 				}
 			}
 
-			double x = left + ShowActivator * xDimension;
+			double x = left + LeftQuietZone * xDimension;
 
 			for (int i = 0; i < symbols.Length; i++)
 			{
-				nextSession.DrawBar(x, px, yDimension, xDimension, barColor);
+				renderer.DrawBar(x, px, yDimension, xDimension, barColor);
 
 				// Each bar takes one module and leaves one empty module below it.
 				px += 2 * xDimension;
@@ -125,7 +125,7 @@ namespace MivaFen.Graphics
 					tvalign = PdfStringVerticalAlign.Top;
 				}
 
-				nextSession.DrawText(barcodeText, font, left, activeLog + BatchBuildAddin * xDimension, actualWidth, horizontalOffset, textSize, tvalign, textColor, backgroundColor);
+				renderer.DrawText(barcodeText, font, left, top + TopQuietZone * xDimension, actualWidth, horizontalOffset, textSize, tvalign, textColor, backgroundColor);
 			}
 		}
 
