@@ -21,7 +21,7 @@ namespace MivaFen.Graphics
 			startSymbol = (char) 0;
 			stopSymbol = (char) 0;
 			allowedSymbols = "";
-			containerInitialized = new Dictionary<char, MivaFen.NetCore.BarcodeCharacter>();
+			symbolBars = new Dictionary<char, MivaFen.NetCore.BarcodeCharacter>();
 			barWidthReduction = 0;
 			// Called last so subclass Initialize sees the defaults above and can override them; it
 			// runs before any subclass constructor body.
@@ -107,7 +107,7 @@ namespace MivaFen.Graphics
 
 		protected int[] requiredLength;
 
-		internal int[] SearchAction
+		internal int[] RequiredLength
 		{ 
 			get
 			{
@@ -121,7 +121,7 @@ namespace MivaFen.Graphics
 
 		protected char startSymbol;
 
-		internal char windowToken
+		internal char StartSymbol
 		{
 			get
 			{
@@ -135,7 +135,7 @@ namespace MivaFen.Graphics
 
 		protected char stopSymbol;
 
-		internal char sessionCollection 
+		internal char StopSymbol 
 		{ 
 			get
 			{
@@ -149,7 +149,7 @@ namespace MivaFen.Graphics
 
 		protected double intercharacterGapSize;
 
-		internal double DeployDrive 
+		internal double IntercharacterGapSize 
 		{ 
 			get
 			{
@@ -163,7 +163,7 @@ namespace MivaFen.Graphics
 
 		protected string allowedSymbols;
 
-		internal string JoinAspect
+		internal string AllowedSymbols
 		{
 			get
 			{
@@ -175,17 +175,17 @@ namespace MivaFen.Graphics
 			}
 		}
 
-		internal Dictionary<char, MivaFen.NetCore.BarcodeCharacter> containerInitialized;
+		internal Dictionary<char, MivaFen.NetCore.BarcodeCharacter> symbolBars;
 
-		internal Dictionary<char, MivaFen.NetCore.BarcodeCharacter> ProcessGroup
+		internal Dictionary<char, MivaFen.NetCore.BarcodeCharacter> SymbolBars
 		{
 			get
 			{
-				return containerInitialized;
+				return symbolBars;
 			}
 			set
 			{
-				containerInitialized = value;
+				symbolBars = value;
 			}
 		}
 
@@ -322,7 +322,7 @@ namespace MivaFen.Graphics
 		{
 			// Throws KeyNotFoundException for a symbol with no pattern, so every encoded
 			// character, start, stop and check symbol included, must be in the table.
-			MivaFen.NetCore.BarcodeCharacter pattern = containerInitialized[symbol];
+			MivaFen.NetCore.BarcodeCharacter pattern = symbolBars[symbol];
 			double actualLeft = symbolLeft;
 			// Drawing happens at the barcode's own left offset, but the returned width excludes
 			// it.
@@ -349,12 +349,12 @@ namespace MivaFen.Graphics
 			return (symbolLeft - left - actualLeft);
 		}
 
-		internal virtual double CloneOptions(char symbol)
+		internal virtual double GetSymbolWidth(char symbol)
 		{
 			double symbolWidth = 0;
-			if (containerInitialized.ContainsKey(symbol))
+			if (symbolBars.ContainsKey(symbol))
 			{
-				symbolWidth = containerInitialized[symbol].GetWidth(1);
+				symbolWidth = symbolBars[symbol].GetWidth(1);
 			}
 
 			return symbolWidth;
@@ -369,7 +369,7 @@ namespace MivaFen.Graphics
 			double width = LeftQuietZone;
 			string data = GetBarcodeSymbols();
 			for (int i = 0; i < data.Length; i++) {
-				width += CloneOptions(data[i]);
+				width += GetSymbolWidth(data[i]);
 				if (i != (data.Length - 1)) {
 					width += intercharacterGapSize;
 				}
@@ -385,7 +385,7 @@ namespace MivaFen.Graphics
 		/// </summary>
 		protected char GetSymbolByValue(int checkValue)
 		{
-			foreach (KeyValuePair<char, MivaFen.NetCore.BarcodeCharacter> pair in containerInitialized)
+			foreach (KeyValuePair<char, MivaFen.NetCore.BarcodeCharacter> pair in symbolBars)
 			{
 				if (pair.Value.Value == checkValue)
 				{

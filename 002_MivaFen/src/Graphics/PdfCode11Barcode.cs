@@ -14,20 +14,20 @@ namespace MivaFen.Graphics
 			// Checksum is on by default for this symbology.
 			enableCheckSum = true;
 		
-			containerInitialized['0'] = new MivaFen.NetCore.BarcodeCharacter('0', 0, new byte[]{1, 1, 1, 1, 2});
-			containerInitialized['1'] = new MivaFen.NetCore.BarcodeCharacter('1', 1, new byte[]{2, 1, 1, 1, 2});
-			containerInitialized['2'] = new MivaFen.NetCore.BarcodeCharacter('2', 2, new byte[]{1, 2, 1, 1, 2});
-			containerInitialized['3'] = new MivaFen.NetCore.BarcodeCharacter('3', 3, new byte[]{2, 2, 1, 1, 1});
-			containerInitialized['4'] = new MivaFen.NetCore.BarcodeCharacter('4', 4, new byte[]{1, 1, 2, 1, 2});
-			containerInitialized['5'] = new MivaFen.NetCore.BarcodeCharacter('5', 5, new byte[]{2, 1, 2, 1, 1});
-			containerInitialized['6'] = new MivaFen.NetCore.BarcodeCharacter('6', 6, new byte[]{1, 2, 2, 1, 1});
-			containerInitialized['7'] = new MivaFen.NetCore.BarcodeCharacter('7', 7, new byte[]{1, 1, 1, 2, 2});
-			containerInitialized['8'] = new MivaFen.NetCore.BarcodeCharacter('8', 8, new byte[]{2, 1, 1, 2, 1});
-			containerInitialized['9'] = new MivaFen.NetCore.BarcodeCharacter('9', 9, new byte[]{2, 1, 1, 1, 1});
-			containerInitialized['-'] = new MivaFen.NetCore.BarcodeCharacter('-', 10, new byte[]{1, 1, 2, 1, 1});
+			symbolBars['0'] = new MivaFen.NetCore.BarcodeCharacter('0', 0, new byte[]{1, 1, 1, 1, 2});
+			symbolBars['1'] = new MivaFen.NetCore.BarcodeCharacter('1', 1, new byte[]{2, 1, 1, 1, 2});
+			symbolBars['2'] = new MivaFen.NetCore.BarcodeCharacter('2', 2, new byte[]{1, 2, 1, 1, 2});
+			symbolBars['3'] = new MivaFen.NetCore.BarcodeCharacter('3', 3, new byte[]{2, 2, 1, 1, 1});
+			symbolBars['4'] = new MivaFen.NetCore.BarcodeCharacter('4', 4, new byte[]{1, 1, 2, 1, 2});
+			symbolBars['5'] = new MivaFen.NetCore.BarcodeCharacter('5', 5, new byte[]{2, 1, 2, 1, 1});
+			symbolBars['6'] = new MivaFen.NetCore.BarcodeCharacter('6', 6, new byte[]{1, 2, 2, 1, 1});
+			symbolBars['7'] = new MivaFen.NetCore.BarcodeCharacter('7', 7, new byte[]{1, 1, 1, 2, 2});
+			symbolBars['8'] = new MivaFen.NetCore.BarcodeCharacter('8', 8, new byte[]{2, 1, 1, 2, 1});
+			symbolBars['9'] = new MivaFen.NetCore.BarcodeCharacter('9', 9, new byte[]{2, 1, 1, 1, 1});
+			symbolBars['-'] = new MivaFen.NetCore.BarcodeCharacter('-', 10, new byte[]{1, 1, 2, 1, 1});
 			// Start/stop carries value 0 like '0'; GetSymbolByValue could return either for 0,
 			// depending on dictionary order.
-			containerInitialized['*'] = new MivaFen.NetCore.BarcodeCharacter('*', 0, new byte[]{1, 1, 2, 2, 1});
+			symbolBars['*'] = new MivaFen.NetCore.BarcodeCharacter('*', 0, new byte[]{1, 1, 2, 2, 1});
 		}
 
 		protected internal override char[] GetCheckSumSymbols()
@@ -52,7 +52,7 @@ namespace MivaFen.Graphics
 						weight = 10;
 					}
 
-					pattern = containerInitialized[calcData[i]];
+					pattern = symbolBars[calcData[i]];
 					if (pattern != null)
 					{
 						checkValue += pattern.Value * weight;
@@ -84,7 +84,7 @@ namespace MivaFen.Graphics
 							weight2 = 9;
 						}
 
-						pattern2 = containerInitialized[calcData[j]];
+						pattern2 = symbolBars[calcData[j]];
 						if (pattern2 != null)
 						{
 							checkValue += pattern2.Value * weight2;

@@ -54,12 +54,12 @@ namespace MivaFen.Graphics
 			if (enableCheckSum)
 			{
 				string transformedData = GetDataToEncode(data);
-				int checkSum = containerInitialized[startSymbol].Value;
+				int checkSum = symbolBars[startSymbol].Value;
 				for (int i = 0; i < transformedData.Length; i++)
 				{
-					if (containerInitialized.ContainsKey(transformedData[i]))
+					if (symbolBars.ContainsKey(transformedData[i]))
 					{
-						checkSum += containerInitialized[transformedData[i]].Value * (i + 1);
+						checkSum += symbolBars[transformedData[i]].Value * (i + 1);
 					}
 				}
 				// Example: start value 104 with symbols 33 and 34 gives 104 + 33×1 + 34×2 = 205.
@@ -82,7 +82,7 @@ namespace MivaFen.Graphics
 		}
 
 		/// <summary>
-		/// This method rebuilds containerInitialized from scratch. Each emitted character becomes a
+		/// This method rebuilds symbolBars from scratch. Each emitted character becomes a
 		/// key that may be remapped, and its value is a symbol borrowed from the A, B or C set. The
 		/// running checksum here only fixes which key the check symbol gets.
 		/// </summary>
@@ -97,16 +97,16 @@ namespace MivaFen.Graphics
 
 			// The map is cleared first, so that entries left from earlier data cannot collide with
 			// the new keys.
-			containerInitialized.Clear();
+			symbolBars.Clear();
 
 			if (string.IsNullOrEmpty(originalData))
 			{
-				startSymbol = aBarcode.windowToken;
-				containerInitialized[aBarcode.windowToken] = aBarcode.ProcessGroup[aBarcode.windowToken];
-				stopSymbol = aBarcode.sessionCollection;
-				containerInitialized[aBarcode.sessionCollection] = aBarcode.ProcessGroup[aBarcode.sessionCollection];
+				startSymbol = aBarcode.StartSymbol;
+				symbolBars[aBarcode.StartSymbol] = aBarcode.SymbolBars[aBarcode.StartSymbol];
+				stopSymbol = aBarcode.StopSymbol;
+				symbolBars[aBarcode.StopSymbol] = aBarcode.SymbolBars[aBarcode.StopSymbol];
 
-				containerInitialized['\0'] = aBarcode.ProcessGroup['\0'];
+				symbolBars['\0'] = aBarcode.SymbolBars['\0'];
 
 				return "";
 			}
@@ -115,41 +115,41 @@ namespace MivaFen.Graphics
 			// digits, so it is never used here.
 			if (originalData.Length == 1)
 			{
-				if (aBarcode.JoinAspect.IndexOf(originalData[0]) != -1)
+				if (aBarcode.AllowedSymbols.IndexOf(originalData[0]) != -1)
 				{
 					checkSum = 103;
-					startSymbol = aBarcode.windowToken;
-					containerInitialized[aBarcode.windowToken] = aBarcode.ProcessGroup[aBarcode.windowToken];
-					stopSymbol = aBarcode.sessionCollection;
-					containerInitialized[aBarcode.sessionCollection] = aBarcode.ProcessGroup[aBarcode.sessionCollection];
-					containerInitialized[originalData[0]] = aBarcode.ProcessGroup[originalData[0]];
+					startSymbol = aBarcode.StartSymbol;
+					symbolBars[aBarcode.StartSymbol] = aBarcode.SymbolBars[aBarcode.StartSymbol];
+					stopSymbol = aBarcode.StopSymbol;
+					symbolBars[aBarcode.StopSymbol] = aBarcode.SymbolBars[aBarcode.StopSymbol];
+					symbolBars[originalData[0]] = aBarcode.SymbolBars[originalData[0]];
 
-					aspectProvider = aBarcode.ProcessGroup[originalData[0]];
+					aspectProvider = aBarcode.SymbolBars[originalData[0]];
 					checkSum = (checkSum + aspectProvider.Value) % 103;
 					char symbol = aBarcode.GetSymbolByValue(checkSum);
 					// The check value is remapped to a free key so that it cannot collide with the
 					// data character's own key.
 					char symbol1 = GetUniqueSymbol((char)checkSum);
 					checkSumOffset = symbol1 - checkSum;
-					containerInitialized[symbol1] = aBarcode.ProcessGroup[symbol];
+					symbolBars[symbol1] = aBarcode.SymbolBars[symbol];
 
 					return originalData;
 				}
 				else
 				{
 					checkSum = 104;
-					startSymbol = bBarCode.windowToken;
-					containerInitialized[bBarCode.windowToken] = bBarCode.ProcessGroup[bBarCode.windowToken];
-					stopSymbol = bBarCode.sessionCollection;
-					containerInitialized[bBarCode.sessionCollection] = bBarCode.ProcessGroup[bBarCode.sessionCollection];
-					containerInitialized[originalData[0]] = bBarCode.ProcessGroup[originalData[0]];
+					startSymbol = bBarCode.StartSymbol;
+					symbolBars[bBarCode.StartSymbol] = bBarCode.SymbolBars[bBarCode.StartSymbol];
+					stopSymbol = bBarCode.StopSymbol;
+					symbolBars[bBarCode.StopSymbol] = bBarCode.SymbolBars[bBarCode.StopSymbol];
+					symbolBars[originalData[0]] = bBarCode.SymbolBars[originalData[0]];
 
-					aspectProvider = bBarCode.ProcessGroup[originalData[0]];
+					aspectProvider = bBarCode.SymbolBars[originalData[0]];
 					checkSum = (checkSum + aspectProvider.Value) % 103;
 					char symbol = bBarCode.GetSymbolByValue(checkSum);
 					char symbol1 = GetUniqueSymbol((char)checkSum);
 					checkSumOffset = symbol1 - checkSum;
-					containerInitialized[symbol1] = bBarCode.ProcessGroup[symbol];
+					symbolBars[symbol1] = bBarCode.SymbolBars[symbol];
 
 					return originalData;
 				}
@@ -166,82 +166,82 @@ namespace MivaFen.Graphics
 				result = "C";
 
 				checkSum = 105;
-				startSymbol = cBarCode.windowToken;
-				containerInitialized[cBarCode.windowToken] = cBarCode.ProcessGroup[cBarCode.windowToken];
+				startSymbol = cBarCode.StartSymbol;
+				symbolBars[cBarCode.StartSymbol] = cBarCode.SymbolBars[cBarCode.StartSymbol];
 
 				// Example: the digits "4" and "7" make the pair character with code 47, which
 				// looks up set C value 47.
 				char printChar = (char)((originalData[0] - '0') * 10 + (originalData[1] - '0'));
 				char sysUsage = GetUniqueSymbol(printChar);
-				containerInitialized[sysUsage] = cBarCode.ProcessGroup[printChar];
+				symbolBars[sysUsage] = cBarCode.SymbolBars[printChar];
 				builder.Append(sysUsage);
 				startPos += 2;
 
-				aspectProvider = cBarCode.ProcessGroup[printChar];
+				aspectProvider = cBarCode.SymbolBars[printChar];
 				checkSum += aspectProvider.Value * pos;
 				pos++;
 			}
-			else if (bBarCode.JoinAspect.IndexOf(originalData[0]) != -1 && bBarCode.JoinAspect.IndexOf(originalData[1]) != -1)
+			else if (bBarCode.AllowedSymbols.IndexOf(originalData[0]) != -1 && bBarCode.AllowedSymbols.IndexOf(originalData[1]) != -1)
 			{
 				result = "B";
 
 				checkSum = 104;
-				startSymbol = bBarCode.windowToken;
-				containerInitialized[bBarCode.windowToken] = bBarCode.ProcessGroup[bBarCode.windowToken];
+				startSymbol = bBarCode.StartSymbol;
+				symbolBars[bBarCode.StartSymbol] = bBarCode.SymbolBars[bBarCode.StartSymbol];
 
 				char sysUsage = GetUniqueSymbol(originalData[0]);
-				containerInitialized[sysUsage] = bBarCode.ProcessGroup[originalData[0]];
+				symbolBars[sysUsage] = bBarCode.SymbolBars[originalData[0]];
 				builder.Append(sysUsage);
 				sysUsage = GetUniqueSymbol(originalData[1]);
-				containerInitialized[sysUsage] = bBarCode.ProcessGroup[originalData[1]];
+				symbolBars[sysUsage] = bBarCode.SymbolBars[originalData[1]];
 				builder.Append(sysUsage);
 				startPos += 2;
 
-				aspectProvider = bBarCode.ProcessGroup[originalData[0]];
+				aspectProvider = bBarCode.SymbolBars[originalData[0]];
 				checkSum += aspectProvider.Value * pos;
 				pos++;
-				aspectProvider = bBarCode.ProcessGroup[originalData[1]];
+				aspectProvider = bBarCode.SymbolBars[originalData[1]];
 				checkSum += aspectProvider.Value * pos;
 				pos++;
 			}
-			else if (aBarcode.JoinAspect.IndexOf(originalData[0]) != -1 && aBarcode.JoinAspect.IndexOf(originalData[1]) != -1)
+			else if (aBarcode.AllowedSymbols.IndexOf(originalData[0]) != -1 && aBarcode.AllowedSymbols.IndexOf(originalData[1]) != -1)
 			{
 				result = "A";
 
 				checkSum = 103;
-				startSymbol = aBarcode.windowToken;
-				containerInitialized[aBarcode.windowToken] = aBarcode.ProcessGroup[aBarcode.windowToken];
+				startSymbol = aBarcode.StartSymbol;
+				symbolBars[aBarcode.StartSymbol] = aBarcode.SymbolBars[aBarcode.StartSymbol];
 
 				char sysUsage = GetUniqueSymbol(originalData[0]);
-				containerInitialized[sysUsage] = aBarcode.ProcessGroup[originalData[0]];
+				symbolBars[sysUsage] = aBarcode.SymbolBars[originalData[0]];
 				builder.Append(sysUsage);
 				sysUsage = GetUniqueSymbol(originalData[1]);
-				containerInitialized[sysUsage] = aBarcode.ProcessGroup[originalData[1]];
+				symbolBars[sysUsage] = aBarcode.SymbolBars[originalData[1]];
 				builder.Append(sysUsage);
 				startPos += 2;
 
-				aspectProvider = aBarcode.ProcessGroup[originalData[0]];
+				aspectProvider = aBarcode.SymbolBars[originalData[0]];
 				checkSum += aspectProvider.Value * pos;
 				pos++;
-				aspectProvider = aBarcode.ProcessGroup[originalData[1]];
+				aspectProvider = aBarcode.SymbolBars[originalData[1]];
 				checkSum += aspectProvider.Value * pos;
 				pos++;
 			}
-			else if (bBarCode.JoinAspect.IndexOf(originalData[0]) != -1)
+			else if (bBarCode.AllowedSymbols.IndexOf(originalData[0]) != -1)
 			{
 				result = "B";
 
 				checkSum = 104;
 
-				startSymbol = bBarCode.windowToken;
-				containerInitialized[bBarCode.windowToken] = bBarCode.ProcessGroup[bBarCode.windowToken];
+				startSymbol = bBarCode.StartSymbol;
+				symbolBars[bBarCode.StartSymbol] = bBarCode.SymbolBars[bBarCode.StartSymbol];
 
 				char sysUsage = GetUniqueSymbol(originalData[0]);
-				containerInitialized[sysUsage] = bBarCode.ProcessGroup[originalData[0]];
+				symbolBars[sysUsage] = bBarCode.SymbolBars[originalData[0]];
 				builder.Append(sysUsage);
 				startPos++;
 
-				aspectProvider = bBarCode.ProcessGroup[originalData[0]];
+				aspectProvider = bBarCode.SymbolBars[originalData[0]];
 				checkSum += aspectProvider.Value * pos;
 				pos++;
 			}
@@ -250,15 +250,15 @@ namespace MivaFen.Graphics
 				result = "A";
 
 				checkSum = 103;
-				startSymbol = aBarcode.windowToken;
-				containerInitialized[aBarcode.windowToken] = aBarcode.ProcessGroup[aBarcode.windowToken];
+				startSymbol = aBarcode.StartSymbol;
+				symbolBars[aBarcode.StartSymbol] = aBarcode.SymbolBars[aBarcode.StartSymbol];
 
 				char sysUsage = GetUniqueSymbol(originalData[0]);
-				containerInitialized[sysUsage] = aBarcode.ProcessGroup[originalData[0]];
+				symbolBars[sysUsage] = aBarcode.SymbolBars[originalData[0]];
 				builder.Append(sysUsage);
 				startPos++;
 
-				aspectProvider = aBarcode.ProcessGroup[originalData[0]];
+				aspectProvider = aBarcode.SymbolBars[originalData[0]];
 				checkSum += aspectProvider.Value * pos;
 				pos++;
 			}
@@ -284,9 +284,9 @@ namespace MivaFen.Graphics
 					{
 						result = "C";
 						builder.Append(PdfCode128ABarcode.codeCSymbol);
-						containerInitialized[PdfCode128ABarcode.codeCSymbol] = aBarcode.ProcessGroup[PdfCode128ABarcode.codeCSymbol];
+						symbolBars[PdfCode128ABarcode.codeCSymbol] = aBarcode.SymbolBars[PdfCode128ABarcode.codeCSymbol];
 
-						aspectProvider = aBarcode.ProcessGroup[PdfCode128ABarcode.codeCSymbol];
+						aspectProvider = aBarcode.SymbolBars[PdfCode128ABarcode.codeCSymbol];
 						checkSum += aspectProvider.Value * pos;
 						pos++;
 
@@ -294,34 +294,34 @@ namespace MivaFen.Graphics
 					}
 					else
 					{
-						if (aBarcode.JoinAspect.IndexOf(originalData[startPos]) != -1)
+						if (aBarcode.AllowedSymbols.IndexOf(originalData[startPos]) != -1)
 						{
 							char sysUsage = GetUniqueSymbol(originalData[startPos]);
 							builder.Append(sysUsage);
-							containerInitialized[sysUsage] = aBarcode.ProcessGroup[originalData[startPos]];
+							symbolBars[sysUsage] = aBarcode.SymbolBars[originalData[startPos]];
 
-							aspectProvider = aBarcode.ProcessGroup[originalData[startPos]];
+							aspectProvider = aBarcode.SymbolBars[originalData[startPos]];
 							checkSum += aspectProvider.Value * pos;
 							pos++;
 							startPos++;
 						}
 						else
 						{
-							if (bBarCode.JoinAspect.IndexOf(originalData[startPos]) != -1)
+							if (bBarCode.AllowedSymbols.IndexOf(originalData[startPos]) != -1)
 							{
 								// The encoder switches fully to B only when the next character
 								// also needs B. A single character uses the shift symbol, which
 								// affects just that one character.
 								if ((startPos + 1) < originalData.Length)
 								{
-									if (bBarCode.JoinAspect.IndexOf(originalData[(startPos + 1)]) != -1)
+									if (bBarCode.AllowedSymbols.IndexOf(originalData[(startPos + 1)]) != -1)
 									{
 										result = "B";
 
 										builder.Append(PdfCode128ABarcode.codeBSymbol);
-										containerInitialized[PdfCode128ABarcode.codeBSymbol] = aBarcode.ProcessGroup[PdfCode128ABarcode.codeBSymbol];
+										symbolBars[PdfCode128ABarcode.codeBSymbol] = aBarcode.SymbolBars[PdfCode128ABarcode.codeBSymbol];
 
-										aspectProvider = aBarcode.ProcessGroup[PdfCode128ABarcode.codeBSymbol];
+										aspectProvider = aBarcode.SymbolBars[PdfCode128ABarcode.codeBSymbol];
 										checkSum += aspectProvider.Value * pos;
 										pos++;
 
@@ -332,15 +332,15 @@ namespace MivaFen.Graphics
 								// other set. Both symbols count in the checksum, so pos advances
 								// twice.
 								builder.Append(PdfCode128ABarcode.shiftSymbol);
-								containerInitialized[PdfCode128ABarcode.shiftSymbol] = aBarcode.ProcessGroup[PdfCode128ABarcode.shiftSymbol];
+								symbolBars[PdfCode128ABarcode.shiftSymbol] = aBarcode.SymbolBars[PdfCode128ABarcode.shiftSymbol];
 								char sysUsage = GetUniqueSymbol(originalData[startPos]);
 								builder.Append(sysUsage);
-								containerInitialized[sysUsage] = bBarCode.ProcessGroup[originalData[startPos]];
+								symbolBars[sysUsage] = bBarCode.SymbolBars[originalData[startPos]];
 
-								aspectProvider = aBarcode.ProcessGroup[PdfCode128ABarcode.shiftSymbol];
+								aspectProvider = aBarcode.SymbolBars[PdfCode128ABarcode.shiftSymbol];
 								checkSum += aspectProvider.Value * pos;
 								pos++;
-								aspectProvider = bBarCode.ProcessGroup[originalData[startPos]];
+								aspectProvider = bBarCode.SymbolBars[originalData[startPos]];
 								checkSum += aspectProvider.Value * pos;
 								pos++;
 
@@ -365,9 +365,9 @@ namespace MivaFen.Graphics
 					{
 						result = "C";
 						builder.Append(PdfCode128ABarcode.codeCSymbol);
-						containerInitialized[PdfCode128ABarcode.codeCSymbol] = bBarCode.ProcessGroup[PdfCode128ABarcode.codeCSymbol];
+						symbolBars[PdfCode128ABarcode.codeCSymbol] = bBarCode.SymbolBars[PdfCode128ABarcode.codeCSymbol];
 
-						aspectProvider = bBarCode.ProcessGroup[PdfCode128ABarcode.codeCSymbol];
+						aspectProvider = bBarCode.SymbolBars[PdfCode128ABarcode.codeCSymbol];
 						checkSum += aspectProvider.Value * pos;
 						pos++;
 
@@ -375,30 +375,30 @@ namespace MivaFen.Graphics
 					}
 					else
 					{
-						if (bBarCode.JoinAspect.IndexOf(originalData[startPos]) != -1)
+						if (bBarCode.AllowedSymbols.IndexOf(originalData[startPos]) != -1)
 						{
 							char sysUsage = GetUniqueSymbol(originalData[startPos]);
 							builder.Append(sysUsage);
-							containerInitialized[sysUsage] = bBarCode.ProcessGroup[originalData[startPos]];
+							symbolBars[sysUsage] = bBarCode.SymbolBars[originalData[startPos]];
 
-							aspectProvider = bBarCode.ProcessGroup[originalData[startPos]];
+							aspectProvider = bBarCode.SymbolBars[originalData[startPos]];
 							checkSum += aspectProvider.Value * pos;
 							pos++;
 							startPos++;
 						}
 						else
 						{
-							if (aBarcode.JoinAspect.IndexOf(originalData[startPos]) != -1)
+							if (aBarcode.AllowedSymbols.IndexOf(originalData[startPos]) != -1)
 							{
 								if ((startPos + 1) < originalData.Length)
 								{
-									if (aBarcode.JoinAspect.IndexOf(originalData[(startPos + 1)]) != -1)
+									if (aBarcode.AllowedSymbols.IndexOf(originalData[(startPos + 1)]) != -1)
 									{
 										result = "A";
 										builder.Append(codeASymbol);
-										containerInitialized[codeASymbol] = bBarCode.ProcessGroup[codeASymbol];
+										symbolBars[codeASymbol] = bBarCode.SymbolBars[codeASymbol];
 
-										aspectProvider = bBarCode.ProcessGroup[codeASymbol];
+										aspectProvider = bBarCode.SymbolBars[codeASymbol];
 										checkSum += aspectProvider.Value * pos;
 										pos++;
 
@@ -406,15 +406,15 @@ namespace MivaFen.Graphics
 									}
 								}
 								builder.Append(PdfCode128ABarcode.shiftSymbol);
-								containerInitialized[PdfCode128ABarcode.shiftSymbol] = bBarCode.ProcessGroup[PdfCode128ABarcode.shiftSymbol];
+								symbolBars[PdfCode128ABarcode.shiftSymbol] = bBarCode.SymbolBars[PdfCode128ABarcode.shiftSymbol];
 								char sysUsage = GetUniqueSymbol(originalData[startPos]);
 								builder.Append(sysUsage);
-								containerInitialized[sysUsage] = aBarcode.ProcessGroup[originalData[startPos]];
+								symbolBars[sysUsage] = aBarcode.SymbolBars[originalData[startPos]];
 
-								aspectProvider = bBarCode.ProcessGroup[PdfCode128ABarcode.shiftSymbol];
+								aspectProvider = bBarCode.SymbolBars[PdfCode128ABarcode.shiftSymbol];
 								checkSum += aspectProvider.Value * pos;
 								pos++;
-								aspectProvider = aBarcode.ProcessGroup[originalData[startPos]];
+								aspectProvider = aBarcode.SymbolBars[originalData[startPos]];
 								checkSum += aspectProvider.Value * pos;
 								pos++;
 
@@ -434,12 +434,12 @@ namespace MivaFen.Graphics
 						{
 							char printChar = (char)((originalData[startPos] - '0') * 10 + (originalData[startPos + 1] - '0'));
 							char sysUsage = GetUniqueSymbol(printChar);
-							containerInitialized[sysUsage] = cBarCode.ProcessGroup[printChar];
+							symbolBars[sysUsage] = cBarCode.SymbolBars[printChar];
 							builder.Append(sysUsage);
 
 							startPos += 2;
 
-							aspectProvider = cBarCode.ProcessGroup[printChar];
+							aspectProvider = cBarCode.SymbolBars[printChar];
 							checkSum += aspectProvider.Value * pos;
 							pos++;
 
@@ -448,16 +448,16 @@ namespace MivaFen.Graphics
 					}
 					if ((startPos + 1) < originalData.Length)
 					{
-						if (bBarCode.JoinAspect.IndexOf(originalData[startPos]) != -1)
+						if (bBarCode.AllowedSymbols.IndexOf(originalData[startPos]) != -1)
 						{
-							if (bBarCode.JoinAspect.IndexOf(originalData[(startPos + 1)]) != -1)
+							if (bBarCode.AllowedSymbols.IndexOf(originalData[(startPos + 1)]) != -1)
 							{
 								result = "B";
 
 								builder.Append(PdfCode128ABarcode.codeBSymbol);
-								containerInitialized[PdfCode128ABarcode.codeBSymbol] = cBarCode.ProcessGroup[PdfCode128ABarcode.codeBSymbol];
+								symbolBars[PdfCode128ABarcode.codeBSymbol] = cBarCode.SymbolBars[PdfCode128ABarcode.codeBSymbol];
 
-								aspectProvider = cBarCode.ProcessGroup[PdfCode128ABarcode.codeBSymbol];
+								aspectProvider = cBarCode.SymbolBars[PdfCode128ABarcode.codeBSymbol];
 								checkSum += aspectProvider.Value * pos;
 								pos++;
 
@@ -467,16 +467,16 @@ namespace MivaFen.Graphics
 					}
 					if ((startPos + 1) < originalData.Length)
 					{
-						if (aBarcode.JoinAspect.IndexOf(originalData[startPos]) != -1)
+						if (aBarcode.AllowedSymbols.IndexOf(originalData[startPos]) != -1)
 						{
-							if (aBarcode.JoinAspect.IndexOf(originalData[startPos]) != -1)
+							if (aBarcode.AllowedSymbols.IndexOf(originalData[startPos]) != -1)
 							{
 								result = "A";
 
 								builder.Append(codeASymbol);
-								containerInitialized[codeASymbol] = cBarCode.ProcessGroup[codeASymbol];
+								symbolBars[codeASymbol] = cBarCode.SymbolBars[codeASymbol];
 
-								aspectProvider = cBarCode.ProcessGroup[codeASymbol];
+								aspectProvider = cBarCode.SymbolBars[codeASymbol];
 								checkSum += aspectProvider.Value * pos;
 								pos++;
 
@@ -487,14 +487,14 @@ namespace MivaFen.Graphics
 
 					// For the last character, or a pair the earlier tests did not take, the
 					// encoder switches to B if the character is in B and to A otherwise.
-					if (bBarCode.JoinAspect.IndexOf(originalData[startPos]) != -1)
+					if (bBarCode.AllowedSymbols.IndexOf(originalData[startPos]) != -1)
 					{
 						result = "B";
 
 						builder.Append(PdfCode128ABarcode.codeBSymbol);
-						containerInitialized[PdfCode128ABarcode.codeBSymbol] = cBarCode.ProcessGroup[PdfCode128ABarcode.codeBSymbol];
+						symbolBars[PdfCode128ABarcode.codeBSymbol] = cBarCode.SymbolBars[PdfCode128ABarcode.codeBSymbol];
 
-						aspectProvider = cBarCode.ProcessGroup[PdfCode128ABarcode.codeBSymbol];
+						aspectProvider = cBarCode.SymbolBars[PdfCode128ABarcode.codeBSymbol];
 						checkSum += aspectProvider.Value * pos;
 						pos++;
 					}
@@ -503,9 +503,9 @@ namespace MivaFen.Graphics
 						result = "A";
 
 						builder.Append(codeASymbol);
-						containerInitialized[codeASymbol] = cBarCode.ProcessGroup[codeASymbol];
+						symbolBars[codeASymbol] = cBarCode.SymbolBars[codeASymbol];
 
-						aspectProvider = cBarCode.ProcessGroup[codeASymbol];
+						aspectProvider = cBarCode.SymbolBars[codeASymbol];
 						checkSum += aspectProvider.Value * pos;
 						pos++;
 					}
@@ -518,10 +518,10 @@ namespace MivaFen.Graphics
 			// value works whichever set was last used.
 			char desiredNode1 = GetUniqueSymbol((char)checkSum);
 			checkSumOffset = desiredNode1 - checkSum;
-			containerInitialized[desiredNode1] = aBarcode.ProcessGroup[desiredNodeIndex];
+			symbolBars[desiredNode1] = aBarcode.SymbolBars[desiredNodeIndex];
 
-			stopSymbol = aBarcode.sessionCollection;
-			containerInitialized[aBarcode.sessionCollection] = aBarcode.ProcessGroup[aBarcode.sessionCollection];
+			stopSymbol = aBarcode.StopSymbol;
+			symbolBars[aBarcode.StopSymbol] = aBarcode.SymbolBars[aBarcode.StopSymbol];
 
 			return builder.ToString();
 		}
@@ -533,7 +533,7 @@ namespace MivaFen.Graphics
 		/// </summary>
 		private char GetUniqueSymbol(char symbol)
 		{
-			while (containerInitialized.ContainsKey(symbol))
+			while (symbolBars.ContainsKey(symbol))
 			{
 				symbol += (char)256;
 			}

@@ -47,18 +47,18 @@ namespace MivaFen.Graphics {
 			// The default ratio of 3 is set here, so it is in place before any drawing or sizing.
 			wideToNarrowRatio = 3;
 
-			containerInitialized['0'] = new BarcodeCharacter('0', 0, new byte[] { 1, 1, 1, 1, 3, 1, 3, 1, 1 });
-			containerInitialized['1'] = new BarcodeCharacter('1', 1, new byte[] { 3, 1, 1, 1, 1, 1, 1, 1, 3 });
-			containerInitialized['2'] = new BarcodeCharacter('2', 2, new byte[] { 1, 1, 3, 1, 1, 1, 1, 1, 3 });
-			containerInitialized['3'] = new BarcodeCharacter('3', 3, new byte[] { 3, 1, 3, 1, 1, 1, 1, 1, 1 });
-			containerInitialized['4'] = new BarcodeCharacter('4', 4, new byte[] { 1, 1, 1, 1, 3, 1, 1, 1, 3 });
-			containerInitialized['5'] = new BarcodeCharacter('5', 5, new byte[] { 3, 1, 1, 1, 3, 1, 1, 1, 1 });
-			containerInitialized['6'] = new BarcodeCharacter('6', 6, new byte[] { 1, 1, 3, 1, 3, 1, 1, 1, 1 });
-			containerInitialized['7'] = new BarcodeCharacter('7', 7, new byte[] { 1, 1, 1, 1, 1, 1, 3, 1, 3 });
-			containerInitialized['8'] = new BarcodeCharacter('8', 8, new byte[] { 3, 1, 1, 1, 1, 1, 3, 1, 1 });
-			containerInitialized['9'] = new BarcodeCharacter('9', 9, new byte[] { 1, 1, 3, 1, 1, 1, 3, 1, 1 });
-			containerInitialized['þ'] = new BarcodeCharacter('þ', 0, new byte[] { 3, 1, 3, 1, 1 });
-			containerInitialized['ÿ'] = new BarcodeCharacter('ÿ', 0, new byte[] { 3, 1, 1, 1, 3 });
+			symbolBars['0'] = new BarcodeCharacter('0', 0, new byte[] { 1, 1, 1, 1, 3, 1, 3, 1, 1 });
+			symbolBars['1'] = new BarcodeCharacter('1', 1, new byte[] { 3, 1, 1, 1, 1, 1, 1, 1, 3 });
+			symbolBars['2'] = new BarcodeCharacter('2', 2, new byte[] { 1, 1, 3, 1, 1, 1, 1, 1, 3 });
+			symbolBars['3'] = new BarcodeCharacter('3', 3, new byte[] { 3, 1, 3, 1, 1, 1, 1, 1, 1 });
+			symbolBars['4'] = new BarcodeCharacter('4', 4, new byte[] { 1, 1, 1, 1, 3, 1, 1, 1, 3 });
+			symbolBars['5'] = new BarcodeCharacter('5', 5, new byte[] { 3, 1, 1, 1, 3, 1, 1, 1, 1 });
+			symbolBars['6'] = new BarcodeCharacter('6', 6, new byte[] { 1, 1, 3, 1, 3, 1, 1, 1, 1 });
+			symbolBars['7'] = new BarcodeCharacter('7', 7, new byte[] { 1, 1, 1, 1, 1, 1, 3, 1, 3 });
+			symbolBars['8'] = new BarcodeCharacter('8', 8, new byte[] { 3, 1, 1, 1, 1, 1, 3, 1, 1 });
+			symbolBars['9'] = new BarcodeCharacter('9', 9, new byte[] { 1, 1, 3, 1, 1, 1, 3, 1, 1 });
+			symbolBars['þ'] = new BarcodeCharacter('þ', 0, new byte[] { 3, 1, 3, 1, 1 });
+			symbolBars['ÿ'] = new BarcodeCharacter('ÿ', 0, new byte[] { 3, 1, 1, 1, 3 });
 		}
 
 		/// <summary>
@@ -96,8 +96,8 @@ namespace MivaFen.Graphics {
 		/// Returns 0 for a symbol with no table entry. Otherwise the current ratio is passed along,
 		/// so a changed WideToNarrowRatio applies here too.
 		/// </summary>
-		internal override double CloneOptions(char symbol) {
-			BarcodeCharacter container = containerInitialized[symbol];
+		internal override double GetSymbolWidth(char symbol) {
+			BarcodeCharacter container = symbolBars[symbol];
 			if (container == null) {
 				return 0;
 			}
@@ -111,7 +111,7 @@ namespace MivaFen.Graphics {
 		/// </summary>
 		internal override double RenderSymbol(char symbol, double x, double y, double height, double narrowBarWidth) {
 
-			BarcodeCharacter container = containerInitialized[symbol];
+			BarcodeCharacter container = symbolBars[symbol];
 			double startX = x;
 			x += left;
 			if (container != null) {

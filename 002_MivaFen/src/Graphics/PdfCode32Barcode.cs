@@ -47,45 +47,45 @@ namespace MivaFen.Graphics
             // directly and throws when the data is shorter.
             requiredLength = new int[] { 8 };
             showCheckSum = true;
-            containerInitialized['0'] = new BarcodeCharacter('0', 0, new byte[] { 1, 1, 1, 3, 3, 1, 3, 1, 1 });
-            containerInitialized['1'] = new BarcodeCharacter('1', 1, new byte[] { 3, 1, 1, 3, 1, 1, 1, 1, 3 });
-            containerInitialized['2'] = new BarcodeCharacter('2', 2, new byte[] { 1, 1, 3, 3, 1, 1, 1, 1, 3 });
-            containerInitialized['3'] = new BarcodeCharacter('3', 3, new byte[] { 3, 1, 3, 3, 1, 1, 1, 1, 1 });
-            containerInitialized['4'] = new BarcodeCharacter('4', 4, new byte[] { 1, 1, 1, 3, 3, 1, 1, 1, 3 });
-            containerInitialized['5'] = new BarcodeCharacter('5', 5, new byte[] { 3, 1, 1, 3, 3, 1, 1, 1, 1 });
-            containerInitialized['6'] = new BarcodeCharacter('6', 6, new byte[] { 1, 1, 3, 3, 3, 1, 1, 1, 1 });
-            containerInitialized['7'] = new BarcodeCharacter('7', 7, new byte[] { 1, 1, 1, 3, 1, 1, 3, 1, 3 });
-            containerInitialized['8'] = new BarcodeCharacter('8', 8, new byte[] { 3, 1, 1, 3, 1, 1, 3, 1, 1 });
-            containerInitialized['9'] = new BarcodeCharacter('9', 9, new byte[] { 1, 1, 3, 3, 1, 1, 3, 1, 1 });
-            containerInitialized['B'] = new BarcodeCharacter('B', 10, new byte[] { 1, 1, 3, 1, 1, 3, 1, 1, 3 });
-            containerInitialized['C'] = new BarcodeCharacter('C', 11, new byte[] { 3, 1, 3, 1, 1, 3, 1, 1, 1 });
-            containerInitialized['D'] = new BarcodeCharacter('D', 12, new byte[] { 1, 1, 1, 1, 3, 3, 1, 1, 3 });
-            containerInitialized['F'] = new BarcodeCharacter('F', 13, new byte[] { 1, 1, 3, 1, 3, 3, 1, 1, 1 });
+            symbolBars['0'] = new BarcodeCharacter('0', 0, new byte[] { 1, 1, 1, 3, 3, 1, 3, 1, 1 });
+            symbolBars['1'] = new BarcodeCharacter('1', 1, new byte[] { 3, 1, 1, 3, 1, 1, 1, 1, 3 });
+            symbolBars['2'] = new BarcodeCharacter('2', 2, new byte[] { 1, 1, 3, 3, 1, 1, 1, 1, 3 });
+            symbolBars['3'] = new BarcodeCharacter('3', 3, new byte[] { 3, 1, 3, 3, 1, 1, 1, 1, 1 });
+            symbolBars['4'] = new BarcodeCharacter('4', 4, new byte[] { 1, 1, 1, 3, 3, 1, 1, 1, 3 });
+            symbolBars['5'] = new BarcodeCharacter('5', 5, new byte[] { 3, 1, 1, 3, 3, 1, 1, 1, 1 });
+            symbolBars['6'] = new BarcodeCharacter('6', 6, new byte[] { 1, 1, 3, 3, 3, 1, 1, 1, 1 });
+            symbolBars['7'] = new BarcodeCharacter('7', 7, new byte[] { 1, 1, 1, 3, 1, 1, 3, 1, 3 });
+            symbolBars['8'] = new BarcodeCharacter('8', 8, new byte[] { 3, 1, 1, 3, 1, 1, 3, 1, 1 });
+            symbolBars['9'] = new BarcodeCharacter('9', 9, new byte[] { 1, 1, 3, 3, 1, 1, 3, 1, 1 });
+            symbolBars['B'] = new BarcodeCharacter('B', 10, new byte[] { 1, 1, 3, 1, 1, 3, 1, 1, 3 });
+            symbolBars['C'] = new BarcodeCharacter('C', 11, new byte[] { 3, 1, 3, 1, 1, 3, 1, 1, 1 });
+            symbolBars['D'] = new BarcodeCharacter('D', 12, new byte[] { 1, 1, 1, 1, 3, 3, 1, 1, 3 });
+            symbolBars['F'] = new BarcodeCharacter('F', 13, new byte[] { 1, 1, 3, 1, 3, 3, 1, 1, 1 });
 
-            containerInitialized['G'] = new BarcodeCharacter('G', 14, new byte[] { 1, 1, 1, 1, 1, 3, 3, 1, 3 });
-            containerInitialized['H'] = new BarcodeCharacter('H', 15, new byte[] { 3, 1, 1, 1, 1, 3, 3, 1, 1 });
-            containerInitialized['J'] = new BarcodeCharacter('J', 16, new byte[] { 1, 1, 1, 1, 3, 3, 3, 1, 1 });
-            containerInitialized['K'] = new BarcodeCharacter('K', 17, new byte[] { 3, 1, 1, 1, 1, 1, 1, 3, 3 });
-            containerInitialized['L'] = new BarcodeCharacter('L', 18, new byte[] { 1, 1, 3, 1, 1, 1, 1, 3, 3 });
-            containerInitialized['M'] = new BarcodeCharacter('M', 19, new byte[] { 3, 1, 3, 1, 1, 1, 1, 3, 1 });
+            symbolBars['G'] = new BarcodeCharacter('G', 14, new byte[] { 1, 1, 1, 1, 1, 3, 3, 1, 3 });
+            symbolBars['H'] = new BarcodeCharacter('H', 15, new byte[] { 3, 1, 1, 1, 1, 3, 3, 1, 1 });
+            symbolBars['J'] = new BarcodeCharacter('J', 16, new byte[] { 1, 1, 1, 1, 3, 3, 3, 1, 1 });
+            symbolBars['K'] = new BarcodeCharacter('K', 17, new byte[] { 3, 1, 1, 1, 1, 1, 1, 3, 3 });
+            symbolBars['L'] = new BarcodeCharacter('L', 18, new byte[] { 1, 1, 3, 1, 1, 1, 1, 3, 3 });
+            symbolBars['M'] = new BarcodeCharacter('M', 19, new byte[] { 3, 1, 3, 1, 1, 1, 1, 3, 1 });
 
-            containerInitialized['N'] = new BarcodeCharacter('N', 20, new byte[] { 1, 1, 1, 1, 3, 1, 1, 3, 3 });
-            containerInitialized['P'] = new BarcodeCharacter('P', 21, new byte[] { 1, 1, 3, 1, 3, 1, 1, 3, 1 });
-            containerInitialized['Q'] = new BarcodeCharacter('Q', 22, new byte[] { 1, 1, 1, 1, 1, 1, 3, 3, 3 });
-            containerInitialized['R'] = new BarcodeCharacter('R', 23, new byte[] { 3, 1, 1, 1, 1, 1, 3, 3, 1 });
-            containerInitialized['S'] = new BarcodeCharacter('S', 24, new byte[] { 1, 1, 3, 1, 1, 1, 3, 3, 1 });
-            containerInitialized['T'] = new BarcodeCharacter('T', 25, new byte[] { 1, 1, 1, 1, 3, 1, 3, 3, 1 });
-            containerInitialized['U'] = new BarcodeCharacter('U', 26, new byte[] { 3, 3, 1, 1, 1, 1, 1, 1, 3 });
+            symbolBars['N'] = new BarcodeCharacter('N', 20, new byte[] { 1, 1, 1, 1, 3, 1, 1, 3, 3 });
+            symbolBars['P'] = new BarcodeCharacter('P', 21, new byte[] { 1, 1, 3, 1, 3, 1, 1, 3, 1 });
+            symbolBars['Q'] = new BarcodeCharacter('Q', 22, new byte[] { 1, 1, 1, 1, 1, 1, 3, 3, 3 });
+            symbolBars['R'] = new BarcodeCharacter('R', 23, new byte[] { 3, 1, 1, 1, 1, 1, 3, 3, 1 });
+            symbolBars['S'] = new BarcodeCharacter('S', 24, new byte[] { 1, 1, 3, 1, 1, 1, 3, 3, 1 });
+            symbolBars['T'] = new BarcodeCharacter('T', 25, new byte[] { 1, 1, 1, 1, 3, 1, 3, 3, 1 });
+            symbolBars['U'] = new BarcodeCharacter('U', 26, new byte[] { 3, 3, 1, 1, 1, 1, 1, 1, 3 });
 
-            containerInitialized['V'] = new BarcodeCharacter('V', 27, new byte[] { 1, 3, 3, 1, 1, 1, 1, 1, 3 });
-            containerInitialized['W'] = new BarcodeCharacter('W', 28, new byte[] { 3, 3, 3, 1, 1, 1, 1, 1, 1 });
-            containerInitialized['X'] = new BarcodeCharacter('X', 29, new byte[] { 1, 3, 1, 1, 3, 1, 1, 1, 3 });
-            containerInitialized['Y'] = new BarcodeCharacter('Y', 30, new byte[] { 3, 3, 1, 1, 3, 1, 1, 1, 1 });
+            symbolBars['V'] = new BarcodeCharacter('V', 27, new byte[] { 1, 3, 3, 1, 1, 1, 1, 1, 3 });
+            symbolBars['W'] = new BarcodeCharacter('W', 28, new byte[] { 3, 3, 3, 1, 1, 1, 1, 1, 1 });
+            symbolBars['X'] = new BarcodeCharacter('X', 29, new byte[] { 1, 3, 1, 1, 3, 1, 1, 1, 3 });
+            symbolBars['Y'] = new BarcodeCharacter('Y', 30, new byte[] { 3, 3, 1, 1, 3, 1, 1, 1, 1 });
 
-            containerInitialized['Z'] = new BarcodeCharacter('Z', 31, new byte[] { 1, 3, 3, 1, 3, 1, 1, 1, 1 });
+            symbolBars['Z'] = new BarcodeCharacter('Z', 31, new byte[] { 1, 3, 3, 1, 3, 1, 1, 1, 1 });
             // The start and stop character '*' has value 0 and is never reached through the
             // base-32 conversion.
-            containerInitialized['*'] = new BarcodeCharacter('*', 0, new byte[] { 1, 3, 1, 1, 3, 1, 3, 1, 1 });
+            symbolBars['*'] = new BarcodeCharacter('*', 0, new byte[] { 1, 3, 1, 1, 3, 1, 3, 1, 1 });
         }
         #endregion
         #region check sum data

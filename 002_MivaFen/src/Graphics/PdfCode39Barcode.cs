@@ -63,9 +63,9 @@ namespace MivaFen.Graphics
 
 			for (int i = 0; i < allowedSymbols.Length; i++)
 			{
-				containerInitialized[allowedSymbols[i]] = new BarcodeCharacter(allowedSymbols[i], i, ToWidths(patterns[i]));
+				symbolBars[allowedSymbols[i]] = new BarcodeCharacter(allowedSymbols[i], i, ToWidths(patterns[i]));
 			}
-			containerInitialized['*'] = new BarcodeCharacter('*', 0, ToWidths("131131311"));
+			symbolBars['*'] = new BarcodeCharacter('*', 0, ToWidths("131131311"));
 		}
 
 		private static byte[] ToWidths(string pattern)
@@ -94,7 +94,7 @@ namespace MivaFen.Graphics
 			int sum = 0;
 			for (int i = 0; i < symbols.Length; i++)
 			{
-				sum += containerInitialized[symbols[i]].Value;
+				sum += symbolBars[symbols[i]].Value;
 			}
 			return new char[] { GetSymbolByValue(sum % 43) };
 		}
@@ -102,9 +102,9 @@ namespace MivaFen.Graphics
 		/// <summary>
 		/// A wide element counts as WideToNarrowRatio narrow units.
 		/// </summary>
-		internal override double CloneOptions(char symbol)
+		internal override double GetSymbolWidth(char symbol)
 		{
-			return containerInitialized.ContainsKey(symbol) ? containerInitialized[symbol].GetWidth(wideToNarrowRatio) : 0;
+			return symbolBars.ContainsKey(symbol) ? symbolBars[symbol].GetWidth(wideToNarrowRatio) : 0;
 		}
 
 		/// <summary>
@@ -114,7 +114,7 @@ namespace MivaFen.Graphics
 		/// </summary>
 		internal override double RenderSymbol(char symbol, double x, double y, double height, double narrowBarWidth)
 		{
-			byte[] widths = containerInitialized[symbol].Bars;
+			byte[] widths = symbolBars[symbol].Bars;
 			double start = x;
 			for (int i = 0; i < widths.Length; i++)
 			{

@@ -43,57 +43,57 @@ namespace MivaFen.Graphics
             // A gap size of 0 places the symbols directly next to each other.
             intercharacterGapSize = 0;
 
-            containerInitialized['0'] = new BarcodeCharacter('0', 0, new byte[] { 1, 3, 1, 1, 1, 2 });
-            containerInitialized['1'] = new BarcodeCharacter('1', 1, new byte[] { 1, 1, 1, 2, 1, 3 });
-            containerInitialized['2'] = new BarcodeCharacter('2', 2, new byte[] { 1, 1, 1, 3, 1, 2 });
-            containerInitialized['3'] = new BarcodeCharacter('3', 3, new byte[] { 1, 1, 1, 4, 1, 1 });
-            containerInitialized['4'] = new BarcodeCharacter('4', 4, new byte[] { 1, 2, 1, 1, 1, 3 });
-            containerInitialized['5'] = new BarcodeCharacter('5', 5, new byte[] { 1, 2, 1, 2, 1, 2 });
-            containerInitialized['6'] = new BarcodeCharacter('6', 6, new byte[] { 1, 2, 1, 3, 1, 1 });
-            containerInitialized['7'] = new BarcodeCharacter('7', 7, new byte[] { 1, 1, 1, 1, 1, 4 });
-            containerInitialized['8'] = new BarcodeCharacter('8', 8, new byte[] { 1, 3, 1, 2, 1, 1 });
-            containerInitialized['9'] = new BarcodeCharacter('9', 9, new byte[] { 1, 4, 1, 1, 1, 1 });
-            containerInitialized['A'] = new BarcodeCharacter('A', 10, new byte[] { 2, 1, 1, 1, 1, 3 });
-            containerInitialized['B'] = new BarcodeCharacter('B', 11, new byte[] { 2, 1, 1, 2, 1, 2 });
-            containerInitialized['C'] = new BarcodeCharacter('C', 12, new byte[] { 2, 1, 1, 3, 1, 1 });
-            containerInitialized['D'] = new BarcodeCharacter('D', 13, new byte[] { 2, 2, 1, 1, 1, 2 });
-            containerInitialized['E'] = new BarcodeCharacter('E', 14, new byte[] { 2, 2, 1, 2, 1, 1 });
-            containerInitialized['F'] = new BarcodeCharacter('F', 15, new byte[] { 2, 3, 1, 1, 1, 1 });
-            containerInitialized['G'] = new BarcodeCharacter('G', 16, new byte[] { 1, 1, 2, 1, 1, 3 });
-            containerInitialized['H'] = new BarcodeCharacter('H', 17, new byte[] { 1, 1, 2, 2, 1, 2 });
-            containerInitialized['I'] = new BarcodeCharacter('I', 18, new byte[] { 1, 1, 2, 3, 1, 1 });
-            containerInitialized['J'] = new BarcodeCharacter('J', 19, new byte[] { 1, 2, 2, 1, 1, 2 });
-            containerInitialized['K'] = new BarcodeCharacter('K', 20, new byte[] { 1, 3, 2, 1, 1, 1 });
-            containerInitialized['L'] = new BarcodeCharacter('L', 21, new byte[] { 1, 1, 1, 1, 2, 3 });
-            containerInitialized['M'] = new BarcodeCharacter('M', 22, new byte[] { 1, 1, 1, 2, 2, 2 });
-            containerInitialized['N'] = new BarcodeCharacter('N', 23, new byte[] { 1, 1, 1, 3, 2, 1 });
-            containerInitialized['O'] = new BarcodeCharacter('O', 24, new byte[] { 1, 2, 1, 1, 2, 2 });
-            containerInitialized['P'] = new BarcodeCharacter('P', 25, new byte[] { 1, 3, 1, 1, 2, 1 });
-            containerInitialized['Q'] = new BarcodeCharacter('Q', 26, new byte[] { 2, 1, 2, 1, 1, 2 });
-            containerInitialized['R'] = new BarcodeCharacter('R', 27, new byte[] { 2, 1, 2, 2, 1, 1 });
-            containerInitialized['S'] = new BarcodeCharacter('S', 28, new byte[] { 2, 1, 1, 1, 2, 2 });
-            containerInitialized['T'] = new BarcodeCharacter('T', 29, new byte[] { 2, 1, 1, 2, 2, 1 });
-            containerInitialized['U'] = new BarcodeCharacter('U', 30, new byte[] { 2, 2, 1, 1, 2, 1 });
-            containerInitialized['V'] = new BarcodeCharacter('V', 31, new byte[] { 2, 2, 2, 1, 1, 1 });
-            containerInitialized['W'] = new BarcodeCharacter('W', 32, new byte[] { 1, 1, 2, 1, 2, 2 });
-            containerInitialized['X'] = new BarcodeCharacter('X', 33, new byte[] { 1, 1, 2, 2, 2, 1 });
-            containerInitialized['Y'] = new BarcodeCharacter('Y', 34, new byte[] { 1, 2, 2, 1, 2, 1 });
-            containerInitialized['Z'] = new BarcodeCharacter('Z', 35, new byte[] { 1, 2, 3, 1, 1, 1 });
-            containerInitialized['-'] = new BarcodeCharacter('-', 36, new byte[] { 1, 2, 1, 1, 3, 1 });
-            containerInitialized['.'] = new BarcodeCharacter('.', 37, new byte[] { 3, 1, 1, 1, 1, 2 });
-            containerInitialized[' '] = new BarcodeCharacter(' ', 38, new byte[] { 3, 1, 1, 2, 1, 1 });
-            containerInitialized['$'] = new BarcodeCharacter('$', 39, new byte[] { 3, 2, 1, 1, 1, 1 });
-            containerInitialized['/'] = new BarcodeCharacter('/', 40, new byte[] { 1, 1, 2, 1, 3, 1 });
-            containerInitialized['+'] = new BarcodeCharacter('+', 41, new byte[] { 1, 1, 3, 1, 2, 1 });
-            containerInitialized['%'] = new BarcodeCharacter('%', 42, new byte[] { 2, 1, 1, 1, 3, 1 });
+            symbolBars['0'] = new BarcodeCharacter('0', 0, new byte[] { 1, 3, 1, 1, 1, 2 });
+            symbolBars['1'] = new BarcodeCharacter('1', 1, new byte[] { 1, 1, 1, 2, 1, 3 });
+            symbolBars['2'] = new BarcodeCharacter('2', 2, new byte[] { 1, 1, 1, 3, 1, 2 });
+            symbolBars['3'] = new BarcodeCharacter('3', 3, new byte[] { 1, 1, 1, 4, 1, 1 });
+            symbolBars['4'] = new BarcodeCharacter('4', 4, new byte[] { 1, 2, 1, 1, 1, 3 });
+            symbolBars['5'] = new BarcodeCharacter('5', 5, new byte[] { 1, 2, 1, 2, 1, 2 });
+            symbolBars['6'] = new BarcodeCharacter('6', 6, new byte[] { 1, 2, 1, 3, 1, 1 });
+            symbolBars['7'] = new BarcodeCharacter('7', 7, new byte[] { 1, 1, 1, 1, 1, 4 });
+            symbolBars['8'] = new BarcodeCharacter('8', 8, new byte[] { 1, 3, 1, 2, 1, 1 });
+            symbolBars['9'] = new BarcodeCharacter('9', 9, new byte[] { 1, 4, 1, 1, 1, 1 });
+            symbolBars['A'] = new BarcodeCharacter('A', 10, new byte[] { 2, 1, 1, 1, 1, 3 });
+            symbolBars['B'] = new BarcodeCharacter('B', 11, new byte[] { 2, 1, 1, 2, 1, 2 });
+            symbolBars['C'] = new BarcodeCharacter('C', 12, new byte[] { 2, 1, 1, 3, 1, 1 });
+            symbolBars['D'] = new BarcodeCharacter('D', 13, new byte[] { 2, 2, 1, 1, 1, 2 });
+            symbolBars['E'] = new BarcodeCharacter('E', 14, new byte[] { 2, 2, 1, 2, 1, 1 });
+            symbolBars['F'] = new BarcodeCharacter('F', 15, new byte[] { 2, 3, 1, 1, 1, 1 });
+            symbolBars['G'] = new BarcodeCharacter('G', 16, new byte[] { 1, 1, 2, 1, 1, 3 });
+            symbolBars['H'] = new BarcodeCharacter('H', 17, new byte[] { 1, 1, 2, 2, 1, 2 });
+            symbolBars['I'] = new BarcodeCharacter('I', 18, new byte[] { 1, 1, 2, 3, 1, 1 });
+            symbolBars['J'] = new BarcodeCharacter('J', 19, new byte[] { 1, 2, 2, 1, 1, 2 });
+            symbolBars['K'] = new BarcodeCharacter('K', 20, new byte[] { 1, 3, 2, 1, 1, 1 });
+            symbolBars['L'] = new BarcodeCharacter('L', 21, new byte[] { 1, 1, 1, 1, 2, 3 });
+            symbolBars['M'] = new BarcodeCharacter('M', 22, new byte[] { 1, 1, 1, 2, 2, 2 });
+            symbolBars['N'] = new BarcodeCharacter('N', 23, new byte[] { 1, 1, 1, 3, 2, 1 });
+            symbolBars['O'] = new BarcodeCharacter('O', 24, new byte[] { 1, 2, 1, 1, 2, 2 });
+            symbolBars['P'] = new BarcodeCharacter('P', 25, new byte[] { 1, 3, 1, 1, 2, 1 });
+            symbolBars['Q'] = new BarcodeCharacter('Q', 26, new byte[] { 2, 1, 2, 1, 1, 2 });
+            symbolBars['R'] = new BarcodeCharacter('R', 27, new byte[] { 2, 1, 2, 2, 1, 1 });
+            symbolBars['S'] = new BarcodeCharacter('S', 28, new byte[] { 2, 1, 1, 1, 2, 2 });
+            symbolBars['T'] = new BarcodeCharacter('T', 29, new byte[] { 2, 1, 1, 2, 2, 1 });
+            symbolBars['U'] = new BarcodeCharacter('U', 30, new byte[] { 2, 2, 1, 1, 2, 1 });
+            symbolBars['V'] = new BarcodeCharacter('V', 31, new byte[] { 2, 2, 2, 1, 1, 1 });
+            symbolBars['W'] = new BarcodeCharacter('W', 32, new byte[] { 1, 1, 2, 1, 2, 2 });
+            symbolBars['X'] = new BarcodeCharacter('X', 33, new byte[] { 1, 1, 2, 2, 2, 1 });
+            symbolBars['Y'] = new BarcodeCharacter('Y', 34, new byte[] { 1, 2, 2, 1, 2, 1 });
+            symbolBars['Z'] = new BarcodeCharacter('Z', 35, new byte[] { 1, 2, 3, 1, 1, 1 });
+            symbolBars['-'] = new BarcodeCharacter('-', 36, new byte[] { 1, 2, 1, 1, 3, 1 });
+            symbolBars['.'] = new BarcodeCharacter('.', 37, new byte[] { 3, 1, 1, 1, 1, 2 });
+            symbolBars[' '] = new BarcodeCharacter(' ', 38, new byte[] { 3, 1, 1, 2, 1, 1 });
+            symbolBars['$'] = new BarcodeCharacter('$', 39, new byte[] { 3, 2, 1, 1, 1, 1 });
+            symbolBars['/'] = new BarcodeCharacter('/', 40, new byte[] { 1, 1, 2, 1, 3, 1 });
+            symbolBars['+'] = new BarcodeCharacter('+', 41, new byte[] { 1, 1, 3, 1, 2, 1 });
+            symbolBars['%'] = new BarcodeCharacter('%', 42, new byte[] { 2, 1, 1, 1, 3, 1 });
             // The start and stop symbols have value 0, but they are not part of the payload, so
             // they never count toward the checksum.
-            containerInitialized['*'] = new BarcodeCharacter('*', 0, new byte[] { 1, 1, 1, 1, 4, 1 });
-            containerInitialized['ÿ'] = new BarcodeCharacter('ÿ', 0, new byte[] { 1, 1, 1, 1, 4, 1 , 1});
-            containerInitialized['û'] = new BarcodeCharacter('û', 43, new byte[] { 1, 2, 1, 2, 2, 1 });
-            containerInitialized['ü'] = new BarcodeCharacter('ü', 44, new byte[] { 3, 1, 2, 1, 1, 1 });
-            containerInitialized['ý'] = new BarcodeCharacter('ý', 45, new byte[] { 3, 1, 1, 1, 2, 1 });
-            containerInitialized['þ'] = new BarcodeCharacter('þ', 46, new byte[] { 1, 2, 2, 2, 1, 1 });
+            symbolBars['*'] = new BarcodeCharacter('*', 0, new byte[] { 1, 1, 1, 1, 4, 1 });
+            symbolBars['ÿ'] = new BarcodeCharacter('ÿ', 0, new byte[] { 1, 1, 1, 1, 4, 1 , 1});
+            symbolBars['û'] = new BarcodeCharacter('û', 43, new byte[] { 1, 2, 1, 2, 2, 1 });
+            symbolBars['ü'] = new BarcodeCharacter('ü', 44, new byte[] { 3, 1, 2, 1, 1, 1 });
+            symbolBars['ý'] = new BarcodeCharacter('ý', 45, new byte[] { 3, 1, 1, 1, 2, 1 });
+            symbolBars['þ'] = new BarcodeCharacter('þ', 46, new byte[] { 1, 2, 2, 2, 1, 1 });
         }
 
         /// <summary>
@@ -123,7 +123,7 @@ namespace MivaFen.Graphics
                     int n = nWk % 20;
                     n = n == 0 ? 20 : n;
 
-                    BarcodeCharacter bRAT = containerInitialized[strPayload[i]];
+                    BarcodeCharacter bRAT = symbolBars[strPayload[i]];
                     if (bRAT != null)
                     {
                         m += bRAT.Value * n;
@@ -159,7 +159,7 @@ namespace MivaFen.Graphics
                     int n = nWk % 15;
                     n = n == 0 ? 15 : n;
 
-                    BarcodeCharacter bRAT = containerInitialized[strPayload[i]];
+                    BarcodeCharacter bRAT = symbolBars[strPayload[i]];
                     if (bRAT != null)
                     {
                         m += bRAT.Value * n;

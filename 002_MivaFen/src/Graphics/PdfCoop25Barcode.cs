@@ -37,7 +37,7 @@ namespace MivaFen.Graphics
 			wideToNarrowRatio = 2.0;
 			// Each digit has five elements with exactly two wide ones, so ten digits use all ten
 			// two-of-five combinations.
-			containerInitialized['0'] = new BarcodeCharacter('0', 0, new byte[5]
+			symbolBars['0'] = new BarcodeCharacter('0', 0, new byte[5]
 			{
 				2,
 				2,
@@ -45,7 +45,7 @@ namespace MivaFen.Graphics
 				1,
 				1
 			});
-			containerInitialized['1'] = new BarcodeCharacter('1', 1, new byte[5]
+			symbolBars['1'] = new BarcodeCharacter('1', 1, new byte[5]
 			{
 				1,
 				1,
@@ -53,7 +53,7 @@ namespace MivaFen.Graphics
 				2,
 				2
 			});
-			containerInitialized['2'] = new BarcodeCharacter('2', 2, new byte[5]
+			symbolBars['2'] = new BarcodeCharacter('2', 2, new byte[5]
 			{
 				1,
 				1,
@@ -61,7 +61,7 @@ namespace MivaFen.Graphics
 				1,
 				2
 			});
-			containerInitialized['3'] = new BarcodeCharacter('3', 3, new byte[5]
+			symbolBars['3'] = new BarcodeCharacter('3', 3, new byte[5]
 			{
 				1,
 				1,
@@ -69,7 +69,7 @@ namespace MivaFen.Graphics
 				2,
 				1
 			});
-			containerInitialized['4'] = new BarcodeCharacter('4', 4, new byte[5]
+			symbolBars['4'] = new BarcodeCharacter('4', 4, new byte[5]
 			{
 				1,
 				2,
@@ -77,7 +77,7 @@ namespace MivaFen.Graphics
 				1,
 				2
 			});
-			containerInitialized['5'] = new BarcodeCharacter('5', 5, new byte[5]
+			symbolBars['5'] = new BarcodeCharacter('5', 5, new byte[5]
 			{
 				1,
 				2,
@@ -85,7 +85,7 @@ namespace MivaFen.Graphics
 				2,
 				1
 			});
-			containerInitialized['6'] = new BarcodeCharacter('6', 6, new byte[5]
+			symbolBars['6'] = new BarcodeCharacter('6', 6, new byte[5]
 			{
 				1,
 				2,
@@ -93,7 +93,7 @@ namespace MivaFen.Graphics
 				1,
 				1
 			});
-			containerInitialized['7'] = new BarcodeCharacter('7', 7, new byte[5]
+			symbolBars['7'] = new BarcodeCharacter('7', 7, new byte[5]
 			{
 				2,
 				1,
@@ -101,7 +101,7 @@ namespace MivaFen.Graphics
 				1,
 				2
 			});
-			containerInitialized['8'] = new BarcodeCharacter('8', 8, new byte[5]
+			symbolBars['8'] = new BarcodeCharacter('8', 8, new byte[5]
 			{
 				2,
 				1,
@@ -109,7 +109,7 @@ namespace MivaFen.Graphics
 				2,
 				1
 			});
-			containerInitialized['9'] = new BarcodeCharacter('9', 9, new byte[5]
+			symbolBars['9'] = new BarcodeCharacter('9', 9, new byte[5]
 			{
 				2,
 				1,
@@ -119,13 +119,13 @@ namespace MivaFen.Graphics
 			});
 			// Start and stop have three elements and a value of zero, so they do not add to any
 			// checksum weighting.
-			containerInitialized['þ'] = new BarcodeCharacter('þ', 0, new byte[3]
+			symbolBars['þ'] = new BarcodeCharacter('þ', 0, new byte[3]
 			{
 				2,
 				1,
 				2
 			});
-			containerInitialized['ÿ'] = new BarcodeCharacter('ÿ', 0, new byte[3]
+			symbolBars['ÿ'] = new BarcodeCharacter('ÿ', 0, new byte[3]
 			{
 				1,
 				2,

@@ -70,7 +70,7 @@ namespace MivaFen.Graphics
 			allowedSymbols = " !\"#$%&\'()*+,-./0123456789:;<=>?@ABCDEFGHIJKLMNOPQRSTUVWXYZ[\\]^_`abcdefghijklmnopqrstuvwxyz{|}~\u007fðñòóô";
 			// Each entry holds six bar and space widths in modules that add up to 11; the number
 			// is the symbol value used for the checksum.
-			containerInitialized[' '] = new BarcodeCharacter(' ', 0, new byte[6]
+			symbolBars[' '] = new BarcodeCharacter(' ', 0, new byte[6]
 			{
 				2,
 				1,
@@ -79,7 +79,7 @@ namespace MivaFen.Graphics
 				2,
 				2
 			});
-			containerInitialized['!'] = new BarcodeCharacter('!', 1, new byte[6]
+			symbolBars['!'] = new BarcodeCharacter('!', 1, new byte[6]
 			{
 				2,
 				2,
@@ -88,7 +88,7 @@ namespace MivaFen.Graphics
 				2,
 				2
 			});
-			containerInitialized['"'] = new BarcodeCharacter('"', 2, new byte[6]
+			symbolBars['"'] = new BarcodeCharacter('"', 2, new byte[6]
 			{
 				2,
 				2,
@@ -97,7 +97,7 @@ namespace MivaFen.Graphics
 				2,
 				1
 			});
-			containerInitialized['#'] = new BarcodeCharacter('#', 3, new byte[6]
+			symbolBars['#'] = new BarcodeCharacter('#', 3, new byte[6]
 			{
 				1,
 				2,
@@ -106,7 +106,7 @@ namespace MivaFen.Graphics
 				2,
 				3
 			});
-			containerInitialized['$'] = new BarcodeCharacter('$', 4, new byte[6]
+			symbolBars['$'] = new BarcodeCharacter('$', 4, new byte[6]
 			{
 				1,
 				2,
@@ -115,7 +115,7 @@ namespace MivaFen.Graphics
 				2,
 				2
 			});
-			containerInitialized['%'] = new BarcodeCharacter('%', 5, new byte[6]
+			symbolBars['%'] = new BarcodeCharacter('%', 5, new byte[6]
 			{
 				1,
 				3,
@@ -124,7 +124,7 @@ namespace MivaFen.Graphics
 				2,
 				2
 			});
-			containerInitialized['&'] = new BarcodeCharacter('&', 6, new byte[6]
+			symbolBars['&'] = new BarcodeCharacter('&', 6, new byte[6]
 			{
 				1,
 				2,
@@ -133,7 +133,7 @@ namespace MivaFen.Graphics
 				1,
 				3
 			});
-			containerInitialized['\''] = new BarcodeCharacter('\'', 7, new byte[6]
+			symbolBars['\''] = new BarcodeCharacter('\'', 7, new byte[6]
 			{
 				1,
 				2,
@@ -142,7 +142,7 @@ namespace MivaFen.Graphics
 				1,
 				2
 			});
-			containerInitialized['('] = new BarcodeCharacter('(', 8, new byte[6]
+			symbolBars['('] = new BarcodeCharacter('(', 8, new byte[6]
 			{
 				1,
 				3,
@@ -151,7 +151,7 @@ namespace MivaFen.Graphics
 				1,
 				2
 			});
-			containerInitialized[')'] = new BarcodeCharacter(')', 9, new byte[6]
+			symbolBars[')'] = new BarcodeCharacter(')', 9, new byte[6]
 			{
 				2,
 				2,
@@ -160,7 +160,7 @@ namespace MivaFen.Graphics
 				1,
 				3
 			});
-			containerInitialized['*'] = new BarcodeCharacter('*', 10, new byte[6]
+			symbolBars['*'] = new BarcodeCharacter('*', 10, new byte[6]
 			{
 				2,
 				2,
@@ -169,7 +169,7 @@ namespace MivaFen.Graphics
 				1,
 				2
 			});
-			containerInitialized['+'] = new BarcodeCharacter('+', 11, new byte[6]
+			symbolBars['+'] = new BarcodeCharacter('+', 11, new byte[6]
 			{
 				2,
 				3,
@@ -178,7 +178,7 @@ namespace MivaFen.Graphics
 				1,
 				2
 			});
-			containerInitialized[','] = new BarcodeCharacter(',', 12, new byte[6]
+			symbolBars[','] = new BarcodeCharacter(',', 12, new byte[6]
 			{
 				1,
 				1,
@@ -187,7 +187,7 @@ namespace MivaFen.Graphics
 				3,
 				2
 			});
-			containerInitialized['-'] = new BarcodeCharacter('-', 13, new byte[6]
+			symbolBars['-'] = new BarcodeCharacter('-', 13, new byte[6]
 			{
 				1,
 				2,
@@ -196,7 +196,7 @@ namespace MivaFen.Graphics
 				3,
 				2
 			});
-			containerInitialized['.'] = new BarcodeCharacter('.', 14, new byte[6]
+			symbolBars['.'] = new BarcodeCharacter('.', 14, new byte[6]
 			{
 				1,
 				2,
@@ -205,7 +205,7 @@ namespace MivaFen.Graphics
 				3,
 				1
 			});
-			containerInitialized['/'] = new BarcodeCharacter('/', 15, new byte[6]
+			symbolBars['/'] = new BarcodeCharacter('/', 15, new byte[6]
 			{
 				1,
 				1,
@@ -214,7 +214,7 @@ namespace MivaFen.Graphics
 				2,
 				2
 			});
-			containerInitialized['0'] = new BarcodeCharacter('0', 16, new byte[6]
+			symbolBars['0'] = new BarcodeCharacter('0', 16, new byte[6]
 			{
 				1,
 				2,
@@ -223,7 +223,7 @@ namespace MivaFen.Graphics
 				2,
 				2
 			});
-			containerInitialized['1'] = new BarcodeCharacter('1', 17, new byte[6]
+			symbolBars['1'] = new BarcodeCharacter('1', 17, new byte[6]
 			{
 				1,
 				2,
@@ -232,7 +232,7 @@ namespace MivaFen.Graphics
 				2,
 				1
 			});
-			containerInitialized['2'] = new BarcodeCharacter('2', 18, new byte[6]
+			symbolBars['2'] = new BarcodeCharacter('2', 18, new byte[6]
 			{
 				2,
 				2,
@@ -241,7 +241,7 @@ namespace MivaFen.Graphics
 				1,
 				1
 			});
-			containerInitialized['3'] = new BarcodeCharacter('3', 19, new byte[6]
+			symbolBars['3'] = new BarcodeCharacter('3', 19, new byte[6]
 			{
 				2,
 				2,
@@ -250,7 +250,7 @@ namespace MivaFen.Graphics
 				3,
 				2
 			});
-			containerInitialized['4'] = new BarcodeCharacter('4', 20, new byte[6]
+			symbolBars['4'] = new BarcodeCharacter('4', 20, new byte[6]
 			{
 				2,
 				2,
@@ -259,7 +259,7 @@ namespace MivaFen.Graphics
 				3,
 				1
 			});
-			containerInitialized['5'] = new BarcodeCharacter('5', 21, new byte[6]
+			symbolBars['5'] = new BarcodeCharacter('5', 21, new byte[6]
 			{
 				2,
 				1,
@@ -268,7 +268,7 @@ namespace MivaFen.Graphics
 				1,
 				2
 			});
-			containerInitialized['6'] = new BarcodeCharacter('6', 22, new byte[6]
+			symbolBars['6'] = new BarcodeCharacter('6', 22, new byte[6]
 			{
 				2,
 				2,
@@ -277,7 +277,7 @@ namespace MivaFen.Graphics
 				1,
 				2
 			});
-			containerInitialized['7'] = new BarcodeCharacter('7', 23, new byte[6]
+			symbolBars['7'] = new BarcodeCharacter('7', 23, new byte[6]
 			{
 				3,
 				1,
@@ -286,7 +286,7 @@ namespace MivaFen.Graphics
 				3,
 				1
 			});
-			containerInitialized['8'] = new BarcodeCharacter('8', 24, new byte[6]
+			symbolBars['8'] = new BarcodeCharacter('8', 24, new byte[6]
 			{
 				3,
 				1,
@@ -295,7 +295,7 @@ namespace MivaFen.Graphics
 				2,
 				2
 			});
-			containerInitialized['9'] = new BarcodeCharacter('9', 25, new byte[6]
+			symbolBars['9'] = new BarcodeCharacter('9', 25, new byte[6]
 			{
 				3,
 				2,
@@ -304,7 +304,7 @@ namespace MivaFen.Graphics
 				2,
 				2
 			});
-			containerInitialized[':'] = new BarcodeCharacter(':', 26, new byte[6]
+			symbolBars[':'] = new BarcodeCharacter(':', 26, new byte[6]
 			{
 				3,
 				2,
@@ -313,7 +313,7 @@ namespace MivaFen.Graphics
 				2,
 				1
 			});
-			containerInitialized[';'] = new BarcodeCharacter(';', 27, new byte[6]
+			symbolBars[';'] = new BarcodeCharacter(';', 27, new byte[6]
 			{
 				3,
 				1,
@@ -322,7 +322,7 @@ namespace MivaFen.Graphics
 				1,
 				2
 			});
-			containerInitialized['<'] = new BarcodeCharacter('<', 28, new byte[6]
+			symbolBars['<'] = new BarcodeCharacter('<', 28, new byte[6]
 			{
 				3,
 				2,
@@ -331,7 +331,7 @@ namespace MivaFen.Graphics
 				1,
 				2
 			});
-			containerInitialized['='] = new BarcodeCharacter('=', 29, new byte[6]
+			symbolBars['='] = new BarcodeCharacter('=', 29, new byte[6]
 			{
 				3,
 				2,
@@ -340,7 +340,7 @@ namespace MivaFen.Graphics
 				1,
 				1
 			});
-			containerInitialized['>'] = new BarcodeCharacter('>', 30, new byte[6]
+			symbolBars['>'] = new BarcodeCharacter('>', 30, new byte[6]
 			{
 				2,
 				1,
@@ -349,7 +349,7 @@ namespace MivaFen.Graphics
 				2,
 				3
 			});
-			containerInitialized['?'] = new BarcodeCharacter('?', 31, new byte[6]
+			symbolBars['?'] = new BarcodeCharacter('?', 31, new byte[6]
 			{
 				2,
 				1,
@@ -358,7 +358,7 @@ namespace MivaFen.Graphics
 				2,
 				1
 			});
-			containerInitialized['@'] = new BarcodeCharacter('@', 32, new byte[6]
+			symbolBars['@'] = new BarcodeCharacter('@', 32, new byte[6]
 			{
 				2,
 				3,
@@ -367,7 +367,7 @@ namespace MivaFen.Graphics
 				2,
 				1
 			});
-			containerInitialized['A'] = new BarcodeCharacter('A', 33, new byte[6]
+			symbolBars['A'] = new BarcodeCharacter('A', 33, new byte[6]
 			{
 				1,
 				1,
@@ -376,7 +376,7 @@ namespace MivaFen.Graphics
 				2,
 				3
 			});
-			containerInitialized['B'] = new BarcodeCharacter('B', 34, new byte[6]
+			symbolBars['B'] = new BarcodeCharacter('B', 34, new byte[6]
 			{
 				1,
 				3,
@@ -385,7 +385,7 @@ namespace MivaFen.Graphics
 				2,
 				3
 			});
-			containerInitialized['C'] = new BarcodeCharacter('C', 35, new byte[6]
+			symbolBars['C'] = new BarcodeCharacter('C', 35, new byte[6]
 			{
 				1,
 				3,
@@ -394,7 +394,7 @@ namespace MivaFen.Graphics
 				2,
 				1
 			});
-			containerInitialized['D'] = new BarcodeCharacter('D', 36, new byte[6]
+			symbolBars['D'] = new BarcodeCharacter('D', 36, new byte[6]
 			{
 				1,
 				1,
@@ -403,7 +403,7 @@ namespace MivaFen.Graphics
 				1,
 				3
 			});
-			containerInitialized['E'] = new BarcodeCharacter('E', 37, new byte[6]
+			symbolBars['E'] = new BarcodeCharacter('E', 37, new byte[6]
 			{
 				1,
 				3,
@@ -412,7 +412,7 @@ namespace MivaFen.Graphics
 				1,
 				3
 			});
-			containerInitialized['F'] = new BarcodeCharacter('F', 38, new byte[6]
+			symbolBars['F'] = new BarcodeCharacter('F', 38, new byte[6]
 			{
 				1,
 				3,
@@ -421,7 +421,7 @@ namespace MivaFen.Graphics
 				1,
 				1
 			});
-			containerInitialized['G'] = new BarcodeCharacter('G', 39, new byte[6]
+			symbolBars['G'] = new BarcodeCharacter('G', 39, new byte[6]
 			{
 				2,
 				1,
@@ -430,7 +430,7 @@ namespace MivaFen.Graphics
 				1,
 				3
 			});
-			containerInitialized['H'] = new BarcodeCharacter('H', 40, new byte[6]
+			symbolBars['H'] = new BarcodeCharacter('H', 40, new byte[6]
 			{
 				2,
 				3,
@@ -439,7 +439,7 @@ namespace MivaFen.Graphics
 				1,
 				3
 			});
-			containerInitialized['I'] = new BarcodeCharacter('I', 41, new byte[6]
+			symbolBars['I'] = new BarcodeCharacter('I', 41, new byte[6]
 			{
 				2,
 				3,
@@ -448,7 +448,7 @@ namespace MivaFen.Graphics
 				1,
 				1
 			});
-			containerInitialized['J'] = new BarcodeCharacter('J', 42, new byte[6]
+			symbolBars['J'] = new BarcodeCharacter('J', 42, new byte[6]
 			{
 				1,
 				1,
@@ -457,7 +457,7 @@ namespace MivaFen.Graphics
 				3,
 				3
 			});
-			containerInitialized['K'] = new BarcodeCharacter('K', 43, new byte[6]
+			symbolBars['K'] = new BarcodeCharacter('K', 43, new byte[6]
 			{
 				1,
 				1,
@@ -466,7 +466,7 @@ namespace MivaFen.Graphics
 				3,
 				1
 			});
-			containerInitialized['L'] = new BarcodeCharacter('L', 44, new byte[6]
+			symbolBars['L'] = new BarcodeCharacter('L', 44, new byte[6]
 			{
 				1,
 				3,
@@ -475,7 +475,7 @@ namespace MivaFen.Graphics
 				3,
 				1
 			});
-			containerInitialized['M'] = new BarcodeCharacter('M', 45, new byte[6]
+			symbolBars['M'] = new BarcodeCharacter('M', 45, new byte[6]
 			{
 				1,
 				1,
@@ -484,7 +484,7 @@ namespace MivaFen.Graphics
 				2,
 				3
 			});
-			containerInitialized['N'] = new BarcodeCharacter('N', 46, new byte[6]
+			symbolBars['N'] = new BarcodeCharacter('N', 46, new byte[6]
 			{
 				1,
 				1,
@@ -493,7 +493,7 @@ namespace MivaFen.Graphics
 				2,
 				1
 			});
-			containerInitialized['O'] = new BarcodeCharacter('O', 47, new byte[6]
+			symbolBars['O'] = new BarcodeCharacter('O', 47, new byte[6]
 			{
 				1,
 				3,
@@ -502,7 +502,7 @@ namespace MivaFen.Graphics
 				2,
 				1
 			});
-			containerInitialized['P'] = new BarcodeCharacter('P', 48, new byte[6]
+			symbolBars['P'] = new BarcodeCharacter('P', 48, new byte[6]
 			{
 				3,
 				1,
@@ -511,7 +511,7 @@ namespace MivaFen.Graphics
 				2,
 				1
 			});
-			containerInitialized['Q'] = new BarcodeCharacter('Q', 49, new byte[6]
+			symbolBars['Q'] = new BarcodeCharacter('Q', 49, new byte[6]
 			{
 				2,
 				1,
@@ -520,7 +520,7 @@ namespace MivaFen.Graphics
 				3,
 				1
 			});
-			containerInitialized['R'] = new BarcodeCharacter('R', 50, new byte[6]
+			symbolBars['R'] = new BarcodeCharacter('R', 50, new byte[6]
 			{
 				2,
 				3,
@@ -529,7 +529,7 @@ namespace MivaFen.Graphics
 				3,
 				1
 			});
-			containerInitialized['S'] = new BarcodeCharacter('S', 51, new byte[6]
+			symbolBars['S'] = new BarcodeCharacter('S', 51, new byte[6]
 			{
 				2,
 				1,
@@ -538,7 +538,7 @@ namespace MivaFen.Graphics
 				1,
 				3
 			});
-			containerInitialized['T'] = new BarcodeCharacter('T', 52, new byte[6]
+			symbolBars['T'] = new BarcodeCharacter('T', 52, new byte[6]
 			{
 				2,
 				1,
@@ -547,7 +547,7 @@ namespace MivaFen.Graphics
 				1,
 				1
 			});
-			containerInitialized['U'] = new BarcodeCharacter('U', 53, new byte[6]
+			symbolBars['U'] = new BarcodeCharacter('U', 53, new byte[6]
 			{
 				2,
 				1,
@@ -556,7 +556,7 @@ namespace MivaFen.Graphics
 				3,
 				1
 			});
-			containerInitialized['V'] = new BarcodeCharacter('V', 54, new byte[6]
+			symbolBars['V'] = new BarcodeCharacter('V', 54, new byte[6]
 			{
 				3,
 				1,
@@ -565,7 +565,7 @@ namespace MivaFen.Graphics
 				2,
 				3
 			});
-			containerInitialized['W'] = new BarcodeCharacter('W', 55, new byte[6]
+			symbolBars['W'] = new BarcodeCharacter('W', 55, new byte[6]
 			{
 				3,
 				1,
@@ -574,7 +574,7 @@ namespace MivaFen.Graphics
 				2,
 				1
 			});
-			containerInitialized['X'] = new BarcodeCharacter('X', 56, new byte[6]
+			symbolBars['X'] = new BarcodeCharacter('X', 56, new byte[6]
 			{
 				3,
 				3,
@@ -583,7 +583,7 @@ namespace MivaFen.Graphics
 				2,
 				1
 			});
-			containerInitialized['Y'] = new BarcodeCharacter('Y', 57, new byte[6]
+			symbolBars['Y'] = new BarcodeCharacter('Y', 57, new byte[6]
 			{
 				3,
 				1,
@@ -592,7 +592,7 @@ namespace MivaFen.Graphics
 				1,
 				3
 			});
-			containerInitialized['Z'] = new BarcodeCharacter('Z', 58, new byte[6]
+			symbolBars['Z'] = new BarcodeCharacter('Z', 58, new byte[6]
 			{
 				3,
 				1,
@@ -601,7 +601,7 @@ namespace MivaFen.Graphics
 				1,
 				1
 			});
-			containerInitialized['['] = new BarcodeCharacter('[', 59, new byte[6]
+			symbolBars['['] = new BarcodeCharacter('[', 59, new byte[6]
 			{
 				3,
 				3,
@@ -610,7 +610,7 @@ namespace MivaFen.Graphics
 				1,
 				1
 			});
-			containerInitialized['\\'] = new BarcodeCharacter('\\', 60, new byte[6]
+			symbolBars['\\'] = new BarcodeCharacter('\\', 60, new byte[6]
 			{
 				3,
 				1,
@@ -619,7 +619,7 @@ namespace MivaFen.Graphics
 				1,
 				1
 			});
-			containerInitialized[']'] = new BarcodeCharacter(']', 61, new byte[6]
+			symbolBars[']'] = new BarcodeCharacter(']', 61, new byte[6]
 			{
 				2,
 				2,
@@ -628,7 +628,7 @@ namespace MivaFen.Graphics
 				1,
 				1
 			});
-			containerInitialized['^'] = new BarcodeCharacter('^', 62, new byte[6]
+			symbolBars['^'] = new BarcodeCharacter('^', 62, new byte[6]
 			{
 				4,
 				3,
@@ -637,7 +637,7 @@ namespace MivaFen.Graphics
 				1,
 				1
 			});
-			containerInitialized['_'] = new BarcodeCharacter('_', 63, new byte[6]
+			symbolBars['_'] = new BarcodeCharacter('_', 63, new byte[6]
 			{
 				1,
 				1,
@@ -646,7 +646,7 @@ namespace MivaFen.Graphics
 				2,
 				4
 			});
-			containerInitialized['`'] = new BarcodeCharacter('`', 64, new byte[6]
+			symbolBars['`'] = new BarcodeCharacter('`', 64, new byte[6]
 			{
 				1,
 				1,
@@ -655,7 +655,7 @@ namespace MivaFen.Graphics
 				2,
 				2
 			});
-			containerInitialized['a'] = new BarcodeCharacter('a', 65, new byte[6]
+			symbolBars['a'] = new BarcodeCharacter('a', 65, new byte[6]
 			{
 				1,
 				2,
@@ -664,7 +664,7 @@ namespace MivaFen.Graphics
 				2,
 				4
 			});
-			containerInitialized['b'] = new BarcodeCharacter('b', 66, new byte[6]
+			symbolBars['b'] = new BarcodeCharacter('b', 66, new byte[6]
 			{
 				1,
 				2,
@@ -673,7 +673,7 @@ namespace MivaFen.Graphics
 				2,
 				1
 			});
-			containerInitialized['c'] = new BarcodeCharacter('c', 67, new byte[6]
+			symbolBars['c'] = new BarcodeCharacter('c', 67, new byte[6]
 			{
 				1,
 				4,
@@ -682,7 +682,7 @@ namespace MivaFen.Graphics
 				2,
 				2
 			});
-			containerInitialized['d'] = new BarcodeCharacter('d', 68, new byte[6]
+			symbolBars['d'] = new BarcodeCharacter('d', 68, new byte[6]
 			{
 				1,
 				4,
@@ -691,7 +691,7 @@ namespace MivaFen.Graphics
 				2,
 				1
 			});
-			containerInitialized['e'] = new BarcodeCharacter('e', 69, new byte[6]
+			symbolBars['e'] = new BarcodeCharacter('e', 69, new byte[6]
 			{
 				1,
 				1,
@@ -700,7 +700,7 @@ namespace MivaFen.Graphics
 				1,
 				4
 			});
-			containerInitialized['f'] = new BarcodeCharacter('f', 70, new byte[6]
+			symbolBars['f'] = new BarcodeCharacter('f', 70, new byte[6]
 			{
 				1,
 				1,
@@ -709,7 +709,7 @@ namespace MivaFen.Graphics
 				1,
 				2
 			});
-			containerInitialized['g'] = new BarcodeCharacter('g', 71, new byte[6]
+			symbolBars['g'] = new BarcodeCharacter('g', 71, new byte[6]
 			{
 				1,
 				2,
@@ -718,7 +718,7 @@ namespace MivaFen.Graphics
 				1,
 				4
 			});
-			containerInitialized['h'] = new BarcodeCharacter('h', 72, new byte[6]
+			symbolBars['h'] = new BarcodeCharacter('h', 72, new byte[6]
 			{
 				1,
 				2,
@@ -727,7 +727,7 @@ namespace MivaFen.Graphics
 				1,
 				1
 			});
-			containerInitialized['i'] = new BarcodeCharacter('i', 73, new byte[6]
+			symbolBars['i'] = new BarcodeCharacter('i', 73, new byte[6]
 			{
 				1,
 				4,
@@ -736,7 +736,7 @@ namespace MivaFen.Graphics
 				1,
 				2
 			});
-			containerInitialized['j'] = new BarcodeCharacter('j', 74, new byte[6]
+			symbolBars['j'] = new BarcodeCharacter('j', 74, new byte[6]
 			{
 				1,
 				4,
@@ -745,7 +745,7 @@ namespace MivaFen.Graphics
 				1,
 				1
 			});
-			containerInitialized['k'] = new BarcodeCharacter('k', 75, new byte[6]
+			symbolBars['k'] = new BarcodeCharacter('k', 75, new byte[6]
 			{
 				2,
 				4,
@@ -754,7 +754,7 @@ namespace MivaFen.Graphics
 				1,
 				1
 			});
-			containerInitialized['l'] = new BarcodeCharacter('l', 76, new byte[6]
+			symbolBars['l'] = new BarcodeCharacter('l', 76, new byte[6]
 			{
 				2,
 				2,
@@ -763,7 +763,7 @@ namespace MivaFen.Graphics
 				1,
 				4
 			});
-			containerInitialized['m'] = new BarcodeCharacter('m', 77, new byte[6]
+			symbolBars['m'] = new BarcodeCharacter('m', 77, new byte[6]
 			{
 				4,
 				1,
@@ -772,7 +772,7 @@ namespace MivaFen.Graphics
 				1,
 				1
 			});
-			containerInitialized['n'] = new BarcodeCharacter('n', 78, new byte[6]
+			symbolBars['n'] = new BarcodeCharacter('n', 78, new byte[6]
 			{
 				2,
 				4,
@@ -781,7 +781,7 @@ namespace MivaFen.Graphics
 				1,
 				2
 			});
-			containerInitialized['o'] = new BarcodeCharacter('o', 79, new byte[6]
+			symbolBars['o'] = new BarcodeCharacter('o', 79, new byte[6]
 			{
 				1,
 				3,
@@ -790,7 +790,7 @@ namespace MivaFen.Graphics
 				1,
 				1
 			});
-			containerInitialized['p'] = new BarcodeCharacter('p', 80, new byte[6]
+			symbolBars['p'] = new BarcodeCharacter('p', 80, new byte[6]
 			{
 				1,
 				1,
@@ -799,7 +799,7 @@ namespace MivaFen.Graphics
 				4,
 				2
 			});
-			containerInitialized['q'] = new BarcodeCharacter('q', 81, new byte[6]
+			symbolBars['q'] = new BarcodeCharacter('q', 81, new byte[6]
 			{
 				1,
 				2,
@@ -808,7 +808,7 @@ namespace MivaFen.Graphics
 				4,
 				2
 			});
-			containerInitialized['r'] = new BarcodeCharacter('r', 82, new byte[6]
+			symbolBars['r'] = new BarcodeCharacter('r', 82, new byte[6]
 			{
 				1,
 				2,
@@ -817,7 +817,7 @@ namespace MivaFen.Graphics
 				4,
 				1
 			});
-			containerInitialized['s'] = new BarcodeCharacter('s', 83, new byte[6]
+			symbolBars['s'] = new BarcodeCharacter('s', 83, new byte[6]
 			{
 				1,
 				1,
@@ -826,7 +826,7 @@ namespace MivaFen.Graphics
 				1,
 				2
 			});
-			containerInitialized['t'] = new BarcodeCharacter('t', 84, new byte[6]
+			symbolBars['t'] = new BarcodeCharacter('t', 84, new byte[6]
 			{
 				1,
 				2,
@@ -835,7 +835,7 @@ namespace MivaFen.Graphics
 				1,
 				2
 			});
-			containerInitialized['u'] = new BarcodeCharacter('u', 85, new byte[6]
+			symbolBars['u'] = new BarcodeCharacter('u', 85, new byte[6]
 			{
 				1,
 				2,
@@ -844,7 +844,7 @@ namespace MivaFen.Graphics
 				1,
 				1
 			});
-			containerInitialized['v'] = new BarcodeCharacter('v', 86, new byte[6]
+			symbolBars['v'] = new BarcodeCharacter('v', 86, new byte[6]
 			{
 				4,
 				1,
@@ -853,7 +853,7 @@ namespace MivaFen.Graphics
 				1,
 				2
 			});
-			containerInitialized['w'] = new BarcodeCharacter('w', 87, new byte[6]
+			symbolBars['w'] = new BarcodeCharacter('w', 87, new byte[6]
 			{
 				4,
 				2,
@@ -862,7 +862,7 @@ namespace MivaFen.Graphics
 				1,
 				2
 			});
-			containerInitialized['x'] = new BarcodeCharacter('x', 88, new byte[6]
+			symbolBars['x'] = new BarcodeCharacter('x', 88, new byte[6]
 			{
 				4,
 				2,
@@ -871,7 +871,7 @@ namespace MivaFen.Graphics
 				1,
 				1
 			});
-			containerInitialized['y'] = new BarcodeCharacter('y', 89, new byte[6]
+			symbolBars['y'] = new BarcodeCharacter('y', 89, new byte[6]
 			{
 				2,
 				1,
@@ -880,7 +880,7 @@ namespace MivaFen.Graphics
 				4,
 				1
 			});
-			containerInitialized['z'] = new BarcodeCharacter('z', 90, new byte[6]
+			symbolBars['z'] = new BarcodeCharacter('z', 90, new byte[6]
 			{
 				2,
 				1,
@@ -889,7 +889,7 @@ namespace MivaFen.Graphics
 				2,
 				1
 			});
-			containerInitialized['{'] = new BarcodeCharacter('{', 91, new byte[6]
+			symbolBars['{'] = new BarcodeCharacter('{', 91, new byte[6]
 			{
 				4,
 				1,
@@ -898,7 +898,7 @@ namespace MivaFen.Graphics
 				2,
 				1
 			});
-			containerInitialized['|'] = new BarcodeCharacter('|', 92, new byte[6]
+			symbolBars['|'] = new BarcodeCharacter('|', 92, new byte[6]
 			{
 				1,
 				1,
@@ -907,7 +907,7 @@ namespace MivaFen.Graphics
 				4,
 				3
 			});
-			containerInitialized['}'] = new BarcodeCharacter('}', 93, new byte[6]
+			symbolBars['}'] = new BarcodeCharacter('}', 93, new byte[6]
 			{
 				1,
 				1,
@@ -916,7 +916,7 @@ namespace MivaFen.Graphics
 				4,
 				1
 			});
-			containerInitialized['~'] = new BarcodeCharacter('~', 94, new byte[6]
+			symbolBars['~'] = new BarcodeCharacter('~', 94, new byte[6]
 			{
 				1,
 				3,
@@ -925,7 +925,7 @@ namespace MivaFen.Graphics
 				4,
 				1
 			});
-			containerInitialized['\u007f'] = new BarcodeCharacter('\u007f', 95, new byte[6]
+			symbolBars['\u007f'] = new BarcodeCharacter('\u007f', 95, new byte[6]
 			{
 				1,
 				1,
@@ -936,7 +936,7 @@ namespace MivaFen.Graphics
 			});
 			// ð has value 102, which is FNC1; GetDataToEncode puts it first so the symbol is read
 			// as GS1 data.
-			containerInitialized['ð'] = new BarcodeCharacter('ð', 102, new byte[6]
+			symbolBars['ð'] = new BarcodeCharacter('ð', 102, new byte[6]
 			{
 				4,
 				1,
@@ -945,7 +945,7 @@ namespace MivaFen.Graphics
 				3,
 				1
 			});
-			containerInitialized['ñ'] = new BarcodeCharacter('ñ', 97, new byte[6]
+			symbolBars['ñ'] = new BarcodeCharacter('ñ', 97, new byte[6]
 			{
 				4,
 				1,
@@ -954,7 +954,7 @@ namespace MivaFen.Graphics
 				1,
 				3
 			});
-			containerInitialized['ò'] = new BarcodeCharacter('ò', 96, new byte[6]
+			symbolBars['ò'] = new BarcodeCharacter('ò', 96, new byte[6]
 			{
 				1,
 				1,
@@ -963,7 +963,7 @@ namespace MivaFen.Graphics
 				1,
 				1
 			});
-			containerInitialized['ó'] = new BarcodeCharacter('ó', 100, new byte[6]
+			symbolBars['ó'] = new BarcodeCharacter('ó', 100, new byte[6]
 			{
 				1,
 				1,
@@ -972,7 +972,7 @@ namespace MivaFen.Graphics
 				3,
 				1
 			});
-			containerInitialized['ô'] = new BarcodeCharacter('ô', 98, new byte[6]
+			symbolBars['ô'] = new BarcodeCharacter('ô', 98, new byte[6]
 			{
 				4,
 				1,
@@ -981,7 +981,7 @@ namespace MivaFen.Graphics
 				1,
 				1
 			});
-			containerInitialized['õ'] = new BarcodeCharacter('õ', 99, new byte[6]
+			symbolBars['õ'] = new BarcodeCharacter('õ', 99, new byte[6]
 			{
 				1,
 				1,
@@ -990,7 +990,7 @@ namespace MivaFen.Graphics
 				4,
 				1
 			});
-			containerInitialized['ö'] = new BarcodeCharacter('ö', 101, new byte[6]
+			symbolBars['ö'] = new BarcodeCharacter('ö', 101, new byte[6]
 			{
 				3,
 				1,
@@ -999,7 +999,7 @@ namespace MivaFen.Graphics
 				4,
 				1
 			});
-			containerInitialized['ý'] = new BarcodeCharacter('ý', 104, new byte[6]
+			symbolBars['ý'] = new BarcodeCharacter('ý', 104, new byte[6]
 			{
 				2,
 				1,
@@ -1010,7 +1010,7 @@ namespace MivaFen.Graphics
 			});
 			// The stop pattern has seven elements adding up to 13 modules, and value -1 so it
 			// never takes part in a checksum.
-			containerInitialized['ÿ'] = new BarcodeCharacter('ÿ', -1, new byte[7]
+			symbolBars['ÿ'] = new BarcodeCharacter('ÿ', -1, new byte[7]
 			{
 				2,
 				3,

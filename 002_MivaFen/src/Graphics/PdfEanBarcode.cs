@@ -228,7 +228,7 @@ namespace MivaFen.Graphics
 
             font.Size = 8;
 
-            // These three symbols are only keys into containerInitialized for the guard patterns.
+            // These three symbols are only keys into symbolBars for the guard patterns.
             // They are not printed text.
             startSymbol = 'ý';
             middleSymbol = 'þ';
@@ -276,43 +276,43 @@ namespace MivaFen.Graphics
             // Keys 0-9 and 16-25 are the two left-half digit sets. Each starts with a 0 entry, so
             // RenderSymbol begins with a space, not a bar. Keys '0'-'9' are the right-half set and
             // start with a bar.
-            containerInitialized['\x0000'] = new BarcodeCharacter('\x0000', 0, new byte[5] { 0, 3, 2, 1, 1 });
-            containerInitialized['\x0001'] = new BarcodeCharacter('\x0001', 1, new byte[5] { 0, 2, 2, 2, 1 });
-            containerInitialized['\x0002'] = new BarcodeCharacter('\x0002', 2, new byte[5] { 0, 2, 1, 2, 2 });
-            containerInitialized['\x0003'] = new BarcodeCharacter('\x0003', 3, new byte[5] { 0, 1, 4, 1, 1 });
-            containerInitialized['\x0004'] = new BarcodeCharacter('\x0004', 4, new byte[5] { 0, 1, 1, 3, 2 });
-            containerInitialized['\x0005'] = new BarcodeCharacter('\x0005', 5, new byte[5] { 0, 1, 2, 3, 1 });
-            containerInitialized['\x0006'] = new BarcodeCharacter('\x0006', 6, new byte[5] { 0, 1, 1, 1, 4 });
-            containerInitialized['\x0007'] = new BarcodeCharacter('\x0007', 7, new byte[5] { 0, 1, 3, 1, 2 });
-            containerInitialized['\x0008'] = new BarcodeCharacter('\x0008', 8, new byte[5] { 0, 1, 2, 1, 3 });
-            containerInitialized['\t'] = new BarcodeCharacter('\t', 9, new byte[5] { 0, 3, 1, 1, 2 });
-            containerInitialized['\x0010'] = new BarcodeCharacter('\x0010', 0, new byte[5] { 0, 1, 1, 2, 3 });
-            containerInitialized['\x0011'] = new BarcodeCharacter('\x0011', 1, new byte[5] { 0, 1, 2, 2, 2 });
-            containerInitialized['\x0012'] = new BarcodeCharacter('\x0012', 2, new byte[5] { 0, 2, 2, 1, 2 });
-            containerInitialized['\x0013'] = new BarcodeCharacter('\x0013', 3, new byte[5] { 0, 1, 1, 4, 1 });
-            containerInitialized['\x0014'] = new BarcodeCharacter('\x0014', 4, new byte[5] { 0, 2, 3, 1, 1 });
-            containerInitialized['\x0015'] = new BarcodeCharacter('\x0015', 5, new byte[5] { 0, 1, 3, 2, 1 });
-            containerInitialized['\x0016'] = new BarcodeCharacter('\x0016', 6, new byte[5] { 0, 4, 1, 1, 1 });
-            containerInitialized['\x0017'] = new BarcodeCharacter('\x0017', 7, new byte[5] { 0, 2, 1, 3, 1 });
-            containerInitialized['\x0018'] = new BarcodeCharacter('\x0018', 8, new byte[5] { 0, 3, 1, 2, 1 });
-            containerInitialized['\x0019'] = new BarcodeCharacter('\x0019', 9, new byte[5] { 0, 2, 1, 1, 3 });
-            containerInitialized['0'] = new BarcodeCharacter('0', 0, new byte[4] { 3, 2, 1, 1 });
-            containerInitialized['1'] = new BarcodeCharacter('1', 1, new byte[4] { 2, 2, 2, 1 });
-            containerInitialized['2'] = new BarcodeCharacter('2', 2, new byte[4] { 2, 1, 2, 2 });
-            containerInitialized['3'] = new BarcodeCharacter('3', 3, new byte[4] { 1, 4, 1, 1 });
-            containerInitialized['4'] = new BarcodeCharacter('4', 4, new byte[4] { 1, 1, 3, 2 });
-            containerInitialized['5'] = new BarcodeCharacter('5', 5, new byte[4] { 1, 2, 3, 1 });
-            containerInitialized['6'] = new BarcodeCharacter('6', 6, new byte[4] { 1, 1, 1, 4 });
-            containerInitialized['7'] = new BarcodeCharacter('7', 7, new byte[4] { 1, 3, 1, 2 });
-            containerInitialized['8'] = new BarcodeCharacter('8', 8, new byte[4] { 1, 2, 1, 3 });
-            containerInitialized['9'] = new BarcodeCharacter('9', 9, new byte[4] { 3, 1, 1, 2 });
+            symbolBars['\x0000'] = new BarcodeCharacter('\x0000', 0, new byte[5] { 0, 3, 2, 1, 1 });
+            symbolBars['\x0001'] = new BarcodeCharacter('\x0001', 1, new byte[5] { 0, 2, 2, 2, 1 });
+            symbolBars['\x0002'] = new BarcodeCharacter('\x0002', 2, new byte[5] { 0, 2, 1, 2, 2 });
+            symbolBars['\x0003'] = new BarcodeCharacter('\x0003', 3, new byte[5] { 0, 1, 4, 1, 1 });
+            symbolBars['\x0004'] = new BarcodeCharacter('\x0004', 4, new byte[5] { 0, 1, 1, 3, 2 });
+            symbolBars['\x0005'] = new BarcodeCharacter('\x0005', 5, new byte[5] { 0, 1, 2, 3, 1 });
+            symbolBars['\x0006'] = new BarcodeCharacter('\x0006', 6, new byte[5] { 0, 1, 1, 1, 4 });
+            symbolBars['\x0007'] = new BarcodeCharacter('\x0007', 7, new byte[5] { 0, 1, 3, 1, 2 });
+            symbolBars['\x0008'] = new BarcodeCharacter('\x0008', 8, new byte[5] { 0, 1, 2, 1, 3 });
+            symbolBars['\t'] = new BarcodeCharacter('\t', 9, new byte[5] { 0, 3, 1, 1, 2 });
+            symbolBars['\x0010'] = new BarcodeCharacter('\x0010', 0, new byte[5] { 0, 1, 1, 2, 3 });
+            symbolBars['\x0011'] = new BarcodeCharacter('\x0011', 1, new byte[5] { 0, 1, 2, 2, 2 });
+            symbolBars['\x0012'] = new BarcodeCharacter('\x0012', 2, new byte[5] { 0, 2, 2, 1, 2 });
+            symbolBars['\x0013'] = new BarcodeCharacter('\x0013', 3, new byte[5] { 0, 1, 1, 4, 1 });
+            symbolBars['\x0014'] = new BarcodeCharacter('\x0014', 4, new byte[5] { 0, 2, 3, 1, 1 });
+            symbolBars['\x0015'] = new BarcodeCharacter('\x0015', 5, new byte[5] { 0, 1, 3, 2, 1 });
+            symbolBars['\x0016'] = new BarcodeCharacter('\x0016', 6, new byte[5] { 0, 4, 1, 1, 1 });
+            symbolBars['\x0017'] = new BarcodeCharacter('\x0017', 7, new byte[5] { 0, 2, 1, 3, 1 });
+            symbolBars['\x0018'] = new BarcodeCharacter('\x0018', 8, new byte[5] { 0, 3, 1, 2, 1 });
+            symbolBars['\x0019'] = new BarcodeCharacter('\x0019', 9, new byte[5] { 0, 2, 1, 1, 3 });
+            symbolBars['0'] = new BarcodeCharacter('0', 0, new byte[4] { 3, 2, 1, 1 });
+            symbolBars['1'] = new BarcodeCharacter('1', 1, new byte[4] { 2, 2, 2, 1 });
+            symbolBars['2'] = new BarcodeCharacter('2', 2, new byte[4] { 2, 1, 2, 2 });
+            symbolBars['3'] = new BarcodeCharacter('3', 3, new byte[4] { 1, 4, 1, 1 });
+            symbolBars['4'] = new BarcodeCharacter('4', 4, new byte[4] { 1, 1, 3, 2 });
+            symbolBars['5'] = new BarcodeCharacter('5', 5, new byte[4] { 1, 2, 3, 1 });
+            symbolBars['6'] = new BarcodeCharacter('6', 6, new byte[4] { 1, 1, 1, 4 });
+            symbolBars['7'] = new BarcodeCharacter('7', 7, new byte[4] { 1, 3, 1, 2 });
+            symbolBars['8'] = new BarcodeCharacter('8', 8, new byte[4] { 1, 2, 1, 3 });
+            symbolBars['9'] = new BarcodeCharacter('9', 9, new byte[4] { 3, 1, 1, 2 });
             // Keys 0xF0 and 0xF1 are the supplement start and the separator between supplement
             // digits.
-            containerInitialized['\x00f0'] = new BarcodeCharacter('\x00f0', 0, new byte[3] { 1, 1, 2 });
-            containerInitialized['\x00f1'] = new BarcodeCharacter('\x00f1', 1, new byte[3] { 0, 1, 1 });
-            containerInitialized['\x00fd'] = new BarcodeCharacter('\x00fd', 0, new byte[3] { 1, 1, 1 });
-            containerInitialized['\x00fe'] = new BarcodeCharacter('\x00fe', 0, new byte[6] { 0, 1, 1, 1, 1, 1 });
-            containerInitialized['\x00ff'] = new BarcodeCharacter('\x00ff', 0, new byte[3] { 1, 1, 1 });
+            symbolBars['\x00f0'] = new BarcodeCharacter('\x00f0', 0, new byte[3] { 1, 1, 2 });
+            symbolBars['\x00f1'] = new BarcodeCharacter('\x00f1', 1, new byte[3] { 0, 1, 1 });
+            symbolBars['\x00fd'] = new BarcodeCharacter('\x00fd', 0, new byte[3] { 1, 1, 1 });
+            symbolBars['\x00fe'] = new BarcodeCharacter('\x00fe', 0, new byte[6] { 0, 1, 1, 1, 1, 1 });
+            symbolBars['\x00ff'] = new BarcodeCharacter('\x00ff', 0, new byte[3] { 1, 1, 1 });
         }
 
         /// <summary>
@@ -600,7 +600,7 @@ namespace MivaFen.Graphics
                 int i = 0;
                 while (i < symbols.Length)
                 {
-                    BarcodeCharacter aspectProvider = containerInitialized[symbols[i]];
+                    BarcodeCharacter aspectProvider = symbolBars[symbols[i]];
                     // SelectStore(1.0) is used here as the module width of one symbol, scaled by
                     // xDimension.
                     width += aspectProvider.GetWidth(1.0) * xDimension;
@@ -784,7 +784,7 @@ namespace MivaFen.Graphics
                 scaleOffset = -m_Gap;
                 lineWidth = 1;
             }
-            BarcodeCharacter aspectProvider = containerInitialized[symbol];
+            BarcodeCharacter aspectProvider = symbolBars[symbol];
             double offsetStart = x;
             x = left + x;
             if (aspectProvider != null)

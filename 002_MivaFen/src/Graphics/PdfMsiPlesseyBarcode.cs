@@ -42,51 +42,51 @@ namespace MivaFen.Graphics
 
             // Each digit is four bit pairs, with 1,2 for a zero bit and 2,1 for a one bit. For
             // example, '1' is 0001.
-            containerInitialized['0'] = new MivaFen.NetCore.BarcodeCharacter('0', 0, new byte[]
+            symbolBars['0'] = new MivaFen.NetCore.BarcodeCharacter('0', 0, new byte[]
             {
                 1, 2, 1, 2, 1, 2, 1, 2
             });
-            containerInitialized['1'] = new MivaFen.NetCore.BarcodeCharacter('1', 1, new byte[]
+            symbolBars['1'] = new MivaFen.NetCore.BarcodeCharacter('1', 1, new byte[]
             {
                 1, 2, 1, 2, 1, 2, 2, 1
             });
-            containerInitialized['2'] = new MivaFen.NetCore.BarcodeCharacter('2', 2, new byte[]
+            symbolBars['2'] = new MivaFen.NetCore.BarcodeCharacter('2', 2, new byte[]
             {
                 1, 2, 1, 2, 2, 1, 1, 2
             });
-            containerInitialized['3'] = new MivaFen.NetCore.BarcodeCharacter('3', 3, new byte[]
+            symbolBars['3'] = new MivaFen.NetCore.BarcodeCharacter('3', 3, new byte[]
             {
                 1, 2, 1, 2, 2, 1, 2, 1
             });
-            containerInitialized['4'] = new MivaFen.NetCore.BarcodeCharacter('4', 4, new byte[]
+            symbolBars['4'] = new MivaFen.NetCore.BarcodeCharacter('4', 4, new byte[]
             {
                 1, 2, 2, 1, 1, 2, 1, 2
             });
-            containerInitialized['5'] = new MivaFen.NetCore.BarcodeCharacter('5', 5, new byte[]
+            symbolBars['5'] = new MivaFen.NetCore.BarcodeCharacter('5', 5, new byte[]
             {
                 1, 2, 2, 1, 1, 2, 2, 1
             });
-            containerInitialized['6'] = new MivaFen.NetCore.BarcodeCharacter('6', 6, new byte[]
+            symbolBars['6'] = new MivaFen.NetCore.BarcodeCharacter('6', 6, new byte[]
             {
                 1, 2, 2, 1, 2, 1, 1, 2
             });
-            containerInitialized['7'] = new MivaFen.NetCore.BarcodeCharacter('7', 7, new byte[]
+            symbolBars['7'] = new MivaFen.NetCore.BarcodeCharacter('7', 7, new byte[]
             {
                 1, 2, 2, 1, 2, 1, 2, 1
             });
-            containerInitialized['8'] = new MivaFen.NetCore.BarcodeCharacter('8', 8, new byte[]
+            symbolBars['8'] = new MivaFen.NetCore.BarcodeCharacter('8', 8, new byte[]
             {
                 2, 1, 1, 2, 1, 2, 1, 2
             });
-            containerInitialized['9'] = new MivaFen.NetCore.BarcodeCharacter('9', 9, new byte[]
+            symbolBars['9'] = new MivaFen.NetCore.BarcodeCharacter('9', 9, new byte[]
             {
                 2, 1, 1, 2, 1, 2, 2, 1
             });
-            containerInitialized['þ'] = new MivaFen.NetCore.BarcodeCharacter('þ', 0, new byte[]
+            symbolBars['þ'] = new MivaFen.NetCore.BarcodeCharacter('þ', 0, new byte[]
             {
                 2, 1
             });
-            containerInitialized['ÿ'] = new MivaFen.NetCore.BarcodeCharacter('ÿ', 0, new byte[]
+            symbolBars['ÿ'] = new MivaFen.NetCore.BarcodeCharacter('ÿ', 0, new byte[]
             {
                 1, 2, 1
             });

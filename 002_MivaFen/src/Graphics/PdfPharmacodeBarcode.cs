@@ -68,11 +68,11 @@ namespace MivaFen.Graphics
 
             // Only the first entry of a pattern is read, in RenderSymbol: a value greater than 1
             // gives a wide bar and 1 gives a narrow one.
-            containerInitialized['0'] = new MivaFen.NetCore.BarcodeCharacter('0', 0, new byte[]
+            symbolBars['0'] = new MivaFen.NetCore.BarcodeCharacter('0', 0, new byte[]
             {
                 3
             });
-            containerInitialized['1'] = new MivaFen.NetCore.BarcodeCharacter('1', 1, new byte[]
+            symbolBars['1'] = new MivaFen.NetCore.BarcodeCharacter('1', 1, new byte[]
             {
                 1
             });
@@ -89,7 +89,7 @@ namespace MivaFen.Graphics
 		/// <returns>Barcode width.</returns>
 		internal override double RenderSymbol(char symbol, double x, double y, double height, double barWidth)
 		{
-			var box = containerInitialized[symbol];
+			var box = symbolBars[symbol];
 			var oldX = x;
 			x += left;
 

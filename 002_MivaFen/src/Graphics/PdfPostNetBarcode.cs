@@ -43,48 +43,48 @@ namespace MivaFen.Graphics
 
             // Each digit is five bars, of which exactly two have the value 2. The bars of value 2
             // are the full ones.
-            containerInitialized['0'] = new FixedWidthBarcodeCharacter('0', 0, new byte[]
+            symbolBars['0'] = new FixedWidthBarcodeCharacter('0', 0, new byte[]
             {
                 2, 2, 1, 1, 1
             });
-            containerInitialized['1'] = new FixedWidthBarcodeCharacter('1', 1, new byte[]
+            symbolBars['1'] = new FixedWidthBarcodeCharacter('1', 1, new byte[]
             {
                 1, 1, 1, 2, 2
             });
-            containerInitialized['2'] = new FixedWidthBarcodeCharacter('2', 2, new byte[]
+            symbolBars['2'] = new FixedWidthBarcodeCharacter('2', 2, new byte[]
             {
                 1, 1, 2, 1, 2
             });
-            containerInitialized['3'] = new FixedWidthBarcodeCharacter('3', 3, new byte[]
+            symbolBars['3'] = new FixedWidthBarcodeCharacter('3', 3, new byte[]
             {
                 1, 1, 2, 2, 1
             });
-            containerInitialized['4'] = new FixedWidthBarcodeCharacter('4', 4, new byte[]
+            symbolBars['4'] = new FixedWidthBarcodeCharacter('4', 4, new byte[]
             {
                 1, 2, 1, 1, 2
             });
-            containerInitialized['5'] = new FixedWidthBarcodeCharacter('5', 5, new byte[]
+            symbolBars['5'] = new FixedWidthBarcodeCharacter('5', 5, new byte[]
             {
                 1, 2, 1, 2, 1
             });
-            containerInitialized['6'] = new FixedWidthBarcodeCharacter('6', 6, new byte[]
+            symbolBars['6'] = new FixedWidthBarcodeCharacter('6', 6, new byte[]
             {
                 1, 2, 2, 1, 1
             });
-            containerInitialized['7'] = new FixedWidthBarcodeCharacter('7', 7, new byte[]
+            symbolBars['7'] = new FixedWidthBarcodeCharacter('7', 7, new byte[]
             {
                 2, 1, 1, 1, 2
             });
-            containerInitialized['8'] = new FixedWidthBarcodeCharacter('8', 8, new byte[]
+            symbolBars['8'] = new FixedWidthBarcodeCharacter('8', 8, new byte[]
             {
                 2, 1, 1, 2, 1
             });
-            containerInitialized['9'] = new FixedWidthBarcodeCharacter('9', 9, new byte[]
+            symbolBars['9'] = new FixedWidthBarcodeCharacter('9', 9, new byte[]
             {
                 2, 1, 2, 1, 1
             });
             // The frame symbol is a single full bar with no value.
-            containerInitialized['*'] = new FixedWidthBarcodeCharacter('*', 0, new byte[]
+            symbolBars['*'] = new FixedWidthBarcodeCharacter('*', 0, new byte[]
             {
                 2
             });

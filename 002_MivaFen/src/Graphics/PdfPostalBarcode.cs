@@ -96,7 +96,7 @@ namespace MivaFen.Graphics
         {
             // The value is cast through object, so an entry that is not a FixedWidthBarcodeCharacter throws
             // InvalidCastException.
-            FixedWidthBarcodeCharacter provider = (FixedWidthBarcodeCharacter)(object)containerInitialized[symbol];
+            FixedWidthBarcodeCharacter provider = (FixedWidthBarcodeCharacter)(object)symbolBars[symbol];
             double offsetStart = x;
             x = left + x;
             if (provider != null)

@@ -54,7 +54,7 @@ namespace MivaFen.Graphics
 			var dataAfterEncode = GetDataToEncode(data);
 			for (var i = 0; i < dataAfterEncode.Length; i++)
 			{
-				MivaFen.NetCore.BarcodeCharacter box = containerInitialized[dataAfterEncode[i]];
+				MivaFen.NetCore.BarcodeCharacter box = symbolBars[dataAfterEncode[i]];
 				// Weights start at 2 and go up by one for each symbol.
 				iSum += box.Value * factor;
 				factor++;

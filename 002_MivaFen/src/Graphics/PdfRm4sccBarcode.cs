@@ -105,159 +105,159 @@ namespace MivaFen.Graphics
 
 			// The value holds the row weight in its high byte and the column weight in its low
 			// byte. For example, 257 is 0x0101, so row 1 and column 1.
-			containerInitialized['0'] = new FixedWidthBarcodeCharacter('0', 257, new byte[]
+			symbolBars['0'] = new FixedWidthBarcodeCharacter('0', 257, new byte[]
 			{
 			    0, 0, 2, 2
 			});
-            containerInitialized['1'] = new FixedWidthBarcodeCharacter('1', 258, new byte[]
+            symbolBars['1'] = new FixedWidthBarcodeCharacter('1', 258, new byte[]
             {
                 0, 6, 3, 2
             });
-            containerInitialized['2'] = new FixedWidthBarcodeCharacter('2', 259, new byte[]
+            symbolBars['2'] = new FixedWidthBarcodeCharacter('2', 259, new byte[]
             {
                 0, 6, 2, 3
             });
-            containerInitialized['3'] = new FixedWidthBarcodeCharacter('3', 260, new byte[]
+            symbolBars['3'] = new FixedWidthBarcodeCharacter('3', 260, new byte[]
             {
                 6, 0, 3, 2
             });
-            containerInitialized['4'] = new FixedWidthBarcodeCharacter('4', 261, new byte[]
+            symbolBars['4'] = new FixedWidthBarcodeCharacter('4', 261, new byte[]
             {
                 6, 0, 2, 3
             });
             // The value 256 is row 1 and column 0; columns 1 to 5 come first and 0 comes last, as
             // in the table rows.
-            containerInitialized['5'] = new FixedWidthBarcodeCharacter('5', 256, new byte[]
+            symbolBars['5'] = new FixedWidthBarcodeCharacter('5', 256, new byte[]
             {
                 6, 6, 3, 3
             });
-            containerInitialized['6'] = new FixedWidthBarcodeCharacter('6', 513, new byte[]
+            symbolBars['6'] = new FixedWidthBarcodeCharacter('6', 513, new byte[]
             {
                 0, 3, 6, 2
             });
-            containerInitialized['7'] = new FixedWidthBarcodeCharacter('7', 514, new byte[]
+            symbolBars['7'] = new FixedWidthBarcodeCharacter('7', 514, new byte[]
             {
                 0, 2, 0, 2
             });
-            containerInitialized['8'] = new FixedWidthBarcodeCharacter('8', 515, new byte[]
+            symbolBars['8'] = new FixedWidthBarcodeCharacter('8', 515, new byte[]
             {
                 0, 2, 6, 3
             });
-            containerInitialized['9'] = new FixedWidthBarcodeCharacter('9', 516, new byte[]
+            symbolBars['9'] = new FixedWidthBarcodeCharacter('9', 516, new byte[]
             {
                 6, 3, 0, 2
             });
-            containerInitialized['A'] = new FixedWidthBarcodeCharacter('A', 517, new byte[]
+            symbolBars['A'] = new FixedWidthBarcodeCharacter('A', 517, new byte[]
             {
                 6, 3, 6, 3
             });
-            containerInitialized['B'] = new FixedWidthBarcodeCharacter('B', 512, new byte[]
+            symbolBars['B'] = new FixedWidthBarcodeCharacter('B', 512, new byte[]
             {
                 6, 2, 0, 3
             });
-            containerInitialized['C'] = new FixedWidthBarcodeCharacter('C', 769, new byte[]
+            symbolBars['C'] = new FixedWidthBarcodeCharacter('C', 769, new byte[]
             {
                 0, 3, 2, 6
             });
-            containerInitialized['D'] = new FixedWidthBarcodeCharacter('D', 770, new byte[]
+            symbolBars['D'] = new FixedWidthBarcodeCharacter('D', 770, new byte[]
             {
                 0, 2, 3, 6
             });
-            containerInitialized['E'] = new FixedWidthBarcodeCharacter('E', 771, new byte[]
+            symbolBars['E'] = new FixedWidthBarcodeCharacter('E', 771, new byte[]
             {
                 0, 2, 2, 0
             });
-            containerInitialized['F'] = new FixedWidthBarcodeCharacter('F', 772, new byte[]
+            symbolBars['F'] = new FixedWidthBarcodeCharacter('F', 772, new byte[]
             {
                 6, 3, 3, 6
             });
-            containerInitialized['G'] = new FixedWidthBarcodeCharacter('G', 773, new byte[]
+            symbolBars['G'] = new FixedWidthBarcodeCharacter('G', 773, new byte[]
             {
                 6, 3, 2, 0
             });
-            containerInitialized['H'] = new FixedWidthBarcodeCharacter('H', 768, new byte[]
+            symbolBars['H'] = new FixedWidthBarcodeCharacter('H', 768, new byte[]
             {
                 6, 2, 3, 0
             });
-            containerInitialized['I'] = new FixedWidthBarcodeCharacter('I', 1025, new byte[]
+            symbolBars['I'] = new FixedWidthBarcodeCharacter('I', 1025, new byte[]
             {
                 3, 0, 6, 2
             });
-            containerInitialized['J'] = new FixedWidthBarcodeCharacter('J', 1026, new byte[]
+            symbolBars['J'] = new FixedWidthBarcodeCharacter('J', 1026, new byte[]
             {
                 3, 6, 0, 2
             });
-            containerInitialized['K'] = new FixedWidthBarcodeCharacter('K', 1027, new byte[]
+            symbolBars['K'] = new FixedWidthBarcodeCharacter('K', 1027, new byte[]
             {
                 3, 6, 6, 3
             });
-            containerInitialized['L'] = new FixedWidthBarcodeCharacter('L', 1028, new byte[]
+            symbolBars['L'] = new FixedWidthBarcodeCharacter('L', 1028, new byte[]
             {
                 2, 0, 0, 2
             });
-            containerInitialized['M'] = new FixedWidthBarcodeCharacter('M', 1029, new byte[]
+            symbolBars['M'] = new FixedWidthBarcodeCharacter('M', 1029, new byte[]
             {
                 2, 0, 6, 3
             });
-            containerInitialized['N'] = new FixedWidthBarcodeCharacter('N', 1024, new byte[]
+            symbolBars['N'] = new FixedWidthBarcodeCharacter('N', 1024, new byte[]
             {
                 2, 6, 0, 3
             });
-            containerInitialized['O'] = new FixedWidthBarcodeCharacter('O', 1281, new byte[]
+            symbolBars['O'] = new FixedWidthBarcodeCharacter('O', 1281, new byte[]
             {
                 3, 0, 2, 6
             });
-            containerInitialized['P'] = new FixedWidthBarcodeCharacter('P', 1282, new byte[]
+            symbolBars['P'] = new FixedWidthBarcodeCharacter('P', 1282, new byte[]
             {
                 3, 6, 3, 6
             });
-            containerInitialized['Q'] = new FixedWidthBarcodeCharacter('Q', 1283, new byte[]
+            symbolBars['Q'] = new FixedWidthBarcodeCharacter('Q', 1283, new byte[]
             {
                 3, 6, 2, 0
             });
-            containerInitialized['R'] = new FixedWidthBarcodeCharacter('R', 1284, new byte[]
+            symbolBars['R'] = new FixedWidthBarcodeCharacter('R', 1284, new byte[]
             {
                 2, 0, 3, 6
             });
-            containerInitialized['S'] = new FixedWidthBarcodeCharacter('S', 1285, new byte[]
+            symbolBars['S'] = new FixedWidthBarcodeCharacter('S', 1285, new byte[]
             {
                 2, 0, 2, 0
             });
-            containerInitialized['T'] = new FixedWidthBarcodeCharacter('T', 1280, new byte[]
+            symbolBars['T'] = new FixedWidthBarcodeCharacter('T', 1280, new byte[]
             {
                 2, 6, 3, 0
             });
             // The letters U to Z have a row weight of 0, so their high byte is empty.
-            containerInitialized['U'] = new FixedWidthBarcodeCharacter('U', 1, new byte[]
+            symbolBars['U'] = new FixedWidthBarcodeCharacter('U', 1, new byte[]
             {
                 3, 3, 6, 6
             });
-            containerInitialized['V'] = new FixedWidthBarcodeCharacter('V', 2, new byte[]
+            symbolBars['V'] = new FixedWidthBarcodeCharacter('V', 2, new byte[]
             {
                 3, 2, 0, 6
             });
-            containerInitialized['W'] = new FixedWidthBarcodeCharacter('W', 3, new byte[]
+            symbolBars['W'] = new FixedWidthBarcodeCharacter('W', 3, new byte[]
             {
                 3, 2, 6, 0
             });
-            containerInitialized['X'] = new FixedWidthBarcodeCharacter('X', 4, new byte[]
+            symbolBars['X'] = new FixedWidthBarcodeCharacter('X', 4, new byte[]
             {
                 2, 3, 0, 6
             });
-            containerInitialized['Y'] = new FixedWidthBarcodeCharacter('Y', 5, new byte[]
+            symbolBars['Y'] = new FixedWidthBarcodeCharacter('Y', 5, new byte[]
             {
                 2, 3, 6, 0
             });
-            containerInitialized['Z'] = new FixedWidthBarcodeCharacter('Z', 0, new byte[]
+            symbolBars['Z'] = new FixedWidthBarcodeCharacter('Z', 0, new byte[]
             {
                 2, 2, 0, 0
             });
             // The start and stop bars carry a value of 0, so they add nothing to the checksum.
-            containerInitialized['('] = new FixedWidthBarcodeCharacter('(', 0, new byte[]
+            symbolBars['('] = new FixedWidthBarcodeCharacter('(', 0, new byte[]
             {
                 3
             });
-            containerInitialized[')'] = new FixedWidthBarcodeCharacter(')', 0, new byte[]
+            symbolBars[')'] = new FixedWidthBarcodeCharacter(')', 0, new byte[]
             {
                 2
             });
@@ -278,7 +278,7 @@ namespace MivaFen.Graphics
 				{
 					// The loop runs over data only, so start and stop do not enter the sums. A
 					// character missing from the table would fail here.
-					FixedWidthBarcodeCharacter box = (FixedWidthBarcodeCharacter) containerInitialized[data[i]];
+					FixedWidthBarcodeCharacter box = (FixedWidthBarcodeCharacter) symbolBars[data[i]];
 					row += box.Value >> 8;
 					col += box.Value & 0xFF;
 				}

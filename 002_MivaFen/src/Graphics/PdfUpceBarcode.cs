@@ -53,7 +53,7 @@ namespace MivaFen.Graphics
 			parityPatterns[18] = new byte[] { 00, 16, 00, 16, 16, 00 };
 			parityPatterns[19] = new byte[] { 00, 16, 16, 00, 16, 00 };
 
-			containerInitialized['\u00FF'] = new BarcodeCharacter('\u00FF', 0, new byte[] { 0, 1, 1, 1, 1, 1, 1 });
+			symbolBars['\u00FF'] = new BarcodeCharacter('\u00FF', 0, new byte[] { 0, 1, 1, 1, 1, 1, 1 });
 		}
 
 		/// <summary>

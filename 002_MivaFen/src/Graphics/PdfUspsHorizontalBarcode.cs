@@ -34,8 +34,8 @@ namespace MivaFen.Graphics
 
 			intercharacterGapSize = 0;
 
-			containerInitialized['1'] = new BarcodeCharacter('1', 1, new byte[] { 1, 1 });
-			containerInitialized['E'] = new BarcodeCharacter('E', 1, new byte[] { 1 });
+			symbolBars['1'] = new BarcodeCharacter('1', 1, new byte[] { 1, 1 });
+			symbolBars['E'] = new BarcodeCharacter('E', 1, new byte[] { 1 });
 		}
 
 		protected override double GetActualWidth()
