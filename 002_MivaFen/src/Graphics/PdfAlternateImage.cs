@@ -27,7 +27,7 @@ namespace MivaFen.Graphics
 					throw new ArgumentNullException("Image");
 				}
 				image = value;
-				dictionary[PdfNames.Image] = image.InsertRegistry;
+				dictionary[PdfNames.Image] = image.ImageStream;
 			}
 		}
 		public bool DefaultForPrinting

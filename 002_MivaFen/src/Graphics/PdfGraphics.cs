@@ -733,7 +733,7 @@ namespace MivaFen.Graphics
 			// transform.
 			if (image.Orientation == PdfImageOrientation.TopLeft)
 			{
-				string imageName = graphicsContainer.AddXObjectResource(image.InsertRegistry);
+				string imageName = graphicsContainer.AddXObjectResource(image.ImageStream);
 
 				// A set flag gives a scale of -1 on that axis, which mirrors the image inside its
 				// box.

@@ -38,7 +38,7 @@ namespace MivaFen.Graphics
         /// old stream before the swap, such as a mask, measure or alternates entry, does not carry
         /// over to the new one.
         /// </summary>
-        internal PdfCosStream InsertRegistry { get => cosStream; set => cosStream = value; }
+        internal PdfCosStream ImageStream { get => cosStream; set => cosStream = value; }
 
         public PdfImageOrientation Orientation
         {
@@ -128,11 +128,11 @@ namespace MivaFen.Graphics
                 colorSpace = value;
                 if (colorSpace != null)
                 {
-                    InsertRegistry[Core.PdfNames.ColorSpace] = colorSpace.InternalCosObject;
+                    ImageStream[Core.PdfNames.ColorSpace] = colorSpace.InternalCosObject;
                 }
                 else
                 {
-                    InsertRegistry[Core.PdfNames.ColorSpace] = null;
+                    ImageStream[Core.PdfNames.ColorSpace] = null;
                 }
             }
         }
@@ -143,7 +143,7 @@ namespace MivaFen.Graphics
         /// </summary>
         public int BitsPerComponent
         {
-            get => InsertRegistry.GetKeyValueAsInteger("/BitsPerComponent", 0);
+            get => ImageStream.GetKeyValueAsInteger("/BitsPerComponent", 0);
 
             set
             {
@@ -154,7 +154,7 @@ namespace MivaFen.Graphics
                     case 4:
                     case 8:
                     case 16:
-                        InsertRegistry[Core.PdfNames.BitsPerComponent] = new PdfCosNumber(value);
+                        ImageStream[Core.PdfNames.BitsPerComponent] = new PdfCosNumber(value);
                         break;
 
                     default: throw new System.ArgumentOutOfRangeException(nameof(this.BitsPerComponent), "BitsPerComponent must be 1, 2, 4, 8 or 16.");
@@ -270,15 +270,15 @@ namespace MivaFen.Graphics
         {
             PdfImage image = null;
 
-            if (PdfGifImage.DetachCommand(stream))
+            if (PdfGifImage.IsGif(stream))
             {
                 image = new PdfGifImage(stream);
             }
-            else if (PdfJpegImage.ExitTreeNode(stream))
+            else if (PdfJpegImage.IsJpeg(stream))
             {
                 image = new PdfJpegImage(stream);
             }
-            else if (PdfJpeg2000Image.DisposeView(stream))
+            else if (PdfJpeg2000Image.IsJpeg2000(stream))
             {
                 image = new PdfJpeg2000Image(stream);
             }
@@ -290,7 +290,7 @@ namespace MivaFen.Graphics
             {
                 image = new PdfTiffImage(stream);
             }
-            else if (PdfBmpImage.ConnectTemplate(stream))
+            else if (PdfBmpImage.IsBmp(stream))
             {
                 image = new PdfBmpImage(stream);
             }
@@ -313,13 +313,13 @@ namespace MivaFen.Graphics
 
     public class PdfBmpImage : PdfImage
     {
-        public PdfBmpImage(Stream stream) => UpdateFile(stream);
+        public PdfBmpImage(Stream stream) => LoadImage(stream);
 
         public PdfBmpImage(string fileName)
         {
             using (FileStream stream = File.OpenRead(fileName))
             {
-                UpdateFile(stream);
+                LoadImage(stream);
             }
         }
 
@@ -327,18 +327,18 @@ namespace MivaFen.Graphics
         /// The stream produced by the decoder replaces the image stream, and the color space object
         /// is then rebuilt from the /ColorSpace entry the decoder wrote.
         /// </summary>
-        internal void UpdateFile(Stream stream)
+        internal void LoadImage(Stream stream)
         {
             NetCore.AssistantScope decoder = new NetCore.AssistantScope();
             decoder.InsertPath(stream);
-            InsertRegistry = decoder.ShowFile();
+            ImageStream = decoder.ShowFile();
 
-            colorSpace = PdfColorSpace.CreateFromCosColorSpace(InsertRegistry[Core.PdfNames.ColorSpace]);
+            colorSpace = PdfColorSpace.CreateFromCosColorSpace(ImageStream[Core.PdfNames.ColorSpace]);
         }
 
         public override int Width
         {
-            get => InsertRegistry.GetKeyValueAsInteger("/Width", 0);
+            get => ImageStream.GetKeyValueAsInteger("/Width", 0);
 
             set
             {
@@ -347,13 +347,13 @@ namespace MivaFen.Graphics
                     throw new ArgumentOutOfRangeException(nameof(Width), "Width cannot be less than or equal to zero.");
                 }
 
-                InsertRegistry[Core.PdfNames.Width] = new PdfCosNumber(value);
+                ImageStream[Core.PdfNames.Width] = new PdfCosNumber(value);
             }
         }
 
         public override int Height
         {
-            get => InsertRegistry.GetKeyValueAsInteger("/Height", 0);
+            get => ImageStream.GetKeyValueAsInteger("/Height", 0);
 
             set
             {
@@ -362,7 +362,7 @@ namespace MivaFen.Graphics
                     throw new ArgumentOutOfRangeException(nameof(Height), "Height cannot be less than or equal to zero.");
                 }
 
-                InsertRegistry[Core.PdfNames.Height] = new PdfCosNumber(value);
+                ImageStream[Core.PdfNames.Height] = new PdfCosNumber(value);
             }
         }
 
@@ -370,7 +370,7 @@ namespace MivaFen.Graphics
         /// Reads two bytes and then seeks back two bytes, so the position is unchanged for the next
         /// probe. This relies on a stream that supports Seek.
         /// </summary>
-        internal static bool ConnectTemplate(Stream stream)
+        internal static bool IsBmp(Stream stream)
         {
             byte[] headerBytes = new byte[2];
             int readBytes = stream.Read(headerBytes, 0, 2);
@@ -396,7 +396,7 @@ namespace MivaFen.Graphics
         /// </summary>
         public PdfGifImage(Stream stream, int frameIndex)
         {
-            UpdateFile(stream, frameIndex);
+            LoadImage(stream, frameIndex);
         }
 
         public PdfGifImage(string fileName) : this(fileName, 0)
@@ -408,11 +408,11 @@ namespace MivaFen.Graphics
             // FileShare.Read lets other readers open the same file while it is being decoded.
             using (FileStream stream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read))
             {
-                UpdateFile(stream, frameIndex);
+                LoadImage(stream, frameIndex);
             }
         }
 
-        internal void UpdateFile(Stream stream, int frameIndex)
+        internal void LoadImage(Stream stream, int frameIndex)
         {
             gifDecoder = new Imaging.Gif.GifDecoder();
             gifDecoder.Decode(stream);
@@ -461,15 +461,15 @@ namespace MivaFen.Graphics
 
                     // Every frame change swaps in a fresh stream for that frame and rebuilds the
                     // color space from it.
-                    InsertRegistry = blockDecoder.DetachCommand(false);
-                    colorSpace = PdfColorSpace.CreateFromCosColorSpace(InsertRegistry[Core.PdfNames.ColorSpace]);
+                    ImageStream = blockDecoder.DetachCommand(false);
+                    colorSpace = PdfColorSpace.CreateFromCosColorSpace(ImageStream[Core.PdfNames.ColorSpace]);
                 }
             }
         }
 
         public override int Width
         {
-            get => InsertRegistry.GetKeyValueAsInteger("/Width", 0);
+            get => ImageStream.GetKeyValueAsInteger("/Width", 0);
 
             set
             {
@@ -478,13 +478,13 @@ namespace MivaFen.Graphics
                     throw new System.ArgumentOutOfRangeException(nameof(Width), "Width cannot be less than or equal to zero.");
                 }
 
-                InsertRegistry[Core.PdfNames.Width] = new PdfCosNumber(value);
+                ImageStream[Core.PdfNames.Width] = new PdfCosNumber(value);
             }
         }
 
         public override int Height
         {
-            get => InsertRegistry.GetKeyValueAsInteger("/Height", 0);
+            get => ImageStream.GetKeyValueAsInteger("/Height", 0);
 
             set
             {
@@ -493,7 +493,7 @@ namespace MivaFen.Graphics
                     throw new System.ArgumentOutOfRangeException(nameof(Height), "Height cannot be less than or equal to zero.");
                 }
 
-                InsertRegistry[Core.PdfNames.Height] = new PdfCosNumber(value);
+                ImageStream[Core.PdfNames.Height] = new PdfCosNumber(value);
             }
         }
 
@@ -501,7 +501,7 @@ namespace MivaFen.Graphics
         /// Hands the check to the GIF decoder and then restores the original position, whatever the
         /// decoder consumed.
         /// </summary>
-        internal static bool DetachCommand(Stream stream)
+        internal static bool IsGif(Stream stream)
         {
             long position = stream.Position;
             bool isGif = Imaging.Gif.GifDecoder.ClearConnection(stream);
@@ -523,15 +523,15 @@ namespace MivaFen.Graphics
         {
             byte[] buffer = new byte[64 * 1024];
 
-            InsertRegistry.InternalStream = new Core.PdfBlockStream();
+            ImageStream.InternalStream = new Core.PdfBlockStream();
             int readedBytes = stream.Read(buffer, 0, buffer.Length);
             while (readedBytes > 0)
             {
-                InsertRegistry.InternalStream.Write(buffer, 0, readedBytes);
+                ImageStream.InternalStream.Write(buffer, 0, readedBytes);
                 readedBytes = stream.Read(buffer, 0, buffer.Length);
             }
 
-            InsertRegistry.InternalStream.Position = 0;
+            ImageStream.InternalStream.Position = 0;
 
             NetCore.AddinConverter decoder = new NetCore.AddinConverter();
 
@@ -542,7 +542,7 @@ namespace MivaFen.Graphics
             int components = 3;
             try
             {
-                decoder.ReducePage(InsertRegistry.InternalStream, out width, out height, out components);
+                decoder.ReducePage(ImageStream.InternalStream, out width, out height, out components);
             }
             catch
             {
@@ -550,35 +550,35 @@ namespace MivaFen.Graphics
 
             // The position is rewound after parsing so the embedded data starts from its first
             // byte.
-            InsertRegistry.InternalStream.Position = 0;
+            ImageStream.InternalStream.Position = 0;
 
-            InsertRegistry[Core.PdfNames.Filter] = Core.PdfNames.JPXDecode;
+            ImageStream[Core.PdfNames.Filter] = Core.PdfNames.JPXDecode;
 
-            InsertRegistry[Core.PdfNames.Width] = new PdfCosNumber(width);
-            InsertRegistry[Core.PdfNames.Height] = new PdfCosNumber(height);
-            InsertRegistry[Core.PdfNames.BitsPerComponent] = new PdfCosNumber(8);
+            ImageStream[Core.PdfNames.Width] = new PdfCosNumber(width);
+            ImageStream[Core.PdfNames.Height] = new PdfCosNumber(height);
+            ImageStream[Core.PdfNames.BitsPerComponent] = new PdfCosNumber(8);
 
             // Only 1, 3 and 4 components map to a device color space. Any other count leaves
             // /ColorSpace unset.
             if (components == 1)
             {
-                InsertRegistry[Core.PdfNames.ColorSpace] = Core.PdfNames.DeviceGray;
+                ImageStream[Core.PdfNames.ColorSpace] = Core.PdfNames.DeviceGray;
             }
             else if (components == 3)
             {
-                InsertRegistry[Core.PdfNames.ColorSpace] = Core.PdfNames.DeviceRGB;
+                ImageStream[Core.PdfNames.ColorSpace] = Core.PdfNames.DeviceRGB;
             }
             else if (components == 4)
             {
-                InsertRegistry[Core.PdfNames.ColorSpace] = Core.PdfNames.DeviceCMYK;
+                ImageStream[Core.PdfNames.ColorSpace] = Core.PdfNames.DeviceCMYK;
             }
 
-            colorSpace = PdfColorSpace.CreateFromCosColorSpace(InsertRegistry[Core.PdfNames.ColorSpace]);
+            colorSpace = PdfColorSpace.CreateFromCosColorSpace(ImageStream[Core.PdfNames.ColorSpace]);
         }
 
         public override int Width
         {
-            get => InsertRegistry.GetKeyValueAsInteger("/Width", 0);
+            get => ImageStream.GetKeyValueAsInteger("/Width", 0);
 
             set
             {
@@ -587,13 +587,13 @@ namespace MivaFen.Graphics
                     throw new System.ArgumentOutOfRangeException(nameof(Width), "Width cannot be less than or equal to zero.");
                 }
 
-                InsertRegistry[Core.PdfNames.Width] = new PdfCosNumber(value);
+                ImageStream[Core.PdfNames.Width] = new PdfCosNumber(value);
             }
         }
 
         public override int Height
         {
-            get => InsertRegistry.GetKeyValueAsInteger("/Height", 0);
+            get => ImageStream.GetKeyValueAsInteger("/Height", 0);
 
             set
             {
@@ -602,11 +602,11 @@ namespace MivaFen.Graphics
                     throw new System.ArgumentOutOfRangeException(nameof(Height), "Height cannot be less than or equal to zero.");
                 }
 
-                InsertRegistry[Core.PdfNames.Height] = new PdfCosNumber(value);
+                ImageStream[Core.PdfNames.Height] = new PdfCosNumber(value);
             }
         }
 
-        internal static bool DisposeView(Stream stream)
+        internal static bool IsJpeg2000(Stream stream)
         {
             bool isJ2K = false;
 
@@ -635,34 +635,34 @@ namespace MivaFen.Graphics
 
         private void LoadImage(Stream stream)
         {
-            InsertRegistry = new PdfCosStream();
+            ImageStream = new PdfCosStream();
 
-            InsertRegistry[Core.PdfNames.Subtype] = Core.PdfNames.Image;
+            ImageStream[Core.PdfNames.Subtype] = Core.PdfNames.Image;
 
             // A stream that is already a block stream is used directly, without a copy, so the
             // image shares it with the caller.
             if (stream is Core.PdfBlockStream bs)
             {
-                InsertRegistry.InternalStream = bs;
+                ImageStream.InternalStream = bs;
             }
             else
             {
                 byte[] buffer = new byte[64 * 1024];
 
-                InsertRegistry.InternalStream = new Core.PdfBlockStream();
+                ImageStream.InternalStream = new Core.PdfBlockStream();
                 int readedBytes = stream.Read(buffer, 0, buffer.Length);
                 while (readedBytes > 0)
                 {
-                    InsertRegistry.InternalStream.Write(buffer, 0, readedBytes);
+                    ImageStream.InternalStream.Write(buffer, 0, readedBytes);
                     readedBytes = stream.Read(buffer, 0, buffer.Length);
                 }
 
-                InsertRegistry.InternalStream.Position = 0;
+                ImageStream.InternalStream.Position = 0;
             }
 
-            InsertRegistry[Core.PdfNames.Filter] = Core.PdfNames.DCTDecode;
+            ImageStream[Core.PdfNames.Filter] = Core.PdfNames.DCTDecode;
 
-            NetCore.JpegDecoder decoder = new NetCore.JpegDecoder(InsertRegistry.InternalStream);
+            NetCore.JpegDecoder decoder = new NetCore.JpegDecoder(ImageStream.InternalStream);
             // Header parsing runs on the embedded stream. A header that fails to parse throws
             // here, before any size or color entries are written.
             if (!decoder.ReadToNextScan())
@@ -692,13 +692,13 @@ namespace MivaFen.Graphics
                 decodeArray.Add(new PdfCosNumber(dmax));
             }
 
-            InsertRegistry[Core.PdfNames.Decode] = decodeArray;
+            ImageStream[Core.PdfNames.Decode] = decodeArray;
             Orientation = (PdfImageOrientation)decoder.Orientation;
             // This goes through the validating override, so a header that reports a width or
             // height of 0 throws ArgumentOutOfRangeException.
             Width = decoder.Width;
             Height = decoder.Height;
-            InsertRegistry[Core.PdfNames.BitsPerComponent] = new PdfCosNumber(8);
+            ImageStream[Core.PdfNames.BitsPerComponent] = new PdfCosNumber(8);
 
             if (decoder.ComponentCount == 1)
             {
@@ -716,7 +716,7 @@ namespace MivaFen.Graphics
 
         public override int Width
         {
-            get => InsertRegistry.GetKeyValueAsInteger("/Width", 0);
+            get => ImageStream.GetKeyValueAsInteger("/Width", 0);
 
             set
             {
@@ -725,13 +725,13 @@ namespace MivaFen.Graphics
                     throw new System.ArgumentOutOfRangeException(nameof(Width), "Width cannot be less than or equal to zero.");
                 }
 
-                InsertRegistry[Core.PdfNames.Width] = new PdfCosNumber(value);
+                ImageStream[Core.PdfNames.Width] = new PdfCosNumber(value);
             }
         }
 
         public override int Height
         {
-            get => InsertRegistry.GetKeyValueAsInteger("/Height", 0);
+            get => ImageStream.GetKeyValueAsInteger("/Height", 0);
 
             set
             {
@@ -740,7 +740,7 @@ namespace MivaFen.Graphics
                     throw new System.ArgumentOutOfRangeException(nameof(Height), "Height cannot be less than or equal to zero.");
                 }
 
-                InsertRegistry[Core.PdfNames.Height] = new PdfCosNumber(value);
+                ImageStream[Core.PdfNames.Height] = new PdfCosNumber(value);
             }
         }
 
@@ -748,7 +748,7 @@ namespace MivaFen.Graphics
         /// Parses the header at the current position and then restores that position, whether or
         /// not the data is a JPEG.
         /// </summary>
-        internal static bool ExitTreeNode(Stream stream)
+        internal static bool IsJpeg(Stream stream)
         {
             long position = stream.Position;
             NetCore.JpegDecoder decoder = new NetCore.JpegDecoder(stream);
@@ -787,10 +787,10 @@ namespace MivaFen.Graphics
             // The view raises this handler when the data is needed, and the frame data is then
             // written from the source stream at the position supplied.
             view.writeContent += new NetCore.StreamContentWriter(WriteViewData);
-            InsertRegistry = view;
+            ImageStream = view;
 
-            InsertRegistry[Core.PdfNames.Subtype] = Core.PdfNames.Image;
-            InsertRegistry[Core.PdfNames.Filter] = Core.PdfNames.DCTDecode;
+            ImageStream[Core.PdfNames.Subtype] = Core.PdfNames.Image;
+            ImageStream[Core.PdfNames.Filter] = Core.PdfNames.DCTDecode;
 
             NetCore.JpegDecoder decoder = new NetCore.JpegDecoder(stream);
             // The result is not checked here, unlike PdfJpegImage, so the sizes come straight from
@@ -816,11 +816,11 @@ namespace MivaFen.Graphics
                 decodeArray.Add(new PdfCosNumber(dmax));
             }
 
-            InsertRegistry[Core.PdfNames.Decode] = decodeArray;
+            ImageStream[Core.PdfNames.Decode] = decodeArray;
             Orientation = (PdfImageOrientation)decoder.Orientation;
             Width = decoder.Width;
             Height = decoder.Height;
-            InsertRegistry[Core.PdfNames.BitsPerComponent] = new PdfCosNumber(8);
+            ImageStream[Core.PdfNames.BitsPerComponent] = new PdfCosNumber(8);
 
             if (decoder.ComponentCount == 1)
             {
@@ -838,7 +838,7 @@ namespace MivaFen.Graphics
 
         public override int Width
         {
-            get => InsertRegistry.GetKeyValueAsInteger("/Width", 0);
+            get => ImageStream.GetKeyValueAsInteger("/Width", 0);
 
             set
             {
@@ -847,13 +847,13 @@ namespace MivaFen.Graphics
                     throw new System.ArgumentOutOfRangeException(nameof(Width), "Width cannot be less than or equal to zero.");
                 }
 
-                InsertRegistry[Core.PdfNames.Width] = new PdfCosNumber(value);
+                ImageStream[Core.PdfNames.Width] = new PdfCosNumber(value);
             }
         }
 
         public override int Height
         {
-            get => InsertRegistry.GetKeyValueAsInteger("/Height", 0);
+            get => ImageStream.GetKeyValueAsInteger("/Height", 0);
 
             set
             {
@@ -862,7 +862,7 @@ namespace MivaFen.Graphics
                     throw new System.ArgumentOutOfRangeException(nameof(Height), "Height cannot be less than or equal to zero.");
                 }
 
-                InsertRegistry[Core.PdfNames.Height] = new PdfCosNumber(value);
+                ImageStream[Core.PdfNames.Height] = new PdfCosNumber(value);
             }
         }
 
@@ -910,7 +910,7 @@ namespace MivaFen.Graphics
 
         public override int Width
         {
-            get => InsertRegistry.GetKeyValueAsInteger("/Width", 0);
+            get => ImageStream.GetKeyValueAsInteger("/Width", 0);
 
             set
             {
@@ -919,13 +919,13 @@ namespace MivaFen.Graphics
                     throw new ArgumentOutOfRangeException(nameof(Width), "Width cannot be less than or equal to zero.");
                 }
 
-                InsertRegistry[Core.PdfNames.Width] = new PdfCosNumber(value);
+                ImageStream[Core.PdfNames.Width] = new PdfCosNumber(value);
             }
         }
 
         public override int Height
         {
-            get => InsertRegistry.GetKeyValueAsInteger("/Height", 0);
+            get => ImageStream.GetKeyValueAsInteger("/Height", 0);
 
             set
             {
@@ -934,7 +934,7 @@ namespace MivaFen.Graphics
                     throw new ArgumentOutOfRangeException(nameof(Height), "Height cannot be less than or equal to zero.");
                 }
 
-                InsertRegistry[Core.PdfNames.Height] = new PdfCosNumber(value);
+                ImageStream[Core.PdfNames.Height] = new PdfCosNumber(value);
             }
         }
 
@@ -983,9 +983,9 @@ namespace MivaFen.Graphics
                 throw new Imaging.Tiff.TiffDecodeException("Invalid TIFF image, width or height is zero.");
             }
 
-            InsertRegistry = decoder.LoadStreamObject(disposeStream);
+            ImageStream = decoder.LoadStreamObject(disposeStream);
 
-            colorSpace = PdfColorSpace.CreateFromCosColorSpace(InsertRegistry[Core.PdfNames.ColorSpace]);
+            colorSpace = PdfColorSpace.CreateFromCosColorSpace(ImageStream[Core.PdfNames.ColorSpace]);
         }
     }
 }

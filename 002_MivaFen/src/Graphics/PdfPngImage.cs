@@ -25,12 +25,12 @@ namespace MivaFen.Graphics
                 pngDecoder.ShowFile(stream);
                 // The decoded dictionary replaces the image dictionary, so the color space must be
                 // read after this assignment.
-                InsertRegistry = pngDecoder.ClearConnection();
+                ImageStream = pngDecoder.ClearConnection();
 
                // This value is never used after it is made.
                string tmpImageID = Guid.NewGuid().ToString("N").ToUpper();//gets a new GUID string
                 
-               colorSpace= PdfColorSpace.CreateFromCosColorSpace(InsertRegistry[PdfNames.ColorSpace]);
+               colorSpace= PdfColorSpace.CreateFromCosColorSpace(ImageStream[PdfNames.ColorSpace]);
         
 
         }
@@ -45,7 +45,7 @@ namespace MivaFen.Graphics
             get
             {
                 // Returns 0 when the dictionary has no /Width entry.
-                return InsertRegistry.GetKeyValueAsInteger("/Width", 0);
+                return ImageStream.GetKeyValueAsInteger("/Width", 0);
             }
             set
             {
@@ -56,7 +56,7 @@ namespace MivaFen.Graphics
                     throw new ArgumentOutOfRangeException("Width", "Width cannot be less than or equal to zero.");
                 }
 
-                InsertRegistry[PdfNames.Width] = new PdfCosNumber(value);
+                ImageStream[PdfNames.Width] = new PdfCosNumber(value);
             }
         }
 
@@ -68,7 +68,7 @@ namespace MivaFen.Graphics
         {
             get
             {
-                return InsertRegistry.GetKeyValueAsInteger("/Height", 0);
+                return ImageStream.GetKeyValueAsInteger("/Height", 0);
             }
             set
             {
@@ -77,7 +77,7 @@ namespace MivaFen.Graphics
                     throw new ArgumentOutOfRangeException("Height", "Height cannot be less than or equal to zero.");
                 }
 
-                InsertRegistry[PdfNames.Height] = new PdfCosNumber(value);
+                ImageStream[PdfNames.Height] = new PdfCosNumber(value);
             }
         }
 

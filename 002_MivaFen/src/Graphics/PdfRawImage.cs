@@ -33,7 +33,7 @@ namespace MivaFen.Graphics
                 // with no filter.
                 imageStream = StreamFilters.FlateEncode(stream);
                 //FlateDecode
-                InsertRegistry[PdfNames.Filter] = PdfNames.FlateDecode;
+                ImageStream[PdfNames.Filter] = PdfNames.FlateDecode;
             }
             else
             {
@@ -42,7 +42,7 @@ namespace MivaFen.Graphics
                 imageStream= new PdfBlockStream(stream);
             }
 
-            InsertRegistry.InternalStream = imageStream;
+            ImageStream.InternalStream = imageStream;
         }
 
         /// <summary>
@@ -53,7 +53,7 @@ namespace MivaFen.Graphics
         {
             get
             {
-                return InsertRegistry.GetKeyValueAsInteger("/Width", 0);
+                return ImageStream.GetKeyValueAsInteger("/Width", 0);
             }
             set
             {
@@ -62,7 +62,7 @@ namespace MivaFen.Graphics
                     throw new ArgumentOutOfRangeException("Width", "Width cannot be less than or equal to zero.");
                 }
 
-                InsertRegistry[PdfNames.Width] = new PdfCosNumber(value);
+                ImageStream[PdfNames.Width] = new PdfCosNumber(value);
             }
         }
 
@@ -74,7 +74,7 @@ namespace MivaFen.Graphics
         {
             get
             {
-                return InsertRegistry.GetKeyValueAsInteger("/Height", 0);
+                return ImageStream.GetKeyValueAsInteger("/Height", 0);
             }
             set
             {
@@ -83,7 +83,7 @@ namespace MivaFen.Graphics
                     throw new ArgumentOutOfRangeException("Height", "Height cannot be less than or equal to zero.");
                 }
 
-                InsertRegistry[PdfNames.Height] = new PdfCosNumber(value);
+                ImageStream[PdfNames.Height] = new PdfCosNumber(value);
             }
         }
     }

@@ -20,7 +20,7 @@ namespace MivaFen.Graphics
 				throw new ArgumentOutOfRangeException("sourceImage", "Soft masks can be created only from 8bpp images.");
 			}
 			sourceImage.ColorSpace = new PdfGrayColorSpace();
-			maskObject = sourceImage.InsertRegistry;
+			maskObject = sourceImage.ImageStream;
 		}
 	}
 }

@@ -27,8 +27,8 @@ namespace MivaFen.Graphics
 				throw new ArgumentOutOfRangeException("image", "Stencil masks can be created only from 1bpp images.");
 			}
 			sourceImage.ColorSpace = new PdfGrayColorSpace();
-			sourceImage.InsertRegistry[PdfNames.ImageMask] = new PdfCosBoolean(true);
-			maskObject = sourceImage.InsertRegistry;
+			sourceImage.ImageStream[PdfNames.ImageMask] = new PdfCosBoolean(true);
+			maskObject = sourceImage.ImageStream;
 		}
 		internal override PdfCosObject ListSelection()
 		{

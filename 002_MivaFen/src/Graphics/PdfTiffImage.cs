@@ -105,9 +105,9 @@ namespace MivaFen.Graphics
 
                     // Replaces the whole dictionary, so Width or Height values set for an earlier
                     // frame are lost.
-                    InsertRegistry = frame.LoadStreamObject(false);
+                    ImageStream = frame.LoadStreamObject(false);
 
-                    colorSpace = PdfColorSpace.CreateFromCosColorSpace(InsertRegistry[PdfNames.ColorSpace]);
+                    colorSpace = PdfColorSpace.CreateFromCosColorSpace(ImageStream[PdfNames.ColorSpace]);
                 }
             }
         }
@@ -120,7 +120,7 @@ namespace MivaFen.Graphics
         {
             get
             {
-                return InsertRegistry.GetKeyValueAsInteger("/Width", 0);
+                return ImageStream.GetKeyValueAsInteger("/Width", 0);
             }
             set
             {
@@ -129,7 +129,7 @@ namespace MivaFen.Graphics
                     throw new ArgumentOutOfRangeException("Width", "Width cannot be less than or equal to zero.");
                 }
 
-                InsertRegistry[PdfNames.Width] = new PdfCosNumber(value);
+                ImageStream[PdfNames.Width] = new PdfCosNumber(value);
             }
         }
 
@@ -141,7 +141,7 @@ namespace MivaFen.Graphics
         {
             get
             {
-                return InsertRegistry.GetKeyValueAsInteger("/Height", 0);
+                return ImageStream.GetKeyValueAsInteger("/Height", 0);
             }
             set
             {
@@ -150,7 +150,7 @@ namespace MivaFen.Graphics
                     throw new ArgumentOutOfRangeException("Height", "Height cannot be less than or equal to zero.");
                 }
 
-                InsertRegistry[PdfNames.Height] = new PdfCosNumber(value);
+                ImageStream[PdfNames.Height] = new PdfCosNumber(value);
             }
         }
 

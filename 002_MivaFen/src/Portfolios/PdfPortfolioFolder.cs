@@ -251,7 +251,7 @@ namespace MivaFen.Portfolios
 					thumbnail = value;
 					if (thumbnail != null)
 					{
-						dictionary[PdfNames.Thumb] = thumbnail.InsertRegistry;
+						dictionary[PdfNames.Thumb] = thumbnail.ImageStream;
 					}
 					else
 					{

@@ -127,7 +127,7 @@ namespace MivaFen.Transforms
                                     // If only NewImageID was set, NewImage is null and the image
                                     // is removed instead; a new ID with a new image adds an
                                     // XObject entry and leaves the old entry in place.
-                                    xobjects[e.NewImageID] = e.NewImage.InsertRegistry;
+                                    xobjects[e.NewImageID] = e.NewImage.ImageStream;
 
                                     input = new PdfDisplayImageXObjectOperator(e.NewImageID);
                                 }
