@@ -545,7 +545,7 @@ namespace MivaFen.Annotations
                 CosAnnotation[PdfNames.DA] = new PdfCosString(da);
                 string value = this.Contents;
 
-                // If no appearance font is set, a TrueType Font is swapped for the FindAssembly
+                // If no appearance font is set, a TrueType Font is swapped for the CreateSubset
                 // result when the text has a character above 255 or the font's ExitTreeNode check
                 // fails. CollectText is called only on this TrueType path or for an explicit
                 // appearance font.
@@ -567,7 +567,7 @@ namespace MivaFen.Annotations
                         }
                         if (found || !font.Encoding.CanEncode(value))
                         {
-                            drawFont = font.FindAssembly();
+                            drawFont = font.CreateSubset();
                         }
                         drawFont.CollectText(value);
                     }

@@ -140,7 +140,7 @@ namespace MivaFen.Forms
                     // derived font is used and the text is loaded into it.
                     if (unicodeText || !fastFont.Encoding.CanEncode(textValue))
                     {
-                        fontForText = fastFont.FindAssembly();
+                        fontForText = fastFont.CreateSubset();
                         fontForText.CollectText(textValue);
                     }
                 }

@@ -394,12 +394,12 @@ namespace MivaFen.Forms {
         public PdfFont Font {
             get { return font; }
             set {
-                // A TrueType font assigned here has FreeOptions turned off before it is referenced
+                // A TrueType font assigned here has Subset turned off before it is referenced
                 // in /DA and /DR.
                 font = value;
                 PdfTrueTypeFont ttf = font as PdfTrueTypeFont;
                 if (ttf != null) {
-                    ttf.FreeOptions = false;
+                    ttf.Subset = false;
                 }
                 // Rebuilds /DA keeping the colour parsed from the existing string.
                 SetDAContent(font, TextColor);

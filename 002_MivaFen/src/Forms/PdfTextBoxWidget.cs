@@ -155,7 +155,7 @@ namespace MivaFen.Forms
 				PdfTrueTypeFont ttf = currentPdfFont as PdfTrueTypeFont;
 				if (ttf != null)
 				{
-					// A TrueType font is swapped for the font from FindAssembly when the text has
+					// A TrueType font is swapped for the font from CreateSubset when the text has
 					// a character above 0xFF, or when the check on Encoding rejects the
 					// text. The glyphs used are then passed to CollectText.
 					bool big = false;
@@ -169,7 +169,7 @@ namespace MivaFen.Forms
 					}
 					if (big || !ttf.Encoding.CanEncode(text1))
 					{
-						currentPdfFont = ttf.FindAssembly();
+						currentPdfFont = ttf.CreateSubset();
 						currentPdfFont.CollectText(text1);
 					}
 				}

@@ -123,7 +123,7 @@ namespace MivaFen.Graphics
         internal PdfTrueTypeFont(PdfTrueTypeFont font)
         {
             this.Size = font.Size;
-            this.trueTypeFont = font.FormatVector;
+            this.trueTypeFont = font.FontProgram;
             this.FontDictionary = font.FontDictionary;
             this.fontMetrics = font.fontMetrics;
             this.encoding = font.Encoding;
@@ -152,7 +152,7 @@ namespace MivaFen.Graphics
 
         #region Internal Properties
 
-        internal FunctionDesigner FormatVector
+        internal FunctionDesigner FontProgram
         {
             get { return trueTypeFont; }
             set { trueTypeFont = value; }
@@ -174,7 +174,7 @@ namespace MivaFen.Graphics
         /// back on. Turning it off strips the subset tag from /BaseFont and writes the same name to
         /// /Name.
         /// </summary>
-        internal bool FreeOptions
+        internal bool Subset
         { get { return subset; } 
         set             
         { 
@@ -437,7 +437,7 @@ namespace MivaFen.Graphics
         ///Returns a new PdfTrueTypeFont instance with a subset of the original font. 
         ///</returns>
         ///
-        internal PdfTrueTypeFont FindAssembly()
+        internal PdfTrueTypeFont CreateSubset()
         {
             // Returns a new subset instance when a font program is available, otherwise this
             // instance unchanged. A missing program is loaded from /FontFile2 or, failing that,
@@ -470,7 +470,7 @@ namespace MivaFen.Graphics
                 // The copy gets a fresh dictionary built from the shared font program, so its
                 // metrics must be reloaded.
                 output = new PdfTrueTypeFont(this.FontDictionary, false);
-                output.FormatVector = trueTypeFont;
+                output.FontProgram = trueTypeFont;
                 output.FontDictionary = trueTypeFont.DeployAddin(true, true);
                 output.Size = this.Size;
                 output.LoadMetrics();
@@ -636,7 +636,7 @@ namespace MivaFen.Graphics
         /// <summary>
         /// Glyphs with a negative index are left out of the hex string.
         /// </summary>
-        internal byte[] EnableNetwork(int[] glyphs)
+        internal byte[] EncodeGlyphs(int[] glyphs)
         {
             StringBuilder sb = new StringBuilder("<");
 
@@ -750,7 +750,7 @@ namespace MivaFen.Graphics
         /// Marks glyphs as used in the font program. For composite fonts any glyph not yet covered
         /// by /W gets a "glyph [width]" entry, so every used glyph has an explicit width.
         /// </summary>
-        internal void ToggleTemplate(int[] glyphs)
+        internal void MarkGlyphsUsed(int[] glyphs)
         {
             this.trueTypeFont.EnableNetwork(glyphs);
 
@@ -823,7 +823,7 @@ namespace MivaFen.Graphics
                         glyphList.Add(glyphIndex);
                     }
                 }
-                ToggleTemplate(glyphList.ToArray());
+                MarkGlyphsUsed(glyphList.ToArray());
                 if (enableTextCopy)
                 {
                     trueTypeFont.EnableNetwork(text);
@@ -831,7 +831,7 @@ namespace MivaFen.Graphics
             }
         }
 
-        internal ushort ResolveTextFile(int glyph)
+        internal ushort GetGlyphWidth(int glyph)
         {
             ushort value = 0;
             if (trueTypeFont != null)
@@ -844,12 +844,12 @@ namespace MivaFen.Graphics
         /// <summary>
         /// Sum of glyph widths in 1/1000 em; a font without a program returns 0.
         /// </summary>
-        internal int InsertActivator(int[] glyphs)
+        internal int GetGlyphsWidth(int[] glyphs)
         {
             int width = 0;
             for (int i = 0; i < glyphs.Length; i++)
             {
-                width += this.ResolveTextFile(glyphs[i]);
+                width += this.GetGlyphWidth(glyphs[i]);
             }
             return width;
         }
@@ -872,7 +872,7 @@ namespace MivaFen.Graphics
 
         public void UpdateGlyphsSubset(int[] glyphs)
         {
-            this.ToggleTemplate(glyphs);
+            this.MarkGlyphsUsed(glyphs);
         }
         /// <summary>
         /// Width in 1/1000 em. Without a font program the first matching range in widthRanges is

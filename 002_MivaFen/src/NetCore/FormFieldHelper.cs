@@ -577,7 +577,7 @@ namespace MivaFen.NetCore
                                     break;
                                 }
 
-                                adjustFont = trueTypeFont.FindAssembly();
+                                adjustFont = trueTypeFont.CreateSubset();
                                 fontLibrary["Font:" + trueTypeFont.TrimmedBaseFont] = adjustFont;
                             }
 
