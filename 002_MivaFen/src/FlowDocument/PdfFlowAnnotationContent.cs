@@ -150,10 +150,10 @@ namespace MivaFen.FlowDocument
 
 				PdfVisualRectangle[] bounds = new PdfVisualRectangle[] { new PdfVisualRectangle(), new PdfVisualRectangle(), new PdfVisualRectangle() };
 
-				InsertActivator();
+				ResetLayoutState();
 				// The height limit is set very large, so the layout is never refused for lack of
 				// vertical space and only the measured height matters.
-				int fit = this.ProcessRegistry(0, 0, width, 999999999d, bounds, ref vSplit);
+				int fit = this.LayoutContent(0, 0, width, 999999999d, bounds, ref vSplit);
 				this.partNumber = 0;
 				this.contentHeight = bounds[2].Height;
 			}
@@ -165,7 +165,7 @@ namespace MivaFen.FlowDocument
 
 		#region Internal Methods
 
-		internal override PdfFlowContent[] ResolveTextFile(double maximumWidth, double maximumHeight)
+		internal override PdfFlowContent[] SplitContent(double maximumWidth, double maximumHeight)
 		{
 			PdfFlowContent[] ret = new PdfFlowContent[2];
 
@@ -173,8 +173,8 @@ namespace MivaFen.FlowDocument
 
 			PdfVisualRectangle[] bounds = new PdfVisualRectangle[] { new PdfVisualRectangle(), new PdfVisualRectangle(), new PdfVisualRectangle() };
 
-			InsertActivator();
-			int fit = this.ProcessRegistry(0, 0, maximumWidth, maximumHeight, bounds, ref vSplit);
+			ResetLayoutState();
+			int fit = this.LayoutContent(0, 0, maximumWidth, maximumHeight, bounds, ref vSplit);
 			this.partNumber = 0;
 			// A status of 1 places the whole annotation in the first slot. Anything else sends it
 			// all to the second slot, so the annotation is never split.
@@ -193,13 +193,13 @@ namespace MivaFen.FlowDocument
 		}
 
 
-		internal override void InsertActivator()
+		internal override void ResetLayoutState()
 		{
 			this.partNumber = 0;
 		}
 
 
-		internal override int ProcessRegistry(double originx, double originy, double maximumWidth, double maximumHeight, PdfVisualRectangle[] bounds, ref double vSplit)
+		internal override int LayoutContent(double originx, double originy, double maximumWidth, double maximumHeight, PdfVisualRectangle[] bounds, ref double vSplit)
 		{
 			PdfPoint physicalLocation = new PdfPoint();
 			PdfSize physicalSize = new PdfSize();
@@ -346,7 +346,7 @@ namespace MivaFen.FlowDocument
 		}
 
 
-		internal override void FindStore(PdfGraphics graphics, double originx, double originy, double maximumWidth, double maximumHeight, PdfVisualRectangle[] bounds)
+		internal override void DrawContent(PdfGraphics graphics, double originx, double originy, double maximumWidth, double maximumHeight, PdfVisualRectangle[] bounds)
 		{
 			this.OnBeforeContentDraw((graphics as PdfPageGraphics).Container as PdfPage, bounds);
 
@@ -392,7 +392,7 @@ namespace MivaFen.FlowDocument
 		}
 
 
-		internal override void BatchBuildToolbar(PdfStructureElement root)
+		internal override void BuildStructureElement(PdfStructureElement root)
 		{
 			// One structure element is reused across calls but is appended to root on every call.
 			if (this.structureElement == null)

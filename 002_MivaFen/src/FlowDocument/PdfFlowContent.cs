@@ -180,7 +180,7 @@ namespace MivaFen.FlowDocument
             }
         }
 
-        internal virtual PdfGraphicAlign BatchBuildProcess()
+        internal virtual PdfGraphicAlign GetContentAlign()
         {
             return PdfGraphicAlign.Near;
         }
@@ -188,7 +188,7 @@ namespace MivaFen.FlowDocument
         /// <summary>
         /// Resets per-layout state before a layout pass; the base class has none.
         /// </summary>
-        internal virtual void InsertActivator() { }
+        internal virtual void ResetLayoutState() { }
 
         protected void OnBeforeContentDraw(PdfPage page, PdfVisualRectangle[] contentBounds)
         {
@@ -221,12 +221,12 @@ namespace MivaFen.FlowDocument
         /// Lays out the block at the given origin and size, fills three bounds rectangles and the
         /// used height, and returns a state constant.
         /// </summary>
-        internal virtual int ProcessRegistry(double syncObjectToken, double optionsList, double lockToken, double timerSet, PdfVisualRectangle[] wrapperToken, ref double windowToken)
+        internal virtual int LayoutContent(double posX, double posY, double maxWidth, double maxHeight, PdfVisualRectangle[] contentBounds, ref double contentOffset)
         {
             return STATE_OVERFLOW;
         }
 
-        internal virtual void FindStore(PdfGraphics syncObjectToken, double optionsList, double lockToken, double timerSet, double wrapperToken, PdfVisualRectangle[] windowToken) { }
+        internal virtual void DrawContent(PdfGraphics graphics, double posX, double posY, double maxWidth, double maxHeight, PdfVisualRectangle[] contentBounds) { }
 
         public virtual double GetContentHeight(double width)
         {
@@ -243,11 +243,11 @@ namespace MivaFen.FlowDocument
             return GetContentHeight(width);
         }
 
-        internal virtual PdfFlowContent[] ResolveTextFile(double syncObjectToken, double optionsList)
+        internal virtual PdfFlowContent[] SplitContent(double width, double height)
         {
             throw new NotImplementedException();
         }
 
-        internal virtual void BatchBuildToolbar(PdfStructureElement syncObjectToken) { }
+        internal virtual void BuildStructureElement(PdfStructureElement parent) { }
     }
 }

@@ -1269,7 +1269,7 @@ namespace MivaFen.FlowDocument
                     // Assign the parent structure element to the title content.
                     if (m_documentDefaults.EnableAutomaticTagging)
                     {
-                        tocSettings.ContentsTitle.BatchBuildToolbar(parentTocStructureElement);
+                        tocSettings.ContentsTitle.BuildStructureElement(parentTocStructureElement);
                         // The very large width is only there to force a measuring pass, so that
                         // the title's content tags are created under the TOC parent before it is
                         // drawn.
@@ -1387,7 +1387,7 @@ namespace MivaFen.FlowDocument
 
             if (updateParent)
             {
-                flowContent.BatchBuildToolbar(m_structureElement);
+                flowContent.BuildStructureElement(m_structureElement);
             }
 
             bool addDestination = false;
@@ -1398,7 +1398,7 @@ namespace MivaFen.FlowDocument
             var contentBounds = new PdfVisualRectangle[] { new PdfVisualRectangle(), new PdfVisualRectangle(), new PdfVisualRectangle() };
 
             // rc: 1 - content fully formatted, 0 - content partially formatted, -1 - no room on the current page.
-            flowContent.InsertActivator();
+            flowContent.ResetLayoutState();
             // Format reports the result: 1 means everything fit, 0 means part was placed and the
             // rest continues on the next page, and -1 means nothing fit. On 0 or -1 the page is
             // completed and a new page is inserted directly after the current one, not at the end.
@@ -1409,7 +1409,7 @@ namespace MivaFen.FlowDocument
                 // "no room".
                 if (CurrentReferenceHeight > 0)
                 {
-                    rc = flowContent.ProcessRegistry(m_pageDefaults.Margins.Left, m_currentY, CurrentReferenceWidth, CurrentReferenceHeight, contentBounds, ref usedHeight);
+                    rc = flowContent.LayoutContent(m_pageDefaults.Margins.Left, m_currentY, CurrentReferenceWidth, CurrentReferenceHeight, contentBounds, ref usedHeight);
                 }
                 else
                 {
@@ -1482,7 +1482,7 @@ namespace MivaFen.FlowDocument
                         m_beforeContentDraw(this, contentDrawEventArgs);
                     }
 
-                    flowContent.FindStore(m_currentPage.Graphics, m_pageDefaults.Margins.Left, m_currentY,
+                    flowContent.DrawContent(m_currentPage.Graphics, m_pageDefaults.Margins.Left, m_currentY,
                         CurrentReferenceWidth, CurrentReferenceHeight, contentBounds);
 
                     if (m_afterContentDraw != null)

@@ -121,7 +121,7 @@ namespace MivaFen.FlowDocument
                 // full size, so the outer box holds the block's full need.
                 int savedLock = _lock;
                 _lock = 1;
-                int state = ProcessRegistry(0, 0, width, infinity, bounds, ref overflow);
+                int state = LayoutContent(0, 0, width, infinity, bounds, ref overflow);
                 _lock = savedLock;
                 contentHeight = bounds[2].Height;
             }
@@ -132,13 +132,13 @@ namespace MivaFen.FlowDocument
         /// Returns a two-slot split: slot 0 holds the block when it fits in the given space,
         /// otherwise slot 1 carries it to the next area. This block is never divided.
         /// </summary>
-        internal override PdfFlowContent[] ResolveTextFile(double syncObjectToken, double optionsList)
+        internal override PdfFlowContent[] SplitContent(double syncObjectToken, double optionsList)
         {
             PdfFlowContent[] result = new PdfFlowContent[2];
             double overflow = 0;
             PdfVisualRectangle[] bounds = new PdfVisualRectangle[] { new PdfVisualRectangle(), new PdfVisualRectangle(), new PdfVisualRectangle() };
-            InsertActivator();
-            int state = ProcessRegistry(0, 0, syncObjectToken, optionsList, bounds, ref overflow);
+            ResetLayoutState();
+            int state = LayoutContent(0, 0, syncObjectToken, optionsList, bounds, ref overflow);
             _lock = 0;
             if (state == 1)
             {
@@ -153,7 +153,7 @@ namespace MivaFen.FlowDocument
             return result;
         }
 
-        internal override void InsertActivator()
+        internal override void ResetLayoutState()
         {
             _lock = 0;
         }
@@ -163,7 +163,7 @@ namespace MivaFen.FlowDocument
         /// outer margins, offset by the origin passed in. windowToken receives the vertical space
         /// used, 0 when the block does not fit.
         /// </summary>
-        internal override int ProcessRegistry(double syncObjectToken, double optionsList, double lockToken, double timerSet, PdfVisualRectangle[] wrapperToken, ref double windowToken)
+        internal override int LayoutContent(double syncObjectToken, double optionsList, double lockToken, double timerSet, PdfVisualRectangle[] wrapperToken, ref double windowToken)
         {
             PdfPoint contentOffset = new PdfPoint();
             PdfSize contentSize = new PdfSize();
@@ -298,7 +298,7 @@ namespace MivaFen.FlowDocument
         /// after-event. The graphics object is cast to page graphics, so only page graphics are
         /// expected here.
         /// </summary>
-        internal override void FindStore(PdfGraphics syncObjectToken, double optionsList, double lockToken, double timerSet, double wrapperToken, PdfVisualRectangle[] windowToken)
+        internal override void DrawContent(PdfGraphics syncObjectToken, double optionsList, double lockToken, double timerSet, double wrapperToken, PdfVisualRectangle[] windowToken)
         {
             OnBeforeContentDraw((syncObjectToken as PdfPageGraphics).Container as PdfPage, windowToken);
 
@@ -339,7 +339,7 @@ namespace MivaFen.FlowDocument
         /// Picks the structure element: an explicit one, else the graphic's own, else a new Figure
         /// element. The graphic's element is nested under it when the two differ.
         /// </summary>
-        internal override void BatchBuildToolbar(MivaFen.LogicalStructure.PdfStructureElement syncObjectToken)
+        internal override void BuildStructureElement(MivaFen.LogicalStructure.PdfStructureElement syncObjectToken)
         {
             if (structureElement == null)
                 structureElement = _formXObject.StructureElement;

@@ -145,7 +145,7 @@ namespace MivaFen.FlowDocument
 			}
 		}
 
-		internal override void BatchBuildToolbar(PdfStructureElement parentElement)
+		internal override void BuildStructureElement(PdfStructureElement parentElement)
 		{
 			if (structureElement == null)
 			{

@@ -130,10 +130,10 @@ namespace MivaFen.FlowDocument
         double usedWidth = 0;
         PdfVisualRectangle[] rectangles = new PdfVisualRectangle[] { new PdfVisualRectangle(), new PdfVisualRectangle(), new PdfVisualRectangle() };
         //Reset
-        InsertActivator();
+        ResetLayoutState();
 
         // The very large height means only the width constrains the image here.
-        ProcessRegistry(0, 0, width, 999999999, rectangles, ref usedWidth);
+        LayoutContent(0, 0, width, 999999999, rectangles, ref usedWidth);
 
         //Reset
         m_id = 0;
@@ -144,12 +144,12 @@ namespace MivaFen.FlowDocument
       return contentHeight;
     }
 
-    internal override PdfGraphicAlign BatchBuildProcess()
+    internal override PdfGraphicAlign GetContentAlign()
     {
       return horizontalAlign;
     }
 
-    internal override PdfFlowContent[] ResolveTextFile(double width, double height)
+    internal override PdfFlowContent[] SplitContent(double width, double height)
     {
       PdfFlowContent[] parts = new PdfFlowContent[2];
 
@@ -157,9 +157,9 @@ namespace MivaFen.FlowDocument
       PdfVisualRectangle[] rectangles = new PdfVisualRectangle[] { new PdfVisualRectangle(), new PdfVisualRectangle(), new PdfVisualRectangle() };
 
       //Reset
-      InsertActivator();
+      ResetLayoutState();
 
-      int status = ProcessRegistry(0, 0, width, height, rectangles, ref usedWidth);
+      int status = LayoutContent(0, 0, width, height, rectangles, ref usedWidth);
 
       //Reset
       m_id = 0;
@@ -180,12 +180,12 @@ namespace MivaFen.FlowDocument
       return parts;
     }
 
-    internal override void InsertActivator()
+    internal override void ResetLayoutState()
     {
       m_id = 0;
     }
 
-    internal override int ProcessRegistry(double left, double top, double width, double height, PdfVisualRectangle[] rectangles, ref double usedWidth)
+    internal override int LayoutContent(double left, double top, double width, double height, PdfVisualRectangle[] rectangles, ref double usedWidth)
     {
       PdfPoint imagePosition = new PdfPoint();
       PdfSize imageSize = new PdfSize();
@@ -329,7 +329,7 @@ namespace MivaFen.FlowDocument
       return status;
     }
 
-    internal override void FindStore(PdfGraphics graphics, double availableX, double availableY, double availableWidth, double availableHeight, PdfVisualRectangle[] rectangles)
+    internal override void DrawContent(PdfGraphics graphics, double availableX, double availableY, double availableWidth, double availableHeight, PdfVisualRectangle[] rectangles)
     {
       OnBeforeContentDraw((graphics as PdfPageGraphics).Container as PdfPage, rectangles);
 
@@ -374,7 +374,7 @@ namespace MivaFen.FlowDocument
       OnAfterContentDraw((graphics as PdfPageGraphics).Container as PdfPage, rectangles);
     }
 
-    internal override void BatchBuildToolbar(PdfStructureElement parentElement)
+    internal override void BuildStructureElement(PdfStructureElement parentElement)
     {
       if (structureElement == null)
       {

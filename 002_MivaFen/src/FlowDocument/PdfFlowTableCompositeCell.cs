@@ -111,7 +111,7 @@ namespace MivaFen.FlowDocument
 
                 for (int i = 0; i < _content.Count; ++i)
                 {
-                    _content[i].InsertActivator();
+                    _content[i].ResetLayoutState();
                     cellHeight += _content[i].GetContentHeight(actualContenthWidth);
                 }
             }
@@ -169,7 +169,7 @@ namespace MivaFen.FlowDocument
             }
             else if (index < _content.Count)
             {
-                PdfFlowContent[] splitContent = _content[index].ResolveTextFile(actualContentWidth, actualContentHeight - sHeight);
+                PdfFlowContent[] splitContent = _content[index].SplitContent(actualContentWidth, actualContentHeight - sHeight);
 
                 // If even the first item cannot be split to fit, the cell is deferred the same way
                 // as when there is no room.
@@ -277,12 +277,12 @@ namespace MivaFen.FlowDocument
             {
                 x = left + InnerMargins.Left + borderDisplacement4;
 
-                _content[i].InsertActivator();
-                _content[i].ProcessRegistry(x, y, actualContentWidth, actualContentHeight, cInfo, ref h);
+                _content[i].ResetLayoutState();
+                _content[i].LayoutContent(x, y, actualContentWidth, actualContentHeight, cInfo, ref h);
 
                 // Only items with Near alignment are repositioned by the cell's horizontal
-                // alignment; cInfo[2].Width is the item width reported by ProcessRegistry.
-                if (_content[i].BatchBuildProcess() == Graphics.PdfGraphicAlign.Near)
+                // alignment; cInfo[2].Width is the item width reported by LayoutContent.
+                if (_content[i].GetContentAlign() == Graphics.PdfGraphicAlign.Near)
                 {
                     switch (this.HorizontalAlign)
                     {
@@ -295,9 +295,9 @@ namespace MivaFen.FlowDocument
                     cInfo[2].Left = x;
                 }
 
-                _content[i].FindStore(gr, x, y, actualContentWidth, actualContentHeight, cInfo);
+                _content[i].DrawContent(gr, x, y, actualContentWidth, actualContentHeight, cInfo);
 
-                // h is the height the item reports through ProcessRegistry; the next item starts
+                // h is the height the item reports through LayoutContent; the next item starts
                 // right below it.
                 y += h;
             }
@@ -314,7 +314,7 @@ namespace MivaFen.FlowDocument
 
             for (int i = 0; i < this._content.Count; i++)
             {
-                _content[i].BatchBuildToolbar(this.structureElement);
+                _content[i].BuildStructureElement(this.structureElement);
             }
         }
     }

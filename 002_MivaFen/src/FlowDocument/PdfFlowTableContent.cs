@@ -452,7 +452,7 @@ namespace MivaFen.FlowDocument
 		public override double GetContentHeight(double width)
 		{
 			// The result is cached per width. Measuring runs a full layout with an unbounded
-			// height and resets the layout state through InsertActivator.
+			// height and resets the layout state through ResetLayoutState.
 			if (this.widthForContentHeight != width)
 			{
 				this.widthForContentHeight = width;
@@ -460,9 +460,9 @@ namespace MivaFen.FlowDocument
 
 				PdfVisualRectangle[] renderInfo = new PdfVisualRectangle[]{new PdfVisualRectangle(), new PdfVisualRectangle(), new PdfVisualRectangle()};
 		
-				this.InsertActivator();
+				this.ResetLayoutState();
 
-				int status = this.ProcessRegistry(0d, 0d, width, 999999999d, renderInfo, ref blockHeight);
+				int status = this.LayoutContent(0d, 0d, width, 999999999d, renderInfo, ref blockHeight);
 
 				contentHeight = renderInfo[2].Height;
 			}
@@ -476,16 +476,16 @@ namespace MivaFen.FlowDocument
 		/// <returns>The content.</returns>
 		/// <param name="width">Width.</param>
 		/// <param name="height">Height.</param>
-		internal override PdfFlowContent[] ResolveTextFile(double width, double height)
+		internal override PdfFlowContent[] SplitContent(double width, double height)
 		{
 			PdfFlowContent[] result = new PdfFlowContent[2];
 			double consumedHeight = 0;
 
 			PdfVisualRectangle[] renderInfo = new PdfVisualRectangle[] { new PdfVisualRectangle(), new PdfVisualRectangle(), new PdfVisualRectangle() };
 
-			this.InsertActivator();
+			this.ResetLayoutState();
 
-			int status = this.ProcessRegistry(0d, 0d, width, height, renderInfo, ref consumedHeight);
+			int status = this.LayoutContent(0d, 0d, width, height, renderInfo, ref consumedHeight);
 
 			// -1 means nothing fit, so the whole table moves on. 0 means the table splits into two
 			// new tables that share the columns, default cell and structure element. The first
@@ -574,12 +574,12 @@ namespace MivaFen.FlowDocument
 			}
 
 			return result;
-		} // ResolveTextFile
+		} // SplitContent
 
 		/// <summary>
 		/// Prepares the layout.
 		/// </summary>
-		internal override void InsertActivator()
+		internal override void ResetLayoutState()
 		{
 			// need to prepare header table
 			if (this.headerTable != null)
@@ -588,7 +588,7 @@ namespace MivaFen.FlowDocument
 				{
 					this.headerTable.Background = this.Background;
 					this.headerTable.Border = this.border;
-					this.headerTable.InsertActivator();
+					this.headerTable.ResetLayoutState();
 				}
 			}
 
@@ -613,7 +613,7 @@ namespace MivaFen.FlowDocument
 			}
 
 			this.BuildCellsMap();
-		} // InsertActivator
+		} // ResetLayoutState
 
 		/// <summary>
 		/// Does the layout.
@@ -625,7 +625,7 @@ namespace MivaFen.FlowDocument
 		/// <param name="height">Height.</param>
 		/// <param name="renderInfo">Render info.</param>
 		/// <param name="blockHeight">Height used by the table.</param>
-		internal override int ProcessRegistry(double marker, double originY, double width, double height, PdfVisualRectangle[] renderInfo, ref double blockHeight)
+		internal override int LayoutContent(double marker, double originY, double width, double height, PdfVisualRectangle[] renderInfo, ref double blockHeight)
 		{
 			double headerHeight = 0;
 			double availableHeight = height;
@@ -634,7 +634,7 @@ namespace MivaFen.FlowDocument
 			{
 			if (this.headerTable.Rows.Count > 0)
 			{
-				this.headerTable.InsertActivator();
+				this.headerTable.ResetLayoutState();
 				this.headerTable.OuterMargins = new PdfFlowContentMargins(this.OuterMargins);
 				this.headerTable.OuterMargins.Bottom = 0d;
 				this.headerTable.InnerMargins = new PdfFlowContentMargins(this.InnerMargins);
@@ -648,14 +648,14 @@ namespace MivaFen.FlowDocument
 					this.headerTable.InnerMargins.Top = 0d;
 				}
 
-				int headerStatus = this.headerTable.ProcessRegistry(marker, originY, width, height, renderInfo, ref blockHeight);
+				int headerStatus = this.headerTable.LayoutContent(marker, originY, width, height, renderInfo, ref blockHeight);
 				availableHeight -= renderInfo[2].Height;
 				headerHeight = renderInfo[2].Height;
 			}
 			}
 
 			// Each pass resumes one row after the last row placed by the previous pass.
-			// InsertActivator sets lastLayoutRow to -1, so the first pass starts at row 0.
+			// ResetLayoutState sets lastLayoutRow to -1, so the first pass starts at row 0.
 			this.firstLayoutRow = this.lastLayoutRow + 1;
 			double avalableWidth = width - (this.OuterMargins.Left + this.OuterMargins.Right) - (this.InnerMargins.Left + this.InnerMargins.Right);
 			double tableWidth = this.CalculateColumnsWidths(avalableWidth);
@@ -817,7 +817,7 @@ namespace MivaFen.FlowDocument
 
 				return 1;
 			}
-		} // ProcessRegistry
+		} // LayoutContent
 
 		/// <summary>
 		/// Draws the content.
@@ -828,7 +828,7 @@ namespace MivaFen.FlowDocument
 		/// <param name="width">Width.</param>
 		/// <param name="height">Height.</param>
 		/// <param name="renderInfo">Render info.</param>
-		internal override void FindStore(PdfGraphics graphics, double marker, double originY, double width, double height, PdfVisualRectangle[] renderInfo)
+		internal override void DrawContent(PdfGraphics graphics, double marker, double originY, double width, double height, PdfVisualRectangle[] renderInfo)
 		{
 			// draw page background
 			PdfPage page = (graphics as PdfPageGraphics).Container as PdfPage;
@@ -855,7 +855,7 @@ namespace MivaFen.FlowDocument
 			{
 				if (this.headerTable.Rows.Count > 0)
 				{
-					this.headerTable.FindStore(graphics, marker, originY, width, height, renderInfo);
+					this.headerTable.DrawContent(graphics, marker, originY, width, height, renderInfo);
 					headerHeight = this.headerTable.GetContentHeight(width, true);
 					headerHeight = headerHeight - this.headerTable.OuterMargins.Top - this.headerTable.OuterMargins.Bottom -
 						this.headerTable.InnerMargins.Top - this.headerTable.InnerMargins.Bottom;
@@ -933,7 +933,7 @@ namespace MivaFen.FlowDocument
 			}
 
 			this.OnAfterContentDraw((graphics as PdfPageGraphics).Container as PdfPage, renderInfo);
-		} // FindStore
+		} // DrawContent
 
 		private class MergedCellInfo
 		{
@@ -1615,7 +1615,7 @@ namespace MivaFen.FlowDocument
 		/// Draws the structure.
 		/// </summary>
 		/// <param name="parent">Parent.</param>
-		internal override void BatchBuildToolbar(PdfStructureElement parent)
+		internal override void BuildStructureElement(PdfStructureElement parent)
 		{
 			if (this.structureElement == null)
 			{
@@ -1651,7 +1651,7 @@ namespace MivaFen.FlowDocument
 					}
 				}
 			}
-		} // BatchBuildToolbar
+		} // BuildStructureElement
 
 		private class MergedCellColumnComparer : IComparer<MergedCellInfo>
 		{

@@ -531,10 +531,10 @@ namespace MivaFen.FlowDocument
         double y = 0; // don't care
         MivaFen.Graphics.PdfVisualRectangle[] measuredContent = new MivaFen.Graphics.PdfVisualRectangle[3] { new MivaFen.Graphics.PdfVisualRectangle(), new MivaFen.Graphics.PdfVisualRectangle(), new MivaFen.Graphics.PdfVisualRectangle() };
 
-        this.InsertActivator();
+        this.ResetLayoutState();
         // A height of almost 1E+9 acts as unlimited, so the whole text fits and boxes[2] holds the
         // full outer height.
-        this.ProcessRegistry(0, 0, width, 9.99999999E+8, measuredContent, ref y);
+        this.LayoutContent(0, 0, width, 9.99999999E+8, measuredContent, ref y);
 
         // passCount is reset after measuring so that the next layout call counts as a first pass
         // again and applies the top margins.
@@ -547,14 +547,14 @@ namespace MivaFen.FlowDocument
     }
 
 
-    internal override PdfFlowContent[] ResolveTextFile(double width, double height)
+    internal override PdfFlowContent[] SplitContent(double width, double height)
     {
       PdfFlowContent[] part = new PdfFlowContent[2];
       double y = 0;// don't care
       MivaFen.Graphics.PdfVisualRectangle[] measuredContent = new MivaFen.Graphics.PdfVisualRectangle[3] { new MivaFen.Graphics.PdfVisualRectangle(), new MivaFen.Graphics.PdfVisualRectangle(), new MivaFen.Graphics.PdfVisualRectangle() };
 
-      this.InsertActivator();
-      int res = this.ProcessRegistry(0, 0, width, height, measuredContent, ref y);
+      this.ResetLayoutState();
+      int res = this.LayoutContent(0, 0, width, height, measuredContent, ref y);
       passCount = 0;
 
       // A result of 1 means all of it fits and there is no remainder; -1 moves all of it to the
@@ -600,14 +600,14 @@ namespace MivaFen.FlowDocument
     }
 
 
-    internal override void InsertActivator()
+    internal override void ResetLayoutState()
     {
       passCount = 0;
     }
 
 
     //returns: 1 - content fits, 0 - content has to be split, -1 - nothing fits
-    internal override int ProcessRegistry(double x, double y, double width, double height, MivaFen.Graphics.PdfVisualRectangle[] boxes, ref double usedHeight)
+    internal override int LayoutContent(double x, double y, double width, double height, MivaFen.Graphics.PdfVisualRectangle[] boxes, ref double usedHeight)
     {
       // passCount tells the first pass from later ones: only the first pass applies the top outer
       // and inner margins.
@@ -740,11 +740,11 @@ namespace MivaFen.FlowDocument
     }
 
 
-    internal override void FindStore(MivaFen.Graphics.PdfGraphics graphics, double x, double y, double width, double height, MivaFen.Graphics.PdfVisualRectangle[] boxes)
+    internal override void DrawContent(MivaFen.Graphics.PdfGraphics graphics, double x, double y, double width, double height, MivaFen.Graphics.PdfVisualRectangle[] boxes)
     {
       MivaFen.Graphics.FormattedContent.PdfFormattedContent c1 = null;
 
-      // FindStore expects page graphics, because the cast is used to get the page passed to the
+      // DrawContent expects page graphics, because the cast is used to get the page passed to the
       // draw handlers.
       OnBeforeContentDraw((graphics as MivaFen.Graphics.PdfPageGraphics).Container as PdfPage, boxes);
 
@@ -754,7 +754,7 @@ namespace MivaFen.FlowDocument
       }
       else if (this.splitResult == 0)
       {
-        // Draws only the part that fits, taken by the same box size that ProcessRegistry measured,
+        // Draws only the part that fits, taken by the same box size that LayoutContent measured,
         // so it depends on splitResult from that call.
         c1 = formattedContent.SplitByBox(boxes[0].Width, boxes[0].Height, true);
       }
@@ -780,7 +780,7 @@ namespace MivaFen.FlowDocument
     /// Paragraphs that have no structure element get a P with Span children, or Link for blocks
     /// with an action; paragraphs that already have one are attached as they are.
     /// </summary>
-    internal override void BatchBuildToolbar(MivaFen.LogicalStructure.PdfStructureElement parentElement)
+    internal override void BuildStructureElement(MivaFen.LogicalStructure.PdfStructureElement parentElement)
     {
       if (structureElement == null)
       {
