@@ -41,9 +41,9 @@ namespace MivaFen.FlowDocument
         }
 
         /// <summary>
-        /// False for a cell marked by OpenResource, so such a cell is not published as a package.
+        /// False for a cell marked by IsPlaceholder, so such a cell reports no content.
         /// </summary>
-        internal virtual bool PublishPackage
+        internal virtual bool HasContent
         {
             get
             {
@@ -183,9 +183,9 @@ namespace MivaFen.FlowDocument
 
         /// <summary>
         /// Mirrors whether HorizontalAlign was set explicitly; only when it is false does
-        /// BatchBuildToolbar take the column's alignment.
+        /// GetHorizontalAlign take the column's alignment.
         /// </summary>
-        internal bool SearchSolution
+        internal bool UseCustomHorizontalAlign
         {
             get
             {
@@ -199,9 +199,9 @@ namespace MivaFen.FlowDocument
 
         /// <summary>
         /// Mirrors whether VerticalAlign was set explicitly; only when it is false does
-        /// BatchBuildProcess take the column's alignment.
+        /// GetVerticalAlign take the column's alignment.
         /// </summary>
-        internal bool FormatVector
+        internal bool UseCustomVerticalAlign
         {
             get
             {
@@ -263,7 +263,7 @@ namespace MivaFen.FlowDocument
         /// Mirrors whether Borders was assigned. Once it is set, a null Borders no longer falls
         /// back to the table border.
         /// </summary>
-        internal bool FreeOptions
+        internal bool UseCustomBorders
         {
             get
             {
@@ -275,7 +275,7 @@ namespace MivaFen.FlowDocument
             }
         }
 
-        internal bool OpenResource
+        internal bool IsPlaceholder
         {
             get
             {
@@ -287,9 +287,9 @@ namespace MivaFen.FlowDocument
             }
         }
 
-        internal abstract PdfFlowTableCell UpdateTreeNode();
+        internal abstract PdfFlowTableCell Clone();
 
-        internal abstract PdfFlowTableCell CopyOutline();
+        internal abstract PdfFlowTableCell CloneEmpty();
 
         /// <summary>
         /// The width for which cell height was calculated before
@@ -305,14 +305,14 @@ namespace MivaFen.FlowDocument
         /// The base class just returns the cached height; subclasses measure their content and
         /// refill the cache.
         /// </summary>
-        internal virtual double UncheckToolbar(double actualWidth)
+        internal virtual double GetCellHeight(double actualWidth)
         {
             return cellHeight;
         }
 
-        internal abstract PdfFlowTableCell[] IncreaseIcon(double actualSize, double actualRowHeight);
+        internal abstract PdfFlowTableCell[] SplitCell(double actualSize, double actualRowHeight);
 
-        internal virtual void SplitPane(Graphics.PdfGraphics gr, int index, double left, double top, double actualWidth, double actualHeight)
+        internal virtual void DrawCell(Graphics.PdfGraphics gr, int index, double left, double top, double actualWidth, double actualHeight)
         {
         }
 
@@ -320,9 +320,9 @@ namespace MivaFen.FlowDocument
         /// Background is drawn as an artifact when the cell is tagged, so it stays out of the
         /// structure tree's content.
         /// </summary>
-        internal void DeployAddin(Graphics.PdfGraphics gr, int index, double left, double top, double actualWidth, double actualHeight)
+        internal void DrawCellBackground(Graphics.PdfGraphics gr, int index, double left, double top, double actualWidth, double actualHeight)
         {
-            Graphics.PdfBrush brush = FindStore(index);
+            Graphics.PdfBrush brush = ResolveBackground(index);
 
             if (brush != null)
             {
@@ -343,21 +343,21 @@ namespace MivaFen.FlowDocument
         /// <summary>
         /// Resolves each side's pen through the cell-then-table fallback before drawing.
         /// </summary>
-        internal void FindAssembly(Graphics.PdfGraphics gr, double left, double top, double actualWidth, double actualHeight)
+        internal void DrawCellBorders(Graphics.PdfGraphics gr, double left, double top, double actualWidth, double actualHeight)
         {
-            Graphics.PdfPen topBorder = ToggleTemplate();
+            Graphics.PdfPen topBorder = ResolveTopBorder();
 
-            Graphics.PdfPen rightBorder = ResolveTextFile();
+            Graphics.PdfPen rightBorder = ResolveRightBorder();
 
-            Graphics.PdfPen bottomBorder = InsertActivator();
+            Graphics.PdfPen bottomBorder = ResolveBottomBorder();
 
-            Graphics.PdfPen leftBorder = ProcessRegistry();
+            Graphics.PdfPen leftBorder = ResolveLeftBorder();
 
-            FindAssembly(gr, topBorder, rightBorder, bottomBorder,
+            DrawCellBorders(gr, topBorder, rightBorder, bottomBorder,
                 leftBorder, left, top, actualWidth, actualHeight);
         }
 
-        internal void FindAssembly(Graphics.PdfGraphics gr,
+        internal void DrawCellBorders(Graphics.PdfGraphics gr,
             Graphics.PdfPen topBorder, Graphics.PdfPen rightBorder, Graphics.PdfPen bottomBorder, Graphics.PdfPen leftBorder,
             double left, double top, double actualWidth, double actualHeight)
         {
@@ -441,7 +441,7 @@ namespace MivaFen.FlowDocument
         /// <summary>
         /// Requires Row and Row.Table to be set; otherwise it throws.
         /// </summary>
-        internal int EnableNetwork()
+        internal int GetColumnIndex()
         {
             return _row.Table.ToggleMemory(this);
         }
@@ -450,7 +450,7 @@ namespace MivaFen.FlowDocument
         /// Top pen rule: an explicit cell pen wins. Otherwise the table border is used when Borders
         /// was never assigned, or when this side is null and its clear flag is unset.
         /// </summary>
-        internal Graphics.PdfPen ToggleTemplate()
+        internal Graphics.PdfPen ResolveTopBorder()
         {
             Graphics.PdfPen bp = null;
 
@@ -474,7 +474,7 @@ namespace MivaFen.FlowDocument
             return bp;
         }
 
-        internal Graphics.PdfPen ResolveTextFile()
+        internal Graphics.PdfPen ResolveRightBorder()
         {
             Graphics.PdfPen bp = null;
 
@@ -496,7 +496,7 @@ namespace MivaFen.FlowDocument
             return bp;
         }
 
-        internal Graphics.PdfPen InsertActivator()
+        internal Graphics.PdfPen ResolveBottomBorder()
         {
             Graphics.PdfPen bp = null;
 
@@ -521,7 +521,7 @@ namespace MivaFen.FlowDocument
             return bp;
         }
 
-        internal Graphics.PdfPen ProcessRegistry()
+        internal Graphics.PdfPen ResolveLeftBorder()
         {
             Graphics.PdfPen bp = null;
 
@@ -547,7 +547,7 @@ namespace MivaFen.FlowDocument
         /// Background fallback order is cell, then row, then the column at index. The column lookup
         /// assumes Row.Table is set and index is in range.
         /// </summary>
-        internal Graphics.PdfBrush FindStore(int index)
+        internal Graphics.PdfBrush ResolveBackground(int index)
         {
             Graphics.PdfBrush br = _bgBrush;
             if (br == null)
@@ -568,7 +568,7 @@ namespace MivaFen.FlowDocument
         /// <summary>
         /// Falls back to Near when the cell has no owning table.
         /// </summary>
-        internal Graphics.PdfGraphicAlign BatchBuildToolbar(int index)
+        internal Graphics.PdfGraphicAlign GetHorizontalAlign(int index)
         {
             Graphics.PdfGraphicAlign res = Graphics.PdfGraphicAlign.Near;
 
@@ -587,7 +587,7 @@ namespace MivaFen.FlowDocument
             return res;
         }
 
-        internal Graphics.PdfGraphicAlign BatchBuildProcess(int index)
+        internal Graphics.PdfGraphicAlign GetVerticalAlign(int index)
         {
             Graphics.PdfGraphicAlign res = Graphics.PdfGraphicAlign.Near;
 
@@ -612,7 +612,7 @@ namespace MivaFen.FlowDocument
         /// <summary>
         /// Adopts cseSetter only when no element was assigned; an existing element is reused as is.
         /// </summary>
-        internal virtual void DisposeStore(LogicalStructure.PdfStructureElement parent, LogicalStructure.PdfStructureElement cseSetter)
+        internal virtual void AssociateLogicalStructureElement(LogicalStructure.PdfStructureElement parent, LogicalStructure.PdfStructureElement cseSetter)
         {
             if (structureElement == null)
             {

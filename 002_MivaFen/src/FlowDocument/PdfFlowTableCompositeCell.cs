@@ -34,14 +34,14 @@ namespace MivaFen.FlowDocument
                 this.Borders = new PdfFlowContentBorders(source.Borders);
                 // Copied only with Borders, because the Borders setter just forced the flag to
                 // true.
-                this.FreeOptions = source.FreeOptions;
+                this.UseCustomBorders = source.UseCustomBorders;
             }
             this.HorizontalAlign = source.HorizontalAlign;
             // Alignment values are copied with their set flags, so the copy keeps the source's
             // override, if any.
-            this.SearchSolution = source.SearchSolution;
+            this.UseCustomHorizontalAlign = source.UseCustomHorizontalAlign;
             this.VerticalAlign = source.VerticalAlign;
-            this.FormatVector = source.FormatVector;
+            this.UseCustomVerticalAlign = source.UseCustomVerticalAlign;
             this.ColSpan = source.ColSpan;
             this.RowSpan = source.RowSpan;
 
@@ -63,7 +63,7 @@ namespace MivaFen.FlowDocument
             }
         }
 
-        internal override PdfFlowTableCell UpdateTreeNode()
+        internal override PdfFlowTableCell Clone()
         {
             return new PdfFlowTableCompositeCell(this);
         }
@@ -72,9 +72,9 @@ namespace MivaFen.FlowDocument
         /// Same formatting as this cell but with no content; this is the base for both halves of a
         /// split.
         /// </summary>
-        internal override PdfFlowTableCell CopyOutline()
+        internal override PdfFlowTableCell CloneEmpty()
         {
-            PdfFlowTableCompositeCell cpCell = this.UpdateTreeNode() as PdfFlowTableCompositeCell;
+            PdfFlowTableCompositeCell cpCell = this.Clone() as PdfFlowTableCompositeCell;
             cpCell._content.Clear();
             return cpCell;
         }
@@ -83,7 +83,7 @@ namespace MivaFen.FlowDocument
         /// The cache is keyed only by width, so content changed after measuring at the same width
         /// is not seen.
         /// </summary>
-        internal override double UncheckToolbar(double actualWidth)
+        internal override double GetCellHeight(double actualWidth)
         {
             if (actualWidth != widthForCellHeight)
             {
@@ -91,16 +91,16 @@ namespace MivaFen.FlowDocument
 
                 cellHeight = 0;
 
-                Graphics.PdfPen pen = ToggleTemplate();
+                Graphics.PdfPen pen = ResolveTopBorder();
                 double borderDisplacement1 = (pen != null) ? (pen.Width / 2) : 0;
 
-                Graphics.PdfPen pen1 = ResolveTextFile();
+                Graphics.PdfPen pen1 = ResolveRightBorder();
                 double borderDisplacement2 = (pen1 != null) ? (pen1.Width / 2) : 0;
 
-                Graphics.PdfPen pen2 = InsertActivator();
+                Graphics.PdfPen pen2 = ResolveBottomBorder();
                 double borderDisplacement3 = (pen2 != null) ? (pen2.Width / 2) : 0;
 
-                Graphics.PdfPen pen3 = ProcessRegistry();
+                Graphics.PdfPen pen3 = ResolveLeftBorder();
                 double borderDisplacement4 = (pen3 != null) ? (pen3.Width / 2) : 0;
 
                 // Example: with margins of 2 and 2 and 1pt top and bottom pens, the height starts
@@ -122,21 +122,21 @@ namespace MivaFen.FlowDocument
         /// <summary>
         /// Returns {part that fits, remainder}.
         /// </summary>
-        internal override PdfFlowTableCell[] IncreaseIcon(double actualWidth, double actualRowHeight)
+        internal override PdfFlowTableCell[] SplitCell(double actualWidth, double actualRowHeight)
         {
             PdfFlowTableCompositeCell spCell = null;
             PdfFlowTableCompositeCell spBalance = this;
 
-            Graphics.PdfPen pen = ToggleTemplate();
+            Graphics.PdfPen pen = ResolveTopBorder();
             double borderDisplacement1 = (pen != null) ? (pen.Width / 2) : 0;
 
-            Graphics.PdfPen pen2 = InsertActivator();
+            Graphics.PdfPen pen2 = ResolveBottomBorder();
             double borderDisplacement3 = (pen2 != null) ? (pen2.Width / 2) : 0;
 
-            Graphics.PdfPen pen3 = ProcessRegistry();
+            Graphics.PdfPen pen3 = ResolveLeftBorder();
             double borderDisplacement4 = (pen3 != null) ? (pen3.Width / 2) : 0;
 
-            Graphics.PdfPen pen1 = ResolveTextFile();
+            Graphics.PdfPen pen1 = ResolveRightBorder();
             double borderDisplacement2 = (pen1 != null) ? (pen1.Width / 2) : 0;
 
             double actualContentWidth = actualWidth - InnerMargins.Left - InnerMargins.Right - borderDisplacement4 - borderDisplacement2;
@@ -159,12 +159,12 @@ namespace MivaFen.FlowDocument
             }
 
             // When no content room is left, the fitting part is an empty placeholder marked by
-            // OpenResource, and the whole cell moves to the remainder.
+            // IsPlaceholder, and the whole cell moves to the remainder.
             if (actualContentHeight < 0)
             {
-                spCell = this.CopyOutline() as PdfFlowTableCompositeCell;
+                spCell = this.CloneEmpty() as PdfFlowTableCompositeCell;
 
-                spCell.OpenResource = true;
+                spCell.IsPlaceholder = true;
                 spBalance = (PdfFlowTableCompositeCell)this;
             }
             else if (index < _content.Count)
@@ -175,18 +175,18 @@ namespace MivaFen.FlowDocument
                 // as when there is no room.
                 if (splitContent[0] == null && index == 0)
                 {
-                    spCell = this.CopyOutline() as PdfFlowTableCompositeCell;
+                    spCell = this.CloneEmpty() as PdfFlowTableCompositeCell;
 
-                    spCell.OpenResource = true;
+                    spCell.IsPlaceholder = true;
                     spBalance = (PdfFlowTableCompositeCell)this;
                 }
                 else
                 {
-                    spCell = this.CopyOutline() as PdfFlowTableCompositeCell;
+                    spCell = this.CloneEmpty() as PdfFlowTableCompositeCell;
 
                     spCell.InnerMargins.Bottom = 0;
 
-                    spBalance = this.CopyOutline() as PdfFlowTableCompositeCell;
+                    spBalance = this.CloneEmpty() as PdfFlowTableCompositeCell;
 
                     spBalance.InnerMargins.Top = 0;
 
@@ -215,11 +215,11 @@ namespace MivaFen.FlowDocument
             {
                 // All content fits, so the remainder is an empty shell that keeps spans and
                 // formatting.
-                spCell = (PdfFlowTableCompositeCell)this.UpdateTreeNode();
+                spCell = (PdfFlowTableCompositeCell)this.Clone();
 
                 spCell.InnerMargins.Bottom = 0;
 
-                spBalance = (PdfFlowTableCompositeCell)this.CopyOutline();
+                spBalance = (PdfFlowTableCompositeCell)this.CloneEmpty();
             }
 
             // Both halves share one structure element, so the split cell stays a single tagged
@@ -237,38 +237,38 @@ namespace MivaFen.FlowDocument
             return new PdfFlowTableCell[] { spCell, spBalance };
         }
 
-        internal override void SplitPane(Graphics.PdfGraphics gr, int index, double left, double top, double actualWidth, double actualHeight)
+        internal override void DrawCell(Graphics.PdfGraphics gr, int index, double left, double top, double actualWidth, double actualHeight)
         {
-            DeployAddin(gr, index, left, top, actualWidth, actualHeight);
+            DrawCellBackground(gr, index, left, top, actualWidth, actualHeight);
 
-            Graphics.PdfPen pen = ToggleTemplate();
+            Graphics.PdfPen pen = ResolveTopBorder();
             double borderDisplacement1 = (pen != null) ? (pen.Width / 2) : 0;
 
-            Graphics.PdfPen pen1 = ResolveTextFile();
+            Graphics.PdfPen pen1 = ResolveRightBorder();
             double borderDisplacement2 = (pen1 != null) ? (pen1.Width / 2) : 0;
 
-            Graphics.PdfPen pen2 = InsertActivator();
+            Graphics.PdfPen pen2 = ResolveBottomBorder();
             double borderDisplacement3 = (pen2 != null) ? (pen2.Width / 2) : 0;
 
-            Graphics.PdfPen pen3 = ProcessRegistry();
+            Graphics.PdfPen pen3 = ResolveLeftBorder();
             double borderDisplacement4 = (pen3 != null) ? (pen3.Width / 2) : 0;
 
             double actualContentWidth = actualWidth - InnerMargins.Left - InnerMargins.Right - borderDisplacement4 - borderDisplacement2;
             double actualContentHeight = actualHeight - InnerMargins.Top - InnerMargins.Bottom - borderDisplacement1 - borderDisplacement3;
 
-            FindAssembly(gr, pen, pen1, pen2, pen3, left, top, actualWidth, actualHeight);
+            DrawCellBorders(gr, pen, pen1, pen2, pen3, left, top, actualWidth, actualHeight);
 
             double x = left + InnerMargins.Left + borderDisplacement4;
             double y = top + InnerMargins.Top + borderDisplacement1;
 
-            // Uses VerticalAlign directly, not BatchBuildProcess, so the column's vertical
+            // Uses VerticalAlign directly, not GetVerticalAlign, so the column's vertical
             // alignment is not applied here.
             switch (this.VerticalAlign)
             {
                 // Centered: the offset is half the free height, with free height = actualHeight
                 // minus the measured height, which already includes margins.
-                case Graphics.PdfGraphicAlign.Center: y = top + (actualHeight - this.UncheckToolbar(actualWidth)) / 2 + InnerMargins.Top + borderDisplacement1; break;
-                case Graphics.PdfGraphicAlign.Far: y = top + actualHeight - this.UncheckToolbar(actualWidth) + InnerMargins.Top + borderDisplacement1; break;
+                case Graphics.PdfGraphicAlign.Center: y = top + (actualHeight - this.GetCellHeight(actualWidth)) / 2 + InnerMargins.Top + borderDisplacement1; break;
+                case Graphics.PdfGraphicAlign.Far: y = top + actualHeight - this.GetCellHeight(actualWidth) + InnerMargins.Top + borderDisplacement1; break;
             }
 
             double h = 0;
@@ -303,7 +303,7 @@ namespace MivaFen.FlowDocument
             }
         }
 
-        internal override void DisposeStore(LogicalStructure.PdfStructureElement parent, LogicalStructure.PdfStructureElement cseSetter)
+        internal override void AssociateLogicalStructureElement(LogicalStructure.PdfStructureElement parent, LogicalStructure.PdfStructureElement cseSetter)
         {
             if (this.structureElement == null)
             {

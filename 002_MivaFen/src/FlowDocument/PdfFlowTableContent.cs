@@ -379,9 +379,9 @@ namespace MivaFen.FlowDocument
 				newStringCell.Content = stringCell.Content;
 				newStringCell.Font = stringCell.Font;
 				newStringCell.HorizontalAlign = stringCell.HorizontalAlign;
-				newStringCell.SearchSolution = stringCell.SearchSolution;
+				newStringCell.UseCustomHorizontalAlign = stringCell.UseCustomHorizontalAlign;
 				newStringCell.VerticalAlign = stringCell.VerticalAlign;
-				newStringCell.FormatVector = stringCell.FormatVector;
+				newStringCell.UseCustomVerticalAlign = stringCell.UseCustomVerticalAlign;
 				newStringCell.InnerMargins = new PdfFlowContentMargins(stringCell.InnerMargins);
 				newStringCell.Multiline = stringCell.Multiline;
 
@@ -903,7 +903,7 @@ namespace MivaFen.FlowDocument
 							}
 						}
 
-						cell.SplitPane(graphics, j, cellLeft, cellTop, cellWidth, cellHeight);
+						cell.DrawCell(graphics, j, cellLeft, cellTop, cellWidth, cellHeight);
 	
 						if (this.afterCellDraw != null)
 						{
@@ -1129,7 +1129,7 @@ namespace MivaFen.FlowDocument
 						}
 						// Width for measuring is the sum of spanned columns, clipped at the table
 						// edge.
-						cellHeight = cell.UncheckToolbar(cellWidth);
+						cellHeight = cell.GetCellHeight(cellWidth);
 						
 						if (this.mergedCells.ContainsKey(cell))
 						{
@@ -1297,13 +1297,13 @@ namespace MivaFen.FlowDocument
 						areaHeight = maxAreaHeight;
 					}
 
-					PdfFlowTableCell[] parts = area.Cell.IncreaseIcon(area.Width, areaHeight);
+					PdfFlowTableCell[] parts = area.Cell.SplitCell(area.Width, areaHeight);
 
 					// When the cell cannot be split (no first part or the first part is marked by
-					// OpenResource), the area is kept unchanged if no row was split; otherwise a
+					// IsPlaceholder), the area is kept unchanged if no row was split; otherwise a
 					// copy of the cell fills the first part so the already split row keeps its
 					// layout.
-					if (parts[0] == null || parts[0].OpenResource)
+					if (parts[0] == null || parts[0].IsPlaceholder)
 					{
 						if (!partialRowSplit)
 						{
@@ -1311,7 +1311,7 @@ namespace MivaFen.FlowDocument
 							continue;
 						}
 
-						parts[0] = area.Cell.CopyOutline();
+						parts[0] = area.Cell.CloneEmpty();
 					}
 
 					MergedCellInfo firstPart = new MergedCellInfo();
@@ -1537,7 +1537,7 @@ namespace MivaFen.FlowDocument
 					// continuation is handled by SplitMergedCells.
 					if (row.Cells[cellIndex] != null && mergedCell == null)
 					{
-						parts = row.Cells[cellIndex].IncreaseIcon(cellWidth, availableHeight);
+						parts = row.Cells[cellIndex].SplitCell(cellWidth, availableHeight);
 						
 					}
 					else
@@ -1548,8 +1548,8 @@ namespace MivaFen.FlowDocument
 					if (parts[0] != null)
 					{
 						// The row counts as split if at least one cell gives a first part that is
-						// not OpenResource.
-						splitDone = (splitDone || !parts[0].OpenResource);
+						// not IsPlaceholder.
+						splitDone = (splitDone || !parts[0].IsPlaceholder);
 					}
 
 					if (mergedCell != null)
@@ -1634,7 +1634,7 @@ namespace MivaFen.FlowDocument
 				{
 					if (this.headerTable.Rows[i].Cells[j] != null)
 					{
-						this.headerTable.Rows[i].Cells[j].DisposeStore(this.headerTable.Rows[i].StructureElement, new PdfStructureElement("TH"));
+						this.headerTable.Rows[i].Cells[j].AssociateLogicalStructureElement(this.headerTable.Rows[i].StructureElement, new PdfStructureElement("TH"));
 					}
 				}
 			}
@@ -1647,7 +1647,7 @@ namespace MivaFen.FlowDocument
 				{
 					if (this.rows[i].Cells[j] != null)
 					{
-						this.rows[i].Cells[j].DisposeStore(this.rows[i].StructureElement, new PdfStructureElement("TD"));
+						this.rows[i].Cells[j].AssociateLogicalStructureElement(this.rows[i].StructureElement, new PdfStructureElement("TD"));
 					}
 				}
 			}

@@ -37,25 +37,25 @@ namespace MivaFen.FlowDocument
 			this.Background = source.Background;
 			this.InnerMargins = new PdfFlowContentMargins(source.InnerMargins);
 
-			// Borders and FreeOptions are copied only together; a source without borders leaves
+			// Borders and UseCustomBorders are copied only together; a source without borders leaves
 			// both at their defaults.
 			if(source.Borders != null)
 			{
 				this.Borders = new PdfFlowContentBorders(source.Borders);
-				this.FreeOptions = source.FreeOptions;
+				this.UseCustomBorders = source.UseCustomBorders;
 			}
 			
 			this.HorizontalAlign = source.HorizontalAlign;
-			this.SearchSolution = false;
+			this.UseCustomHorizontalAlign = false;
 			this.VerticalAlign = source.VerticalAlign;
-			this.FormatVector = false;
+			this.UseCustomVerticalAlign = false;
 
 			this.drawSize = new PdfSize();
 			
 			this.ColSpan = source.ColSpan;
 			this.RowSpan = source.RowSpan;
 		}
-		internal override bool PublishPackage
+		internal override bool HasContent
 		{
 			get
 			{
@@ -159,7 +159,7 @@ namespace MivaFen.FlowDocument
 			}
 		}
 
-		internal override PdfFlowTableCell UpdateTreeNode()
+		internal override PdfFlowTableCell Clone()
 		{
 			return new PdfFlowTableFormXObjectCell(this);
 		}
@@ -167,9 +167,9 @@ namespace MivaFen.FlowDocument
 		/// <summary>
 		/// Copies the layout settings and spans without the drawing.
 		/// </summary>
-		internal override PdfFlowTableCell CopyOutline()
+		internal override PdfFlowTableCell CloneEmpty()
 		{
-			var newCell = this.UpdateTreeNode() as PdfFlowTableFormXObjectCell;
+			var newCell = this.Clone() as PdfFlowTableFormXObjectCell;
 			newCell.content = null;
 			return newCell;
 		}
@@ -178,23 +178,23 @@ namespace MivaFen.FlowDocument
 		/// Returns the cell height for a given width, cached until the width changes; the height is
 		/// the drawing height plus the vertical margins and half of each horizontal border.
 		/// </summary>
-		internal override double UncheckToolbar(double tableWidth)
+		internal override double GetCellHeight(double tableWidth)
 		{
 			if(this.widthForCellHeight != tableWidth)
 			{
 				this.widthForCellHeight = tableWidth;
 				this.cellHeight = 0;
 
-				PdfPen borderBottom = this.ToggleTemplate();
+				PdfPen borderBottom = this.ResolveTopBorder();
 				double borderBottomHalfWidth = borderBottom != null ? borderBottom.Width / 2 : 0;
 
-				PdfPen borderLeft = this.ResolveTextFile();
+				PdfPen borderLeft = this.ResolveRightBorder();
 				double borderLeftHalfWidth = borderLeft != null ? borderLeft.Width / 2 : 0;
 
-				PdfPen borderTop = this.InsertActivator();
+				PdfPen borderTop = this.ResolveBottomBorder();
 				double borderTopHalfWidth = borderTop != null ? borderTop.Width / 2 : 0;
 
-				PdfPen borderRight = this.ProcessRegistry();
+				PdfPen borderRight = this.ResolveLeftBorder();
 				double borderRightHalfWidth = borderRight != null ? borderRight.Width / 2 : 0;
 
 				this.ComputeDrawSize(tableWidth, borderRightHalfWidth, borderLeftHalfWidth);
@@ -208,14 +208,14 @@ namespace MivaFen.FlowDocument
 		/// <summary>
 		/// Splits the cell at a page break into two cells; the drawing is never cut, so exactly one
 		/// half keeps the content and the other half is an empty placeholder marked with
-		/// OpenResource.
+		/// IsPlaceholder.
 		/// </summary>
-		internal override PdfFlowTableCell[] IncreaseIcon(double tableWidth, double availableHeight)
+		internal override PdfFlowTableCell[] SplitCell(double tableWidth, double availableHeight)
 		{
 			PdfFlowTableFormXObjectCell lowerTableCell = null;
 			PdfFlowTableFormXObjectCell upperTableCell = this;
 
-			double cellHeight = this.UncheckToolbar(tableWidth);
+			double cellHeight = this.GetCellHeight(tableWidth);
 
 			// If the cell fits in the available height, the first half keeps the drawing;
 			// otherwise it moves to the second half.
@@ -233,7 +233,7 @@ namespace MivaFen.FlowDocument
 				upperTableCell.InnerMargins.Top = 0;
 				upperTableCell.ColSpan = this.ColSpan;
 				upperTableCell.RowSpan = this.RowSpan;
-				upperTableCell.OpenResource = true;
+				upperTableCell.IsPlaceholder = true;
 			}
 			else
 			{
@@ -244,7 +244,7 @@ namespace MivaFen.FlowDocument
 				lowerTableCell.InnerMargins.Bottom = 0;
 				lowerTableCell.ColSpan = this.ColSpan;
 				lowerTableCell.RowSpan = this.RowSpan;
-				lowerTableCell.OpenResource = true;
+				lowerTableCell.IsPlaceholder = true;
 
 				upperTableCell.InnerMargins.Top = 0;
 				upperTableCell.ColSpan = this.ColSpan;
@@ -270,30 +270,30 @@ namespace MivaFen.FlowDocument
 		/// Draws the background and borders, then places the drawing by the alignment for this
 		/// split index, and tags it when the cell has a structure element.
 		/// </summary>
-		internal override void SplitPane(PdfGraphics graphics, int index, double x, double y, double width, double height)
+		internal override void DrawCell(PdfGraphics graphics, int index, double x, double y, double width, double height)
 		{
-			this.DeployAddin(graphics, index, x, y, width, height);
+			this.DrawCellBackground(graphics, index, x, y, width, height);
 			
-			PdfPen borderBottom = this.ToggleTemplate();
+			PdfPen borderBottom = this.ResolveTopBorder();
 			double borderBottomHalfWidth = borderBottom != null ? borderBottom.Width / 2 : 0;
 			
-			PdfPen borderLeft = this.ResolveTextFile();
+			PdfPen borderLeft = this.ResolveRightBorder();
 			double borderLeftHalfWidth = borderLeft != null ? borderLeft.Width / 2 : 0;
 			
-			PdfPen borderTop = this.InsertActivator();
+			PdfPen borderTop = this.ResolveBottomBorder();
 			double borderTopHalfWidth = borderTop != null ? borderTop.Width / 2 : 0;
 			
-			PdfPen borderRight = this.ProcessRegistry();
+			PdfPen borderRight = this.ResolveLeftBorder();
 			double borderRightHalfWidth = borderRight != null ? borderRight.Width / 2 : 0;
 			
-			this.FindAssembly(graphics, borderBottom, borderLeft, borderTop, borderRight, x, y, width, height);
+			this.DrawCellBorders(graphics, borderBottom, borderLeft, borderTop, borderRight, x, y, width, height);
 			
 			if(this.content != null)
 			{
 				double resBoxX = x;
 				double resBoxY = y;
 				
-				PdfGraphicAlign hAlign = this.BatchBuildToolbar(index);
+				PdfGraphicAlign hAlign = this.GetHorizontalAlign(index);
 				
 				switch(hAlign)
 				{
@@ -309,7 +309,7 @@ namespace MivaFen.FlowDocument
 					break;
 				}
 				
-				PdfGraphicAlign vAlign = this.BatchBuildProcess(index);
+				PdfGraphicAlign vAlign = this.GetVerticalAlign(index);
 				
 				switch(vAlign)
 				{

@@ -40,13 +40,13 @@ namespace MivaFen.FlowDocument
 			if(source.Borders != null)
 			{
 				this.Borders = new PdfFlowContentBorders(source.Borders);
-				this.FreeOptions = source.FreeOptions;
+				this.UseCustomBorders = source.UseCustomBorders;
 			}
 			
 			this.HorizontalAlign = source.HorizontalAlign;
-			this.SearchSolution = false;
+			this.UseCustomHorizontalAlign = false;
 			this.VerticalAlign = source.VerticalAlign;
-			this.FormatVector = false;
+			this.UseCustomVerticalAlign = false;
 
 			this.drawSize = new PdfSize(source.drawSize.Width, source.drawSize.Height);
 			
@@ -54,7 +54,7 @@ namespace MivaFen.FlowDocument
 			this.RowSpan = source.RowSpan;
 		}
 
-		internal override bool PublishPackage
+		internal override bool HasContent
 		{
 			get
 			{
@@ -157,14 +157,14 @@ namespace MivaFen.FlowDocument
 			}
 		}
 
-		internal override PdfFlowTableCell UpdateTreeNode()
+		internal override PdfFlowTableCell Clone()
 		{
 			return new PdfFlowTableImageCell(this);
 		}
 		
-		internal override PdfFlowTableCell CopyOutline()
+		internal override PdfFlowTableCell CloneEmpty()
 		{
-			var newCell = this.UpdateTreeNode() as PdfFlowTableImageCell;
+			var newCell = this.Clone() as PdfFlowTableImageCell;
 			newCell.content = null;
 			return newCell;
 		}
@@ -173,23 +173,23 @@ namespace MivaFen.FlowDocument
 		/// Height is cached per table width; it is the image height plus the vertical margins and
 		/// half of each horizontal border.
 		/// </summary>
-		internal override double UncheckToolbar(double tableWidth)
+		internal override double GetCellHeight(double tableWidth)
 		{
 			if(this.widthForCellHeight != tableWidth)
 			{
 				this.widthForCellHeight = tableWidth;
 				this.cellHeight = 0;
 
-				PdfPen borderBottom = this.ToggleTemplate();
+				PdfPen borderBottom = this.ResolveTopBorder();
 				double borderBottomHalfWidth = borderBottom != null ? borderBottom.Width / 2 : 0;
 
-				PdfPen borderLeft = this.ResolveTextFile();
+				PdfPen borderLeft = this.ResolveRightBorder();
 				double borderLeftHalfWidth = borderLeft != null ? borderLeft.Width / 2 : 0;
 
-				PdfPen borderTop = this.InsertActivator();
+				PdfPen borderTop = this.ResolveBottomBorder();
 				double borderTopHalfWidth = borderTop != null ? borderTop.Width / 2 : 0;
 
-				PdfPen borderRight = this.ProcessRegistry();
+				PdfPen borderRight = this.ResolveLeftBorder();
 				double borderRightHalfWidth = borderRight != null ? borderRight.Width / 2 : 0;
 
 				this.ComputeDrawSize(tableWidth, borderRightHalfWidth, borderLeftHalfWidth);
@@ -202,14 +202,14 @@ namespace MivaFen.FlowDocument
 		
 		/// <summary>
 		/// At a page break the image stays whole in one half; the other half gets no content and
-		/// OpenResource is set.
+		/// IsPlaceholder is set.
 		/// </summary>
-		internal override PdfFlowTableCell[] IncreaseIcon(double tableWidth, double availableHeight)
+		internal override PdfFlowTableCell[] SplitCell(double tableWidth, double availableHeight)
 		{
 			PdfFlowTableImageCell lowerTableCell = null;
 			PdfFlowTableImageCell upperTableCell = this;
 
-			double cellHeight = this.UncheckToolbar(tableWidth);
+			double cellHeight = this.GetCellHeight(tableWidth);
 
 			// The image stays in the first half only if the whole cell fits.
 			if(cellHeight < availableHeight)
@@ -224,7 +224,7 @@ namespace MivaFen.FlowDocument
 				upperTableCell.InnerMargins.Top = 0;
 				upperTableCell.ColSpan = this.ColSpan;
 				upperTableCell.RowSpan = this.RowSpan;
-				upperTableCell.OpenResource = true;
+				upperTableCell.IsPlaceholder = true;
 			}
 			else
 			{
@@ -235,7 +235,7 @@ namespace MivaFen.FlowDocument
 				lowerTableCell.InnerMargins.Bottom = 0;
 				lowerTableCell.ColSpan = this.ColSpan;
 				lowerTableCell.RowSpan = this.RowSpan;
-				lowerTableCell.OpenResource = true;
+				lowerTableCell.IsPlaceholder = true;
 
 				upperTableCell.InnerMargins.Top = 0;
 				upperTableCell.ColSpan = this.ColSpan;
@@ -259,30 +259,30 @@ namespace MivaFen.FlowDocument
 		/// Draws the cell frame, then the aligned image, tagged as a Figure unless the image has
 		/// its own structure element.
 		/// </summary>
-		internal override void SplitPane(PdfGraphics graphics, int index, double x, double y, double width, double height)
+		internal override void DrawCell(PdfGraphics graphics, int index, double x, double y, double width, double height)
 		{
-			this.DeployAddin(graphics, index, x, y, width, height);
+			this.DrawCellBackground(graphics, index, x, y, width, height);
 			
-			PdfPen borderBottom = this.ToggleTemplate();
+			PdfPen borderBottom = this.ResolveTopBorder();
 			double borderBottomHalfWidth = borderBottom != null ? borderBottom.Width / 2 : 0;
 			
-			PdfPen borderLeft = this.ResolveTextFile();
+			PdfPen borderLeft = this.ResolveRightBorder();
 			double borderLeftHalfWidth = borderLeft != null ? borderLeft.Width / 2 : 0;
 			
-			PdfPen borderTop = this.InsertActivator();
+			PdfPen borderTop = this.ResolveBottomBorder();
 			double borderTopHalfWidth = borderTop != null ? borderTop.Width / 2 : 0;
 			
-			PdfPen borderRight = this.ProcessRegistry();
+			PdfPen borderRight = this.ResolveLeftBorder();
 			double borderRightHalfWidth = borderRight != null ? borderRight.Width / 2 : 0;
 			
-			this.FindAssembly(graphics, borderBottom, borderLeft, borderTop, borderRight, x, y, width, height);
+			this.DrawCellBorders(graphics, borderBottom, borderLeft, borderTop, borderRight, x, y, width, height);
 			
 			if(this.content != null)
 			{
 				double resBoxX = x;
 				double resBoxY = y;
 				
-				PdfGraphicAlign hAlign = this.BatchBuildToolbar(index);
+				PdfGraphicAlign hAlign = this.GetHorizontalAlign(index);
 				
 				switch(hAlign)
 				{
@@ -297,7 +297,7 @@ namespace MivaFen.FlowDocument
 					break;
 				}
 				
-				PdfGraphicAlign vAlign = this.BatchBuildProcess(index);
+				PdfGraphicAlign vAlign = this.GetVerticalAlign(index);
 				
 				switch(vAlign)
 				{

@@ -50,7 +50,7 @@ namespace MivaFen.FlowDocument
 		}
 		
 		/// <summary>
-		/// True if any cell reports PublishPackage; the image and form XObject cells always report
+		/// True if any cell reports HasContent; the image and form XObject cells always report
 		/// false.
 		/// </summary>
 		internal bool InsertPath
@@ -63,7 +63,7 @@ namespace MivaFen.FlowDocument
 				{
 					if(this.cells[i] != null)
 					{
-						hasImages |= this.cells[i].PublishPackage;
+						hasImages |= this.cells[i].HasContent;
 					}
 				}
 
@@ -159,7 +159,7 @@ namespace MivaFen.FlowDocument
 			{
 				if(this.cells[i] != null)
 				{
-					row.Cells.Add(this.cells[i].UpdateTreeNode());
+					row.Cells.Add(this.cells[i].Clone());
 				}
 				else
 				{

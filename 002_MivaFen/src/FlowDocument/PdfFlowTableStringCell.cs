@@ -68,13 +68,13 @@ namespace MivaFen.FlowDocument
       if (source.Borders != null)
       {
         Borders = new PdfFlowContentBorders(source.Borders);
-        FreeOptions = source.FreeOptions;
+        UseCustomBorders = source.UseCustomBorders;
       }
 
       HorizontalAlign = source.HorizontalAlign;
-      SearchSolution = source.SearchSolution;
+      UseCustomHorizontalAlign = source.UseCustomHorizontalAlign;
       VerticalAlign = source.VerticalAlign;
-      FormatVector = source.FormatVector;
+      UseCustomVerticalAlign = source.UseCustomVerticalAlign;
       ColSpan = source.ColSpan;
       RowSpan = source.RowSpan;
     }
@@ -176,15 +176,15 @@ namespace MivaFen.FlowDocument
     }
 
 
-    internal override PdfFlowTableCell UpdateTreeNode()
+    internal override PdfFlowTableCell Clone()
     {
       return new PdfFlowTableStringCell(this);
     }
 
     
-    internal override PdfFlowTableCell CopyOutline()
+    internal override PdfFlowTableCell CloneEmpty()
     {
-      PdfFlowTableStringCell cell = this.UpdateTreeNode() as PdfFlowTableStringCell;
+      PdfFlowTableStringCell cell = this.Clone() as PdfFlowTableStringCell;
       cell.text = "";//clear string!
 
       return cell;
@@ -196,25 +196,25 @@ namespace MivaFen.FlowDocument
     /// again, so anything that changes text, font or margins must also reset widthForCellHeight or
     /// the old height is reused.
     /// </summary>
-    internal override double UncheckToolbar(double width)
+    internal override double GetCellHeight(double width)
     {
       if (widthForCellHeight != width)
       {
         widthForCellHeight = width;
         cellHeight = 0;
 
-        MivaFen.Graphics.PdfPen bt = this.ToggleTemplate();
+        MivaFen.Graphics.PdfPen bt = this.ResolveTopBorder();
         // Each border pen takes half its width inside the cell, so a 2-point top border takes 1
         // point from the text area and a missing border takes nothing.
         double top = bt != null ? bt.Width / 2 : 0;
 
-        MivaFen.Graphics.PdfPen br = this.ResolveTextFile();
+        MivaFen.Graphics.PdfPen br = this.ResolveRightBorder();
         double right = br != null ? br.Width / 2 : 0;
 
-        MivaFen.Graphics.PdfPen bb = this.InsertActivator();
+        MivaFen.Graphics.PdfPen bb = this.ResolveBottomBorder();
         double bottom = bb != null ? bb.Width / 2 : 0;
 
-        MivaFen.Graphics.PdfPen bl = this.ProcessRegistry();
+        MivaFen.Graphics.PdfPen bl = this.ResolveLeftBorder();
         double left = bl != null ? bl.Width / 2 : 0;
 
         // A cell with no text or no font falls back to the base height, so an empty string cell is
@@ -236,7 +236,7 @@ namespace MivaFen.FlowDocument
           }
         }
         else
-          cellHeight = base.UncheckToolbar(width);
+          cellHeight = base.GetCellHeight(width);
       }
 
       return cellHeight;
@@ -248,20 +248,20 @@ namespace MivaFen.FlowDocument
     /// carried over; the array always holds two cells, and the first may have empty text when
     /// nothing fits.
     /// </summary>
-    internal override PdfFlowTableCell[] IncreaseIcon(double width, double height)
+    internal override PdfFlowTableCell[] SplitCell(double width, double height)
     {
       PdfFlowTableStringCell part1 = null;
       PdfFlowTableStringCell part2 = this;
 
       if (isMultiline)
       {
-        MivaFen.Graphics.PdfPen bt = this.ToggleTemplate();
+        MivaFen.Graphics.PdfPen bt = this.ResolveTopBorder();
         double top = bt != null ? bt.Width / 2 : 0;
 
-        MivaFen.Graphics.PdfPen bl = this.ProcessRegistry();
+        MivaFen.Graphics.PdfPen bl = this.ResolveLeftBorder();
         double left = bl != null ? bl.Width / 2 : 0;
 
-        MivaFen.Graphics.PdfPen br = this.ResolveTextFile();
+        MivaFen.Graphics.PdfPen br = this.ResolveRightBorder();
         double right = br != null ? br.Width / 2 : 0;
 
         // Only the top margin and top border are taken from the available height, because the
@@ -295,7 +295,7 @@ namespace MivaFen.FlowDocument
           part1.InnerMargins.Bottom = 0;
           part1.ColSpan = ColSpan;
           part1.RowSpan = RowSpan;
-          part1.OpenResource = true;
+          part1.IsPlaceholder = true;
 
           part2 = new PdfFlowTableStringCell(this);
           part2.InnerMargins.Top = 0;
@@ -303,7 +303,7 @@ namespace MivaFen.FlowDocument
           part2.RowSpan = RowSpan;
         }
       }
-      else if (this.UncheckToolbar(width) < height && cellHeight > 0)
+      else if (this.GetCellHeight(width) < height && cellHeight > 0)
       {
         part1 = new PdfFlowTableStringCell(this);
         part1.InnerMargins.Bottom = 0;
@@ -315,7 +315,7 @@ namespace MivaFen.FlowDocument
         part2.InnerMargins.Top = 0;
         part2.ColSpan = ColSpan;
         part2.RowSpan = RowSpan;
-        part2.OpenResource = true;
+        part2.IsPlaceholder = true;
       }
       else
       {
@@ -324,7 +324,7 @@ namespace MivaFen.FlowDocument
         part1.InnerMargins.Bottom = 0;
         part1.ColSpan = ColSpan;
         part1.RowSpan = RowSpan;
-        part1.OpenResource = true;
+        part1.IsPlaceholder = true;
 
         part2 = new PdfFlowTableStringCell(this);
         part2.InnerMargins.Top = 0;
@@ -348,23 +348,23 @@ namespace MivaFen.FlowDocument
     }
 
 
-    internal override void SplitPane(MivaFen.Graphics.PdfGraphics graphics, int cellIndex, double x, double y, double width, double height)
+    internal override void DrawCell(MivaFen.Graphics.PdfGraphics graphics, int cellIndex, double x, double y, double width, double height)
     {
-      DeployAddin(graphics, cellIndex, x, y, width, height);
+      DrawCellBackground(graphics, cellIndex, x, y, width, height);
 
-      MivaFen.Graphics.PdfPen bt = this.ToggleTemplate();
+      MivaFen.Graphics.PdfPen bt = this.ResolveTopBorder();
       double top = bt != null ? bt.Width / 2 : 0;
 
-      MivaFen.Graphics.PdfPen br = this.ResolveTextFile();
+      MivaFen.Graphics.PdfPen br = this.ResolveRightBorder();
       double right = br != null ? br.Width / 2 : 0;
 
-      MivaFen.Graphics.PdfPen bb = this.InsertActivator();
+      MivaFen.Graphics.PdfPen bb = this.ResolveBottomBorder();
       double bottom = bb != null ? bb.Width / 2 : 0;
 
-      MivaFen.Graphics.PdfPen bl = this.ProcessRegistry();
+      MivaFen.Graphics.PdfPen bl = this.ResolveLeftBorder();
       double left = bl != null ? bl.Width / 2 : 0;
 
-      FindAssembly(graphics, bt, br, bb, bl, x, y, width, height);
+      DrawCellBorders(graphics, bt, br, bb, bl, x, y, width, height);
 
 
       // Single-line cells in NoOverflow mode are clipped to the area inside the borders, and the
@@ -393,7 +393,7 @@ namespace MivaFen.FlowDocument
         layoutOptions.X = x + InnerMargins.Left + left;
         layoutOptions.Y = y + InnerMargins.Top + top;
 
-        MivaFen.Graphics.PdfGraphicAlign ha = this.BatchBuildToolbar(cellIndex);
+        MivaFen.Graphics.PdfGraphicAlign ha = this.GetHorizontalAlign(cellIndex);
 
         switch (ha)
         {
@@ -414,7 +414,7 @@ namespace MivaFen.FlowDocument
             break;
         }
 
-        MivaFen.Graphics.PdfGraphicAlign va = this.BatchBuildProcess(cellIndex);
+        MivaFen.Graphics.PdfGraphicAlign va = this.GetVerticalAlign(cellIndex);
 
         switch (va)
         {
