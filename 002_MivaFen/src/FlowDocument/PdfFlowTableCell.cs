@@ -443,7 +443,7 @@ namespace MivaFen.FlowDocument
         /// </summary>
         internal int GetColumnIndex()
         {
-            return _row.Table.ToggleMemory(this);
+            return _row.Table.GetColumnIndex(this);
         }
 
         /// <summary>

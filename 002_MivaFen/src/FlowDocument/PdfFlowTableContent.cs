@@ -158,13 +158,13 @@ namespace MivaFen.FlowDocument
 		/// Gets the table that owns this header table.
 		/// </summary>
 		/// <value>The owner table.</value>
-		internal PdfFlowTableContent EditMemory
+		internal PdfFlowTableContent OwnerTable
 		{
 			get
 			{
 				return this.ownerTable;
 			}
-		} // EditMemory
+		} // OwnerTable
 
 		/// <summary>
 		/// Occurs before cell content is drawn.
@@ -249,25 +249,25 @@ namespace MivaFen.FlowDocument
 		/// Gets the columns widths.
 		/// </summary>
 		/// <value>The columns widths.</value>
-		internal double[] BatchBuildDialog
+		internal double[] ColumnsWidths
 		{
 			get
 			{
 				return columnsWidths;
 			}
-		}	// BatchBuildDialog
+		}	// ColumnsWidths
 
 		/// <summary>
 		/// Gets the header table.
 		/// </summary>
 		/// <value>The header table.</value>
-		internal PdfFlowTableContent IncreaseDomain
+		internal PdfFlowTableContent HeaderTable
 		{
 			get
 			{
 				return headerTable;
 			}
-		}	// IncreaseDomain
+		}	// HeaderTable
 
 		/// <summary>
 		/// Gets the rows of the header.
@@ -704,7 +704,7 @@ namespace MivaFen.FlowDocument
 					{
 						if (this.layoutRows[rowIndex].EnableRowSplit)
 						{
-							PdfFlowTableRow[] splitRows = this.HideAssembly(this.layoutRows[rowIndex], availableRowHeight);
+							PdfFlowTableRow[] splitRows = this.SplitRow(this.layoutRows[rowIndex], availableRowHeight);
 
 							if (splitRows[0] != null)
 							{
@@ -1483,7 +1483,7 @@ namespace MivaFen.FlowDocument
 			return result;
 		}	// GetCellInMergedArea
 
-		internal int ToggleMemory(PdfFlowTableCell cell)
+		internal int GetColumnIndex(PdfFlowTableCell cell)
 		{
 			int result = -1;
 			int rowIndex = this.layoutRows.IndexOf(cell.Row);
@@ -1506,9 +1506,9 @@ namespace MivaFen.FlowDocument
 				result = -1;
 			}
 			return result;
-		} // ToggleMemory
+		} // GetColumnIndex
 
-		internal PdfFlowTableRow[] HideAssembly(PdfFlowTableRow row, double availableHeight)
+		internal PdfFlowTableRow[] SplitRow(PdfFlowTableRow row, double availableHeight)
 		{
 			PdfFlowTableRow firstRow = new PdfFlowTableRow();
 			PdfFlowTableRow secondRow = new PdfFlowTableRow();
@@ -1609,7 +1609,7 @@ namespace MivaFen.FlowDocument
 				}
 			}
 			return result;
-		} // HideAssembly
+		} // SplitRow
 
 		/// <summary>
 		/// Draws the structure.
