@@ -61,7 +61,7 @@ namespace MivaFen.FlowDocument
         /// <summary>
         /// Exposes the top set flag so it can be cleared without changing the pen.
         /// </summary>
-        internal bool ClearConnection
+        internal bool TopBorderSet
         {
             get
             {
@@ -86,7 +86,7 @@ namespace MivaFen.FlowDocument
             }
         }
 
-        internal bool ViewAddin
+        internal bool RightBorderSet
         {
             get
             {
@@ -111,7 +111,7 @@ namespace MivaFen.FlowDocument
             }
         }
 
-        internal bool InsertRegistry
+        internal bool BottomBorderSet
         {
             get
             {
@@ -136,7 +136,7 @@ namespace MivaFen.FlowDocument
             }
         }
 
-        internal bool UpdateFile
+        internal bool LeftBorderSet
         {
             get
             {

@@ -462,7 +462,7 @@ namespace MivaFen.FlowDocument
             {
                 // If Borders was assigned null, or the side's clear flag is set, the side draws
                 // nothing.
-                if ((_borders == null && !_borderStyleSet) || (_borders != null && _borders.Top == null && !_borders.ClearConnection))
+                if ((_borders == null && !_borderStyleSet) || (_borders != null && _borders.Top == null && !_borders.TopBorderSet))
                 {
                     if (_row != null && _row.Table != null)
                     {
@@ -484,7 +484,7 @@ namespace MivaFen.FlowDocument
             }
             else
             {
-                if ((_borders == null && !_borderStyleSet) || (_borders != null && _borders.Right == null && !_borders.ViewAddin))
+                if ((_borders == null && !_borderStyleSet) || (_borders != null && _borders.Right == null && !_borders.RightBorderSet))
                 {
                     if (_row != null && _row.Table != null)
                     {
@@ -506,7 +506,7 @@ namespace MivaFen.FlowDocument
             }
             else
             {
-                if ((_borders == null && !_borderStyleSet) || (_borders != null && _borders.Bottom == null && !_borders.InsertRegistry))
+                if ((_borders == null && !_borderStyleSet) || (_borders != null && _borders.Bottom == null && !_borders.BottomBorderSet))
                 {
                     if (_row != null)
                     {
@@ -531,7 +531,7 @@ namespace MivaFen.FlowDocument
             }
             else
             {
-                if ((_borders == null && !_borderStyleSet) || (_borders != null && _borders.Left == null && !_borders.UpdateFile))
+                if ((_borders == null && !_borderStyleSet) || (_borders != null && _borders.Left == null && !_borders.LeftBorderSet))
                 {
                     if (_row != null && _row.Table != null)
                     {
