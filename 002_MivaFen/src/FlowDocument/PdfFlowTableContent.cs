@@ -433,13 +433,13 @@ namespace MivaFen.FlowDocument
 			{
 				cell.Borders = new PdfFlowContentBorders();
 				cell.Borders.Top = this.defaultCell.Borders.Top;
-				cell.Borders.ClearConnection = this.defaultCell.Borders.ClearConnection;
+				cell.Borders.TopBorderSet = this.defaultCell.Borders.TopBorderSet;
 				cell.Borders.Bottom = this.defaultCell.Borders.Bottom;
-				cell.Borders.InsertRegistry = this.defaultCell.Borders.InsertRegistry;
+				cell.Borders.BottomBorderSet = this.defaultCell.Borders.BottomBorderSet;
 				cell.Borders.Left = this.defaultCell.Borders.Left;
-				cell.Borders.UpdateFile = this.defaultCell.Borders.UpdateFile;
+				cell.Borders.LeftBorderSet = this.defaultCell.Borders.LeftBorderSet;
 				cell.Borders.Right = this.defaultCell.Borders.Right;
-				cell.Borders.ViewAddin = this.defaultCell.Borders.ViewAddin;
+				cell.Borders.RightBorderSet = this.defaultCell.Borders.RightBorderSet;
 			}
 		
 			return cell;
@@ -520,14 +520,14 @@ namespace MivaFen.FlowDocument
 				{
 					for (rowIndex = 0; rowIndex < this.headerTable.Rows.Count; rowIndex++)
 					{
-						table1.HeaderRows.Add(this.headerTable.Rows[rowIndex].CloseNode());
+						table1.HeaderRows.Add(this.headerTable.Rows[rowIndex].Clone());
 					}
 				}
-				// Rows are cloned through CloseNode so that the two tables do not share row
+				// Rows are cloned through Clone so that the two tables do not share row
 				// objects with this one.
 				for (rowIndex = 0; rowIndex <= this.lastLayoutRow; rowIndex++)
 				{
-					table1.Rows.Add(this.layoutRows[rowIndex].CloseNode());
+					table1.Rows.Add(this.layoutRows[rowIndex].Clone());
 				}
 
 				PdfFlowTableContent table2 = new PdfFlowTableContent(this.tableColumns);
@@ -552,13 +552,13 @@ namespace MivaFen.FlowDocument
 				{
 					for (rowIndex = 0; rowIndex < this.headerTable.Rows.Count; rowIndex++)
 					{
-						table2.HeaderRows.Add(this.headerTable.Rows[rowIndex].CloseNode());
+						table2.HeaderRows.Add(this.headerTable.Rows[rowIndex].Clone());
 					}
 				}
 
 				for (rowIndex = this.lastLayoutRow + 1; rowIndex < this.layoutRows.Count; rowIndex++)
 				{
-					table2.Rows.Add(this.layoutRows[rowIndex].CloseNode());
+					table2.Rows.Add(this.layoutRows[rowIndex].Clone());
 				}
 				
 				result[0] = table1;
@@ -1401,7 +1401,7 @@ namespace MivaFen.FlowDocument
 					}
 					else
 					{
-						PdfFlowTableRow rowCopy = this.layoutRows[area.RowIndex].CloseNode();
+						PdfFlowTableRow rowCopy = this.layoutRows[area.RowIndex].Clone();
 						int cellPosition = this.layoutRows[area.RowIndex].Cells.IndexOf(area.Cell);
 						this.layoutRows[area.RowIndex] = rowCopy;
 						rowCopy.Cells[cellPosition] = firstPart.Cell;
@@ -1578,7 +1578,7 @@ namespace MivaFen.FlowDocument
 						if ((firstRow.Cells[i].Borders != null ? firstRow.Cells[i].Borders.Bottom : null) != null)
 						{
 							firstRow.Cells[i].Borders.Bottom = null;
-							firstRow.Cells[i].Borders.InsertRegistry = false;
+							firstRow.Cells[i].Borders.BottomBorderSet = false;
 						}
 					}
 				}
@@ -1590,7 +1590,7 @@ namespace MivaFen.FlowDocument
 						if ((secondRow.Cells[i].Borders != null ? secondRow.Cells[i].Borders.Top : null) != null)
 						{
 							secondRow.Cells[i].Borders.Top = null;
-							secondRow.Cells[i].Borders.ClearConnection = false;
+							secondRow.Cells[i].Borders.TopBorderSet = false;
 						}
 					}	
 				}
@@ -1628,7 +1628,7 @@ namespace MivaFen.FlowDocument
 			// inside one Table element.
 			for (int i = 0; i < this.headerTable.Rows.Count; i++)
 			{
-				this.headerTable.Rows[i].ShowFile(this.structureElement);
+				this.headerTable.Rows[i].AttachStructureElement(this.structureElement);
 
 				for (int j = 0; j < this.headerTable.Rows[i].Cells.Count; j++)
 				{
@@ -1641,7 +1641,7 @@ namespace MivaFen.FlowDocument
 
 			for (int i = 0; i < this.rows.Count; i++)
 			{
-				this.rows[i].ShowFile(this.structureElement);
+				this.rows[i].AttachStructureElement(this.structureElement);
 
 				for (int j = 0; j < this.rows[i].Cells.Count; j++)
 				{

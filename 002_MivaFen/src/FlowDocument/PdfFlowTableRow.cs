@@ -53,7 +53,7 @@ namespace MivaFen.FlowDocument
 		/// True if any cell reports HasContent; the image and form XObject cells always report
 		/// false.
 		/// </summary>
-		internal bool InsertPath
+		internal bool HasContent
 		{
 			get
 			{
@@ -148,7 +148,7 @@ namespace MivaFen.FlowDocument
 		/// The stored minHeight is copied, not the table fallback, so the copy still falls back to
 		/// its own table.
 		/// </summary>
-		internal virtual PdfFlowTableRow CloseNode()
+		internal virtual PdfFlowTableRow Clone()
 		{
 			PdfFlowTableRow row = new PdfFlowTableRow();
 			row.EnableRowSplit = this.enableRowSplit;
@@ -173,7 +173,7 @@ namespace MivaFen.FlowDocument
 		/// <summary>
 		/// Creates the TR element on first use and reuses it afterwards.
 		/// </summary>
-		internal void ShowFile(PdfStructureElement parentElement)
+		internal void AttachStructureElement(PdfStructureElement parentElement)
 		{
 			if(this.structureElement == null)
 			{
