@@ -1337,8 +1337,8 @@ namespace MivaFen
                 {
                     var ss = pdfSignatureField.Signature;
 
-                    long byteRangeOffset = ss.ClearConnection;
-                    long byteRangeLength = ss.ViewAddin;
+                    long byteRangeOffset = ss.ContentsOffset;
+                    long byteRangeLength = ss.ContentsEndOffset;
                     // secondPart is the file length minus ByteRangeLength, the value used as the
                     // second offset in the byte range.
                     long secondPart = fileLength - byteRangeLength;
@@ -1358,7 +1358,7 @@ namespace MivaFen
                             byteRange = byteRange.PadRight(34, ' ');
                         }
 
-                        long tmp = stream.Seek(ss.InsertRegistry, SeekOrigin.Begin);
+                        long tmp = stream.Seek(ss.ByteRangeOffset, SeekOrigin.Begin);
                         byte[] byteRangeBuffer = WinAnsiEncoding.Instance.GetBytes(byteRange);
                         stream.Write(byteRangeBuffer, 0, byteRangeBuffer.Length);
                     }
@@ -1375,16 +1375,16 @@ namespace MivaFen
                         // The range stream exposes only the two byte ranges, so the digest leaves
                         // out the placeholder where the signature goes.
                         SignedRangeStream converter = new SignedRangeStream(stream, new long[] { 0, byteRangeOffset, byteRangeLength, secondPart });
-                        byte[] signatureBuffer = ss.ListSelection(converter);
+                        byte[] signatureBuffer = ss.CreateSignatureContents(converter);
 
                         if (signatureBuffer != null)
                         {
                             // A shorter signature is zero-padded to SignatureMaxLength, so its hex
                             // form fills the whole reserved placeholder.
-                            if (signatureBuffer.Length < ss.ShowFile)
+                            if (signatureBuffer.Length < ss.ContentsLength)
                             {
                                 //Padding is needed if the signature is shorter than allocated space
-                                byte[] paddedSignatureBuffer = new byte[ss.ShowFile];
+                                byte[] paddedSignatureBuffer = new byte[ss.ContentsLength];
                                 Array.Copy(signatureBuffer, paddedSignatureBuffer, signatureBuffer.Length);
                                 signatureBuffer = paddedSignatureBuffer;
                             }
@@ -1425,7 +1425,7 @@ namespace MivaFen
                 pdfFile.Catalog[PdfNames.Perms] = perms;
             }
 
-            perms[PdfNames.DocMDP] = signatureField.Signature.InsertPath;
+            perms[PdfNames.DocMDP] = signatureField.Signature.InternalSignatureDictionary;
         }
         #endregion
 

@@ -80,7 +80,7 @@ namespace MivaFen.DigitalSignatures
         /// <summary>
         /// Builds the CMS signature bytes from the document input stream.
         /// </summary>
-        internal override byte[] ListSelection(SignedRangeStream inputStream)
+        internal override byte[] CreateSignatureContents(SignedRangeStream inputStream)
         {
             CmsSignatureBuilder helper = new CmsSignatureBuilder(inputStream);
             helper.Sign(this);

@@ -17,15 +17,15 @@ namespace MivaFen.DigitalSignatures
     {
         internal PdfComputedDigitalSignature(PdfCosDictionary cosDictionary)
         {
-            this.InsertPath = new PdfSignatureDictionary(cosDictionary);
-            this.InsertPath.MayContainReferences = false;
+            this.InternalSignatureDictionary = new PdfSignatureDictionary(cosDictionary);
+            this.InternalSignatureDictionary.MayContainReferences = false;
         }
 
         public PdfCosDictionary CosDictionary
         {
             get
             {
-                return this.InsertPath;
+                return this.InternalSignatureDictionary;
             }
         }
 
@@ -69,7 +69,7 @@ namespace MivaFen.DigitalSignatures
         {
             string rawData = null;
 
-            PdfCosRawString data = this.InsertPath[PdfNames.Contents] as PdfCosRawString;
+            PdfCosRawString data = this.InternalSignatureDictionary[PdfNames.Contents] as PdfCosRawString;
             if (data != null)
             {
                 rawData = data.Value;
@@ -186,7 +186,7 @@ namespace MivaFen.DigitalSignatures
 
         private long[] GetByteRange()
         {
-            PdfCosArray byteRangeArray = this.InsertPath[PdfNames.ByteRange] as PdfCosArray;
+            PdfCosArray byteRangeArray = this.InternalSignatureDictionary[PdfNames.ByteRange] as PdfCosArray;
             if (byteRangeArray == null)
             {
                 throw new InvalidOperationException("ByteRange entry is missing from the signature dictionary");

@@ -15,25 +15,25 @@ namespace MivaFen.DigitalSignatures
         protected PdfCustomDigitalSignature(int signatureSize)
         {
             this.contentsLength = signatureSize;
-            this.InsertPath = new PdfSignatureDictionary(this);
+            this.InternalSignatureDictionary = new PdfSignatureDictionary(this);
             // ByteRange is padded with spaces so the real numbers can be written later without
             // shifting the file offsets.
-            this.InsertPath[PdfNames.ByteRange] = new PdfCosRawString("[                                ]");
-            this.InsertPath[PdfNames.Type] = PdfNames.Sig;
-            this.InsertPath[PdfNames.Filter] = new PdfCosName("/Adobe.PPKLite");
-            this.InsertPath[PdfNames.SubFilter] = new PdfCosName("/adbe.pkcs7.detached");
-            this.InsertPath[PdfNames.M] = new PdfCosString(PdfStreamLiteralValue.ToPdfDateString(DateTime.Now));
+            this.InternalSignatureDictionary[PdfNames.ByteRange] = new PdfCosRawString("[                                ]");
+            this.InternalSignatureDictionary[PdfNames.Type] = PdfNames.Sig;
+            this.InternalSignatureDictionary[PdfNames.Filter] = new PdfCosName("/Adobe.PPKLite");
+            this.InternalSignatureDictionary[PdfNames.SubFilter] = new PdfCosName("/adbe.pkcs7.detached");
+            this.InternalSignatureDictionary[PdfNames.M] = new PdfCosString(PdfStreamLiteralValue.ToPdfDateString(DateTime.Now));
             // A zero buffer of signatureSize bytes fixes the width of the Contents placeholder.
             string data = PdfStreamLiteralValue.ToHexString(new byte[signatureSize]);
-            this.InsertPath[PdfNames.Contents] = new PdfCosRawString(data);
+            this.InternalSignatureDictionary[PdfNames.Contents] = new PdfCosRawString(data);
         }
 
-        internal override byte[] ListSelection(SignedRangeStream byteRange)
+        internal override byte[] CreateSignatureContents(SignedRangeStream byteRange)
         {
             return this.CreateSignature(byteRange);
         }
 
-        internal override int SelectStore()
+        internal override int GetSignatureContentsLength()
         {
             return this.contentsLength;
         }

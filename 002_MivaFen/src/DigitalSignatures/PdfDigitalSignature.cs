@@ -39,24 +39,24 @@ namespace MivaFen.DigitalSignatures
         /// </summary>
         internal PdfDigitalSignature(PdfCosDictionary signatureDictionary)
         {
-            InsertPath = new PdfSignatureDictionary(signatureDictionary);
-            InsertPath.MayContainReferences = false;
+            InternalSignatureDictionary = new PdfSignatureDictionary(signatureDictionary);
+            InternalSignatureDictionary.MayContainReferences = false;
         }
 
         internal PdfDigitalSignature()
         {
-            InsertPath = new PdfSignatureDictionary(this);
+            InternalSignatureDictionary = new PdfSignatureDictionary(this);
             // Placeholder of spaces reserves room so the real ByteRange can be written later
             // without shifting file offsets.
-            InsertPath[PdfNames.ByteRange] = new PdfCosRawString("[                                ]");
-            InsertPath[PdfNames.Type] = PdfNames.Sig;
-            InsertPath[PdfNames.Filter] = new PdfCosName("/Adobe.PPKLite");
-            InsertPath[PdfNames.SubFilter] = new PdfCosName("/adbe.pkcs7.detached");
-            InsertPath[PdfNames.M] = new PdfCosString(PdfStreamLiteralValue.ToPdfDateString(DateTime.Now));
+            InternalSignatureDictionary[PdfNames.ByteRange] = new PdfCosRawString("[                                ]");
+            InternalSignatureDictionary[PdfNames.Type] = PdfNames.Sig;
+            InternalSignatureDictionary[PdfNames.Filter] = new PdfCosName("/Adobe.PPKLite");
+            InternalSignatureDictionary[PdfNames.SubFilter] = new PdfCosName("/adbe.pkcs7.detached");
+            InternalSignatureDictionary[PdfNames.M] = new PdfCosString(PdfStreamLiteralValue.ToPdfDateString(DateTime.Now));
             // Contents is reserved as zero bytes of contentsLength so the signature can be written
             // in place once the byte ranges are hashed.
             string contents = PdfStreamLiteralValue.ToHexString(new byte[contentsLength]);
-            InsertPath[PdfNames.Contents] = new PdfCosRawString(contents);
+            InternalSignatureDictionary[PdfNames.Contents] = new PdfCosRawString(contents);
             digestAlgorithm = PdfDigitalSignatureDigestAlgorithm.Sha256;
             timeStampDigestAlgorithm = PdfDigitalSignatureDigestAlgorithm.Sha256;
             ocspDigestAlgorithm = PdfDigitalSignatureDigestAlgorithm.Sha1;
@@ -170,7 +170,7 @@ namespace MivaFen.DigitalSignatures
         /// each OCSP and CRL blob and 16 bytes overhead. Example: a timestamp and one 1500-byte
         /// OCSP response give 8192 + 4096 + 1516 = 13804.
         /// </summary>
-        internal override int SelectStore()
+        internal override int GetSignatureContentsLength()
         {
             contentsLength = 8192;
             if (OnSignatureTimestampNeeded != null)
@@ -262,7 +262,7 @@ namespace MivaFen.DigitalSignatures
             PdfCosArray references = new PdfCosArray();
             references.Add(reference);
 
-            InsertPath[PdfNames.Reference] = references;
+            InternalSignatureDictionary[PdfNames.Reference] = references;
         }
 
         /// <summary>

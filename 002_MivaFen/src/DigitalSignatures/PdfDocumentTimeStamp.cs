@@ -17,25 +17,25 @@ namespace MivaFen.DigitalSignatures
         public PdfDocumentTimeStamp()
             : base()
         {
-            InsertPath[PdfNames.Type] = PdfNames.DocTimeStamp;
-            InsertPath[PdfNames.SubFilter] = new PdfCosName("/ETSI.RFC3161");
+            InternalSignatureDictionary[PdfNames.Type] = PdfNames.DocTimeStamp;
+            InternalSignatureDictionary[PdfNames.SubFilter] = new PdfCosName("/ETSI.RFC3161");
             // A document timestamp carries its time in the token, so M is removed.
-            InsertPath[PdfNames.M] = null;
+            InternalSignatureDictionary[PdfNames.M] = null;
         }
 
         /// <summary>
         /// Fixed Contents size for the timestamp token only; the OCSP and CRL sizes are not added.
         /// </summary>
-        internal override int SelectStore()
+        internal override int GetSignatureContentsLength()
         {
-            ShowFile = 4224;
-            return ShowFile;
+            ContentsLength = 4224;
+            return ContentsLength;
         }
 
         /// <summary>
         /// Signature bytes come from the timestamp callback over the document digest.
         /// </summary>
-        internal override byte[] ListSelection(SignedRangeStream inputStream)
+        internal override byte[] CreateSignatureContents(SignedRangeStream inputStream)
         {
             CmsSignatureBuilder helper = new CmsSignatureBuilder(inputStream);
             return helper.TimeStampContent(timeStampDigestAlgorithm, OnSignatureTimestampNeeded);

@@ -30,7 +30,7 @@ namespace MivaFen.DigitalSignatures
         /// timestamp handler is set, adds the returned token as an unsigned attribute of the first
         /// signer.
         /// </summary>
-        internal override byte[] ListSelection(SignedRangeStream stream)
+        internal override byte[] CreateSignatureContents(SignedRangeStream stream)
         {
             // The second argument makes the signature detached, so the signed bytes are hashed but
             // not embedded in the output.

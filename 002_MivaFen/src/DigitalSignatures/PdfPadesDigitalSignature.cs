@@ -16,7 +16,7 @@ namespace MivaFen.DigitalSignatures
             : base()
         {
             // Same CMS signing path; only SubFilter changes so readers treat it as CAdES.
-            InsertPath[PdfNames.SubFilter] = new PdfCosName("/ETSI.CAdES.detached");
+            InternalSignatureDictionary[PdfNames.SubFilter] = new PdfCosName("/ETSI.CAdES.detached");
         }
     }
 }

@@ -867,7 +867,7 @@ namespace MivaFen.DigitalSignatures
     {
     }
 
-    internal MivaFen.NetCore.PdfSignatureDictionary InsertPath
+    internal MivaFen.NetCore.PdfSignatureDictionary InternalSignatureDictionary
     {
       get
       {
@@ -1028,7 +1028,7 @@ namespace MivaFen.DigitalSignatures
     /// <summary>
     /// Specifies how much space to reserve for signature. This space is reserved in bytes and converted to hex(2 hex chars per byte) after signing.
     /// </summary>
-    internal int ShowFile
+    internal int ContentsLength
     {
       get
       {
@@ -1042,7 +1042,7 @@ namespace MivaFen.DigitalSignatures
     }
 
 
-    internal long ClearConnection
+    internal long ContentsOffset
     {
       get
       {
@@ -1051,7 +1051,7 @@ namespace MivaFen.DigitalSignatures
     }
 
 
-    internal long ViewAddin
+    internal long ContentsEndOffset
     {
       get
       {
@@ -1060,7 +1060,7 @@ namespace MivaFen.DigitalSignatures
     }
 
 
-    internal long InsertRegistry
+    internal long ByteRangeOffset
     {
       get
       {
@@ -1070,14 +1070,14 @@ namespace MivaFen.DigitalSignatures
 
 
     //nullable
-    internal virtual byte[] ListSelection(MivaFen.NetCore.SignedRangeStream converter)
+    internal virtual byte[] CreateSignatureContents(MivaFen.NetCore.SignedRangeStream converter)
     {
       // The base class returns null, and callers have to handle a null result.
       return null;
     }
 
 
-    internal virtual int SelectStore()
+    internal virtual int GetSignatureContentsLength()
     {
       return 4096;
     }

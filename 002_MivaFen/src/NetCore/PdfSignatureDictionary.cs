@@ -87,7 +87,7 @@ namespace MivaFen.NetCore
 			// of the size the signature reports, so the reserved hole has that exact length.
 			if (signature != null)
 			{
-				int storageSize = signature.SelectStore();
+				int storageSize = signature.GetSignatureContentsLength();
 				string value = PdfStreamLiteralValue.ToHexString(new byte[storageSize]);
 				this[PdfNames.Contents] = new PdfCosRawString(value);
 			}
