@@ -1005,9 +1005,9 @@ namespace MivaFen.FlowDocument
             // The number is inserted as a new first block of the first paragraph. It copies the
             // formatting of the existing first block, so the heading needs at least one paragraph
             // with one text block.
-            var headerContentRegister = new PdfFormattedTextBlock(headingContent.InsertPage.Paragraphs[0].Blocks[0] as PdfFormattedTextBlock);
+            var headerContentRegister = new PdfFormattedTextBlock(headingContent.FormattedContent.Paragraphs[0].Blocks[0] as PdfFormattedTextBlock);
             headerContentRegister.Text = headingContent.HeadingNumberString + " ";
-            headingContent.InsertPage.Paragraphs[0].Blocks.Insert(0, headerContentRegister);
+            headingContent.FormattedContent.Paragraphs[0].Blocks.Insert(0, headerContentRegister);
         }
 
         #endregion
@@ -1096,7 +1096,7 @@ namespace MivaFen.FlowDocument
                     {
                         // In the first pass the entries have no links or tags. They exist only so
                         // the table of contents takes up the same space as in the second pass.
-                        var insertPageFmtBlock = new PdfFormattedTextBlock(m_headings[i].InsertPage.ToString(), tocSettings.ContentsTextFont);
+                        var insertPageFmtBlock = new PdfFormattedTextBlock(m_headings[i].FormattedContent.ToString(), tocSettings.ContentsTextFont);
                         insertPageFmtBlock.TextColor = tocSettings.ContentsTextColor;
 
                         var destinationPageNumber = string.Format("{0}", m_fixedDocument.Pages.IndexOf(m_headings[i].TargetPage) + 1);
@@ -1216,7 +1216,7 @@ namespace MivaFen.FlowDocument
                         var goToAction = new PdfGoToAction();
                         goToAction.Destination = destination;
 
-                        var insertPageFmtBlock = new PdfFormattedTextBlock(m_headings[i].InsertPage.ToString(), tocSettings.ContentsTextFont);
+                        var insertPageFmtBlock = new PdfFormattedTextBlock(m_headings[i].FormattedContent.ToString(), tocSettings.ContentsTextFont);
                         insertPageFmtBlock.TextColor = tocSettings.ContentsTextColor;
                         insertPageFmtBlock.Action = goToAction;
                         insertPageFmtBlock.StructureElement = linkStructureElement;

@@ -33,7 +33,7 @@ namespace MivaFen.FlowDocument
 		/// array element shows in both.
 		/// </summary>
 		internal PdfFlowHeadingContent(PdfFlowHeadingContent source)
-      : base(new PdfFormattedContent(source.InsertPage))
+      : base(new PdfFormattedContent(source.FormattedContent))
 		{
 			m_level = source.m_level;
 			m_autoNumber = source.m_autoNumber;

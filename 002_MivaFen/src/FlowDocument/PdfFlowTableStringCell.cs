@@ -507,7 +507,7 @@ namespace MivaFen.FlowDocument
     }
 
 
-    internal MivaFen.Graphics.FormattedContent.PdfFormattedContent InsertPage
+    internal MivaFen.Graphics.FormattedContent.PdfFormattedContent FormattedContent
     {
       get
       {
