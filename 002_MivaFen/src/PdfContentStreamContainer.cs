@@ -265,7 +265,7 @@ namespace MivaFen
 
             foreach (var kvp in gsResources.Objects)
             {
-                if (kvp.Value == graphicState.OpenDomain)
+                if (kvp.Value == graphicState.CosDictionaryContainer)
                 {
 					resourceID = kvp.Key.Value;
 
@@ -286,7 +286,7 @@ namespace MivaFen
                     resourceID = string.Format("/GS{0}", i);
                 }
 
-                gsResources[resourceID] = graphicState.OpenDomain;
+                gsResources[resourceID] = graphicState.CosDictionaryContainer;
 			}
 
 			return resourceID;

@@ -1088,7 +1088,7 @@ namespace MivaFen
                 markInformation = value;
                 if (markInformation != null)
                 {
-                    pdfFile.Catalog[PdfNames.MarkInfo] = markInformation.OpenDomain;
+                    pdfFile.Catalog[PdfNames.MarkInfo] = markInformation.CosDictionary;
                 }
                 else
                 {

@@ -68,7 +68,7 @@ namespace MivaFen.Actions
 
                 if ( value != null )
                 {
-                    cosDictionary[ PdfNames.Next ] = value.OpenDomain;
+                    cosDictionary[ PdfNames.Next ] = value.CosActions;
                 }
                 else
                 {

@@ -44,7 +44,7 @@ namespace MivaFen.Actions
         #region Properties
 
         //------------------------------------------
-        internal PdfCosArray OpenDomain
+        internal PdfCosArray CosActions
         {
             get
             {

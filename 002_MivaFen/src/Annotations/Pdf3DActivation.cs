@@ -39,7 +39,7 @@ namespace MivaFen.Annotations
                 // A missing /A entry or any unrecognised name reads as explicit activation.
                 Pdf3DActivationMode mode = Pdf3DActivationMode.ExplicitActivation;
 
-                string aName = OpenDomain.GetKeyValueAsString("/A", "");
+                string aName = CosDictionary.GetKeyValueAsString("/A", "");
 
                 if (aName == "/PO")
                 {
@@ -72,7 +72,7 @@ namespace MivaFen.Annotations
                     aName = "/PV";
                 }
 
-                this.OpenDomain[Core.PdfNames.A] = Core.PdfNames.GetMatchingName(aName);
+                this.CosDictionary[Core.PdfNames.A] = Core.PdfNames.GetMatchingName(aName);
             }
         }
 
@@ -87,7 +87,7 @@ namespace MivaFen.Annotations
                 // including unknown ones, reads as Instantiated.
                 Pdf3DActivationState state;
 
-                string aisName = this.OpenDomain.GetKeyValueAsString("/AIS", "/L");
+                string aisName = this.CosDictionary.GetKeyValueAsString("/AIS", "/L");
 
                 if (aisName == "/L")
                 {
@@ -106,7 +106,7 @@ namespace MivaFen.Annotations
                 // Anything other than Live is stored as /I.
                 string aisName = value == Pdf3DActivationState.Live ? "/L" : "/I";
 
-                this.OpenDomain[Core.PdfNames.AIS] = Core.PdfNames.GetMatchingName(aisName);
+                this.CosDictionary[Core.PdfNames.AIS] = Core.PdfNames.GetMatchingName(aisName);
             }
         }
 
@@ -121,7 +121,7 @@ namespace MivaFen.Annotations
                 // explicit deactivation.
                 Pdf3DDeactivationMode mode = Pdf3DDeactivationMode.ExplicitDeactivation;
 
-                string dName = OpenDomain.GetKeyValueAsString("/D", "/PI");
+                string dName = CosDictionary.GetKeyValueAsString("/D", "/PI");
 
                 if (dName == "/PC")
                 {
@@ -151,7 +151,7 @@ namespace MivaFen.Annotations
                         break;
                 }
 
-                this.OpenDomain[Core.PdfNames.D] = Core.PdfNames.GetMatchingName(dName);
+                this.CosDictionary[Core.PdfNames.D] = Core.PdfNames.GetMatchingName(dName);
             }
         }
 
@@ -165,7 +165,7 @@ namespace MivaFen.Annotations
                 // A missing /DIS, /U or any unknown name reads as Uninstantiated.
                 Pdf3DDeactivationState state = Pdf3DDeactivationState.Uninstantiated;
 
-                string disName = this.OpenDomain.GetKeyValueAsString("/DIS", "");
+                string disName = this.CosDictionary.GetKeyValueAsString("/DIS", "");
 
                 if (disName == "/L")
                 {
@@ -193,7 +193,7 @@ namespace MivaFen.Annotations
                     disName = "/L";
                 }
 
-                this.OpenDomain[Core.PdfNames.DIS] = Core.PdfNames.GetMatchingName(disName);
+                this.CosDictionary[Core.PdfNames.DIS] = Core.PdfNames.GetMatchingName(disName);
             }
         }
 
@@ -205,12 +205,12 @@ namespace MivaFen.Annotations
             get
             {
                 // A missing /TB reads as true.
-                return this.OpenDomain.GetKeyValueAsBool("/TB", true);
+                return this.CosDictionary.GetKeyValueAsBool("/TB", true);
             }
 
             set
             {
-                this.OpenDomain[Core.PdfNames.TB] = new Core.Cos.PdfCosBoolean(value);
+                this.CosDictionary[Core.PdfNames.TB] = new Core.Cos.PdfCosBoolean(value);
             }
         }
 
@@ -222,12 +222,12 @@ namespace MivaFen.Annotations
             get
             {
                 // A missing /NP reads as false, the value the public constructor writes.
-                return this.OpenDomain.GetKeyValueAsBool("/NP", false);
+                return this.CosDictionary.GetKeyValueAsBool("/NP", false);
             }
 
             set
             {
-                this.OpenDomain[Core.PdfNames.NP] = new Core.Cos.PdfCosBoolean(value);
+                this.CosDictionary[Core.PdfNames.NP] = new Core.Cos.PdfCosBoolean(value);
             }
         }
     }

@@ -9,7 +9,7 @@ namespace MivaFen.Annotations
     public class Pdf3DAnimation
     {
         /// <summary>
-        /// All properties read and write this dictionary directly; replacing it through OpenDomain
+        /// All properties read and write this dictionary directly; replacing it through CosDictionary
         /// changes what every property sees.
         /// </summary>
         PdfCosDictionary dictionary;
@@ -31,7 +31,7 @@ namespace MivaFen.Annotations
             this.dictionary = dictionary;
         }
 
-        internal PdfCosDictionary OpenDomain
+        internal PdfCosDictionary CosDictionary
         {
             get
             {

@@ -90,7 +90,7 @@ namespace MivaFen.Annotations
                 {
                     // The activation dictionary is shared by reference, so edits through the
                     // Activation object after assignment still reach the annotation.
-                    this.CosAnnotation[Core.PdfNames._3DA] = this.activation.OpenDomain;
+                    this.CosAnnotation[Core.PdfNames._3DA] = this.activation.CosDictionary;
                 }
                 else
                 {

@@ -38,7 +38,7 @@ namespace MivaFen.Annotations
             this.dictionary = dictionary;
         }
 
-        internal PdfCosDictionary OpenDomain
+        internal PdfCosDictionary CosDictionary
         {
             get
             {

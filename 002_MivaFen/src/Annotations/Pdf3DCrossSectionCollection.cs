@@ -57,11 +57,11 @@ namespace MivaFen.Annotations
 
             // A section whose dictionary is already in /SA is silently ignored, so the same
             // section cannot be added twice.
-            if (saArray.IndexOf(newItem.OpenDomain) == -1)
+            if (saArray.IndexOf(newItem.CosDictionary) == -1)
             {
                 base.InsertItem(index, newItem);
 
-                saArray.Insert(index, newItem.OpenDomain);
+                saArray.Insert(index, newItem.CosDictionary);
             }
         }
 
@@ -85,7 +85,7 @@ namespace MivaFen.Annotations
             // check here, unlike insertion.
             base.SetItem(index, newItem);
 
-            saArray[index] = newItem.OpenDomain;
+            saArray[index] = newItem.CosDictionary;
         }
 
         /// <summary>
@@ -103,7 +103,7 @@ namespace MivaFen.Annotations
 
             if (saArray != null)
             {
-                saArray.Remove(removedItem.OpenDomain);
+                saArray.Remove(removedItem.CosDictionary);
 
                 // An empty /SA array is removed rather than left empty.
                 if (saArray.Length == 0)

@@ -117,7 +117,7 @@ namespace MivaFen.Annotations
         }
 
         // Expose internal data structure.
-        internal PdfCosDictionary OpenDomain
+        internal PdfCosDictionary CosDictionary
         {
             get { return dictionary; }
             // Replacing the dictionary detaches this node from any collection array that holds the

@@ -50,12 +50,12 @@ namespace MivaFen.Annotations
 
             // A node whose dictionary is already in the array is ignored silently, so duplicates
             // never enter either list.
-            if (nodeList.IndexOf(newItem.OpenDomain) == -1)
+            if (nodeList.IndexOf(newItem.CosDictionary) == -1)
             {
                 base.InsertItem(index, newItem);
                 // The array uses the same index as the list; this holds only while both lists stay
                 // in step.
-                nodeList.Insert(index, newItem.OpenDomain);
+                nodeList.Insert(index, newItem.CosDictionary);
             }
         }
 
@@ -73,7 +73,7 @@ namespace MivaFen.Annotations
 
             base.SetItem(index, newItem);
             // Replaces the dictionary at the same position so the array keeps matching the list.
-            nodeList[index] = newItem.OpenDomain;
+            nodeList[index] = newItem.CosDictionary;
         }
 
         /// <summary>
@@ -90,7 +90,7 @@ namespace MivaFen.Annotations
             if (nodeList != null)
             {
                 // Removal is by dictionary, not index, so it still works if indexes have drifted.
-                nodeList.Remove(removedItem.OpenDomain);
+                nodeList.Remove(removedItem.CosDictionary);
                 // Removing the last node drops the NA entry, matching the state of a collection
                 // that was never filled.
                 if (nodeList.Length == 0)

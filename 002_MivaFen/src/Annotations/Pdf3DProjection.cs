@@ -202,6 +202,6 @@ namespace MivaFen.Annotations
         }
 
         // Expose internal data structure.
-        internal PdfCosDictionary OpenDomain => dictionary;
+        internal PdfCosDictionary CosDictionary => dictionary;
     }
 }

@@ -255,7 +255,7 @@ namespace MivaFen.Annotations
         }
 
         // Expose internal data structure.
-        internal PdfCosDictionary OpenDomain
+        internal PdfCosDictionary CosDictionary
         {
             get { return dictionary; }
             set { dictionary = value; }

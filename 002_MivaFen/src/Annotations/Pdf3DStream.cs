@@ -176,7 +176,7 @@ namespace MivaFen.Annotations
                 animation3D = value;
                 if (animation3D != null)
                 {
-                    dictionary[PdfNames.AN] = animation3D.OpenDomain;
+                    dictionary[PdfNames.AN] = animation3D.CosDictionary;
                 }
                 else
                 {

@@ -234,7 +234,7 @@ namespace MivaFen.Annotations
 
 				if (this.projection != null)
 				{
-					this.viewDictionary[PdfNames.P] = this.projection.OpenDomain;
+					this.viewDictionary[PdfNames.P] = this.projection.CosDictionary;
 				}
 				else
 				{
@@ -258,7 +258,7 @@ namespace MivaFen.Annotations
 
 				if (this.background != null)
 				{
-					this.viewDictionary[PdfNames.BG] = this.background.OpenDomain;
+					this.viewDictionary[PdfNames.BG] = this.background.CosDictionary;
 				}
 				else
 				{
@@ -282,7 +282,7 @@ namespace MivaFen.Annotations
 
 				if (this.renderMode != null)
 				{
-					this.viewDictionary[PdfNames.RM] = this.renderMode.OpenDomain;
+					this.viewDictionary[PdfNames.RM] = this.renderMode.CosDictionary;
 				}
 				else
 				{
@@ -306,7 +306,7 @@ namespace MivaFen.Annotations
 
 				if (this.lightingScheme != null)
 				{
-					this.viewDictionary[PdfNames.LS] = this.lightingScheme.OpenDomain;
+					this.viewDictionary[PdfNames.LS] = this.lightingScheme.CosDictionary;
 				}
 				else
 				{

@@ -102,9 +102,9 @@ namespace MivaFen.Annotations
                     {
                         if (richMediaContent.Assets.Count > 0)
                         {
-                            if (richMediaContent.Assets[0].OpenDomain.EmbeddedFiles != null && richMediaContent.Assets[0].OpenDomain.EmbeddedFiles.File != null)
+                            if (richMediaContent.Assets[0].FileSpecification.EmbeddedFiles != null && richMediaContent.Assets[0].FileSpecification.EmbeddedFiles.File != null)
                             {
-                                result = richMediaContent.Assets[0].OpenDomain.EmbeddedFiles.File.Data;
+                                result = richMediaContent.Assets[0].FileSpecification.EmbeddedFiles.File.Data;
                             }
                         }
                     }
@@ -315,11 +315,11 @@ namespace MivaFen.Annotations
                     {
                         if (richMediaContent.Assets.Count > 0)
                         {
-                            if (richMediaContent.Assets[0].OpenDomain != null)
+                            if (richMediaContent.Assets[0].FileSpecification != null)
                             {
-                                if (richMediaContent.Assets[0].OpenDomain.EmbeddedFiles != null)
+                                if (richMediaContent.Assets[0].FileSpecification.EmbeddedFiles != null)
                                 {
-                                    result = richMediaContent.Assets[0].OpenDomain.FileName;
+                                    result = richMediaContent.Assets[0].FileSpecification.FileName;
                                 }
                             }
                         }
@@ -336,7 +336,7 @@ namespace MivaFen.Annotations
 
                 // This needs an existing first asset, so FlashPayload must be set before
                 // FlashFile.
-                richMediaContent.Assets[0].OpenDomain.FileName = value;
+                richMediaContent.Assets[0].FileSpecification.FileName = value;
                 // The file specification and the asset name are kept identical.
                 richMediaContent.Assets[0].AssetName = value;
             }

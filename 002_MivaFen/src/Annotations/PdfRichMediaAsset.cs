@@ -46,7 +46,7 @@ namespace MivaFen.Annotations
 			AssetName = assetName;
 		}
 
-		internal FileSpecification OpenDomain
+		internal FileSpecification FileSpecification
 		{
 			get
 			{

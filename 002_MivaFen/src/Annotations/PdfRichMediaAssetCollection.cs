@@ -56,7 +56,7 @@ namespace MivaFen.Annotations
         #region Properties
 
         //----------------------------------------------------------------
-        internal PdfCosDictionary OpenDomain 
+        internal PdfCosDictionary CosDictionary 
         {
             get 
             {
@@ -75,10 +75,10 @@ namespace MivaFen.Annotations
 
             // An asset whose dictionary is already in the array is silently dropped, so the same
             // dictionary never appears twice.
-            if ( list.IndexOf( newItem.OpenDomain.Dictionary ) == -1 )
+            if ( list.IndexOf( newItem.FileSpecification.Dictionary ) == -1 )
             {
                 list.Insert( 2 * index, new PdfCosString( newItem.AssetName ) );
-                list.Insert( 2 * index + 1, newItem.OpenDomain.Dictionary );
+                list.Insert( 2 * index + 1, newItem.FileSpecification.Dictionary );
 
                 base.InsertItem( index, newItem );
             }
@@ -89,12 +89,12 @@ namespace MivaFen.Annotations
         {
             PdfCosArray list        = (PdfCosArray)cosDictionary[ PdfNames.Names ];
 
-            if ( list.IndexOf( newItem.OpenDomain.Dictionary ) == -1 )
+            if ( list.IndexOf( newItem.FileSpecification.Dictionary ) == -1 )
             {
                 // Overwrites both slots of the pair in place. The duplicate check also rejects
                 // re-setting the asset already held at this index.
                 list[ 2 * index ]         = new PdfCosString( newItem.AssetName );
-                list[ 2 * index + 1 ]     = newItem.OpenDomain.Dictionary;
+                list[ 2 * index + 1 ]     = newItem.FileSpecification.Dictionary;
 
                 base.SetItem( index, newItem );
             }

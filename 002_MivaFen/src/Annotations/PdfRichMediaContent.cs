@@ -88,7 +88,7 @@ namespace MivaFen.Annotations
                 {
                     // Keeps the /Assets entry pointing at the same dictionary the collection
                     // edits, so later inserts reach the document.
-                    cosDictionary[ PdfNames.Assets ]   = assets.OpenDomain;
+                    cosDictionary[ PdfNames.Assets ]   = assets.CosDictionary;
                 }
                 else
                 {

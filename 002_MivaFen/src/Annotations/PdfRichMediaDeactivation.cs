@@ -26,7 +26,7 @@ namespace MivaFen.Annotations
 			this.cosDictionary = cosDictionary;
 		}
 
-		internal PdfCosDictionary OpenDomain
+		internal PdfCosDictionary CosDictionary
 		{
 			get
 			{

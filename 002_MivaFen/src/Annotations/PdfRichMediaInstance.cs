@@ -42,7 +42,7 @@ namespace MivaFen.Annotations
             // wins.
             for ( int i = 0; i < assets.Count; i++ )
             {
-                if ( assets[ i ].OpenDomain.Dictionary == mediaAssetCos )
+                if ( assets[ i ].FileSpecification.Dictionary == mediaAssetCos )
                 {
                     asset                         = assets[ i ];
                 }
@@ -140,7 +140,7 @@ namespace MivaFen.Annotations
 
                 if ( parameters != null )
                 {
-                    cosDictionary[ PdfNames.Params ]  = parameters.OpenDomain;
+                    cosDictionary[ PdfNames.Params ]  = parameters.CosDictionary;
                 }
                 else
                 {
@@ -164,7 +164,7 @@ namespace MivaFen.Annotations
                 {
                     // Stores the asset's own dictionary, not a copy, so /Asset identifies it by
                     // reference as the loader expects.
-                    cosDictionary[ PdfNames.Asset ]     = asset.OpenDomain.Dictionary;
+                    cosDictionary[ PdfNames.Asset ]     = asset.FileSpecification.Dictionary;
                 }
                 else
                 {

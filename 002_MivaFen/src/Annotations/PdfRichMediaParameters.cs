@@ -31,7 +31,7 @@ namespace MivaFen.Annotations
         #region Properties
 
         //--------------------------------------------------------
-        internal PdfCosDictionary OpenDomain
+        internal PdfCosDictionary CosDictionary
         {
             get
             {

@@ -97,7 +97,7 @@ namespace MivaFen.Annotations
             {
                 deactivation                                = value;
 
-                cosDictionary[ PdfNames.Deactivation ]      = deactivation != null ? deactivation.OpenDomain : null;
+                cosDictionary[ PdfNames.Deactivation ]      = deactivation != null ? deactivation.CosDictionary : null;
             }
         }
 

@@ -11,7 +11,7 @@ namespace MivaFen.Graphics
 		{
 			array = new PdfCosArray();
 		}
-		internal PdfCosArray OpenDomain
+		internal PdfCosArray CosArray
 		{
 			get { return array; }
 		}

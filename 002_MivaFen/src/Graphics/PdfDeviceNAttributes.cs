@@ -22,7 +22,7 @@ namespace MivaFen.Graphics
     {
     }
 
-    internal PdfCosDictionary OpenDomain
+    internal PdfCosDictionary CosDictionary
     {
       get 
     {

@@ -206,11 +206,11 @@ namespace MivaFen.Graphics
                     // A four-element array gets the attributes appended as its fifth entry.
                     if (this.CosArray.Length > 4)
                     {
-                        this.CosArray[4] = this.attributes.OpenDomain;
+                        this.CosArray[4] = this.attributes.CosDictionary;
                     }
                     else
                     {
-                        this.CosArray.Add(this.attributes.OpenDomain);
+                        this.CosArray.Add(this.attributes.CosDictionary);
                     }
                 }
             }

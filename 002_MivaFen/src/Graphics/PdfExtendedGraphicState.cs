@@ -33,7 +33,7 @@ namespace MivaFen.Graphics
         /// The setter swaps the backing dictionary, so later property reads and writes act on the
         /// new one.
         /// </summary>
-        internal PdfCosDictionaryContainer OpenDomain
+        internal PdfCosDictionaryContainer CosDictionaryContainer
         {
             get { return this.cosDictionary; }
             set { this.cosDictionary = value; }

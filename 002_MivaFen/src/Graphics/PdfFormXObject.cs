@@ -342,7 +342,7 @@ namespace MivaFen.Graphics
 
                 if(transparencyGroup != null)
                 {
-                    contentStreamContainer[PdfNames.Group] = transparencyGroup.OpenDomain;
+                    contentStreamContainer[PdfNames.Group] = transparencyGroup.CosDictionary;
                 }
                 else
                 {

@@ -21,7 +21,7 @@ namespace MivaFen.Graphics
             cosGroup = dictionary;
         }
 
-        internal PdfCosDictionary OpenDomain
+        internal PdfCosDictionary CosDictionary
         {
             get
             {

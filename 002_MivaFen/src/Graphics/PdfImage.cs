@@ -218,7 +218,7 @@ namespace MivaFen.Graphics
                 }
                 else
                 {
-                    cosStream[Core.PdfNames.Alternates] = alternateImages.OpenDomain;
+                    cosStream[Core.PdfNames.Alternates] = alternateImages.CosArray;
                 }
             }
         }

@@ -230,7 +230,7 @@ namespace MivaFen.LogicalStructure
             }
 
             name = PdfSyntaxHelper.EncodeName(name, true);
-            m_cosDictionary[name] = attributes.OpenDomain;
+            m_cosDictionary[name] = attributes.CosObject;
         }
 
         public void RemoveMapping(string name)

@@ -27,7 +27,7 @@ namespace MivaFen.LogicalStructure
 			this.dictionary = dictionary;
 		}
 
-		internal PdfCosDictionary OpenDomain
+		internal PdfCosDictionary CosDictionary
 		{
 			get
 			{

@@ -247,7 +247,7 @@ namespace MivaFen.LogicalStructure
             set
             {
                 attributes = value;
-                cosDictionary[PdfNames.A] = attributes == null ? null : attributes.OpenDomain;
+                cosDictionary[PdfNames.A] = attributes == null ? null : attributes.CosObject;
             }
         }
 

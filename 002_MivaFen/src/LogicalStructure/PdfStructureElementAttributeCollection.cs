@@ -41,7 +41,7 @@ namespace MivaFen.LogicalStructure
             offset = other.Length;
         }
 
-        internal PdfCosObject OpenDomain
+        internal PdfCosObject CosObject
         {
             get
             {

@@ -160,7 +160,7 @@ namespace MivaFen.LogicalStructure
             set
             {
                 roleMap = value;
-                cosDictionary[PdfNames.RoleMap] = roleMap == null ? null : roleMap.OpenDomain;
+                cosDictionary[PdfNames.RoleMap] = roleMap == null ? null : roleMap.CosDictionary;
             }
         }
 

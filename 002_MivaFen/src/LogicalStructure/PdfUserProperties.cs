@@ -19,7 +19,7 @@ namespace MivaFen.LogicalStructure
 
             properties = new PdfUserPropertyCollection();
             // P holds the collection's own array, so later additions show up in the dictionary.
-            CosDictionary[PdfNames.P] = properties.OpenDomain;
+            CosDictionary[PdfNames.P] = properties.CosObject;
         }
 
         internal PdfUserProperties(PdfCosDictionary cosDictionary)

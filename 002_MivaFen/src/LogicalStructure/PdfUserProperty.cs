@@ -25,7 +25,7 @@ namespace MivaFen.LogicalStructure
             this.cosDictionary = cosDictionary;
         }
 
-        internal PdfCosDictionary OpenDomain => cosDictionary;
+        internal PdfCosDictionary CosDictionary => cosDictionary;
 
         /// <summary>
         /// Gets or sets the property name.

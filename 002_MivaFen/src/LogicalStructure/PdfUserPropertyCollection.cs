@@ -28,7 +28,7 @@ namespace MivaFen.LogicalStructure
             this.cosArray = cosArray;
         }
 
-        internal PdfCosObject OpenDomain => cosArray;
+        internal PdfCosObject CosObject => cosArray;
 
         /// <summary>
         /// Removes all items from the collection.
@@ -50,7 +50,7 @@ namespace MivaFen.LogicalStructure
             base.InsertItem(index, newItem);
             // The property's own dictionary is stored, so later edits to the property show up in
             // the array.
-            cosArray.Insert(index, newItem.OpenDomain);
+            cosArray.Insert(index, newItem.CosDictionary);
         }
 
         /// <summary>
@@ -62,7 +62,7 @@ namespace MivaFen.LogicalStructure
         {
             base.SetItem(index, newItem);
             // The new item's dictionary replaces the old one at the same position.
-            cosArray[index] = newItem.OpenDomain;
+            cosArray[index] = newItem.CosDictionary;
         }
 
         /// <summary>

@@ -112,7 +112,7 @@ namespace MivaFen.NetCore
                     sortInformation = value;
                     if (sortInformation != null)
                     {
-                        dictionary[PdfNames.Sort] = sortInformation.OpenDomain;
+                        dictionary[PdfNames.Sort] = sortInformation.CosDictionary;
                     }
                     else
                     {

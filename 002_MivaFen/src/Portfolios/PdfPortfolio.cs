@@ -329,9 +329,9 @@ namespace MivaFen.Portfolios
                     names[PdfNames.EmbeddedFiles] = embeddedFiles;
                 }
 
-                // OpenDomain alternates key and value, so item k sits at keys 2k and 2k+1. For
+                // CosArray alternates key and value, so item k sits at keys 2k and 2k+1. For
                 // example, i = 4 is item 2.
-                for (int i = 0; i < this.items.OpenDomain.Length; i += 2)
+                for (int i = 0; i < this.items.CosArray.Length; i += 2)
                 {
                     String fileName = "";
                     if (this.items[i / 2].Folder != null)
@@ -343,7 +343,7 @@ namespace MivaFen.Portfolios
                     }
                     PdfCosString id = new PdfCosString(fileName + this.items[i / 2].FileName);
                     this.items[i / 2].CloseNode = id;
-                    this.items.OpenDomain[i] = id;
+                    this.items.CosArray[i] = id;
                     if (this.collection != null)
                     {
                         if (this.collection.ShowFile != null)
@@ -351,7 +351,7 @@ namespace MivaFen.Portfolios
                             // The startup document is matched by reference to its file
                             // specification, and the collection's /D is set to the new key.
                             // Without this, /D would keep pointing at a stale name.
-                            if (Object.ReferenceEquals(this.items.OpenDomain[i + 1], this.collection.ShowFile.AttachToolbar.Dictionary))
+                            if (Object.ReferenceEquals(this.items.CosArray[i + 1], this.collection.ShowFile.AttachToolbar.Dictionary))
                             {
                                 this.collection.CloseNode[PdfNames.D] = id;
                             }
@@ -363,7 +363,7 @@ namespace MivaFen.Portfolios
 
                 // The name tree is assigned after the keys are rewritten, so the saved
                 // /EmbeddedFiles matches the renamed items.
-                embeddedFiles[PdfNames.Names] = this.items.OpenDomain;
+                embeddedFiles[PdfNames.Names] = this.items.CosArray;
             }
         }
 
@@ -464,9 +464,9 @@ namespace MivaFen.Portfolios
                 String startupFileName = this.collection.CloseNode.GetKeyValueAsString("/D", "");
                 if (startupFileName != "")
                 {
-                    for (int i = 0; i < this.items.OpenDomain.Length; i += 2)
+                    for (int i = 0; i < this.items.CosArray.Length; i += 2)
                     {
-                        PdfCosString fileName = this.items.OpenDomain[i] as PdfCosString;
+                        PdfCosString fileName = this.items.CosArray[i] as PdfCosString;
                         if (fileName != null)
                         {
                             if (fileName.Value == startupFileName)
@@ -480,9 +480,9 @@ namespace MivaFen.Portfolios
                 if (this.collection.InsertRegistry != null)
                 {
                     //read folder information
-                    for (int i = 0; i < this.items.OpenDomain.Length; i += 2)
+                    for (int i = 0; i < this.items.CosArray.Length; i += 2)
                     {
-                        PdfCosString pdfCosString = this.items.OpenDomain[i] as PdfCosString;
+                        PdfCosString pdfCosString = this.items.CosArray[i] as PdfCosString;
                         if (pdfCosString != null)
                         {
                             String val = pdfCosString.Value;

@@ -225,7 +225,7 @@ namespace MivaFen.Portfolios
 					attributes = value;
 					if (attributes != null)
 					{
-						dictionary[PdfNames.CI] = attributes.OpenDomain;
+						dictionary[PdfNames.CI] = attributes.CosDictionary;
 					}
 					else
 					{

@@ -307,7 +307,7 @@ namespace MivaFen.Portfolios
                     attributes = value;
                     if (attributes != null)
                     {
-                        fileSpecification.Dictionary[PdfNames.CI] = attributes.OpenDomain;
+                        fileSpecification.Dictionary[PdfNames.CI] = attributes.CosDictionary;
                     }
                     else
                     {

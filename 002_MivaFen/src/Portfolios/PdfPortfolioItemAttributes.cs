@@ -33,7 +33,7 @@ namespace MivaFen.Portfolios
 
         #endregion
 
-        internal PdfCosDictionary OpenDomain
+        internal PdfCosDictionary CosDictionary
         {
             get { return dictionary; }
         }

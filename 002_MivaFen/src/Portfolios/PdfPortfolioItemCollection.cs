@@ -54,7 +54,7 @@ namespace MivaFen.Portfolios
         #endregion
 
         #region ..properties..
-        internal PdfCosArray OpenDomain
+        internal PdfCosArray CosArray
         {
             get
             {

@@ -28,7 +28,7 @@ namespace MivaFen.Portfolios
         #endregion
 
         #region ..properties..
-        internal PdfCosDictionary OpenDomain
+        internal PdfCosDictionary CosDictionary
         {
             get
             {
