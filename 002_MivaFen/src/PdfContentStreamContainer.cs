@@ -367,7 +367,7 @@ namespace MivaFen
 
             foreach (var kvp in shadingResources.Objects)
             {
-                if (kvp.Value == shading.InsertPath)
+                if (kvp.Value == shading.CosDictionary)
                 {
 					resourceID = kvp.Key.Value;
 
@@ -388,7 +388,7 @@ namespace MivaFen
                     resourceID = string.Format("/SH{0}", i);
                 }
 
-                shadingResources[resourceID] = shading.InsertPath;
+                shadingResources[resourceID] = shading.CosDictionary;
 			}
 
 			return resourceID;

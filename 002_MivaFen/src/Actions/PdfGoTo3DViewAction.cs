@@ -37,7 +37,7 @@ namespace MivaFen.Actions
 
                 if ( value != null )
                 {
-                    CosAction[ PdfNames.V ]       = view.ShowFile;
+                    CosAction[ PdfNames.V ]       = view.CosDictionary;
                 }
                 else
                 {

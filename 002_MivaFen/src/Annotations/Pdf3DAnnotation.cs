@@ -63,7 +63,7 @@ namespace MivaFen.Annotations
                 {
                     // Stores the stream's own object, not a copy, so later changes to the stream
                     // show up in the annotation.
-                    this.CosAnnotation[Core.PdfNames._3DD] = this.stream.CloseNode;
+                    this.CosAnnotation[Core.PdfNames._3DD] = this.stream.CosDictionary;
                 }
                 else
                 {

@@ -126,7 +126,7 @@ namespace MivaFen.Annotations
                     // DefaultView, DefaultViewIndex and DefaultViewName all write the one DV
                     // entry, so the last setter called wins. Only this setter updates the cached
                     // defaultView.
-                    dictionary[PdfNames.DV] = defaultView.ShowFile;
+                    dictionary[PdfNames.DV] = defaultView.CosDictionary;
                 }
                 else
                 {
@@ -228,7 +228,7 @@ namespace MivaFen.Annotations
         }
 
         // Expose internal data structure.
-        internal PdfCosDictionary CloseNode
+        internal PdfCosDictionary CosDictionary
         {
             get
             {

@@ -75,7 +75,7 @@ namespace MivaFen.Annotations
 			}
 		}
 
-		internal PdfCosDictionary ShowFile
+		internal PdfCosDictionary CosDictionary
 		{
 			get
 			{

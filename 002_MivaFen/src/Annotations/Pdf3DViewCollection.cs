@@ -41,10 +41,10 @@ namespace MivaFen.Annotations
 		{
 			// A view whose dictionary is already in the array is silently ignored, so the same
 			// view cannot be added twice.
-			if (this.viewsArray.IndexOf(newItem.ShowFile) == -1)
+			if (this.viewsArray.IndexOf(newItem.CosDictionary) == -1)
 			{
 				base.InsertItem(index, newItem);
-				this.viewsArray.Insert(index, newItem.ShowFile);
+				this.viewsArray.Insert(index, newItem.CosDictionary);
 			}
 		}
 
@@ -54,7 +54,7 @@ namespace MivaFen.Annotations
 		protected override void SetItem(int index, Pdf3DView newItem)
 		{
 			base.SetItem(index, newItem);
-			this.viewsArray[index] = newItem.ShowFile;
+			this.viewsArray[index] = newItem.CosDictionary;
 		}
 
 		/// <summary>
@@ -68,7 +68,7 @@ namespace MivaFen.Annotations
 			base.RemoveItem(index);
 			// Removes by value rather than index, so it still works when collection and array
 			// positions differ.
-			this.viewsArray.Remove(removedItem.ShowFile);
+			this.viewsArray.Remove(removedItem.CosDictionary);
 		}
 
 		/// <summary>

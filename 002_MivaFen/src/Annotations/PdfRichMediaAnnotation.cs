@@ -21,10 +21,10 @@ namespace MivaFen.Annotations
             annotationType = PdfAnnotationType.RichMedia;
 
             richMediaContent = new PdfRichMediaContent();
-            CosAnnotation[PdfNames.RichMediaContent] = richMediaContent.SelectStore;
+            CosAnnotation[PdfNames.RichMediaContent] = richMediaContent.CosDictionary;
 
             settings = new PdfRichMediaSettings();
-            CosAnnotation[PdfNames.RichMediaSettings] = settings.SelectStore;
+            CosAnnotation[PdfNames.RichMediaSettings] = settings.CosDictionary;
         }
 
         /// <summary>
@@ -43,7 +43,7 @@ namespace MivaFen.Annotations
             else
             {
                 settings = new PdfRichMediaSettings();
-                CosAnnotation[PdfNames.RichMediaSettings] = settings.SelectStore;
+                CosAnnotation[PdfNames.RichMediaSettings] = settings.CosDictionary;
             }
 
             var richMediaContentDictionary = CosAnnotation[PdfNames.RichMediaContent] as PdfCosDictionary;
@@ -76,7 +76,7 @@ namespace MivaFen.Annotations
             internal set
             {
                 settings = value;
-                CosAnnotation[PdfNames.RichMediaSettings] = settings == null ? null : settings.SelectStore;
+                CosAnnotation[PdfNames.RichMediaSettings] = settings == null ? null : settings.CosDictionary;
             }
         }
 
@@ -121,7 +121,7 @@ namespace MivaFen.Annotations
                 if (richMediaContent == null)
                 {
                     richMediaContent = new PdfRichMediaContent();
-                    CosAnnotation[PdfNames.RichMediaContent] = richMediaContent.SelectStore;
+                    CosAnnotation[PdfNames.RichMediaContent] = richMediaContent.CosDictionary;
                 }
 
                 // The asset is always named FlashData here. FlashFile can rename it later.
@@ -174,7 +174,7 @@ namespace MivaFen.Annotations
                 if (settings == null)
                 {
                     settings = new PdfRichMediaSettings();
-                    CosAnnotation[PdfNames.RichMediaSettings] = settings.SelectStore;
+                    CosAnnotation[PdfNames.RichMediaSettings] = settings.CosDictionary;
                 }
                 // This assumes settings always carry a MediaActivation object, although the getter
                 // checks it for null.
@@ -202,7 +202,7 @@ namespace MivaFen.Annotations
                 if (settings == null)
                 {
                     settings = new PdfRichMediaSettings();
-                    CosAnnotation[PdfNames.RichMediaSettings] = settings.SelectStore;
+                    CosAnnotation[PdfNames.RichMediaSettings] = settings.CosDictionary;
                 }
                 settings.MediaDeactivation.DeactivationCondition = value;
             }

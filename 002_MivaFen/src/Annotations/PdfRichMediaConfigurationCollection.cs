@@ -17,11 +17,11 @@ namespace MivaFen.Annotations
 
 			// Creates the Configurations array when absent, so the content always has one after
 			// the collection is built.
-			PdfCosArray configurations = content.SelectStore[PdfNames.Configurations] as PdfCosArray;
+			PdfCosArray configurations = content.CosDictionary[PdfNames.Configurations] as PdfCosArray;
 			if (configurations == null)
 			{
 				configurations = new PdfCosArray();
-				content.SelectStore[PdfNames.Configurations] = configurations;
+				content.CosDictionary[PdfNames.Configurations] = configurations;
 			}
 
 			int count = 0;
@@ -51,11 +51,11 @@ namespace MivaFen.Annotations
 			// A configuration already in the collection is ignored rather than added twice.
 			if (IndexOf(newItem) == -1)
 			{
-				PdfCosArray configurations = content.SelectStore[PdfNames.Configurations] as PdfCosArray;
+				PdfCosArray configurations = content.CosDictionary[PdfNames.Configurations] as PdfCosArray;
 				if (configurations == null)
 				{
 					configurations = new PdfCosArray();
-					content.SelectStore[PdfNames.Configurations] = configurations;
+					content.CosDictionary[PdfNames.Configurations] = configurations;
 				}
 
 				base.InsertItem(index, newItem);
@@ -75,11 +75,11 @@ namespace MivaFen.Annotations
 			var oldItem = Items[index];
 			base.SetItem(index, newItem);
 
-			PdfCosArray configurations = content.SelectStore[PdfNames.Configurations] as PdfCosArray;
+			PdfCosArray configurations = content.CosDictionary[PdfNames.Configurations] as PdfCosArray;
 			if (configurations == null)
 			{
 				configurations = new PdfCosArray();
-				content.SelectStore[PdfNames.Configurations] = configurations;
+				content.CosDictionary[PdfNames.Configurations] = configurations;
 			}
 
 			// Locates the replaced dictionary in the array, since array indexes can differ from collection indexes.
@@ -99,7 +99,7 @@ namespace MivaFen.Annotations
 			var oldItem = Items[index];
 			base.RemoveItem(index);
 
-			PdfCosArray configurations = content.SelectStore[PdfNames.Configurations] as PdfCosArray;
+			PdfCosArray configurations = content.CosDictionary[PdfNames.Configurations] as PdfCosArray;
 			int arrayIndex = configurations.IndexOf(oldItem.ListSelection);
 			if (arrayIndex >= 0)
 				configurations.RemoveAt(arrayIndex);
@@ -111,7 +111,7 @@ namespace MivaFen.Annotations
 		protected override void ClearItems()
 		{
 			// Drops the whole Configurations entry; it is created again on the next insert.
-			content.SelectStore[PdfNames.Configurations] = null;
+			content.CosDictionary[PdfNames.Configurations] = null;
 			base.ClearItems();
 		}
 	}

@@ -52,7 +52,7 @@ namespace MivaFen.Annotations
         #region Properties
 
         //-----------------------------------------------------------------------------------------
-        internal PdfCosDictionary SelectStore
+        internal PdfCosDictionary CosDictionary
         {
             get 
             {

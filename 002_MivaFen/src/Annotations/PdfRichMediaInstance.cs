@@ -62,7 +62,7 @@ namespace MivaFen.Annotations
         #region Properties
 
         //--------------------------------------------------------------
-        internal PdfCosDictionary SelectStore
+        internal PdfCosDictionary CosDictionary
         {
             get
             {

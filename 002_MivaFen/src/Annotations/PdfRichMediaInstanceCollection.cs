@@ -61,7 +61,7 @@ namespace MivaFen.Annotations
 				base.InsertItem(index, newItem);
 				// The dictionary is appended at the end of the array whatever index was given, so
 				// array order follows insertion order only for appends.
-				instances.Add(newItem.SelectStore);
+				instances.Add(newItem.CosDictionary);
 			}
 		}
 
@@ -83,14 +83,14 @@ namespace MivaFen.Annotations
 			}
 
 			// Finds the replaced dictionary in the array, since array indexes can differ from collection indexes.
-			int arrayIndex = instances.IndexOf(oldItem.SelectStore);
+			int arrayIndex = instances.IndexOf(oldItem.CosDictionary);
 			if (arrayIndex >= 0)
 			{
-				instances[arrayIndex] = newItem.SelectStore;
+				instances[arrayIndex] = newItem.CosDictionary;
 			}
 			else
 			{
-				instances.Add(newItem.SelectStore);
+				instances.Add(newItem.CosDictionary);
 			}
 		}
 
@@ -104,7 +104,7 @@ namespace MivaFen.Annotations
 			base.RemoveItem(index);
 
 			PdfCosArray instances = configuration.ListSelection[PdfNames.Instances] as PdfCosArray;
-			int arrayIndex = instances.IndexOf(oldItem.SelectStore);
+			int arrayIndex = instances.IndexOf(oldItem.CosDictionary);
 			if (arrayIndex >= 0)
 			{
 				instances.RemoveAt(arrayIndex);

@@ -17,7 +17,7 @@ namespace MivaFen.Graphics
 		{
 			// The default is a linear exponential function from black to white on the domain 0 to
 			// 1.
-			this.InsertPath[PdfNames.ShadingType] = new PdfCosNumber(2);
+			this.CosDictionary[PdfNames.ShadingType] = new PdfCosNumber(2);
 
 			PdfExponentialFunction exponentialFunction = new PdfExponentialFunction();
 			exponentialFunction.Domain = new double[] { 0, 1 };
@@ -29,7 +29,7 @@ namespace MivaFen.Graphics
 			StartColor = new PdfRgbColor(0, 0, 0);
 			EndColor = new PdfRgbColor(1, 1, 1);
 			// Coords holds x0, y0, x1, y1; all zero until the points are set.
-			this.InsertPath[PdfNames.Coords] = new PdfCosArray(new double[] { 0, 0, 0, 0 });
+			this.CosDictionary[PdfNames.Coords] = new PdfCosArray(new double[] { 0, 0, 0, 0 });
 		}
 
 		/// <summary>
@@ -74,7 +74,7 @@ namespace MivaFen.Graphics
 				function = value;
 				// The shading dictionary refers to the function's own object, so later changes to
 				// the function appear in the output.
-				this.InsertPath[PdfNames.Function] = function.InsertPath;
+				this.CosDictionary[PdfNames.Function] = function.CosDictionary;
 			}
 		}
 
@@ -83,7 +83,7 @@ namespace MivaFen.Graphics
 			get
 			{
 				PdfPoint startPoint = null;
-				PdfCosArray coordsArray = this.InsertPath[PdfNames.Coords] as PdfCosArray;
+				PdfCosArray coordsArray = this.CosDictionary[PdfNames.Coords] as PdfCosArray;
 
 				if (coordsArray != null)
 				{
@@ -102,7 +102,7 @@ namespace MivaFen.Graphics
 
 				// Throws NullReferenceException if the dictionary has no Coords array, which can
 				// happen on the parsed path.
-				PdfCosArray coordsArray = this.InsertPath[PdfNames.Coords] as PdfCosArray;
+				PdfCosArray coordsArray = this.CosDictionary[PdfNames.Coords] as PdfCosArray;
 				coordsArray[0] = new PdfCosNumber(value.X);
 				coordsArray[1] = new PdfCosNumber(value.Y);
 			}
@@ -113,7 +113,7 @@ namespace MivaFen.Graphics
 			get
 			{
 				PdfPoint endPoint = null;
-				PdfCosArray coordsArray = this.InsertPath[PdfNames.Coords] as PdfCosArray;
+				PdfCosArray coordsArray = this.CosDictionary[PdfNames.Coords] as PdfCosArray;
 
 				if (coordsArray != null)
 				{
@@ -130,7 +130,7 @@ namespace MivaFen.Graphics
 					throw new System.ArgumentNullException("EndPoint cannot be null.");
 				}
 
-				PdfCosArray coordsArray = this.InsertPath[PdfNames.Coords] as PdfCosArray;
+				PdfCosArray coordsArray = this.CosDictionary[PdfNames.Coords] as PdfCosArray;
 				coordsArray[2] = new PdfCosNumber(value.X);
 				coordsArray[3] = new PdfCosNumber(value.Y);
 			}
@@ -141,7 +141,7 @@ namespace MivaFen.Graphics
 			get
 			{
 				double[] domain = null;
-				PdfCosArray coordsArray = this.InsertPath[PdfNames.Domain] as PdfCosArray;
+				PdfCosArray coordsArray = this.CosDictionary[PdfNames.Domain] as PdfCosArray;
 
 				if (coordsArray != null)
 				{
@@ -178,11 +178,11 @@ namespace MivaFen.Graphics
 						value[1] = 1;
 					}
 
-					this.InsertPath[PdfNames.Domain] = new PdfCosArray(value);
+					this.CosDictionary[PdfNames.Domain] = new PdfCosArray(value);
 				}
 				else
 				{
-					this.InsertPath[PdfNames.Domain] = null;
+					this.CosDictionary[PdfNames.Domain] = null;
 				}
 			}
 		}
@@ -251,7 +251,7 @@ namespace MivaFen.Graphics
 				bool extendBack = false;
 				// Reads through IncreaseDomain with "/Extend", not the indexer that ExtendEnd
 				// uses.
-				PdfCosArray extendArray = this.InsertPath.GetKeyValueAsArray("/Extend", null);
+				PdfCosArray extendArray = this.CosDictionary.GetKeyValueAsArray("/Extend", null);
 
 				if (extendArray != null)
 				{
@@ -270,7 +270,7 @@ namespace MivaFen.Graphics
 			}
 			set
 			{
-				PdfCosArray extendArray = this.InsertPath[PdfNames.Extend] as PdfCosArray;
+				PdfCosArray extendArray = this.CosDictionary[PdfNames.Extend] as PdfCosArray;
 
 				// A missing array is created with both flags false so the other end stays
 				// unextended.
@@ -280,7 +280,7 @@ namespace MivaFen.Graphics
 					extendArray.Add(new PdfCosBoolean(false));
 					extendArray.Add(new PdfCosBoolean(false));
 
-					this.InsertPath[PdfNames.Extend] = extendArray;
+					this.CosDictionary[PdfNames.Extend] = extendArray;
 				}
 
 				// A one-element array is padded so that index 1 exists.
@@ -301,7 +301,7 @@ namespace MivaFen.Graphics
 			get
 			{
 				bool extendBack = false;
-				PdfCosArray extendArray = this.InsertPath[PdfNames.Extend] as PdfCosArray;
+				PdfCosArray extendArray = this.CosDictionary[PdfNames.Extend] as PdfCosArray;
 
 				if (extendArray != null)
 				{
@@ -319,7 +319,7 @@ namespace MivaFen.Graphics
 			}
 			set
 			{
-				PdfCosArray extendArray = this.InsertPath[PdfNames.Extend] as PdfCosArray;
+				PdfCosArray extendArray = this.CosDictionary[PdfNames.Extend] as PdfCosArray;
 
 				if (extendArray == null)
 				{
@@ -327,7 +327,7 @@ namespace MivaFen.Graphics
 					extendArray.Add(new PdfCosBoolean(false));
 					extendArray.Add(new PdfCosBoolean(false));
 
-					this.InsertPath[PdfNames.Extend] = extendArray;
+					this.CosDictionary[PdfNames.Extend] = extendArray;
 				}
 
 				if (extendArray.Length == 1)

@@ -18,8 +18,8 @@ namespace MivaFen.Graphics
 		public PdfCalGrayColorSpace()
 			: base(new PdfCosArray())
 		{
-			ConnectQueue.Add(PdfNames.CalGray);
-			ConnectQueue.Add(new PdfCosDictionary());
+			CosArray.Add(PdfNames.CalGray);
+			CosArray.Add(new PdfCosDictionary());
 			WhitePoint = new double[] { 0.9505, 1.0, 1.0890 };
 			Gamma = 1.0;
 			type = PdfColorSpaceType.CalGray;
@@ -291,7 +291,7 @@ namespace MivaFen.Graphics
 			4294967295u
 		};
 
-		internal PdfCosArray ConnectQueue
+		internal PdfCosArray CosArray
 		{
 			get
 			{
@@ -308,7 +308,7 @@ namespace MivaFen.Graphics
 				double[] value = null;
 
 				// A missing entry gives null, not a default point.
-				var array = (ConnectQueue[1] as PdfCosDictionary)[PdfNames.WhitePoint] as PdfCosArray;
+				var array = (CosArray[1] as PdfCosDictionary)[PdfNames.WhitePoint] as PdfCosArray;
 				if (array != null)
 				{
 					value = array.ToDoubleArray();
@@ -330,7 +330,7 @@ namespace MivaFen.Graphics
 					throw new System.ArgumentOutOfRangeException("WhitePoint", "WhitePoint array must have 3 elements.");
 				}
 
-				(ConnectQueue[1] as PdfCosDictionary)[PdfNames.WhitePoint] = new PdfCosArray(value);
+				(CosArray[1] as PdfCosDictionary)[PdfNames.WhitePoint] = new PdfCosArray(value);
 			}
 		}
 
@@ -340,7 +340,7 @@ namespace MivaFen.Graphics
 			{
 				double[] value = null;
 
-				var array = (ConnectQueue[1] as PdfCosDictionary)[PdfNames.BlackPoint] as PdfCosArray;
+				var array = (CosArray[1] as PdfCosDictionary)[PdfNames.BlackPoint] as PdfCosArray;
 				if (array != null)
 				{
 					value = array.ToDoubleArray();
@@ -358,7 +358,7 @@ namespace MivaFen.Graphics
 					}
 				}
 
-				var dict = ConnectQueue[1] as PdfCosDictionary;
+				var dict = CosArray[1] as PdfCosDictionary;
 
 				if (value != null)
 				{
@@ -376,11 +376,11 @@ namespace MivaFen.Graphics
 			get
 			{
 				// Falls back to 1.0 when /Gamma is missing.
-				return (ConnectQueue[1] as PdfCosDictionary).GetKeyValueAsNumber("/Gamma", 1.0);
+				return (CosArray[1] as PdfCosDictionary).GetKeyValueAsNumber("/Gamma", 1.0);
 			}
 			set
 			{
-				(ConnectQueue[1] as PdfCosDictionary)[PdfNames.Gamma] = new PdfCosNumber(value);
+				(CosArray[1] as PdfCosDictionary)[PdfNames.Gamma] = new PdfCosNumber(value);
 			}
 		}
 

@@ -16,7 +16,7 @@ namespace MivaFen.Graphics
     /// <param name="cosArray">The Cos object to initialize from.</param>
     internal PdfCalRgbColorSpace(PdfCosArray cosArray) : base(cosArray)
     {
-      // The array is read as [/CalRGB dictionary]; DisposeGroup[1] is cast to a dictionary by
+      // The array is read as [/CalRGB dictionary]; CosArray[1] is cast to a dictionary by
       // every property, so a shorter array or non-dictionary second element fails there.
       type = PdfColorSpaceType.CalRgb;
       workValues = new double[32];
@@ -26,9 +26,9 @@ namespace MivaFen.Graphics
     public PdfCalRgbColorSpace() : base(new PdfCosArray())
     {
       // Order matters: the name must sit at index 0 and the dictionary at index 1 before
-      // WhitePoint is set, because its setter writes into DisposeGroup[1].
-      DisposeGroup.Add(PdfNames.CalRGB);
-      DisposeGroup.Add(new PdfCosDictionary());
+      // WhitePoint is set, because its setter writes into CosArray[1].
+      CosArray.Add(PdfNames.CalRGB);
+      CosArray.Add(new PdfCosDictionary());
       // default white point D65 1931 2 degree
       WhitePoint = (new double[]
       {
@@ -43,7 +43,7 @@ namespace MivaFen.Graphics
     /// <summary>
     /// Gets the array [/CalRGB dictionary]. For internal use only.
     /// </summary>
-    internal PdfCosArray DisposeGroup
+    internal PdfCosArray CosArray
     {
       get 
       {
@@ -63,7 +63,7 @@ namespace MivaFen.Graphics
         double[] array = null;
         // Returns null when the key is absent, so callers must handle a missing white point even
         // though it is required.
-        PdfCosArray pdfCosArray = (DisposeGroup[1] as PdfCosDictionary)[PdfNames.WhitePoint] as PdfCosArray;
+        PdfCosArray pdfCosArray = (CosArray[1] as PdfCosDictionary)[PdfNames.WhitePoint] as PdfCosArray;
         if (pdfCosArray != null)
         {
           // The returned array is built from the Cos array on each call, so changing it does not
@@ -81,7 +81,7 @@ namespace MivaFen.Graphics
           throw new ArgumentOutOfRangeException("WhitePoint", "WhitePoint array must have 3 elements.");
         }
         PdfCosArray whitePoint = new PdfCosArray(value);
-        (DisposeGroup[1] as PdfCosDictionary)[PdfNames.WhitePoint] = whitePoint;
+        (CosArray[1] as PdfCosDictionary)[PdfNames.WhitePoint] = whitePoint;
       }
     }
 
@@ -93,7 +93,7 @@ namespace MivaFen.Graphics
       get
       {
         double[] array = null;
-        PdfCosArray pdfCosArray = (DisposeGroup[1] as PdfCosDictionary)[PdfNames.BlackPoint] as PdfCosArray;
+        PdfCosArray pdfCosArray = (CosArray[1] as PdfCosDictionary)[PdfNames.BlackPoint] as PdfCosArray;
         if (pdfCosArray != null)
         {
           array = pdfCosArray.ToDoubleArray();
@@ -112,7 +112,7 @@ namespace MivaFen.Graphics
         }
         // Assigning null writes a null entry for the key, which is how the optional black point is
         // cleared.
-        PdfCosDictionary pdfCosDictionary = DisposeGroup[1] as PdfCosDictionary;
+        PdfCosDictionary pdfCosDictionary = CosArray[1] as PdfCosDictionary;
         if (value != null)
         {
           PdfCosArray blackPoint = new PdfCosArray(value);
@@ -133,7 +133,7 @@ namespace MivaFen.Graphics
       get
       {
         double[] array = null;
-        PdfCosArray pdfCosArray = (DisposeGroup[1] as PdfCosDictionary)[PdfNames.Gamma] as PdfCosArray;
+        PdfCosArray pdfCosArray = (CosArray[1] as PdfCosDictionary)[PdfNames.Gamma] as PdfCosArray;
         if (pdfCosArray != null)
         {
           array = pdfCosArray.ToDoubleArray();
@@ -152,7 +152,7 @@ namespace MivaFen.Graphics
         }
         // As with BlackPoint, a null value clears the entry and ConvertToRgb then falls back to
         // gamma 1.
-        PdfCosDictionary pdfCosDictionary = DisposeGroup[1] as PdfCosDictionary;
+        PdfCosDictionary pdfCosDictionary = CosArray[1] as PdfCosDictionary;
         if (value != null)
         {
           PdfCosArray gamma = new PdfCosArray(value);
@@ -173,7 +173,7 @@ namespace MivaFen.Graphics
       get
       {
         double[] array = null;
-        PdfCosArray pdfCosArray = (DisposeGroup[1] as PdfCosDictionary)[PdfNames.Matrix] as PdfCosArray;
+        PdfCosArray pdfCosArray = (CosArray[1] as PdfCosDictionary)[PdfNames.Matrix] as PdfCosArray;
         if (pdfCosArray != null)
         {
           array = pdfCosArray.ToDoubleArray();
@@ -188,7 +188,7 @@ namespace MivaFen.Graphics
           // may be null, not required
           throw new ArgumentOutOfRangeException("Matrix", "Matrix array must have 9 elements.");
         }
-        PdfCosDictionary pdfCosDictionary = DisposeGroup[1] as PdfCosDictionary;
+        PdfCosDictionary pdfCosDictionary = CosArray[1] as PdfCosDictionary;
         if (value != null)
         {
           PdfCosArray matrix = new PdfCosArray(value);

@@ -102,7 +102,7 @@ namespace MivaFen.Graphics
             // default "{dup dup dup}" which copies the tint to all four CMYK components
             PdfPostScriptFunction postScriptFunction = this.tintTransform as PdfPostScriptFunction;
             postScriptFunction.PostScript = new byte[] { (byte)'{', (byte)'d', (byte)'u', (byte)'p', (byte)' ', (byte)'d', (byte)'u', (byte)'p', (byte)' ', (byte)'d', (byte)'u', (byte)'p', (byte)'}' };
-            this.CosArray.Add(tintTransform.InsertPath);
+            this.CosArray.Add(tintTransform.CosDictionary);
 
             type = PdfColorSpaceType.DeviceN;
             strokeOperator = "SCN";
@@ -140,7 +140,7 @@ namespace MivaFen.Graphics
                 this.tintTransform = value;
                 // Slot 3 is replaced in place, so the function object and the document array stay
                 // in sync.
-                this.CosArray[3] = this.tintTransform.InsertPath;
+                this.CosArray[3] = this.tintTransform.CosDictionary;
             }
         }
 

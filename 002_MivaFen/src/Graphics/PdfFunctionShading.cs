@@ -16,7 +16,7 @@ namespace MivaFen.Graphics
 
 		public PdfFunctionShading()
 		{
-			this.InsertPath[PdfNames.ShadingType] = new PdfCosNumber(1);
+			this.CosDictionary[PdfNames.ShadingType] = new PdfCosNumber(1);
 		}
 
 		internal PdfFunctionShading(PdfCosDictionary shadingDictionary)
@@ -46,7 +46,7 @@ namespace MivaFen.Graphics
 				function = value;
 				// The shading refers to the function's object, so later edits to the function
 				// carry through.
-				this.InsertPath[PdfNames.Function] = function.InsertPath;
+				this.CosDictionary[PdfNames.Function] = function.CosDictionary;
 			}
 		}
 
@@ -55,7 +55,7 @@ namespace MivaFen.Graphics
 			get
 			{
 				double[] domain = null;
-				PdfCosArray coordsArray = this.InsertPath[PdfNames.Domain] as PdfCosArray;
+				PdfCosArray coordsArray = this.CosDictionary[PdfNames.Domain] as PdfCosArray;
 
 				if (coordsArray != null)
 				{
@@ -108,11 +108,11 @@ namespace MivaFen.Graphics
 						value[3] = 1;
 					}
 
-					this.InsertPath[PdfNames.Domain] = new PdfCosArray(value);
+					this.CosDictionary[PdfNames.Domain] = new PdfCosArray(value);
 				}
 				else
 				{
-					this.InsertPath[PdfNames.Domain] = null;
+					this.CosDictionary[PdfNames.Domain] = null;
 				}
 			}
 		}
@@ -122,7 +122,7 @@ namespace MivaFen.Graphics
 			get
 			{
 				double[] matrix = null;
-				PdfCosArray matrixArray = this.InsertPath[PdfNames.Matrix] as PdfCosArray;
+				PdfCosArray matrixArray = this.CosDictionary[PdfNames.Matrix] as PdfCosArray;
 
 				if (matrixArray != null)
 				{
@@ -141,11 +141,11 @@ namespace MivaFen.Graphics
 						throw new System.ArgumentOutOfRangeException("Matrix", "Matrix array must have 6 elements.");
 					}
 
-					this.InsertPath[PdfNames.Matrix] = new PdfCosArray(value);
+					this.CosDictionary[PdfNames.Matrix] = new PdfCosArray(value);
 				}
 				else
 				{
-					this.InsertPath[PdfNames.Matrix] = null;
+					this.CosDictionary[PdfNames.Matrix] = null;
 				}
 			}
 		}

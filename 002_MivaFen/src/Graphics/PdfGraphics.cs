@@ -987,7 +987,7 @@ namespace MivaFen.Graphics
 					double strikethroughEndY = y;
 
 					// A StrikethroughOffset of zero means "not set". The strike is then placed
-					// half of DisposeGroup up, adjusted by the thickness.
+					// half of CapHeight up, adjusted by the thickness.
 					if (font.StrikethroughOffset == 0)
 					{
 						strikethroughStartY = strikethroughStartY - font.CapHeight / 2 + decorationLineThickness;
@@ -1917,7 +1917,7 @@ namespace MivaFen.Graphics
 								if (textBlock.Font.Strikethrough)
 								{
 									// A StrikethroughOffset of zero means "not set", and half of
-									// DisposeGroup above the baseline is used instead.
+									// CapHeight above the baseline is used instead.
 									double textBlockHeightHalf = textBlock.Font.StrikethroughOffset == 0 ? textBlock.Font.CapHeight / 2 : textBlock.Font.StrikethroughOffset;
 
 									ContentOperatorWriter.MoveTo(contentStream.InternalStream, offsetSumX, offsetSumY - textBlockHeightHalf);

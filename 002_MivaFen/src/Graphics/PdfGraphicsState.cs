@@ -545,7 +545,7 @@ namespace MivaFen.Graphics
                         // written out.
                         string ntColorSpaceName = pageData.AddColorSpaceResource(patternPen.UncoloredPatternPaintColor.ColorSpace);
                         resourceName = pageData.AddColorSpaceResource(pen.Color.ColorSpace);
-                        ((pen.Color.ColorSpace) as PdfPatternColorSpace).ListLine[1] = new PdfCosName(ntColorSpaceName);
+                        ((pen.Color.ColorSpace) as PdfPatternColorSpace).CosArray[1] = new PdfCosName(ntColorSpaceName);
                     }
                     else
                     {
@@ -653,7 +653,7 @@ namespace MivaFen.Graphics
 					color = patternBrush.UncoloredPatternPaintColor.Components;
 					string ntColorSpaceName = pageData.AddColorSpaceResource(patternBrush.UncoloredPatternPaintColor.ColorSpace);
 					resourceName = pageData.AddColorSpaceResource(brush.Color.ColorSpace);
-					((brush.Color.ColorSpace) as PdfPatternColorSpace).ListLine[1] = new PdfCosName(ntColorSpaceName);
+					((brush.Color.ColorSpace) as PdfPatternColorSpace).CosArray[1] = new PdfCosName(ntColorSpaceName);
 				}
 				else
 				{

@@ -23,16 +23,16 @@ namespace MivaFen.Graphics
         {
             // Index 0 holds the name and index 1 holds the parameter dictionary, and every
             // property accessor relies on that layout.
-            UnregisterNode.Add(PdfNames.Lab);
+            CosArray.Add(PdfNames.Lab);
 
-            UnregisterNode.Add(new PdfCosDictionary());
+            CosArray.Add(new PdfCosDictionary());
             // A white point is set at construction because the setter rejects null, so the
             // dictionary always carries one from the start.
             WhitePoint = new double[] { 0.9505, 1.0, 1.089 };
             type = PdfColorSpaceType.Lab;
         }
 
-        internal PdfCosArray UnregisterNode
+        internal PdfCosArray CosArray
         {
             get { return (InternalCosObject as PdfCosArray); }
         }
@@ -47,7 +47,7 @@ namespace MivaFen.Graphics
             {
                 double[] whitePoint = null;
 
-                PdfCosArray whitePointInternal = (UnregisterNode[1] as PdfCosDictionary)[PdfNames.WhitePoint] as PdfCosArray;
+                PdfCosArray whitePointInternal = (CosArray[1] as PdfCosDictionary)[PdfNames.WhitePoint] as PdfCosArray;
                 if (whitePointInternal != null)
                 {
                     // The getter returns a copy, so editing the returned array does not change the
@@ -64,7 +64,7 @@ namespace MivaFen.Graphics
                     throw new ArgumentOutOfRangeException("WhitePoint", "WhitePoint array must have 3 elements.");
                 }
 
-                (UnregisterNode[1] as PdfCosDictionary)[PdfNames.WhitePoint] = new PdfCosArray(value);
+                (CosArray[1] as PdfCosDictionary)[PdfNames.WhitePoint] = new PdfCosArray(value);
             }
         }
 
@@ -74,7 +74,7 @@ namespace MivaFen.Graphics
             {
                 double[] blackPoint = null;
 
-                PdfCosArray blackPointInternal = (UnregisterNode[1] as PdfCosDictionary)[PdfNames.BlackPoint] as PdfCosArray;
+                PdfCosArray blackPointInternal = (CosArray[1] as PdfCosDictionary)[PdfNames.BlackPoint] as PdfCosArray;
                 if (blackPointInternal != null)
                 {
                     blackPoint = blackPointInternal.ToDoubleArray();
@@ -90,7 +90,7 @@ namespace MivaFen.Graphics
                     throw new ArgumentOutOfRangeException("BlackPoint", "BlackPoint array must have 3 elements.");
                 }
 
-                PdfCosDictionary dictionary = UnregisterNode[1] as PdfCosDictionary;
+                PdfCosDictionary dictionary = CosArray[1] as PdfCosDictionary;
 
                 if (value != null)
                 {
@@ -109,7 +109,7 @@ namespace MivaFen.Graphics
             {
                 double[] range = null;
 
-                PdfCosArray rangeInternal = (UnregisterNode[1] as PdfCosDictionary)[PdfNames.Range] as PdfCosArray;
+                PdfCosArray rangeInternal = (CosArray[1] as PdfCosDictionary)[PdfNames.Range] as PdfCosArray;
                 if (rangeInternal != null)
                 {
                     range = rangeInternal.ToDoubleArray();
@@ -125,7 +125,7 @@ namespace MivaFen.Graphics
                     throw new ArgumentOutOfRangeException("Range", "Range array must have 4 elements.");
                 }
 
-                PdfCosDictionary dictionary = UnregisterNode[1] as PdfCosDictionary;
+                PdfCosDictionary dictionary = CosArray[1] as PdfCosDictionary;
 
                 if (value != null)
                 {

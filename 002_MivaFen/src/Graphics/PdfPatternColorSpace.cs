@@ -39,8 +39,8 @@ namespace MivaFen.Graphics
             // The Pattern name must be the first array entry, followed by the underlying space,
             // giving [/Pattern /DeviceRGB]. Adding them in the other order would change the
             // written array.
-            ListLine.Add(PdfNames.Pattern);
-            ListLine.Add(PdfNames.DeviceRGB);
+            CosArray.Add(PdfNames.Pattern);
+            CosArray.Add(PdfNames.DeviceRGB);
         }
 
         /// <summary>
@@ -63,7 +63,7 @@ namespace MivaFen.Graphics
         /// <summary>
         /// Gets a collection of color space components.
         /// </summary>
-        internal PdfCosArray ListLine
+        internal PdfCosArray CosArray
         {
             get
             {

@@ -15,7 +15,7 @@ namespace MivaFen.Graphics
 
 		public PdfRadialShading()
 		{
-			this.InsertPath[PdfNames.ShadingType] = new PdfCosNumber(3);
+			this.CosDictionary[PdfNames.ShadingType] = new PdfCosNumber(3);
 
 			PdfExponentialFunction exponentialFunction = new PdfExponentialFunction();
 			exponentialFunction.Domain = new double[] { 0, 1 };
@@ -27,7 +27,7 @@ namespace MivaFen.Graphics
 			StartColor = new PdfRgbColor(0, 0, 0);
 			EndColor = new PdfRgbColor(1, 1, 1);
 			// Coords holds x0, y0, r0, x1, y1, r1; all zero until they are set.
-			this.InsertPath[PdfNames.Coords] = new PdfCosArray(new double[] { 0, 0, 0, 0, 0, 0 });
+			this.CosDictionary[PdfNames.Coords] = new PdfCosArray(new double[] { 0, 0, 0, 0, 0, 0 });
 		}
 
 		/// <summary>
@@ -75,7 +75,7 @@ namespace MivaFen.Graphics
 				function = value;
 				// The shading dictionary refers to the function's own object, so later changes to
 				// the function appear in the output.
-				this.InsertPath[PdfNames.Function] = function.InsertPath;
+				this.CosDictionary[PdfNames.Function] = function.CosDictionary;
 			}
 		}
 
@@ -84,7 +84,7 @@ namespace MivaFen.Graphics
 			get
 			{
 				PdfPoint startPoint = null;
-				PdfCosArray coordsArray = this.InsertPath[PdfNames.Coords] as PdfCosArray;
+				PdfCosArray coordsArray = this.CosDictionary[PdfNames.Coords] as PdfCosArray;
 
 				if (coordsArray != null)
 				{
@@ -102,7 +102,7 @@ namespace MivaFen.Graphics
 				}
 
 				// Throws NullReferenceException if the dictionary has no Coords array.
-				PdfCosArray coordsArray = this.InsertPath[PdfNames.Coords] as PdfCosArray;
+				PdfCosArray coordsArray = this.CosDictionary[PdfNames.Coords] as PdfCosArray;
 				coordsArray[0] = new PdfCosNumber(value.X);
 				coordsArray[1] = new PdfCosNumber(value.Y);
 			}
@@ -113,7 +113,7 @@ namespace MivaFen.Graphics
 			get
 			{
 				double radius = 0;
-				PdfCosArray coordsArray = this.InsertPath[PdfNames.Coords] as PdfCosArray;
+				PdfCosArray coordsArray = this.CosDictionary[PdfNames.Coords] as PdfCosArray;
 
 				if (coordsArray != null)
 				{
@@ -130,7 +130,7 @@ namespace MivaFen.Graphics
 				{
 					value = 0;
 				}
-				PdfCosArray coordsArray = this.InsertPath[PdfNames.Coords] as PdfCosArray;
+				PdfCosArray coordsArray = this.CosDictionary[PdfNames.Coords] as PdfCosArray;
 				coordsArray[2] = new PdfCosNumber(value);
 			}
 		}
@@ -140,7 +140,7 @@ namespace MivaFen.Graphics
 			get
 			{
 				PdfPoint startPoint = null;
-				PdfCosArray coordsArray = this.InsertPath[PdfNames.Coords] as PdfCosArray;
+				PdfCosArray coordsArray = this.CosDictionary[PdfNames.Coords] as PdfCosArray;
 
 				if (coordsArray != null)
 				{
@@ -157,7 +157,7 @@ namespace MivaFen.Graphics
 					throw new System.ArgumentNullException("EndCircleCenter cannot be null.");
 				}
 
-				PdfCosArray coordsArray = this.InsertPath[PdfNames.Coords] as PdfCosArray;
+				PdfCosArray coordsArray = this.CosDictionary[PdfNames.Coords] as PdfCosArray;
 				coordsArray[3] = new PdfCosNumber(value.X);
 				coordsArray[4] = new PdfCosNumber(value.Y);
 			}
@@ -168,7 +168,7 @@ namespace MivaFen.Graphics
 			get
 			{
 				double radius = 0;
-				PdfCosArray coordsArray = this.InsertPath[PdfNames.Coords] as PdfCosArray;
+				PdfCosArray coordsArray = this.CosDictionary[PdfNames.Coords] as PdfCosArray;
 
 				if (coordsArray != null)
 				{
@@ -185,7 +185,7 @@ namespace MivaFen.Graphics
 				{
 					value = 0;
 				}
-				PdfCosArray coordsArray = this.InsertPath[PdfNames.Coords] as PdfCosArray;
+				PdfCosArray coordsArray = this.CosDictionary[PdfNames.Coords] as PdfCosArray;
 				coordsArray[5] = new PdfCosNumber(value);
 			}
 		}
@@ -195,7 +195,7 @@ namespace MivaFen.Graphics
 			get
 			{
 				double[] domain = null;
-				PdfCosArray coordsArray = this.InsertPath[PdfNames.Domain] as PdfCosArray;
+				PdfCosArray coordsArray = this.CosDictionary[PdfNames.Domain] as PdfCosArray;
 
 				if (coordsArray != null)
 				{
@@ -232,11 +232,11 @@ namespace MivaFen.Graphics
 						value[1] = 1;
 					}
 
-					this.InsertPath[PdfNames.Domain] = new PdfCosArray(value);
+					this.CosDictionary[PdfNames.Domain] = new PdfCosArray(value);
 				}
 				else
 				{
-					this.InsertPath[PdfNames.Domain] = null;
+					this.CosDictionary[PdfNames.Domain] = null;
 				}
 			}
 		}
@@ -302,7 +302,7 @@ namespace MivaFen.Graphics
 			get
 			{
 				bool extendBack = false;
-				PdfCosArray extendArray = this.InsertPath[PdfNames.Extend] as PdfCosArray;
+				PdfCosArray extendArray = this.CosDictionary[PdfNames.Extend] as PdfCosArray;
 
 				// An array with fewer than two entries reads as false.
 				if (extendArray != null)
@@ -321,7 +321,7 @@ namespace MivaFen.Graphics
 			}
 			set
 			{
-				PdfCosArray extendArray = this.InsertPath[PdfNames.Extend] as PdfCosArray;
+				PdfCosArray extendArray = this.CosDictionary[PdfNames.Extend] as PdfCosArray;
 
 				// A missing array is created with both flags false so the other end stays
 				// unextended.
@@ -331,7 +331,7 @@ namespace MivaFen.Graphics
 					extendArray.Add(new PdfCosBoolean(false));
 					extendArray.Add(new PdfCosBoolean(false));
 
-					this.InsertPath[PdfNames.Extend] = extendArray;
+					this.CosDictionary[PdfNames.Extend] = extendArray;
 				}
 
 				// A one-element array is padded so that index 1 exists.
@@ -352,7 +352,7 @@ namespace MivaFen.Graphics
 			get
 			{
 				bool extendBack = false;
-				PdfCosArray extendArray = this.InsertPath[PdfNames.Extend] as PdfCosArray;
+				PdfCosArray extendArray = this.CosDictionary[PdfNames.Extend] as PdfCosArray;
 
 				if (extendArray != null)
 				{
@@ -370,7 +370,7 @@ namespace MivaFen.Graphics
 			}
 			set
 			{
-				PdfCosArray extendArray = this.InsertPath[PdfNames.Extend] as PdfCosArray;
+				PdfCosArray extendArray = this.CosDictionary[PdfNames.Extend] as PdfCosArray;
 
 				if (extendArray == null)
 				{
@@ -378,7 +378,7 @@ namespace MivaFen.Graphics
 					extendArray.Add(new PdfCosBoolean(false));
 					extendArray.Add(new PdfCosBoolean(false));
 
-					this.InsertPath[PdfNames.Extend] = extendArray;
+					this.CosDictionary[PdfNames.Extend] = extendArray;
 				}
 
 				if (extendArray.Length == 1)

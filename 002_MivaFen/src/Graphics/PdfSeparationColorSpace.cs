@@ -26,9 +26,9 @@ namespace MivaFen.Graphics
 		{
 			// Element 2 holds the alternate space and element 3 holds the tint transform. If
 			// element 3 is not a dictionary, tintTransform stays null.
-			PdfCosObject cso = PublishPackage.GetElement(2);
+			PdfCosObject cso = CosArray.GetElement(2);
 			alternateColorSpace = PdfColorSpace.CreateFromCosColorSpace(cso);
-			PdfCosDictionary dictionary = PublishPackage[3] as PdfCosDictionary;
+			PdfCosDictionary dictionary = CosArray[3] as PdfCosDictionary;
 			if (dictionary != null)
 			{
 				tintTransform = PdfFunction.CreateFromCosFunction(dictionary);
@@ -47,24 +47,24 @@ namespace MivaFen.Graphics
 		{
 			// The array order is name, colorant, alternate, transform. The setters write by index
 			// 1 to 3, so this order must be kept.
-			PublishPackage.Add(PdfNames.Separation); // name
-			PublishPackage.Add(PdfNames.All); // colorant
+			CosArray.Add(PdfNames.Separation); // name
+			CosArray.Add(PdfNames.All); // colorant
 			alternateColorSpace = new PdfCmykColorSpace();
-			PublishPackage.Add(alternateColorSpace.InternalCosObject); // alternate colorspace
+			CosArray.Add(alternateColorSpace.InternalCosObject); // alternate colorspace
 			// The default transform leaves four copies of the tint for the CMYK alternate,
 			// matching the four ranges, e.g. tint 0.3 gives (0.3, 0.3, 0.3, 0.3).
 			tintTransform = new PdfPostScriptFunction(); // tint transform
 			tintTransform.Domain = new double[] {0, 1};
 			tintTransform.Range = new double[] {0, 1, 0, 1, 0, 1, 0, 1};
 			(tintTransform as PdfPostScriptFunction).PostScript = WinAnsiEncoding.Instance.GetBytes("{dup dup dup}");
-			PublishPackage.Add(tintTransform.InsertPath);
+			CosArray.Add(tintTransform.CosDictionary);
 			type = PdfColorSpaceType.Separation;
 			strokeOperator = "SCN";
 			fillOperator = "scn";
 			rgbCache = new Dictionary<double, byte[]>();
 		}
 
-		internal PdfCosArray PublishPackage
+		internal PdfCosArray CosArray
 		{
 			get
 			{
@@ -91,7 +91,7 @@ namespace MivaFen.Graphics
 				}
 				tintTransform = value;
 				// The backing array is updated so that it stays in step with the field.
-				PublishPackage[3] = tintTransform.InsertPath;
+				CosArray[3] = tintTransform.CosDictionary;
 			}
 		}
 
@@ -103,7 +103,7 @@ namespace MivaFen.Graphics
 			get
 			{
 				// Substring(1) strops the leading slash from the stored name.
-				return PdfSyntaxHelper.DecodeName(PublishPackage.GetElementAsString(1).Substring(1));
+				return PdfSyntaxHelper.DecodeName(CosArray.GetElementAsString(1).Substring(1));
 			}
 			set
 			{
@@ -113,7 +113,7 @@ namespace MivaFen.Graphics
 					throw new ArgumentNullException("Colorant", "Colorant cannot be null or empty.");
 				}
 				// The stored name gets a leading slash, which the getter removes again.
-				PublishPackage[1] = new PdfCosName("/" + PdfSyntaxHelper.EncodeName(value));
+				CosArray[1] = new PdfCosName("/" + PdfSyntaxHelper.EncodeName(value));
 			}
 		}
 
@@ -134,7 +134,7 @@ namespace MivaFen.Graphics
 				}
 				alternateColorSpace = value;
 				// The backing array is updated so that it stays in step with the field.
-				PublishPackage[2] = alternateColorSpace.InternalCosObject;
+				CosArray[2] = alternateColorSpace.InternalCosObject;
 			}
 		}
 

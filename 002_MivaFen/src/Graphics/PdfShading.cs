@@ -43,7 +43,7 @@ namespace MivaFen.Graphics
 
         #region Properties
 
-        internal PdfCosDictionary InsertPath
+        internal PdfCosDictionary CosDictionary
         {
             get { return this._dictionary; }
         }

@@ -54,7 +54,7 @@ namespace MivaFen.Graphics
                 {
                     // The dictionary stores the shading's own object, so later changes to that
                     // shading show up in the pattern.
-                    this.patternDictionary[PdfNames.Shading] = this.shading.InsertPath;
+                    this.patternDictionary[PdfNames.Shading] = this.shading.CosDictionary;
                 }
                 else
                 {

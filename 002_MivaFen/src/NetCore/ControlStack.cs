@@ -152,7 +152,7 @@ namespace MivaFen.NetCore
                     rootFolder = value;
                     if (rootFolder != null)
                     {
-                        dictionary[PdfNames.Folders] = rootFolder.CloseNode;
+                        dictionary[PdfNames.Folders] = rootFolder.CosDictionary;
                     }
                     else
                     {

@@ -22,7 +22,7 @@ namespace MivaFen.PdfFunctions
         {
             // Marks the dictionary as an exponential function; CreateFromCosFunction reads this
             // type number back.
-            InsertPath[PdfNames.FunctionType] = new PdfCosNumber(2);
+            CosDictionary[PdfNames.FunctionType] = new PdfCosNumber(2);
         }
 
         /// <summary>
@@ -37,7 +37,7 @@ namespace MivaFen.PdfFunctions
             Exponent = 1;
             C0 = new double[4];
 
-            InsertPath[PdfNames.FunctionType] = new PdfCosNumber(2);
+            CosDictionary[PdfNames.FunctionType] = new PdfCosNumber(2);
         }
 
         /// <summary>
@@ -58,7 +58,7 @@ namespace MivaFen.PdfFunctions
             C1 = c1;
             Exponent = exponent;
 
-            InsertPath[PdfNames.FunctionType] = new PdfCosNumber(2);
+            CosDictionary[PdfNames.FunctionType] = new PdfCosNumber(2);
         }
 
         /// <summary>
@@ -69,7 +69,7 @@ namespace MivaFen.PdfFunctions
             get
             {
                 double[] result = null;
-                PdfCosArray array = InsertPath[PdfNames.C0] as PdfCosArray;
+                PdfCosArray array = CosDictionary[PdfNames.C0] as PdfCosArray;
 
                 if (array != null)
                 {
@@ -84,11 +84,11 @@ namespace MivaFen.PdfFunctions
             {
                 if (value != null)
                 {
-                    InsertPath[PdfNames.C0] = new PdfCosArray(value);
+                    CosDictionary[PdfNames.C0] = new PdfCosArray(value);
                 }
                 else
                 {
-                    InsertPath[PdfNames.C0] = null;
+                    CosDictionary[PdfNames.C0] = null;
                 }
             }
         }
@@ -101,7 +101,7 @@ namespace MivaFen.PdfFunctions
             get
             {
                 double[] result = null;
-                PdfCosArray array = InsertPath[PdfNames.C1] as PdfCosArray;
+                PdfCosArray array = CosDictionary[PdfNames.C1] as PdfCosArray;
 
                 if (array != null)
                 {
@@ -114,11 +114,11 @@ namespace MivaFen.PdfFunctions
             {
                 if (value != null)
                 {
-                    InsertPath[PdfNames.C1] = new PdfCosArray(value);
+                    CosDictionary[PdfNames.C1] = new PdfCosArray(value);
                 }
                 else
                 {
-                    InsertPath[PdfNames.C1] = null;
+                    CosDictionary[PdfNames.C1] = null;
                 }
             }
         }
@@ -132,11 +132,11 @@ namespace MivaFen.PdfFunctions
             {
                 // A missing exponent reads as 0, which makes Math.Pow return 1 and yields C1 for
                 // any input.
-                return InsertPath.GetKeyValueAsNumber("/N", 0);
+                return CosDictionary.GetKeyValueAsNumber("/N", 0);
             }
             set
             {
-                InsertPath[PdfNames.N] = new PdfCosNumber(value);
+                CosDictionary[PdfNames.N] = new PdfCosNumber(value);
             }
         }
 

@@ -26,7 +26,7 @@ namespace MivaFen.PdfFunctions
             cosDictionary = new PdfCosDictionaryContainer();
         }
 
-        internal PdfCosDictionary InsertPath
+        internal PdfCosDictionary CosDictionary
         {
             get
             {
@@ -76,7 +76,7 @@ namespace MivaFen.PdfFunctions
             get
             {
                 double[] result = null;
-                PdfCosArray array = InsertPath[PdfNames.Domain] as PdfCosArray;
+                PdfCosArray array = CosDictionary[PdfNames.Domain] as PdfCosArray;
                 if (array != null)
                 {
                     result = array.ToDoubleArray();
@@ -90,7 +90,7 @@ namespace MivaFen.PdfFunctions
                 {
                     throw new ArgumentNullException("Domain");
                 }
-                InsertPath[PdfNames.Domain] = new PdfCosArray(value);
+                CosDictionary[PdfNames.Domain] = new PdfCosArray(value);
             }
         }
 
@@ -102,7 +102,7 @@ namespace MivaFen.PdfFunctions
             get
             {
                 double[] result = null;
-                PdfCosArray array = InsertPath[PdfNames.Range] as PdfCosArray;
+                PdfCosArray array = CosDictionary[PdfNames.Range] as PdfCosArray;
 
                 if (array != null)
                 {
@@ -115,11 +115,11 @@ namespace MivaFen.PdfFunctions
             {
                 if (value != null)
                 {
-                    InsertPath[PdfNames.Range] = new PdfCosArray(value);
+                    CosDictionary[PdfNames.Range] = new PdfCosArray(value);
                 }
                 else
                 {
-                    InsertPath[PdfNames.Range] = null;
+                    CosDictionary[PdfNames.Range] = null;
                 }
             }
         }

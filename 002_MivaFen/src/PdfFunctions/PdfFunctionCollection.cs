@@ -55,9 +55,9 @@ namespace MivaFen.PdfFunctions
             // Inserts into the COS array only when the function's dictionary is not already in it,
             // which avoids duplicates. After a skipped entry the list index and the array index
             // can differ.
-            if (cosArray.IndexOf(newItem.InsertPath) == -1)
+            if (cosArray.IndexOf(newItem.CosDictionary) == -1)
             {
-                cosArray.Insert(index, newItem.InsertPath);
+                cosArray.Insert(index, newItem.CosDictionary);
             }
         }
 
@@ -66,7 +66,7 @@ namespace MivaFen.PdfFunctions
             base.SetItem(index, newItem);
             // Replaces the dictionary at the same index so the list and the COS array stay in
             // step.
-            cosArray[index] = newItem.InsertPath;
+            cosArray[index] = newItem.CosDictionary;
         }
 
         protected override void RemoveItem(int index)
@@ -75,7 +75,7 @@ namespace MivaFen.PdfFunctions
             base.RemoveItem(index);
             // Removes the dictionary by value rather than by index, which keeps the right entry
             // even when the indices differ.
-            cosArray.Remove(removedItem.InsertPath);
+            cosArray.Remove(removedItem.CosDictionary);
         }
 
         /// <summary>

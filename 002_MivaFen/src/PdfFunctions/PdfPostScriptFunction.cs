@@ -742,7 +742,7 @@ namespace MivaFen.PdfFunctions
         /// </summary>
         public PdfPostScriptFunction() : base(new PdfCosStream())
         {
-            InsertPath[PdfNames.FunctionType] = new PdfCosNumber(4);
+            CosDictionary[PdfNames.FunctionType] = new PdfCosNumber(4);
         }
 
         /// <summary>
@@ -752,7 +752,7 @@ namespace MivaFen.PdfFunctions
         public PdfPostScriptFunction(byte[] postScript) : this()
         {
             this.PostScript = postScript;
-            InsertPath[PdfNames.FunctionType] = new PdfCosNumber(4);
+            CosDictionary[PdfNames.FunctionType] = new PdfCosNumber(4);
         }
 
         #endregion
@@ -763,13 +763,13 @@ namespace MivaFen.PdfFunctions
         /// </summary>
         public byte[] PostScript
         {
-            get { return (InsertPath as PdfCosStream).Stream; }
+            get { return (CosDictionary as PdfCosStream).Stream; }
             set
             {
                 if (value == null)
                     throw new ArgumentNullException("Stream", "Stream cannot be null.");
 
-                (InsertPath as PdfCosStream).Stream = value;
+                (CosDictionary as PdfCosStream).Stream = value;
                 this.program = null;
             }
         }
@@ -781,7 +781,7 @@ namespace MivaFen.PdfFunctions
                 this.program = new List<Instruction>();
 
                 byte[] buffer = new byte[64];
-                ActivityDesigner parser = new ActivityDesigner((InsertPath as PdfCosStream).DecodedStream);
+                ActivityDesigner parser = new ActivityDesigner((CosDictionary as PdfCosStream).DecodedStream);
                 var result = ParseBlock(program, parser, buffer);
                 if (this.program.Count == 1)
                 {

@@ -32,7 +32,7 @@ namespace MivaFen.PdfFunctions
         public PdfSampleFunction()
         {
             // default function type value
-            this.InsertPath[PdfNames.FunctionType] = new PdfCosNumber(0);
+            this.CosDictionary[PdfNames.FunctionType] = new PdfCosNumber(0);
         }
 
         /// <summary>
@@ -57,7 +57,7 @@ namespace MivaFen.PdfFunctions
         {
             get
             {
-                return ((PdfCosStream)this.InsertPath).Stream;
+                return ((PdfCosStream)this.CosDictionary).Stream;
             }
 
             set
@@ -69,7 +69,7 @@ namespace MivaFen.PdfFunctions
                     throw new ArgumentNullException("Samples");
                 }
 
-                ((PdfCosStream)this.InsertPath).Stream = value;
+                ((PdfCosStream)this.CosDictionary).Stream = value;
             }
         }
 
@@ -81,7 +81,7 @@ namespace MivaFen.PdfFunctions
             get
             {
                 int[] result = null;
-                PdfCosArray array = this.InsertPath[PdfNames.Size] as PdfCosArray;
+                PdfCosArray array = this.CosDictionary[PdfNames.Size] as PdfCosArray;
                 if (array != null)
                 {
                     result = array.ToIntArray();
@@ -97,7 +97,7 @@ namespace MivaFen.PdfFunctions
                     throw new ArgumentNullException("Size");
                 }
 
-                this.InsertPath[PdfNames.Size] = new PdfCosArray(value);
+                this.CosDictionary[PdfNames.Size] = new PdfCosArray(value);
             }
         }
 
@@ -109,7 +109,7 @@ namespace MivaFen.PdfFunctions
             get
             {
                 double[] result = null;
-                PdfCosArray array = this.InsertPath[PdfNames.Encode] as PdfCosArray;
+                PdfCosArray array = this.CosDictionary[PdfNames.Encode] as PdfCosArray;
                 if (array != null)
                 {
                     result = array.ToDoubleArray();
@@ -124,11 +124,11 @@ namespace MivaFen.PdfFunctions
                 // mapping of 0 to Size[i]-1 for each input.
                 if (value != null)
                 {
-                    this.InsertPath[PdfNames.Encode] = new PdfCosArray(value);
+                    this.CosDictionary[PdfNames.Encode] = new PdfCosArray(value);
                 }
                 else
                 {
-                    this.InsertPath[PdfNames.Encode] = null;
+                    this.CosDictionary[PdfNames.Encode] = null;
                 }
             }
         }
@@ -141,7 +141,7 @@ namespace MivaFen.PdfFunctions
             get
             {
                 double[] result = null;
-                PdfCosArray array = this.InsertPath[PdfNames.Decode] as PdfCosArray;
+                PdfCosArray array = this.CosDictionary[PdfNames.Decode] as PdfCosArray;
                 if (array != null)
                 {
                     result = array.ToDoubleArray();
@@ -156,11 +156,11 @@ namespace MivaFen.PdfFunctions
                 // values.
                 if (value != null)
                 {
-                    this.InsertPath[PdfNames.Decode] = new PdfCosArray(value);
+                    this.CosDictionary[PdfNames.Decode] = new PdfCosArray(value);
                 }
                 else
                 {
-                    this.InsertPath[PdfNames.Decode] = null;
+                    this.CosDictionary[PdfNames.Decode] = null;
                 }
             }
         }
@@ -172,12 +172,12 @@ namespace MivaFen.PdfFunctions
         {
             get
             {
-                return this.InsertPath.GetKeyValueAsInteger("/BitsPerSample", 0);
+                return this.CosDictionary.GetKeyValueAsInteger("/BitsPerSample", 0);
             }
 
             set
             {
-                this.InsertPath[PdfNames.BitsPerSample] = new PdfCosNumber(value);
+                this.CosDictionary[PdfNames.BitsPerSample] = new PdfCosNumber(value);
             }
         }
 
@@ -189,12 +189,12 @@ namespace MivaFen.PdfFunctions
             get
             {
                 // When no Order entry is stored, the mode defaults to 1.
-                return (PdfFunctionInterpolationMode)this.InsertPath.GetKeyValueAsInteger("/Order", 1);
+                return (PdfFunctionInterpolationMode)this.CosDictionary.GetKeyValueAsInteger("/Order", 1);
             }
 
             set
             {
-                this.InsertPath[PdfNames.Order] = new PdfCosNumber((int)value);
+                this.CosDictionary[PdfNames.Order] = new PdfCosNumber((int)value);
             }
         }
 
@@ -379,7 +379,7 @@ namespace MivaFen.PdfFunctions
             }
 
             length = (int)total;
-            System.IO.Stream stream = ((PdfCosStream)this.InsertPath).DecodedStream;
+            System.IO.Stream stream = ((PdfCosStream)this.CosDictionary).DecodedStream;
             int bps = this.BitsPerSample;
             // This check only runs when the stream can seek. Otherwise a short stream is not
             // caught here, and ReadByte returns -1 past the end.

@@ -30,11 +30,11 @@ namespace MivaFen.PdfFunctions
         {
             // A missing or non-array Functions entry is replaced with an empty array, so the
             // collection always has an array stored behind it.
-            PdfCosArray functions = this.InsertPath[PdfNames.Functions] as PdfCosArray;
+            PdfCosArray functions = this.CosDictionary[PdfNames.Functions] as PdfCosArray;
             if (functions == null)
             {
                 functions = new PdfCosArray();
-                this.InsertPath[PdfNames.Functions] = functions;
+                this.CosDictionary[PdfNames.Functions] = functions;
             }
 
             this.functions = new PdfFunctionCollection(functions);
@@ -46,9 +46,9 @@ namespace MivaFen.PdfFunctions
         public PdfStitchingFunction()
         {
             PdfCosArray functions = new PdfCosArray();
-            this.InsertPath[PdfNames.Functions] = functions;
+            this.CosDictionary[PdfNames.Functions] = functions;
             this.functions = new PdfFunctionCollection(functions);
-            this.InsertPath[PdfNames.FunctionType] = new PdfCosNumber(3);
+            this.CosDictionary[PdfNames.FunctionType] = new PdfCosNumber(3);
         }
 
         /// <summary>
@@ -70,7 +70,7 @@ namespace MivaFen.PdfFunctions
             get
             {
                 double[] result = null;
-                PdfCosArray array = this.InsertPath[PdfNames.Bounds] as PdfCosArray;
+                PdfCosArray array = this.CosDictionary[PdfNames.Bounds] as PdfCosArray;
                 if (array != null)
                 {
                     result = array.ToDoubleArray();
@@ -86,7 +86,7 @@ namespace MivaFen.PdfFunctions
                     throw new ArgumentNullException("Bounds");
                 }
 
-                this.InsertPath[PdfNames.Bounds] = new PdfCosArray(value);
+                this.CosDictionary[PdfNames.Bounds] = new PdfCosArray(value);
             }
         }
 
@@ -98,7 +98,7 @@ namespace MivaFen.PdfFunctions
             get
             {
                 double[] result = null;
-                PdfCosArray array = this.InsertPath[PdfNames.Encode] as PdfCosArray;
+                PdfCosArray array = this.CosDictionary[PdfNames.Encode] as PdfCosArray;
                 if (array != null)
                 {
                     result = array.ToDoubleArray();
@@ -114,7 +114,7 @@ namespace MivaFen.PdfFunctions
                     throw new ArgumentNullException("Encode");
                 }
 
-                this.InsertPath[PdfNames.Encode] = new PdfCosArray(value);
+                this.CosDictionary[PdfNames.Encode] = new PdfCosArray(value);
             }
         }
 

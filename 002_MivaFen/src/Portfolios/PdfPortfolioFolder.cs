@@ -54,7 +54,7 @@ namespace MivaFen.Portfolios
 
 		#endregion
 
-		internal PdfCosDictionary CloseNode
+		internal PdfCosDictionary CosDictionary
 		{
 			get { return dictionary; }
 			set
@@ -187,7 +187,7 @@ namespace MivaFen.Portfolios
 					parent = value;
 					if (parent != null)
 					{
-						dictionary[PdfNames.Parent] = parent.CloseNode;
+						dictionary[PdfNames.Parent] = parent.CosDictionary;
 					}
 					else
 					{

@@ -25,7 +25,7 @@ namespace MivaFen.Portfolios
 			int index = 0;
 			// Walks the stored Child/Next chain so the list order matches the order saved in the
 			// file.
-			PdfCosDictionary childDictionary = parentFolder.CloseNode[PdfNames.Child] as PdfCosDictionary;
+			PdfCosDictionary childDictionary = parentFolder.CosDictionary[PdfNames.Child] as PdfCosDictionary;
 			while (childDictionary != null)
 			{
 				PdfPortfolioFolder folder = new PdfPortfolioFolder(childDictionary);
@@ -100,14 +100,14 @@ namespace MivaFen.Portfolios
 			PdfPortfolioFolder old = Items[index];
 			// The old folder's predecessor has to be found while the old node is still in the
 			// chain, before its Next link is cleared.
-			PdfCosDictionary previous = FindPreviousSibling(old.CloseNode);
+			PdfCosDictionary previous = FindPreviousSibling(old.CosDictionary);
 			if (previous != null)
 			{
 				previous[PdfNames.Next] = null;
 			}
 			// Detaching the old node keeps it from pointing back into this chain; LinkFolder then
 			// joins the new node to both neighbours.
-			old.CloseNode[PdfNames.Next] = null;
+			old.CosDictionary[PdfNames.Next] = null;
 			old.Parent = null;
 
 			base.SetItem(index, newItem);
@@ -130,26 +130,26 @@ namespace MivaFen.Portfolios
 			// list without the removed folder.
 			base.RemoveItem(index);
 
-			PdfCosDictionary previous = FindPreviousSibling(old.CloseNode);
+			PdfCosDictionary previous = FindPreviousSibling(old.CosDictionary);
 			if (previous != null)
 			{
 				previous[PdfNames.Next] = null;
 			}
-			PdfCosDictionary nextNode = old.CloseNode[PdfNames.Next] as PdfCosDictionary;
+			PdfCosDictionary nextNode = old.CosDictionary[PdfNames.Next] as PdfCosDictionary;
 			// If the removed folder was first there is no predecessor, and the head is reset below
 			// from Items[0].
 			if (previous != null && nextNode != null)
 			{
 				previous[PdfNames.Next] = nextNode;
 			}
-			old.CloseNode[PdfNames.Next] = null;
+			old.CosDictionary[PdfNames.Next] = null;
 
 			if (index == 0)
 			{
-				parentFolder.CloseNode[PdfNames.Child] = null;
+				parentFolder.CosDictionary[PdfNames.Child] = null;
 				if (Count > 0)
 				{
-					parentFolder.CloseNode[PdfNames.Child] = Items[0].CloseNode;
+					parentFolder.CosDictionary[PdfNames.Child] = Items[0].CosDictionary;
 				}
 			}
 
@@ -162,12 +162,12 @@ namespace MivaFen.Portfolios
 		/// <exception cref="T:System.NotSupportedException">The <see cref="T:System.Collections.Generic.IList`1" /> is read-only.</exception>
 		protected override void ClearItems()
 		{
-			parentFolder.CloseNode[PdfNames.Child] = null;
+			parentFolder.CosDictionary[PdfNames.Child] = null;
 			foreach (PdfPortfolioFolder current in Items)
 			{
 				// Clears every subtree first so that each nested chain is also cut loose.
 				current.Folders.Clear();
-				current.CloseNode[PdfNames.Next] = null;
+				current.CosDictionary[PdfNames.Next] = null;
 				current.Parent = null;
 			}
 			base.ClearItems();
@@ -183,29 +183,29 @@ namespace MivaFen.Portfolios
 			{
 				if (Count > 1)
 				{
-					folder.CloseNode[PdfNames.Next] = Items[1].CloseNode;
+					folder.CosDictionary[PdfNames.Next] = Items[1].CosDictionary;
 				}
-				parentFolder.CloseNode[PdfNames.Child] = folder.CloseNode;
+				parentFolder.CosDictionary[PdfNames.Child] = folder.CosDictionary;
 			}
 			else if (index == Count - 1)
 			{
-				folder.CloseNode[PdfNames.Next] = null;
+				folder.CosDictionary[PdfNames.Next] = null;
 				if (Count > 1)
 				{
-					Items[index - 1].CloseNode[PdfNames.Next] = folder.CloseNode;
+					Items[index - 1].CosDictionary[PdfNames.Next] = folder.CosDictionary;
 				}
 			}
 			else
 			{
-				Items[index - 1].CloseNode[PdfNames.Next] = folder.CloseNode;
-				folder.CloseNode[PdfNames.Next] = Items[index + 1].CloseNode;
+				Items[index - 1].CosDictionary[PdfNames.Next] = folder.CosDictionary;
+				folder.CosDictionary[PdfNames.Next] = Items[index + 1].CosDictionary;
 			}
 		}
 
 		private PdfCosDictionary FindPreviousSibling(PdfCosDictionary folderDictionary)
 		{
 			PdfCosDictionary result = null;
-			PdfCosDictionary current = parentFolder.CloseNode[PdfNames.Child] as PdfCosDictionary;
+			PdfCosDictionary current = parentFolder.CosDictionary[PdfNames.Child] as PdfCosDictionary;
 			// Returns null when the folder is the head of the chain or is not in the chain at all.
 			while (current != null && current != folderDictionary)
 			{
