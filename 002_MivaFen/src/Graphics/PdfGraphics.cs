@@ -1411,7 +1411,7 @@ namespace MivaFen.Graphics
 					// same choice is repeated in DrawTextLines, DrawTextDecorations and
 					// AddLinkAnnotations.
 					double tmpWidth = lines[i].ParagraphOwner.HorizontalAlign == PdfStringHorizontalAlign.Justified &&
-						lines[i].ContainsParagraphEnd == false && lines[i].ContainsLineBreak == false ? textBlock.DetachCommand : textBlock.ConnectTemplate;
+						lines[i].ContainsParagraphEnd == false && lines[i].ContainsLineBreak == false ? textBlock.LayoutWidth : textBlock.Width;
 
 					// The larger of the two extra widths is kept out of the block width and added
 					// after the script blocks. Text, background and link positions all rely on
@@ -1455,14 +1455,14 @@ namespace MivaFen.Graphics
 						for (int k = 0; k < textBlockCollection.Count; k++)
 						{
 							PdfFormattedTextBlock innerTextBlock = textBlockCollection[k];
-							double innerTextBlockWidth = innerTextBlock.ConnectTemplate;
+							double innerTextBlockWidth = innerTextBlock.Width;
 
 							if (innerTextBlock.BackgroundColor != null)
 							{
 								if (innerTextBlock.BackgroundColor.Color != null)
 								{
 									CurrentState.ApplyBrush(contentStream.InternalStream, innerTextBlock.BackgroundColor, graphicsContainer);
-									ContentOperatorWriter.Rectangle(contentStream.InternalStream, backgroundStartOffsetX, -offsetY + offsetSumY, innerTextBlockWidth, -innerTextBlock.UpdateFile, 0D);
+									ContentOperatorWriter.Rectangle(contentStream.InternalStream, backgroundStartOffsetX, -offsetY + offsetSumY, innerTextBlockWidth, -innerTextBlock.CapHeight, 0D);
 									ContentOperatorWriter.Fill(contentStream.InternalStream);
 								}
 							}
@@ -1520,10 +1520,10 @@ namespace MivaFen.Graphics
 				if (lines[i].ContainsParagraphStart)
 				{
 					// A line's structure element is opened here when ConnectTemplate is set,
-					// unless its first block carries OrderDockingPane. In that case it is opened
+					// unless its first block carries IsMarked. In that case it is opened
 					// after that block instead, further down. Openings and closings must stay
 					// balanced across lines.
-					if (lines[i].InnerBlocks.Count <= 0 || lines[i].InnerBlocks[0].OrderDockingPane == false)
+					if (lines[i].InnerBlocks.Count <= 0 || lines[i].InnerBlocks[0].IsMarked == false)
 					{
 						if (lines[i].ParagraphOwner.StructureElement != null)
 						{
@@ -1605,12 +1605,12 @@ namespace MivaFen.Graphics
 					if (lines[i].ParagraphOwner.HorizontalAlign == PdfStringHorizontalAlign.Justified &&
 						lines[i].ContainsParagraphEnd == false && lines[i].ContainsLineBreak == false)
 					{
-						textBlockWidth = textBlock.DetachCommand;
+						textBlockWidth = textBlock.LayoutWidth;
 						tjParameter = textBlock.Font.EncodeJustifiedText(textBlockText, textBlockWidth, textBlock.Font.UsesKerning);
 					}
 					else
 					{
-						textBlockWidth = textBlock.ConnectTemplate;
+						textBlockWidth = textBlock.Width;
 						tjParameter = textBlock.Font.EncodeText(textBlockText, textBlock.Font.UsesKerning);
 					}
 
@@ -1688,7 +1688,7 @@ namespace MivaFen.Graphics
 					ContentOperatorWriter.MoveTextPosition(contentStream.InternalStream, textBlockMaxHeightAdd, 0);
 					offsetSumX = offsetSumX + textBlockWidth + textBlockMaxHeightAdd;
 
-					if (textBlock.OrderDockingPane)
+					if (textBlock.IsMarked)
 					{
 						if (lines[i].ParagraphOwner.StructureElement != null)
 						{
@@ -1815,7 +1815,7 @@ namespace MivaFen.Graphics
 					double textBlockWidth = 0;
 					double textBlockMaxHeightAdd = Math.Max(textBlock.SortMethod, textBlock.EnableForm);
 
-					textBlockWidth = textBlock.ConnectTemplate;
+					textBlockWidth = textBlock.Width;
 					tjParameter = textBlock.Font.EncodeText(textBlock.Text, textBlock.Font.UsesKerning);
 
 					textBlockWidth -= textBlockMaxHeightAdd;
@@ -1883,7 +1883,7 @@ namespace MivaFen.Graphics
 				{
 					textBlock = blocks[z] as PdfFormattedTextBlock;
 					double tmpWidth = lines[i].ParagraphOwner.HorizontalAlign == PdfStringHorizontalAlign.Justified &&
-						lines[i].ContainsParagraphEnd == false && lines[i].ContainsLineBreak == false ? textBlock.DetachCommand : textBlock.ConnectTemplate;
+						lines[i].ContainsParagraphEnd == false && lines[i].ContainsLineBreak == false ? textBlock.LayoutWidth : textBlock.Width;
 
 					double textBlockMaxHeightAdd = Math.Max(textBlock.EnableForm, textBlock.SortMethod);
 					tmpWidth -= textBlockMaxHeightAdd;
@@ -1954,7 +1954,7 @@ namespace MivaFen.Graphics
 						for (int k = 0; k < textBlockCollection.Count; k++)
 						{
 							PdfFormattedTextBlock innerTextBlock = textBlockCollection[k];
-							double innerTextBlockWidth = innerTextBlock.ConnectTemplate;
+							double innerTextBlockWidth = innerTextBlock.Width;
 
 							if (innerTextBlock.TextColor != null)
 							{
@@ -2045,7 +2045,7 @@ namespace MivaFen.Graphics
 				{
 					textBlock = blocks[z] as PdfFormattedTextBlock;
 					double tmpWidth = lines[i].ParagraphOwner.HorizontalAlign == PdfStringHorizontalAlign.Justified &&
-						lines[i].ContainsParagraphEnd == false && lines[i].ContainsLineBreak == false ? textBlock.DetachCommand : textBlock.ConnectTemplate;
+						lines[i].ContainsParagraphEnd == false && lines[i].ContainsLineBreak == false ? textBlock.LayoutWidth : textBlock.Width;
 
 					double textBlockMaxHeightAdd = Math.Max(textBlock.EnableForm, textBlock.SortMethod);
 					tmpWidth -= textBlockMaxHeightAdd;
@@ -2129,7 +2129,7 @@ namespace MivaFen.Graphics
 						for (int k = 0; k < textBlockCollection.Count; k++)
 						{
 							PdfFormattedTextBlock script = textBlockCollection[k];
-							double scriptWidth = script.ConnectTemplate;
+							double scriptWidth = script.Width;
 
 							if (script.Action != null)
 							{
@@ -2145,7 +2145,7 @@ namespace MivaFen.Graphics
 									link.BorderColor = null;
 									link.Action = script.Action;
 									link.HighlightStyle = PdfLinkAnnotationHighlightStyle.None;
-									link.VisualRectangle = new PdfVisualRectangle(x + offsetX, -offsetY + y + offsetSumY - script.UpdateFile, scriptWidth, script.UpdateFile);
+									link.VisualRectangle = new PdfVisualRectangle(x + offsetX, -offsetY + y + offsetSumY - script.CapHeight, scriptWidth, script.CapHeight);
 									link.Contents = script.Text;
 
 									// Script links add one more level first: the script block's

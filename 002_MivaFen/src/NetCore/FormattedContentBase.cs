@@ -47,14 +47,14 @@ namespace MivaFen.NetCore
         /// Total width is the sum of the child text block widths, including their superscripts and
         /// subscripts.
         /// </summary>
-        internal override double ConnectTemplate
+        internal override double Width
         {
             get
             {
                 double result = 0;
                 for (int i = 0; i < textBlocks.Count; i++)
                 {
-                    result += textBlocks[i].ConnectTemplate;
+                    result += textBlocks[i].Width;
                 }
                 return result;
             }

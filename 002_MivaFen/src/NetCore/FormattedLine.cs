@@ -41,7 +41,7 @@ namespace MivaFen.NetCore
                 double lineHeight = 0;
                 for (int i = 0; i < innerBlocks.Count; i++)
                 {
-                    lineHeight = Math.Max(lineHeight, innerBlocks[i].InsertRegistry);
+                    lineHeight = Math.Max(lineHeight, innerBlocks[i].LineHeight);
                 }
                 return lineHeight;
             }
@@ -57,7 +57,7 @@ namespace MivaFen.NetCore
 
                 while (start < innerBlocks.Count)
                 {
-                    baseline = Math.Max(baseline, innerBlocks[start].UpdateFile);
+                    baseline = Math.Max(baseline, innerBlocks[start].CapHeight);
                     start++;
                 }
 
@@ -73,7 +73,7 @@ namespace MivaFen.NetCore
 
                 for (int i = 0; i < innerBlocks.Count; i++)
                 {
-                    lineWidth += innerBlocks[i].ConnectTemplate;
+                    lineWidth += innerBlocks[i].Width;
                 }
                 return lineWidth;
             }
@@ -119,7 +119,7 @@ namespace MivaFen.NetCore
         {
             // Lines after the first are shifted by the bullet's width, so they line up with the
             // text next to the bullet.
-            double blockOffsetX = (line.paragraphOwner.Bullet != null && !line.containsParagraphStart) ? line.paragraphOwner.Bullet.ConnectTemplate : 0;
+            double blockOffsetX = (line.paragraphOwner.Bullet != null && !line.containsParagraphStart) ? line.paragraphOwner.Bullet.Width : 0;
             double lineAvailableWidth = boxWidth - line.paragraphOwner.LeftIndentation - line.paragraphOwner.RightIndentation - blockOffsetX;
             double offsetX = line.paragraphOwner.LeftIndentation + blockOffsetX;
 
@@ -162,9 +162,9 @@ namespace MivaFen.NetCore
             {
                 if (j >= innerBlocks.Count) { break; }
 
-                if (innerBlocks[i].ExitTreeNode(innerBlocks[j]))
+                if (innerBlocks[i].CanMergeWith(innerBlocks[j]))
                 {
-                    innerBlocks[i].BatchBuildMemory(innerBlocks[j]);
+                    innerBlocks[i].MergeWith(innerBlocks[j]);
                     innerBlocks.RemoveAt(j);
                 }
                 else

@@ -51,37 +51,37 @@ namespace MivaFen.Graphics.FormattedContent
 
         #region Internal Properties
 
-        internal virtual double InsertRegistry
+        internal virtual double LineHeight
         {
             get { return 0; }
         }
 
         /// <summary>
-        /// Falls back to InsertRegistry unless overridden.
+        /// Falls back to LineHeight unless overridden.
         /// </summary>
-        internal virtual double UpdateFile
+        internal virtual double CapHeight
         {
-            get { return InsertRegistry; }
+            get { return LineHeight; }
         }
 
-        internal virtual double ConnectTemplate
+        internal virtual double Width
         {
             get { return 0; }
         }
 
         /// <summary>
-        /// Defaults to ConnectTemplate; the base setter discards any value written to it.
+        /// Defaults to Width; the base setter discards any value written to it.
         /// </summary>
-        internal virtual double DetachCommand
+        internal virtual double LayoutWidth
         {
-            get { return ConnectTemplate; }
+            get { return Width; }
 
             set
             {
             }
         }
 
-        internal bool OrderDockingPane
+        internal bool IsMarked
         {
             get { return marked; }
             set
@@ -90,7 +90,7 @@ namespace MivaFen.Graphics.FormattedContent
             }
         }
 
-        internal virtual bool DisposeView
+        internal virtual bool ContainsSpace
         {
             get { return false; }
         }
@@ -102,12 +102,12 @@ namespace MivaFen.Graphics.FormattedContent
         /// <summary>
         /// By default this returns false for any block, including null.
         /// </summary>
-        internal virtual bool ExitTreeNode(PdfFormattedBlock block)
+        internal virtual bool CanMergeWith(PdfFormattedBlock block)
         {
             return false;
         }
 
-        internal virtual void BatchBuildMemory(PdfFormattedBlock block)
+        internal virtual void MergeWith(PdfFormattedBlock block)
         {
         }
 

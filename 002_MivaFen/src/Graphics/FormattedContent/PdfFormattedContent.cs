@@ -374,7 +374,7 @@ namespace MivaFen.Graphics.FormattedContent
             newStart.StructureElement = oldStart.StructureElement;
             // The continuation is indented by the bullet's width, so its text stays in line with
             // the text after the bullet.
-            if (oldStart.Bullet != null) { newStart.LeftIndentation += oldStart.Bullet.DetachCommand; }
+            if (oldStart.Bullet != null) { newStart.LeftIndentation += oldStart.Bullet.LayoutWidth; }
 
             // This replaces the partly placed paragraph, which the loop above left at index zero.
             if (paragraphs.Count > 0) { paragraphs.RemoveAt(0); }
@@ -423,7 +423,7 @@ namespace MivaFen.Graphics.FormattedContent
 
                 if (paragraphs[j].Bullet != null)
                 {
-                    wrappingWidth -= paragraphs[j].Bullet.ConnectTemplate;
+                    wrappingWidth -= paragraphs[j].Bullet.Width;
                     wrappedLines[wrappedLines.Count - 1].InnerBlocks.Add(paragraphs[j].Bullet);
                 }
 
@@ -537,21 +537,21 @@ namespace MivaFen.Graphics.FormattedContent
                         // The bullet keeps its measured width and is left out of the spread of
                         // free space.
                         alligableStart = 1;
-                        wrappedLines[h].InnerBlocks[0].DetachCommand = wrappedLines[h].InnerBlocks[0].ConnectTemplate;
+                        wrappedLines[h].InnerBlocks[0].LayoutWidth = wrappedLines[h].InnerBlocks[0].Width;
                     }
                 }
 
                 for (int k = alligableStart; k < blocks.Count; k++)
                 {
-                    isAutowidth[k] = blocks[k].DisposeView;
+                    isAutowidth[k] = blocks[k].ContainsSpace;
 
                     if (!isAutowidth[k])
                     {
-                        lineLen -= blocks[k].ConnectTemplate;
+                        lineLen -= blocks[k].Width;
                     }
                     else
                     {
-                        totalAutowidth += blocks[k].ConnectTemplate;
+                        totalAutowidth += blocks[k].Width;
                     }
                 }
 
@@ -561,11 +561,11 @@ namespace MivaFen.Graphics.FormattedContent
                     {
                         // Free space is shared among auto width blocks by their measured width.
                         // For example, 60 left over between blocks of 10 and 20 gives 20 and 40.
-                        blocks[k].DetachCommand = lineLen * (blocks[k].ConnectTemplate / totalAutowidth);
+                        blocks[k].LayoutWidth = lineLen * (blocks[k].Width / totalAutowidth);
                     }
                     else
                     {
-                        blocks[k].DetachCommand = blocks[k].ConnectTemplate;
+                        blocks[k].LayoutWidth = blocks[k].Width;
                     }
                 }
             }

@@ -189,11 +189,11 @@ namespace MivaFen.Graphics.FormattedContent
             set
             {
                 // With a bullet set, the IncludeInParagraphWidth flag ends up true.
-                if (value != null) { value.OrderDockingPane = false; }
+                if (value != null) { value.IsMarked = false; }
 
                 bullet = value;
 
-                if (bullet != null) { bullet.OrderDockingPane = true; }
+                if (bullet != null) { bullet.IsMarked = true; }
             }
         }
 

@@ -26,7 +26,7 @@ namespace MivaFen.Graphics.FormattedContent
                 double width = 0;
                 for (int i = 0; i < blocks.Count; i++)
                 {
-                    width += blocks[i].ConnectTemplate;
+                    width += blocks[i].Width;
                 }
                 return width;
             }

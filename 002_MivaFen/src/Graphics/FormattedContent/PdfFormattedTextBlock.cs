@@ -10,7 +10,7 @@ namespace MivaFen.Graphics.FormattedContent
     public class PdfFormattedTextBlock : PdfFormattedBlock
     {
         /// <summary>
-        /// Horizontal position of the block, exposed through DetachCommand; nothing in this class
+        /// Horizontal position of the block, exposed through LayoutWidth; nothing in this class
         /// derives it.
         /// </summary>
         private double originToken;
@@ -94,7 +94,7 @@ namespace MivaFen.Graphics.FormattedContent
             subscriptPool.AddRange(source.Subscript);
         }
 
-        internal override double InsertRegistry
+        internal override double LineHeight
         {
             get
             {
@@ -106,7 +106,7 @@ namespace MivaFen.Graphics.FormattedContent
             }
         }
 
-        internal override double UpdateFile
+        internal override double CapHeight
         {
             get
             {
@@ -122,7 +122,7 @@ namespace MivaFen.Graphics.FormattedContent
         /// Width of the block: the text measured with the font, plus the wider of the superscript
         /// run and the subscript run, since both sit after the text at the same x.
         /// </summary>
-        internal override double ConnectTemplate
+        internal override double Width
         {
             get
             {
@@ -145,16 +145,16 @@ namespace MivaFen.Graphics.FormattedContent
                 double result = 0;
                 for (int i = 0; i < superscriptFont.Count; i++)
                 {
-                    result += superscriptFont[i].ConnectTemplate;
+                    result += superscriptFont[i].Width;
                 }
                 return result;
             }
         }
 
         /// <summary>
-        /// Vertical position for superscripts: this block's UpdateFile value minus 0.65 times the
+        /// Vertical position for superscripts: this block's CapHeight value minus 0.65 times the
         /// largest such value among the superscripts. With 10 and 6 the result is 10 - 3.9 = 6.1;
-        /// with no superscripts it is UpdateFile unchanged.
+        /// with no superscripts it is CapHeight unchanged.
         /// </summary>
         internal double BuildCondition
         {
@@ -163,9 +163,9 @@ namespace MivaFen.Graphics.FormattedContent
                 double result = 0;
                 for (int i = 0; i < superscriptFont.Count; i++)
                 {
-                    result = Math.Max(superscriptFont[i].UpdateFile, result);
+                    result = Math.Max(superscriptFont[i].CapHeight, result);
                 }
-                return UpdateFile - 0.65 * result;
+                return CapHeight - 0.65 * result;
             }
         }
 
@@ -176,14 +176,14 @@ namespace MivaFen.Graphics.FormattedContent
                 double result = 0;
                 for (int i = 0; i < subscriptPool.Count; i++)
                 {
-                    result += subscriptPool[i].ConnectTemplate;
+                    result += subscriptPool[i].Width;
                 }
                 return result;
             }
         }
 
         /// <summary>
-        /// Vertical offset for subscripts: -0.3 times the largest UpdateFile among them, so 6 gives
+        /// Vertical offset for subscripts: -0.3 times the largest CapHeight among them, so 6 gives
         /// -1.8. With no subscripts it is 0.
         /// </summary>
         internal double FindDirectory
@@ -193,13 +193,13 @@ namespace MivaFen.Graphics.FormattedContent
                 double result = 0;
                 for (int i = 0; i < subscriptPool.Count; i++)
                 {
-                    result = Math.Max(subscriptPool[i].UpdateFile, result);
+                    result = Math.Max(subscriptPool[i].CapHeight, result);
                 }
                 return -0.3 * result;
             }
         }
 
-        internal override double DetachCommand
+        internal override double LayoutWidth
         {
             get
             {
@@ -215,7 +215,7 @@ namespace MivaFen.Graphics.FormattedContent
         /// True when the text holds at least one space; only the space character counts, not tabs
         /// or newlines.
         /// </summary>
-        internal override bool DisposeView
+        internal override bool ContainsSpace
         {
             get
             {
@@ -436,7 +436,7 @@ namespace MivaFen.Graphics.FormattedContent
         /// instances, compared by reference. Neither block may have superscripts, and this block
         /// may also have no subscripts. A block of type CharacterTextBlock is never merged.
         /// </summary>
-        internal override bool ExitTreeNode(PdfFormattedBlock formattedBlock)
+        internal override bool CanMergeWith(PdfFormattedBlock formattedBlock)
         {
             bool result = false;
             var ftb = formattedBlock as PdfFormattedTextBlock;
@@ -462,9 +462,9 @@ namespace MivaFen.Graphics.FormattedContent
 
         /// <summary>
         /// Adds the other block's text to the end of this one and takes over its children. Style is
-        /// not compared here; ExitTreeNode decides whether a merge is allowed.
+        /// not compared here; CanMergeWith decides whether a merge is allowed.
         /// </summary>
-        internal override void BatchBuildMemory(PdfFormattedBlock formattedBlock)
+        internal override void MergeWith(PdfFormattedBlock formattedBlock)
         {
             var ftb = formattedBlock as PdfFormattedTextBlock;
 
