@@ -1416,7 +1416,7 @@ namespace MivaFen.Graphics
 					// The larger of the two extra widths is kept out of the block width and added
 					// after the script blocks. Text, background and link positions all rely on
 					// this split.
-					double textBlockMaxHeightAdd = Math.Max(textBlock.EnableForm, textBlock.SortMethod);
+					double textBlockMaxHeightAdd = Math.Max(textBlock.SuperscriptWidth, textBlock.SubscriptWidth);
 					tmpWidth -= textBlockMaxHeightAdd;
 
 					if (textBlock.BackgroundColor != null)
@@ -1442,12 +1442,12 @@ namespace MivaFen.Graphics
 						if (j == 0)
 						{
 							textBlockCollection = textBlock.Superscript;
-							offsetY = textBlock.BuildCondition;
+							offsetY = textBlock.SuperscriptOffset;
 						}
 						else
 						{
 							textBlockCollection = textBlock.Subscript;
-							offsetY = textBlock.FindDirectory;
+							offsetY = textBlock.SubscriptOffset;
 						}
 
 						double backgroundStartOffsetX = offsetSumX;
@@ -1600,7 +1600,7 @@ namespace MivaFen.Graphics
 					double textBlockWidth = 0;
 					// The extra width is subtracted so the cursor can advance past the script
 					// blocks separately, at line 1355.
-					double textBlockMaxHeightAdd = Math.Max(textBlock.SortMethod, textBlock.EnableForm);
+					double textBlockMaxHeightAdd = Math.Max(textBlock.SubscriptWidth, textBlock.SuperscriptWidth);
 
 					if (lines[i].ParagraphOwner.HorizontalAlign == PdfStringHorizontalAlign.Justified &&
 						lines[i].ContainsParagraphEnd == false && lines[i].ContainsLineBreak == false)
@@ -1759,12 +1759,12 @@ namespace MivaFen.Graphics
 				if (i == 0)
 				{
 					textBlocks = parentBlock.Superscript;
-					offset = parentBlock.BuildCondition;
+					offset = parentBlock.SuperscriptOffset;
 				}
 				else
 				{
 					textBlocks = parentBlock.Subscript;
-					offset = parentBlock.FindDirectory;
+					offset = parentBlock.SubscriptOffset;
 				}
 
 				x = 0;
@@ -1813,7 +1813,7 @@ namespace MivaFen.Graphics
 
 					byte[] tjParameter = null;
 					double textBlockWidth = 0;
-					double textBlockMaxHeightAdd = Math.Max(textBlock.SortMethod, textBlock.EnableForm);
+					double textBlockMaxHeightAdd = Math.Max(textBlock.SubscriptWidth, textBlock.SuperscriptWidth);
 
 					textBlockWidth = textBlock.Width;
 					tjParameter = textBlock.Font.EncodeText(textBlock.Text, textBlock.Font.UsesKerning);
@@ -1885,7 +1885,7 @@ namespace MivaFen.Graphics
 					double tmpWidth = lines[i].ParagraphOwner.HorizontalAlign == PdfStringHorizontalAlign.Justified &&
 						lines[i].ContainsParagraphEnd == false && lines[i].ContainsLineBreak == false ? textBlock.LayoutWidth : textBlock.Width;
 
-					double textBlockMaxHeightAdd = Math.Max(textBlock.EnableForm, textBlock.SortMethod);
+					double textBlockMaxHeightAdd = Math.Max(textBlock.SuperscriptWidth, textBlock.SubscriptWidth);
 					tmpWidth -= textBlockMaxHeightAdd;
 
 					if (textBlock.TextColor != null)
@@ -1941,12 +1941,12 @@ namespace MivaFen.Graphics
 						if (j == 0)
 						{
 							textBlockCollection = textBlock.Superscript;
-							offsetY = textBlock.BuildCondition;
+							offsetY = textBlock.SuperscriptOffset;
 						}
 						else
 						{
 							textBlockCollection = textBlock.Subscript;
-							offsetY = textBlock.FindDirectory;
+							offsetY = textBlock.SubscriptOffset;
 						}
 
 						double decorationsStartOffsetX = offsetSumX;
@@ -2047,7 +2047,7 @@ namespace MivaFen.Graphics
 					double tmpWidth = lines[i].ParagraphOwner.HorizontalAlign == PdfStringHorizontalAlign.Justified &&
 						lines[i].ContainsParagraphEnd == false && lines[i].ContainsLineBreak == false ? textBlock.LayoutWidth : textBlock.Width;
 
-					double textBlockMaxHeightAdd = Math.Max(textBlock.EnableForm, textBlock.SortMethod);
+					double textBlockMaxHeightAdd = Math.Max(textBlock.SuperscriptWidth, textBlock.SubscriptWidth);
 					tmpWidth -= textBlockMaxHeightAdd;
 
 					if (textBlock.Action != null)
@@ -2116,12 +2116,12 @@ namespace MivaFen.Graphics
 						if (j == 0)
 						{
 							textBlockCollection = textBlock.Superscript;
-							offsetY = textBlock.BuildCondition;
+							offsetY = textBlock.SuperscriptOffset;
 						}
 						else
 						{
 							textBlockCollection = textBlock.Subscript;
-							offsetY = textBlock.FindDirectory;
+							offsetY = textBlock.SubscriptOffset;
 						}
 
 						double offsetX = offsetSumX;

@@ -26,7 +26,7 @@ namespace MivaFen.NetCore
         /// <summary>
         /// The copy keeps ExtractedChar, so each cut part still carries the character.
         /// </summary>
-        internal override PdfFormattedTextBlock ConnectQueue(int start, int length)
+        internal override PdfFormattedTextBlock CreatePart(int start, int length)
         {
             CharacterTextBlock result = new CharacterTextBlock(this);
             result.Text = result.Text.Substring(start, length);

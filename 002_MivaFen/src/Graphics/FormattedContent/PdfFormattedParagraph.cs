@@ -262,7 +262,7 @@ namespace MivaFen.Graphics.FormattedContent
                             continue;
                         }
 
-                        List<PdfFormattedTextBlock> wordBlocks = textBlock.GenerateStore();
+                        List<PdfFormattedTextBlock> wordBlocks = textBlock.SplitWords();
 
                         if (wordBlocks.Count > 0)
                         {

@@ -133,12 +133,12 @@ namespace MivaFen.Graphics.FormattedContent
                 }
                 // Superscript and subscript children each sum their own width, including any
                 // nested children.
-                result += Math.Max(EnableForm, SortMethod);
+                result += Math.Max(SuperscriptWidth, SubscriptWidth);
                 return result;
             }
         }
 
-        internal double EnableForm
+        internal double SuperscriptWidth
         {
             get
             {
@@ -156,7 +156,7 @@ namespace MivaFen.Graphics.FormattedContent
         /// largest such value among the superscripts. With 10 and 6 the result is 10 - 3.9 = 6.1;
         /// with no superscripts it is CapHeight unchanged.
         /// </summary>
-        internal double BuildCondition
+        internal double SuperscriptOffset
         {
             get
             {
@@ -169,7 +169,7 @@ namespace MivaFen.Graphics.FormattedContent
             }
         }
 
-        internal double SortMethod
+        internal double SubscriptWidth
         {
             get
             {
@@ -186,7 +186,7 @@ namespace MivaFen.Graphics.FormattedContent
         /// Vertical offset for subscripts: -0.3 times the largest CapHeight among them, so 6 gives
         /// -1.8. With no subscripts it is 0.
         /// </summary>
-        internal double FindDirectory
+        internal double SubscriptOffset
         {
             get
             {
@@ -345,7 +345,7 @@ namespace MivaFen.Graphics.FormattedContent
         /// the text. The copy drops superscripts and subscripts so that pieces of a split block do
         /// not each carry them.
         /// </summary>
-        internal virtual PdfFormattedTextBlock ConnectQueue(int startIndex, int length)
+        internal virtual PdfFormattedTextBlock CreatePart(int startIndex, int length)
         {
             var result = new PdfFormattedTextBlock(this) { Text = Text.Substring(startIndex, length) };
             result.Superscript.Clear();
@@ -359,7 +359,7 @@ namespace MivaFen.Graphics.FormattedContent
         /// removed and tabs become spaces first. For "ab  cd\nx" the pieces are "ab  ", "cd\n" and
         /// "x". Empty text gives an empty list.
         /// </summary>
-        internal List<PdfFormattedTextBlock> GenerateStore()
+        internal List<PdfFormattedTextBlock> SplitWords()
         {
             List<PdfFormattedTextBlock> result = new List<PdfFormattedTextBlock>();
             PdfFormattedTextBlock textBlock = null;
@@ -372,7 +372,7 @@ namespace MivaFen.Graphics.FormattedContent
 
             // The copy built here takes the cleaned text and drops the children, so later
             // substrings index into the cleaned string.
-            PdfFormattedTextBlock source = ConnectQueue(0, Text.Length);
+            PdfFormattedTextBlock source = CreatePart(0, Text.Length);
             source.Text = txt;
 
             char[] delimiter = { ' ', '\n' };
@@ -386,7 +386,7 @@ namespace MivaFen.Graphics.FormattedContent
 
                 if (index == -1)
                 {
-                    textBlock = source.ConnectQueue(startIndex, txt.Length - startIndex);
+                    textBlock = source.CreatePart(startIndex, txt.Length - startIndex);
                     index = startIndex;
                 }
                 else
@@ -408,7 +408,7 @@ namespace MivaFen.Graphics.FormattedContent
                         index--;
                     }
 
-                    textBlock = source.ConnectQueue(startIndex, index - startIndex + 1);
+                    textBlock = source.CreatePart(startIndex, index - startIndex + 1);
                     startIndex = index + 1;
                 }
 
