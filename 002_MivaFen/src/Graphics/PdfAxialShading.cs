@@ -350,7 +350,7 @@ namespace MivaFen.Graphics
 		{
 			if (ColorSpace.Type == PdfColorSpaceType.Rgb && function != null)
 			{
-				function.CloseNode(ColorSpace);
+				function.ConvertToGray(ColorSpace);
 				ColorSpace = new PdfGrayColorSpace();
 			}
 		}

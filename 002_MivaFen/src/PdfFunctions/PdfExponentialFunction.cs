@@ -144,11 +144,11 @@ namespace MivaFen.PdfFunctions
         /// Number of outputs. It comes from Range first, then from the length of C0, then from the
         /// length of C1, and is 1 if none of these is set.
         /// </summary>
-        internal override int AttachToolbar
+        internal override int OutputCount
         {
             get
             {
-                int result = base.AttachToolbar;
+                int result = base.OutputCount;
                 if (result == 0)
                 {
                     double[] c0 = C0;
@@ -186,7 +186,7 @@ namespace MivaFen.PdfFunctions
         [EditorBrowsable(EditorBrowsableState.Never)]
         public override double[] Calculate(double[] input)
         {
-            int outputs = AttachToolbar;
+            int outputs = OutputCount;
 
             var c0 = C0;
             if (c0 == null)

@@ -41,7 +41,7 @@ namespace MivaFen.PdfFunctions
         /// <summary>
         /// Number of inputs: each input takes a minimum and maximum pair in Domain.
         /// </summary>
-        internal int ShowFile
+        internal int InputCount
         {
             get
             {
@@ -56,7 +56,7 @@ namespace MivaFen.PdfFunctions
         /// <summary>
         /// Number of outputs: each output takes a pair in Range; 0 when no range is set.
         /// </summary>
-        internal virtual int AttachToolbar
+        internal virtual int OutputCount
         {
             get
             {
@@ -160,7 +160,7 @@ namespace MivaFen.PdfFunctions
             return function;
         }
 
-        internal virtual void CloseNode(PdfColorSpace colorSpace)
+        internal virtual void ConvertToGray(PdfColorSpace colorSpace)
         {
         }
 

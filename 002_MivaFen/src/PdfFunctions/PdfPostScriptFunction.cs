@@ -798,8 +798,8 @@ namespace MivaFen.PdfFunctions
         {
             var stack = new OperandStack();
 
-            var inputCortege = ShowFile;
-            var outputCortege = AttachToolbar;
+            var inputCortege = InputCount;
+            var outputCortege = OutputCount;
 
             double[] outputs = new double[outputCortege];
 

@@ -218,8 +218,8 @@ namespace MivaFen.PdfFunctions
             int[] fs = new int[32];
             double[] e = new double[32];
             int[] size = this.Size;
-            int m = this.ShowFile;
-            int n = this.AttachToolbar;
+            int m = this.InputCount;
+            int n = this.OutputCount;
             if (m > c0.Length || size == null || size.Length < m)
             {
                 throw new System.IO.InvalidDataException("Sample function size does not match its input dimensions.");
@@ -353,8 +353,8 @@ namespace MivaFen.PdfFunctions
         private void LoadSamples()
         {
             int i = 0;
-            int length = this.AttachToolbar;
-            int m = this.ShowFile;
+            int length = this.OutputCount;
+            int m = this.InputCount;
             int[] size = this.Size;
             if (m < 0 || m > 32 || length <= 0 || size == null || size.Length < m)
             {
@@ -430,7 +430,7 @@ namespace MivaFen.PdfFunctions
         /// <summary>
         /// Represents method to clean function resource resours connected with color space.
         /// </summary>
-        internal override void CloseNode(PdfColorSpace colorSpace)
+        internal override void ConvertToGray(PdfColorSpace colorSpace)
         {
             // RGB output is reduced to one grey channel using the weights 0.2126, 0.7152 and
             // 0.0722, which add up to 1.

@@ -186,7 +186,7 @@ namespace MivaFen.PdfFunctions
         /// <summary>
         /// Represents method to clean function resource resours connected with color space.
         /// </summary>
-        internal override void CloseNode(PdfColorSpace colorSpace)
+        internal override void ConvertToGray(PdfColorSpace colorSpace)
         {
             double[] newRange;
             double[] range;
@@ -206,7 +206,7 @@ namespace MivaFen.PdfFunctions
             // reduced range.
             for (int i = 0; i < this.functions.Count; i++)
             {
-                this.functions[i].CloseNode(colorSpace);
+                this.functions[i].ConvertToGray(colorSpace);
             }
         }
     }
