@@ -54,7 +54,7 @@ namespace MivaFen.Graphics
                     {
                         // A shading pattern without a shading dictionary yields null rather than a
                         // pattern with no shading.
-                        pattern = new PdfShadingPattern(PdfShading.ShowFile(shadingDictionary));
+                        pattern = new PdfShadingPattern(PdfShading.CreateShading(shadingDictionary));
                     }
                     break;
             }

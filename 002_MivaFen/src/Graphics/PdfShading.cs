@@ -81,7 +81,7 @@ namespace MivaFen.Graphics
 
         #region Methods
 
-        internal static PdfShading ShowFile(PdfCosDictionary dictionary)
+        internal static PdfShading CreateShading(PdfCosDictionary dictionary)
         {
             PdfShading query = null;
 

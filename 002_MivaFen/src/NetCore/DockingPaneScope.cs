@@ -536,7 +536,7 @@ namespace MivaFen.NetCore
 
                     if (shadingContainer != null)
                     {
-                        PdfShading shading = PdfShading.ShowFile(shadingContainer);
+                        PdfShading shading = PdfShading.CreateShading(shadingContainer);
                         PdfShadingVisualObject shadingVO = new PdfShadingVisualObject(containter);
                         shadingVO.Shading = shading;
                         shadingVO.ShadingID = shadingName.Value;

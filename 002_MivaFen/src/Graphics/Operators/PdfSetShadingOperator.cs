@@ -56,7 +56,7 @@ namespace MivaFen.Graphics.Operators
             {
                 if (shading == null && shadingContainer != null)
                 {
-                    shading = PdfShading.ShowFile(shadingContainer);
+                    shading = PdfShading.CreateShading(shadingContainer);
                 }
 
                 return shading;
