@@ -173,12 +173,12 @@ namespace MivaFen.Graphics
 			}
 		}
 
-		internal virtual int DisposeView(int code)
+		internal virtual int GetCharWidth(int code)
 		{
 			return 0;
 		}
 
-		internal static PdfFontMetrics ExitTreeNode(Core.Cos.PdfCosDictionary fontDictionary, Core.Encodings.PdfEncoding encoding)
+		internal static PdfFontMetrics CreateFontMetrics(Core.Cos.PdfCosDictionary fontDictionary, Core.Encodings.PdfEncoding encoding)
 		{
 			PdfFontMetrics metrics = null;
 

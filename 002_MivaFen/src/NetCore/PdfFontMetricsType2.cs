@@ -58,7 +58,7 @@ namespace MivaFen.NetCore
 			}
 		}
 
-		internal override int DisposeView(int code)
+		internal override int GetCharWidth(int code)
 		{
 			double width = 0;
 			if (!widths.TryGetValue(code, out width))

@@ -26,7 +26,7 @@ namespace MivaFen.NetCore
 			}
 		}
 
-		internal override int DisposeView(int code)
+		internal override int GetCharWidth(int code)
 		{
 			int width = 0;
 			if ((code >= 0) && (code < widths.Length))

@@ -188,7 +188,7 @@ namespace MivaFen.NetCore
 
                     if (!textContext.FontMetrics.ContainsKey(textState.FontDictionary))
                     {
-                        PdfFontMetrics fontMetrics = PdfFontMetrics.ExitTreeNode(textState.FontDictionary,
+                        PdfFontMetrics fontMetrics = PdfFontMetrics.CreateFontMetrics(textState.FontDictionary,
                             textContext.FontDecoders[textState.FontDictionary].Encoding);
                         // Fonts without metrics still get a decoder; their fragments keep glyphs
                         // but get no text or outlines.
@@ -344,7 +344,7 @@ namespace MivaFen.NetCore
             PdfTextGlyphCollection glyphs = fragment.Glyphs;
             // A zero space width, or text drawn with neither fill nor stroke, falls back to 128 so
             // that the fragment still has a usable space width.
-            double spaceGlyphWidth = fontMetrics.DisposeView(32);
+            double spaceGlyphWidth = fontMetrics.GetCharWidth(32);
             if (spaceGlyphWidth == 0 || state.TextRenderingMode == PdfTextRenderingMode.NoFillNoStrokeText)
             {
                 spaceGlyphWidth = 128;
@@ -371,7 +371,7 @@ namespace MivaFen.NetCore
             {
                 corners = glyphs[index].GlyphCorners;
                 typographicCorners = glyphs[index].TypographicGlyphCorners;
-                width = fontMetrics.DisposeView(glyphs[index].FontIndex);
+                width = fontMetrics.GetCharWidth(glyphs[index].FontIndex);
                 if (glyphs[index].FontIndex == 32)
                 {
                     if (glyphs[index].Text == " ")
