@@ -173,7 +173,7 @@ namespace MivaFen.Content
                         // current stream position, so it includes this operator's operands.
                         operatorStartIndex = operatorEndIndex;
                         operatorEndIndex = stream.Position;
-                        PdfContentStreamOperatorType operatorType = PdfContentStreamOperator.IncreaseVector(workBuffer, bufferLength);
+                        PdfContentStreamOperatorType operatorType = PdfContentStreamOperator.GetOperatorType(workBuffer, bufferLength);
                         HandleOperator(operatorType, doubleOperandsList, objectOperandsList, ancestors);
                         // Operands are reset after every operator, even when the handler ignores
                         // them, so they never carry over to the next operator.

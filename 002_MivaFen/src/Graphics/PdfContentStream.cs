@@ -66,8 +66,8 @@ namespace MivaFen.Graphics
         public void AddOperator(PdfContentStreamOperator op)
         {
             // The operator serializes itself into the stream, so its text and trailing whitespace
-            // depend on its own BuildConfig and are not checked here.
-            op.BuildConfig(this.graphics.ContentStream.InternalStream);
+            // depend on its own Write and are not checked here.
+            op.Write(this.graphics.ContentStream.InternalStream);
         }
 
         /// <summary>

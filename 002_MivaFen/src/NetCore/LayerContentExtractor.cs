@@ -559,7 +559,7 @@ namespace MivaFen.NetCore {
 					}
 				}
 
-				string operatorString = PdfContentStreamOperator.BuildFile(op);
+				string operatorString = PdfContentStreamOperator.GetOperatorText(op);
 
 				ContentStreamWriter.WriteText(this.outputStream, operatorString + "\n");
 			}

@@ -131,7 +131,7 @@ namespace MivaFen.Transforms
 
             for (int i = 0; i < outputOperators.Count; i++)
             {
-                outputOperators[i].BuildConfig(wr);
+                outputOperators[i].Write(wr);
                 wr.WriteByte(10);
             }
 

@@ -13,7 +13,7 @@ namespace MivaFen.Graphics.Operators
 		#region private fields
 
 		/// <summary>
-		/// Read from and written back into during BuildConfig, so a caller's dictionary can be
+		/// Read from and written back into during Write, so a caller's dictionary can be
 		/// changed by saving.
 		/// </summary>
 		private PdfCosDictionary imageDictionary;
@@ -92,7 +92,7 @@ namespace MivaFen.Graphics.Operators
 		/// samples, a line feed and EI. The base opcode is never written. With no dictionary
 		/// nothing is written at all.
 		/// </summary>
-		internal override void BuildConfig(System.IO.Stream output)
+		internal override void Write(System.IO.Stream output)
 		{
 			// ImageData must be non-null whenever a dictionary is set, because its Length is read
 			// below.

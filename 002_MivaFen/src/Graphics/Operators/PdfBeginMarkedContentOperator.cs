@@ -58,7 +58,7 @@ namespace MivaFen.Graphics.Operators
 		/// Emits "/Tag BMC". The tag is skipped when it is null, which only the parameterless
 		/// constructor allows, because the setter rejects null.
 		/// </summary>
-		internal override void BuildConfig(System.IO.Stream output)
+		internal override void Write(System.IO.Stream output)
 		{
 			if (tag != null)
 			{
@@ -68,7 +68,7 @@ namespace MivaFen.Graphics.Operators
 				output.WriteByte(0x20); //SAVE_SPACE
 			}
 
-			base.BuildConfig(output);
+			base.Write(output);
 		}
 	}
 }

@@ -87,7 +87,7 @@ namespace MivaFen.Graphics.Operators
 		/// separator follows it is left to Save. The opcode comes last because content-stream
 		/// operators are postfix.
 		/// </summary>
-		internal override void BuildConfig(System.IO.Stream output)
+		internal override void Write(System.IO.Stream output)
 		{
 			var context = new SaveContext(0, output, new PassThroughSecurityHandler(), false);
 
@@ -103,7 +103,7 @@ namespace MivaFen.Graphics.Operators
 				properties.Save(context, 0);
 			}
 
-			base.BuildConfig(output);
+			base.Write(output);
 		}
 	}
 }

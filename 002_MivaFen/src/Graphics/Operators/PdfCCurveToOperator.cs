@@ -118,10 +118,10 @@ namespace MivaFen.Graphics.Operators
 		/// Emits "x1 y1 x2 y2 x3 y3 c". The numbers must come before the opcode and in this order,
 		/// because readers take operands in position order.
 		/// </summary>
-		internal override void BuildConfig(System.IO.Stream output)
+		internal override void Write(System.IO.Stream output)
 		{
 			ContentStreamWriter.WriteNumbers(output, new double[] { x1, y1, x2, y2, x3, y3 });
-			base.BuildConfig(output);
+			base.Write(output);
 		}
 	}
 }

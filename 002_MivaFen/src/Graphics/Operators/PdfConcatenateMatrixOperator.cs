@@ -118,10 +118,10 @@ namespace MivaFen.Graphics.Operators
 		/// Emits "m11 m12 m21 m22 dx dy cm". For example, 1 0 0 1 50 100 shifts later drawing by 50
 		/// across and 100 up.
 		/// </summary>
-		internal override void BuildConfig(System.IO.Stream output)
+		internal override void Write(System.IO.Stream output)
 		{
 			ContentStreamWriter.WriteNumbers(output, new double[] { m11, m12, m21, m22, dx, dy });
-			base.BuildConfig(output);
+			base.Write(output);
 		}
 	}
 }

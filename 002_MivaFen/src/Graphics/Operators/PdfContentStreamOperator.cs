@@ -129,7 +129,7 @@ namespace MivaFen.Graphics.Operators
 		public PdfContentStreamOperatorType Type
 		{
 			get { return type; }
-			// Changing Type changes the opcode written by the base BuildConfig, but not the
+			// Changing Type changes the opcode written by the base Write, but not the
 			// operands a subclass writes.
 			set { type = value; }
 		}
@@ -146,7 +146,7 @@ namespace MivaFen.Graphics.Operators
 		/// Subclasses write their operands first and then call this method, so the opcode always
 		/// follows its operands in postfix order.
 		/// </summary>
-		internal virtual void BuildConfig(Stream output)
+		internal virtual void Write(Stream output)
 		{
 			ContentStreamWriter.WriteText(output, operatorCache[type]);
 		}
@@ -156,7 +156,7 @@ namespace MivaFen.Graphics.Operators
 		/// 109 = 25453, so enum values must equal the packed codes. Opcodes longer than four
 		/// characters would overflow int.
 		/// </summary>
-		internal static PdfContentStreamOperatorType CloneResource(string opcode)
+		internal static PdfContentStreamOperatorType GetOperatorType(string opcode)
 		{
 			int intValue = 0;
 			int mul = 1;
@@ -170,16 +170,16 @@ namespace MivaFen.Graphics.Operators
 			return (PdfContentStreamOperatorType)intValue;
 		}
 
-		internal static string BuildFile(PdfContentStreamOperatorType type)
+		internal static string GetOperatorText(PdfContentStreamOperatorType type)
 		{
 			return operatorCache[type];
 		}
 
 		/// <summary>
-		/// Same packing as CloneResource, but over the first length bytes of a buffer. length must
+		/// Same packing as the string overload, but over the first length bytes of a buffer. length must
 		/// not exceed opcode.Length.
 		/// </summary>
-		internal static PdfContentStreamOperatorType IncreaseVector(byte[] opcode, int length)
+		internal static PdfContentStreamOperatorType GetOperatorType(byte[] opcode, int length)
 		{
 			int intValue = 0;
 			int mul = 1;

@@ -57,7 +57,7 @@ namespace MivaFen.Graphics.Operators
 		/// <summary>
 		/// Emits "/Tag MP". The tag is omitted only when it was never set.
 		/// </summary>
-		internal override void BuildConfig(System.IO.Stream output)
+		internal override void Write(System.IO.Stream output)
 		{
 			if (tag != null)
 			{
@@ -65,7 +65,7 @@ namespace MivaFen.Graphics.Operators
 				output.WriteByte(0x20); //SAVE_SPACE
 			}
 
-			base.BuildConfig(output);
+			base.Write(output);
 		}
 	}
 }

@@ -83,7 +83,7 @@ namespace MivaFen.Graphics.Operators
 		/// Emits "tag properties DP" with a space after each present operand, so the opcode is
 		/// never glued to a preceding token.
 		/// </summary>
-		internal override void BuildConfig(System.IO.Stream output)
+		internal override void Write(System.IO.Stream output)
 		{
 			if (tag != null)
 			{
@@ -98,7 +98,7 @@ namespace MivaFen.Graphics.Operators
 				output.WriteByte(0x20); //SAVE_SPACE
 			}
 
-			base.BuildConfig(output);
+			base.Write(output);
 		}
 	}
 }

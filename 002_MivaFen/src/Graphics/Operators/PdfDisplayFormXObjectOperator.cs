@@ -138,13 +138,13 @@ namespace MivaFen.Graphics.Operators
 		/// Writes "/ID Do" only when an ID is set. Otherwise no bytes are written, not even the
 		/// opcode.
 		/// </summary>
-		internal override void BuildConfig(System.IO.Stream output)
+		internal override void Write(System.IO.Stream output)
 		{
 			if (formXObjectID != null)
 			{
 				ContentStreamWriter.WriteText(output, formXObjectID.Value);
 				output.WriteByte(0x20); //SAVE_SPACE			
-				base.BuildConfig(output);
+				base.Write(output);
 			}
 		}
 	}

@@ -92,13 +92,13 @@ namespace MivaFen.Graphics.Operators
 		/// <summary>
 		/// Writes "/ID Do" only when an ID is set. Otherwise nothing is written.
 		/// </summary>
-		internal override void BuildConfig(System.IO.Stream output)
+		internal override void Write(System.IO.Stream output)
 		{
 			if (imageID != null)
 			{
 				ContentStreamWriter.WriteText(output, imageID.Value);
 				output.WriteByte(0x20); //SAVE_SPACE			
-				base.BuildConfig(output);
+				base.Write(output);
 			}
 		}
 	}

@@ -63,10 +63,10 @@ namespace MivaFen.Graphics.Operators
 		/// Emits "x y l". The segment starts at the current point, so a path must already be open,
 		/// for example by an "m".
 		/// </summary>
-		internal override void BuildConfig(System.IO.Stream output)
+		internal override void Write(System.IO.Stream output)
 		{
 			ContentStreamWriter.WriteNumbers(output, new double[] { x, y });
-			base.BuildConfig(output);
+			base.Write(output);
 		}
 	}
 }

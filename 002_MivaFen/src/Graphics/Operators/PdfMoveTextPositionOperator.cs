@@ -66,10 +66,10 @@ namespace MivaFen.Graphics.Operators
 		/// Emits "tx ty Td". For example, 0 -14 moves down one 14-unit line without changing the
 		/// leading.
 		/// </summary>
-		internal override void BuildConfig(System.IO.Stream output)
+		internal override void Write(System.IO.Stream output)
 		{
 			ContentStreamWriter.WriteNumbers(output, new double[] { tx, ty });
-			base.BuildConfig(output);
+			base.Write(output);
 		}
 	}
 }

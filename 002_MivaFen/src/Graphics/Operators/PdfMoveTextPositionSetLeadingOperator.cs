@@ -65,10 +65,10 @@ namespace MivaFen.Graphics.Operators
 		/// Emits "tx ty TD" with operands before the opcode. The leading change is implied by the
 		/// operator, and no TL is written.
 		/// </summary>
-		internal override void BuildConfig(System.IO.Stream output)
+		internal override void Write(System.IO.Stream output)
 		{
 			ContentStreamWriter.WriteNumbers(output, new double[] { tx, ty });
-			base.BuildConfig(output);
+			base.Write(output);
 		}
 	}
 }

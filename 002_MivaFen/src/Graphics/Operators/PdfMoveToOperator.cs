@@ -64,10 +64,10 @@ namespace MivaFen.Graphics.Operators
 		/// <summary>
 		/// Emits "x y m".
 		/// </summary>
-		internal override void BuildConfig(System.IO.Stream output)
+		internal override void Write(System.IO.Stream output)
 		{
 			ContentStreamWriter.WriteNumbers(output, new double[] { x, y });
-			base.BuildConfig(output);
+			base.Write(output);
 		}
 	}
 }

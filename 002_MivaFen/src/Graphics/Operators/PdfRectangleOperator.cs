@@ -88,10 +88,10 @@ namespace MivaFen.Graphics.Operators
 		/// Emits "x y width height re". For example, 10 20 100 50 covers x from 10 to 110 and y
 		/// from 20 to 70 and closes the subpath.
 		/// </summary>
-		internal override void BuildConfig(System.IO.Stream output)
+		internal override void Write(System.IO.Stream output)
 		{
 			ContentStreamWriter.WriteNumbers(output, new double[] { x, y, width, height });
-			base.BuildConfig(output);
+			base.Write(output);
 		}
 	}
 }

@@ -27,14 +27,14 @@ namespace MivaFen.Graphics.Operators
         }
 
         /// <summary>
-        /// Operands are written before base.BuildConfig because the content stream puts operands
+        /// Operands are written before base.Write because the content stream puts operands
         /// first and the operator keyword after them.
         /// </summary>
-        internal override void BuildConfig(Stream stream)
+        internal override void Write(Stream stream)
         {
             ContentStreamWriter.WriteNumbers(stream, new double[] { this.characterSpacing });
 
-            base.BuildConfig(stream);
+            base.Write(stream);
         }
     }
 }

@@ -56,13 +56,13 @@ namespace MivaFen.Graphics.Operators
             set { black = value < 0d ? 0d : value > 1 ? 1d : value; }
         }
 
-        internal override void BuildConfig(Stream stream)
+        internal override void Write(Stream stream)
         {
             // The operands are written in the fixed order cyan, magenta, yellow, black, whatever
             // order the properties were set in.
             ContentStreamWriter.WriteNumbers(stream, new double[] {cyan,magenta,yellow,black });
 
-            base.BuildConfig(stream);
+            base.Write(stream);
         }
     }
 }

@@ -54,12 +54,12 @@ namespace MivaFen.Graphics.Operators
             set { black = value < 0d ? 0d : value > 1 ? 1d : value; }
         }
 
-        internal override void BuildConfig(Stream stream)
+        internal override void Write(Stream stream)
         {
             // The operand order is cyan, magenta, yellow, black, as for the fill variant.
             ContentStreamWriter.WriteNumbers(stream, new double[] { cyan, magenta, yellow, black });
 
-            base.BuildConfig(stream);
+            base.Write(stream);
         }
     }
 }

@@ -39,7 +39,7 @@ namespace MivaFen.Graphics.Operators
         /// Components come first and the pattern name last, each written only when present. With
         /// both null, only the operator keyword is written.
         /// </summary>
-        internal override void BuildConfig(Stream stream)
+        internal override void Write(Stream stream)
         {
             if (this.colorComponents != null)
             {
@@ -54,7 +54,7 @@ namespace MivaFen.Graphics.Operators
                 stream.WriteByte((byte)' ');
             }
 
-            base.BuildConfig(stream);
+            base.Write(stream);
         }
     }
 }

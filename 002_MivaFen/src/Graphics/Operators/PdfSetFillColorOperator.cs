@@ -24,7 +24,7 @@ namespace MivaFen.Graphics.Operators
         public double[] ColorComponents
         {
             get { return this.colorComponents; }
-            // The property refuses null because BuildConfig writes the array without checking it.
+            // The property refuses null because Write writes the array without checking it.
             set 
             {
 
@@ -37,11 +37,11 @@ namespace MivaFen.Graphics.Operators
             }
         }
 
-        internal override void BuildConfig(Stream stream)
+        internal override void Write(Stream stream)
         {
             ContentStreamWriter.WriteNumbers(stream, this.colorComponents);
 
-            base.BuildConfig(stream);
+            base.Write(stream);
         }
     }
 }

@@ -61,7 +61,7 @@ namespace MivaFen.Graphics.Operators
         /// Without a name nothing is written at all, neither the operands nor the keyword, and no
         /// resources are touched.
         /// </summary>
-        internal override void BuildConfig(Stream stream)
+        internal override void Write(Stream stream)
         {
             if (this.colorSpaceID != null)
             {
@@ -70,7 +70,7 @@ namespace MivaFen.Graphics.Operators
 
                 // The operator text is written before the resource registration, so the stream
                 // output does not depend on whether a Context is available.
-                base.BuildConfig(stream);
+                base.Write(stream);
 
                 // attach color space only if is modified
 

@@ -26,11 +26,11 @@ namespace MivaFen.Graphics.Operators
             set { flatnessTolerance = value < 0d ? 0d : value > 100d ? 100d : value; }
         }
 
-        internal override void BuildConfig(Stream stream)
+        internal override void Write(Stream stream)
         {
             ContentStreamWriter.WriteNumbers(stream, new double[] { this.flatnessTolerance });
 
-            base.BuildConfig(stream);
+            base.Write(stream);
         }
     }
 }

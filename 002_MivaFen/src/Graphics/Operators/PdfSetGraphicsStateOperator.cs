@@ -26,7 +26,7 @@ namespace MivaFen.Graphics.Operators
         public PdfCosName GraphicsStateID
         {
             get { return this.graphicsStateID; }
-            // The setter rejects null, but a null name can still reach BuildConfig through the
+            // The setter rejects null, but a null name can still reach Write through the
             // parameterless constructor.
             set 
             {
@@ -40,7 +40,7 @@ namespace MivaFen.Graphics.Operators
             }
         }
 
-        internal override void BuildConfig(Stream stream)
+        internal override void Write(Stream stream)
         {
             // With a null name nothing is written, including the operator keyword.
             if (this.graphicsStateID != null)
@@ -48,7 +48,7 @@ namespace MivaFen.Graphics.Operators
                 ContentStreamWriter.WriteText(stream, this.graphicsStateID.Value);
                 stream.WriteByte((byte)' ');
 
-                base.BuildConfig(stream);
+                base.Write(stream);
             }
         }
     }

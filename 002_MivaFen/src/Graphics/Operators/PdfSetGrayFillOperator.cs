@@ -29,11 +29,11 @@ namespace MivaFen.Graphics.Operators
             }
         }
 
-        internal override void BuildConfig(Stream stream)
+        internal override void Write(Stream stream)
         {
             ContentStreamWriter.WriteNumbers(stream, new double[] { this.gray });
 
-            base.BuildConfig(stream);
+            base.Write(stream);
         }
     }
 }

@@ -26,11 +26,11 @@ namespace MivaFen.Graphics.Operators
             set { gray = value < 0d ? 0d : value > 1 ? 1 : value; }
         }
 
-        internal override void BuildConfig(Stream stream)
+        internal override void Write(Stream stream)
         {
             ContentStreamWriter.WriteNumbers(stream, new double[] { this.gray });
 
-            base.BuildConfig(stream);
+            base.Write(stream);
         }
     }
 }

@@ -33,7 +33,7 @@ namespace MivaFen.Graphics.Operators
             set { dashPhase = value; }
         }
 
-        internal override void BuildConfig(Stream stream)
+        internal override void Write(Stream stream)
         {
             // The brackets are always written, so a null array produces an empty array. An empty
             // array together with phase 0 gives a solid line.
@@ -50,7 +50,7 @@ namespace MivaFen.Graphics.Operators
             // The phase follows the closing bracket and a separating space.
             ContentStreamWriter.WriteNumbers(stream, new double[] { this.dashPhase });
 
-            base.BuildConfig(stream);
+            base.Write(stream);
         }
     }
 }

@@ -25,13 +25,13 @@ namespace MivaFen.Graphics.Operators
             set { lineJoin = value; }
         }
 
-        internal override void BuildConfig(Stream stream)
+        internal override void Write(Stream stream)
         {
             // The enum is written as its integer value, so each enum member's value must be the
             // one meant for the output.
             ContentStreamWriter.WriteIntegers(stream, new long[] { (int)this.lineJoin });
 
-            base.BuildConfig(stream);
+            base.Write(stream);
         }
     }
 }

@@ -25,11 +25,11 @@ namespace MivaFen.Graphics.Operators
             set { miterLimit = value;}
         }
 
-        internal override void BuildConfig(Stream stream)
+        internal override void Write(Stream stream)
         {
             ContentStreamWriter.WriteNumbers(stream, new double[] { this.miterLimit });
 
-            base.BuildConfig(stream);
+            base.Write(stream);
         }
     }
 }

@@ -40,14 +40,14 @@ namespace MivaFen.Graphics.Operators
         /// <summary>
         /// With a null intent nothing is written, including the operator keyword.
         /// </summary>
-        internal override void BuildConfig(Stream stream)
+        internal override void Write(Stream stream)
         {
             if (this.renderingIntent != null)
             {
                 ContentStreamWriter.WriteText(stream, this.renderingIntent.Value);
                 stream.WriteByte((byte)' ');
 
-                base.BuildConfig(stream);
+                base.Write(stream);
             }
         }
     }

@@ -44,11 +44,11 @@ namespace MivaFen.Graphics.Operators
             set { blue = value < 0 ? 0 : value > 1 ? 1 : value; }
         }
 
-        internal override void BuildConfig(Stream stream)
+        internal override void Write(Stream stream)
         {
             ContentStreamWriter.WriteNumbers(stream, new double[] { red, green, blue });
 
-            base.BuildConfig(stream);
+            base.Write(stream);
         }
     }
 }

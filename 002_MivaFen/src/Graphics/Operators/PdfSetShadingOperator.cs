@@ -63,7 +63,7 @@ namespace MivaFen.Graphics.Operators
             }
         }
 
-        internal override void BuildConfig(Stream stream)
+        internal override void Write(Stream stream)
         {
             // With a null name nothing is written, including the operator keyword.
             if (this.shadingID != null)
@@ -71,7 +71,7 @@ namespace MivaFen.Graphics.Operators
                 ContentStreamWriter.WriteText(stream, this.shadingID.Value);
                 stream.WriteByte((byte)' ');
 
-                base.BuildConfig(stream);
+                base.Write(stream);
             }
         }
     }

@@ -37,7 +37,7 @@ namespace MivaFen.Graphics.Operators
         /// <summary>
         /// Components come before the pattern name, and each is written only when present.
         /// </summary>
-        internal override void BuildConfig(Stream stream)
+        internal override void Write(Stream stream)
         {
             if (this.colorComponents != null)
             {
@@ -51,7 +51,7 @@ namespace MivaFen.Graphics.Operators
                 stream.WriteByte((byte)' ');
             }
 
-            base.BuildConfig(stream);
+            base.Write(stream);
         }
     }
 }

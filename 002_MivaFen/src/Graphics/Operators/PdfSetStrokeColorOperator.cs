@@ -25,7 +25,7 @@ namespace MivaFen.Graphics.Operators
         public double[] ColorComponents
         {
             get { return this.colorComponents; }
-            // Null is rejected because BuildConfig passes the array straight to the writer.
+            // Null is rejected because Write passes the array straight to the writer.
             set 
             {
 
@@ -38,11 +38,11 @@ namespace MivaFen.Graphics.Operators
             }
         }
 
-        internal override void BuildConfig(Stream stream)
+        internal override void Write(Stream stream)
         {
             ContentStreamWriter.WriteNumbers(stream, this.colorComponents);
 
-            base.BuildConfig(stream);
+            base.Write(stream);
         }
     }
 }

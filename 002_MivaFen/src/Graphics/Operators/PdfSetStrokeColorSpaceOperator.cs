@@ -26,7 +26,7 @@ namespace MivaFen.Graphics.Operators
         }
 
         /// <summary>
-        /// A colour space passed here is not marked as modified, so BuildConfig does not register
+        /// A colour space passed here is not marked as modified, so Write does not register
         /// it.
         /// </summary>
         internal PdfSetStrokeColorSpaceOperator(PdfCosName colorSpaceID, PdfColorSpace colorSpace) : this(colorSpaceID)
@@ -60,14 +60,14 @@ namespace MivaFen.Graphics.Operators
         /// <summary>
         /// Without a name nothing is written and no resources change.
         /// </summary>
-        internal override void BuildConfig(Stream stream)
+        internal override void Write(Stream stream)
         {
             if (this.colorSpaceID != null)
             {
                 ContentStreamWriter.WriteText(stream, this.colorSpaceID.Value);
                 stream.WriteByte((byte)' ');
 
-                base.BuildConfig(stream);
+                base.Write(stream);
 
                 // attach color space only if is modified
 

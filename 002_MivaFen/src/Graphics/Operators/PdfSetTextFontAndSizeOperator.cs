@@ -95,14 +95,14 @@ namespace MivaFen.Graphics.Operators
         /// nothing at all is written while fontID is null, so an operator built with the
         /// parameterless constructor emits no bytes until FontID is set.
         /// </summary>
-        internal override void BuildConfig(Stream stream)
+        internal override void Write(Stream stream)
         {
             if (fontID != null)
             {
                 ContentStreamWriter.WriteText(stream, fontID.Value);
                 stream.WriteByte((byte)' ');
                 ContentStreamWriter.WriteNumbers(stream, fontSize);
-                base.BuildConfig(stream);
+                base.Write(stream);
 
                 // The font is registered only when Font was assigned through the setter to a
                 // different value; a font passed to the internal constructor leaves fontChanged

@@ -53,10 +53,10 @@ namespace MivaFen.Graphics.Operators
         /// Writes the scaling operand followed by the operator keyword from the base; the value
         /// goes out unchanged, so a value of 100 is written as 100.
         /// </summary>
-        internal override void BuildConfig(Stream stream)
+        internal override void Write(Stream stream)
         {
             ContentStreamWriter.WriteNumbers(stream, horizontalScaling);
-            base.BuildConfig(stream);
+            base.Write(stream);
         }
 
         #endregion

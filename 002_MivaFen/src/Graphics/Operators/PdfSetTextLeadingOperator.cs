@@ -53,10 +53,10 @@ namespace MivaFen.Graphics.Operators
         /// Writes the leading operand and then the operator keyword; the value is stored and
         /// written as given, including zero or negative.
         /// </summary>
-        internal override void BuildConfig(Stream stream)
+        internal override void Write(Stream stream)
         {
             ContentStreamWriter.WriteNumbers(stream, textLeading);
-            base.BuildConfig(stream);
+            base.Write(stream);
         }
 
         #endregion

@@ -116,10 +116,10 @@ namespace MivaFen.Graphics.Operators
         /// Operands go out in the order m11 m12 m21 m22 dx dy; reordering them would transpose the
         /// matrix. For example 1 0 0 1 72 720 places text at (72, 720) with no scaling or rotation.
         /// </summary>
-        internal override void BuildConfig(Stream stream)
+        internal override void Write(Stream stream)
         {
             ContentStreamWriter.WriteNumbers(stream, m11, m12, m21, m22, dx, dy);
-            base.BuildConfig(stream);
+            base.Write(stream);
         }
 
         #endregion

@@ -49,12 +49,12 @@ namespace MivaFen.Graphics.Operators
 
         #region Internal Methods
 
-        internal override void BuildConfig(Stream stream)
+        internal override void Write(Stream stream)
         {
             // Written through a separate integer writer rather than the double writer used by the
             // other operators.
             ContentStreamWriter.WriteIntegers(stream, textRendering);
-            base.BuildConfig(stream);
+            base.Write(stream);
         }
 
         #endregion

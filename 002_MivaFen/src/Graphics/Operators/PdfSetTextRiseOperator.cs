@@ -53,10 +53,10 @@ namespace MivaFen.Graphics.Operators
         /// Writes the rise operand and then the operator keyword; positive and negative values are
         /// both written as given.
         /// </summary>
-        internal override void BuildConfig(Stream stream)
+        internal override void Write(Stream stream)
         {
             ContentStreamWriter.WriteNumbers(stream, textRise);
-            base.BuildConfig(stream);
+            base.Write(stream);
         }
 
         #endregion

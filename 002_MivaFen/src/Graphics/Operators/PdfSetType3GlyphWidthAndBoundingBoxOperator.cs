@@ -117,10 +117,10 @@ namespace MivaFen.Graphics.Operators
         /// Operands go out as wx wy llx lly urx ury; the box corners follow the widths, so changing
         /// this order would mix widths with coordinates.
         /// </summary>
-        internal override void BuildConfig(Stream stream)
+        internal override void Write(Stream stream)
         {
             ContentStreamWriter.WriteNumbers(stream, wx, wy, llx, lly, urx, ury);
-            base.BuildConfig(stream);
+            base.Write(stream);
         }
 
         #endregion

@@ -64,10 +64,10 @@ namespace MivaFen.Graphics.Operators
         /// <summary>
         /// Writes wx then wy, followed by the operator keyword; neither value is checked.
         /// </summary>
-        internal override void BuildConfig(Stream stream)
+        internal override void Write(Stream stream)
         {
             ContentStreamWriter.WriteNumbers(stream, wx, wy);
-            base.BuildConfig(stream);
+            base.Write(stream);
         }
 
         #endregion

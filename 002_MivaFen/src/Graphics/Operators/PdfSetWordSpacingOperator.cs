@@ -52,10 +52,10 @@ namespace MivaFen.Graphics.Operators
         /// <summary>
         /// Writes the spacing operand and then the operator keyword; the value is written as given.
         /// </summary>
-        internal override void BuildConfig(Stream stream)
+        internal override void Write(Stream stream)
         {
             ContentStreamWriter.WriteNumbers(stream, wordSpacing);
-            base.BuildConfig(stream);
+            base.Write(stream);
         }
 
         #endregion

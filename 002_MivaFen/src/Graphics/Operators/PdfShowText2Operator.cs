@@ -52,7 +52,7 @@ namespace MivaFen.Graphics.Operators
         /// A null array writes nothing, not even the keyword. Numbers and strings are written in
         /// array order between the brackets; elements of any other type are skipped without notice.
         /// </summary>
-        internal override void BuildConfig(Stream stream)
+        internal override void Write(Stream stream)
         {
             if (text != null)
             {
@@ -74,7 +74,7 @@ namespace MivaFen.Graphics.Operators
                 }
 
                 stream.WriteByte((byte)']');
-                base.BuildConfig(stream);
+                base.Write(stream);
             }
         }
 

@@ -49,7 +49,7 @@ namespace MivaFen.Graphics.Operators
         /// <summary>
         /// A null string suppresses the whole operator, keyword included.
         /// </summary>
-        internal override void BuildConfig(Stream stream)
+        internal override void Write(Stream stream)
         {
             if (text != null)
             {
@@ -57,7 +57,7 @@ namespace MivaFen.Graphics.Operators
                 byte[] data = text.BinaryValue != null ? text.BinaryValue : PdfStreamLiteralValue.EncodeString(text.Value);
                 text.WriteLiteralString(stream, data);
 
-                base.BuildConfig(stream);
+                base.Write(stream);
             }
         }
 

@@ -76,7 +76,7 @@ namespace MivaFen.Graphics.Operators
         /// Writes word spacing, character spacing and then the string, in that order, ahead of the
         /// keyword. A null text writes nothing, so the spacing values are dropped as well.
         /// </summary>
-        internal override void BuildConfig(Stream stream)
+        internal override void Write(Stream stream)
         {
             if (text != null)
             {
@@ -85,7 +85,7 @@ namespace MivaFen.Graphics.Operators
                 byte[] data = text.BinaryValue != null ? text.BinaryValue : PdfStreamLiteralValue.EncodeString(text.Value);
                 text.WriteLiteralString(stream, data);
 
-                base.BuildConfig(stream);
+                base.Write(stream);
             }
         }
 

@@ -88,10 +88,10 @@ namespace MivaFen.Graphics.Operators
         /// Only the second control point and the endpoint are written; the first control point
         /// comes from the current point, so it has no field.
         /// </summary>
-        internal override void BuildConfig(Stream stream)
+        internal override void Write(Stream stream)
         {
             ContentStreamWriter.WriteNumbers(stream, x2, y2, x3, y3);
-            base.BuildConfig(stream);
+            base.Write(stream);
         }
 
         #endregion

@@ -88,10 +88,10 @@ namespace MivaFen.Graphics.Operators
         /// Only the first control point and the endpoint are written; the endpoint also serves as
         /// the second control point.
         /// </summary>
-        internal override void BuildConfig(Stream stream)
+        internal override void Write(Stream stream)
         {
             ContentStreamWriter.WriteNumbers(stream, x1, y1, x3, y3);
-            base.BuildConfig(stream);
+            base.Write(stream);
         }
 
         #endregion
