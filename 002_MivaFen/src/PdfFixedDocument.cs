@@ -1051,7 +1051,7 @@ namespace MivaFen
                     if (structTreeRoot != null)
                     {
                         structureTree = new PdfStructureTree(structTreeRoot, this);
-                        structureTree.ViewAddin = this;
+                        structureTree.Document = this;
                     }
                 }
 
@@ -1062,8 +1062,8 @@ namespace MivaFen
                 structureTree = value;
                 if (structureTree != null)
                 {
-                    pdfFile.Catalog[PdfNames.StructTreeRoot] = structureTree.ClearConnection;
-                    structureTree.ViewAddin = this;
+                    pdfFile.Catalog[PdfNames.StructTreeRoot] = structureTree.CosDictionary;
+                    structureTree.Document = this;
                 }
                 else
                 {
@@ -1111,7 +1111,7 @@ namespace MivaFen
             // COS objects before the signatures are prepared and the file is serialized.
             if (structureTree != null)
             {
-                structureTree.ConnectTemplate();
+                structureTree.BuildParentTree();
             }
             FlushForm();
             FlushOutlines();
@@ -1195,7 +1195,7 @@ namespace MivaFen
         {
             if (structureTree != null)
             {
-                structureTree.ConnectTemplate();
+                structureTree.BuildParentTree();
             }
             FlushForm();
             FlushOutlines();

@@ -109,7 +109,7 @@ namespace MivaFen.Content
                         // forms, those are different streams.
                         Int32 refIndex = owner.StructParent;
 
-                        NumberTree structTreeList = structureTree.InsertRegistry;
+                        NumberTree structTreeList = structureTree.ParentTree;
 
                         if (structTreeList != null && refIndex != -1)
                         {

@@ -27,7 +27,7 @@ namespace MivaFen.LogicalStructure
         public PdfStructureTree()
         {
             // A new tree starts with ParentTreeNextKey at 0 and an empty parent tree. Keys are
-            // handed out from there by ConnectTemplate.
+            // handed out from there by BuildParentTree.
             cosDictionary = new PdfCosDictionaryContainer();
             cosDictionary[PdfNames.Type] = PdfNames.StructTreeRoot;
             cosDictionary[PdfNames.ParentTreeNextKey] = new PdfCosNumber(0);
@@ -39,8 +39,8 @@ namespace MivaFen.LogicalStructure
         /// <summary>
         /// Loads an existing tree. K may be a single dictionary or an array; any other type leaves
         /// StructureElements null. Missing ParentTree, IDTree, RoleMap and ClassMap entries leave
-        /// their fields null. This constructor does not store the document; ConnectTemplate reads
-        /// it through ViewAddin.
+        /// their fields null. This constructor does not store the document; BuildParentTree reads
+        /// it through Document.
         /// </summary>
         internal PdfStructureTree(PdfCosDictionary cosDictionary, PdfFixedDocument document)
         {
@@ -80,9 +80,9 @@ namespace MivaFen.LogicalStructure
                 attributeClassMap = new PdfAttributeClassMap(classMapDictionary);
         }
 
-        internal PdfCosDictionary ClearConnection => cosDictionary;
+        internal PdfCosDictionary CosDictionary => cosDictionary;
 
-        internal PdfFixedDocument ViewAddin
+        internal PdfFixedDocument Document
         {
             get => document;
             set => document = value;
@@ -142,9 +142,9 @@ namespace MivaFen.LogicalStructure
             }
         }
 
-        internal NumberTree InsertRegistry => parentTree;
+        internal NumberTree ParentTree => parentTree;
 
-        internal int UpdateFile
+        internal int ParentTreeNextKey
         {
             // A missing ParentTreeNextKey reads as 0.
             get => cosDictionary.GetKeyValueAsInteger(PdfNames.ParentTreeNextKey, 0);
@@ -214,7 +214,7 @@ namespace MivaFen.LogicalStructure
         /// back as the next free key. Keys for mapped objects follow the dictionary's enumeration
         /// order.
         /// </summary>
-        internal void ConnectTemplate()
+        internal void BuildParentTree()
         {
             if (parentTree == null)
             {
@@ -222,7 +222,7 @@ namespace MivaFen.LogicalStructure
                 cosDictionary[PdfNames.ParentTree] = parentTree.CosDictionary;
             }
 
-            var nextKey = UpdateFile;
+            var nextKey = ParentTreeNextKey;
             foreach (var entry in objectReferences)
             {
                 entry.Key[PdfNames.StructParent] = new PdfCosNumber(nextKey);
@@ -234,7 +234,7 @@ namespace MivaFen.LogicalStructure
             for (var i = 0; i < document.Pages.Count; i++)
                 AddMarkedContentReferences(document.Pages[i].CosDictionary, ref nextKey, visited);
 
-            UpdateFile = nextKey;
+            ParentTreeNextKey = nextKey;
         }
 
         /// <summary>
