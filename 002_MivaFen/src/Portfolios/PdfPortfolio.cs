@@ -310,7 +310,7 @@ namespace MivaFen.Portfolios
                 int nextIndex = 0;
                 // Folder indices are renumbered from 0 before item names are built, because the
                 // names embed each folder's index.
-                this.collection.InsertRegistry.ClearConnection(ref nextIndex);
+                this.collection.InsertRegistry.AssignFolderIds(ref nextIndex);
             }
 
             if (this.items != null && this.items.Count > 0)
@@ -339,7 +339,7 @@ namespace MivaFen.Portfolios
                         // Items in a folder get a key prefixed with the folder's index in angle
                         // brackets, for example "<3>report.pdf". BuildConfig parses this prefix
                         // back when loading.
-                        fileName = "<" + String.Concat(this.items[i / 2].Folder.InsertPath) + ">";
+                        fileName = "<" + String.Concat(this.items[i / 2].Folder.FolderId) + ">";
                     }
                     PdfCosString id = new PdfCosString(fileName + this.items[i / 2].FileName);
                     this.items[i / 2].CloseNode = id;
@@ -497,7 +497,7 @@ namespace MivaFen.Portfolios
                                 int folderIdx = -1;
                                 if (Int32.TryParse(sFolderIdx, NumberStyles.Integer, CultureInfo.InvariantCulture, out folderIdx))
                                 {
-                                    this.items[i / 2].Folder = this.collection.InsertRegistry.ViewAddin(folderIdx);
+                                    this.items[i / 2].Folder = this.collection.InsertRegistry.FindFolder(folderIdx);
                                 }
                             }
                         }

@@ -63,9 +63,9 @@ namespace MivaFen.Portfolios
 			}
 		}
 
-		internal int InsertPath
+		internal int FolderId
 		{
-			// Returns -1 when no ID is stored, which ShowFile treats as lower than any assigned
+			// Returns -1 when no ID is stored, which GetMaxFolderId treats as lower than any assigned
 			// number.
 			get { return dictionary.GetKeyValueAsInteger("/ID", -1); }
 			set
@@ -265,17 +265,17 @@ namespace MivaFen.Portfolios
         /// Returns the highest ID in this subtree, or -1 if none is set; for IDs 2, 5 and 3 it
         /// returns 5.
         /// </summary>
-        internal int ShowFile()
+        internal int GetMaxFolderId()
         {
             int index = -1;
-            if (index < InsertPath)
+            if (index < FolderId)
             {
-                index = InsertPath;
+                index = FolderId;
             }
 
             for (int i = 0; i < folders.Count; i++)
             {
-                int childIndex = folders[i].ShowFile();
+                int childIndex = folders[i].GetMaxFolderId();
                 if (index < childIndex)
                 {
                     index = childIndex;
@@ -290,14 +290,14 @@ namespace MivaFen.Portfolios
         /// Numbers this folder and its subtree depth-first from nextId; a parent with two leaf
         /// children starting at 0 gets 0 and its children 1 and 2, leaving nextId at 3.
         /// </summary>
-        internal void ClearConnection(ref int nextId)
+        internal void AssignFolderIds(ref int nextId)
         {
-            InsertPath = nextId;
+            FolderId = nextId;
             nextId++;
 
             for (int i = 0; i < folders.Count; i++)
             {
-                folders[i].ClearConnection(ref nextId);
+                folders[i].AssignFolderIds(ref nextId);
             }
 
         }
@@ -306,10 +306,10 @@ namespace MivaFen.Portfolios
         /// Depth-first search that returns the first folder whose ID matches, or null when none
         /// does.
         /// </summary>
-        internal PdfPortfolioFolder ViewAddin(int id)
+        internal PdfPortfolioFolder FindFolder(int id)
         {
             PdfPortfolioFolder result = null;
-            if (InsertPath == id)
+            if (FolderId == id)
             {
                 result = this;
             }
@@ -317,7 +317,7 @@ namespace MivaFen.Portfolios
             {
                 for (int i = 0; i < folders.Count; i++)
                 {
-                    result = folders[i].ViewAddin(id);
+                    result = folders[i].FindFolder(id);
                     if (result != null)
                     {
                         break;
