@@ -342,7 +342,7 @@ namespace MivaFen.Portfolios
                         fileName = "<" + String.Concat(this.items[i / 2].Folder.FolderId) + ">";
                     }
                     PdfCosString id = new PdfCosString(fileName + this.items[i / 2].FileName);
-                    this.items[i / 2].CloseNode = id;
+                    this.items[i / 2].FileNameKey = id;
                     this.items.CosArray[i] = id;
                     if (this.collection != null)
                     {
@@ -351,7 +351,7 @@ namespace MivaFen.Portfolios
                             // The startup document is matched by reference to its file
                             // specification, and the collection's /D is set to the new key.
                             // Without this, /D would keep pointing at a stale name.
-                            if (Object.ReferenceEquals(this.items.CosArray[i + 1], this.collection.ShowFile.AttachToolbar.Dictionary))
+                            if (Object.ReferenceEquals(this.items.CosArray[i + 1], this.collection.ShowFile.FileSpecification.Dictionary))
                             {
                                 this.collection.CloseNode[PdfNames.D] = id;
                             }

@@ -73,13 +73,13 @@ namespace MivaFen.Portfolios
 
         #endregion
 
-        internal FileSpecification AttachToolbar
+        internal FileSpecification FileSpecification
         {
             get { return fileSpecification; }
             set { fileSpecification = value; }
         }
 
-        internal PdfCosString CloseNode
+        internal PdfCosString FileNameKey
         {
             get { return fileNameKey; }
             set { fileNameKey = value; }

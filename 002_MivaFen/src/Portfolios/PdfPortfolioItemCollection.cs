@@ -47,7 +47,7 @@ namespace MivaFen.Portfolios
             for (int i = 0; i < m_names.Length; i += 2)
             {
                 PdfPortfolioItem pi = new PdfPortfolioItem(m_names[i + 1] as PdfCosDictionary);
-                pi.CloseNode = m_names[i] as PdfCosString;
+                pi.FileNameKey = m_names[i] as PdfCosString;
                 base.InsertItem(i / 2, pi);
             }
         }
@@ -143,15 +143,15 @@ namespace MivaFen.Portfolios
 
                 // An empty key gets a generated one from the current tick count plus the new
                 // count, so two items added in the same tick still differ.
-                if (string.IsNullOrEmpty(newItem.CloseNode.Value))
+                if (string.IsNullOrEmpty(newItem.FileNameKey.Value))
                 {
-                    newItem.CloseNode.Value = System.DateTime.Now.Ticks.ToString() + Count.ToString();
+                    newItem.FileNameKey.Value = System.DateTime.Now.Ticks.ToString() + Count.ToString();
                 }
 
                 // Pair slots follow the item index: inserting at index 1 puts the key at slot 2
                 // and the value at slot 3.
-                m_names.Insert(index * 2, newItem.CloseNode);
-                m_names.Insert((index * 2) + 1, newItem.AttachToolbar.Dictionary);
+                m_names.Insert(index * 2, newItem.FileNameKey);
+                m_names.Insert((index * 2) + 1, newItem.FileSpecification.Dictionary);
             }
         }
 
@@ -159,8 +159,8 @@ namespace MivaFen.Portfolios
         {
             base.SetItem(index, newItem);
 
-            m_names[index * 2] = newItem.CloseNode;
-            m_names[(index * 2) + 1] = newItem.AttachToolbar.Dictionary;
+            m_names[index * 2] = newItem.FileNameKey;
+            m_names[(index * 2) + 1] = newItem.FileSpecification.Dictionary;
         }
 
         protected override void RemoveItem(int index)
@@ -192,7 +192,7 @@ namespace MivaFen.Portfolios
             string[] keys = new string[Count];
             for (int i = 0; i < Count; i++)
             {
-                keys[i] = cache.GetString(cache.GetBytes(this[i].CloseNode.Value));
+                keys[i] = cache.GetString(cache.GetBytes(this[i].FileNameKey.Value));
             }
 
             bool done = false;
@@ -232,7 +232,7 @@ namespace MivaFen.Portfolios
 
                 for (int i = 0; i < Count; i++)
                 {
-                    if (this[i].CloseNode.Value == name)
+                    if (this[i].FileNameKey.Value == name)
                     {
                         result = this[i];
                         break;
