@@ -359,7 +359,7 @@ namespace MivaFen.Portfolios
                     }
                 }
 
-                this.items.AttachToolbar();
+                this.items.SortItems();
 
                 // The name tree is assigned after the keys are rewritten, so the saved
                 // /EmbeddedFiles matches the renamed items.

@@ -185,7 +185,7 @@ namespace MivaFen.Portfolios
         /// Sorts the items by ordinal comparison of their keys in the standard encoding, since name
         /// tree keys must be in sorted order; the keys themselves are left as they are.
         /// </summary>
-        internal void AttachToolbar()
+        internal void SortItems()
         {
             var cache = WinAnsiEncoding.Instance;
 
