@@ -337,7 +337,7 @@ namespace MivaFen.Portfolios
                     if (this.items[i / 2].Folder != null)
                     {
                         // Items in a folder get a key prefixed with the folder's index in angle
-                        // brackets, for example "<3>report.pdf". BuildConfig parses this prefix
+                        // brackets, for example "<3>report.pdf". InitCollection parses this prefix
                         // back when loading.
                         fileName = "<" + String.Concat(this.items[i / 2].Folder.FolderId) + ">";
                     }
@@ -407,8 +407,8 @@ namespace MivaFen.Portfolios
             file.Catalog[PdfNames.Perms] = null;
             // The cover page must exist before the collection is built; both assume the catalog
             // from base.InitDocument.
-            this.RebuildAddin();
-            this.BuildConfig();
+            this.InitCoverPage();
+            this.InitCollection();
 
             this.pdfFile.Reader = null;
         }
@@ -420,7 +420,7 @@ namespace MivaFen.Portfolios
         /// Makes sure a page tree exists. An empty tree gets one 612 x 792 page to act as the cover
         /// page; otherwise the first existing page is used.
         /// </summary>
-        private void RebuildAddin()
+        private void InitCoverPage()
         {
             PdfCosDictionary patCount = this.pdfFile.Catalog[PdfNames.Pages] as PdfCosDictionary;
             if (patCount == null)
@@ -450,7 +450,7 @@ namespace MivaFen.Portfolios
             this.pageTreeRoot = this.coverPage.CosDictionary[PdfNames.Parent] as PdfCosDictionary;
         }
 
-        private void BuildConfig()
+        private void InitCollection()
         {
             this.items = new PdfPortfolioItemCollection(this.pdfFile.Catalog);
 
