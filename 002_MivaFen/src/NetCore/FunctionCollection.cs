@@ -122,9 +122,9 @@ namespace MivaFen.NetCore
 
             TiffDirectoryEntry entry = new TiffDirectoryEntry();
             entry.Tag = (TiffTag)tag;
-            entry.Type = (DockingPaneEventArgs)reader.ReadInt16();
+            entry.Type = (TiffFieldType)reader.ReadInt16();
             entry.Count = reader.ReadInt32();
-            if (entry.Type == DockingPaneEventArgs.optionsList && entry.Count == 1)
+            if (entry.Type == TiffFieldType.Short && entry.Count == 1)
             {
                 entry.Value = reader.ReadUInt16();
                 reader.ReadInt16();
@@ -134,7 +134,7 @@ namespace MivaFen.NetCore
                 entry.Value = reader.ReadUInt32();
             }
 
-            if (entry.Type == DockingPaneEventArgs.timerSet)
+            if (entry.Type == TiffFieldType.Rational)
             {
                 Stream stream = reader.BaseStream;
                 long position = stream.Position;

@@ -18,7 +18,7 @@ namespace MivaFen.NetCore
 			set;
 		}
 
-		internal DockingPaneEventArgs Type
+		internal TiffFieldType Type
 		{
 			get;
 			set;

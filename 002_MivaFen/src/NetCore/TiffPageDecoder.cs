@@ -214,7 +214,7 @@ namespace MivaFen.NetCore
 
                     for (int i = 0; i < offsetsArray.Length; i++)
                     {
-                        if (offsetArrayCountProperty.Type == DockingPaneEventArgs.lockToken)
+                        if (offsetArrayCountProperty.Type == TiffFieldType.Long)
                         {
                             offsetsArray[i] = this.imageFile.ReadUInt32();
                         }
@@ -238,7 +238,7 @@ namespace MivaFen.NetCore
 
                     for (int i = 0; i < bytesCountsArray.Length; i++)
                     {
-                        if (offsetArrayByteCounsProperty.Type == DockingPaneEventArgs.lockToken)
+                        if (offsetArrayByteCounsProperty.Type == TiffFieldType.Long)
                         {
                             bytesCountsArray[i] = this.imageFile.ReadUInt32();
                         }
@@ -288,7 +288,7 @@ namespace MivaFen.NetCore
                     long position = this.imageFile.BaseStream.Seek(offsetArrayCountProperty.Value, SeekOrigin.Begin);
                     for (int i = 0; i < this.stripOffsets.Length; i++)
                     {
-                        if (offsetArrayCountProperty.Type == DockingPaneEventArgs.lockToken)
+                        if (offsetArrayCountProperty.Type == TiffFieldType.Long)
                         {
                             this.stripOffsets[i] = this.imageFile.ReadUInt32();
                         }
@@ -310,7 +310,7 @@ namespace MivaFen.NetCore
                     long position = this.imageFile.BaseStream.Seek(offsetArrayByteCounsProperty.Value, SeekOrigin.Begin);
                     for (int i = 0; i < this.stripByteCounts.Length; i++)
                     {
-                        if (offsetArrayByteCounsProperty.Type == DockingPaneEventArgs.lockToken)
+                        if (offsetArrayByteCounsProperty.Type == TiffFieldType.Long)
                         {
                             this.stripByteCounts[i] = this.imageFile.ReadUInt32();
                         }
@@ -334,7 +334,7 @@ namespace MivaFen.NetCore
         /// </summary>
         private bool ReadInlineShorts(TiffDirectoryEntry entry, uint[] values)
         {
-            if (values.Length != 2 || entry.Type != DockingPaneEventArgs.optionsList)
+            if (values.Length != 2 || entry.Type != TiffFieldType.Short)
             {
                 return false;
             }
@@ -420,7 +420,7 @@ namespace MivaFen.NetCore
 
                     for (int i = 0; i < offsetsArrayCountProperty.Count; i++)
                     {
-                        if (offsetsArrayCountProperty.Type == DockingPaneEventArgs.optionsList)
+                        if (offsetsArrayCountProperty.Type == TiffFieldType.Short)
                         {
                             this.imageBitsPerSample[i] = this.imageFile.ReadUInt16();
                         }
@@ -451,7 +451,7 @@ namespace MivaFen.NetCore
 
                     for (int i = 0; i < offsetsArrayCountProperty.Count; i++)
                     {
-                        if (offsetsArrayCountProperty.Type == DockingPaneEventArgs.optionsList)
+                        if (offsetsArrayCountProperty.Type == TiffFieldType.Short)
                         {
                             this.imageExtraSamples[i] = this.imageFile.ReadUInt16();
                         }
