@@ -874,7 +874,7 @@ namespace MivaFen.Graphics
 
     public class PdfXLTiffImage : PdfImage
     {
-        private NetCore.FunctionCollection tiffReader;
+        private NetCore.TiffDirectoryReader tiffReader;
         private int activeFrame;
         private int frameCount;
 
@@ -898,10 +898,10 @@ namespace MivaFen.Graphics
         /// </summary>
         private void LoadImage(Stream stream, int frameIndex, bool disposeStream)
         {
-            tiffReader = new NetCore.FunctionCollection();
-            tiffReader.ListSelection(stream, 0, false, true);
+            tiffReader = new NetCore.TiffDirectoryReader();
+            tiffReader.Read(stream, 0, false, true);
 
-            frameCount = tiffReader.OpenDomain.Count;
+            frameCount = tiffReader.Frames.Count;
 
             LoadFrame(frameIndex, disposeStream);
         }
@@ -941,17 +941,17 @@ namespace MivaFen.Graphics
         /// <summary>
         /// Both resolutions come from the frame that is currently active.
         /// </summary>
-        public double SourceXResolution => tiffReader.OpenDomain[activeFrame].HorizontalResolution;
+        public double SourceXResolution => tiffReader.Frames[activeFrame].HorizontalResolution;
 
-        public double SourceYResolution => tiffReader.OpenDomain[activeFrame].VerticalResolution;
+        public double SourceYResolution => tiffReader.Frames[activeFrame].VerticalResolution;
 
         private void LoadFrame(int frameIndex, bool disposeStream)
         {
             // An out-of-range frameIndex is clamped to the last frame or to 0, and is never
             // rejected.
-            if (frameIndex > tiffReader.OpenDomain.Count - 1)
+            if (frameIndex > tiffReader.Frames.Count - 1)
             {
-                frameIndex = tiffReader.OpenDomain.Count - 1;
+                frameIndex = tiffReader.Frames.Count - 1;
             }
 
             if (frameIndex < 0)
@@ -961,7 +961,7 @@ namespace MivaFen.Graphics
 
             activeFrame = frameIndex;
 
-            NetCore.TiffPageDecoder decoder = tiffReader.OpenDomain[frameIndex];
+            NetCore.TiffPageDecoder decoder = tiffReader.Frames[frameIndex];
 
             // Old-style JPEG, JPEG and PackBits compression are refused before any decoding
             // work is done.

@@ -14,7 +14,7 @@ namespace MivaFen.Graphics
     /// </summary>
     public class PdfTiffImage : PdfImage
     {
-        FunctionCollection tiffFile;
+        TiffDirectoryReader tiffFile;
         int frameCount;
 
         int activeFrame;
@@ -31,10 +31,10 @@ namespace MivaFen.Graphics
 
         void Initialize(Stream stream, int frameIndex)
         {
-            tiffFile = new FunctionCollection();
-            tiffFile.ListSelection(stream);
+            tiffFile = new TiffDirectoryReader();
+            tiffFile.Read(stream);
 
-            frameCount = tiffFile.OpenDomain.Count;
+            frameCount = tiffFile.Frames.Count;
 
             // Starting at -1 makes the first ActiveFrame assignment differ from the field, even
             // for frame 0, so the dictionary is always built.
@@ -67,9 +67,9 @@ namespace MivaFen.Graphics
 
                     // Clamping runs high first, then low; with no frames the index ends at 0, and
                     // the frame lookup then fails.
-                    if(activeFrame > tiffFile.OpenDomain.Count - 1)
+                    if(activeFrame > tiffFile.Frames.Count - 1)
                     {
-                        activeFrame = tiffFile.OpenDomain.Count - 1;
+                        activeFrame = tiffFile.Frames.Count - 1;
                     }
 
                     if(activeFrame < 0)
@@ -77,7 +77,7 @@ namespace MivaFen.Graphics
                         activeFrame = 0;
                     }
 
-                    TiffPageDecoder frame = tiffFile.OpenDomain[activeFrame];
+                    TiffPageDecoder frame = tiffFile.Frames[activeFrame];
 
                     if(frame.Tags.ContainsKey(TiffTag.Compression) == true)
                     {
@@ -159,7 +159,7 @@ namespace MivaFen.Graphics
             get
             {
                 // Reads from the active frame, so the value changes when ActiveFrame changes.
-                return tiffFile.OpenDomain[activeFrame].HorizontalResolution;
+                return tiffFile.Frames[activeFrame].HorizontalResolution;
             }
         }
 
@@ -167,7 +167,7 @@ namespace MivaFen.Graphics
         {
             get
             {
-                return tiffFile.OpenDomain[activeFrame].VerticalResolution;
+                return tiffFile.Frames[activeFrame].VerticalResolution;
             }
         }
 

@@ -1599,10 +1599,10 @@ namespace MivaFen.NetCore
                 return;
             }
             long offset = exif.Position;
-            FunctionCollection reader = new FunctionCollection();
-            reader.ListSelection(exif, offset, false, false);
+            TiffDirectoryReader reader = new TiffDirectoryReader();
+            reader.Read(exif, offset, false, false);
             TiffDirectoryEntry entry = null;
-            if (reader.OpenDomain[0].Tags.TryGetValue(TiffTag.Orientation, out entry))
+            if (reader.Frames[0].Tags.TryGetValue(TiffTag.Orientation, out entry))
             {
                 orientation = (int)entry.Value;
             }

@@ -10,18 +10,18 @@ namespace MivaFen.NetCore
     /// Reads the header and the chain of image file directories of a TIFF file, one
     /// TiffPageDecoder frame per directory, its tags keyed by tag number.
     /// </summary>
-    internal class FunctionCollection
+    internal class TiffDirectoryReader
     {
         private List<TiffPageDecoder> frames = new List<TiffPageDecoder>();
 
-        internal List<TiffPageDecoder> OpenDomain
+        internal List<TiffPageDecoder> Frames
         {
             get { return frames; }
         }
 
-        internal void ListSelection(Stream stream)
+        internal void Read(Stream stream)
         {
-            ListSelection(stream, 0, true, true);
+            Read(stream, 0, true, true);
         }
 
         /// <summary>
@@ -29,7 +29,7 @@ namespace MivaFen.NetCore
         /// With loadData the strips or tiles are read now, otherwise each frame reads them from the
         /// stream when its image is written. With loadColorMap the palette is read too.
         /// </summary>
-        internal void ListSelection(Stream stream, long offset, bool loadData, bool loadColorMap)
+        internal void Read(Stream stream, long offset, bool loadData, bool loadColorMap)
         {
             int first = stream.ReadByte();
             int second = stream.ReadByte();
