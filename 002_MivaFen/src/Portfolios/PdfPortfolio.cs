@@ -234,11 +234,11 @@ namespace MivaFen.Portfolios
         {
             get
             {
-                return this.collection.InsertPath;
+                return this.collection.DisplayMode;
             }
             set
             {
-                this.collection.InsertPath = value;
+                this.collection.DisplayMode = value;
             }
         }
 
@@ -249,11 +249,11 @@ namespace MivaFen.Portfolios
         {
             get
             {
-                return this.collection.ShowFile;
+                return this.collection.InitialDocument;
             }
             set
             {
-                this.collection.ShowFile = value;
+                this.collection.InitialDocument = value;
             }
         }
 
@@ -264,11 +264,11 @@ namespace MivaFen.Portfolios
         {
             get
             {
-                return this.collection.ClearConnection;
+                return this.collection.Sort;
             }
             set
             {
-                this.collection.ClearConnection = value;
+                this.collection.Sort = value;
             }
         }
 
@@ -279,11 +279,11 @@ namespace MivaFen.Portfolios
         {
             get
             {
-                return this.collection.ViewAddin;
+                return this.collection.AttributeDefinitions;
             }
             set
             {
-                this.collection.ViewAddin = value;
+                this.collection.AttributeDefinitions = value;
             }
         }
 
@@ -294,7 +294,7 @@ namespace MivaFen.Portfolios
         {
             get
             {
-                return this.collection.InsertRegistry.Folders;
+                return this.collection.RootFolder.Folders;
             }
         }
 
@@ -305,12 +305,12 @@ namespace MivaFen.Portfolios
         /// </summary>
         protected override void UpdateFileAttachments()
         {
-            if (this.collection.InsertRegistry != null)
+            if (this.collection.RootFolder != null)
             {
                 int nextIndex = 0;
                 // Folder indices are renumbered from 0 before item names are built, because the
                 // names embed each folder's index.
-                this.collection.InsertRegistry.AssignFolderIds(ref nextIndex);
+                this.collection.RootFolder.AssignFolderIds(ref nextIndex);
             }
 
             if (this.items != null && this.items.Count > 0)
@@ -346,14 +346,14 @@ namespace MivaFen.Portfolios
                     this.items.CosArray[i] = id;
                     if (this.collection != null)
                     {
-                        if (this.collection.ShowFile != null)
+                        if (this.collection.InitialDocument != null)
                         {
                             // The startup document is matched by reference to its file
                             // specification, and the collection's /D is set to the new key.
                             // Without this, /D would keep pointing at a stale name.
-                            if (Object.ReferenceEquals(this.items.CosArray[i + 1], this.collection.ShowFile.FileSpecification.Dictionary))
+                            if (Object.ReferenceEquals(this.items.CosArray[i + 1], this.collection.InitialDocument.FileSpecification.Dictionary))
                             {
-                                this.collection.CloseNode[PdfNames.D] = id;
+                                this.collection.Node[PdfNames.D] = id;
                             }
                         }
                     }
@@ -457,11 +457,11 @@ namespace MivaFen.Portfolios
             PdfCosDictionary collection = this.pdfFile.Catalog[PdfNames.Collection] as PdfCosDictionary;
             if (collection != null)
             {
-                this.collection = new ControlStack(collection);
+                this.collection = new PdfCollection(collection);
 
                 // /D names the startup file by its name-tree key. It is compared against the keys
                 // to find the matching item.
-                String startupFileName = this.collection.CloseNode.GetKeyValueAsString("/D", "");
+                String startupFileName = this.collection.Node.GetKeyValueAsString("/D", "");
                 if (startupFileName != "")
                 {
                     for (int i = 0; i < this.items.CosArray.Length; i += 2)
@@ -471,13 +471,13 @@ namespace MivaFen.Portfolios
                         {
                             if (fileName.Value == startupFileName)
                             {
-                                this.collection.ShowFile = this.items[i / 2];
+                                this.collection.InitialDocument = this.items[i / 2];
                             }
                         }
                     }
                 }
 
-                if (this.collection.InsertRegistry != null)
+                if (this.collection.RootFolder != null)
                 {
                     //read folder information
                     for (int i = 0; i < this.items.CosArray.Length; i += 2)
@@ -497,7 +497,7 @@ namespace MivaFen.Portfolios
                                 int folderIdx = -1;
                                 if (Int32.TryParse(sFolderIdx, NumberStyles.Integer, CultureInfo.InvariantCulture, out folderIdx))
                                 {
-                                    this.items[i / 2].Folder = this.collection.InsertRegistry.FindFolder(folderIdx);
+                                    this.items[i / 2].Folder = this.collection.RootFolder.FindFolder(folderIdx);
                                 }
                             }
                         }
@@ -507,16 +507,16 @@ namespace MivaFen.Portfolios
             else
             {
                 // A new collection opens in details mode and is stored in the catalog at once.
-                this.collection = new ControlStack();
-                this.collection.InsertPath = PdfPortfolioDisplayMode.Details;
-                this.pdfFile.Catalog[PdfNames.Collection] = this.collection.CloseNode;
+                this.collection = new PdfCollection();
+                this.collection.DisplayMode = PdfPortfolioDisplayMode.Details;
+                this.pdfFile.Catalog[PdfNames.Collection] = this.collection.Node;
             }
         }
 
         #endregion
         #region Fields
 
-        private ControlStack collection;
+        private PdfCollection collection;
         private PdfCosDictionary pageTreeRoot;
         private PdfPage coverPage;
         private PdfVersionExtension versionExtension;

@@ -5,18 +5,18 @@ using MivaFen.Portfolios;
 
 namespace MivaFen.NetCore 
 {
-    internal class ControlStack
+    internal class PdfCollection
     {
-        internal ControlStack()
+        internal PdfCollection()
         {
             dictionary = new PdfCosDictionary();
-            // Through the InsertRegistry setter, a new collection always starts with an empty root
+            // Through the RootFolder setter, a new collection always starts with an empty root
             // folder already linked in as Folders.
             dictionary[PdfNames.Type] = PdfNames.Collection;
-            InsertRegistry = new PdfPortfolioFolder();
+            RootFolder = new PdfPortfolioFolder();
         }
 
-        internal ControlStack(PdfCosDictionary dictionary)
+        internal PdfCollection(PdfCosDictionary dictionary)
         {
             this.dictionary = dictionary;
 
@@ -41,7 +41,7 @@ namespace MivaFen.NetCore
             {
                 // A collection without folders gets a new root, which the setter writes into the
                 // dictionary.
-                InsertRegistry = new PdfPortfolioFolder();
+                RootFolder = new PdfPortfolioFolder();
             }
         }
 
@@ -55,12 +55,12 @@ namespace MivaFen.NetCore
 
         #endregion
 
-        internal PdfCosDictionary CloseNode
+        internal PdfCosDictionary Node
         {
             get { return dictionary; }
         }
 
-        internal PdfPortfolioDisplayMode InsertPath
+        internal PdfPortfolioDisplayMode DisplayMode
         {
             get
             {
@@ -95,14 +95,14 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal PdfPortfolioItem ShowFile
+        internal PdfPortfolioItem InitialDocument
         {
             // The initial item is held only in memory; nothing here writes it into the dictionary.
             get { return initialItem; }
             set { initialItem = value; }
         }
 
-        internal PdfPortfolioSortInformation ClearConnection
+        internal PdfPortfolioSortInformation Sort
         {
             get { return sortInformation; }
             set
@@ -122,7 +122,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal PdfPortfolioAttributeDefinitions ViewAddin
+        internal PdfPortfolioAttributeDefinitions AttributeDefinitions
         {
             get { return attributeDefinitions; }
             set
@@ -142,7 +142,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal PdfPortfolioFolder InsertRegistry
+        internal PdfPortfolioFolder RootFolder
         {
             get { return rootFolder; }
             set
