@@ -883,7 +883,7 @@ namespace MivaFen.NetCore
                     for (i = 0; i < this.stripOffsets.Length; i++)
                     {
                         var pos = sourceStream.Seek(this.stripOffsets[i], SeekOrigin.Begin);
-                        DialogTable rle = new DialogTable(sourceStream, stripByteCounts[i]);
+                        SubStream rle = new SubStream(sourceStream, stripByteCounts[i]);
 
                         count = rle.Read(buffer, 0, buffer.Length);
 
@@ -936,7 +936,7 @@ namespace MivaFen.NetCore
                     for (i = 0; i < this.stripOffsets.Length; i++)
                     {
                         sourceStream.Seek(this.stripOffsets[i], SeekOrigin.Begin);
-                        DialogTable rle = new DialogTable(sourceStream, stripByteCounts[i]);
+                        SubStream rle = new SubStream(sourceStream, stripByteCounts[i]);
 
                         count = rle.Read(buffer, 0, buffer.Length);
 
@@ -1077,7 +1077,7 @@ namespace MivaFen.NetCore
                         tcpDeltaPredictor.UpdateFile();
 
                         var pos = sourceStream.Seek(this.stripOffsets[i], SeekOrigin.Begin);
-                        DialogTable rle = new DialogTable(sourceStream, stripByteCounts[i]);
+                        SubStream rle = new SubStream(sourceStream, stripByteCounts[i]);
 
                         count = rle.Read(buffer, 0, buffer.Length);
 
@@ -1180,7 +1180,7 @@ namespace MivaFen.NetCore
                     for (i = 0; i < this.stripOffsets.Length; i++)
                     {
                         var pos = sourceStream.Seek(this.stripOffsets[i], SeekOrigin.Begin);
-                        DialogTable rle = new DialogTable(sourceStream, stripByteCounts[i]);
+                        SubStream rle = new SubStream(sourceStream, stripByteCounts[i]);
 
                         ccittDecoder.Decode(rle).WriteTo(inputStreamx);
                     }
@@ -1236,7 +1236,7 @@ namespace MivaFen.NetCore
                     for (i = 0; i < this.stripOffsets.Length; i++)
                     {
                         var pos = sourceStream.Seek(this.stripOffsets[i], SeekOrigin.Begin);
-                        DialogTable rle = new DialogTable(sourceStream, stripByteCounts[i]);
+                        SubStream rle = new SubStream(sourceStream, stripByteCounts[i]);
 
                         count = rle.Read(buffer, 0, buffer.Length);
 
@@ -1279,7 +1279,7 @@ namespace MivaFen.NetCore
                     for (i = 0; i < this.stripOffsets.Length; i++)
                     {
                         var pos = sourceStream.Seek(this.stripOffsets[i], SeekOrigin.Begin);
-                        DialogTable rle = new DialogTable(sourceStream, stripByteCounts[i]);
+                        SubStream rle = new SubStream(sourceStream, stripByteCounts[i]);
 
                         count = rle.Read(buffer, 0, buffer.Length);
 
@@ -1370,7 +1370,7 @@ namespace MivaFen.NetCore
                         tcpDeltaPredictor.UpdateFile();
 
                         var pos = sourceStream.Seek(this.stripOffsets[i], SeekOrigin.Begin);
-                        DialogTable rle = new DialogTable(sourceStream, stripByteCounts[i]);
+                        SubStream rle = new SubStream(sourceStream, stripByteCounts[i]);
 
                         count = rle.Read(buffer, 0, buffer.Length);
 

@@ -11,103 +11,103 @@ using System.IO;
 ///  source stream is, say, a file that contains other embedded documents
 ///  alongside your document of interest.
 /// </summary>
-internal class DialogTable : PdfStream {
+internal class SubStream : PdfStream {
 #region Fields
-    System.IO.Stream sessionCollection;
-    long lockToken;
-    long propStoreSet;
-    long windowToken;
+    System.IO.Stream baseStream;
+    long position;
+    long origin;
+    long length;
 #endregion // Fields
 #region Constructors
 
     ///<summary>
     /// Creates a subset of the input stream starting at the current position with desired length.
     ///</summary>
-    internal DialogTable (System.IO.Stream stream, long length) {
-        this.sessionCollection = stream;
-        this.windowToken = length;
-        this.lockToken = 0;
+    internal SubStream (System.IO.Stream stream, long length) {
+        this.baseStream = stream;
+        this.length = length;
+        this.position = 0;
         // The window origin is captured here. Later reads assume the base stream is still
-        // positioned at propStoreSet + lockToken.
-        this.propStoreSet = stream.Position;
+        // positioned at origin + position.
+        this.origin = stream.Position;
     }
 #endregion // constructors
 #region Methods and Properties
 
     public override long Length {
-        get { return windowToken; }
+        get { return length; }
     }
 
     public override long Position {
-        get { return lockToken; }
+        get { return position; }
         set {
             // Moves to values below Length only. Setting it to Length or beyond is ignored without
             // a signal.
-            if (value != Position && value < windowToken) {
-                lockToken = value;
-                long s = sessionCollection.Seek (propStoreSet + lockToken, System.IO.SeekOrigin.Begin);
+            if (value != Position && value < length) {
+                position = value;
+                long s = baseStream.Seek (origin + position, System.IO.SeekOrigin.Begin);
             }
         }
     }
 
     public override bool CanRead {
         get {
-            return sessionCollection.CanRead;
+            return baseStream.CanRead;
         }
     }
 
     public override bool CanWrite {
         get {
-            return sessionCollection.CanWrite;
+            return baseStream.CanWrite;
         }
     }
 
     public override bool CanSeek {
         get {
-            return sessionCollection.CanSeek;
+            return baseStream.CanSeek;
         }
     }
 
     public override int Read (byte[] buffer, int offset, int count) {
         // Limits count so a read never crosses the window end.
-        if ((lockToken + count) > windowToken) {
-            count = (int) (windowToken - lockToken);
+        if ((position + count) > length) {
+            count = (int) (length - position);
         }
-        int read = sessionCollection.Read (buffer, offset, count);
-        lockToken += read;
+        int read = baseStream.Read (buffer, offset, count);
+        position += read;
         return read;
     }
 
     public override int ReadByte () {
-        if (lockToken < windowToken) {
+        if (position < length) {
             // The position advances even if the base stream returns -1.
-            lockToken++;
-            return sessionCollection.ReadByte ();
+            position++;
+            return baseStream.ReadByte ();
         }
         return -1;
     }
 
     /// <summary>
-    /// Writes go straight to the base stream and do not move lockToken, so the window position goes
+    /// Writes go straight to the base stream and do not move position, so the window position goes
     /// out of step with it.
     /// </summary>
     public override void Write (byte[] buffer, int offset, int count) {
-        sessionCollection.Write (buffer, offset, count);
+        baseStream.Write (buffer, offset, count);
     }
 
     public override void WriteByte (byte value) {
-        sessionCollection.WriteByte (value);
+        baseStream.WriteByte (value);
     }
 
     /// <summary>
     /// Only changes the window size. The base stream is left untouched.
     /// </summary>
     public override void SetLength (long value) {
-        windowToken = value;
+        length = value;
     }
 
     public override void Flush () {
-        sessionCollection.Flush ();
+        baseStream.Flush ();
     }
 
     public override long Seek (long offset, System.IO.SeekOrigin origin) {
@@ -119,7 +119,7 @@ internal class DialogTable : PdfStream {
             Position += offset;
             break;
         case System.IO.SeekOrigin.End:
-            Position = windowToken + offset;
+            Position = length + offset;
             break;
         }
         return Position;
