@@ -11,7 +11,7 @@ namespace MivaFen.NetCore
     /// </summary>
     internal class PdfFileReader
     {
-        private ComponentHelper fileStream;
+        private BufferedReadStream fileStream;
         private PdfObjectParser parser;
         private PdfSecurityHandler securityHandler;
         private byte[] buffer = new byte[1024 * 1024];
@@ -32,7 +32,7 @@ namespace MivaFen.NetCore
         
         internal PdfFileReader(System.IO.Stream stream)
         {
-            this.fileStream = new ComponentHelper(stream);
+            this.fileStream = new BufferedReadStream(stream);
             this.parser = new PdfObjectParser(this.fileStream);
             this.trailers = new List<PdfCosStream>();
             this.pageDictionaries = new List<PdfCosObject>();

@@ -9,15 +9,15 @@ using System.IO;
 
 /// <summary>
 /// Read-ahead wrapper over another stream: holds up to 64 KiB starting at the base stream offset
-/// childMessage, so that Peek and single-byte reads seldom touch the base stream.
+/// bufferStart, so that Peek and single-byte reads seldom touch the base stream.
 /// </summary>
-internal class ComponentHelper : PdfStream {
+internal class BufferedReadStream : PdfStream {
 #region Fields
-    System.IO.Stream sessionCollection;
-    byte[] nodeToken;
-    int previousColor;
-    int valuesInstance;
-    long childMessage;
+    System.IO.Stream baseStream;
+    byte[] readBuffer;
+    int bufferLength;
+    int bufferPosition;
+    long bufferStart;
 #endregion // Fields
 #region Constructors
 
@@ -25,26 +25,26 @@ internal class ComponentHelper : PdfStream {
     /// Buffering starts at the stream's current position, so the base stream must be positioned
     /// before construction.
     /// </summary>
-    internal ComponentHelper (System.IO.Stream stream) {
-        this.sessionCollection = stream;
-        valuesInstance = 0;
-        childMessage = stream.Position;
-        nodeToken = new byte[65536];
+    internal BufferedReadStream (System.IO.Stream stream) {
+        this.baseStream = stream;
+        bufferPosition = 0;
+        bufferStart = stream.Position;
+        readBuffer = new byte[65536];
         // The base stream's position is now past the buffered block, not at the logical Position.
-        previousColor = stream.Read (nodeToken, 0, nodeToken.Length);
+        bufferLength = stream.Read (readBuffer, 0, readBuffer.Length);
     }
 #endregion // constructors
 #region Methods and Properties
 
     public override long Length {
         get {
-            return sessionCollection.Length;
+            return baseStream.Length;
         }
     }
 
     public override long Position {
         get {
-            return childMessage + valuesInstance;
+            return bufferStart + bufferPosition;
         }
 
         set {
@@ -53,106 +53,106 @@ internal class ComponentHelper : PdfStream {
             if (value == Position)
                 return;
 
-            if (value == childMessage) {
-                valuesInstance = 0;
+            if (value == bufferStart) {
+                bufferPosition = 0;
                 return;
             }
 
             // A backward seek before the buffer start refills from the new position rather than
             // reusing old data.
-            if (value < childMessage) {
-                sessionCollection.Position = value;
-                childMessage = sessionCollection.Position;
-                valuesInstance = 0;
-                previousColor = sessionCollection.Read (nodeToken, 0, nodeToken.Length);
+            if (value < bufferStart) {
+                baseStream.Position = value;
+                bufferStart = baseStream.Position;
+                bufferPosition = 0;
+                bufferLength = baseStream.Read (readBuffer, 0, readBuffer.Length);
                 return;
             }
 
             // Inside the filled part of the buffer only the offset moves. Past it, including
             // exactly at the end, a refill is done.
-            if (value - childMessage < previousColor) {
-                valuesInstance = (int) (value - childMessage);
+            if (value - bufferStart < bufferLength) {
+                bufferPosition = (int) (value - bufferStart);
             } else {
-                sessionCollection.Position = value;
-                childMessage = sessionCollection.Position;
-                valuesInstance = 0;
-                previousColor = sessionCollection.Read (nodeToken, 0, nodeToken.Length);
+                baseStream.Position = value;
+                bufferStart = baseStream.Position;
+                bufferPosition = 0;
+                bufferLength = baseStream.Read (readBuffer, 0, readBuffer.Length);
             }
         }
     }
 
     public override bool CanRead {
         get {
-            return sessionCollection.CanRead;
+            return baseStream.CanRead;
         }
     }
 
     public override bool CanWrite {
         get {
-            return sessionCollection.CanWrite;
+            return baseStream.CanWrite;
         }
     }
 
     public override bool CanSeek {
         get {
-            return sessionCollection.CanSeek;
+            return baseStream.CanSeek;
         }
     }
 
     public override int Read (byte[] buffer, int offset, int count) {
         // Takes first from what is left in the buffer. For example, with 100 of 300 buffered bytes
         // used and count 500, 200 bytes come from the buffer and 300 from the base stream.
-        int read = count < (previousColor - valuesInstance) ? count : (previousColor - valuesInstance);
-        System.Array.Copy (nodeToken, valuesInstance, buffer, offset, read);
-        valuesInstance += read;
+        int read = count < (bufferLength - bufferPosition) ? count : (bufferLength - bufferPosition);
+        System.Array.Copy (readBuffer, bufferPosition, buffer, offset, read);
+        bufferPosition += read;
         count -= read;
         offset += read;
         bool positionSet = false;
         if (count > 0) {
-            read += sessionCollection.Read (buffer, offset, count);
+            read += baseStream.Read (buffer, offset, count);
             positionSet = true;
-        } else if (valuesInstance == previousColor) {
+        } else if (bufferPosition == bufferLength) {
             // The buffer was drained exactly, so the base stream is placed at its end before the
             // refill to keep Position continuous.
-            sessionCollection.Position = childMessage + previousColor;
+            baseStream.Position = bufferStart + bufferLength;
             positionSet = true;
         }
         if (positionSet) {
-            childMessage = sessionCollection.Position;
-            valuesInstance = 0;
-            previousColor = sessionCollection.Read (nodeToken, 0, nodeToken.Length);
+            bufferStart = baseStream.Position;
+            bufferPosition = 0;
+            bufferLength = baseStream.Read (readBuffer, 0, readBuffer.Length);
         }
         return read;
     }
 
     public override int ReadByte () {
-        if (valuesInstance == previousColor) {
+        if (bufferPosition == bufferLength) {
             // Moves the window forward by the block just consumed. This relies on the base stream
-            // offset matching childMessage.
-            childMessage += previousColor;
-            sessionCollection.Position = childMessage;
-            valuesInstance = 0;
-            previousColor = sessionCollection.Read (nodeToken, 0, nodeToken.Length);
+            // offset matching bufferStart.
+            bufferStart += bufferLength;
+            baseStream.Position = bufferStart;
+            bufferPosition = 0;
+            bufferLength = baseStream.Read (readBuffer, 0, readBuffer.Length);
         }
-        if (valuesInstance < previousColor)
-            return nodeToken[valuesInstance++];
+        if (bufferPosition < bufferLength)
+            return readBuffer[bufferPosition++];
         return -1;
     }
 
     public override void Write (byte[] buffer, int offset, int count) {
-        sessionCollection.Write (buffer, offset, count);
+        baseStream.Write (buffer, offset, count);
     }
 
     public override void WriteByte (byte value) {
-        sessionCollection.WriteByte (value);
+        baseStream.WriteByte (value);
     }
 
     public override void SetLength (long value) {
-        sessionCollection.SetLength (value);
+        baseStream.SetLength (value);
     }
 
     public override void Flush () {
-        sessionCollection.Flush ();
+        baseStream.Flush ();
     }
 
     public override long Seek (long offset, System.IO.SeekOrigin origin) {
@@ -164,7 +164,7 @@ internal class ComponentHelper : PdfStream {
             Position += offset;
             break;
         case System.IO.SeekOrigin.End:
-            Position = sessionCollection.Length + offset;
+            Position = baseStream.Length + offset;
             break;
         }
         return Position;
@@ -174,7 +174,7 @@ internal class ComponentHelper : PdfStream {
     /// Reads one line, ending at LF, CRLF or a lone CR, into buffer. The terminator is included and
     /// the number of bytes stored is returned.
     /// </summary>
-    internal int BuildCondition (byte[] buffer) {
+    internal int ReadLine (byte[] buffer) {
         int bytesRead = 0;
 
         while (bytesRead < buffer.Length) {
@@ -207,15 +207,15 @@ internal class ComponentHelper : PdfStream {
 
     public override int Peek () {
         int chr = -1;
-        if (valuesInstance < previousColor) {
-            chr = nodeToken[valuesInstance];
+        if (bufferPosition < bufferLength) {
+            chr = readBuffer[bufferPosition];
         } else {
-            long position = sessionCollection.Position;
-            chr = sessionCollection.ReadByte ();
+            long position = baseStream.Position;
+            chr = baseStream.ReadByte ();
             // Restores the base position only when a byte was read. At end of stream nothing was
             // consumed.
             if (chr != -1)
-                sessionCollection.Position = position;
+                baseStream.Position = position;
         }
         return chr;
     }
