@@ -602,7 +602,7 @@ namespace MivaFen.NetCore
 
                             // The substitute is created with the current font's size. Later fields
                             // that reuse the cached entry get that same instance.
-                            adjustFont = new PdfCjkStandardFont(DirectoryAttribute.previousUrl, font.Size);
+                            adjustFont = new PdfCjkStandardFont(CjkStandardFontFace.SinoTypeSongLight, font.Size);
                             fontLibrary["Font:SinoTypeSongLight"] = adjustFont;
 
                             break;
@@ -622,7 +622,7 @@ namespace MivaFen.NetCore
                                 break;
                             }
 
-                            adjustFont = new PdfCjkStandardFont(DirectoryAttribute.previousColor, font.Size);
+                            adjustFont = new PdfCjkStandardFont(CjkStandardFontFace.KozMinProVIRegular, font.Size);
                             fontLibrary["Font:KozMinProVIRegular"] = adjustFont;
 
                             break;
@@ -642,7 +642,7 @@ namespace MivaFen.NetCore
                             }
                             else
                             {
-                                adjustFont = new PdfCjkStandardFont(DirectoryAttribute.filterCollection, font.Size);
+                                adjustFont = new PdfCjkStandardFont(CjkStandardFontFace.HanyangSystemsGothicMedium, font.Size);
                                 fontLibrary["Font:HanyangSystemsGothicMedium"] = adjustFont;
                             }
                         }

@@ -9,18 +9,18 @@ namespace MivaFen.NetCore;
 
 internal class PdfCjkStandardFont : PdfFont
 {
-	private DirectoryAttribute family;
+	private CjkStandardFontFace family;
 
 	internal PdfCjkStandardFont(PdfStandardFontFace standardFontName, double size)
 	{
 		int fontFace = (int)standardFontName;
-		this.family = (DirectoryAttribute)(fontFace - 100);
+		this.family = (CjkStandardFontFace)(fontFace - 100);
 		base.Size = size;
 		base.FontDictionary = CreateCosFont();
 		ReadFontMetrics();
 	}
 
-	internal PdfCjkStandardFont(DirectoryAttribute family, double size)
+	internal PdfCjkStandardFont(CjkStandardFontFace family, double size)
 	{
 		this.family = family;
 		base.Size = size;
@@ -34,7 +34,7 @@ internal class PdfCjkStandardFont : PdfFont
 		ReadFontMetrics();
 	}
 
-	internal DirectoryAttribute FontFamilyName
+	internal CjkStandardFontFace FontFamilyName
 	{
 		get
 		{
