@@ -154,7 +154,7 @@ namespace MivaFen.Content
 
 			if (contentsArray != null)
 			{
-				DockingPaneScope graphicStateSmartTags = new DockingPaneScope(sourcePage, -1);
+				VisualObjectsParser graphicStateSmartTags = new VisualObjectsParser(sourcePage, -1);
 
 				// Hands page, encodings and the two flags to the parser context before parsing
 				// starts.
@@ -189,9 +189,9 @@ namespace MivaFen.Content
 
 				graphicStateSmartTags.ParseContent(memoryStream, true, true);
 
-				ConvertVisualObjectCoordinates(graphicStateSmartTags.CleanIcon);
+				ConvertVisualObjectCoordinates(graphicStateSmartTags.VisualObjects);
 
-				visualObjectCollection = new PdfVisualObjectCollection(graphicStateSmartTags.CleanIcon);
+				visualObjectCollection = new PdfVisualObjectCollection(graphicStateSmartTags.VisualObjects);
 			}
 
 			return visualObjectCollection;

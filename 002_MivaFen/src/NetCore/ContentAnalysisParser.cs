@@ -13,12 +13,12 @@ namespace MivaFen.NetCore
     /// <summary>
     /// Parses a page content stream and forwards each operator, with its operands already resolved
     /// against the page resources, to a PdfPageContentAnalysis. When the analysis asks for extended
-    /// operator information, a second DockingPaneScope runs alongside and supplies the path, text and image
+    /// operator information, a second VisualObjectsParser runs alongside and supplies the path, text and image
     /// objects built for painting, text and image operators.
     /// </summary>
     internal class ContentAnalysisParser : PdfContentParser
     {
-        private DockingPaneScope visualObjectsParser;
+        private VisualObjectsParser visualObjectsParser;
         private PdfPageContentAnalysis contentAnalysis;
 
         /// <summary>
@@ -31,7 +31,7 @@ namespace MivaFen.NetCore
             contentAnalysis = analysis;
             if (analysis.EnableExtendedOperatorInformation == true)
             {
-                visualObjectsParser = new DockingPaneScope(container, -1);
+                visualObjectsParser = new VisualObjectsParser(container, -1);
                 // The context is given the same content stream container as this parser, so
                 // resource names resolve identically in both parsers.
                 ContentExtractionContext extractionContext = new ContentExtractionContext(null);
@@ -119,8 +119,8 @@ namespace MivaFen.NetCore
                             // at once. Otherwise the next painting or text operator would read
                             // this operator's object again. When extended information is off, the
                             // analyzer receives null.
-                            pathVisualObject = visualObjectsParser.CleanIcon.Count > 0 ? visualObjectsParser.CleanIcon[0] as PdfPathVisualObject : null;
-                            visualObjectsParser.CleanIcon.Clear();
+                            pathVisualObject = visualObjectsParser.VisualObjects.Count > 0 ? visualObjectsParser.VisualObjects[0] as PdfPathVisualObject : null;
+                            visualObjectsParser.VisualObjects.Clear();
                         }
 
                         contentAnalysis.AnalyzeCloseFillNonZeroStrokeOperator(pathVisualObject);
@@ -131,8 +131,8 @@ namespace MivaFen.NetCore
                     {
                         if (visualObjectsParser != null)
                         {
-                            pathVisualObject = visualObjectsParser.CleanIcon.Count > 0 ? visualObjectsParser.CleanIcon[0] as PdfPathVisualObject : null;
-                            visualObjectsParser.CleanIcon.Clear();
+                            pathVisualObject = visualObjectsParser.VisualObjects.Count > 0 ? visualObjectsParser.VisualObjects[0] as PdfPathVisualObject : null;
+                            visualObjectsParser.VisualObjects.Clear();
                         }
 
                         contentAnalysis.AnalyzeCloseFillEvenOddStrokeOperator(pathVisualObject);
@@ -143,8 +143,8 @@ namespace MivaFen.NetCore
                     {
                         if (visualObjectsParser != null)
                         {
-                            pathVisualObject = visualObjectsParser.CleanIcon.Count > 0 ? visualObjectsParser.CleanIcon[0] as PdfPathVisualObject : null;
-                            visualObjectsParser.CleanIcon.Clear();
+                            pathVisualObject = visualObjectsParser.VisualObjects.Count > 0 ? visualObjectsParser.VisualObjects[0] as PdfPathVisualObject : null;
+                            visualObjectsParser.VisualObjects.Clear();
                         }
 
                         contentAnalysis.AnalyzeFillNonZeroStrokeOperator(pathVisualObject);
@@ -155,8 +155,8 @@ namespace MivaFen.NetCore
                     {
                         if (visualObjectsParser != null)
                         {
-                            pathVisualObject = visualObjectsParser.CleanIcon.Count > 0 ? visualObjectsParser.CleanIcon[0] as PdfPathVisualObject : null;
-                            visualObjectsParser.CleanIcon.Clear();
+                            pathVisualObject = visualObjectsParser.VisualObjects.Count > 0 ? visualObjectsParser.VisualObjects[0] as PdfPathVisualObject : null;
+                            visualObjectsParser.VisualObjects.Clear();
                         }
 
                         contentAnalysis.AnalyzeFillEvenOddStrokeOperator(pathVisualObject);
@@ -167,8 +167,8 @@ namespace MivaFen.NetCore
                     {
                         if (visualObjectsParser != null)
                         {
-                            pathVisualObject = visualObjectsParser.CleanIcon.Count > 0 ? visualObjectsParser.CleanIcon[0] as PdfPathVisualObject : null;
-                            visualObjectsParser.CleanIcon.Clear();
+                            pathVisualObject = visualObjectsParser.VisualObjects.Count > 0 ? visualObjectsParser.VisualObjects[0] as PdfPathVisualObject : null;
+                            visualObjectsParser.VisualObjects.Clear();
                         }
 
                         contentAnalysis.AnalyzeFillNonZeroOperator(pathVisualObject);
@@ -179,8 +179,8 @@ namespace MivaFen.NetCore
                     {
                         if (visualObjectsParser != null)
                         {
-                            pathVisualObject = visualObjectsParser.CleanIcon.Count > 0 ? visualObjectsParser.CleanIcon[0] as PdfPathVisualObject : null;
-                            visualObjectsParser.CleanIcon.Clear();
+                            pathVisualObject = visualObjectsParser.VisualObjects.Count > 0 ? visualObjectsParser.VisualObjects[0] as PdfPathVisualObject : null;
+                            visualObjectsParser.VisualObjects.Clear();
                         }
 
                         contentAnalysis.AnalyzeFillNonZero2Operator(pathVisualObject);
@@ -191,8 +191,8 @@ namespace MivaFen.NetCore
                     {
                         if (visualObjectsParser != null)
                         {
-                            pathVisualObject = visualObjectsParser.CleanIcon.Count > 0 ? visualObjectsParser.CleanIcon[0] as PdfPathVisualObject : null;
-                            visualObjectsParser.CleanIcon.Clear();
+                            pathVisualObject = visualObjectsParser.VisualObjects.Count > 0 ? visualObjectsParser.VisualObjects[0] as PdfPathVisualObject : null;
+                            visualObjectsParser.VisualObjects.Clear();
                         }
 
                         contentAnalysis.AnalyzeFillOddEvenOperator(pathVisualObject);
@@ -203,8 +203,8 @@ namespace MivaFen.NetCore
                     {
                         if (visualObjectsParser != null)
                         {
-                            pathVisualObject = visualObjectsParser.CleanIcon.Count > 0 ? visualObjectsParser.CleanIcon[0] as PdfPathVisualObject : null;
-                            visualObjectsParser.CleanIcon.Clear();
+                            pathVisualObject = visualObjectsParser.VisualObjects.Count > 0 ? visualObjectsParser.VisualObjects[0] as PdfPathVisualObject : null;
+                            visualObjectsParser.VisualObjects.Clear();
                         }
 
                         contentAnalysis.AnalyzeStrokeOperator(pathVisualObject);
@@ -215,8 +215,8 @@ namespace MivaFen.NetCore
                     {
                         if (visualObjectsParser != null)
                         {
-                            pathVisualObject = visualObjectsParser.CleanIcon.Count > 0 ? visualObjectsParser.CleanIcon[0] as PdfPathVisualObject : null;
-                            visualObjectsParser.CleanIcon.Clear();
+                            pathVisualObject = visualObjectsParser.VisualObjects.Count > 0 ? visualObjectsParser.VisualObjects[0] as PdfPathVisualObject : null;
+                            visualObjectsParser.VisualObjects.Clear();
                         }
 
                         contentAnalysis.AnalyzeCloseStrokeOperator(pathVisualObject);
@@ -227,8 +227,8 @@ namespace MivaFen.NetCore
                     {
                         if (visualObjectsParser != null)
                         {
-                            pathVisualObject = visualObjectsParser.CleanIcon.Count > 0 ? visualObjectsParser.CleanIcon[0] as PdfPathVisualObject : null;
-                            visualObjectsParser.CleanIcon.Clear();
+                            pathVisualObject = visualObjectsParser.VisualObjects.Count > 0 ? visualObjectsParser.VisualObjects[0] as PdfPathVisualObject : null;
+                            visualObjectsParser.VisualObjects.Clear();
                         }
 
                         contentAnalysis.AnalyzeEndPathOperator(pathVisualObject);
@@ -239,8 +239,8 @@ namespace MivaFen.NetCore
                     {
                         if (visualObjectsParser != null)
                         {
-                            pathVisualObject = visualObjectsParser.CleanIcon.Count > 0 ? visualObjectsParser.CleanIcon[0] as PdfPathVisualObject : null;
-                            visualObjectsParser.CleanIcon.Clear();
+                            pathVisualObject = visualObjectsParser.VisualObjects.Count > 0 ? visualObjectsParser.VisualObjects[0] as PdfPathVisualObject : null;
+                            visualObjectsParser.VisualObjects.Clear();
                         }
 
                         contentAnalysis.AnalyzeSetClipNonZeroOperator(pathVisualObject);
@@ -251,8 +251,8 @@ namespace MivaFen.NetCore
                     {
                         if (visualObjectsParser != null)
                         {
-                            pathVisualObject = visualObjectsParser.CleanIcon.Count > 0 ? visualObjectsParser.CleanIcon[0] as PdfPathVisualObject : null;
-                            visualObjectsParser.CleanIcon.Clear();
+                            pathVisualObject = visualObjectsParser.VisualObjects.Count > 0 ? visualObjectsParser.VisualObjects[0] as PdfPathVisualObject : null;
+                            visualObjectsParser.VisualObjects.Clear();
                         }
 
                         contentAnalysis.AnalyzeSetClipEvenOddOperator(pathVisualObject);
@@ -639,8 +639,8 @@ namespace MivaFen.NetCore
                         {
                             // Text-showing operators take their built text object from the same
                             // list and clear it, just as the path operators do.
-                            textVisualObject = (visualObjectsParser.CleanIcon[0] as PdfTextVisualObject);
-                            visualObjectsParser.CleanIcon.Clear();
+                            textVisualObject = (visualObjectsParser.VisualObjects[0] as PdfTextVisualObject);
+                            visualObjectsParser.VisualObjects.Clear();
                         }
 
                         contentAnalysis.AnalyzeShowTextOperator(value, textVisualObject);
@@ -657,8 +657,8 @@ namespace MivaFen.NetCore
 
                         if (visualObjectsParser != null)
                         {
-                            textVisualObject = (visualObjectsParser.CleanIcon[0] as PdfTextVisualObject);
-                            visualObjectsParser.CleanIcon.Clear();
+                            textVisualObject = (visualObjectsParser.VisualObjects[0] as PdfTextVisualObject);
+                            visualObjectsParser.VisualObjects.Clear();
                         }
 
                         contentAnalysis.AnalyzeShowText2Operator(array, textVisualObject);
@@ -675,8 +675,8 @@ namespace MivaFen.NetCore
 
                         if (visualObjectsParser != null)
                         {
-                            textVisualObject = (visualObjectsParser.CleanIcon[0] as PdfTextVisualObject);
-                            visualObjectsParser.CleanIcon.Clear();
+                            textVisualObject = (visualObjectsParser.VisualObjects[0] as PdfTextVisualObject);
+                            visualObjectsParser.VisualObjects.Clear();
                         }
 
                         contentAnalysis.AnalyzeShowText3Operator(value, textVisualObject);
@@ -693,8 +693,8 @@ namespace MivaFen.NetCore
 
                         if (visualObjectsParser != null)
                         {
-                            textVisualObject = (visualObjectsParser.CleanIcon[0] as PdfTextVisualObject);
-                            visualObjectsParser.CleanIcon.Clear();
+                            textVisualObject = (visualObjectsParser.VisualObjects[0] as PdfTextVisualObject);
+                            visualObjectsParser.VisualObjects.Clear();
                         }
 
                         // The two numeric operands are passed along with the string and the text
@@ -779,8 +779,8 @@ namespace MivaFen.NetCore
                         // decoding below therefore runs only when extended information is off.
                         if (visualObjectsParser != null)
                         {
-                            imageVisualObject = (visualObjectsParser.CleanIcon[0] as PdfImageVisualObject);
-                            visualObjectsParser.CleanIcon.Clear();
+                            imageVisualObject = (visualObjectsParser.VisualObjects[0] as PdfImageVisualObject);
+                            visualObjectsParser.VisualObjects.Clear();
 
                             contentAnalysis.AnalyzeBeginImageOperator(imageVisualObject.Image.CosStream, imageVisualObject);
                             return;
@@ -835,8 +835,8 @@ namespace MivaFen.NetCore
                             {
                                 if (visualObjectsParser != null)
                                 {
-                                    imageVisualObject = (visualObjectsParser.CleanIcon[0] as PdfImageVisualObject);
-                                    visualObjectsParser.CleanIcon.Clear();
+                                    imageVisualObject = (visualObjectsParser.VisualObjects[0] as PdfImageVisualObject);
+                                    visualObjectsParser.VisualObjects.Clear();
                                 }
 
                                 contentAnalysis.AnalyzeDisplayImageXObjectOperator(name, form, imageVisualObject);

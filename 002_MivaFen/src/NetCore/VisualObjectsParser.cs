@@ -10,7 +10,7 @@ using MivaFen.Graphics.OptionalContent;
 
 namespace MivaFen.NetCore
 {
-    internal class DockingPaneScope : PdfContentParser
+    internal class VisualObjectsParser : PdfContentParser
     {
         private Stack<PdfOptionalContentGroup> ocgStack;
         private PdfContentStreamContainer containter;
@@ -21,12 +21,12 @@ namespace MivaFen.NetCore
         private int markedContentOpenCount;
         private List<PdfCosStream> openForms;
 
-        internal DockingPaneScope(PdfContentStreamContainer container, int markedContentLimit)
+        internal VisualObjectsParser(PdfContentStreamContainer container, int markedContentLimit)
             : this(new PdfGraphicsState(), container, markedContentLimit, null)
         {
         }
 
-        internal DockingPaneScope(PdfGraphicsState graphicsState, PdfContentStreamContainer container,
+        internal VisualObjectsParser(PdfGraphicsState graphicsState, PdfContentStreamContainer container,
             int markedContentLimit, PdfOptionalContentGroup optionalContentGroup) :
             base(graphicsState)
         {
@@ -41,7 +41,7 @@ namespace MivaFen.NetCore
             openForms = new List<PdfCosStream>();
         }
 
-        internal PdfOptionalContentGroup BatchBuildAddin
+        internal PdfOptionalContentGroup CurrentOptionalContentGroup
         {
             get
             {
@@ -56,7 +56,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal List<PdfVisualObject> CleanIcon
+        internal List<PdfVisualObject> VisualObjects
         {
             get { return visualObjects; }
         }
@@ -73,7 +73,7 @@ namespace MivaFen.NetCore
             {
                 bool oc = false;
 
-                PdfOptionalContentGroup nextOcg = BatchBuildAddin;
+                PdfOptionalContentGroup nextOcg = CurrentOptionalContentGroup;
 
                 if (objectOperands.Count > 0)
                 {
@@ -124,7 +124,7 @@ namespace MivaFen.NetCore
                     markedContentOpenCount++;
                 }
 
-                ocgStack.Push(BatchBuildAddin);
+                ocgStack.Push(CurrentOptionalContentGroup);
             }
             else if (op == PdfContentStreamOperatorType.EndMarkedContent)
             {
@@ -301,7 +301,7 @@ namespace MivaFen.NetCore
                         imageVO.GraphicsState.StrokeAlpha = gs.StrokeAlpha;
                         imageVO.GraphicsState.ExtGStateName = gs.TransparencyGroupMode;
                         imageVO.StructureReferenceIndex = markedContentLimit;
-                        imageVO.OptionalContentGroup = BatchBuildAddin;
+                        imageVO.OptionalContentGroup = CurrentOptionalContentGroup;
                         visualObjects.Add(imageVO);
                     }
                     else if (subType == "/Form" && !IsFormOpen(xObjectStream))
@@ -317,7 +317,7 @@ namespace MivaFen.NetCore
                             gs.CTM.Multiply(m);
                         }
 
-                        DockingPaneScope formParse = new DockingPaneScope(gs, new PdfFormXObject(xObjectStream), markedContentLimit, this.BatchBuildAddin);
+                        VisualObjectsParser formParse = new VisualObjectsParser(gs, new PdfFormXObject(xObjectStream), markedContentLimit, this.CurrentOptionalContentGroup);
                         xObjectStream[PdfNames.Parent] = page.Resources;
                         var storedParentDict = page.Resources;
                         page.Resources = xObjectStream;
@@ -359,9 +359,9 @@ namespace MivaFen.NetCore
 
                             var objs = new List<PdfVisualObject>();
 
-                            for (int i = 0; i < formParse.CleanIcon.Count; i++)
+                            for (int i = 0; i < formParse.VisualObjects.Count; i++)
                             {
-                                objs.Add(formParse.CleanIcon[i]);
+                                objs.Add(formParse.VisualObjects[i]);
                             }
 
                             PdfFormXObjectVisualObject formVO = new PdfFormXObjectVisualObject(containter);
@@ -386,14 +386,14 @@ namespace MivaFen.NetCore
                             }
 
                             formVO.StructureReferenceIndex = markedContentLimit;
-                            formVO.OptionalContentGroup = BatchBuildAddin;
+                            formVO.OptionalContentGroup = CurrentOptionalContentGroup;
                             visualObjects.Add(formVO);
                         }
                         else
                         {
-                            for (int i = 0; i < formParse.CleanIcon.Count; i++)
+                            for (int i = 0; i < formParse.VisualObjects.Count; i++)
                             {
-                                visualObjects.Add(formParse.CleanIcon[i]);
+                                visualObjects.Add(formParse.VisualObjects[i]);
                             }
                         }
                     }
@@ -454,7 +454,7 @@ namespace MivaFen.NetCore
                 imageVO.GraphicsState.StrokeAlpha = gs.StrokeAlpha;
                 imageVO.GraphicsState.ExtGStateName = gs.TransparencyGroupMode;
                 imageVO.StructureReferenceIndex = markedContentLimit;
-                imageVO.OptionalContentGroup = BatchBuildAddin;
+                imageVO.OptionalContentGroup = CurrentOptionalContentGroup;
                 visualObjects.Add(imageVO);
             }
             else if (op == PdfContentStreamOperatorType.SetStrokeColorSpace)
@@ -547,7 +547,7 @@ namespace MivaFen.NetCore
                         shadingVO.GraphicsState.StrokeAlpha = gs.StrokeAlpha;
                         shadingVO.GraphicsState.ExtGStateName = gs.TransparencyGroupMode;
                         shadingVO.StructureReferenceIndex = markedContentLimit;
-                        shadingVO.OptionalContentGroup = BatchBuildAddin;
+                        shadingVO.OptionalContentGroup = CurrentOptionalContentGroup;
                         visualObjects.Add(shadingVO);
                     }
                 }
@@ -628,7 +628,7 @@ namespace MivaFen.NetCore
                     textVO.FontDictionary = gs.FontDictionary;
                     textVO.FontDictionaryID = gs.FontDictionaryID;
                     textVO.StructureReferenceIndex = markedContentLimit;
-                    textVO.OptionalContentGroup = BatchBuildAddin;
+                    textVO.OptionalContentGroup = CurrentOptionalContentGroup;
                     visualObjects.Add(textVO);
                 }
 
@@ -649,7 +649,7 @@ namespace MivaFen.NetCore
             return false;
         }
 
-        private void UnregisterPackage(PdfGraphicsState gs, PdfPathVisualObject pathVO)
+        private void SetPen(PdfGraphicsState gs, PdfPathVisualObject pathVO)
         {
             if (gs.StrokeColorSpace.Type == PdfColorSpaceType.Pattern)
             {
@@ -666,7 +666,7 @@ namespace MivaFen.NetCore
             pathVO.Pen.DashOffset = gs.DashPhase;
         }
 
-        private List<PdfPathItem> JoinEmulator(PdfGraphicsState gs)
+        private List<PdfPathItem> TransformPathItems(PdfGraphicsState gs)
         {
             List<PdfPathItem> items = new List<PdfPathItem>();
 
@@ -690,10 +690,10 @@ namespace MivaFen.NetCore
 
         private void HandleStroke(PdfGraphicsState gs)
         {
-            var items = JoinEmulator(gs);
+            var items = TransformPathItems(gs);
             PdfPathVisualObject pathVO = new PdfPathVisualObject(containter);
             pathVO.PathItems = new PdfPathItemCollection(items);
-            UnregisterPackage(gs, pathVO);
+            SetPen(gs, pathVO);
             pathVO.CTM = new PdfMatrix(gs.CTM);
             pathVO.GraphicsState = new PdfVisualObjectGraphicsState();
             pathVO.GraphicsState.ClippingPath = gs.ClipRegion;
@@ -701,14 +701,14 @@ namespace MivaFen.NetCore
             pathVO.GraphicsState.StrokeAlpha = gs.StrokeAlpha;
             pathVO.GraphicsState.ExtGStateName = gs.TransparencyGroupMode;
             pathVO.StructureReferenceIndex = markedContentLimit;
-            pathVO.OptionalContentGroup = BatchBuildAddin;
+            pathVO.OptionalContentGroup = CurrentOptionalContentGroup;
             visualObjects.Add(pathVO);
             pathItems = new List<PdfPathItem>();
         }
 
         private void HandleFill(PdfGraphicsState gs, PdfContentStreamOperatorType op)
         {
-            var items = JoinEmulator(gs);
+            var items = TransformPathItems(gs);
             PdfPathVisualObject pathVO = new PdfPathVisualObject(containter);
             pathVO.PathItems = new PdfPathItemCollection(items);
             pathVO.FillMode = (op == PdfContentStreamOperatorType.FillOddEven) ? PdfFillMode.EvenOdd : PdfFillMode.NonZeroWinding;
@@ -729,18 +729,18 @@ namespace MivaFen.NetCore
             pathVO.GraphicsState.StrokeAlpha = gs.StrokeAlpha;
             pathVO.GraphicsState.ExtGStateName = gs.TransparencyGroupMode;
             pathVO.StructureReferenceIndex = markedContentLimit;
-            pathVO.OptionalContentGroup = BatchBuildAddin;
+            pathVO.OptionalContentGroup = CurrentOptionalContentGroup;
             visualObjects.Add(pathVO);
             pathItems = new List<PdfPathItem>();
         }
 
         private void HandleFillStroke(PdfGraphicsState gs, PdfContentStreamOperatorType op)
         {
-            var items = JoinEmulator(gs);
+            var items = TransformPathItems(gs);
             PdfPathVisualObject pathVO = new PdfPathVisualObject(containter);
             pathVO.PathItems = new PdfPathItemCollection(items);
             pathVO.FillMode = (op == PdfContentStreamOperatorType.FillEvenOddStroke || op == PdfContentStreamOperatorType.CloseFillEvenOddStroke) ? PdfFillMode.EvenOdd : PdfFillMode.NonZeroWinding;
-            UnregisterPackage(gs, pathVO);
+            SetPen(gs, pathVO);
 
             if (gs.FillColorSpace.Type == PdfColorSpaceType.Pattern)
             {
@@ -758,14 +758,14 @@ namespace MivaFen.NetCore
             pathVO.GraphicsState.StrokeAlpha = gs.StrokeAlpha;
             pathVO.GraphicsState.ExtGStateName = gs.TransparencyGroupMode;
             pathVO.StructureReferenceIndex = markedContentLimit;
-            pathVO.OptionalContentGroup = BatchBuildAddin;
+            pathVO.OptionalContentGroup = CurrentOptionalContentGroup;
             visualObjects.Add(pathVO);
             pathItems = new List<PdfPathItem>();
         }
 
         private void HandleSetClip(PdfGraphicsState gs, PdfContentStreamOperatorType op)
         {
-            var items = JoinEmulator(gs);
+            var items = TransformPathItems(gs);
             PdfPathVisualObject pathVO = new PdfPathVisualObject(containter);
             pathVO.PathItems = new PdfPathItemCollection(items);
             pathVO.FillMode = (op == PdfContentStreamOperatorType.SetClipEvenOdd) ? PdfFillMode.EvenOdd : PdfFillMode.NonZeroWinding;
@@ -777,7 +777,7 @@ namespace MivaFen.NetCore
             pathVO.GraphicsState.StrokeAlpha = gs.StrokeAlpha;
             pathVO.GraphicsState.ExtGStateName = gs.TransparencyGroupMode;
             pathVO.StructureReferenceIndex = markedContentLimit;
-            pathVO.OptionalContentGroup = BatchBuildAddin;
+            pathVO.OptionalContentGroup = CurrentOptionalContentGroup;
             visualObjects.Add(pathVO);
             gs.ClipRegion = pathVO;
         }
@@ -805,7 +805,7 @@ namespace MivaFen.NetCore
                 }
             }
 
-            var items = JoinEmulator(gs);
+            var items = TransformPathItems(gs);
             pathVO = new PdfPathVisualObject(containter);
             pathVO.PathItems = new PdfPathItemCollection(items);
             pathVO.CTM = new PdfMatrix(gs.CTM);
@@ -815,7 +815,7 @@ namespace MivaFen.NetCore
             pathVO.GraphicsState.StrokeAlpha = gs.StrokeAlpha;
             pathVO.GraphicsState.ExtGStateName = gs.TransparencyGroupMode;
             pathVO.StructureReferenceIndex = markedContentLimit;
-            pathVO.OptionalContentGroup = BatchBuildAddin;
+            pathVO.OptionalContentGroup = CurrentOptionalContentGroup;
             visualObjects.Add(pathVO);
             pathItems = new List<PdfPathItem>();
         }
