@@ -404,9 +404,9 @@ namespace MivaFen.Content
 			{
 				throw new ArgumentNullException("context");
 			}
-            // Public fragment extraction uses the AssistantDesigner parser. ExtractText,
+            // Public fragment extraction uses StyledTextExtractionParser. ExtractText,
             // ExtractTextLines and SearchText work with TextExtractionParser results.
-            return ExtractPageTextFragments<AssistantDesigner>(context);
+            return ExtractPageTextFragments<StyledTextExtractionParser>(context);
 		}
 
 		private PdfTextFragmentCollection ExtractPageTextFragments<TParser>(PdfContentExtractionContext context) where TParser: new() 

@@ -16,7 +16,7 @@ namespace MivaFen.NetCore
 	/// Rewrites a content stream operator by operator into OutputStream, so redacted text, images
 	/// and forms are replaced while every other operator is copied through byte for byte.
 	/// </summary>
-	internal class ContentStreamRedactor : AssistantDesigner
+	internal class ContentStreamRedactor : StyledTextExtractionParser
 	{
 		private PdfContentStreamOperatorType lastOperator;
 		private byte[] copyBuffer;

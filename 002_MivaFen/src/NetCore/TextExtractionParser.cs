@@ -139,7 +139,7 @@ namespace MivaFen.NetCore
                             textState.CTM.Multiply(formMatrix);
                         }
 
-                        AssistantDesigner formExtractor = new AssistantDesigner(textState);
+                        StyledTextExtractionParser formExtractor = new StyledTextExtractionParser(textState);
                         ((TextExtractionParser)formExtractor).activeForms = activeForms;
                         activeForms.Add(xobject);
                         try

@@ -14,7 +14,7 @@ namespace MivaFen.NetCore
     {
         private Stack<PdfOptionalContentGroup> ocgStack;
         private PdfContentStreamContainer containter;
-        private AssistantDesigner textScope;
+        private StyledTextExtractionParser textScope;
         private List<PdfPathItem> pathItems;
         private List<PdfVisualObject> visualObjects;
         private int markedContentLimit;
@@ -31,7 +31,7 @@ namespace MivaFen.NetCore
             base(graphicsState)
         {
             visualObjects = new List<PdfVisualObject>();
-            textScope = new AssistantDesigner(graphicsState);
+            textScope = new StyledTextExtractionParser(graphicsState);
             pathItems = new List<PdfPathItem>();
             this.markedContentLimit = markedContentLimit;
             markedContentOpenCount = (markedContentLimit != -1) ? 1 : 0;

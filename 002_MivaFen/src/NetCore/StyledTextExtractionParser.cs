@@ -11,13 +11,13 @@ namespace MivaFen.NetCore
     /// Extends text extraction with color, pen and line state so each fragment also records how its
     /// text was painted.
     /// </summary>
-    internal class AssistantDesigner : TextExtractionParser
+    internal class StyledTextExtractionParser : TextExtractionParser
     {
-        public AssistantDesigner()
+        public StyledTextExtractionParser()
         {
         }
 
-        internal AssistantDesigner(PdfGraphicsState state) : base(state)
+        internal StyledTextExtractionParser(PdfGraphicsState state) : base(state)
         {
         }
 
