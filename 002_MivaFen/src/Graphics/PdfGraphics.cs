@@ -916,7 +916,7 @@ namespace MivaFen.Graphics
 
 				if (trueTypeFontMetricsInfo != null)
 				{
-					trueTypeFont.FontProgram = trueTypeFontMetricsInfo.Context as FunctionDesigner;
+					trueTypeFont.FontProgram = trueTypeFontMetricsInfo.Context as TrueTypeFontData;
 				}
 
 				trueTypeFont.CollectText(text);
@@ -1029,7 +1029,7 @@ namespace MivaFen.Graphics
 
 				if (trueTypeFontMetricsInfo != null)
 				{
-					trueTypeFont.FontProgram = trueTypeFontMetricsInfo.Context as FunctionDesigner;
+					trueTypeFont.FontProgram = trueTypeFontMetricsInfo.Context as TrueTypeFontData;
 				}
 
 				trueTypeFont.CollectText(text);
@@ -1588,7 +1588,7 @@ namespace MivaFen.Graphics
 
 						if (trueTypeFontMetricsInfo != null)
 						{
-							trueTypeFont.FontProgram = trueTypeFontMetricsInfo.Context as FunctionDesigner;
+							trueTypeFont.FontProgram = trueTypeFontMetricsInfo.Context as TrueTypeFontData;
 						}
 
 						trueTypeFont.CollectText(textBlockText);
@@ -1803,7 +1803,7 @@ namespace MivaFen.Graphics
 
 						if (trueTypeFontMetricsInfo != null)
 						{
-							trueTypeFont.FontProgram = trueTypeFontMetricsInfo.Context as FunctionDesigner;
+							trueTypeFont.FontProgram = trueTypeFontMetricsInfo.Context as TrueTypeFontData;
 						}
 
 						trueTypeFont.CollectText(textBlock.Text);

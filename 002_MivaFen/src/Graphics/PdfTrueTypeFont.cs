@@ -18,7 +18,7 @@ namespace MivaFen.Graphics
     public class PdfTrueTypeFont : PdfFont
     {
         #region Private Members
-        private FunctionDesigner trueTypeFont;
+        private TrueTypeFontData trueTypeFont;
         /// <summary>
         /// Flat triples of (first code, last code, width in 1/1000 em), filled by LoadWidths and
         /// searched by GetCharWidth when no font program is loaded.
@@ -54,8 +54,8 @@ namespace MivaFen.Graphics
                 var fontFile = descriptor[PdfNames.FontFile2] as PdfCosStream;
                 if (fontFile != null && loadFontFile)
                 {                        
-                    trueTypeFont = new BuilderType(fontFile.DecodedStream);
-                    baseFontName = trueTypeFont.GenerateStore;
+                    trueTypeFont = new TrueTypeFontFile(fontFile.DecodedStream);
+                    baseFontName = trueTypeFont.FontName;
                 }
                 else
                 {
@@ -112,7 +112,7 @@ namespace MivaFen.Graphics
         internal PdfTrueTypeFont(Stream stream, double size, bool disposeStream, bool createWidths)
         {
             this.Size = size;
-            trueTypeFont = new BuilderType(stream);
+            trueTypeFont = new TrueTypeFontFile(stream);
             this.InitFont(disposeStream, createWidths);
         }
 
@@ -144,15 +144,15 @@ namespace MivaFen.Graphics
         internal PdfTrueTypeFont(Stream stream, int collectionIndex, double size, bool disposeStream, bool createWidths)
         {
             this.Size = size;
-            trueTypeFont = new BuilderType(stream);
-            (trueTypeFont as BuilderType).IncreaseVector = collectionIndex;
+            trueTypeFont = new TrueTypeFontFile(stream);
+            (trueTypeFont as TrueTypeFontFile).FontIndex = collectionIndex;
             this.InitFont(disposeStream, createWidths);
         }
         #endregion Internal Constructors
 
         #region Internal Properties
 
-        internal FunctionDesigner FontProgram
+        internal TrueTypeFontData FontProgram
         {
             get { return trueTypeFont; }
             set { trueTypeFont = value; }
@@ -165,7 +165,7 @@ namespace MivaFen.Graphics
         {
             get
             {
-                return this.enableKerning && trueTypeFont != null && trueTypeFont.IncreaseIcon != null;
+                return this.enableKerning && trueTypeFont != null && trueTypeFont.KerningPairs != null;
             }
         }
 
@@ -181,7 +181,7 @@ namespace MivaFen.Graphics
                 if (subset)
                 {
                     subset = value; 
-                    trueTypeFont.UnregisterNode = subset;
+                    trueTypeFont.Subset = subset;
                     if (!subset)
                     {
                         var fontname = this.FontDictionary.GetKeyValueAsString("/BaseFont", "");
@@ -288,9 +288,9 @@ namespace MivaFen.Graphics
             this.subset = true;
             this.enableTextCopy = true;
             this.encoding = WinAnsiEncoding.Instance;
-            trueTypeFont.FindAssembly();
-            baseFontName = trueTypeFont.GenerateStore;
-            this.FontDictionary = trueTypeFont.DeployAddin(disposeStream, createWidths);
+            trueTypeFont.Load();
+            baseFontName = trueTypeFont.FontName;
+            this.FontDictionary = trueTypeFont.CreateFontDictionary(disposeStream, createWidths);
             LoadMetrics();
         }
              
@@ -451,16 +451,16 @@ namespace MivaFen.Graphics
                     var fontFile = fontdesc[PdfNames.FontFile2] as PdfCosStream;
                     if (fontFile != null)
                     {
-                        this.trueTypeFont = new BuilderType(fontFile.DecodedStream);
-                        this.trueTypeFont.FindAssembly();
+                        this.trueTypeFont = new TrueTypeFontFile(fontFile.DecodedStream);
+                        this.trueTypeFont.Load();
                     }
                     else
                     {
-                        var fontFileStream = FunctionDesigner.BuildFile(this.TrimmedBaseFont, 0);
+                        var fontFileStream = TrueTypeFontData.OpenInstalledFont(this.TrimmedBaseFont, 0);
                         if (fontFileStream != null)
                         {
-                            this.trueTypeFont = new BuilderType(fontFileStream);
-                            this.trueTypeFont.FindAssembly();
+                            this.trueTypeFont = new TrueTypeFontFile(fontFileStream);
+                            this.trueTypeFont.Load();
                         }
                     }
                 }
@@ -471,7 +471,7 @@ namespace MivaFen.Graphics
                 // metrics must be reloaded.
                 output = new PdfTrueTypeFont(this.FontDictionary, false);
                 output.FontProgram = trueTypeFont;
-                output.FontDictionary = trueTypeFont.DeployAddin(true, true);
+                output.FontDictionary = trueTypeFont.CreateFontDictionary(true, true);
                 output.Size = this.Size;
                 output.LoadMetrics();
             }
@@ -496,17 +496,17 @@ namespace MivaFen.Graphics
                     }
                     else
                     {
-                        int glyphIndex1 = this.trueTypeFont.AllocateBookmark(text[0]);
-                        width = this.trueTypeFont.NavigateFile(glyphIndex1);
+                        int glyphIndex1 = this.trueTypeFont.GetGlyphIndex(text[0]);
+                        width = this.trueTypeFont.GetAdvanceWidth(glyphIndex1);
 
                         for (int i = 1; i < text.Length; i++)
                         {
-                            int glyphIndex2 = this.trueTypeFont.AllocateBookmark(text[i]);
-                            int temp = this.trueTypeFont.NavigateFile(glyphIndex2);
+                            int glyphIndex2 = this.trueTypeFont.GetGlyphIndex(text[i]);
+                            int temp = this.trueTypeFont.GetAdvanceWidth(glyphIndex2);
                             width += temp;
                             // The kerning pair is added to the advance; a negative value pulls the
                             // two glyphs together.
-                            short shiftStep = this.trueTypeFont.FormatVector(glyphIndex1, glyphIndex2);
+                            short shiftStep = this.trueTypeFont.GetKerning(glyphIndex1, glyphIndex2);
                             width += shiftStep;
                             glyphIndex1 = glyphIndex2;
                         }
@@ -551,7 +551,7 @@ namespace MivaFen.Graphics
                     value = new byte[text.Length * 2];
                     for (int i = 0; i < text.Length; i++)
                     {
-                        int glyphIndex = trueTypeFont.AllocateBookmark(text[i]);
+                        int glyphIndex = trueTypeFont.GetGlyphIndex(text[i]);
                         if (glyphIndex >= 0)
                         {
                             value[2 * i] = (byte)((glyphIndex >> 8) & 0xFF);
@@ -585,12 +585,12 @@ namespace MivaFen.Graphics
                 {
                     if (useKerning && text.Length > 1)
                     {
-                        int firstIndex = this.trueTypeFont.AllocateBookmark(text[0]);
+                        int firstIndex = this.trueTypeFont.GetGlyphIndex(text[0]);
                         sb.AppendFormat(CultureInfo.InvariantCulture, "{0:X02}{1:X02}", (firstIndex >> 8) & 0xFF, firstIndex & 0xFF);
                         for (int i = 1; i < text.Length; i++)
                         {
-                            int secondIndex = this.trueTypeFont.AllocateBookmark(text[i]);
-                            short shift = this.trueTypeFont.FormatVector(firstIndex, secondIndex);
+                            int secondIndex = this.trueTypeFont.GetGlyphIndex(text[i]);
+                            short shift = this.trueTypeFont.GetKerning(firstIndex, secondIndex);
 
                             if (shift != 0)
                             {
@@ -609,7 +609,7 @@ namespace MivaFen.Graphics
 
                         for (int i = 0; i < text.Length; i++)
                         {
-                            int glyphIndex = this.trueTypeFont.AllocateBookmark(text[i]);
+                            int glyphIndex = this.trueTypeFont.GetGlyphIndex(text[i]);
                             if (glyphIndex >= 0)
                             {
                                 sb.AppendFormat(CultureInfo.InvariantCulture, "{0:X02}{1:X02}", (glyphIndex >> 8) & 0xFF, glyphIndex & 0xFF);
@@ -701,13 +701,13 @@ namespace MivaFen.Graphics
                 }
                 else if (useKerning && text.Length > 1)
                 {
-                    int firstIndex = this.trueTypeFont.AllocateBookmark(text[0]);
+                    int firstIndex = this.trueTypeFont.GetGlyphIndex(text[0]);
                     sb.AppendFormat(CultureInfo.InvariantCulture, "{0:X02}{1:X02}", (firstIndex >> 8) & 0xFF, firstIndex & 0xFF);
                     for (int i = 1; i < text.Length; i++)
                     {
-                        int secondIndex = this.trueTypeFont.AllocateBookmark(text[i]);
+                        int secondIndex = this.trueTypeFont.GetGlyphIndex(text[i]);
 
-                        short shiftStep = this.trueTypeFont.FormatVector(firstIndex, secondIndex);
+                        short shiftStep = this.trueTypeFont.GetKerning(firstIndex, secondIndex);
                         if (shiftStep != 0)
                         {
                             sb.AppendFormat(CultureInfo.InvariantCulture, ">{0:0.####}<", -shiftStep);
@@ -728,7 +728,7 @@ namespace MivaFen.Graphics
                         {
                             sb.Append(shiftString);
                         }
-                        int glyphIndex = this.trueTypeFont.AllocateBookmark(text[i]);
+                        int glyphIndex = this.trueTypeFont.GetGlyphIndex(text[i]);
 
                         if (glyphIndex == -1)
                         {
@@ -752,7 +752,7 @@ namespace MivaFen.Graphics
         /// </summary>
         internal void MarkGlyphsUsed(int[] glyphs)
         {
-            this.trueTypeFont.EnableNetwork(glyphs);
+            this.trueTypeFont.MarkGlyphsUsed(glyphs);
 
             if (!IsSimpleFont)
             {
@@ -794,7 +794,7 @@ namespace MivaFen.Graphics
                         }
                         if (!found)
                         {
-                            double width = this.trueTypeFont.NavigateFile(glyphIndex);
+                            double width = this.trueTypeFont.GetAdvanceWidth(glyphIndex);
 
                             var hList = new PdfCosArray(new double[] { width });
                             ranges.Add(new PdfCosNumber(glyphIndex));
@@ -817,7 +817,7 @@ namespace MivaFen.Graphics
                 var glyphList = new List<int>();
                 for (int i = 0; i < text.Length; i++)
                 {
-                    int glyphIndex = trueTypeFont.AllocateBookmark(text[i]);
+                    int glyphIndex = trueTypeFont.GetGlyphIndex(text[i]);
                     if (glyphIndex >= 0)
                     {
                         glyphList.Add(glyphIndex);
@@ -826,7 +826,7 @@ namespace MivaFen.Graphics
                 MarkGlyphsUsed(glyphList.ToArray());
                 if (enableTextCopy)
                 {
-                    trueTypeFont.EnableNetwork(text);
+                    trueTypeFont.AddCharacters(text);
                 }
             }
         }
@@ -836,7 +836,7 @@ namespace MivaFen.Graphics
             ushort value = 0;
             if (trueTypeFont != null)
             {
-                value = trueTypeFont.BuildActivator(glyph);
+                value = trueTypeFont.GetGlyphEmWidth(glyph);
             }
             return value;
         }
@@ -859,7 +859,7 @@ namespace MivaFen.Graphics
             int value = 0;
             if (trueTypeFont != null)
             {
-                value = trueTypeFont.BuildActivator(glyph);
+                value = trueTypeFont.GetGlyphEmWidth(glyph);
             }
             return value;
         }
@@ -883,8 +883,8 @@ namespace MivaFen.Graphics
             double width = 0;
             if (this.trueTypeFont != null)
             {
-                int glyphIndex = this.trueTypeFont.AllocateBookmark(c);
-                width = this.trueTypeFont.NavigateFile(glyphIndex);
+                int glyphIndex = this.trueTypeFont.GetGlyphIndex(c);
+                width = this.trueTypeFont.GetAdvanceWidth(glyphIndex);
             }
             else
             {

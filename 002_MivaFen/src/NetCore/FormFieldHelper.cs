@@ -550,7 +550,7 @@ namespace MivaFen.NetCore
                                     break;
                                 }
 
-                                Stream fontStream = FunctionDesigner.BuildFile(fontTypeface, 0);
+                                Stream fontStream = TrueTypeFontData.OpenInstalledFont(fontTypeface, 0);
                                 // If no font stream is found, the original font is kept.
                                 if (fontStream == null) { break; }
 

@@ -166,20 +166,20 @@ namespace MivaFen.NetCore
 						ContextInfo fontInfo = currentFont[ConditionProvider.TrueTypeParser] as ContextInfo;
 						if (fontInfo != null)
 						{
-							FunctionDesigner fp = fontInfo.Context as FunctionDesigner;
+							TrueTypeFontData fp = fontInfo.Context as TrueTypeFontData;
 
 							// Identity-H fonts need a ToUnicode map so their text can be
 							// extracted.
 							if (currentFont.GetKeyValueAsString("/Encoding", "") == "/Identity-H")
 							{
-								currentFont["/ToUnicode"] = fp.OpenResource();
+								currentFont["/ToUnicode"] = fp.CreateToUnicode();
 							}
 
-							if (fp.DisposeStore)
+							if (fp.IsEmbedded)
 							{
-								PdfBlockStream fontStream = fp.FreeOptions();
-								bool isSymbolic = fp.UnregisterNode;
-								PdfBlockStream cidSetStream = fp.SplitPane;
+								PdfBlockStream fontStream = fp.CreateFontFile();
+								bool isSymbolic = fp.Subset;
+								PdfBlockStream cidSetStream = fp.CidSet;
 
 								String fontNameOnly = currentFont.GetKeyValueAsString("/BaseFont", "");
 								if (!isSymbolic && fontNameOnly.IndexOf("+") != -1)

@@ -13,14 +13,14 @@ namespace MivaFen.NetCore
     /// post, OS/2, loca, glyf, kern), maps characters to glyphs, gives widths in 1/1000 em and
     /// kerning, builds the Type0/CIDFontType2 font dictionary (Identity-H) and, at save, the
     /// embedded (optionally subset) font file, its CIDSet and the ToUnicode map. The subclass
-    /// reads the table directory (BuildCondition) and finds tables by tag (SortMethod).
+    /// reads the table directory (ReadTableDirectory) and finds tables by tag (FindTable).
     /// </summary>
-    internal abstract class FunctionDesigner
+    internal abstract class TrueTypeFontData
     {
-        protected Stream optionsList;
-        protected BinaryReader lockToken;
-        protected OffsetTable windowToken;
-        protected Dictionary<string, DirectoryEntry> previousColor;
+        protected Stream fontStream;
+        protected BinaryReader reader;
+        protected OffsetTable offsetTable;
+        protected Dictionary<string, DirectoryEntry> tableDirectory;
 
         private bool loaded;
         private bool subset = true;
@@ -38,19 +38,19 @@ namespace MivaFen.NetCore
         private readonly SortedDictionary<int, bool> usedGlyphs = new SortedDictionary<int, bool>();
         private readonly SortedDictionary<int, char> glyphCharacters = new SortedDictionary<int, char>();
 
-        /// <summary>Reads the offset table and the table directory, then calls ProcessRegistry.</summary>
-        protected abstract void BuildCondition();
+        /// <summary>Reads the offset table and the table directory, then calls ReadTables.</summary>
+        protected abstract void ReadTableDirectory();
 
         /// <summary>Directory entry of the table with the given tag, or null.</summary>
-        protected abstract DirectoryEntry SortMethod(string tableName);
+        protected abstract DirectoryEntry FindTable(string tableName);
 
-        protected Dictionary<string, DirectoryEntry> ListLine
+        protected Dictionary<string, DirectoryEntry> TableDirectory
         {
-            get { return previousColor; }
+            get { return tableDirectory; }
         }
 
         /// <summary>Reads a big-endian 16-bit value.</summary>
-        protected ushort BuildConfig(BinaryReader reader)
+        protected ushort ReadUInt16(BinaryReader reader)
         {
             byte[] b = reader.ReadBytes(2);
             if (b.Length < 2) throw new EndOfStreamException("The font file ends inside a table.");
@@ -58,7 +58,7 @@ namespace MivaFen.NetCore
         }
 
         /// <summary>Reads a big-endian 32-bit value.</summary>
-        protected static uint IncreaseTreeNode(BinaryReader reader)
+        protected static uint ReadUInt32(BinaryReader reader)
         {
             byte[] b = reader.ReadBytes(4);
             if (b.Length < 4) throw new EndOfStreamException("The font file ends inside a table.");
@@ -66,22 +66,22 @@ namespace MivaFen.NetCore
         }
 
         /// <summary>Loads the font program once.</summary>
-        internal void FindAssembly()
+        internal void Load()
         {
             if (!loaded)
             {
                 loaded = true;
-                BuildCondition();
+                ReadTableDirectory();
             }
         }
 
         /// <summary>Reads every table of the directory into memory and parses the ones used here.</summary>
-        protected void ProcessRegistry()
+        protected void ReadTables()
         {
-            foreach (DirectoryEntry entry in previousColor.Values)
+            foreach (DirectoryEntry entry in tableDirectory.Values)
             {
-                lockToken.BaseStream.Seek(entry.Offset, SeekOrigin.Begin);
-                entry.TableData = lockToken.ReadBytes((int)entry.Length);
+                reader.BaseStream.Seek(entry.Offset, SeekOrigin.Begin);
+                entry.TableData = reader.ReadBytes((int)entry.Length);
             }
 
             byte[] data = Table("head");
@@ -157,7 +157,7 @@ namespace MivaFen.NetCore
 
         private byte[] Table(string tag)
         {
-            DirectoryEntry entry = SortMethod(tag);
+            DirectoryEntry entry = FindTable(tag);
             return entry != null ? entry.TableData : null;
         }
 
@@ -303,32 +303,32 @@ namespace MivaFen.NetCore
         }
 
         /// <summary>PostScript name of the font.</summary>
-        internal string GenerateStore
+        internal string FontName
         {
             get { return fontName ?? "TrueTypeFont"; }
         }
 
         /// <summary>Kerning pairs (first glyph in the high 16 bits), or null when the font has none.</summary>
-        internal Dictionary<int, short> IncreaseIcon
+        internal Dictionary<int, short> KerningPairs
         {
             get { return kerningPairs; }
         }
 
         /// <summary>Whether the embedded font is reduced to the glyphs used (the default).</summary>
-        internal bool UnregisterNode
+        internal bool Subset
         {
             get { return subset; }
             set { subset = value; }
         }
 
         /// <summary>The font program is embedded when the document is saved.</summary>
-        internal bool DisposeStore
+        internal bool IsEmbedded
         {
             get { return head != null; }
         }
 
         /// <summary>Glyph index of the character, or -1 when the font has none.</summary>
-        internal int AllocateBookmark(char c)
+        internal int GetGlyphIndex(char c)
         {
             int glyph;
             if (characterGlyphs.TryGetValue(c, out glyph)) return glyph;
@@ -337,20 +337,20 @@ namespace MivaFen.NetCore
         }
 
         /// <summary>Advance width of the glyph in 1/1000 em; -1 stands for glyph 0.</summary>
-        internal int NavigateFile(int glyph)
+        internal int GetAdvanceWidth(int glyph)
         {
             if (advances == null) return 0;
             if (glyph < 0 || glyph >= advances.Length) glyph = 0;
             return (int)Math.Round(advances[glyph] * 1000.0 / head.UnitsPerEm);
         }
 
-        internal ushort BuildActivator(int glyph)
+        internal ushort GetGlyphEmWidth(int glyph)
         {
-            return (ushort)Math.Max(0, NavigateFile(glyph));
+            return (ushort)Math.Max(0, GetAdvanceWidth(glyph));
         }
 
         /// <summary>Kerning between two glyphs in 1/1000 em (0 when the pair has none).</summary>
-        internal short FormatVector(int first, int second)
+        internal short GetKerning(int first, int second)
         {
             short value;
             if (kerningPairs == null || first < 0 || second < 0 || !kerningPairs.TryGetValue((first << 16) | second, out value))
@@ -359,7 +359,7 @@ namespace MivaFen.NetCore
         }
 
         /// <summary>Marks glyphs as used, so the subset keeps them.</summary>
-        internal void EnableNetwork(int[] glyphs)
+        internal void MarkGlyphsUsed(int[] glyphs)
         {
             lock (usedGlyphs)
             {
@@ -371,13 +371,13 @@ namespace MivaFen.NetCore
         }
 
         /// <summary>Records the characters of the text for the ToUnicode map.</summary>
-        internal void EnableNetwork(string text)
+        internal void AddCharacters(string text)
         {
             lock (usedGlyphs)
             {
                 foreach (char c in text)
                 {
-                    int glyph = AllocateBookmark(c);
+                    int glyph = GetGlyphIndex(c);
                     if (glyph >= 0)
                     {
                         usedGlyphs[glyph] = true;
@@ -397,10 +397,10 @@ namespace MivaFen.NetCore
         /// descriptor. With createWidths every glyph gets a width in /W, otherwise /W starts empty
         /// and the used glyphs are added as text is drawn. The font file is added at save.
         /// </summary>
-        internal PdfCosDictionary DeployAddin(bool disposeStream, bool createWidths)
+        internal PdfCosDictionary CreateFontDictionary(bool disposeStream, bool createWidths)
         {
-            FindAssembly();
-            string name = "/" + (subset ? SubsetTag() : "") + GenerateStore;
+            Load();
+            string name = "/" + (subset ? SubsetTag() : "") + FontName;
 
             double ascent = os2 != null && os2.TypoAscender != 0 ? os2.TypoAscender : hhea.Ascender;
             double descent = os2 != null && os2.TypoDescender != 0 ? os2.TypoDescender : hhea.Descender;
@@ -426,7 +426,7 @@ namespace MivaFen.NetCore
             if (createWidths)
             {
                 PdfCosArray all = new PdfCosArray();
-                for (int g = 0; g < advances.Length; g++) all.Add(new PdfCosNumber(NavigateFile(g)));
+                for (int g = 0; g < advances.Length; g++) all.Add(new PdfCosNumber(GetAdvanceWidth(g)));
                 widths.Add(new PdfCosNumber(0));
                 widths.Add(all);
             }
@@ -442,7 +442,7 @@ namespace MivaFen.NetCore
             cidFont["/BaseFont"] = new PdfCosName(name);
             cidFont["/CIDSystemInfo"] = systemInfo;
             cidFont["/FontDescriptor"] = descriptor;
-            cidFont["/DW"] = new PdfCosNumber(NavigateFile(0));
+            cidFont["/DW"] = new PdfCosNumber(GetAdvanceWidth(0));
             cidFont["/W"] = widths;
             cidFont["/CIDToGIDMap"] = new PdfCosName("/Identity");
 
@@ -470,7 +470,7 @@ namespace MivaFen.NetCore
         /// The font file to embed: with subsetting, a TrueType file whose glyf table keeps only the
         /// used glyphs (and the glyphs composites refer to); glyph numbers stay as they are.
         /// </summary>
-        internal PdfBlockStream FreeOptions()
+        internal PdfBlockStream CreateFontFile()
         {
             PdfBlockStream output = new PdfBlockStream();
             if (!subset || glyphOffsets == null || Table("glyf") == null)
@@ -551,7 +551,7 @@ namespace MivaFen.NetCore
         private byte[] WholeFont()
         {
             SortedDictionary<string, byte[]> tables = new SortedDictionary<string, byte[]>(StringComparer.Ordinal);
-            foreach (KeyValuePair<string, DirectoryEntry> pair in previousColor)
+            foreach (KeyValuePair<string, DirectoryEntry> pair in tableDirectory)
             {
                 if (pair.Value.TableData != null) tables[pair.Key] = pair.Value.TableData;
             }
@@ -599,7 +599,7 @@ namespace MivaFen.NetCore
         }
 
         /// <summary>CIDSet of the subset: one bit per glyph number kept, most significant bit first.</summary>
-        internal PdfBlockStream SplitPane
+        internal PdfBlockStream CidSet
         {
             get
             {
@@ -619,8 +619,8 @@ namespace MivaFen.NetCore
             }
         }
 
-        /// <summary>ToUnicode CMap of the characters recorded with EnableNetwork(string).</summary>
-        internal PdfCosStream OpenResource()
+        /// <summary>ToUnicode CMap of the characters recorded with AddCharacters(string).</summary>
+        internal PdfCosStream CreateToUnicode()
         {
             StringBuilder sb = new StringBuilder();
             sb.Append("/CIDInit /ProcSet findresource begin\n12 dict begin\nbegincmap\n");
@@ -658,7 +658,7 @@ namespace MivaFen.NetCore
         /// Looks for an installed font file whose PostScript or full name is the given name (a
         /// leading "/" and spaces are ignored); null when none is found.
         /// </summary>
-        internal static Stream BuildFile(string name, int index)
+        internal static Stream OpenInstalledFont(string name, int index)
         {
             if (string.IsNullOrEmpty(name)) return null;
             string wanted = name.TrimStart('/').Replace(" ", "");
@@ -695,8 +695,8 @@ namespace MivaFen.NetCore
                     {
                         using (Stream stream = File.OpenRead(file))
                         {
-                            BuilderType font = new BuilderType(stream);
-                            font.FindAssembly();
+                            TrueTypeFontFile font = new TrueTypeFontFile(stream);
+                            font.Load();
                             if (font.fontName != null && !installedFonts.ContainsKey(font.fontName))
                             {
                                 installedFonts[font.fontName] = file;
