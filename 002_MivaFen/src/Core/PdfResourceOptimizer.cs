@@ -33,7 +33,7 @@ namespace MivaFen.Core
         /// <remarks>This implementation currently merges only external truetype and type0 fonts with acceptable options and same encoding.</remarks>
         public void MergeFonts()
         {
-            AspectSet.ConnectDatabase(this.pdfFixedDocument);
+            FontMerger.MergeFonts(this.pdfFixedDocument);
         }
 
         /// <summary>

@@ -11,23 +11,23 @@ namespace MivaFen.NetCore
 	/// Merges font dictionaries that share a BaseFont name and pass a field-by-field comparison, so
 	/// that equal fonts across pages and nested forms point at one shared dictionary.
 	/// </summary>
-	internal class AspectSet
+	internal class FontMerger
 	{
-		internal AspectSet()
+		internal FontMerger()
 		{
 		}
 
-		internal static void ConnectDatabase(PdfFixedDocument versionID)
+		internal static void MergeFonts(PdfFixedDocument document)
 		{
-			var lastData = new Dictionary<string, PdfCosDictionary>();
-			var colorInitialized = new HashSet<PdfCosDictionaryContainer>();
+			var fontsByBaseFont = new Dictionary<string, PdfCosDictionary>();
+			var visitedForms = new HashSet<PdfCosDictionaryContainer>();
 
-			for (int index = 0; index < versionID.Pages.Count; index++)
+			for (int index = 0; index < document.Pages.Count; index++)
 			{
-				var page = versionID.Pages[index].CosDictionary[PdfNames.Resources] as PdfCosDictionary;
+				var page = document.Pages[index].CosDictionary[PdfNames.Resources] as PdfCosDictionary;
 				if (page != null)
 				{
-					UnregisterClient(page, lastData, colorInitialized);
+					MergeResourceFonts(page, fontsByBaseFont, visitedForms);
 				}
 			}
 		}
@@ -37,34 +37,34 @@ namespace MivaFen.NetCore
 		/// each unvisited Form XObject. Fonts in nested forms are checked against the same map as
 		/// page fonts.
 		/// </summary>
-		private static void UnregisterClient(PdfCosDictionary versionID, Dictionary<string, PdfCosDictionary> lastData, HashSet<PdfCosDictionaryContainer> colorInitialized)
+		private static void MergeResourceFonts(PdfCosDictionary resourceDictionary, Dictionary<string, PdfCosDictionary> fontsByBaseFont, HashSet<PdfCosDictionaryContainer> visitedForms)
 		{
-			var versionPalette = versionID[PdfNames.Font] as PdfCosDictionary;
-			if (versionPalette != null)
+			var fonts = resourceDictionary[PdfNames.Font] as PdfCosDictionary;
+			if (fonts != null)
 			{
-				foreach (var effectVariant in versionPalette.Keys)
+				foreach (var fontKey in fonts.Keys)
 				{
-					var clip = versionPalette[effectVariant] as PdfCosDictionaryContainer;
-					if (clip != null)
+					var font = fonts[fontKey] as PdfCosDictionaryContainer;
+					if (font != null)
 					{
-						string baseFont = clip.GetKeyValueAsString(PdfNames.BaseFont, "");
+						string baseFont = font.GetKeyValueAsString(PdfNames.BaseFont, "");
 						// Fonts without a BaseFont have no key to group on and are left as they
 						// are.
 						if (baseFont != "")
 						{
-							if (lastData.ContainsKey(baseFont))
+							if (fontsByBaseFont.ContainsKey(baseFont))
 							{
 								// A name match alone is not enough; if the comparison fails, this
 								// font keeps its own dictionary and the first one stays in the
 								// map.
-								if (EnableClient(lastData[baseFont], clip))
+								if (CanMerge(fontsByBaseFont[baseFont], font))
 								{
-									versionPalette[effectVariant] = lastData[baseFont];
+									fonts[fontKey] = fontsByBaseFont[baseFont];
 								}
 							}
 							else
 							{
-								lastData[baseFont] = clip;
+								fontsByBaseFont[baseFont] = font;
 							}
 						}
 					}
@@ -72,23 +72,23 @@ namespace MivaFen.NetCore
 			}
 
 
-			var versionReport = versionID[PdfNames.XObject] as PdfCosDictionary;
-			if (versionReport != null)
+			var xObjects = resourceDictionary[PdfNames.XObject] as PdfCosDictionary;
+			if (xObjects != null)
 			{
-				foreach (var effectVariant in versionReport.Keys)
+				foreach (var xObjectKey in xObjects.Keys)
 				{
-					var versionDocument = versionReport[effectVariant] as PdfCosDictionaryContainer;
-					if (versionDocument != null && !colorInitialized.Contains(versionDocument))
+					var xObject = xObjects[xObjectKey] as PdfCosDictionaryContainer;
+					if (xObject != null && !visitedForms.Contains(xObject))
 					{
-						bool res = colorInitialized.Add(versionDocument);
+						bool res = visitedForms.Add(xObject);
 
-						if (versionDocument.GetKeyValueAsString(PdfNames.Subtype, "") == "/Form")
+						if (xObject.GetKeyValueAsString(PdfNames.Subtype, "") == "/Form")
 						{
-							var resources = versionDocument[PdfNames.Resources] as PdfCosDictionary;
+							var resources = xObject[PdfNames.Resources] as PdfCosDictionary;
 
 							if (resources != null)
 							{
-								UnregisterClient(resources, lastData, colorInitialized);
+								MergeResourceFonts(resources, fontsByBaseFont, visitedForms);
 							}
 						}
 					}
@@ -101,10 +101,10 @@ namespace MivaFen.NetCore
 		/// in both or absent in both. An empty Subtype never matches, so untyped fonts are never
 		/// merged.
 		/// </summary>
-		private static bool EnableClient(PdfCosDictionary versionID, PdfCosDictionary lastData)
+		private static bool CanMerge(PdfCosDictionary font, PdfCosDictionary lastFont)
 		{
-			string subtype = versionID.GetKeyValueAsString(PdfNames.Subtype, "");
-			string lastSubtype = lastData.GetKeyValueAsString(PdfNames.Subtype, "");
+			string subtype = font.GetKeyValueAsString(PdfNames.Subtype, "");
+			string lastSubtype = lastFont.GetKeyValueAsString(PdfNames.Subtype, "");
 			if (subtype != lastSubtype || subtype == lastSubtype && subtype == "")
 			{
 				return false;
@@ -112,8 +112,8 @@ namespace MivaFen.NetCore
 
 			// Encoding may be a name or a dictionary; each form is checked in its own step. Two
 			// names must be equal.
-			var encoding = versionID[PdfNames.Encoding] as PdfCosName;
-			var lastEncoding = lastData[PdfNames.Encoding] as PdfCosName;
+			var encoding = font[PdfNames.Encoding] as PdfCosName;
+			var lastEncoding = lastFont[PdfNames.Encoding] as PdfCosName;
 			if (encoding != null && lastEncoding != null)
 			{
 				if (!encoding.Equals(lastEncoding))
@@ -126,8 +126,8 @@ namespace MivaFen.NetCore
 				return false;
 			}
 
-			var cmapEncoding = versionID[PdfNames.Encoding] as PdfCosDictionary;
-			var lastCmapEncoding = lastData[PdfNames.Encoding] as PdfCosDictionary;
+			var cmapEncoding = font[PdfNames.Encoding] as PdfCosDictionary;
+			var lastCmapEncoding = lastFont[PdfNames.Encoding] as PdfCosDictionary;
 			if ((cmapEncoding == null && lastCmapEncoding != null) || (cmapEncoding != null && lastCmapEncoding == null))
 			{
 				return false;
@@ -135,14 +135,14 @@ namespace MivaFen.NetCore
 
 			if (cmapEncoding != null && lastCmapEncoding != null)
 			{
-				if (!ToggleView(cmapEncoding, lastCmapEncoding))
+				if (!AreEncodingsEqual(cmapEncoding, lastCmapEncoding))
 				{
 					return false;
 				}
 			}
 
-			var cidsystem = versionID[PdfNames.DescendantFonts] as PdfCosArray;
-			var lastCidsystem = lastData[PdfNames.DescendantFonts] as PdfCosArray;
+			var cidsystem = font[PdfNames.DescendantFonts] as PdfCosArray;
+			var lastCidsystem = lastFont[PdfNames.DescendantFonts] as PdfCosArray;
 			if (cidsystem == null && lastCidsystem != null || cidsystem != null && lastCidsystem == null)
 			{
 				return false;
@@ -152,12 +152,12 @@ namespace MivaFen.NetCore
 			// descriptor and W checks below apply to it.
 			if (cidsystem != null && lastCidsystem != null)
 			{
-				versionID = cidsystem[0] as PdfCosDictionary;
-				lastData = lastCidsystem[0] as PdfCosDictionary;
+				font = cidsystem[0] as PdfCosDictionary;
+				lastFont = lastCidsystem[0] as PdfCosDictionary;
 			}
 
-			var fontFamily = versionID[PdfNames.FontDescriptor] as PdfCosDictionary;
-			var lastFontFamily = lastData[PdfNames.FontDescriptor] as PdfCosDictionary;
+			var fontFamily = font[PdfNames.FontDescriptor] as PdfCosDictionary;
+			var lastFontFamily = lastFont[PdfNames.FontDescriptor] as PdfCosDictionary;
 			if (fontFamily == null && lastFontFamily != null || fontFamily != null && lastFontFamily == null)
 			{
 				return false;
@@ -222,8 +222,8 @@ namespace MivaFen.NetCore
 			}
 
 
-			var widths = versionID[PdfNames.Widths] as PdfCosArray;
-			var lastWidths = lastData[PdfNames.Widths] as PdfCosArray;
+			var widths = font[PdfNames.Widths] as PdfCosArray;
+			var lastWidths = lastFont[PdfNames.Widths] as PdfCosArray;
 			if (widths == null && lastWidths != null || widths != null && lastWidths == null)
 			{
 				return false;
@@ -246,8 +246,8 @@ namespace MivaFen.NetCore
 				}
 			}
 
-			widths = versionID[PdfNames.W] as PdfCosArray;
-			lastWidths = lastData[PdfNames.W] as PdfCosArray;
+			widths = font[PdfNames.W] as PdfCosArray;
+			lastWidths = lastFont[PdfNames.W] as PdfCosArray;
 			if (widths == null && lastWidths != null || widths != null && lastWidths == null)
 			{
 				return false;
@@ -305,17 +305,17 @@ namespace MivaFen.NetCore
 		/// Compares encoding dictionaries. BaseEncoding must be present and equal; a missing one on
 		/// both sides counts as a mismatch. Differences must match element by element.
 		/// </summary>
-		private static bool ToggleView(PdfCosDictionary versionID, PdfCosDictionary lastData)
+		private static bool AreEncodingsEqual(PdfCosDictionary encodingDictionary, PdfCosDictionary lastEncodingDictionary)
 		{
-			string encoding = versionID.GetKeyValueAsString(PdfNames.BaseEncoding, "");
-			string lastEncoding = lastData.GetKeyValueAsString(PdfNames.BaseEncoding, "");
+			string encoding = encodingDictionary.GetKeyValueAsString(PdfNames.BaseEncoding, "");
+			string lastEncoding = lastEncodingDictionary.GetKeyValueAsString(PdfNames.BaseEncoding, "");
 			if (encoding != lastEncoding || (encoding == lastEncoding && encoding == ""))
 			{
 				return false;
 			}
 
-			var differences = versionID[PdfNames.Differences] as PdfCosArray;
-			var lastDifferences = lastData[PdfNames.Differences] as PdfCosArray;
+			var differences = encodingDictionary[PdfNames.Differences] as PdfCosArray;
+			var lastDifferences = lastEncodingDictionary[PdfNames.Differences] as PdfCosArray;
 
 			if (differences == null && lastDifferences != null || differences != null && lastDifferences == null)
 			{
