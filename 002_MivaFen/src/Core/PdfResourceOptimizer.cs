@@ -42,7 +42,7 @@ namespace MivaFen.Core
         /// <remarks>This implementation currently merges images that has same number of channels and bits per component, have identical dimmensions and same actions for image processing.</remarks>
         public void MergeImages()
         {
-            FormManager.ConnectDatabase(this.pdfFixedDocument);
+            ImageMerger.MergeImages(this.pdfFixedDocument);
         }
 
         /// <summary>
