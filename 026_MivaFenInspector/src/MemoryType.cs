@@ -768,8 +768,8 @@ namespace MivaFen.Inspector
         {
             MivaFen.NetCore.BitmapList[] byteArrays = new MivaFen.NetCore.BitmapList[PaneManagerContextEditor.SaveLine(1687764)];
             byteArrays[PaneManagerContextEditor.SaveLine(1687768)] = new MivaFen.NetCore.Sha256Digest();
-            byteArrays[PaneManagerContextEditor.SaveLine(1687772)] = new MivaFen.NetCore.DriveFactory(PaneManagerContextEditor.SaveLine(1687776));
-            byteArrays[PaneManagerContextEditor.SaveLine(1687780)] = new MivaFen.NetCore.DriveFactory(PaneManagerContextEditor.SaveLine(1687784));
+            byteArrays[PaneManagerContextEditor.SaveLine(1687772)] = new MivaFen.NetCore.Sha512Digest(PaneManagerContextEditor.SaveLine(1687776));
+            byteArrays[PaneManagerContextEditor.SaveLine(1687780)] = new MivaFen.NetCore.Sha512Digest(PaneManagerContextEditor.SaveLine(1687784));
 
             byte[] output1 = new byte[PaneManagerContextEditor.SaveLine(1687788)];
             byte[] buffer1 = new byte[PaneManagerContextEditor.SaveLine(1687792)];

@@ -2,7 +2,7 @@ namespace MivaFen.NetCore
 {
     /// <summary>
     /// A message digest that hashes one buffer per call (SHA-256 in ViewManager, SHA-384/512 in
-    /// DriveFactory).
+    /// Sha512Digest).
     /// </summary>
     internal abstract class BitmapList
     {

@@ -688,8 +688,8 @@ namespace MivaFen.Core.Security
             BitmapList[] digests =
             {
                     new Sha256Digest(),
-                    new DriveFactory(384),
-                    new DriveFactory(512)
+                    new Sha512Digest(384),
+                    new Sha512Digest(512)
             };
 
             byte[] input = new byte[64 * 1024];

@@ -2,7 +2,7 @@ using System;
 
 namespace MivaFen.NetCore
 {
-	internal class DriveFactory : BitmapList
+	internal class Sha512Digest : BitmapList
 	{
 		#region constructors
 
@@ -10,27 +10,27 @@ namespace MivaFen.NetCore
 		/// byteCount selects the digest size, 384 or 512, and sets both the initial state and the
 		/// output length.
 		/// </summary>
-		internal DriveFactory(int byteCount)
+		internal Sha512Digest(int byteCount)
 			: base()
 		{
-			this.blockCount = byteCount;
+			this.digestBits = byteCount;
 
 			this.dataQueue = new byte[8];
 
-			this.EditStore();
+			this.Reset();
 		}
 
 		#endregion
 
 		#region fields
 
-		protected int blockCount;
-		private int parentCancel;
+		protected int digestBits;
+		private int wordOffset;
 		/// <summary>
 		/// The 80-entry message schedule: the first 16 entries are the current block's words, and
-		/// the rest are derived in UncheckTeltanex.
+		/// the rest are derived in ProcessBlock.
 		/// </summary>
-		private ulong[] updateStorageExceptionQueue = new ulong[80];
+		private ulong[] schedule = new ulong[80];
 
 		private byte[] dataQueue;
 		private int dataQueueUsedElems;
@@ -76,10 +76,10 @@ namespace MivaFen.NetCore
 		/// </summary>
 		internal override byte[] EnableForm(byte[] data, int offset, int count)
 		{
-			byte[] hash = new byte[this.blockCount / 8];
+			byte[] hash = new byte[this.digestBits / 8];
 
-			this.BuildProject(data, offset, count);
-			this.OpenMenuItem(hash, 0);
+			this.Update(data, offset, count);
+			this.DoFinal(hash, 0);
 
 			return hash;
 		}
@@ -88,7 +88,7 @@ namespace MivaFen.NetCore
 
 		#region methods
 
-		internal ulong InsertStub(byte[] data, int count)
+		internal ulong ReadUInt64BigEndian(byte[] data, int count)
 		{
 			// Reads 8 bytes big-endian. The sign of the upper int does not matter, because the
 			// shift by 32 pushes any sign extension out.
@@ -101,7 +101,7 @@ namespace MivaFen.NetCore
 			return (((ulong)msbr) << 32) | lsbr;
 		}
 
-		internal void IncreaseVector(ulong v, byte[] h, int offset)
+		internal void WriteUInt64BigEndian(ulong v, byte[] h, int offset)
 		{
 			h[offset] = (byte)(v >> 56);
 			h[offset + 1] = (byte)(v >> 48);
@@ -117,7 +117,7 @@ namespace MivaFen.NetCore
 		/// First completes a partially filled word byte by byte, then takes whole 8-byte words
 		/// directly, and finally buffers any tail.
 		/// </summary>
-		internal void BuildProject(byte[] source, int offset, int count)
+		internal void Update(byte[] source, int offset, int count)
 		{
 			while (count > 0 && this.dataQueueUsedElems > 0)
 			{
@@ -125,13 +125,13 @@ namespace MivaFen.NetCore
 
 				if (this.dataQueueUsedElems == this.dataQueue.Length)
 				{
-					this.updateStorageExceptionQueue[this.parentCancel] = this.InsertStub(this.dataQueue, 0);
+					this.schedule[this.wordOffset] = this.ReadUInt64BigEndian(this.dataQueue, 0);
 
 					// Sixteen words make one 128-byte block, and a full block is compressed at
 					// once.
-					if (++this.parentCancel == 16)
+					if (++this.wordOffset == 16)
 					{
-						this.UncheckTeltanex();
+						this.ProcessBlock();
 					}
 
 					this.dataQueueUsedElems = 0;
@@ -144,11 +144,11 @@ namespace MivaFen.NetCore
 
 			while (count >= this.dataQueue.Length)
 			{
-				this.updateStorageExceptionQueue[this.parentCancel] = this.InsertStub(source, offset);
+				this.schedule[this.wordOffset] = this.ReadUInt64BigEndian(source, offset);
 
-				if (++this.parentCancel == 16)
+				if (++this.wordOffset == 16)
 				{
-					this.UncheckTeltanex();
+					this.ProcessBlock();
 				}
 
 				offset += this.dataQueue.Length;
@@ -162,11 +162,11 @@ namespace MivaFen.NetCore
 
 				if (this.dataQueueUsedElems == this.dataQueue.Length)
 				{
-					this.updateStorageExceptionQueue[this.parentCancel] = this.InsertStub(this.dataQueue, 0);
+					this.schedule[this.wordOffset] = this.ReadUInt64BigEndian(this.dataQueue, 0);
 
-					if (++this.parentCancel == 16)
+					if (++this.wordOffset == 16)
 					{
-						this.UncheckTeltanex();
+						this.ProcessBlock();
 					}
 
 					this.dataQueueUsedElems = 0;
@@ -182,7 +182,7 @@ namespace MivaFen.NetCore
 		/// Applies the final padding: a 0x80 byte, zero bytes up to the word boundary, and then a
 		/// 128-bit bit-length in words 14 and 15.
 		/// </summary>
-		internal void RemoveRegistry()
+		internal void Finish()
 		{
 			// Keeps the byte count below 2^61 so that the shift by 3 cannot overflow. The overflow
 			// moves into lengthHigh.
@@ -200,11 +200,11 @@ namespace MivaFen.NetCore
 
 			if (this.dataQueueUsedElems == this.dataQueue.Length)
 			{
-				this.updateStorageExceptionQueue[this.parentCancel] = this.InsertStub(this.dataQueue, 0);
+				this.schedule[this.wordOffset] = this.ReadUInt64BigEndian(this.dataQueue, 0);
 
-				if (++this.parentCancel == 16)
+				if (++this.wordOffset == 16)
 				{
-					this.UncheckTeltanex();
+					this.ProcessBlock();
 				}
 
 				this.dataQueueUsedElems = 0;
@@ -218,11 +218,11 @@ namespace MivaFen.NetCore
 
 				if (this.dataQueueUsedElems == this.dataQueue.Length)
 				{
-					this.updateStorageExceptionQueue[this.parentCancel] = this.InsertStub(this.dataQueue, 0);
+					this.schedule[this.wordOffset] = this.ReadUInt64BigEndian(this.dataQueue, 0);
 
-					if (++this.parentCancel == 16)
+					if (++this.wordOffset == 16)
 					{
-						this.UncheckTeltanex();
+						this.ProcessBlock();
 					}
 
 					this.dataQueueUsedElems = 0;
@@ -233,22 +233,22 @@ namespace MivaFen.NetCore
 
 			// If the length words would overlap message words already written, the block is
 			// compressed first and the length goes into a fresh block.
-			if (this.parentCancel > 14)
+			if (this.wordOffset > 14)
 			{
-				this.UncheckTeltanex();
+				this.ProcessBlock();
 			}
 
-			this.updateStorageExceptionQueue[14] = (ulong)msl;
-			this.updateStorageExceptionQueue[15] = (ulong)lsl;
+			this.schedule[14] = (ulong)msl;
+			this.schedule[15] = (ulong)lsl;
 
-			this.UncheckTeltanex();
+			this.ProcessBlock();
 		}
 
-		internal void EditStore()
+		internal void Reset()
 		{
-			this.parentCancel = 0;
+			this.wordOffset = 0;
 
-			Array.Clear(this.updateStorageExceptionQueue, 0, this.updateStorageExceptionQueue.Length);
+			Array.Clear(this.schedule, 0, this.schedule.Length);
 
 			this.totalByteLength = 0L;
 			this.lengthHigh = 0L;
@@ -258,7 +258,7 @@ namespace MivaFen.NetCore
 			Array.Clear(this.dataQueue, 0, this.dataQueue.Length);
 
 			// Any size other than 384 or 512 leaves the state unset.
-			if (this.blockCount == 384)
+			if (this.digestBits == 384)
 			{
 				this.hash_A = 0xCBBB9D5DC1059ED8ul;
 				this.hash_B = 0x629A292A367CD507ul;
@@ -270,7 +270,7 @@ namespace MivaFen.NetCore
 				this.hash_H = 0x47B5481DBEFA4FA4ul;
 			}
 
-			if (this.blockCount == 512)
+			if (this.digestBits == 512)
 			{
 				this.hash_A = 0x6A09E667F3BCC908ul;
 				this.hash_B = 0xBB67AE8584CAA73Bul;
@@ -283,7 +283,7 @@ namespace MivaFen.NetCore
 			}
 		}
 
-		private void UncheckTeltanex()
+		private void ProcessBlock()
 		{
 			// Same carry as in the final padding, so the counter does not overflow on very long
 			// input.
@@ -297,10 +297,10 @@ namespace MivaFen.NetCore
 
 			for (t = 16; t <= 79; t++)
 			{
-				this.updateStorageExceptionQueue[t] = ((((this.updateStorageExceptionQueue[t - 2] << 45) | (this.updateStorageExceptionQueue[t - 2] >> 19)) ^
-					((this.updateStorageExceptionQueue[t - 2] << 3) | (this.updateStorageExceptionQueue[t - 2] >> 61)) ^ (this.updateStorageExceptionQueue[t - 2] >> 6)) + this.updateStorageExceptionQueue[t - 7] +
-					(((this.updateStorageExceptionQueue[t - 15] << 63) | (this.updateStorageExceptionQueue[t - 15] >> 1)) ^ ((this.updateStorageExceptionQueue[t - 15] << 56) |
-					(this.updateStorageExceptionQueue[t - 15] >> 8)) ^ (this.updateStorageExceptionQueue[t - 15] >> 7)) + this.updateStorageExceptionQueue[t - 16]);
+				this.schedule[t] = ((((this.schedule[t - 2] << 45) | (this.schedule[t - 2] >> 19)) ^
+					((this.schedule[t - 2] << 3) | (this.schedule[t - 2] >> 61)) ^ (this.schedule[t - 2] >> 6)) + this.schedule[t - 7] +
+					(((this.schedule[t - 15] << 63) | (this.schedule[t - 15] >> 1)) ^ ((this.schedule[t - 15] << 56) |
+					(this.schedule[t - 15] >> 8)) ^ (this.schedule[t - 15] >> 7)) + this.schedule[t - 16]);
 			}
 
 			ulong arr = this.hash_A;
@@ -318,35 +318,35 @@ namespace MivaFen.NetCore
 			// instead of being shifted.
 			for (int i = 0; i < 10; i++)
 			{
-				hrr += (((err << 50) | (err >> 14)) ^ ((err << 46) | (err >> 18)) ^ ((err << 23) | (err >> 41))) + ((err & frr) ^ (~err & grr)) + sha512Constants[u] + this.updateStorageExceptionQueue[u++];
+				hrr += (((err << 50) | (err >> 14)) ^ ((err << 46) | (err >> 18)) ^ ((err << 23) | (err >> 41))) + ((err & frr) ^ (~err & grr)) + sha512Constants[u] + this.schedule[u++];
 				drr += hrr;
 				hrr += (((arr << 36) | (arr >> 28)) ^ ((arr << 30) | (arr >> 34)) ^ ((arr << 25) | (arr >> 39))) + ((arr & brr) ^ (arr & crr) ^ (brr & crr));
 
-				grr += (((drr << 50) | (drr >> 14)) ^ ((drr << 46) | (drr >> 18)) ^ ((drr << 23) | (drr >> 41))) + ((drr & err) ^ (~drr & frr)) + sha512Constants[u] + this.updateStorageExceptionQueue[u++];
+				grr += (((drr << 50) | (drr >> 14)) ^ ((drr << 46) | (drr >> 18)) ^ ((drr << 23) | (drr >> 41))) + ((drr & err) ^ (~drr & frr)) + sha512Constants[u] + this.schedule[u++];
 				crr += grr;
 				grr += (((hrr << 36) | (hrr >> 28)) ^ ((hrr << 30) | (hrr >> 34)) ^ ((hrr << 25) | (hrr >> 39))) + ((hrr & arr) ^ (hrr & brr) ^ (arr & brr));
 
-				frr += (((crr << 50) | (crr >> 14)) ^ ((crr << 46) | (crr >> 18)) ^ ((crr << 23) | (crr >> 41))) + ((crr & drr) ^ (~crr & err)) + sha512Constants[u] + this.updateStorageExceptionQueue[u++];
+				frr += (((crr << 50) | (crr >> 14)) ^ ((crr << 46) | (crr >> 18)) ^ ((crr << 23) | (crr >> 41))) + ((crr & drr) ^ (~crr & err)) + sha512Constants[u] + this.schedule[u++];
 				brr += frr;
 				frr += (((grr << 36) | (grr >> 28)) ^ ((grr << 30) | (grr >> 34)) ^ ((grr << 25) | (grr >> 39))) + ((grr & hrr) ^ (grr & arr) ^ (hrr & arr));
 
-				err += (((brr << 50) | (brr >> 14)) ^ ((brr << 46) | (brr >> 18)) ^ ((brr << 23) | (brr >> 41))) + ((brr & crr) ^ (~brr & drr)) + sha512Constants[u] + this.updateStorageExceptionQueue[u++];
+				err += (((brr << 50) | (brr >> 14)) ^ ((brr << 46) | (brr >> 18)) ^ ((brr << 23) | (brr >> 41))) + ((brr & crr) ^ (~brr & drr)) + sha512Constants[u] + this.schedule[u++];
 				arr += err;
 				err += (((frr << 36) | (frr >> 28)) ^ ((frr << 30) | (frr >> 34)) ^ ((frr << 25) | (frr >> 39))) + ((frr & grr) ^ (frr & hrr) ^ (grr & hrr));
 
-				drr += (((arr << 50) | (arr >> 14)) ^ ((arr << 46) | (arr >> 18)) ^ ((arr << 23) | (arr >> 41))) + ((arr & brr) ^ (~arr & crr)) + sha512Constants[u] + this.updateStorageExceptionQueue[u++];
+				drr += (((arr << 50) | (arr >> 14)) ^ ((arr << 46) | (arr >> 18)) ^ ((arr << 23) | (arr >> 41))) + ((arr & brr) ^ (~arr & crr)) + sha512Constants[u] + this.schedule[u++];
 				hrr += drr;
 				drr += (((err << 36) | (err >> 28)) ^ ((err << 30) | (err >> 34)) ^ ((err << 25) | (err >> 39))) + ((err & frr) ^ (err & grr) ^ (frr & grr));
 
-				crr += (((hrr << 50) | (hrr >> 14)) ^ ((hrr << 46) | (hrr >> 18)) ^ ((hrr << 23) | (hrr >> 41))) + ((hrr & arr) ^ (~hrr & brr)) + sha512Constants[u] + this.updateStorageExceptionQueue[u++];
+				crr += (((hrr << 50) | (hrr >> 14)) ^ ((hrr << 46) | (hrr >> 18)) ^ ((hrr << 23) | (hrr >> 41))) + ((hrr & arr) ^ (~hrr & brr)) + sha512Constants[u] + this.schedule[u++];
 				grr += crr;
 				crr += (((drr << 36) | (drr >> 28)) ^ ((drr << 30) | (drr >> 34)) ^ ((drr << 25) | (drr >> 39))) + ((drr & err) ^ (drr & frr) ^ (err & frr));
 
-				brr += (((grr << 50) | (grr >> 14)) ^ ((grr << 46) | (grr >> 18)) ^ ((grr << 23) | (grr >> 41))) + ((grr & hrr) ^ (~grr & arr)) + sha512Constants[u] + this.updateStorageExceptionQueue[u++];
+				brr += (((grr << 50) | (grr >> 14)) ^ ((grr << 46) | (grr >> 18)) ^ ((grr << 23) | (grr >> 41))) + ((grr & hrr) ^ (~grr & arr)) + sha512Constants[u] + this.schedule[u++];
 				frr += brr;
 				brr += (((crr << 36) | (crr >> 28)) ^ ((crr << 30) | (crr >> 34)) ^ ((crr << 25) | (crr >> 39))) + ((crr & drr) ^ (crr & err) ^ (drr & err));
 
-				arr += (((frr << 50) | (frr >> 14)) ^ ((frr << 46) | (frr >> 18)) ^ ((frr << 23) | (frr >> 41))) + ((frr & grr) ^ (~frr & hrr)) + sha512Constants[u] + this.updateStorageExceptionQueue[u++];
+				arr += (((frr << 50) | (frr >> 14)) ^ ((frr << 46) | (frr >> 18)) ^ ((frr << 23) | (frr >> 41))) + ((frr & grr) ^ (~frr & hrr)) + sha512Constants[u] + this.schedule[u++];
 				err += arr;
 				arr += (((brr << 36) | (brr >> 28)) ^ ((brr << 30) | (brr >> 34)) ^ ((brr << 25) | (brr >> 39))) + ((brr & crr) ^ (brr & drr) ^ (crr & drr));
 			}
@@ -360,32 +360,32 @@ namespace MivaFen.NetCore
 			this.hash_G += grr;
 			this.hash_H += hrr;
 
-			this.parentCancel = 0;
+			this.wordOffset = 0;
 			// Only the 16 input words need clearing; entries 16 to 79 are rewritten on every
 			// block.
-			Array.Clear(this.updateStorageExceptionQueue, 0, 16);
+			Array.Clear(this.schedule, 0, 16);
 		}
 
-		internal void OpenMenuItem(byte[] hash, int offset)
+		internal void DoFinal(byte[] hash, int offset)
 		{
-			this.RemoveRegistry();
+			this.Finish();
 
-			this.IncreaseVector(this.hash_A, hash, offset);
-			this.IncreaseVector(this.hash_B, hash, offset + 8);
-			this.IncreaseVector(this.hash_C, hash, offset + 16);
-			this.IncreaseVector(this.hash_D, hash, offset + 24);
-			this.IncreaseVector(this.hash_E, hash, offset + 32);
-			this.IncreaseVector(this.hash_F, hash, offset + 40);
+			this.WriteUInt64BigEndian(this.hash_A, hash, offset);
+			this.WriteUInt64BigEndian(this.hash_B, hash, offset + 8);
+			this.WriteUInt64BigEndian(this.hash_C, hash, offset + 16);
+			this.WriteUInt64BigEndian(this.hash_D, hash, offset + 24);
+			this.WriteUInt64BigEndian(this.hash_E, hash, offset + 32);
+			this.WriteUInt64BigEndian(this.hash_F, hash, offset + 40);
 
 			// The 384-bit digest is truncated to the first six state words.
-			if (this.blockCount == 512)
+			if (this.digestBits == 512)
 			{
-				this.IncreaseVector(this.hash_G, hash, offset + 48);
-				this.IncreaseVector(this.hash_H, hash, offset + 56);
+				this.WriteUInt64BigEndian(this.hash_G, hash, offset + 48);
+				this.WriteUInt64BigEndian(this.hash_H, hash, offset + 56);
 			}
 
 			// Resets to the initial state, so the next hash starts fresh.
-			this.EditStore();
+			this.Reset();
 		}
 
 		#endregion
