@@ -329,9 +329,9 @@ namespace MivaFen.Graphics
         /// </summary>
         internal void LoadImage(Stream stream)
         {
-            NetCore.AssistantScope decoder = new NetCore.AssistantScope();
-            decoder.InsertPath(stream);
-            ImageStream = decoder.ShowFile();
+            NetCore.BmpImage decoder = new NetCore.BmpImage();
+            decoder.Load(stream);
+            ImageStream = decoder.CreateImageStream();
 
             colorSpace = PdfColorSpace.CreateFromCosColorSpace(ImageStream[Core.PdfNames.ColorSpace]);
         }

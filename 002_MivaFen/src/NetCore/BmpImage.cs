@@ -10,7 +10,7 @@ using MivaFen.NetCore;
 
 namespace MivaFen.NetCore
 {
-    internal class AssistantScope
+    internal class BmpImage
     { 
         private int width;
 
@@ -24,12 +24,12 @@ namespace MivaFen.NetCore
 
         private PdfBlockStream imageStream;
 
-        internal AssistantScope()
+        internal BmpImage()
         {
             this.imageStream = new PdfBlockStream();
         }
 
-        internal void InsertPath(Stream stream)
+        internal void Load(Stream stream)
         {
             BinaryReader reader = new BinaryReader(stream);
 
@@ -409,7 +409,7 @@ namespace MivaFen.NetCore
             return new MemoryStream(pixels);
         }
 
-        internal PdfCosStream ShowFile()
+        internal PdfCosStream CreateImageStream()
         {
             PdfCosStream result = new PdfCosStream();
 
@@ -485,7 +485,7 @@ namespace MivaFen.NetCore
             return result;
         }
 
-        internal static bool ClearConnection(Stream stream)
+        internal static bool IsPng(Stream stream)
         {
             byte[] signature = new byte[8];
 
