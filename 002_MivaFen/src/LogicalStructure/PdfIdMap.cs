@@ -12,19 +12,19 @@ namespace MivaFen.LogicalStructure
         /// not ones already in the loaded tree.
         /// </summary>
         Dictionary<string, PdfStructureElement> m_elements;
-        DatabaseSerializer m_nameTree;
+        NameTree m_nameTree;
         #endregion
 
         #region ..constructors..
         public PdfIdMap()
         {
-            m_nameTree = new DatabaseSerializer();
+            m_nameTree = new NameTree();
             m_elements = new Dictionary<string, PdfStructureElement>();
         }
 
         internal PdfIdMap(PdfCosDictionary cosObject)
         {
-            m_nameTree = new DatabaseSerializer(cosObject);
+            m_nameTree = new NameTree(cosObject);
             m_elements = new Dictionary<string, PdfStructureElement>();
         }
         #endregion
@@ -34,7 +34,7 @@ namespace MivaFen.LogicalStructure
         {
             get
             {
-                return m_nameTree.OpenDomain;
+                return m_nameTree.CosDictionary;
             }
         }
         #endregion
@@ -69,12 +69,12 @@ namespace MivaFen.LogicalStructure
                 if (value != null)
                 {
                     m_elements[identifier] = value;
-                    m_nameTree.ListSelection(identifier, value.CosDictionary);
+                    m_nameTree.AddNode(identifier, value.CosDictionary);
                 }
                 else
                 {
                     m_elements.Remove(identifier);
-                    m_nameTree.SelectStore(identifier);
+                    m_nameTree.RemoveNode(identifier);
                 }
             }
         }

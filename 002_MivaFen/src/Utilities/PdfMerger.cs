@@ -10,9 +10,9 @@ namespace MivaFen.Utilities
 	public class PdfMerger
 	{
 		private PdfFile document;
-		private DatabaseSerializer destinationsTree = new DatabaseSerializer(new PdfCosDictionaryContainer(PdfNames.Names, new PdfCosArray()));
-		private DatabaseSerializer javaScriptTree = new DatabaseSerializer(new PdfCosDictionaryContainer(PdfNames.Names, new PdfCosArray()));
-		private DatabaseSerializer embeddedFilesTree = new DatabaseSerializer(new PdfCosDictionaryContainer(PdfNames.Names, new PdfCosArray()));
+		private NameTree destinationsTree = new NameTree(new PdfCosDictionaryContainer(PdfNames.Names, new PdfCosArray()));
+		private NameTree javaScriptTree = new NameTree(new PdfCosDictionaryContainer(PdfNames.Names, new PdfCosArray()));
+		private NameTree embeddedFilesTree = new NameTree(new PdfCosDictionaryContainer(PdfNames.Names, new PdfCosArray()));
 		private PdfDocumentInformation documentInformation;
 		public PdfDocumentInformation DocumentInformation
 		{
@@ -286,16 +286,16 @@ namespace MivaFen.Utilities
 		/// A missing Names dictionary or key adds nothing. Trees are collected in append order,
 		/// first file first.
 		/// </summary>
-		private void CollectNameTree(DatabaseSerializer target, PdfCosDictionary names, PdfCosName key)
+		private void CollectNameTree(NameTree target, PdfCosDictionary names, PdfCosName key)
 		{
 			if (names != null)
 			{
 				PdfCosDictionary treeRoot = names[key] as PdfCosDictionary;
 				if (treeRoot != null)
 				{
-					DatabaseSerializer encoder = new DatabaseSerializer(treeRoot);
-					encoder.ConnectTemplate();
-					target.CloseNode(encoder);
+					NameTree encoder = new NameTree(treeRoot);
+					encoder.Flatten();
+					target.Append(encoder);
 				}
 			}
 		}
@@ -304,23 +304,23 @@ namespace MivaFen.Utilities
 			PdfCosDictionary rootObject = new PdfCosDictionary();
 			// Only trees that are not empty go into the Names dictionary. Each one passes through
 			// ExitTreeNode and BatchBuildMemory(32) before its OpenDomain is stored.
-			if (!destinationsTree.DisposeView())
+			if (!destinationsTree.HasNames())
 			{
-				destinationsTree.ExitTreeNode();
-				destinationsTree.BatchBuildMemory(32);
-				rootObject[PdfNames.Dests] = destinationsTree.OpenDomain;
+				destinationsTree.Sort();
+				destinationsTree.Balance(32);
+				rootObject[PdfNames.Dests] = destinationsTree.CosDictionary;
 			}
-			if (!javaScriptTree.DisposeView())
+			if (!javaScriptTree.HasNames())
 			{
-				javaScriptTree.ExitTreeNode();
-				javaScriptTree.BatchBuildMemory(32);
-				rootObject[PdfNames.JavaScript] = javaScriptTree.OpenDomain;
+				javaScriptTree.Sort();
+				javaScriptTree.Balance(32);
+				rootObject[PdfNames.JavaScript] = javaScriptTree.CosDictionary;
 			}
-			if (!embeddedFilesTree.DisposeView())
+			if (!embeddedFilesTree.HasNames())
 			{
-				embeddedFilesTree.ExitTreeNode();
-				embeddedFilesTree.BatchBuildMemory(32);
-				rootObject[PdfNames.EmbeddedFiles] = embeddedFilesTree.OpenDomain;
+				embeddedFilesTree.Sort();
+				embeddedFilesTree.Balance(32);
+				rootObject[PdfNames.EmbeddedFiles] = embeddedFilesTree.CosDictionary;
 			}
 			return rootObject;
 		}

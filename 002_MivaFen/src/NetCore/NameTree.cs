@@ -10,14 +10,14 @@ namespace MivaFen.NetCore
     /// Name tree: a leaf holds a flat Names array of key/value pairs, key at even index. Inner
     /// nodes hold Kids and Limits with the lowest and highest key in order.
     /// </summary>
-    internal class DatabaseSerializer
+    internal class NameTree
     {
         private PdfCosDictionary root;
 
         /// <summary>
         /// The default tree is a root with one empty leaf whose limits are two empty strings.
         /// </summary>
-        internal DatabaseSerializer()
+        internal NameTree()
         {
             PdfCosDictionaryContainer value = new PdfCosDictionaryContainer();
             value[PdfNames.Names] = new PdfCosArray();
@@ -30,14 +30,14 @@ namespace MivaFen.NetCore
             root[PdfNames.Kids] = arr;
         }
 
-        internal DatabaseSerializer(PdfCosDictionary root)
+        internal NameTree(PdfCosDictionary root)
         {
             this.root = root;
         }
 
-        internal PdfCosDictionary OpenDomain { get { return root; } }
+        internal PdfCosDictionary CosDictionary { get { return root; } }
 
-        internal void ListSelection(string name, PdfCosObject value)
+        internal void AddNode(string name, PdfCosObject value)
         {
             // A root with its own Names is a flat tree, so no path walk or limit update is needed.
             if (root[PdfNames.Names] != null)
@@ -68,7 +68,7 @@ namespace MivaFen.NetCore
         /// Removes the first pair whose key equals name. An unmatched name leaves a null leaf at
         /// the end of the path and nothing is removed.
         /// </summary>
-        internal void SelectStore(string name)
+        internal void RemoveNode(string name)
         {
             if (root[PdfNames.Names] != null)
             {
@@ -92,7 +92,7 @@ namespace MivaFen.NetCore
         /// Returns null when no key matches, either in the flat Names or when no leaf range
         /// contains the name.
         /// </summary>
-        internal PdfCosObject AttachToolbar(string name)
+        internal PdfCosObject GetValue(string name)
         {
             PdfCosObject pdfCosObject = null;
             if (root[PdfNames.Names] != null)
@@ -118,10 +118,10 @@ namespace MivaFen.NetCore
         /// Appends the other tree's root pairs without re-sorting; call the sort afterwards if
         /// order matters. When this root has no Names, the other array is shared, not copied.
         /// </summary>
-        internal void CloseNode(DatabaseSerializer other)
+        internal void Append(NameTree other)
         {
             PdfCosArray pdfCosArray = root[PdfNames.Names] as PdfCosArray;
-            PdfCosArray pdfCosArray2 = other.OpenDomain[PdfNames.Names] as PdfCosArray;
+            PdfCosArray pdfCosArray2 = other.CosDictionary[PdfNames.Names] as PdfCosArray;
 
             if (pdfCosArray2 != null)
             {
@@ -296,7 +296,7 @@ namespace MivaFen.NetCore
         /// Gathers pairs from every node, depth first, into the root's Names. Pairs whose value is
         /// not a dictionary are dropped. The old Kids stay in place.
         /// </summary>
-        internal void ConnectTemplate() //flattening the name tree
+        internal void Flatten() //flattening the name tree
         {
             PdfCosArray elements = new PdfCosArray();
             CollectNames(elements, root);
@@ -334,7 +334,7 @@ namespace MivaFen.NetCore
         /// <summary>
         /// Assumes Names exists on the root; the call throws when it does not.
         /// </summary>
-        internal bool DisposeView()
+        internal bool HasNames()
         {
             return ((PdfCosArray)root[PdfNames.Names]).Length > 0;
         }
@@ -343,7 +343,7 @@ namespace MivaFen.NetCore
         /// Bubble sort over key/value pairs: each swap moves the key and its value together,
         /// repeating until a pass makes no swap.
         /// </summary>
-        internal void ExitTreeNode() //enforcing name order
+        internal void Sort() //enforcing name order
         {
             PdfCosArray elements = (PdfCosArray)root[PdfNames.Names];
             bool sorted = false;
@@ -372,7 +372,7 @@ namespace MivaFen.NetCore
         /// root remains. For example, 7 pairs with maxKids 3 gives leaves of 3, 3 and 1, then one
         /// root with 3 kids.
         /// </summary>
-        internal void BatchBuildMemory(int maxKids) //balancing the tree 
+        internal void Balance(int maxKids) //balancing the tree 
         {
             PdfCosArray names = (PdfCosArray)root[PdfNames.Names];
             int count = names.Length / 2;
