@@ -117,7 +117,7 @@ namespace MivaFen.Content
                 }
 
                 PdfTokenType ot;
-                bufferLength = tokenReader.Lexer.InsertRegistry(workBuffer, out ot);
+                bufferLength = tokenReader.Lexer.ReadToken(workBuffer, out ot);
                 // A negative length means the tokenizer could not read a valid token, so the
                 // content is rejected instead of being skipped.
                 if (bufferLength < 0)

@@ -413,7 +413,7 @@ namespace MivaFen.NetCore
 			while (!eof)
 			{
 				PdfTokenType token;
-				length = reader.Lexer.InsertRegistry(inBytes, out token);
+				length = reader.Lexer.ReadToken(inBytes, out token);
 				if (length < 0)
 				{
 					eof = true;
@@ -468,7 +468,7 @@ namespace MivaFen.NetCore
 										fits = false;
 									}
 								}
-								length = reader.Lexer.InsertRegistry(inBytes, out token);
+								length = reader.Lexer.ReadToken(inBytes, out token);
 							}
 							while (token != PdfTokenType.ArrayEnd && token != PdfTokenType.EndStream && token != PdfTokenType.EndOfStream);
 
@@ -651,7 +651,7 @@ namespace MivaFen.NetCore
 				}
 				else if (hexMode)
 				{
-					code = (code << 4) + ActivityDesigner.ListSelection(bytes[i]);
+					code = (code << 4) + PdfLexer.HexDigitValue(bytes[i]);
 					byteCount++;
 					// Every 4 hex digits form one UTF-16 unit of the destination.
 					if ((byteCount == 4) & arrayMode)
@@ -747,7 +747,7 @@ namespace MivaFen.NetCore
 				}
 				else if (hexMode)
 				{
-					code = (code << 4) + ActivityDesigner.ListSelection(bytes[i]);
+					code = (code << 4) + PdfLexer.HexDigitValue(bytes[i]);
 					byteCount++;
 					if ((byteCount == 4) & arrayMode)
 					{

@@ -1585,7 +1585,7 @@ namespace MivaFen.NetCore
         private bool ReadCrossReferenceTable(byte[] tokenBuffer)
         {
             PdfTokenType token;
-            var operandResult = this.parser.Lexer.InsertRegistry(tokenBuffer, out token);
+            var operandResult = this.parser.Lexer.ReadToken(tokenBuffer, out token);
             if (token != PdfTokenType.XRef)
 			{
 				return false;
@@ -1594,18 +1594,18 @@ namespace MivaFen.NetCore
             while (true)
             {
                 int trimChar;
-                this.parser.Lexer.AttachToolbar();
+                this.parser.Lexer.SkipWhitespace();
                 trimChar = this.fileStream.Peek();
                 if (trimChar >= '0' && trimChar <= '9')
                 {
-                    operandResult = this.parser.Lexer.InsertRegistry(tokenBuffer, out token);
+                    operandResult = this.parser.Lexer.ReadToken(tokenBuffer, out token);
 					if (token != PdfTokenType.Integer)
 					{
 						return false;
 					}
 
                     int from = (int)PdfStreamLiteralValue.ParseNumber(tokenBuffer, 0, operandResult);
-                    operandResult = this.parser.Lexer.InsertRegistry(tokenBuffer, out token);
+                    operandResult = this.parser.Lexer.ReadToken(tokenBuffer, out token);
 					if (token != PdfTokenType.Integer)
 					{
 						return false;
@@ -1621,21 +1621,21 @@ namespace MivaFen.NetCore
 
                     for (int i = from; i < from + count; i++)
                     {
-						operandResult = this.parser.Lexer.InsertRegistry(tokenBuffer, out token);
+						operandResult = this.parser.Lexer.ReadToken(tokenBuffer, out token);
 						if (token != PdfTokenType.Integer)
 						{
 							return false;
 						}
 						
 						var offset = (long)PdfStreamLiteralValue.ParseNumber(tokenBuffer, 0, operandResult);
-						operandResult = this.parser.Lexer.InsertRegistry(tokenBuffer, out token);
+						operandResult = this.parser.Lexer.ReadToken(tokenBuffer, out token);
 						if (token != PdfTokenType.Integer)
 						{
 							return false;
 						}
 						
 						var revision = (int)PdfStreamLiteralValue.ParseNumber(tokenBuffer, 0, operandResult);
-						operandResult = this.parser.Lexer.InsertRegistry(tokenBuffer, out token);
+						operandResult = this.parser.Lexer.ReadToken(tokenBuffer, out token);
 						var type = (char)tokenBuffer[0];
 						if (offset == 0 && revision == 65535 && type == 'f' && i == 1)
 						{
@@ -1655,13 +1655,13 @@ namespace MivaFen.NetCore
 				}
             }
 
-            operandResult = this.parser.Lexer.InsertRegistry(tokenBuffer, out token);
+            operandResult = this.parser.Lexer.ReadToken(tokenBuffer, out token);
             if (token != PdfTokenType.Trailer)
 			{
 				return false;
 			}
 
-            operandResult = this.parser.Lexer.InsertRegistry(tokenBuffer, out token);
+            operandResult = this.parser.Lexer.ReadToken(tokenBuffer, out token);
             if (token != PdfTokenType.DictionaryStart)
 			{
 				return false;
@@ -1870,13 +1870,13 @@ namespace MivaFen.NetCore
             PdfTokenType token = PdfTokenType.Null;
             for (int i = 0; i < n; i++)
             {
-                var operandResult = opObjParser.Lexer.InsertRegistry(this.buffer, out token);
+                var operandResult = opObjParser.Lexer.ReadToken(this.buffer, out token);
                 if (token == PdfTokenType.Integer)
                 {
                     objectNumber[i] = (int)PdfStreamLiteralValue.ParseNumber(this.buffer, 0, operandResult);
                 }
 
-                operandResult = opObjParser.Lexer.InsertRegistry(this.buffer, out token);
+                operandResult = opObjParser.Lexer.ReadToken(this.buffer, out token);
                 if (token == PdfTokenType.Integer)
                 {
                     offset[i] = (int)PdfStreamLiteralValue.ParseNumber(this.buffer, 0, operandResult);
@@ -2192,7 +2192,7 @@ namespace MivaFen.NetCore
             do
             {
 				tokenPosition = this.fileStream.Position;
-                operandResult = this.parser.Lexer.InsertRegistry(this.buffer, out token);
+                operandResult = this.parser.Lexer.ReadToken(this.buffer, out token);
                 if (token == PdfTokenType.Integer)
                 {
 					previousNumberPosition = lastNumberPosition;
@@ -2320,7 +2320,7 @@ namespace MivaFen.NetCore
             PdfCosDictionary streamDict = null;
             PdfTokenType token;
 
-            var operandResult = this.parser.Lexer.InsertRegistry(this.buffer, out token);
+            var operandResult = this.parser.Lexer.ReadToken(this.buffer, out token);
             if (token == PdfTokenType.DictionaryStart)
             {
                 streamDict = this.parser.ParseDictionary(this.buffer, 0, 0);
@@ -2353,7 +2353,7 @@ namespace MivaFen.NetCore
 
             while (token != PdfTokenType.Stream && token != PdfTokenType.EndObj && token != PdfTokenType.Invalid && token != PdfTokenType.EndOfStream)
             {
-                operandResult = this.parser.Lexer.InsertRegistry(this.buffer, out token);
+                operandResult = this.parser.Lexer.ReadToken(this.buffer, out token);
             }
             
             if (token == PdfTokenType.Stream)
@@ -2372,7 +2372,7 @@ namespace MivaFen.NetCore
 				if (streamObjectLength > 0)
 				{
 					this.fileStream.Position = streamObjectPos + streamObjectLength;
-					var operandResult2 = this.parser.Lexer.InsertRegistry(this.buffer, out token);
+					var operandResult2 = this.parser.Lexer.ReadToken(this.buffer, out token);
 					if (token != PdfTokenType.EndStream)
 					{
 						this.fileStream.Position = streamObjectPos;

@@ -14,7 +14,7 @@ namespace MivaFen.NetCore
         #region Private fields
 
         private PdfStream stream;
-        private ActivityDesigner lexer;
+        private PdfLexer lexer;
         private PdfSecurityHandler securityHandler;
 
         #endregion
@@ -25,7 +25,7 @@ namespace MivaFen.NetCore
         internal PdfObjectParser(PdfStream pdfStream)
         {
             stream = pdfStream;
-            lexer = new ActivityDesigner(pdfStream);
+            lexer = new PdfLexer(pdfStream);
             // The default handler is used until another one is assigned through CloseNode.
             securityHandler = new PassThroughSecurityHandler();
         }
@@ -40,7 +40,7 @@ namespace MivaFen.NetCore
             get { return stream; }
         }
 
-        internal ActivityDesigner Lexer
+        internal PdfLexer Lexer
         {
             get { return lexer; }
         }
@@ -78,7 +78,7 @@ namespace MivaFen.NetCore
             {
                 // The lexer writes the token bytes into the start of buffer, so each token must be
                 // converted before the next read overwrites it.
-                tokenLength = this.lexer.InsertRegistry(buffer, out nextToken);
+                tokenLength = this.lexer.ReadToken(buffer, out nextToken);
                 if (tokenLength < 0)
                     return null;
 
@@ -208,7 +208,7 @@ namespace MivaFen.NetCore
 
             while (true)
             {
-                tokenLength = this.lexer.InsertRegistry(buffer, out nextToken);
+                tokenLength = this.lexer.ReadToken(buffer, out nextToken);
                 if (tokenLength < 0)
                     return null;
 
@@ -233,7 +233,7 @@ namespace MivaFen.NetCore
 
 
                     lastName = WinAnsiEncoding.Instance.GetString(buffer, 0, tokenLength);
-                    tokenLength = this.lexer.InsertRegistry(buffer, out nextToken);
+                    tokenLength = this.lexer.ReadToken(buffer, out nextToken);
                     if (tokenLength < 0)
                         return null;
 
@@ -288,7 +288,7 @@ namespace MivaFen.NetCore
                             // reference, so up to two more tokens are read before deciding.
                             long on = (long)PdfStreamLiteralValue.ParseNumber(buffer, 0, tokenLength);
 
-                            tokenLength = this.lexer.InsertRegistry(buffer, out nextToken);
+                            tokenLength = this.lexer.ReadToken(buffer, out nextToken);
                             if (tokenLength < 0)
                                 return null;
 
@@ -310,7 +310,7 @@ namespace MivaFen.NetCore
                             {
                                 long gn = (long)PdfStreamLiteralValue.ParseNumber(buffer, 0, tokenLength);
 
-                                tokenLength = this.lexer.InsertRegistry(buffer, out nextToken);
+                                tokenLength = this.lexer.ReadToken(buffer, out nextToken);
                                 if (tokenLength < 0)
                                     return null;
 
@@ -351,7 +351,7 @@ namespace MivaFen.NetCore
             PdfCosObject pdfObject = null;
             PdfTokenType nextToken;
 
-            int tokenLength = this.lexer.InsertRegistry(buffer, out nextToken);
+            int tokenLength = this.lexer.ReadToken(buffer, out nextToken);
             if (tokenLength < 0)
                 return null;
 
@@ -411,7 +411,7 @@ namespace MivaFen.NetCore
             PdfCosObject pdfObject = null;
 
             PdfTokenType nextToken;
-            int tokenLength = this.lexer.InsertRegistry(buffer, out nextToken);
+            int tokenLength = this.lexer.ReadToken(buffer, out nextToken);
             if (tokenLength < 0)
                 return null;
 
@@ -420,7 +420,7 @@ namespace MivaFen.NetCore
 
             long on = (int)PdfStreamLiteralValue.ParseNumber(buffer, 0, tokenLength);
 
-            tokenLength = this.lexer.InsertRegistry(buffer, out nextToken);
+            tokenLength = this.lexer.ReadToken(buffer, out nextToken);
             if (tokenLength < 0)
                 return null;
 
@@ -429,14 +429,14 @@ namespace MivaFen.NetCore
 
             long gen = (int)PdfStreamLiteralValue.ParseNumber(buffer, 0, tokenLength);
 
-            tokenLength = this.lexer.InsertRegistry(buffer, out nextToken);
+            tokenLength = this.lexer.ReadToken(buffer, out nextToken);
             if (tokenLength < 0)
                 return null;
 
             if (nextToken != PdfTokenType.Obj)
                 return null;
 
-            tokenLength = this.lexer.InsertRegistry(buffer, out nextToken);
+            tokenLength = this.lexer.ReadToken(buffer, out nextToken);
             if (tokenLength < 0)
                 return null;
 
@@ -492,7 +492,7 @@ namespace MivaFen.NetCore
                 case PdfTokenType.Integer:
                     int first = (int)PdfStreamLiteralValue.ParseNumber(buffer, 0, tokenLength);
 
-                    tokenLength = this.lexer.InsertRegistry(buffer, out nextToken);
+                    tokenLength = this.lexer.ReadToken(buffer, out nextToken);
                     if (tokenLength < 0)
                         return null;
 
@@ -509,7 +509,7 @@ namespace MivaFen.NetCore
                     {
                         int second = (int)PdfStreamLiteralValue.ParseNumber(buffer, 0, tokenLength);
 
-                        tokenLength = this.lexer.InsertRegistry(buffer, out nextToken);
+                        tokenLength = this.lexer.ReadToken(buffer, out nextToken);
                         if (tokenLength < 0)
                             return null;
 
@@ -534,7 +534,7 @@ namespace MivaFen.NetCore
             // Reads the token after the value, which decides whether stream data follows.
             if (!isValuesInstance)
             {
-                tokenLength = this.lexer.InsertRegistry(buffer, out nextToken);
+                tokenLength = this.lexer.ReadToken(buffer, out nextToken);
                 if (tokenLength < 0)
                     return null;
             }

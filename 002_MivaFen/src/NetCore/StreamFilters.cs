@@ -388,16 +388,16 @@ namespace MivaFen.NetCore
 
                 if(current < 0)
                     break;
-                else if(ActivityDesigner.OpenDomain(current))
+                else if(PdfLexer.IsHexDigit(current))
                 {
                     if(!rslt)
                     {
-                        symbol = ActivityDesigner.ListSelection(current);
+                        symbol = PdfLexer.HexDigitValue(current);
                         rslt = true;
                     }
                     else
                     {
-                        value = ActivityDesigner.ListSelection(current);
+                        value = PdfLexer.HexDigitValue(current);
                         value = symbol << 4 | value;
 
                         output.WriteByte((byte)value);

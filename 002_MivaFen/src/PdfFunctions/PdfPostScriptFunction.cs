@@ -25,7 +25,7 @@ namespace MivaFen.PdfFunctions
         #endregion
         #region Methods
 
-        private bool ParseBlock(List<Instruction> block, ActivityDesigner parser, byte[] buffer)
+        private bool ParseBlock(List<Instruction> block, PdfLexer parser, byte[] buffer)
         {
             bool ok = true;
             int length = 0;
@@ -35,7 +35,7 @@ namespace MivaFen.PdfFunctions
 
             while (ok)
             {
-                length = parser.InsertRegistry(buffer, out tokenType);
+                length = parser.ReadToken(buffer, out tokenType);
                 if (length < 0)
                 {
                     ok = false;
@@ -98,7 +98,7 @@ namespace MivaFen.PdfFunctions
             return ok;
         }
 
-        private bool ParseFlat(ActivityDesigner parser, byte[] buffer)
+        private bool ParseFlat(PdfLexer parser, byte[] buffer)
         {
             bool ok = true;
             int length = 0;
@@ -111,7 +111,7 @@ namespace MivaFen.PdfFunctions
 
             while (ok)
             {
-                length = parser.InsertRegistry(buffer, out tokenType);
+                length = parser.ReadToken(buffer, out tokenType);
                 if (length < 0)
                 {
                     ok = false;
@@ -147,7 +147,7 @@ namespace MivaFen.PdfFunctions
                             ok = ParseFlat(parser, buffer);
                             if (ok)
                             {
-                                length = parser.InsertRegistry(buffer, out tokenType);
+                                length = parser.ReadToken(buffer, out tokenType);
 
                                 if (length < 0)
                                 {
@@ -161,7 +161,7 @@ namespace MivaFen.PdfFunctions
                                     ok = ParseFlat(parser, buffer);
                                     if (!ok)
                                         break;
-                                    length = parser.InsertRegistry(buffer, out tokenType);
+                                    length = parser.ReadToken(buffer, out tokenType);
                                     if (length < 0)
                                     {
                                         ok = false;
@@ -781,7 +781,7 @@ namespace MivaFen.PdfFunctions
                 this.program = new List<Instruction>();
 
                 byte[] buffer = new byte[64];
-                ActivityDesigner parser = new ActivityDesigner((CosDictionary as PdfCosStream).DecodedStream);
+                PdfLexer parser = new PdfLexer((CosDictionary as PdfCosStream).DecodedStream);
                 var result = ParseBlock(program, parser, buffer);
                 if (this.program.Count == 1)
                 {

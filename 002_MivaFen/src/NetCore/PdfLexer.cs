@@ -6,23 +6,23 @@ namespace MivaFen.NetCore
  /// Reads PDF tokens from the stream one byte at a time. Several readers step back one byte with
  /// Seek so the next call sees the byte that ended the previous token.
  /// </summary>
- internal class ActivityDesigner
+ internal class PdfLexer
  {
-  private PdfStream syncObjectToken;
+  private PdfStream stream;
 
-  internal ActivityDesigner(PdfStream syncObjectToken)
+  internal PdfLexer(PdfStream stream)
   {
-   this.syncObjectToken = syncObjectToken;
+   this.stream = stream;
   }
 
   /// <summary>
   /// True for ASCII hex digits: 0-9, A-F and a-f.
   /// </summary>
-  internal static bool OpenDomain(int syncObjectToken)
+  internal static bool IsHexDigit(int value)
   {
-   if (syncObjectToken >= 0x30 && syncObjectToken <= 0x39 ||
-    syncObjectToken >= 65 && syncObjectToken <= 70 ||
-    syncObjectToken >= 97 && syncObjectToken <= 102)
+   if (value >= 0x30 && value <= 0x39 ||
+    value >= 65 && value <= 70 ||
+    value >= 97 && value <= 102)
     return true;
 
    return false;
@@ -32,91 +32,91 @@ namespace MivaFen.NetCore
   /// Converts an ASCII hex digit to its value, for example 'c' (99) gives 99 - 97 + 10 = 12. Any
   /// other byte gives 0, so callers must check it first.
   /// </summary>
-  internal static int ListSelection(int syncObjectToken)
+  internal static int HexDigitValue(int value)
   {
-   if (syncObjectToken >= 0x30 && syncObjectToken <= 0x39)
-    return syncObjectToken - 0x30;
+   if (value >= 0x30 && value <= 0x39)
+    return value - 0x30;
 
-   if (syncObjectToken >= 65 && syncObjectToken <= 70)
-    return syncObjectToken - 65 + 10;
+   if (value >= 65 && value <= 70)
+    return value - 65 + 10;
 
-   if (syncObjectToken >= 97 && syncObjectToken <= 102)
-    return syncObjectToken - 97 + 10;
+   if (value >= 97 && value <= 102)
+    return value - 97 + 10;
       
    return 0;
   }
 
   /// <summary>
-  /// Matches the first optionsList bytes against the fixed keywords by length and content. An empty
+  /// Matches the first length bytes against the fixed keywords by length and content. An empty
   /// token, or any word not in the list, falls through to the default kind.
   /// </summary>
-  internal static PdfTokenType SelectStore(byte[] syncObjectToken, int optionsList)
+  internal static PdfTokenType GetKeyword(byte[] buffer, int length)
   {
-   if (optionsList > 0)
+   if (length > 0)
    {
-    switch (syncObjectToken[0])
+    switch (buffer[0])
     {
      case 82:
       {
-       if (optionsList == 1 && syncObjectToken[0] == 82)
+       if (length == 1 && buffer[0] == 82)
         return PdfTokenType.Reference;
 
        break;
       }
      case 116:
       {
-       if (optionsList == 4 && syncObjectToken[0] == 116 && syncObjectToken[1] == 114 && syncObjectToken[2] == 117 && syncObjectToken[3] == 101)
+       if (length == 4 && buffer[0] == 116 && buffer[1] == 114 && buffer[2] == 117 && buffer[3] == 101)
         return PdfTokenType.True;
 
-       if (optionsList == 7 && syncObjectToken[0] == 116 && syncObjectToken[1] == 114 && syncObjectToken[2] == 97 && syncObjectToken[3] == 105 && syncObjectToken[4] == 108 && syncObjectToken[5] == 101 && syncObjectToken[6] == 114)
+       if (length == 7 && buffer[0] == 116 && buffer[1] == 114 && buffer[2] == 97 && buffer[3] == 105 && buffer[4] == 108 && buffer[5] == 101 && buffer[6] == 114)
         return PdfTokenType.Trailer;
 
        break;
       }
      case 102:
       {
-       if (optionsList == 5 && syncObjectToken[0] == 102 && syncObjectToken[1] == 97 && syncObjectToken[2] == 108 && syncObjectToken[3] == 115 && syncObjectToken[4] == 101)
+       if (length == 5 && buffer[0] == 102 && buffer[1] == 97 && buffer[2] == 108 && buffer[3] == 115 && buffer[4] == 101)
         return PdfTokenType.False;
 
        break;
       }
      case 110:
       {
-       if (optionsList == 4 && syncObjectToken[0] == 110 && syncObjectToken[1] == 117 && syncObjectToken[2] == 108 && syncObjectToken[3] == 108)
+       if (length == 4 && buffer[0] == 110 && buffer[1] == 117 && buffer[2] == 108 && buffer[3] == 108)
         return PdfTokenType.Null;
 
        break;
       }
      case 111:
       {
-       if (optionsList == 3 && syncObjectToken[0] == 111 && syncObjectToken[1] == 98 && syncObjectToken[2] == 106)
+       if (length == 3 && buffer[0] == 111 && buffer[1] == 98 && buffer[2] == 106)
         return PdfTokenType.Obj;
 
        break;
       }
      case 101:
       {
-       if (optionsList == 6 && syncObjectToken[0] == 101 && syncObjectToken[1] == 110 && syncObjectToken[2] == 100 && syncObjectToken[3] == 111 && syncObjectToken[4] == 98 && syncObjectToken[5] == 106)
+       if (length == 6 && buffer[0] == 101 && buffer[1] == 110 && buffer[2] == 100 && buffer[3] == 111 && buffer[4] == 98 && buffer[5] == 106)
         return PdfTokenType.EndObj;
 
-       if (optionsList == 9 && syncObjectToken[0] == 101 && syncObjectToken[1] == 110 && syncObjectToken[2] == 100 && syncObjectToken[3] == 115 && syncObjectToken[4] == 116 && syncObjectToken[5] == 114 && syncObjectToken[6] == 101 && syncObjectToken[7] == 97 && syncObjectToken[8] == 109)
+       if (length == 9 && buffer[0] == 101 && buffer[1] == 110 && buffer[2] == 100 && buffer[3] == 115 && buffer[4] == 116 && buffer[5] == 114 && buffer[6] == 101 && buffer[7] == 97 && buffer[8] == 109)
         return PdfTokenType.EndStream;
 
        break;
       }
      case 115:
       {
-       if (optionsList == 6 && syncObjectToken[0] == 115 && syncObjectToken[1] == 116 && syncObjectToken[2] == 114 && syncObjectToken[3] == 101 && syncObjectToken[4] == 97 && syncObjectToken[5] == 109)
+       if (length == 6 && buffer[0] == 115 && buffer[1] == 116 && buffer[2] == 114 && buffer[3] == 101 && buffer[4] == 97 && buffer[5] == 109)
         return PdfTokenType.Stream;
 
-       if (optionsList == 9 && syncObjectToken[0] == 115 && syncObjectToken[1] == 116 && syncObjectToken[2] == 97 && syncObjectToken[3] == 114 && syncObjectToken[4] == 116 && syncObjectToken[5] == 120 && syncObjectToken[6] == 114 && syncObjectToken[7] == 101 && syncObjectToken[8] == 102)
+       if (length == 9 && buffer[0] == 115 && buffer[1] == 116 && buffer[2] == 97 && buffer[3] == 114 && buffer[4] == 116 && buffer[5] == 120 && buffer[6] == 114 && buffer[7] == 101 && buffer[8] == 102)
         return PdfTokenType.StartXRef;
 
        break;
       }
      case 120:
       {
-       if (optionsList == 4 && syncObjectToken[0] == 120 && syncObjectToken[1] == 114 && syncObjectToken[2] == 101 && syncObjectToken[3] == 102)
+       if (length == 4 && buffer[0] == 120 && buffer[1] == 114 && buffer[2] == 101 && buffer[3] == 102)
         return PdfTokenType.XRef;
 
        break;
@@ -131,29 +131,29 @@ namespace MivaFen.NetCore
   /// Skips a run of whitespace and leaves the stream on the first byte that is not whitespace. At
   /// end of stream there is nothing to step back over.
   /// </summary>
-  internal void AttachToolbar()
+  internal void SkipWhitespace()
   {
    int b;
    while (true)
    {
-    b = syncObjectToken.ReadByte();
+    b = stream.ReadByte();
     if (!PdfSyntaxHelper.IsWhiteSpace(b))
      break;
    }
 
    if (b != -1)
-    syncObjectToken.Seek(-1, System.IO.SeekOrigin.Current);
+    stream.Seek(-1, System.IO.SeekOrigin.Current);
   }
 
   /// <summary>
   /// Skips the rest of a comment, up to and including the line break. End of stream also ends it.
   /// </summary>
-  internal void CloseNode()
+  internal void SkipLine()
   {
    int b;
    while (true)
    {
-    b = syncObjectToken.ReadByte();
+    b = stream.ReadByte();
     if (b != -1)
     {
      if (b == '\n' || b == '\r')
@@ -169,21 +169,21 @@ namespace MivaFen.NetCore
   /// becomes the real-number kind once a '.' is seen. A leading byte that cannot start a number is
   /// pushed back and 0 is returned.
   /// </summary>
-  internal int InsertPath(byte[] syncObjectToken, out PdfTokenType optionsList)
+  internal int ReadNumber(byte[] buffer, out PdfTokenType tokenType)
   {
    int i = 0;
-   optionsList = PdfTokenType.Integer;
+   tokenType = PdfTokenType.Integer;
    bool realNumber = false;
    bool text = false;
-   int b = this.syncObjectToken.ReadByte();
+   int b = this.stream.ReadByte();
    if (b != -1)
    {
     switch (b)
     {
      case '.':
       {
-       syncObjectToken[i++] = (byte)b;
-       optionsList = PdfTokenType.Real;
+       buffer[i++] = (byte)b;
+       tokenType = PdfTokenType.Real;
        realNumber = true;
        break;
       }
@@ -200,13 +200,13 @@ namespace MivaFen.NetCore
      case '8':
      case '9':
       {
-       syncObjectToken[i++] = (byte)b;
+       buffer[i++] = (byte)b;
        text = true;
        break;
       }
      default:
       {
-       this.syncObjectToken.Seek(-1, System.IO.SeekOrigin.Current);
+       this.stream.Seek(-1, System.IO.SeekOrigin.Current);
        break;
       }
     }
@@ -215,17 +215,17 @@ namespace MivaFen.NetCore
    if (text)
    {
     bool endExecution = false;
-    while (i < syncObjectToken.Length)
+    while (i < buffer.Length)
     {
-     b = this.syncObjectToken.ReadByte();
+     b = this.stream.ReadByte();
      if (b != -1)
      {
       switch (b)
       {
        case '.':
         {
-         syncObjectToken[i++] = (byte)b;
-         optionsList = PdfTokenType.Real;
+         buffer[i++] = (byte)b;
+         tokenType = PdfTokenType.Real;
          realNumber = true;
          endExecution = true;
          break;
@@ -234,7 +234,7 @@ namespace MivaFen.NetCore
        case '+':
        case '-':
         {
-         syncObjectToken[i++] = (byte)b;
+         buffer[i++] = (byte)b;
          break;
         }
        case '0':
@@ -248,12 +248,12 @@ namespace MivaFen.NetCore
        case '8':
        case '9':
         {
-         syncObjectToken[i++] = (byte)b;
+         buffer[i++] = (byte)b;
          break;
         }
        default:
         {
-         this.syncObjectToken.Seek(-1, System.IO.SeekOrigin.Current);
+         this.stream.Seek(-1, System.IO.SeekOrigin.Current);
          endExecution = true;
          break;
         }
@@ -272,9 +272,9 @@ namespace MivaFen.NetCore
    if (realNumber)
    {
     bool endExecution = false;
-    while (i < syncObjectToken.Length)
+    while (i < buffer.Length)
     {
-     b = this.syncObjectToken.ReadByte();
+     b = this.stream.ReadByte();
      if (b != -1)
      {
       switch (b)
@@ -290,12 +290,12 @@ namespace MivaFen.NetCore
        case '8':
        case '9':
         {
-         syncObjectToken[i++] = (byte)b;
+         buffer[i++] = (byte)b;
          break;
         }
        default:
         {
-         this.syncObjectToken.Seek(-1, System.IO.SeekOrigin.Current);
+         this.stream.Seek(-1, System.IO.SeekOrigin.Current);
          endExecution = true;
          break;
         }
@@ -316,13 +316,13 @@ namespace MivaFen.NetCore
   /// Reads name bytes up to whitespace or a delimiter, which is pushed back. A '#' followed by two
   /// hex digits is decoded into one byte; for example "#2F" gives 0x20 + 0xF = 0x2F.
   /// </summary>
-  internal int ShowFile(byte[] syncObjectToken)
+  internal int ReadName(byte[] buffer)
   {
    int i = 0;
    bool endExecution = false;
-   while (i < syncObjectToken.Length)
+   while (i < buffer.Length)
    {
-    int c = this.syncObjectToken.ReadByte();
+    int c = this.stream.ReadByte();
     switch (c)
     {
      case -1:
@@ -347,7 +347,7 @@ namespace MivaFen.NetCore
      case '{':
      case '}':
       {
-       this.syncObjectToken.Seek(-1, System.IO.SeekOrigin.Current);
+       this.stream.Seek(-1, System.IO.SeekOrigin.Current);
        endExecution = true;
        break;
       }
@@ -357,14 +357,14 @@ namespace MivaFen.NetCore
        bool validNameToken = true;
        int v1 = -1, v2 = -1;
 
-       c = this.syncObjectToken.ReadByte();
+       c = this.stream.ReadByte();
        switch (c)
        {
         case -1:
          {
-          AppendByte(syncObjectToken, ref i, (byte)'#');
+          AppendByte(buffer, ref i, (byte)'#');
           // At end of stream c is -1, so this appends the byte 0xFF after the '#'.
-          AppendByte(syncObjectToken, ref i, (byte)c);
+          AppendByte(buffer, ref i, (byte)c);
 
           endExecution = true;
           break;
@@ -405,8 +405,8 @@ namespace MivaFen.NetCore
          }
         default:
          {
-          AppendByte(syncObjectToken, ref i, (byte)'#');
-          AppendByte(syncObjectToken, ref i, (byte)c);
+          AppendByte(buffer, ref i, (byte)'#');
+          AppendByte(buffer, ref i, (byte)c);
 
           validNameToken = false;
           break;
@@ -417,13 +417,13 @@ namespace MivaFen.NetCore
        {
         if (validNameToken)
         {
-         int c2 = this.syncObjectToken.ReadByte();
+         int c2 = this.stream.ReadByte();
          switch (c2)
          {
           case -1:
            {
-            AppendByte(syncObjectToken, ref i, (byte)'#');
-            AppendByte(syncObjectToken, ref i, (byte)c);
+            AppendByte(buffer, ref i, (byte)'#');
+            AppendByte(buffer, ref i, (byte)c);
 
             endExecution = true;
             break;
@@ -464,9 +464,9 @@ namespace MivaFen.NetCore
            }
           default:
            {
-            AppendByte(syncObjectToken, ref i, (byte)'#');
-            AppendByte(syncObjectToken, ref i, (byte)c);
-            AppendByte(syncObjectToken, ref i, (byte)c2);
+            AppendByte(buffer, ref i, (byte)'#');
+            AppendByte(buffer, ref i, (byte)c);
+            AppendByte(buffer, ref i, (byte)c2);
 
             validNameToken = false;
             break;
@@ -478,7 +478,7 @@ namespace MivaFen.NetCore
         {
          if (v1 != -1 && v2 != -1)
          {
-          AppendByte(syncObjectToken, ref i, (byte)(v1 + v2));
+          AppendByte(buffer, ref i, (byte)(v1 + v2));
           break;
          }
         }
@@ -492,7 +492,7 @@ namespace MivaFen.NetCore
       }
      default:
       {
-       syncObjectToken[i++] = (byte)c;
+       buffer[i++] = (byte)c;
        break;
       }
     }
@@ -520,24 +520,24 @@ namespace MivaFen.NetCore
   /// balanced inner parentheses are kept and only the matching ')' ends the string. End of stream
   /// also ends it.
   /// </summary>
-  internal int ClearConnection(byte[] syncObjectToken)
+  internal int ReadLiteralString(byte[] buffer)
   {
    int x = 0, y = -1, takeList = 1, z = 0, b = 0;
 
-   while (x < syncObjectToken.Length)
+   while (x < buffer.Length)
    {
-    b = this.syncObjectToken.ReadByte();
+    b = this.stream.ReadByte();
     switch (b)
     {
      case -1:
       {
-       y = x; x = syncObjectToken.Length;
+       y = x; x = buffer.Length;
        break;
       }
      case '(':
       {
        takeList++;
-       syncObjectToken[x++] = (byte)b;
+       buffer[x++] = (byte)b;
 
        break;
       }
@@ -545,21 +545,21 @@ namespace MivaFen.NetCore
       {
        if (--takeList == 0)
        {
-        y = x; x = syncObjectToken.Length;
+        y = x; x = buffer.Length;
        }
        else
-        syncObjectToken[x++] = (byte)b;
+        buffer[x++] = (byte)b;
 
        break;
       }
      case '\\':
       {
-       b = this.syncObjectToken.ReadByte();
+       b = this.stream.ReadByte();
        switch (b)
        {
         case -1:
          {
-          y = x; x = syncObjectToken.Length;
+          y = x; x = buffer.Length;
           break;
          }
         case '0':
@@ -575,54 +575,54 @@ namespace MivaFen.NetCore
           // digit 8 or 9 is not octal and is kept as a literal character; the result is cut to one byte.
           z = b - 48;
 
-          b = this.syncObjectToken.ReadByte();
+          b = this.stream.ReadByte();
           if (b >= 48 && b <= 55)
           {
            z = (z * 8) + (b - '0');
 
-           b = this.syncObjectToken.ReadByte();
+           b = this.stream.ReadByte();
            if (b >= 48 && b <= 55)
             z = (z * 8) + (b - '0');
            else if (b != -1)
-            this.syncObjectToken.Seek(-1, System.IO.SeekOrigin.Current);
+            this.stream.Seek(-1, System.IO.SeekOrigin.Current);
           }
           else if (b != -1)
-           this.syncObjectToken.Seek(-1, System.IO.SeekOrigin.Current);
+           this.stream.Seek(-1, System.IO.SeekOrigin.Current);
 
-          syncObjectToken[x++] = (byte)z;
+          buffer[x++] = (byte)z;
           break;
          }
         case 'n':
          {
-          syncObjectToken[x++] = (byte)'\n';
+          buffer[x++] = (byte)'\n';
           break;
          }
         case 'r':
          {
-          syncObjectToken[x++] = (byte)'\r';
+          buffer[x++] = (byte)'\r';
           break;
          }
         case 't':
          {
-          syncObjectToken[x++] = (byte)'\t';
+          buffer[x++] = (byte)'\t';
           break;
          }
         case 'b':
          {
-          syncObjectToken[x++] = (byte)'\b';
+          buffer[x++] = (byte)'\b';
           break;
          }
         case 'f':
          {
-          syncObjectToken[x++] = (byte)'\f';
+          buffer[x++] = (byte)'\f';
           break;
          }
         // A backslash before a line break joins the lines, and CR LF counts as a single break.
         case '\r':
          {
-          b = this.syncObjectToken.ReadByte();
+          b = this.stream.ReadByte();
           if (b != '\n' && b != -1)
-           this.syncObjectToken.Seek(-1, System.IO.SeekOrigin.Current);
+           this.stream.Seek(-1, System.IO.SeekOrigin.Current);
           break;
          }
         case '\n':
@@ -631,23 +631,23 @@ namespace MivaFen.NetCore
          }
         case '(':
          {
-          syncObjectToken[x++] = (byte)'(';
+          buffer[x++] = (byte)'(';
           break;
          }
         case ')':
          {
-          syncObjectToken[x++] = (byte)')';
+          buffer[x++] = (byte)')';
           break;
          }
         case '\\':
          {
-          syncObjectToken[x++] = (byte)'\\';
+          buffer[x++] = (byte)'\\';
           break;
          }
         // An unknown escape keeps only the character after the backslash.
         default:
          {
-          syncObjectToken[x++] = (byte)b;
+          buffer[x++] = (byte)b;
           break;
          }
        }
@@ -655,17 +655,17 @@ namespace MivaFen.NetCore
       }
      default:
       {
-       syncObjectToken[x++] = (byte)b;
+       buffer[x++] = (byte)b;
        break;
       }
     }
    }
 
    // A full buffer leaves the rest of the string, up to its balancing ')', unread: skip it.
-   while (y == -1 && takeList > 0 && (b = this.syncObjectToken.ReadByte()) != -1)
+   while (y == -1 && takeList > 0 && (b = this.stream.ReadByte()) != -1)
    {
     if (b == '\\')
-     this.syncObjectToken.ReadByte();
+     this.stream.ReadByte();
     else if (b == '(')
      takeList++;
     else if (b == ')')
@@ -680,22 +680,22 @@ namespace MivaFen.NetCore
   /// hex digits, including whitespace, are skipped. Digits are paired high then low, so "414" gives
   /// 0x41 and the trailing 4 is dropped.
   /// </summary>
-  internal int ViewAddin(byte[] syncObjectToken)
+  internal int ReadHexString(byte[] buffer)
   {
    int x = 0, y = -1, z = 0;
    bool takeList = false;
    int b = 0;
 
-   while (x < syncObjectToken.Length)
+   while (x < buffer.Length)
    {
-    b = this.syncObjectToken.ReadByte();
+    b = this.stream.ReadByte();
     switch (b)
     {
      case -1:
      case ('>'):
       {
        y = x;
-       x = syncObjectToken.Length;
+       x = buffer.Length;
        break;
       }
      case 0x30:
@@ -722,9 +722,9 @@ namespace MivaFen.NetCore
      case 'f':
       {
        if (takeList)
-        syncObjectToken[x++] = (byte)((16 * z) + ListSelection(b));
+        buffer[x++] = (byte)((16 * z) + HexDigitValue(b));
        else
-        z = ListSelection(b);
+        z = HexDigitValue(b);
 
        takeList = !takeList;
        break;
@@ -733,7 +733,7 @@ namespace MivaFen.NetCore
    }
 
    // A full buffer leaves the rest of the string, up to '>', unread: skip it.
-   while (y == -1 && (b = this.syncObjectToken.ReadByte()) != -1 && b != '>')
+   while (y == -1 && (b = this.stream.ReadByte()) != -1 && b != '>')
    {
    }
 
@@ -741,10 +741,10 @@ namespace MivaFen.NetCore
   }
 
   /// <summary>
-  /// Returns the length of the token written into the buffer and its kind in optionsList.
+  /// Returns the length of the token written into the buffer and its kind in tokenType.
   /// Whitespace and comments are skipped before the token.
   /// </summary>
-  internal int InsertRegistry(byte[] syncObjectToken, out PdfTokenType optionsList)
+  internal int ReadToken(byte[] buffer, out PdfTokenType tokenType)
   {
    int i = 0;
    int c = 0;
@@ -752,12 +752,12 @@ namespace MivaFen.NetCore
 
    while (getInfo)
    {
-    c = this.syncObjectToken.ReadByte();
+    c = this.stream.ReadByte();
     switch (c)
     {
      case -1:
       {
-       optionsList = PdfTokenType.EndOfStream;
+       tokenType = PdfTokenType.EndOfStream;
        return i;
       }
      case 0:
@@ -767,29 +767,29 @@ namespace MivaFen.NetCore
      case 13:
      case 32:
       {
-       AttachToolbar();
+       SkipWhitespace();
        break;
       }
      case 37:
       {
-       CloseNode();
+       SkipLine();
        break;
       }
      case 47:
       {
-       i = ShowFile(syncObjectToken);
-       optionsList = PdfTokenType.Name;
+       i = ReadName(buffer);
+       tokenType = PdfTokenType.Name;
        return i;
       }
      case ('('):
       {
-       i = ClearConnection(syncObjectToken);
-       optionsList = PdfTokenType.String;
+       i = ReadLiteralString(buffer);
+       tokenType = PdfTokenType.String;
        return i;
       }
      case (')'):
       {
-       optionsList = PdfTokenType.Invalid;
+       tokenType = PdfTokenType.Invalid;
        getInfo = false;
        break;
       }
@@ -797,14 +797,14 @@ namespace MivaFen.NetCore
      // back before the string is read.
      case ('<'):
       {
-       c = this.syncObjectToken.ReadByte();
+       c = this.stream.ReadByte();
        if (c == '<')
-        optionsList = PdfTokenType.DictionaryStart;
+        tokenType = PdfTokenType.DictionaryStart;
        else
        {
-        this.syncObjectToken.Seek(-1, System.IO.SeekOrigin.Current);
-        i = ViewAddin(syncObjectToken);
-        optionsList = PdfTokenType.String;
+        this.stream.Seek(-1, System.IO.SeekOrigin.Current);
+        i = ReadHexString(buffer);
+        tokenType = PdfTokenType.String;
        }
 
        return i;
@@ -812,15 +812,15 @@ namespace MivaFen.NetCore
      // A single '>' here is returned as an error kind, not as the end of a hex string.
      case ('>'):
       {
-       c = this.syncObjectToken.ReadByte();
+       c = this.stream.ReadByte();
        if (c == '>')
        {
-        optionsList = PdfTokenType.DictionaryEnd;
+        tokenType = PdfTokenType.DictionaryEnd;
         return i;
        }
        else
        {
-        optionsList = PdfTokenType.Invalid;
+        tokenType = PdfTokenType.Invalid;
         getInfo = false;
        }
 
@@ -828,22 +828,22 @@ namespace MivaFen.NetCore
       }
      case ('['):
       {
-       optionsList = PdfTokenType.ArrayStart;
+       tokenType = PdfTokenType.ArrayStart;
        return i;
       }
      case (']'):
       {
-       optionsList = PdfTokenType.ArrayEnd;
+       tokenType = PdfTokenType.ArrayEnd;
        return i;
       }
      case ('{'):
       {
-       optionsList = PdfTokenType.ProcedureStart;
+       tokenType = PdfTokenType.ProcedureStart;
        return i;
       }
      case ('}'):
       {
-       optionsList = PdfTokenType.ProcedureEnd;
+       tokenType = PdfTokenType.ProcedureEnd;
        return i;
       }
      case '+':
@@ -860,16 +860,16 @@ namespace MivaFen.NetCore
      case '9':
      case '.':
       {
-       this.syncObjectToken.Seek(-1, System.IO.SeekOrigin.Current);
-       i = InsertPath(syncObjectToken, out optionsList);
+       this.stream.Seek(-1, System.IO.SeekOrigin.Current);
+       i = ReadNumber(buffer, out tokenType);
        return i;
       }
      // Anything else is read as a bare word and then classified against the keyword table.
      default:
       {
-       this.syncObjectToken.Seek(-1, System.IO.SeekOrigin.Current);
-       i = ShowFile(syncObjectToken);
-       optionsList = SelectStore(syncObjectToken, i);
+       this.stream.Seek(-1, System.IO.SeekOrigin.Current);
+       i = ReadName(buffer);
+       tokenType = GetKeyword(buffer, i);
        return i;
       }
     }
@@ -877,7 +877,7 @@ namespace MivaFen.NetCore
 
    // Reached only through the error cases that clear getInfo; a negative return marks them for the
    // caller.
-   optionsList = PdfTokenType.Invalid;
+   tokenType = PdfTokenType.Invalid;
    return -1;
   }
  }
