@@ -111,10 +111,10 @@ namespace MivaFen.Inspector
         /// </summary>
         private ResourceSite RemoveDockingPane(XmlNode node)
         {
-            string fontStyle = MivaFen.NetCore.AssistantManager.OrderDockingPane(node, pathCount.GetName("font-style"));
+            string fontStyle = MivaFen.NetCore.SvgHelper.GetStyleProperty(node, pathCount.GetName("font-style"));
             bool italic = fontStyle == "italic" || fontStyle == "oblique";
 
-            string fontWeight = MivaFen.NetCore.AssistantManager.OrderDockingPane(node, pathCount.GetName("font-weight"));
+            string fontWeight = MivaFen.NetCore.SvgHelper.GetStyleProperty(node, pathCount.GetName("font-weight"));
             bool bold = fontWeight == "bold" || fontWeight == "bolder" || fontWeight == "600" || fontWeight == "700" || fontWeight == "800" || fontWeight == "900";
 
             if (bold && italic)

@@ -624,7 +624,7 @@ namespace MivaFen.Inspector
 
         private void RemoveIcon(NetworkSet collection, XmlNode node)
         {
-            string lc = MivaFen.NetCore.AssistantManager.OrderDockingPane(node, pathCount.GetName("L"));
+            string lc = MivaFen.NetCore.SvgHelper.GetStyleProperty(node, pathCount.GetName("L"));
             double dlc = 72.0;
 
             // Values with the unit flag set are divided by 96. A dash property is written only
@@ -640,7 +640,7 @@ namespace MivaFen.Inspector
                 }
             }
 
-            string lw = MivaFen.NetCore.AssistantManager.OrderDockingPane(node, pathCount.GetName("W"));
+            string lw = MivaFen.NetCore.SvgHelper.GetStyleProperty(node, pathCount.GetName("W"));
             double dlw = 72.0;
 
             if (lw.Length > 0)
@@ -1209,7 +1209,7 @@ namespace MivaFen.Inspector
             llx += borderWidth;
             lly += borderHeight;
 
-            string ic = MivaFen.NetCore.AssistantManager.OrderDockingPane(node, pathCount.GetName("InvisibleCedge"));
+            string ic = MivaFen.NetCore.SvgHelper.GetStyleProperty(node, pathCount.GetName("InvisibleCedge"));
             double icw = 0.0;
 
             if (ic.Length > 0)
@@ -1221,7 +1221,7 @@ namespace MivaFen.Inspector
             {
                 QueueEditor annotObj = QueueEditor.lineAvailable;
 
-                string pType = MivaFen.NetCore.AssistantManager.OrderDockingPane(node, pathCount.GetName("PropertyType"));
+                string pType = MivaFen.NetCore.SvgHelper.GetStyleProperty(node, pathCount.GetName("PropertyType"));
 
                 switch (pType)
                 {
@@ -1237,10 +1237,10 @@ namespace MivaFen.Inspector
                 }
 
                 ActivityContext borderBaseNode = ActivityContext.activeMessage;
-                string bp = MivaFen.NetCore.AssistantManager.OrderDockingPane(node, pathCount.GetName("BorderPart"));
+                string bp = MivaFen.NetCore.SvgHelper.GetStyleProperty(node, pathCount.GetName("BorderPart"));
                 if (bp == "")
                 {
-                    bp = MivaFen.NetCore.AssistantManager.OrderDockingPane(node, pathCount.GetName("BorderType"));
+                    bp = MivaFen.NetCore.SvgHelper.GetStyleProperty(node, pathCount.GetName("BorderType"));
                 }
 
                 switch (bp)
@@ -1264,7 +1264,7 @@ namespace MivaFen.Inspector
                 double w = oUnderlineProp.SaveEmulator;
                 oUnderlineProp.SaveEmulator = icw;
 
-                string t = MivaFen.NetCore.AssistantManager.OrderDockingPane(node, pathCount.GetName("Type"));
+                string t = MivaFen.NetCore.SvgHelper.GetStyleProperty(node, pathCount.GetName("Type"));
 
                 switch (t)
                 {
@@ -1459,7 +1459,7 @@ namespace MivaFen.Inspector
 
             if (vm == null)
             {
-                vm = MivaFen.NetCore.AssistantManager.OrderDockingPane(region, pathCount.GetName("AP_N"));
+                vm = MivaFen.NetCore.SvgHelper.GetStyleProperty(region, pathCount.GetName("AP_N"));
             }
 
 

@@ -92,7 +92,7 @@ namespace MivaFen.Inspector
 		{
 			double result = 0.0;
 
-			string text = MivaFen.NetCore.AssistantManager.OrderDockingPane(lineAvailable, managerInitialized);
+			string text = MivaFen.NetCore.SvgHelper.GetStyleProperty(lineAvailable, managerInitialized);
 
 			if (!String.IsNullOrEmpty(text))
 			{
@@ -361,7 +361,7 @@ namespace MivaFen.Inspector
 		internal static void EditSymbol(XmlNode lineAvailable, XmlName managerInitialized, XmlName activeMessage, NetworkScope lastPropStore, out DockingPaneStack childVariable, out FormFactory messageCollection)
 		{
 			MenuType color = null;
-			string colorText = MivaFen.NetCore.AssistantManager.OrderDockingPane(lineAvailable, managerInitialized);
+			string colorText = MivaFen.NetCore.SvgHelper.GetStyleProperty(lineAvailable, managerInitialized);
 			if (colorText.StartsWith("stream"))
 			{
 				color = EditConfig(lineAvailable, managerInitialized, lastPropStore, null);
@@ -373,35 +373,35 @@ namespace MivaFen.Inspector
 
 			// The color space, filter, domain, predictor and decode values are applied only when a
 			// color part is built.
-			string colorSpaceText = MivaFen.NetCore.AssistantManager.OrderDockingPane(lineAvailable, new XmlName("color-space"));
+			string colorSpaceText = MivaFen.NetCore.SvgHelper.GetStyleProperty(lineAvailable, new XmlName("color-space"));
 			double colorSpace = 0.0;
 			if (colorSpaceText.Length > 0)
 			{
 				colorSpace = JoinEmulator(colorSpaceText, colorSpace);
 			}
 
-			string filterText = MivaFen.NetCore.AssistantManager.OrderDockingPane(lineAvailable, new XmlName("filter"));
+			string filterText = MivaFen.NetCore.SvgHelper.GetStyleProperty(lineAvailable, new XmlName("filter"));
 			FunctionSettings filter = FunctionSettings.lineAvailable;
 			if (filterText.Length > 0)
 			{
 				filter = AttachNetwork(filterText, filter);
 			}
 
-			string domainText = MivaFen.NetCore.AssistantManager.OrderDockingPane(lineAvailable, new XmlName("filter-domain"));
+			string domainText = MivaFen.NetCore.SvgHelper.GetStyleProperty(lineAvailable, new XmlName("filter-domain"));
 			DomainCollection domain = DomainCollection.lineAvailable;
 			if (domainText.Length > 0)
 			{
 				domain = ReduceDialog(domainText, domain);
 			}
 
-			string predictorText = MivaFen.NetCore.AssistantManager.OrderDockingPane(lineAvailable, new XmlName("predictor"));
+			string predictorText = MivaFen.NetCore.SvgHelper.GetStyleProperty(lineAvailable, new XmlName("predictor"));
 			double predictor = 0.0;
 			if (predictorText.Length > 0)
 			{
 				double.TryParse(predictorText, NumberStyles.Float, CultureInfo.InvariantCulture, out predictor);
 			}
 
-			string decodeText = MivaFen.NetCore.AssistantManager.OrderDockingPane(lineAvailable, new XmlName("decode"));
+			string decodeText = MivaFen.NetCore.SvgHelper.GetStyleProperty(lineAvailable, new XmlName("decode"));
 			double[] decode = null;
 			if (decodeText.Length > 0)
 			{
@@ -421,7 +421,7 @@ namespace MivaFen.Inspector
 			}
 
 			MenuType mask = PackageSerializer.AttachCommand;
-			string maskText = MivaFen.NetCore.AssistantManager.OrderDockingPane(lineAvailable, activeMessage);
+			string maskText = MivaFen.NetCore.SvgHelper.GetStyleProperty(lineAvailable, activeMessage);
 			if (maskText.StartsWith("stream"))
 			{
 				mask = EditConfig(lineAvailable, activeMessage, lastPropStore, null);
@@ -433,7 +433,7 @@ namespace MivaFen.Inspector
 
 			// An absent or zero compression factor removes the mask. Text that does not parse
 			// counts as 100, so the mask is kept.
-			string factorText = MivaFen.NetCore.AssistantManager.OrderDockingPane(lineAvailable, new XmlName("compression-factor"));
+			string factorText = MivaFen.NetCore.SvgHelper.GetStyleProperty(lineAvailable, new XmlName("compression-factor"));
 			double factor = 0.0;
 			if (factorText.Length > 0)
 			{

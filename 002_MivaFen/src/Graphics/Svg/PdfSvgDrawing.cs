@@ -114,12 +114,12 @@ namespace MivaFen.Graphics.Svg
 
             double width = 0;
             bool hasunitWidth = false;
-            width = AssistantManager.DisposeView(node, this.m_nameCache.GetName("width"), 0, out hasunitWidth);
+            width = SvgHelper.GetLength(node, this.m_nameCache.GetName("width"), 0, out hasunitWidth);
 
             double height = 0;
             bool hasunitHeight = false;
 
-            height = AssistantManager.DisposeView(node, this.m_nameCache.GetName("height"), 0, out hasunitHeight);
+            height = SvgHelper.GetLength(node, this.m_nameCache.GetName("height"), 0, out hasunitHeight);
 
             string viewBox = "";
             bool x = node.Attributes.TryGetValue(this.m_nameCache.GetName("viewBox"), out viewBox);
@@ -208,7 +208,7 @@ namespace MivaFen.Graphics.Svg
 
             if (node.Name.Value == "use")
             {
-                node = AssistantManager.ReducePage(node, m_nameCache.GetName("xlink:href"));
+                node = SvgHelper.FindReferencedNode(node, m_nameCache.GetName("xlink:href"));
             }
 
             if (node != null)
@@ -381,7 +381,7 @@ namespace MivaFen.Graphics.Svg
         {
             graphics.SaveGraphicsState();
 
-            PdfMatrix transformation = AssistantManager.DisposeGroup(node, m_nameCache.GetName("transform"));
+            PdfMatrix transformation = SvgHelper.GetTransform(node, m_nameCache.GetName("transform"));
 
             if (transformation != null)
             {
@@ -393,7 +393,7 @@ namespace MivaFen.Graphics.Svg
                                             transformation.TY);
             }
 
-            XmlNode clipPath = AssistantManager.ListSelection(node, m_nameCache.GetName("clip-path"));
+            XmlNode clipPath = SvgHelper.FindClipPath(node, m_nameCache.GetName("clip-path"));
             if (clipPath != null)
             {
                 ApplyClipPath(graphics, node, clipPath);
@@ -409,7 +409,7 @@ namespace MivaFen.Graphics.Svg
         {
             graphics.SaveGraphicsState();
 
-            XmlNode clipPath = AssistantManager.ListSelection(node, m_nameCache.GetName("clip-path"));
+            XmlNode clipPath = SvgHelper.FindClipPath(node, m_nameCache.GetName("clip-path"));
             if (clipPath != null)
             {
                 ApplyClipPath(graphics, node, clipPath);
@@ -418,8 +418,8 @@ namespace MivaFen.Graphics.Svg
 
         private PdfSize RenderSvg(PdfGraphics graphics, XmlNode node, PdfSize size)
         {
-            double width = AssistantManager.DisposeView(node, m_nameCache.GetName("width"), size.Width);
-            double height = AssistantManager.DisposeView(node, m_nameCache.GetName("height"), size.Height);
+            double width = SvgHelper.GetLength(node, m_nameCache.GetName("width"), size.Width);
+            double height = SvgHelper.GetLength(node, m_nameCache.GetName("height"), size.Height);
 
             PdfPath clipPath = new PdfPath();
             clipPath.AddRectangle(0, 0, width, height);
@@ -633,39 +633,39 @@ namespace MivaFen.Graphics.Svg
         private void RenderRect(PdfGraphics graphics, XmlNode node, PdfSize size)
         {
             bool hasUnitWidth = false;
-            double width = AssistantManager.DisposeView(node, m_nameCache.GetName("width"), 0, out hasUnitWidth);
+            double width = SvgHelper.GetLength(node, m_nameCache.GetName("width"), 0, out hasUnitWidth);
             if (hasUnitWidth == true)
             {
                 width = width * size.Width / 100;
             }
 
             bool hasUnitHeight = false;
-            double height = AssistantManager.DisposeView(node, m_nameCache.GetName("height"), 0, out hasUnitHeight);
+            double height = SvgHelper.GetLength(node, m_nameCache.GetName("height"), 0, out hasUnitHeight);
             if (hasUnitHeight == true)
             {
                 height = height * size.Height / 100;
             }
 
             bool hasUnitX = false;
-            double x = AssistantManager.DisposeView(node, m_nameCache.GetName("x"), 0, out hasUnitX);
+            double x = SvgHelper.GetLength(node, m_nameCache.GetName("x"), 0, out hasUnitX);
             if (hasUnitX == true)
             {
                 x = x * size.Width / 100;
             }
 
             bool hasUnitY = false;
-            double y = AssistantManager.DisposeView(node, m_nameCache.GetName("y"), 0, out hasUnitY);
+            double y = SvgHelper.GetLength(node, m_nameCache.GetName("y"), 0, out hasUnitY);
             if (hasUnitY == true)
             {
                 y = y * size.Height / 100;
             }
 
-            double rx = AssistantManager.DisposeView(node, m_nameCache.GetName("rx"), 0);
-            double ry = AssistantManager.DisposeView(node, m_nameCache.GetName("ry"), 0);
+            double rx = SvgHelper.GetLength(node, m_nameCache.GetName("rx"), 0);
+            double ry = SvgHelper.GetLength(node, m_nameCache.GetName("ry"), 0);
 
             PdfPen pen = null;
             PdfBrush brush = null;
-            AssistantManager.InsertRegistry(node, m_nameCache.GetName("stroke"), m_nameCache.GetName("fill"), new PdfVisualRectangle(x, y, width, height), out pen, out brush);
+            SvgHelper.GetStrokeAndFill(node, m_nameCache.GetName("stroke"), m_nameCache.GetName("fill"), new PdfVisualRectangle(x, y, width, height), out pen, out brush);
 
             if ((width > 0) && (height > 0))
             {
@@ -711,13 +711,13 @@ namespace MivaFen.Graphics.Svg
 
         private void RenderCircle(PdfGraphics graphics, XmlNode node)
         {
-            double x = AssistantManager.DisposeView(node, m_nameCache.GetName("cx"), 0);
-            double y = AssistantManager.DisposeView(node, m_nameCache.GetName("cy"), 0);
-            double width = AssistantManager.DisposeView(node, m_nameCache.GetName("r"), 0);
+            double x = SvgHelper.GetLength(node, m_nameCache.GetName("cx"), 0);
+            double y = SvgHelper.GetLength(node, m_nameCache.GetName("cy"), 0);
+            double width = SvgHelper.GetLength(node, m_nameCache.GetName("r"), 0);
 
             PdfPen pen = null;
             PdfBrush brush = null;
-            AssistantManager.InsertRegistry(node, m_nameCache.GetName("stroke"), m_nameCache.GetName("fill"), new PdfVisualRectangle(x - width, y - width, 2 * width, 2 * width), out pen, out brush);
+            SvgHelper.GetStrokeAndFill(node, m_nameCache.GetName("stroke"), m_nameCache.GetName("fill"), new PdfVisualRectangle(x - width, y - width, 2 * width, 2 * width), out pen, out brush);
 
             if (width > 0)
             {
@@ -737,14 +737,14 @@ namespace MivaFen.Graphics.Svg
 
         private void RenderEllipse(PdfGraphics graphics, XmlNode node)
         {
-            double x = AssistantManager.DisposeView(node, m_nameCache.GetName("cx"), 0);
-            double y = AssistantManager.DisposeView(node, m_nameCache.GetName("cy"), 0);
-            double width = AssistantManager.DisposeView(node, m_nameCache.GetName("rx"), 0);
-            double height = AssistantManager.DisposeView(node, m_nameCache.GetName("ry"), 0);
+            double x = SvgHelper.GetLength(node, m_nameCache.GetName("cx"), 0);
+            double y = SvgHelper.GetLength(node, m_nameCache.GetName("cy"), 0);
+            double width = SvgHelper.GetLength(node, m_nameCache.GetName("rx"), 0);
+            double height = SvgHelper.GetLength(node, m_nameCache.GetName("ry"), 0);
 
             PdfPen pen = null;
             PdfBrush brush = null;
-            AssistantManager.InsertRegistry(node, m_nameCache.GetName("stroke"), m_nameCache.GetName("fill"), new PdfVisualRectangle(x - width, y - height, 2 * width, 2 * height), out pen, out brush);
+            SvgHelper.GetStrokeAndFill(node, m_nameCache.GetName("stroke"), m_nameCache.GetName("fill"), new PdfVisualRectangle(x - width, y - height, 2 * width, 2 * height), out pen, out brush);
 
             if (width > 0)
             {
@@ -764,10 +764,10 @@ namespace MivaFen.Graphics.Svg
 
         private void RenderLine(PdfGraphics graphics, XmlNode node)
         {
-            double x1 = AssistantManager.DisposeView(node, m_nameCache.GetName("x1"), 0);
-            double y1 = AssistantManager.DisposeView(node, m_nameCache.GetName("y1"), 0);
-            double x2 = AssistantManager.DisposeView(node, m_nameCache.GetName("x2"), 0);
-            double y2 = AssistantManager.DisposeView(node, m_nameCache.GetName("y2"), 0);
+            double x1 = SvgHelper.GetLength(node, m_nameCache.GetName("x1"), 0);
+            double y1 = SvgHelper.GetLength(node, m_nameCache.GetName("y1"), 0);
+            double x2 = SvgHelper.GetLength(node, m_nameCache.GetName("x2"), 0);
+            double y2 = SvgHelper.GetLength(node, m_nameCache.GetName("y2"), 0);
 
             double x = Math.Min(x1, x2);
             double width = Math.Max(x1, x2);
@@ -777,7 +777,7 @@ namespace MivaFen.Graphics.Svg
 
             PdfPen pen = null;
             PdfBrush brush = null;
-            AssistantManager.InsertRegistry(node, m_nameCache.GetName("stroke"), m_nameCache.GetName("fill"), new PdfVisualRectangle(x, y, width - x, height - y), out pen, out brush);
+            SvgHelper.GetStrokeAndFill(node, m_nameCache.GetName("stroke"), m_nameCache.GetName("fill"), new PdfVisualRectangle(x, y, width - x, height - y), out pen, out brush);
 
             graphics.DrawLine(pen, x1, y1, x2, y2);
         }
@@ -833,7 +833,7 @@ namespace MivaFen.Graphics.Svg
 
             PdfPen pen = null;
             PdfBrush brush = null;
-            AssistantManager.InsertRegistry(node, m_nameCache.GetName("stroke"), m_nameCache.GetName("fill"), path.Bounds, out pen, out brush);
+            SvgHelper.GetStrokeAndFill(node, m_nameCache.GetName("stroke"), m_nameCache.GetName("fill"), path.Bounds, out pen, out brush);
 
             graphics.DrawPath(pen, brush, path);
         }
@@ -850,12 +850,12 @@ namespace MivaFen.Graphics.Svg
 
         private void RenderPath(PdfGraphics graphics, XmlNode node)
         {
-            string strokeOpacity = AssistantManager.OrderDockingPane(node, m_nameCache.GetName("stroke-opacity"));
+            string strokeOpacity = SvgHelper.GetStyleProperty(node, m_nameCache.GetName("stroke-opacity"));
             double strokeAlpha = 1;
             if (strokeOpacity.Length > 0)
             {
                 bool isPercent = false;
-                strokeAlpha = AssistantManager.DetachCommand(strokeOpacity, strokeAlpha, out isPercent);
+                strokeAlpha = SvgHelper.ParseLength(strokeOpacity, strokeAlpha, out isPercent);
 
                 if (isPercent == true)
                 {
@@ -863,12 +863,12 @@ namespace MivaFen.Graphics.Svg
                 }
             }
 
-            string fillOpacity = AssistantManager.OrderDockingPane(node, m_nameCache.GetName("fill-opacity"));
+            string fillOpacity = SvgHelper.GetStyleProperty(node, m_nameCache.GetName("fill-opacity"));
             double fillAlpha = 1;
             if (fillOpacity.Length > 0)
             {
                 bool isPercent = false;
-                fillAlpha = AssistantManager.DetachCommand(fillOpacity, fillAlpha, out isPercent);
+                fillAlpha = SvgHelper.ParseLength(fillOpacity, fillAlpha, out isPercent);
 
                 if (isPercent == true)
                 {
@@ -901,7 +901,7 @@ namespace MivaFen.Graphics.Svg
 
             PdfPen pen = null;
             PdfBrush brush = null;
-            AssistantManager.InsertRegistry(node, m_nameCache.GetName("stroke"), m_nameCache.GetName("fill"), pathConv.Bounds, out pen, out brush);
+            SvgHelper.GetStrokeAndFill(node, m_nameCache.GetName("stroke"), m_nameCache.GetName("fill"), pathConv.Bounds, out pen, out brush);
 
             if (transparencyState != null)
             {
@@ -1251,7 +1251,7 @@ namespace MivaFen.Graphics.Svg
                             }
 
 
-                            p = AssistantManager.ExtractSymbol(path.CurrentPoint, e, RadiusX, RadiusY, Angle, Large, Sweep);
+                            p = SvgHelper.ArcToCenter(path.CurrentPoint, e, RadiusX, RadiusY, Angle, Large, Sweep);
 
                             EndX = p[2] - p[0];
                             EndY = p[3] - p[1];
@@ -1303,10 +1303,10 @@ namespace MivaFen.Graphics.Svg
 
         private void RenderImage(PdfGraphics graphics, XmlNode node)
         {
-            double x = AssistantManager.DisposeView(node, m_nameCache.GetName("x"), 0);
-            double y = AssistantManager.DisposeView(node, m_nameCache.GetName("y"), 0);
-            double width = AssistantManager.DisposeView(node, m_nameCache.GetName("width"), 1);
-            double height = AssistantManager.DisposeView(node, m_nameCache.GetName("height"), 1);
+            double x = SvgHelper.GetLength(node, m_nameCache.GetName("x"), 0);
+            double y = SvgHelper.GetLength(node, m_nameCache.GetName("y"), 0);
+            double width = SvgHelper.GetLength(node, m_nameCache.GetName("width"), 1);
+            double height = SvgHelper.GetLength(node, m_nameCache.GetName("height"), 1);
 
             double currImageWidth = width;
             double currImageHeight = height;
@@ -1318,7 +1318,7 @@ namespace MivaFen.Graphics.Svg
             clipPath.AddRectangle(0, 0, width, height);
             graphics.SetClip(clipPath);
 
-            PdfImage image = AssistantManager.SelectStore(node, m_nameCache.GetName("xlink:href"), this.m_basePath);
+            PdfImage image = SvgHelper.LoadImage(node, m_nameCache.GetName("xlink:href"), this.m_basePath);
             if(image != null)
             {
                 double decImageWidth = image.Width;
@@ -1483,14 +1483,14 @@ namespace MivaFen.Graphics.Svg
         private void RenderText(PdfGraphics graphics, XmlNode node, PdfSize size)
         {
             bool hasUnitX = false;
-            double x = AssistantManager.DisposeView(node, m_nameCache.GetName("x"), 0, out hasUnitX);
+            double x = SvgHelper.GetLength(node, m_nameCache.GetName("x"), 0, out hasUnitX);
             if (hasUnitX == true)
             {
                 x = x * size.Width / 100;
             }
 
             bool hasUnitY = false;
-            double y = AssistantManager.DisposeView(node, m_nameCache.GetName("y"), 0, out hasUnitY);
+            double y = SvgHelper.GetLength(node, m_nameCache.GetName("y"), 0, out hasUnitY);
             if (hasUnitY == true)
             {
                 y = y * size.Height / 100;
@@ -1517,7 +1517,7 @@ namespace MivaFen.Graphics.Svg
 
         private PdfSize RenderTextSpan(PdfGraphics graphics, XmlNode node, double x, double y)
         {
-            PdfMatrix transformation = AssistantManager.DisposeGroup(node, m_nameCache.GetName("transform"));
+            PdfMatrix transformation = SvgHelper.GetTransform(node, m_nameCache.GetName("transform"));
             if (transformation != null)
             {
                 graphics.SaveGraphicsState();
@@ -1533,20 +1533,20 @@ namespace MivaFen.Graphics.Svg
 
             double startX = x;
             double startY = y;
-            x = AssistantManager.DisposeView(node, m_nameCache.GetName("x"), x);
-            y = AssistantManager.DisposeView(node, m_nameCache.GetName("y"), y);
+            x = SvgHelper.GetLength(node, m_nameCache.GetName("x"), x);
+            y = SvgHelper.GetLength(node, m_nameCache.GetName("y"), y);
 
-            double dx = AssistantManager.DisposeView(node, m_nameCache.GetName("dx"), 0);
-            double dy = AssistantManager.DisposeView(node, m_nameCache.GetName("dy"), 0);
+            double dx = SvgHelper.GetLength(node, m_nameCache.GetName("dx"), 0);
+            double dy = SvgHelper.GetLength(node, m_nameCache.GetName("dy"), 0);
 
             x = x + dx;
             y = y + dy;
 
-            string fontSizeString = AssistantManager.OrderDockingPane(node, m_nameCache.GetName("font-size"));
+            string fontSizeString = SvgHelper.GetStyleProperty(node, m_nameCache.GetName("font-size"));
             double fontSize = this.m_regularFont.Size;
             if (fontSizeString.Length > 0)
             {
-                fontSize = AssistantManager.DetachCommand(fontSizeString, fontSize);
+                fontSize = SvgHelper.ParseLength(fontSizeString, fontSize);
             }
 
 
@@ -1554,7 +1554,7 @@ namespace MivaFen.Graphics.Svg
             {
                 PdfStringHorizontalAlign shx = PdfStringHorizontalAlign.Left;
 
-                string p = AssistantManager.OrderDockingPane(node, m_nameCache.GetName("text-anchor"));
+                string p = SvgHelper.GetStyleProperty(node, m_nameCache.GetName("text-anchor"));
                 switch (p)
                 {
                     case "start":
@@ -1570,10 +1570,10 @@ namespace MivaFen.Graphics.Svg
 
                 PdfStringVerticalAlign shy = PdfStringVerticalAlign.Bottom;
 
-                string p1 = AssistantManager.OrderDockingPane(node, m_nameCache.GetName("dominant-baseline"));
+                string p1 = SvgHelper.GetStyleProperty(node, m_nameCache.GetName("dominant-baseline"));
                 if (p1 == "")
                 {
-                    p1 = AssistantManager.OrderDockingPane(node, m_nameCache.GetName("alignment-baseline"));
+                    p1 = SvgHelper.GetStyleProperty(node, m_nameCache.GetName("alignment-baseline"));
                 }
                 switch (p1)
                 {
@@ -1593,10 +1593,10 @@ namespace MivaFen.Graphics.Svg
                 PdfFont font = this.m_regularFont;
 
                 // set the font
-                string fontStyle = AssistantManager.OrderDockingPane(node, m_nameCache.GetName("font-style"));
+                string fontStyle = SvgHelper.GetStyleProperty(node, m_nameCache.GetName("font-style"));
                 bool sem_isItalic = ((fontStyle == "italic") || (fontStyle == "oblique"));
 
-                string fontWeight = AssistantManager.OrderDockingPane(node, m_nameCache.GetName("font-weight"));
+                string fontWeight = SvgHelper.GetStyleProperty(node, m_nameCache.GetName("font-weight"));
                 bool sem_isBold = ((fontWeight == "bold") || (fontWeight == "bolder") || (fontWeight == "600") || (fontWeight == "700") || (fontWeight == "800") || (fontWeight == "900"));
 
                 if ((sem_isBold == true) && (sem_isItalic == true))
@@ -1616,7 +1616,7 @@ namespace MivaFen.Graphics.Svg
 
                 font.Size = fontSize;
 
-                string textDecoration = AssistantManager.OrderDockingPane(node, m_nameCache.GetName("text-decoration"));
+                string textDecoration = SvgHelper.GetStyleProperty(node, m_nameCache.GetName("text-decoration"));
                 switch (textDecoration)
                 {
                     case "underline":
@@ -1629,7 +1629,7 @@ namespace MivaFen.Graphics.Svg
 
                 PdfPen pen = null;
                 PdfBrush brush = null;
-                AssistantManager.InsertRegistry(node,
+                SvgHelper.GetStrokeAndFill(node,
                                                   m_nameCache.GetName("stroke"),
                                                   m_nameCache.GetName("fill"),
                                                   new PdfVisualRectangle(x, y, font.CalculateTextWidth(node.Content), fontSize), out pen, out brush);
@@ -1668,9 +1668,9 @@ namespace MivaFen.Graphics.Svg
 
         private void SaveElementState(PdfGraphics graphics, XmlNode node)
         {
-            PdfMatrix transformation = AssistantManager.DisposeGroup(node, m_nameCache.GetName("transform"));
+            PdfMatrix transformation = SvgHelper.GetTransform(node, m_nameCache.GetName("transform"));
 
-            XmlNode clipPath = AssistantManager.ListSelection(node, m_nameCache.GetName("clip-path"));
+            XmlNode clipPath = SvgHelper.FindClipPath(node, m_nameCache.GetName("clip-path"));
 
             if (transformation != null || clipPath != null)
             {
@@ -1729,12 +1729,12 @@ namespace MivaFen.Graphics.Svg
 
                 if (clipObject.Name.Value == "rect")
                 {
-                    double x = AssistantManager.DisposeView(clipObject, this.m_nameCache.GetName("x"), 0);
-                    double y = AssistantManager.DisposeView(clipObject, this.m_nameCache.GetName("y"), 0);
-                    double width = AssistantManager.DisposeView(clipObject, this.m_nameCache.GetName("width"), 0);
-                    double height = AssistantManager.DisposeView(clipObject, this.m_nameCache.GetName("height"), 0);
-                    double rx = AssistantManager.DisposeView(clipObject, this.m_nameCache.GetName("rx"), 0);
-                    double ry = AssistantManager.DisposeView(clipObject, this.m_nameCache.GetName("ry"), 0);
+                    double x = SvgHelper.GetLength(clipObject, this.m_nameCache.GetName("x"), 0);
+                    double y = SvgHelper.GetLength(clipObject, this.m_nameCache.GetName("y"), 0);
+                    double width = SvgHelper.GetLength(clipObject, this.m_nameCache.GetName("width"), 0);
+                    double height = SvgHelper.GetLength(clipObject, this.m_nameCache.GetName("height"), 0);
+                    double rx = SvgHelper.GetLength(clipObject, this.m_nameCache.GetName("rx"), 0);
+                    double ry = SvgHelper.GetLength(clipObject, this.m_nameCache.GetName("ry"), 0);
 
                     if ((width > 0) && (height > 0))
                     {
@@ -1776,7 +1776,7 @@ namespace MivaFen.Graphics.Svg
 
             if(clipRule == null)
             {
-                clipRule = AssistantManager.OrderDockingPane(node, m_nameCache.GetName("clip-rule"));
+                clipRule = SvgHelper.GetStyleProperty(node, m_nameCache.GetName("clip-rule"));
             }
 
             graphics.SetClip(path, (clipRule == "evenodd") ? (PdfFillMode.EvenOdd) : (PdfFillMode.NonZeroWinding));

@@ -13,7 +13,7 @@ namespace MivaFen.NetCore
 	/// lookup, paint and stroke settings, gradients, images, lengths, colours, transforms and
 	/// elliptical arc geometry.
 	/// </summary>
-	internal class AssistantManager
+	internal class SvgHelper
 	{
 		#region Methods
 
@@ -22,7 +22,7 @@ namespace MivaFen.NetCore
 		/// The nearest ancestor level wins. The node's mask and transform attributes are then
 		/// copied onto the found node.
 		/// </summary>
-		internal static XmlNode ReducePage(XmlNode node, XmlName attrName)
+		internal static XmlNode FindReferencedNode(XmlNode node, XmlName attrName)
 		{
 			XmlNode result = null;
 
@@ -84,16 +84,16 @@ namespace MivaFen.NetCore
 
 
 		/// <summary>
-		/// Like ListSelection, but for any element name. The reference is read through the style
+		/// Like FindClipPath, but for any element name. The reference is read through the style
 		/// cascade, so it may come from a style attribute or a CSS rule as well as a plain
 		/// attribute. Matches are checked among ancestors' direct children and inside their defs.
 		/// </summary>
-		internal static XmlNode OpenDomain(XmlNode node, XmlName attrName, string nodeName)
+		internal static XmlNode FindReferencedElement(XmlNode node, XmlName attrName, string nodeName)
 		{
 			XmlNode result = null;
 
 			XmlName idname = new XmlName("id");
-			string id = OrderDockingPane(node, attrName);
+			string id = GetStyleProperty(node, attrName);
 			if (string.IsNullOrEmpty(id) == false)
 			{
 				if (id.StartsWith("url(") == true)
@@ -152,7 +152,7 @@ namespace MivaFen.NetCore
 		/// Finds a clipPath by id. It checks direct children of each ancestor and also children of
 		/// their defs, stopping at the nearest level with a match.
 		/// </summary>
-		internal static XmlNode ListSelection(XmlNode node, XmlName attrName)
+		internal static XmlNode FindClipPath(XmlNode node, XmlName attrName)
 		{
 			XmlNode result = null;
 
@@ -217,7 +217,7 @@ namespace MivaFen.NetCore
 		/// Loads a PNG or JPEG from a data URI or a local path, and attaches a soft mask when the
 		/// node refers to one. Anything else, including http references, yields null.
 		/// </summary>
-		internal static PdfImage SelectStore(XmlNode node, XmlName attrName, string systemPath)
+		internal static PdfImage LoadImage(XmlNode node, XmlName attrName, string systemPath)
 		{
 			PdfImage result = null;
 
@@ -289,14 +289,14 @@ namespace MivaFen.NetCore
 				// component with one colour component. Only then can it serve as a soft mask. The
 				// recursive load uses the same attribute name, so the mask image follows the same
 				// source rules.
-				XmlNode maskNode = OpenDomain(node, new XmlName("mask"), "mask");
+				XmlNode maskNode = FindReferencedElement(node, new XmlName("mask"), "mask");
 				if (maskNode != null)
 				{
 					if (maskNode.ChildNodes.Count > 0)
 					{
 						if (maskNode.ChildNodes[0].Name.Value == "image")
 						{
-							PdfImage smask = SelectStore(maskNode.ChildNodes[0], attrName, systemPath);
+							PdfImage smask = LoadImage(maskNode.ChildNodes[0], attrName, systemPath);
 							if (smask != null)
 							{
 								if (smask.BitsPerComponent == 8)
@@ -355,12 +355,12 @@ namespace MivaFen.NetCore
 		/// Finds the linear or radial gradient named by the attribute in this node's ancestors or
 		/// their defs. It follows xlink:href chains recursively.
 		/// </summary>
-		internal static XmlNode AttachToolbar(XmlNode node, XmlName attrName)
+		internal static XmlNode FindGradient(XmlNode node, XmlName attrName)
 		{
 			XmlNode result = null;
 
 			XmlName idname = new XmlName("id");
-			string id = OrderDockingPane(node, attrName);
+			string id = GetStyleProperty(node, attrName);
 			if (string.IsNullOrEmpty(id) == false)
 			{
 				if (id.StartsWith("url(") == true)
@@ -424,10 +424,10 @@ namespace MivaFen.NetCore
 				XmlName hrefName = new XmlName("xlink:href");
 				if (result.Attributes.ContainsKey(hrefName) == true)
 				{
-					XmlNode href = AttachToolbar(result, hrefName);
+					XmlNode href = FindGradient(result, hrefName);
 					if (href != null && href.Name.Value == result.Name.Value)
 					{
-						CloseNode(result, href, new string[] { "gradientUnits", "x1", "y1", "x2", "y2", "cx", "cy", "r", "fx", "fy" });
+						CopyAttributes(result, href, new string[] { "gradientUnits", "x1", "y1", "x2", "y2", "cx", "cy", "r", "fx", "fy" });
 					}
 					if (href == null || href.Name.Value == result.Name.Value)
 					{
@@ -446,7 +446,7 @@ namespace MivaFen.NetCore
 		private static XmlNode StopsOf(XmlNode gradient)
 		{
 			XmlName hrefName = new XmlName("xlink:href");
-			XmlNode href = (gradient.ChildNodes.Count == 0 && gradient.Attributes.ContainsKey(hrefName) == true) ? AttachToolbar(gradient, hrefName) : null;
+			XmlNode href = (gradient.ChildNodes.Count == 0 && gradient.Attributes.ContainsKey(hrefName) == true) ? FindGradient(gradient, hrefName) : null;
 			return href ?? gradient;
 		}
 
@@ -455,7 +455,7 @@ namespace MivaFen.NetCore
 		/// list are kept. This writes into the target node itself, so the change stays on that node
 		/// for any later lookup.
 		/// </summary>
-		private static void CloseNode(XmlNode source, XmlNode target, string[] filter)
+		private static void CopyAttributes(XmlNode source, XmlNode target, string[] filter)
 		{
 			for (int i = 0; i < filter.Length; i++)
 			{
@@ -472,20 +472,20 @@ namespace MivaFen.NetCore
 		/// Returns a pattern colour for a gradient reference, or defaultValue when the reference
 		/// does not resolve.
 		/// </summary>
-		internal static PdfColor InsertPath(XmlNode node, XmlName attrName, PdfVisualRectangle boundingBox, PdfColor defaultValue)
+		internal static PdfColor GetGradientColor(XmlNode node, XmlName attrName, PdfVisualRectangle boundingBox, PdfColor defaultValue)
 		{
 			PdfColor result = defaultValue;
 
-			XmlNode gradient = AttachToolbar(node, attrName);
+			XmlNode gradient = FindGradient(node, attrName);
 			if (gradient != null && StopsOf(gradient).ChildNodes.Count > 0)
 			{
 				if (gradient.Name.Value == "linearGradient")
 				{
-					result = ShowFile(gradient, boundingBox);
+					result = CreateAxialShading(gradient, boundingBox);
 				}
 				if (gradient.Name.Value == "radialGradient")
 				{
-					result = ClearConnection(gradient, boundingBox);
+					result = CreateRadialShading(gradient, boundingBox);
 				}
 			}
 
@@ -496,7 +496,7 @@ namespace MivaFen.NetCore
 		/// <summary>
 		/// Builds an axial shading from x1,y1,x2,y2. The defaults are 0,0 to 1,0.
 		/// </summary>
-		private static PdfColor ShowFile(XmlNode node, PdfVisualRectangle boundingBox)
+		private static PdfColor CreateAxialShading(XmlNode node, PdfVisualRectangle boundingBox)
 		{
 			double x1 = ReadFraction(node, new XmlName("x1"), 0);
 			double y1 = ReadFraction(node, new XmlName("y1"), 0);
@@ -522,7 +522,7 @@ namespace MivaFen.NetCore
 				y2 = boundingBox.Top + boundingBox.Height * y2;
 			}
 
-			PdfFunction function = ViewAddin(node);
+			PdfFunction function = CreateStopsFunction(node);
 
 			// Both ends are extended, so points beyond the axis take the end colours instead of
 			// staying unpainted.
@@ -544,12 +544,12 @@ namespace MivaFen.NetCore
 		private static double ReadFraction(XmlNode node, XmlName attrName, double defaultValue)
 		{
 			bool isPercents;
-			double value = DisposeView(node, attrName, defaultValue, out isPercents);
+			double value = GetLength(node, attrName, defaultValue, out isPercents);
 			return isPercents == true ? value / 100.0 : value;
 		}
 
 
-		private static PdfColor ClearConnection(XmlNode node, PdfVisualRectangle boundingBox)
+		private static PdfColor CreateRadialShading(XmlNode node, PdfVisualRectangle boundingBox)
 		{
 			double cx = ReadFraction(node, new XmlName("cx"), 0.5);
 			double cy = ReadFraction(node, new XmlName("cy"), 0.5);
@@ -573,7 +573,7 @@ namespace MivaFen.NetCore
 				fy = boundingBox.Top + boundingBox.Height * fy;
 			}
 
-			PdfFunction function = ViewAddin(node);
+			PdfFunction function = CreateStopsFunction(node);
 
 			// The focus is used as a zero-radius start circle, and the colour spreads out to the
 			// circle at cx,cy with radius r.
@@ -595,7 +595,7 @@ namespace MivaFen.NetCore
 		/// Builds the colour function from the stop children. Stop offsets are expected in
 		/// ascending order, and at least one stop child is needed.
 		/// </summary>
-		private static PdfFunction ViewAddin(XmlNode node)
+		private static PdfFunction CreateStopsFunction(XmlNode node)
 		{
 			PdfFunction function = null;
 			node = StopsOf(node);
@@ -609,14 +609,14 @@ namespace MivaFen.NetCore
 
 				// A percentage offset such as "40%" becomes 0.4. Plain numbers are used as they
 				// are.
-				double offset = DisposeView(stop, new XmlName("offset"), 0, out offsetIsInPercents);
+				double offset = GetLength(stop, new XmlName("offset"), 0, out offsetIsInPercents);
 				if (offsetIsInPercents == true)
 				{
 					offset = offset / 100.0;
 				}
 				bounds.Add(offset);
 
-				PdfColor color = BatchBuildMemory(OrderDockingPane(stop, new XmlName("stop-color")), PdfRgbColor.Black);
+				PdfColor color = ParseColor(GetStyleProperty(stop, new XmlName("stop-color")), PdfRgbColor.Black);
 
 				colors.Add(color);
 			}
@@ -682,48 +682,48 @@ namespace MivaFen.NetCore
 		/// Resolves stroke and fill from the cascade. A missing or "none" stroke gives no pen, and
 		/// a missing fill gives black.
 		/// </summary>
-		internal static void InsertRegistry(XmlNode node, XmlName strokeColor, XmlName fillColor, PdfVisualRectangle boundingBox, out PdfPen stroke, out PdfBrush fill)
+		internal static void GetStrokeAndFill(XmlNode node, XmlName strokeColor, XmlName fillColor, PdfVisualRectangle boundingBox, out PdfPen stroke, out PdfBrush fill)
 		{
 			PdfColor strokePattern = null;
 
-			string strokeColorStr = OrderDockingPane(node, strokeColor);
+			string strokeColorStr = GetStyleProperty(node, strokeColor);
 			// A "url" value means a gradient reference. Any other value is parsed as a colour with
 			// a null default, so an absent stroke produces no pen.
 			if (strokeColorStr.StartsWith("url") == true)
 			{
-				strokePattern = InsertPath(node, strokeColor, boundingBox, null);
+				strokePattern = GetGradientColor(node, strokeColor, boundingBox, null);
 			}
 			else
 			{
-				strokePattern = BatchBuildMemory(strokeColorStr, null);
+				strokePattern = ParseColor(strokeColorStr, null);
 			}
 
 			//Stroke width
-			string strokeWidthStr = OrderDockingPane(node, new XmlName("stroke-width"));
+			string strokeWidthStr = GetStyleProperty(node, new XmlName("stroke-width"));
 			double strokeWidth = 1.0;
 			if (strokeWidthStr.Length > 0)
 			{
-				strokeWidth = DetachCommand(strokeWidthStr, strokeWidth);
+				strokeWidth = ParseLength(strokeWidthStr, strokeWidth);
 			}
 
 			//Stroke Line Cap
-			string strokeLineCapStr = OrderDockingPane(node, new XmlName("stroke-linecap"));
+			string strokeLineCapStr = GetStyleProperty(node, new XmlName("stroke-linecap"));
 			PdfLineCap strokeLineCap = PdfLineCap.Flat;
 			if (strokeLineCapStr.Length > 0)
 			{
-				strokeLineCap = UpdateFile(strokeLineCapStr, strokeLineCap);
+				strokeLineCap = ParseLineCap(strokeLineCapStr, strokeLineCap);
 			}
 
 			//Stroke Line Join
-			string strokeLineJoinStr = OrderDockingPane(node, new XmlName("stroke-linejoin"));
+			string strokeLineJoinStr = GetStyleProperty(node, new XmlName("stroke-linejoin"));
 			PdfLineJoin strokeLineJoin = PdfLineJoin.Miter;
 			if (strokeLineJoinStr.Length > 0)
 			{
-				strokeLineJoin = ConnectTemplate(strokeLineJoinStr, strokeLineJoin);
+				strokeLineJoin = ParseLineJoin(strokeLineJoinStr, strokeLineJoin);
 			}
 
 			//Stroke dash offset
-			string strokeDashOffsetStr = OrderDockingPane(node, new XmlName("stroke-dashoffset"));
+			string strokeDashOffsetStr = GetStyleProperty(node, new XmlName("stroke-dashoffset"));
 			double strokeDashOffset = 0;
 			if (strokeDashOffsetStr.Length > 0)
 			{
@@ -731,7 +731,7 @@ namespace MivaFen.NetCore
 			}
 
 			//Stroke dash array
-			string strokeDashArrayStr = OrderDockingPane(node, new XmlName("stroke-dasharray"));
+			string strokeDashArrayStr = GetStyleProperty(node, new XmlName("stroke-dasharray"));
 			double[] strokeDashArray = null;
 			if (strokeDashArrayStr.Length > 0)
 			{
@@ -751,17 +751,17 @@ namespace MivaFen.NetCore
 
 			//Fill color
 			PdfColor fillPattern = PdfRgbColor.Black;
-			string fillColorStr = OrderDockingPane(node, fillColor);
+			string fillColorStr = GetStyleProperty(node, fillColor);
 			if (fillColorStr.StartsWith("url") == true)
 			{
-				fillPattern = InsertPath(node, fillColor, boundingBox, null);
+				fillPattern = GetGradientColor(node, fillColor, boundingBox, null);
 			}
 			else
 			{
-				fillPattern = BatchBuildMemory(fillColorStr, PdfRgbColor.Black);
+				fillPattern = ParseColor(fillColorStr, PdfRgbColor.Black);
 			}
 
-			string fillColorOpacity = OrderDockingPane(node, new XmlName("fill-opacity"));
+			string fillColorOpacity = GetStyleProperty(node, new XmlName("fill-opacity"));
 			double fillColorOpacityValue = 1;
 			if (fillColorOpacity.Length > 0)
 			{
@@ -795,7 +795,7 @@ namespace MivaFen.NetCore
 		/// <summary>
 		/// Unknown or empty keywords return defaultValue unchanged.
 		/// </summary>
-		internal static PdfLineCap UpdateFile(string strLineCap, PdfLineCap defaultValue)
+		internal static PdfLineCap ParseLineCap(string strLineCap, PdfLineCap defaultValue)
 		{
 			switch (strLineCap)
 			{
@@ -819,7 +819,7 @@ namespace MivaFen.NetCore
 		/// <summary>
 		/// Unknown or empty keywords return defaultValue unchanged.
 		/// </summary>
-		internal static PdfLineJoin ConnectTemplate(string strLineJoin, PdfLineJoin defaultValue)
+		internal static PdfLineJoin ParseLineJoin(string strLineJoin, PdfLineJoin defaultValue)
 		{
 			switch (strLineJoin)
 			{
@@ -840,10 +840,10 @@ namespace MivaFen.NetCore
 		}
 
 
-		internal static double DetachCommand(string str, double defaultValue)
+		internal static double ParseLength(string str, double defaultValue)
 		{
 			bool ignore;
-			return DetachCommand(str, defaultValue, out ignore);
+			return ParseLength(str, defaultValue, out ignore);
 		}
 
 
@@ -851,7 +851,7 @@ namespace MivaFen.NetCore
 		/// Parses a length into points. 1in is 72, 1pc is 12, 1cm is 72/2.54 ≈ 28.35 and 1mm is one tenth of
 		/// that. pt, px and em keep their numbers. For example, "2.5cm" gives about 70.87.
 		/// </summary>
-		internal static double DetachCommand(string str, double relativeTo, out bool isPercents)
+		internal static double ParseLength(string str, double relativeTo, out bool isPercents)
 		{
 			isPercents = false;
 			double value = relativeTo;
@@ -900,36 +900,36 @@ namespace MivaFen.NetCore
 		}
 
 
-		internal static double DisposeView(XmlNode node, XmlName attrName, double defaultValue)
+		internal static double GetLength(XmlNode node, XmlName attrName, double defaultValue)
 		{
 			bool isPercents;
-			return DisposeView(node, attrName, defaultValue, out isPercents);
+			return GetLength(node, attrName, defaultValue, out isPercents);
 		}
 
 
 		/// <summary>
 		/// When the attribute is absent, defaultValue is returned and isPercents is false.
 		/// </summary>
-		internal static double DisposeView(XmlNode node, XmlName attrName, double defaultValue, out bool isPercents)
+		internal static double GetLength(XmlNode node, XmlName attrName, double defaultValue, out bool isPercents)
 		{
 			isPercents = false;
 			double result = defaultValue;
 			string str = null;
 			if (node.Attributes.TryGetValue(attrName, out str) == true)
 			{
-				result = DetachCommand(str, defaultValue, out isPercents);
+				result = ParseLength(str, defaultValue, out isPercents);
 			}
 			return result;
 		}
 
 
-		internal static PdfColor ExitTreeNode(XmlNode node, XmlName attrName, PdfColor defaultValue)
+		internal static PdfColor GetColor(XmlNode node, XmlName attrName, PdfColor defaultValue)
 		{
 			PdfColor result = defaultValue;
 			string str = null;
 			if (node.Attributes.TryGetValue(attrName, out str) == true)
 			{
-				result = BatchBuildMemory(str, result);
+				result = ParseColor(str, result);
 			}
 			return result;
 		}
@@ -939,7 +939,7 @@ namespace MivaFen.NetCore
 		/// Parses a colour value: "none", #rgb or #rrggbb, rgb(r,g,b) or a named colour. Empty or
 		/// unrecognised text returns defaultValue.
 		/// </summary>
-		internal static PdfColor BatchBuildMemory(string str, PdfColor defaultValue)
+		internal static PdfColor ParseColor(string str, PdfColor defaultValue)
 		{
 			PdfColor result = defaultValue;
 			str = str.Trim();
@@ -1592,7 +1592,7 @@ namespace MivaFen.NetCore
 		/// Splits a style string such as "fill:red;stroke:blue" into a dictionary. Entries with an
 		/// empty name are skipped, and a later duplicate key replaces an earlier one.
 		/// </summary>
-		internal static Dictionary<string, string> ConnectQueue(string str)
+		internal static Dictionary<string, string> ParseStyle(string str)
 		{
 			Dictionary<string, string> result = new Dictionary<string, string>();
 			string[] styles = str.Split(';');
@@ -1614,7 +1614,7 @@ namespace MivaFen.NetCore
 		/// Builds a matrix from a transform list. It returns null when the attribute is absent, and
 		/// an identity-based matrix otherwise.
 		/// </summary>
-		internal static PdfMatrix DisposeGroup(XmlNode node, XmlName attrName)
+		internal static PdfMatrix GetTransform(XmlNode node, XmlName attrName)
 		{
 			PdfMatrix result = null;
 			string list = null;
@@ -1707,7 +1707,7 @@ namespace MivaFen.NetCore
 		/// stops at the first level where the property is found, and the result is never null; ""
 		/// means not found.
 		/// </summary>
-		internal static string OrderDockingPane(XmlNode node, XmlName attrName)
+		internal static string GetStyleProperty(XmlNode node, XmlName attrName)
 		{
 			string result = "";
 
@@ -1785,7 +1785,7 @@ namespace MivaFen.NetCore
 		/// sweep flags) to centre form. It returns [rx, ry, centreX, centreY, startAngleDeg,
 		/// sweepAngleDeg]. The radii may come back larger than passed in.
 		/// </summary>
-		internal static double[] ExtractSymbol(PdfPoint pointA, PdfPoint pointB, double rx, double ry, double phiDeg, bool bigArc, bool positiveSweep)
+		internal static double[] ArcToCenter(PdfPoint pointA, PdfPoint pointB, double rx, double ry, double phiDeg, bool bigArc, bool positiveSweep)
 		{
 			double[] result = new double[6];
 
