@@ -14,7 +14,7 @@ namespace MivaFen.Annotations
 		/// Stays null when a loaded annotation has no action dictionary. The movie properties then
 		/// return defaults and their setters do nothing.
 		/// </summary>
-		private ClientResolver renditionActionPerformer;
+		private PdfRenditionAction renditionActionPerformer;
 
 		private PdfFormXObject placeholderFormXObject;
 
@@ -27,19 +27,19 @@ namespace MivaFen.Annotations
 
 			// The whole object chain is built here so that the movie property paths below never
 			// meet a null link on new annotations.
-			renditionActionPerformer = new ClientResolver();
+			renditionActionPerformer = new PdfRenditionAction();
 
-			renditionActionPerformer.ViewAddin = this;
+			renditionActionPerformer.Annotation = this;
 
-			renditionActionPerformer.ClearConnection = new PdfMediaRendition();
+			renditionActionPerformer.Rendition = new PdfMediaRendition();
 
-			renditionActionPerformer.ClearConnection.MediaClipData = new DockingPaneStream();
+			renditionActionPerformer.Rendition.MediaClipData = new DockingPaneStream();
 
-			renditionActionPerformer.ClearConnection.MediaClipData.CloseNode = new FileSpecification();
+			renditionActionPerformer.Rendition.MediaClipData.CloseNode = new FileSpecification();
 
-			renditionActionPerformer.ClearConnection.MediaClipData.CloseNode.EmbeddedFiles = new EmbeddedFileDictionary();
+			renditionActionPerformer.Rendition.MediaClipData.CloseNode.EmbeddedFiles = new EmbeddedFileDictionary();
 
-			renditionActionPerformer.ClearConnection.MediaClipData.CloseNode.EmbeddedFiles.File = new EmbeddedFileStream();
+			renditionActionPerformer.Rendition.MediaClipData.CloseNode.EmbeddedFiles.File = new EmbeddedFileStream();
 
 			// The action dictionary is stored under A so that it is written with the annotation.
 			CosAnnotation[PdfNames.A] = renditionActionPerformer.CosAction;
@@ -51,9 +51,9 @@ namespace MivaFen.Annotations
 
 			if (actionDictionary != null)
 			{
-				renditionActionPerformer = new ClientResolver(actionDictionary);
+				renditionActionPerformer = new PdfRenditionAction(actionDictionary);
 
-				renditionActionPerformer.ViewAddin = this;
+				renditionActionPerformer.Annotation = this;
 			}
 
 			// retrieve placeholder form xobject
@@ -109,7 +109,7 @@ namespace MivaFen.Annotations
 
 				if (renditionActionPerformer != null)
 				{
-					moviePayload = renditionActionPerformer.ClearConnection.MediaClipData.CloseNode.EmbeddedFiles.File.Data;
+					moviePayload = renditionActionPerformer.Rendition.MediaClipData.CloseNode.EmbeddedFiles.File.Data;
 				}
 
 				return moviePayload;
@@ -124,7 +124,7 @@ namespace MivaFen.Annotations
 
 				if (renditionActionPerformer != null)
 				{
-					renditionActionPerformer.ClearConnection.MediaClipData.CloseNode.EmbeddedFiles.File.Data = value;
+					renditionActionPerformer.Rendition.MediaClipData.CloseNode.EmbeddedFiles.File.Data = value;
 				}
 			}
 		}
@@ -137,7 +137,7 @@ namespace MivaFen.Annotations
 
 				if (renditionActionPerformer != null)
 				{
-					mimeType = renditionActionPerformer.ClearConnection.MediaClipData.CloseNode.EmbeddedFiles.File.MimeType;
+					mimeType = renditionActionPerformer.Rendition.MediaClipData.CloseNode.EmbeddedFiles.File.MimeType;
 				}
 
 				return mimeType;
@@ -154,9 +154,9 @@ namespace MivaFen.Annotations
 				{
 					// The MIME type is written in two places in the chain, and both are kept in
 					// step.
-					renditionActionPerformer.ClearConnection.MediaClipData.AttachToolbar = value;
+					renditionActionPerformer.Rendition.MediaClipData.AttachToolbar = value;
 
-					renditionActionPerformer.ClearConnection.MediaClipData.CloseNode.EmbeddedFiles.File.MimeType = value;
+					renditionActionPerformer.Rendition.MediaClipData.CloseNode.EmbeddedFiles.File.MimeType = value;
 				}
 			}
 		}
@@ -217,7 +217,7 @@ namespace MivaFen.Annotations
 
 				if (renditionActionPerformer != null)
 				{
-					play = renditionActionPerformer.ClearConnection.ShowControls;
+					play = renditionActionPerformer.Rendition.ShowControls;
 				}
 
 				return play;
@@ -227,7 +227,7 @@ namespace MivaFen.Annotations
 			{
 				if (renditionActionPerformer != null)
 				{
-					renditionActionPerformer.ClearConnection.ShowControls = value;
+					renditionActionPerformer.Rendition.ShowControls = value;
 				}
 			}
 		}
@@ -241,7 +241,7 @@ namespace MivaFen.Annotations
 
 				if (renditionActionPerformer != null)
 				{
-					duration = renditionActionPerformer.ClearConnection.Duration;
+					duration = renditionActionPerformer.Rendition.Duration;
 				}
 
 				return duration;
@@ -251,7 +251,7 @@ namespace MivaFen.Annotations
 			{
 				if (renditionActionPerformer != null)
 				{
-					renditionActionPerformer.ClearConnection.Duration = value;
+					renditionActionPerformer.Rendition.Duration = value;
 				}
 			}
 		}
@@ -313,7 +313,7 @@ namespace MivaFen.Annotations
 
 				if (renditionActionPerformer != null)
 				{
-					movieFile = renditionActionPerformer.ClearConnection.MediaClipData.CloseNode.FileName;
+					movieFile = renditionActionPerformer.Rendition.MediaClipData.CloseNode.FileName;
 				}
 
 				return movieFile;
@@ -332,11 +332,11 @@ namespace MivaFen.Annotations
 					// equal.
 					string movieFilePath = value;
 
-					renditionActionPerformer.ClearConnection.MediaClipData.CloseNode.FileName = movieFilePath;
+					renditionActionPerformer.Rendition.MediaClipData.CloseNode.FileName = movieFilePath;
 
-					renditionActionPerformer.ClearConnection.Name = movieFilePath;
+					renditionActionPerformer.Rendition.Name = movieFilePath;
 
-					renditionActionPerformer.ClearConnection.MediaClipData.SelectStore = movieFilePath;
+					renditionActionPerformer.Rendition.MediaClipData.SelectStore = movieFilePath;
 				}
 			}
 		}

@@ -8,14 +8,14 @@ namespace MivaFen.NetCore;
 /// <summary>
 /// Executes a list of actions about multimedia content.
 /// </summary>
-internal class ClientResolver : PdfAction
+internal class PdfRenditionAction : PdfAction
     {
 
     #region Constructors
     /// <summary>
     /// Initializes a new rendition action.
     /// </summary>
-    internal ClientResolver()
+    internal PdfRenditionAction()
         : this(new PdfCosDictionaryContainer())
 
         {
@@ -24,45 +24,45 @@ internal class ClientResolver : PdfAction
         // following action.
         CosAction[PdfNames.Type] = PdfNames.Action;
         CosAction[PdfNames.S] = PdfNames.Rendition;
-        this.ClearConnection = new PdfMediaRendition();
-        InsertRegistry = 0;
+        this.Rendition = new PdfMediaRendition();
+        Operation = 0;
         CosAction[PdfNames.Next] = null;
         }
 
 
-    internal ClientResolver(PdfCosDictionary syncObjectToken)
-        : base(syncObjectToken)
+    internal PdfRenditionAction(PdfCosDictionary actionDictionary)
+        : base(actionDictionary)
         {
-        // Media parameters are loaded only when /R is a dictionary; otherwise ClearConnection
+        // Media parameters are loaded only when /R is a dictionary; otherwise Rendition
         // stays null.
-        PdfCosDictionaryContainer r = (syncObjectToken[PdfNames.R] as PdfCosDictionaryContainer);
+        PdfCosDictionaryContainer r = (actionDictionary[PdfNames.R] as PdfCosDictionaryContainer);
         if (r != null)
             {
-            this.sessionCollection = new PdfMediaRendition(r);
+            this.rendition = new PdfMediaRendition(r);
             }
         }
     #endregion
 
     #region Properties
-    protected PdfMediaRendition sessionCollection;
+    protected PdfMediaRendition rendition;
 
     /// <summary>
     /// Gets or sets media play parameters.
     /// </summary>
-    internal PdfMediaRendition ClearConnection
+    internal PdfMediaRendition Rendition
         {
         get
             {
-            return this.sessionCollection;
+            return this.rendition;
             }
         set
             {
             // Keeps /R in step with the field: null removes it, otherwise the wrapped dictionary
             // is stored.
-            this.sessionCollection = value;
-            if (this.sessionCollection != null)
+            this.rendition = value;
+            if (this.rendition != null)
                 {
-                CosAction[PdfNames.R] = this.sessionCollection.CosDictionary;
+                CosAction[PdfNames.R] = this.rendition.CosDictionary;
                 }
             else
                 {
@@ -74,7 +74,7 @@ internal class ClientResolver : PdfAction
     /// <summary>
     /// Sets the screen annotation the action applies to.
     /// </summary>
-    internal PdfScreenAnnotation ViewAddin
+    internal PdfScreenAnnotation Annotation
         {
         set
             {
@@ -84,7 +84,7 @@ internal class ClientResolver : PdfAction
 
         }
 
-    internal int InsertRegistry
+    internal int Operation
         {
         get
             {
