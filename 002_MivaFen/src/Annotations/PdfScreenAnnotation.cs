@@ -33,13 +33,13 @@ namespace MivaFen.Annotations
 
 			renditionActionPerformer.Rendition = new PdfMediaRendition();
 
-			renditionActionPerformer.Rendition.MediaClipData = new DockingPaneStream();
+			renditionActionPerformer.Rendition.MediaClipData = new PdfMediaClipData();
 
-			renditionActionPerformer.Rendition.MediaClipData.CloseNode = new FileSpecification();
+			renditionActionPerformer.Rendition.MediaClipData.Data = new FileSpecification();
 
-			renditionActionPerformer.Rendition.MediaClipData.CloseNode.EmbeddedFiles = new EmbeddedFileDictionary();
+			renditionActionPerformer.Rendition.MediaClipData.Data.EmbeddedFiles = new EmbeddedFileDictionary();
 
-			renditionActionPerformer.Rendition.MediaClipData.CloseNode.EmbeddedFiles.File = new EmbeddedFileStream();
+			renditionActionPerformer.Rendition.MediaClipData.Data.EmbeddedFiles.File = new EmbeddedFileStream();
 
 			// The action dictionary is stored under A so that it is written with the annotation.
 			CosAnnotation[PdfNames.A] = renditionActionPerformer.CosAction;
@@ -109,7 +109,7 @@ namespace MivaFen.Annotations
 
 				if (renditionActionPerformer != null)
 				{
-					moviePayload = renditionActionPerformer.Rendition.MediaClipData.CloseNode.EmbeddedFiles.File.Data;
+					moviePayload = renditionActionPerformer.Rendition.MediaClipData.Data.EmbeddedFiles.File.Data;
 				}
 
 				return moviePayload;
@@ -124,7 +124,7 @@ namespace MivaFen.Annotations
 
 				if (renditionActionPerformer != null)
 				{
-					renditionActionPerformer.Rendition.MediaClipData.CloseNode.EmbeddedFiles.File.Data = value;
+					renditionActionPerformer.Rendition.MediaClipData.Data.EmbeddedFiles.File.Data = value;
 				}
 			}
 		}
@@ -137,7 +137,7 @@ namespace MivaFen.Annotations
 
 				if (renditionActionPerformer != null)
 				{
-					mimeType = renditionActionPerformer.Rendition.MediaClipData.CloseNode.EmbeddedFiles.File.MimeType;
+					mimeType = renditionActionPerformer.Rendition.MediaClipData.Data.EmbeddedFiles.File.MimeType;
 				}
 
 				return mimeType;
@@ -154,9 +154,9 @@ namespace MivaFen.Annotations
 				{
 					// The MIME type is written in two places in the chain, and both are kept in
 					// step.
-					renditionActionPerformer.Rendition.MediaClipData.AttachToolbar = value;
+					renditionActionPerformer.Rendition.MediaClipData.ContentType = value;
 
-					renditionActionPerformer.Rendition.MediaClipData.CloseNode.EmbeddedFiles.File.MimeType = value;
+					renditionActionPerformer.Rendition.MediaClipData.Data.EmbeddedFiles.File.MimeType = value;
 				}
 			}
 		}
@@ -313,7 +313,7 @@ namespace MivaFen.Annotations
 
 				if (renditionActionPerformer != null)
 				{
-					movieFile = renditionActionPerformer.Rendition.MediaClipData.CloseNode.FileName;
+					movieFile = renditionActionPerformer.Rendition.MediaClipData.Data.FileName;
 				}
 
 				return movieFile;
@@ -332,11 +332,11 @@ namespace MivaFen.Annotations
 					// equal.
 					string movieFilePath = value;
 
-					renditionActionPerformer.Rendition.MediaClipData.CloseNode.FileName = movieFilePath;
+					renditionActionPerformer.Rendition.MediaClipData.Data.FileName = movieFilePath;
 
 					renditionActionPerformer.Rendition.Name = movieFilePath;
 
-					renditionActionPerformer.Rendition.MediaClipData.SelectStore = movieFilePath;
+					renditionActionPerformer.Rendition.MediaClipData.Name = movieFilePath;
 				}
 			}
 		}

@@ -8,7 +8,7 @@ namespace MivaFen.NetCore
     {
         #region var..
         PdfCosDictionaryContainer m_cosDictionary;
-        DockingPaneStream m_mediaClip;
+        PdfMediaClipData m_mediaClip;
         #endregion
 
         #region ..constructors..
@@ -20,7 +20,7 @@ namespace MivaFen.NetCore
         {
             m_cosDictionary[PdfNames.Type] = PdfNames.Rendition;
             m_cosDictionary[PdfNames.S] = PdfNames.MR;
-            MediaClipData = new DockingPaneStream();
+            MediaClipData = new PdfMediaClipData();
             ShowControls = false;
         }
 
@@ -58,7 +58,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal DockingPaneStream MediaClipData
+        internal PdfMediaClipData MediaClipData
         {
             get
             {
@@ -70,7 +70,7 @@ namespace MivaFen.NetCore
 
                 if (m_mediaClip != null)
                 {
-                    m_cosDictionary[PdfNames.C] = m_mediaClip.ListSelection;
+                    m_cosDictionary[PdfNames.C] = m_mediaClip.CosDictionary;
                 }
                 else
                 {

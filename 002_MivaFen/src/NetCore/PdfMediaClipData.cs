@@ -4,7 +4,7 @@ using MivaFen.Graphics;
 
 namespace MivaFen.NetCore
 {
-    internal class DockingPaneStream
+    internal class PdfMediaClipData
     {
         #region var..
         PdfCosDictionaryContainer m_cosDictionary;
@@ -16,7 +16,7 @@ namespace MivaFen.NetCore
         /// New media clips start with subtype MCD and a permissions dictionary whose TF entry is
         /// TEMPACCESS.
         /// </summary>
-        internal DockingPaneStream()
+        internal PdfMediaClipData()
         {
             m_cosDictionary = new PdfCosDictionaryContainer();
             m_cosDictionary[PdfNames.S] = PdfNames.MCD;
@@ -30,7 +30,7 @@ namespace MivaFen.NetCore
         #endregion
 
         #region ..properties..
-        internal PdfCosDictionaryContainer ListSelection
+        internal PdfCosDictionaryContainer CosDictionary
         {
             get
             {
@@ -42,7 +42,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal string SelectStore
+        internal string Name
         {
             get
             {
@@ -54,7 +54,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        public string AttachToolbar
+        public string ContentType
         {
             get
             {
@@ -69,7 +69,7 @@ namespace MivaFen.NetCore
         /// <summary>
         /// Setting this property also writes the wrapped dictionary under D, and null removes D.
         /// </summary>
-        internal FileSpecification CloseNode
+        internal FileSpecification Data
         {
             get
             {
