@@ -21,11 +21,11 @@ namespace MivaFen.Graphics
         void Initialize(Stream stream)
         {
           
-                ConditionEventArgs pngDecoder = new ConditionEventArgs();
-                pngDecoder.ShowFile(stream);
+                PngImageReader pngDecoder = new PngImageReader();
+                pngDecoder.Read(stream);
                 // The decoded dictionary replaces the image dictionary, so the color space must be
                 // read after this assignment.
-                ImageStream = pngDecoder.ClearConnection();
+                ImageStream = pngDecoder.CreateImageStream();
 
                // This value is never used after it is made.
                string tmpImageID = Guid.NewGuid().ToString("N").ToUpper();//gets a new GUID string
@@ -90,7 +90,7 @@ namespace MivaFen.Graphics
         {
             long originalStreamPosition= stream.Position;
 
-            bool result = ConditionEventArgs.InsertRegistry(stream);
+            bool result = PngImageReader.IsPng(stream);
 
             // Restores the position even on a false result so other format checks start from the
             // same byte.

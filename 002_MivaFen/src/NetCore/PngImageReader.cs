@@ -9,7 +9,7 @@ namespace MivaFen.NetCore
 	/// <summary>
 	/// Decodes a PNG image into a PDF image object.
 	/// </summary>
-	internal class ConditionEventArgs
+	internal class PngImageReader
 	{
 		private int width;
 		private int height;
@@ -20,9 +20,9 @@ namespace MivaFen.NetCore
 		private PdfBlockStream imageData;
 
 		/// <summary>
-		/// Initializes a new instance of the <see cref="ConditionEventArgs"/> class.
+		/// Initializes a new instance of the <see cref="PngImageReader"/> class.
 		/// </summary>
-		internal ConditionEventArgs()
+		internal PngImageReader()
 		{
 			imageData = new PdfBlockStream();
 		}
@@ -31,12 +31,12 @@ namespace MivaFen.NetCore
 		/// Reads the PNG chunks from a stream and decodes the image data.
 		/// </summary>
 		/// <param name="input">Stream that holds the PNG data.</param>
-		internal void ShowFile(Stream input)
+		internal void Read(Stream input)
 		{
 			int size = 1024;
-			byte[] memory_size = new byte[size];
+			byte[] buffer = new byte[size];
 
-			if (!InsertRegistry(input))
+			if (!IsPng(input))
 			{
 				throw new PngDecodeException("Invalid PNG image, unknown PNG signature.");
 			}
@@ -107,13 +107,13 @@ namespace MivaFen.NetCore
 
 						while (length > 0)
 						{
-							bytes_to_read = Math.Min(length, memory_size.Length);
-							bytes_read = input.Read(memory_size, 0, bytes_to_read);
+							bytes_to_read = Math.Min(length, buffer.Length);
+							bytes_read = input.Read(buffer, 0, bytes_to_read);
 							if (bytes_read <= 0)
 							{
 								break;
 							}
-							palette.Write(memory_size, 0, bytes_read);
+							palette.Write(buffer, 0, bytes_read);
 							length = length - bytes_read;
 						}
 
@@ -123,13 +123,13 @@ namespace MivaFen.NetCore
 
 						while (length > 0)
 						{
-							bytes_to_read = Math.Min(length, memory_size.Length);
-							bytes_read = input.Read(memory_size, 0, bytes_to_read);
+							bytes_to_read = Math.Min(length, buffer.Length);
+							bytes_read = input.Read(buffer, 0, bytes_to_read);
 							if (bytes_read != bytes_to_read)
 							{
 								throw new PngDecodeException("Invalid PNG image, missing chunk data.");
 							}
-							chunk_data.Write(memory_size, 0, bytes_to_read);
+							chunk_data.Write(buffer, 0, bytes_to_read);
 							length = length - bytes_to_read;
 						}
 
@@ -141,13 +141,13 @@ namespace MivaFen.NetCore
 
 						while (length > 0)
 						{
-							bytes_to_read = Math.Min(length, memory_size.Length);
-							bytes_read = input.Read(memory_size, 0, bytes_to_read);
+							bytes_to_read = Math.Min(length, buffer.Length);
+							bytes_read = input.Read(buffer, 0, bytes_to_read);
 							if (bytes_read <= 0)
 							{
 								break;
 							}
-							transparency.Write(memory_size, 0, bytes_read);
+							transparency.Write(buffer, 0, bytes_read);
 							length = length - bytes_read;
 						}
 
@@ -187,7 +187,7 @@ namespace MivaFen.NetCore
 		/// <summary>
 		/// Gets a CosStream that encapsulates image.
 		/// </summary>
-		internal PdfCosStream ClearConnection()
+		internal PdfCosStream CreateImageStream()
 		{
 			PdfCosStream stream = new PdfCosStream();
 
@@ -400,12 +400,12 @@ namespace MivaFen.NetCore
 		/// </summary>
 		/// <param name="input">Stream that holds PNG data.</param>
 		/// <returns>Returns true if the stream starts with the PNG signature.</returns>
-		internal static bool InsertRegistry(Stream input)
+		internal static bool IsPng(Stream input)
 		{
-			byte[] memory_size = new byte[8];
-			int read = input.Read(memory_size, 0, 8);
+			byte[] signature = new byte[8];
+			int read = input.Read(signature, 0, 8);
 
-			return (memory_size[0] == 0x89 && memory_size[1] == 0x50 && memory_size[2] == 0x4E && memory_size[3] == 0x47 && memory_size[4] == 0x0D && memory_size[5] == 0x0A && memory_size[6] == 0x1A && memory_size[7] == 0x0A);
+			return (signature[0] == 0x89 && signature[1] == 0x50 && signature[2] == 0x4E && signature[3] == 0x47 && signature[4] == 0x0D && signature[5] == 0x0A && signature[6] == 0x1A && signature[7] == 0x0A);
 		}
 	}
 }
