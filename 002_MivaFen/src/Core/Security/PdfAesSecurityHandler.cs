@@ -24,7 +24,7 @@ namespace MivaFen.Core.Security
         private byte[] oe;
         private byte[] ue;
         private byte[] perms;
-        private FormOptions streamCipher;
+        private AesCbcStreamCipher streamCipher;
         /// <summary>
         /// Appended to the per-object key material for 128-bit keys, so that AES object keys differ
         /// from the ones RC4 would derive from the same inputs.
@@ -370,8 +370,8 @@ namespace MivaFen.Core.Security
             else
                 key = encryptionKey;
 
-            FormOptions cipher = new FormOptions(true, key, iv);
-            return cipher.SelectStore(data);
+            AesCbcStreamCipher cipher = new AesCbcStreamCipher(true, key, iv);
+            return cipher.Transform(data);
         }
 
         internal override byte[] DecryptData(byte[] data, int objectNumber, int generationNumber)
@@ -392,10 +392,10 @@ namespace MivaFen.Core.Security
                 else
                     key = encryptionKey;
 
-                FormOptions cipher = new FormOptions(false, key, iv);
+                AesCbcStreamCipher cipher = new AesCbcStreamCipher(false, key, iv);
                 try
                 {
-                    result = cipher.SelectStore(content);
+                    result = cipher.Transform(content);
                 }
                 catch
                 {
@@ -418,19 +418,19 @@ namespace MivaFen.Core.Security
             else
                 key = encryptionKey;
 
-            streamCipher = new FormOptions(true, key, iv);
+            streamCipher = new AesCbcStreamCipher(true, key, iv);
         }
 
         internal override void EncryptPart(byte[] data, int offset, int count, Stream stream)
         {
-            byte[] result = streamCipher.OpenDomain(data, offset, count);
+            byte[] result = streamCipher.Update(data, offset, count);
             if (result != null)
                 stream.Write(result, 0, result.Length);
         }
 
         internal override void FinishEncrypt(Stream stream)
         {
-            byte[] result = streamCipher.ListSelection();
+            byte[] result = streamCipher.DoFinal();
             if (result != null)
                 stream.Write(result, 0, result.Length);
         }
@@ -449,7 +449,7 @@ namespace MivaFen.Core.Security
             else
                 key = encryptionKey;
 
-            FormOptions cipher = new FormOptions(true, key, iv);
+            AesCbcStreamCipher cipher = new AesCbcStreamCipher(true, key, iv);
 
             byte[] buffer = new byte[1024];
             int len;
@@ -460,7 +460,7 @@ namespace MivaFen.Core.Security
                 len = sourceStream.Read(buffer, 0, buffer.Length);
                 if (len > 0)
                 {
-                    result = cipher.OpenDomain(buffer, 0, len);
+                    result = cipher.Update(buffer, 0, len);
                     if (result != null)
                         destinationStream.Write(result, 0, result.Length);
                 }
@@ -468,7 +468,7 @@ namespace MivaFen.Core.Security
             while (len > 0);
 
             // final block
-            byte[] finalResult = cipher.ListSelection();
+            byte[] finalResult = cipher.DoFinal();
             if (finalResult != null)
                 destinationStream.Write(finalResult, 0, finalResult.Length);
         }
@@ -497,7 +497,7 @@ namespace MivaFen.Core.Security
                 else
                     key = encryptionKey;
 
-                FormOptions cipher = new FormOptions(false, key, iv);
+                AesCbcStreamCipher cipher = new AesCbcStreamCipher(false, key, iv);
                 byte[] buffer = new byte[1024];
                 int len;
                 byte[] result;
@@ -507,7 +507,7 @@ namespace MivaFen.Core.Security
                     len = stream.Read(buffer, 0, buffer.Length);
                     if (len > 0)
                     {
-                        result = cipher.OpenDomain(buffer, 0, len);
+                        result = cipher.Update(buffer, 0, len);
                         if (result != null)
                             bufferStream.Write(result, 0, result.Length);
                     }
@@ -515,7 +515,7 @@ namespace MivaFen.Core.Security
                 while (len > 0);
 
                 // final block
-                byte[] finalResult = cipher.ListSelection();
+                byte[] finalResult = cipher.DoFinal();
                 if (finalResult != null)
                     bufferStream.Write(finalResult, 0, finalResult.Length);
             }

@@ -8,14 +8,14 @@ namespace MivaFen.NetCore
     /// AES in CBC mode with PKCS#7 padding, fed in pieces. When encrypting, the output starts with
     /// the initialization vector, as PDF strings and streams carry it in front of the ciphertext.
     /// </summary>
-    internal class FormOptions
+    internal class AesCbcStreamCipher
     {
         private readonly ICryptoTransform transform;
         private readonly byte[] pending = new byte[16];
         private int pendingCount;
         private byte[] header;
 
-        internal FormOptions(bool encrypt, byte[] key, byte[] iv)
+        internal AesCbcStreamCipher(bool encrypt, byte[] key, byte[] iv)
         {
             using (Aes aes = Aes.Create())
             {
@@ -34,7 +34,7 @@ namespace MivaFen.NetCore
         /// Transforms the whole blocks of the input gathered so far and keeps the rest for the
         /// next call.
         /// </summary>
-        internal byte[] OpenDomain(byte[] data, int offset, int count)
+        internal byte[] Update(byte[] data, int offset, int count)
         {
             int total = pendingCount + count;
             int whole = total - total % 16;
@@ -59,20 +59,20 @@ namespace MivaFen.NetCore
         /// <summary>
         /// Pads (or, when decrypting, checks and strips the padding of) the last block.
         /// </summary>
-        internal byte[] ListSelection()
+        internal byte[] DoFinal()
         {
             byte[] output = transform.TransformFinalBlock(pending, 0, pendingCount);
             pendingCount = 0;
             return WithHeader(output, output.Length);
         }
 
-        internal byte[] SelectStore(byte[] data)
+        internal byte[] Transform(byte[] data)
         {
             using (MemoryStream result = new MemoryStream())
             {
-                byte[] part = OpenDomain(data, 0, data.Length);
+                byte[] part = Update(data, 0, data.Length);
                 result.Write(part, 0, part.Length);
-                part = ListSelection();
+                part = DoFinal();
                 result.Write(part, 0, part.Length);
                 return result.ToArray();
             }
