@@ -21,8 +21,8 @@ namespace MivaFen.Graphics
 			}
 			else
 			{
-				MivaFen.NetCore.GroupDesigner parser = new MivaFen.NetCore.GroupDesigner("");
-				metrics = parser.OpenDomain(metricsStream);
+				MivaFen.NetCore.PfmReader parser = new MivaFen.NetCore.PfmReader("");
+				metrics = parser.Read(metricsStream);
 			}
 
 			this.FontDictionary = this.CreateFontDictionary(metrics, embed ? fontStream : null);
