@@ -13,7 +13,7 @@ namespace MivaFen.Inspector
         {
             this.SaveEmulator = obtainedWidth;
 
-            MivaFen.NetCore.DatabaseLayout ws;
+            MivaFen.NetCore.Type1FontMetrics ws;
             
             if (inspectMode)
             {
@@ -88,34 +88,34 @@ namespace MivaFen.Inspector
             return new EmulatorInvoker(stream, PaneManagerContextEditor.SaveLine(1390890) != 0, informationStream, informationFrame, readDefiningFile);
         }
 
-        private AspectStack LoadConfig(MivaFen.NetCore.DatabaseLayout treeNode, Stream informationStream)
+        private AspectStack LoadConfig(MivaFen.NetCore.Type1FontMetrics treeNode, Stream informationStream)
         {
             this.comRegister = new double[PaneManagerContextEditor.SaveLine(1390894)];
 
             int velocityValue = PaneManagerContextEditor.SaveLine(1390898);
             for (; velocityValue < PaneManagerContextEditor.SaveLine(1390906); velocityValue += PaneManagerContextEditor.SaveLine(1390902))
             {
-                if (treeNode.OpenResource.ContainsKey(velocityValue))
+                if (treeNode.Widths.ContainsKey(velocityValue))
                 {
-                    this.comRegister[velocityValue] = treeNode.OpenResource[velocityValue];
+                    this.comRegister[velocityValue] = treeNode.Widths[velocityValue];
                 }
                 else
                 {
-                    this.comRegister[velocityValue] = treeNode.FindAssembly;
+                    this.comRegister[velocityValue] = treeNode.SpaceWidth;
                 }
             }
 
             AspectStack returnValue = new AspectStack();
 
             returnValue[SelectionLoader.categoryHandle] = SelectionLoader.log;
-            returnValue[SelectionLoader.activeVersion] = new DriveLoader(IconConverterContextEditor.NavigateXmlFile(1671) + VectorAttribute.AttachDrive(treeNode.EnableForm));
-            returnValue[SelectionLoader.lastGenerator] = new Component(treeNode.IncreaseIcon);
-            returnValue[SelectionLoader.messageCount] = new Component(treeNode.DisposeStore);
-            returnValue[SelectionLoader.syncObjectHandle] = new Component(treeNode.SearchSolution);
-            returnValue[SelectionLoader.nextCategory] = new Component(treeNode.GenerateStore);
-            returnValue[SelectionLoader.categoryList] = new Component(treeNode.FreeOptions);
-            returnValue[SelectionLoader.previousHandler] = new SolutionList(treeNode.PublishPackage);
-            returnValue[SelectionLoader.nodeCollection] = new Component((double)treeNode.DeployAddin);
+            returnValue[SelectionLoader.activeVersion] = new DriveLoader(IconConverterContextEditor.NavigateXmlFile(1671) + VectorAttribute.AttachDrive(treeNode.FontName));
+            returnValue[SelectionLoader.lastGenerator] = new Component(treeNode.CapHeight);
+            returnValue[SelectionLoader.messageCount] = new Component(treeNode.Ascender);
+            returnValue[SelectionLoader.syncObjectHandle] = new Component(treeNode.Descender);
+            returnValue[SelectionLoader.nextCategory] = new Component(treeNode.ItalicAngle);
+            returnValue[SelectionLoader.categoryList] = new Component(treeNode.StdVW);
+            returnValue[SelectionLoader.previousHandler] = new SolutionList(treeNode.FontBBox);
+            returnValue[SelectionLoader.nodeCollection] = new Component((double)treeNode.Flags);
 
             if (informationStream != null)
             {
@@ -136,8 +136,8 @@ namespace MivaFen.Inspector
 
             fontValue[SelectionLoader.categoryHandle] = SelectionLoader.optionsInitialized;
             fontValue[SelectionLoader.messageID] = SelectionLoader.rootData;
-            fontValue[SelectionLoader.nextKeywords] = new DriveLoader(IconConverterContextEditor.NavigateXmlFile(1671) + VectorAttribute.AttachDrive(treeNode.EnableForm));
-            fontValue[SelectionLoader.variableList] = new DriveLoader(IconConverterContextEditor.NavigateXmlFile(1671) + VectorAttribute.AttachDrive(treeNode.EnableForm));
+            fontValue[SelectionLoader.nextKeywords] = new DriveLoader(IconConverterContextEditor.NavigateXmlFile(1671) + VectorAttribute.AttachDrive(treeNode.FontName));
+            fontValue[SelectionLoader.variableList] = new DriveLoader(IconConverterContextEditor.NavigateXmlFile(1671) + VectorAttribute.AttachDrive(treeNode.FontName));
             fontValue[SelectionLoader.windowID] = SelectionLoader.parentTimer;
             fontValue[SelectionLoader.activePath] = new Component(PaneManagerContextEditor.AttachDrive(1390926));
             fontValue[SelectionLoader.captionMap] = new Component(PaneManagerContextEditor.AttachDrive(1390934));

@@ -12,7 +12,7 @@ namespace MivaFen.Inspector
             this.datumHeader = datumHeader;
         }
 
-        internal MivaFen.NetCore.DatabaseLayout NavigateXmlFile(Stream informationStream)
+        internal MivaFen.NetCore.Type1FontMetrics NavigateXmlFile(Stream informationStream)
         {
             PartitionTree reader = new PartitionTree(informationStream);
 
@@ -34,8 +34,8 @@ namespace MivaFen.Inspector
 
             int[] scWorkspace = this.EditMap(reader, (long)id.lastUrl, id.rootWindow, id.sessionDisposed);
 
-            MivaFen.NetCore.DatabaseLayout osSession = new MivaFen.NetCore.DatabaseLayout();
-            osSession.EnableForm = fiWorkspace;
+            MivaFen.NetCore.Type1FontMetrics osSession = new MivaFen.NetCore.Type1FontMetrics();
+            osSession.FontName = fiWorkspace;
 
             int instanceDefine;
             if ((id.nextWrapper & PaneManagerContextEditor.SaveLine(1391210)) != PaneManagerContextEditor.SaveLine(1391214) && id.managerEnabled != id.idAvailable)
@@ -47,35 +47,35 @@ namespace MivaFen.Inspector
                 instanceDefine = PaneManagerContextEditor.SaveLine(1391222);
             }
 
-            osSession.UnregisterNode = instanceDefine != 0;
-            osSession.DisposeStore = id.addressAvailable;
+            osSession.IsFixedPitch = instanceDefine != 0;
+            osSession.Ascender = id.addressAvailable;
 
-            osSession.IncreaseIcon = extension.activeMessage;
-            osSession.SearchSolution = extension.messageCollection;
+            osSession.CapHeight = extension.activeMessage;
+            osSession.Descender = extension.messageCollection;
 
             double[] index = new double[PaneManagerContextEditor.SaveLine(1391226)];
-            index[PaneManagerContextEditor.SaveLine(1391230)] = osSession.UnregisterNode ? PaneManagerContextEditor.SaveLine(1391238) : PaneManagerContextEditor.SaveLine(1391234);
+            index[PaneManagerContextEditor.SaveLine(1391230)] = osSession.IsFixedPitch ? PaneManagerContextEditor.SaveLine(1391238) : PaneManagerContextEditor.SaveLine(1391234);
             index[PaneManagerContextEditor.SaveLine(1391242)] = -(extension.messageCollection + PaneManagerContextEditor.SaveLine(1391246));
             index[PaneManagerContextEditor.SaveLine(1391250)] = id.idAvailable + PaneManagerContextEditor.SaveLine(1391254);
             index[PaneManagerContextEditor.SaveLine(1391258)] = id.addressAvailable + PaneManagerContextEditor.SaveLine(1391262);
-            osSession.PublishPackage = index;
-            osSession.GenerateStore = extension.activeManager / PaneManagerContextEditor.ReplaceComponent(1391266);
-            osSession.FreeOptions = PaneManagerContextEditor.AttachDrive(1391270);
-            osSession.SplitPane = extension.lastPropStore;
-            osSession.ToggleTemplate = id.rootWindow;
-            osSession.ResolveTextFile = id.sessionDisposed;
+            osSession.FontBBox = index;
+            osSession.ItalicAngle = extension.activeManager / PaneManagerContextEditor.ReplaceComponent(1391266);
+            osSession.StdVW = PaneManagerContextEditor.AttachDrive(1391270);
+            osSession.XHeight = extension.lastPropStore;
+            osSession.FirstChar = id.rootWindow;
+            osSession.LastChar = id.sessionDisposed;
 
             double defaultWidth = PaneManagerContextEditor.AttachDrive(1391278);
             for (int handlerOn = id.rootWindow; (handlerOn > id.sessionDisposed ? 1 : 0) == PaneManagerContextEditor.SaveLine(1391294); handlerOn += PaneManagerContextEditor.SaveLine(1391290))
             {
-                osSession.OpenResource[handlerOn] = scWorkspace[handlerOn - id.rootWindow];
+                osSession.Widths[handlerOn] = scWorkspace[handlerOn - id.rootWindow];
                 if (handlerOn == PaneManagerContextEditor.SaveLine(1391286))
                 {
                     defaultWidth = scWorkspace[handlerOn - id.rootWindow];
                 }
             }
 
-            osSession.FindAssembly = defaultWidth;
+            osSession.SpaceWidth = defaultWidth;
     
             return osSession;
         }

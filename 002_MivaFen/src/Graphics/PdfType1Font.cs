@@ -13,7 +13,7 @@ namespace MivaFen.Graphics
 		internal PdfType1Font(Stream metricsStream, bool isAfm, Stream fontStream, double size, bool embed)
 		{
 			this.Size = size;
-			MivaFen.NetCore.DatabaseLayout metrics;
+			MivaFen.NetCore.Type1FontMetrics metrics;
 
 			if (isAfm)
 			{
@@ -64,33 +64,33 @@ namespace MivaFen.Graphics
 			return new PdfType1Font(metricsStream, false, fontStream, size, embed);
 		}
 
-		PdfCosDictionaryContainer CreateFontDictionary(MivaFen.NetCore.DatabaseLayout metrics, Stream fontStream)
+		PdfCosDictionaryContainer CreateFontDictionary(MivaFen.NetCore.Type1FontMetrics metrics, Stream fontStream)
 		{
 			this.widths = new double[256];
 			int i = 0;
 			for (; i < 256; i++)
 			{
-				if (metrics.OpenResource.ContainsKey(i))
+				if (metrics.Widths.ContainsKey(i))
 				{
-					this.widths[i] = metrics.OpenResource[i];
+					this.widths[i] = metrics.Widths[i];
 				}
 				else
 				{
-					this.widths[i] = metrics.FindAssembly;
+					this.widths[i] = metrics.SpaceWidth;
 				}
 			}
 
 			int[] lengths;
 			PdfCosDictionaryContainer fontDescriptorDictionary = new PdfCosDictionaryContainer();
 			fontDescriptorDictionary[PdfNames.Type] = PdfNames.FontDescriptor;
-			fontDescriptorDictionary[PdfNames.FontName] = new PdfCosName("/" + MivaFen.NetCore.PdfSyntaxHelper.EncodeName(metrics.EnableForm));
-			fontDescriptorDictionary[PdfNames.CapHeight] = new PdfCosNumber(metrics.IncreaseIcon);
-			fontDescriptorDictionary[PdfNames.Ascent] = new PdfCosNumber(metrics.DisposeStore);
-			fontDescriptorDictionary[PdfNames.Descent] = new PdfCosNumber(metrics.SearchSolution);
-			fontDescriptorDictionary[PdfNames.ItalicAngle] = new PdfCosNumber(metrics.GenerateStore);
-			fontDescriptorDictionary[PdfNames.StemV] = new PdfCosNumber(metrics.FreeOptions);
-			fontDescriptorDictionary[PdfNames.FontBBox] = new PdfCosArray(metrics.PublishPackage);
-			fontDescriptorDictionary[PdfNames.Flags] = new PdfCosNumber(metrics.DeployAddin);
+			fontDescriptorDictionary[PdfNames.FontName] = new PdfCosName("/" + MivaFen.NetCore.PdfSyntaxHelper.EncodeName(metrics.FontName));
+			fontDescriptorDictionary[PdfNames.CapHeight] = new PdfCosNumber(metrics.CapHeight);
+			fontDescriptorDictionary[PdfNames.Ascent] = new PdfCosNumber(metrics.Ascender);
+			fontDescriptorDictionary[PdfNames.Descent] = new PdfCosNumber(metrics.Descender);
+			fontDescriptorDictionary[PdfNames.ItalicAngle] = new PdfCosNumber(metrics.ItalicAngle);
+			fontDescriptorDictionary[PdfNames.StemV] = new PdfCosNumber(metrics.StdVW);
+			fontDescriptorDictionary[PdfNames.FontBBox] = new PdfCosArray(metrics.FontBBox);
+			fontDescriptorDictionary[PdfNames.Flags] = new PdfCosNumber(metrics.Flags);
 
 			if (fontStream != null)
 			{
@@ -114,8 +114,8 @@ namespace MivaFen.Graphics
 				[PdfNames.Subtype] = PdfNames.Type1
 			};
 
-			fontDictionary[PdfNames.BaseFont] = new PdfCosName("/" + MivaFen.NetCore.PdfSyntaxHelper.EncodeName(metrics.EnableForm));
-			fontDictionary[PdfNames.Name] = new PdfCosName("/" + MivaFen.NetCore.PdfSyntaxHelper.EncodeName(metrics.EnableForm));
+			fontDictionary[PdfNames.BaseFont] = new PdfCosName("/" + MivaFen.NetCore.PdfSyntaxHelper.EncodeName(metrics.FontName));
+			fontDictionary[PdfNames.Name] = new PdfCosName("/" + MivaFen.NetCore.PdfSyntaxHelper.EncodeName(metrics.FontName));
 			fontDictionary[PdfNames.Encoding] = PdfNames.WinAnsiEncoding;
 			fontDictionary[PdfNames.FirstChar] = new PdfCosNumber(0);
 			fontDictionary[PdfNames.LastChar] = new PdfCosNumber(255);

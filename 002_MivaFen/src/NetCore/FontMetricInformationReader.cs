@@ -11,7 +11,7 @@ namespace MivaFen.NetCore
 		{
 		}
 
-		internal static DatabaseLayout Read(Stream afmStream)
+		internal static Type1FontMetrics Read(Stream afmStream)
 		{
 			StreamReader reader = new StreamReader(afmStream, UTF8Encoding.UTF8);
 			string line = reader.ReadLine();
@@ -25,7 +25,7 @@ namespace MivaFen.NetCore
 				throw new Exception("The AFM Stream is not valid because it does not starts with StartFontMetrics tag.");
 			}
 
-			var metrics = new DatabaseLayout();
+			var metrics = new Type1FontMetrics();
 			bool startCharMetricsOccured = false;
 
 			do
@@ -46,55 +46,55 @@ namespace MivaFen.NetCore
 					switch (token)
 					{
 						case "FontName":
-							metrics.EnableForm = tokens[1];
+							metrics.FontName = tokens[1];
 							break;
 						case "FullName":
-							metrics.BuildCondition = string.Join(" ", tokens, 1, tokens.Length - 1);
+							metrics.FullName = string.Join(" ", tokens, 1, tokens.Length - 1);
 							break;
 						case "FamilyName":
-							metrics.SortMethod = string.Join(" ", tokens, 1, tokens.Length - 1);
+							metrics.FamilyName = string.Join(" ", tokens, 1, tokens.Length - 1);
 							break;
 						case "Weight":
-							metrics.FindDirectory = tokens[1];
+							metrics.Weight = tokens[1];
 							break;
 						case "FontBBox":
-							metrics.PublishPackage = new double[4] { double.Parse(tokens[1], CultureInfo.InvariantCulture), double.Parse(tokens[2], CultureInfo.InvariantCulture), double.Parse(tokens[3], CultureInfo.InvariantCulture), double.Parse(tokens[4], CultureInfo.InvariantCulture) };
+							metrics.FontBBox = new double[4] { double.Parse(tokens[1], CultureInfo.InvariantCulture), double.Parse(tokens[2], CultureInfo.InvariantCulture), double.Parse(tokens[3], CultureInfo.InvariantCulture), double.Parse(tokens[4], CultureInfo.InvariantCulture) };
 							break;
 						case "EncodingScheme":
-							metrics.UncheckToolbar = tokens[1];
+							metrics.EncodingScheme = tokens[1];
 							break;
 						case "CharacterSet":
-							metrics.ListLine = tokens[1];
+							metrics.CharacterSet = tokens[1];
 							break;
 						case "CapHeight":
-							metrics.IncreaseIcon = double.Parse(tokens[1], CultureInfo.InvariantCulture);
+							metrics.CapHeight = double.Parse(tokens[1], CultureInfo.InvariantCulture);
 							break;
 						case "XHeight":
-							metrics.SplitPane = double.Parse(tokens[1], CultureInfo.InvariantCulture);
+							metrics.XHeight = double.Parse(tokens[1], CultureInfo.InvariantCulture);
 							break;
 						case "Ascender":
-							metrics.DisposeStore = double.Parse(tokens[1], CultureInfo.InvariantCulture);
+							metrics.Ascender = double.Parse(tokens[1], CultureInfo.InvariantCulture);
 							break;
 						case "Descender":
-							metrics.SearchSolution = double.Parse(tokens[1], CultureInfo.InvariantCulture);
+							metrics.Descender = double.Parse(tokens[1], CultureInfo.InvariantCulture);
 							break;
 						case "StdHW":
-							metrics.FormatVector = double.Parse(tokens[1], CultureInfo.InvariantCulture);
+							metrics.StdHW = double.Parse(tokens[1], CultureInfo.InvariantCulture);
 							break;
 						case "StdVW":
-							metrics.FreeOptions = double.Parse(tokens[1], CultureInfo.InvariantCulture);
+							metrics.StdVW = double.Parse(tokens[1], CultureInfo.InvariantCulture);
 							break;
 						case "UnderlinePosition":
-							metrics.UpdateTreeNode = double.Parse(tokens[1], CultureInfo.InvariantCulture);
+							metrics.UnderlinePosition = double.Parse(tokens[1], CultureInfo.InvariantCulture);
 							break;
 						case "UnderlineThickness":
-							metrics.CopyOutline = double.Parse(tokens[1], CultureInfo.InvariantCulture);
+							metrics.UnderlineThickness = double.Parse(tokens[1], CultureInfo.InvariantCulture);
 							break;
 						case "ItalicAngle":
-							metrics.GenerateStore = double.Parse(tokens[1], CultureInfo.InvariantCulture);
+							metrics.ItalicAngle = double.Parse(tokens[1], CultureInfo.InvariantCulture);
 							break;
 						case "IsFixedPitch":
-							metrics.UnregisterNode = tokens[1] == "true";
+							metrics.IsFixedPitch = tokens[1] == "true";
 							break;
 						case "StartCharMetrics":
 							startCharMetricsOccured = true;
@@ -146,7 +146,7 @@ namespace MivaFen.NetCore
 					else if (token == "WX")
 					{
 						double width = double.Parse(tokens[i + 1], CultureInfo.InvariantCulture);
-						metrics.OpenResource[currentChar] = width;
+						metrics.Widths[currentChar] = width;
 						exitLoop = true;
 					}
 
@@ -158,7 +158,7 @@ namespace MivaFen.NetCore
 				{
 					if (currentChar == 32)
 					{
-						spaceWidth = metrics.OpenResource[currentChar];
+						spaceWidth = metrics.Widths[currentChar];
 					}
 
 					if (currentChar < firstChar)
@@ -171,19 +171,19 @@ namespace MivaFen.NetCore
 						lastChar = currentChar;
 					}
 
-					if (metrics.OpenResource[currentChar] > maxWidth)
+					if (metrics.Widths[currentChar] > maxWidth)
 					{
-						maxWidth = metrics.OpenResource[currentChar];
+						maxWidth = metrics.Widths[currentChar];
 					}
 				}
 
 				currentChar = -1;
 			}
 
-			metrics.FindAssembly = spaceWidth;
-			metrics.ToggleTemplate = firstChar;
-			metrics.ResolveTextFile = lastChar;
-			metrics.EnableNetwork = maxWidth;
+			metrics.SpaceWidth = spaceWidth;
+			metrics.FirstChar = firstChar;
+			metrics.LastChar = lastChar;
+			metrics.MaxWidth = maxWidth;
 
 			if (!endCharMetricsOccured)
 			{

@@ -11,7 +11,7 @@ namespace MivaFen.NetCore
 		{
 			this.fileName = fileName;
 		}
-		internal DatabaseLayout Read(Stream stream)
+		internal Type1FontMetrics Read(Stream stream)
 		{
 			var reader = new LittleEndianStreamReader(stream);
 			var header = ReadHeader(reader);
@@ -31,32 +31,32 @@ namespace MivaFen.NetCore
 			// Fixed pitch when the low bit of that header byte is clear or the two header widths are
 			// equal.
 			var isFixedPitch = (header.pitchAndFamily & 1) == 0 || header.averageWidth == header.maximumWidth;
-			var fontMetrics = new DatabaseLayout()
+			var fontMetrics = new Type1FontMetrics()
 			{
-				EnableForm = name,
-				UnregisterNode = isFixedPitch,
-				DisposeStore = header.ascent,
-				IncreaseIcon = metrics.capHeight,
-				SearchSolution = metrics.lowerCaseDescent,
-				PublishPackage = new double[] { isFixedPitch ? -20 : -100, -(metrics.lowerCaseDescent + 5), header.maximumWidth + 10, header.ascent + 5 },
-				GenerateStore = metrics.slant / 10f,
-				FreeOptions = 80,
-				SplitPane = metrics.xHeight,
-				ToggleTemplate = header.firstChar,
-				ResolveTextFile = header.lastChar
+				FontName = name,
+				IsFixedPitch = isFixedPitch,
+				Ascender = header.ascent,
+				CapHeight = metrics.capHeight,
+				Descender = metrics.lowerCaseDescent,
+				FontBBox = new double[] { isFixedPitch ? -20 : -100, -(metrics.lowerCaseDescent + 5), header.maximumWidth + 10, header.ascent + 5 },
+				ItalicAngle = metrics.slant / 10f,
+				StdVW = 80,
+				XHeight = metrics.xHeight,
+				FirstChar = header.firstChar,
+				LastChar = header.lastChar
 			};
 			var defaultWidth = 0d;
 			// Widths cover only first to last char; the width of code 32 becomes the default
 			// width, 0 when the range skips it.
 			for (int i = header.firstChar; i <= header.lastChar; i++)
 			{
-				fontMetrics.OpenResource[i] = widths[i - header.firstChar];
+				fontMetrics.Widths[i] = widths[i - header.firstChar];
 				if (i == 32)
 				{
 					defaultWidth = widths[i - header.firstChar];
 				}
 			}
-			fontMetrics.FindAssembly = defaultWidth;
+			fontMetrics.SpaceWidth = defaultWidth;
 			return fontMetrics;
 		}
 		private PfmHeader ReadHeader(BinaryStreamReader reader)

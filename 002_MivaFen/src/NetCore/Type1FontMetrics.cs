@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace MivaFen.NetCore
 {
-	internal class DatabaseLayout
+	internal class Type1FontMetrics
 	{
 		String fontName;
 		String fullName;
@@ -28,7 +28,7 @@ namespace MivaFen.NetCore
 		int firstChar;
 		int lastChar;
 
-		internal DatabaseLayout()
+		internal Type1FontMetrics()
 		{
 			this.fontName = "";
 			this.fullName = "";
@@ -50,85 +50,85 @@ namespace MivaFen.NetCore
 			this.widths = new Dictionary<int, double>();
 		}
 
-		internal string EnableForm
+		internal string FontName
 		{
 			get { return this.fontName; }
 			set { this.fontName = value; }
 		}
 
-		internal string BuildCondition
+		internal string FullName
 		{
 			get { return this.fullName; }
 			set { this.fullName = value; }
 		}
 
-		internal string SortMethod
+		internal string FamilyName
 		{
 			get { return this.familyName; }
 			set { this.familyName = value; }
 		}
 
-		internal string FindDirectory
+		internal string Weight
 		{
 			get { return this.weight; }
 			set { this.weight = value; }
 		}
 
-		internal double GenerateStore
+		internal double ItalicAngle
 		{
 			get { return this.italicAngle; }
 			set { this.italicAngle = value; }
 		}
 
-		internal bool UnregisterNode
+		internal bool IsFixedPitch
 		{
 			get { return this.isFixedPitch; }
 			set { this.isFixedPitch = value; }
 		}
 
-		internal string ListLine
+		internal string CharacterSet
 		{
 			get { return this.characterSet; }
 			set { this.characterSet = value; }
 		}
 
-		internal double[] PublishPackage
+		internal double[] FontBBox
 		{
 			get { return this.fontBBox; }
 			set { this.fontBBox = value; }
 		}
 
-		internal double UpdateTreeNode
+		internal double UnderlinePosition
 		{
 			get { return this.underlinePosition; }
 			set { this.underlinePosition = value; }
 		}
 
-		internal double CopyOutline
+		internal double UnderlineThickness
 		{
 			get { return this.underlineThickness; }
 			set { this.underlineThickness = value; }
 		}
 
-		internal string UncheckToolbar
+		internal string EncodingScheme
 		{
 			get { return this.encodingScheme; }
 			set { this.encodingScheme = value; }
 		}
 
-		internal double IncreaseIcon
+		internal double CapHeight
 		{
 			get { return this.capHeight; }
 			set { this.capHeight = value; }
 		}
 
-		internal double SplitPane
+		internal double XHeight
 		{
 			get { return this.xHeight; }
 			set { this.xHeight = value; }
 		}
 
-		internal double DisposeStore
+		internal double Ascender
 		{
 			get
 			{
@@ -140,55 +140,55 @@ namespace MivaFen.NetCore
 			}
 		}
 
-		internal double SearchSolution
+		internal double Descender
 		{
 			get { return this.descender; }
 			set { this.descender = value; }
 		}
 
-		internal double FormatVector
+		internal double StdHW
 		{
 			get { return this.stdHW; }
 			set { this.stdHW = value; }
 		}
 
-		internal double FreeOptions
+		internal double StdVW
 		{
 			get { return this.stdVW; }
 			set { this.stdVW = value; }
 		}
 
-		internal Dictionary<int, double> OpenResource
+		internal Dictionary<int, double> Widths
 		{
 			get { return this.widths; }
 		}
 
-		internal int DeployAddin
+		internal int Flags
 		{
 			get
 			{
 				int flags = 0;
 
-				if (this.UnregisterNode) flags |= (1 << 0);
+				if (this.IsFixedPitch) flags |= (1 << 0);
 
-				if (this.UncheckToolbar == "AdobeStandardEncoding" || this.UncheckToolbar == "StandardEncoding")
+				if (this.EncodingScheme == "AdobeStandardEncoding" || this.EncodingScheme == "StandardEncoding")
 					flags |= (1 << 5);
 				else
 					flags |= (1 << 2);
 
-				if (this.GenerateStore < 0) flags |= (1 << 6);
+				if (this.ItalicAngle < 0) flags |= (1 << 6);
 
-				if (this.EnableForm.IndexOf("Caps") >= 0 || this.EnableForm.EndsWith("SC"))
+				if (this.FontName.IndexOf("Caps") >= 0 || this.FontName.EndsWith("SC"))
 					flags |= (1 << 17);
 
-				if (this.FindDirectory == "Bold")
+				if (this.Weight == "Bold")
 					flags |= ((int)Math.Pow(2, 18));
 
 				return flags;
 			}
 		}
 
-		internal double FindAssembly
+		internal double SpaceWidth
 		{
 			get
 			{
@@ -200,7 +200,7 @@ namespace MivaFen.NetCore
 			}
 		}
 
-		internal double EnableNetwork
+		internal double MaxWidth
 		{
 			get
 			{
@@ -212,7 +212,7 @@ namespace MivaFen.NetCore
 			}
 		}
 
-		internal int ToggleTemplate
+		internal int FirstChar
 		{
 			get
 			{
@@ -224,7 +224,7 @@ namespace MivaFen.NetCore
 			}
 		}
 
-		internal int ResolveTextFile
+		internal int LastChar
 		{
 			get
 			{
