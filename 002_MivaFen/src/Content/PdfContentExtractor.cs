@@ -296,7 +296,7 @@ namespace MivaFen.Content
 
 			if (contentsArray != null)
 			{
-				ActivityStack imageExtractor = new ActivityStack();
+				ImageExtractionParser imageExtractor = new ImageExtractionParser();
 
 				imageExtractor.DecodeImages = includeImageData;
 				imageExtractor.Context = sourcePage.ContentStreamContainer;

@@ -8,17 +8,17 @@ using MivaFen.Imaging;
 
 namespace MivaFen.NetCore
 {
-    class ActivityStack : PdfContentParser
+    class ImageExtractionParser : PdfContentParser
     {
         private bool m_DecodeImages;
         private List<PdfVisualImage> m_VisualImages;
 
-        internal ActivityStack()
+        internal ImageExtractionParser()
         {
             m_VisualImages = new List<PdfVisualImage>();
         }
 
-        internal ActivityStack(PdfGraphicsState gs)
+        internal ImageExtractionParser(PdfGraphicsState gs)
             : base(gs)
         {
             m_VisualImages = new List<PdfVisualImage>();
@@ -144,7 +144,7 @@ namespace MivaFen.NetCore
                             gs.CTM.Multiply(m);
                         }
 
-                        ActivityStack activityStack = new ActivityStack(gs);
+                        ImageExtractionParser activityStack = new ImageExtractionParser(gs);
                         xobj[PdfNames.Parent] = (context as PdfCosDictionary);
                         activityStack.Context = xobj;
                         activityStack.DecodeImages = m_DecodeImages;
