@@ -100,7 +100,7 @@ namespace MivaFen.Content
             var pdfCosArray = page.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
             if (pdfCosArray != null)
             {
-                var pdfContentParser = new BitmapLayout();
+                var pdfContentParser = new BatesNumberContentParser();
                 pdfContentParser.Context = page.ContentStreamContainer;
                 for (var i = 0; i < pdfCosArray.Length; i++)
                 {
@@ -118,9 +118,9 @@ namespace MivaFen.Content
                 pdfContentParser.HandleEndParsing();
                 // When several numbers are found, including those inside form XObjects, the last
                 // one parsed is returned.
-                if (pdfContentParser.FormatNetwork.Count > 0)
+                if (pdfContentParser.BatesNumbers.Count > 0)
                 {
-                    result = pdfContentParser.FormatNetwork[pdfContentParser.FormatNetwork.Count - 1];
+                    result = pdfContentParser.BatesNumbers[pdfContentParser.BatesNumbers.Count - 1];
                 }
             }
 
@@ -147,9 +147,9 @@ namespace MivaFen.Content
             var pdfCosArray = page.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
             if (pdfCosArray != null)
             {
-                var pdfContentParser = new BitmapLayout();
+                var pdfContentParser = new BatesNumberContentParser();
                 pdfContentParser.Context = page.ContentStreamContainer;
-                pdfContentParser.ShowTreeNode = true;
+                pdfContentParser.RemoveMode = true;
                 var pdfBlockStream = new PdfBlockStream();
                 var num = 0;
                 // num2 is the array index of the first stream in the current run of pending
@@ -176,12 +176,12 @@ namespace MivaFen.Content
                         else if (pdfBlockStream.Position > 0L)
                         {
                             pdfBlockStream.Position = 0L;
-                            pdfContentParser.JoinVector = new PdfBlockStream();
+                            pdfContentParser.OutputStream = new PdfBlockStream();
                             pdfContentParser.ParseContent(pdfBlockStream, true, true);
-                            pdfContentParser.JoinVector.Position = 0L;
+                            pdfContentParser.OutputStream.Position = 0L;
                             pdfCosStream = new PdfCosStream();
                             pdfCosStream[PdfNames.Filter] = PdfNames.FlateDecode;
-                            pdfCosStream.InternalStream = StreamFilters.FlateEncode(pdfContentParser.JoinVector);
+                            pdfCosStream.InternalStream = StreamFilters.FlateEncode(pdfContentParser.OutputStream);
                             while (num3 > 0)
                             {
                                 // The buffered run is removed from its first index, then one
@@ -198,18 +198,18 @@ namespace MivaFen.Content
                         }
                         else
                         {
-                            pdfContentParser.JoinVector = new PdfBlockStream();
+                            pdfContentParser.OutputStream = new PdfBlockStream();
                             pdfContentParser.ParseContent(pdfCosStream.DecodedStream, true, true);
-                            pdfContentParser.JoinVector.Position = 0L;
+                            pdfContentParser.OutputStream.Position = 0L;
                             // The stream's compression is kept: filtered streams are re-encoded
                             // and unfiltered ones get the raw result.
                             if (pdfCosStream[PdfNames.Filter] != null)
                             {
-                                pdfCosStream.InternalStream = StreamFilters.FlateEncode(pdfContentParser.JoinVector);
+                                pdfCosStream.InternalStream = StreamFilters.FlateEncode(pdfContentParser.OutputStream);
                             }
                             else
                             {
-                                pdfCosStream.InternalStream = pdfContentParser.JoinVector;
+                                pdfCosStream.InternalStream = pdfContentParser.OutputStream;
                             }
                         }
                     }
@@ -221,12 +221,12 @@ namespace MivaFen.Content
                 if (pdfBlockStream.Position > 0L)
                 {
                     pdfBlockStream.Position = 0L;
-                    pdfContentParser.JoinVector = new PdfBlockStream();
+                    pdfContentParser.OutputStream = new PdfBlockStream();
                     pdfContentParser.ParseContent(pdfBlockStream, true, true);
-                    pdfContentParser.JoinVector.Position = 0L;
+                    pdfContentParser.OutputStream.Position = 0L;
                     var pdfCosStream2 = new PdfCosStream();
                     pdfCosStream2[PdfNames.Filter] = PdfNames.FlateDecode;
-                    pdfCosStream2.InternalStream = StreamFilters.FlateEncode(pdfContentParser.JoinVector);
+                    pdfCosStream2.InternalStream = StreamFilters.FlateEncode(pdfContentParser.OutputStream);
                     while (num3 > 0)
                     {
                         pdfCosArray.RemoveAt(num2);

@@ -11,7 +11,7 @@ namespace MivaFen.NetCore
     /// <summary>
     /// Represents a PDF content stream parser that parses Bates number content.
     /// </summary>
-    internal class BitmapLayout : PdfContentParser
+    internal class BatesNumberContentParser : PdfContentParser
     {
         /// <summary>
         /// When true the parser copies content through while dropping Bates spans; when false it
@@ -31,7 +31,7 @@ namespace MivaFen.NetCore
         private long _batesNumberContentStart;
         private List<string> _batesNumberList;
 
-        internal BitmapLayout()
+        internal BatesNumberContentParser()
         {
             _batesNumberList = new List<string>();
             _newContentStream = new PdfBlockStream();
@@ -41,7 +41,7 @@ namespace MivaFen.NetCore
             _batesNumberContentStart = -1;
         }
 
-        internal bool ShowTreeNode
+        internal bool RemoveMode
         {
             get
             {
@@ -54,7 +54,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal PdfBlockStream JoinVector
+        internal PdfBlockStream OutputStream
         {
             get
             {
@@ -67,7 +67,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal List<string> FormatNetwork
+        internal List<string> BatesNumbers
         {
             get
             {
@@ -79,15 +79,15 @@ namespace MivaFen.NetCore
         {
             if (_keepAllContent)
             {
-                DisposeVector(op, doubleOperands, objectOperands);
+                HandleRemoveOperator(op, doubleOperands, objectOperands);
             }
             else
             {
-                ExitPackage(op, doubleOperands, objectOperands);
+                HandleReadOperator(op, doubleOperands, objectOperands);
             }
         }
 
-        internal void ExitPackage(PdfContentStreamOperatorType op, double[] doubleOperands, List<PdfCosObject> objectOperands)
+        internal void HandleReadOperator(PdfContentStreamOperatorType op, double[] doubleOperands, List<PdfCosObject> objectOperands)
         {
             if (op == PdfContentStreamOperatorType.DisplayXObject)
             {
@@ -102,17 +102,17 @@ namespace MivaFen.NetCore
                         {
                             return;
                         }
-                        var pdfContentParser = new BitmapLayout();
+                        var pdfContentParser = new BatesNumberContentParser();
                         // Parent is set only during the nested parse, presumably so the form's
                         // resources can fall back to the page's; it is cleared afterwards.
                         pdfCosStream[PdfNames.Parent] = (context as PdfCosDictionary);
                         pdfContentParser.Context = pdfCosStream;
-                        pdfContentParser.ShowTreeNode = _keepAllContent;
+                        pdfContentParser.RemoveMode = _keepAllContent;
                         pdfContentParser.ParseContent(pdfCosStream.DecodedStream, false, true);
                         pdfCosStream[PdfNames.Parent] = null;
-                        for (var i = 0; i < pdfContentParser.FormatNetwork.Count; i++)
+                        for (var i = 0; i < pdfContentParser.BatesNumbers.Count; i++)
                         {
-                            _batesNumberList.Add(pdfContentParser.FormatNetwork[i]);
+                            _batesNumberList.Add(pdfContentParser.BatesNumbers[i]);
                         }
                     }
                 }
@@ -164,7 +164,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal void DisposeVector(PdfContentStreamOperatorType op, double[] doubleOperands, List<PdfCosObject> objectOperands)
+        internal void HandleRemoveOperator(PdfContentStreamOperatorType op, double[] doubleOperands, List<PdfCosObject> objectOperands)
         {
             // Byte length of the current operator in the source stream.
             var num = operatorEndIndex - operatorStartIndex;
