@@ -6,22 +6,22 @@ namespace MivaFen.NetCore
 	/// <summary>
 	/// A growable array of bits that can be appended to bit by bit.
 	/// </summary>
-	sealed class EditorConverter
+	sealed class BitVector
 	{
 
 		/// <summary>
 		/// Returns the bits as '0' and '1', in the order they were appended.
 		/// </summary>
-		public string SelectStore()
+		public string ToBitString()
 		{
 			StringBuilder result = new StringBuilder(this.size);
 			for (int i = 0; i < this.size; ++i)
 			{
-				if (this.AttachToolbar(i) == 0)
+				if (this.At(i) == 0)
 				{
 					result.Append('0');
 				}
-				else if (this.AttachToolbar(i) == 1)
+				else if (this.At(i) == 1)
 				{
 					result.Append('1');
 				}
@@ -36,14 +36,14 @@ namespace MivaFen.NetCore
 		/// <summary>
 		/// Bits are packed most significant first, so index 0 is bit 7 of byte 0.
 		/// </summary>
-		internal EditorConverter()
+		internal BitVector()
 		{
 
 			this.size = 0;
-			this.bytes = new byte[EditorConverter.initialCapacity];
+			this.bytes = new byte[BitVector.initialCapacity];
 		}
 
-		internal int AttachToolbar(int index)
+		internal int At(int index)
 		{
 			if (index < 0 || index >= this.size)
 			{
@@ -52,17 +52,17 @@ namespace MivaFen.NetCore
 			return (((this.bytes[index >> 3] & 0xff) >> (7 - (index & 0x07))) & 0x01);
 		}
 
-		internal int CloseNode()
+		internal int Size()
 		{
 			return this.size;
 		}
 
-		internal int InsertPath()
+		internal int SizeInBytes()
 		{
 			return (this.size + 7) >> 3;
 		}
 
-		internal void ShowFile(int bit)
+		internal void AppendBit(int bit)
 		{
 			if (bit != 0 && bit != 1)
 			{
@@ -73,7 +73,7 @@ namespace MivaFen.NetCore
 			// if bitOffset is 0, or 8, a new byte should be created
 			if (numBitsInLastByte == 0)
 			{
-				this.ConnectTemplate(0);
+				this.AppendByte(0);
 				this.size -= 8;
 			}
 			this.bytes[this.size >> 3] |= (byte)(bit << (7 - numBitsInLastByte));
@@ -84,9 +84,9 @@ namespace MivaFen.NetCore
 		/// Appends the low numberOfBits of value, highest first, up to 32 bits. Example: value 5
 		/// with 3 bits appends 1, 0, 1.
 		/// </summary>
-		internal void ClearConnection(int value, int numberOfBits)
+		internal void AppendBits(int value, int numberOfBits)
 		{
-			if (numberOfBits < 0 || numberOfBits > EditorConverter.initialCapacity)
+			if (numberOfBits < 0 || numberOfBits > BitVector.initialCapacity)
 			{
 				throw new ArgumentOutOfRangeException("numberOfBits");
 			}
@@ -97,28 +97,28 @@ namespace MivaFen.NetCore
 				if ((this.size & 0x07) == 0 && numBitsLeft >= 8)
 				{
 					int newByte = (value >> (numBitsLeft - 8)) & 0xFF;
-					this.ConnectTemplate(newByte);
+					this.AppendByte(newByte);
 					numBitsLeft -= 8;
 				}
 				else
 				{
 					int bit = (value >> (numBitsLeft - 1)) & 0x01;
-					this.ShowFile(bit);
+					this.AppendBit(bit);
 					--numBitsLeft;
 				}
 			}
 		}
 
-		internal void ViewAddin(EditorConverter other)
+		internal void AppendBitVector(BitVector other)
 		{
-			int otherSize = other.CloseNode();
+			int otherSize = other.Size();
 			for (int i = 0; i < otherSize; ++i)
 			{
-				this.ShowFile(other.AttachToolbar(i));
+				this.AppendBit(other.At(i));
 			}
 		}
 
-		internal void InsertRegistry(EditorConverter other)
+		internal void Xor(BitVector other)
 		{
 			// Only the first (size + 7) / 8 bytes are combined, so other must have at least that
 			// many.
@@ -129,15 +129,15 @@ namespace MivaFen.NetCore
 		}
 
 		/// <summary>
-		/// Returns the backing array, which may be longer than the InsertPath() bytes in use.
+		/// Returns the backing array, which may be longer than the SizeInBytes() bytes in use.
 		/// </summary>
-		internal byte[] UpdateFile()
+		internal byte[] GetArray()
 		{
 			return this.bytes;
 		}
 
 		// Add a byte to the array
-		private void ConnectTemplate(int value)
+		private void AppendByte(int value)
 		{ // array is full
 			// Doubles the capacity when every byte is in use.
 			if ((this.size >> 3) == this.bytes.Length)
