@@ -380,9 +380,9 @@ namespace MivaFen.Imaging {
 			int stride = width * 3;
 			PdfImageStream imageStream = new PdfImageStream(stride, height);
 			imageObject.InternalStream.Position = 0;
-			DockingPaneTable paneLayout = new DockingPaneTable(imageObject);
-			paneLayout.AttachToolbar = false;
-			paneLayout.InsertPath(imageObject.InternalStream, imageStream, true, false);
+			DctDecodeFilter paneLayout = new DctDecodeFilter(imageObject);
+			paneLayout.AlternateMode = false;
+			paneLayout.Decode(imageObject.InternalStream, imageStream, true, false);
 			return imageStream;
 		}
 

@@ -155,10 +155,10 @@ namespace MivaFen.NetCore
                 }
                 else if(filterString == "/DCTDecode" || filterString == "/DCT")
                 {
-                    DockingPaneTable jpeg = new DockingPaneTable(decodeParms[i] as PdfCosDictionary);
-                    jpeg.AttachToolbar = alternateMode;
+                    DctDecodeFilter jpeg = new DctDecodeFilter(decodeParms[i] as PdfCosDictionary);
+                    jpeg.AlternateMode = alternateMode;
 
-                    PdfStream result = jpeg.InsertPath(aux, false, true);
+                    PdfStream result = jpeg.Decode(aux, false, true);
                     aux = result;
                 }
                 else if(filterString == "/JPXDecode" || filterString == "/JPX")
@@ -279,10 +279,10 @@ namespace MivaFen.NetCore
             }
             else if(filterString == "/DCTDecode" || filterString == "/DCT")
             {
-                DockingPaneTable jpeg = new DockingPaneTable(parms);
-                jpeg.AttachToolbar = alternateMode;
+                DctDecodeFilter jpeg = new DctDecodeFilter(parms);
+                jpeg.AlternateMode = alternateMode;
 
-                jpeg.InsertPath(aux, stream, false, true);
+                jpeg.Decode(aux, stream, false, true);
             }
             else if(filterString == "/JPXDecode" || filterString == "/JPX")
             {

@@ -6,10 +6,10 @@ using MivaFen.Core.Cos;
 namespace MivaFen.NetCore
 {
     /// <summary>
-    /// Reads an output intent dictionary once at construction and keeps its CMYK flag and height,
-    /// so later path inserts reuse them without reading the dictionary again.
+    /// Reads an image or DecodeParms dictionary once at construction and keeps its CMYK flag and
+    /// height, so later decodes reuse them without reading the dictionary again.
     /// </summary>
-    internal class DockingPaneTable
+    internal class DctDecodeFilter
     {
         // Source dictionary.
         private PdfCosDictionary sourceDictionary;
@@ -21,13 +21,13 @@ namespace MivaFen.NetCore
         private int height;
 
         // This value defaults to false.
-        private bool attachToolbar;
+        private bool alternateMode;
 
         /// <summary>
         /// A null dictionary is allowed; the flag then stays false and the height stays zero, not
         /// the -1 default used when the key is absent.
         /// </summary>
-        internal DockingPaneTable(PdfCosDictionary sourceDictionary)
+        internal DctDecodeFilter(PdfCosDictionary sourceDictionary)
         {
             this.sourceDictionary = sourceDictionary;
 
@@ -45,10 +45,10 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal bool AttachToolbar
+        internal bool AlternateMode
         {
-            get { return attachToolbar; }
-            set { attachToolbar = value; }
+            get { return alternateMode; }
+            set { alternateMode = value; }
         }
 
         /// <summary>
@@ -110,31 +110,31 @@ namespace MivaFen.NetCore
         }
 
         /// <summary>
-        /// Inserts path operators into a new stream.
+        /// Decodes the JPEG data into a new stream.
         /// </summary>
         /// <param name="source">Stream.</param>
-        /// <param name="isClipping">A value indicating whether path is clipping.</param>
+        /// <param name="toImageStream">A value indicating whether target is a PdfImageStream.</param>
         /// <param name="isClosed">A value indicating whether the path is closed.</param>
-        internal PdfStream InsertPath(Stream source, bool isClipping, bool isClosed)
+        internal PdfStream Decode(Stream source, bool toImageStream, bool isClosed)
         {
             // Create new stream.
             PdfBlockStream target = new PdfBlockStream();
 
             // Insert path.
-            InsertPath(source, target, isClipping, isClosed);
+            Decode(source, target, toImageStream, isClosed);
 
             // Return the stream.
             return target;
         }
 
         /// <summary>
-        /// Inserts path operator into provided PdfStream.
+        /// Decodes the JPEG data into the provided PdfStream.
         /// </summary>
         /// <param name="source">Stream.</param>
         /// <param name="target">Target stream.</param>
-        /// <param name="isClipping">A value indicating whether path is clipping.</param>
+        /// <param name="toImageStream">A value indicating whether target is a PdfImageStream.</param>
         /// <param name="isClosed">A value indicating whether the path is closed.</param>
-        internal void InsertPath(Stream source, PdfStream target, bool isClipping, bool isClosed)
+        internal void Decode(Stream source, PdfStream target, bool toImageStream, bool isClosed)
         {
             // Each call builds a new layout over the source, so nothing from one path carries into
             // the next.
@@ -145,7 +145,7 @@ namespace MivaFen.NetCore
             bool result = layout.BeginDecode(this.isCmyk, this.height);
 
             // The clipping flag goes to the writer, but the closed flag is never passed on.
-            layout.WritePixels(target, isClipping);
+            layout.WritePixels(target, toImageStream);
         }
     }
 }
