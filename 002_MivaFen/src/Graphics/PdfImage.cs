@@ -449,9 +449,9 @@ namespace MivaFen.Graphics
                         activeFrame = 0;
                     }
 
-                    NetCore.DialogSerializer blockDecoder = gifDecoder.ShowFile[activeFrame];
-                    int w = blockDecoder.InsertRegistry;
-                    int h = blockDecoder.UpdateFile;
+                    NetCore.GifImage blockDecoder = gifDecoder.ShowFile[activeFrame];
+                    int w = blockDecoder.Width;
+                    int h = blockDecoder.Height;
                     // If either dimension is 0 the product is 0, and the frame is rejected before
                     // the image stream is replaced.
                     if (w * h == 0)
@@ -461,7 +461,7 @@ namespace MivaFen.Graphics
 
                     // Every frame change swaps in a fresh stream for that frame and rebuilds the
                     // color space from it.
-                    ImageStream = blockDecoder.DetachCommand(false);
+                    ImageStream = blockDecoder.CreateImageStream(false);
                     colorSpace = PdfColorSpace.CreateFromCosColorSpace(ImageStream[Core.PdfNames.ColorSpace]);
                 }
             }

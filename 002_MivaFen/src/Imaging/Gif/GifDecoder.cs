@@ -17,7 +17,7 @@ namespace MivaFen.Imaging.Gif
 		int screen_height;
 		byte[] global_color_table;
 		byte number_of_color_resolution;
-		List<DialogSerializer> images;
+		List<GifImage> images;
 
 		/// <summary>
 		/// Initializes a new instance of <see cref="GifDecoder"/> class.
@@ -25,10 +25,10 @@ namespace MivaFen.Imaging.Gif
 		public GifDecoder()
 		{
 			memory_size = new byte[1024];
-			images = new List<DialogSerializer>();
+			images = new List<GifImage>();
 		}
 
-		internal List<DialogSerializer> ShowFile
+		internal List<GifImage> ShowFile
 		{
 			get
 			{
@@ -70,9 +70,9 @@ namespace MivaFen.Imaging.Gif
 				switch (code)
 				{
 					case 0x2C:
-						DialogSerializer image = new DialogSerializer(number_of_color_resolution, transparent_color_index, global_color_table);
+						GifImage image = new GifImage(number_of_color_resolution, transparent_color_index, global_color_table);
 
-						if (image.ConnectTemplate(input))
+						if (image.Read(input))
 						{
 							images.Add(image);
 						}

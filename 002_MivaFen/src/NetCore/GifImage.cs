@@ -6,7 +6,7 @@ using MivaFen.NetCore;
 
 namespace MivaFen.NetCore
 {
-	internal class DialogSerializer
+	internal class GifImage
 	{
 		private int left;
 		private int top;
@@ -20,7 +20,7 @@ namespace MivaFen.NetCore
 		private int transparentColorIndex;
 		private PdfBlockStream imageData;
 
-		internal DialogSerializer(int colorResolution, int transparentColorIndex, byte[] colorTable)
+		internal GifImage(int colorResolution, int transparentColorIndex, byte[] colorTable)
 		{
 			this.colorResolution = colorResolution;
 			this.transparentColorIndex = transparentColorIndex;
@@ -28,7 +28,7 @@ namespace MivaFen.NetCore
 			this.imageData = new PdfBlockStream();
 		}
 
-		internal int InsertRegistry
+		internal int Width
 		{
 			get
 			{
@@ -36,7 +36,7 @@ namespace MivaFen.NetCore
 			}
 		}
 
-		internal int UpdateFile
+		internal int Height
 		{
 			get
 			{
@@ -44,15 +44,15 @@ namespace MivaFen.NetCore
 			}
 		}
 
-		internal bool ConnectTemplate(Stream input)
+		internal bool Read(Stream input)
 		{
-			LittleEndianStreamReader connection_info = new LittleEndianStreamReader(input);
+			LittleEndianStreamReader reader = new LittleEndianStreamReader(input);
 
-			left = connection_info.ReadUInt16();
-			top = connection_info.ReadUInt16();
-			width = connection_info.ReadUInt16();
-			height = connection_info.ReadUInt16();
-			byte packed_field = (byte)connection_info.ReadByte();
+			left = reader.ReadUInt16();
+			top = reader.ReadUInt16();
+			width = reader.ReadUInt16();
+			height = reader.ReadUInt16();
+			byte packed_field = (byte)reader.ReadByte();
 			bool has_local_color_table = (packed_field & 0x80) == 0x80;
 			int size_of_local_color_table = 1 << ((packed_field & 0x07) + 1);
 
@@ -99,14 +99,14 @@ namespace MivaFen.NetCore
 			return true;
 		}
 
-		internal PdfCosStream DetachCommand(bool flag)
+		internal PdfCosStream CreateImageStream(bool flag)
 		{
 			PdfCosStream image = new PdfCosStream();
 
 			image[PdfNames.Filter] = PdfNames.FlateDecode;
 			image[PdfNames.Subtype] = PdfNames.Image;
-			image[PdfNames.Width] = new PdfCosNumber(InsertRegistry);
-			image[PdfNames.Height] = new PdfCosNumber(UpdateFile);
+			image[PdfNames.Width] = new PdfCosNumber(Width);
+			image[PdfNames.Height] = new PdfCosNumber(Height);
 			image[PdfNames.BitsPerComponent] = new PdfCosNumber(8);
 			image.InternalStream = StreamFilters.FlateEncode(DecodeImageData());
 
