@@ -526,13 +526,13 @@ namespace MivaFen
 				throw new ArgumentNullException("structureElement");
 
 			// The array is created lazily on the first mapping and stored back on this container.
-			PdfCosArray structParents = contentStreamContainer[ConditionProvider.StructureElements] as PdfCosArray;
+			PdfCosArray structParents = contentStreamContainer[ReservedNames.StructureElements] as PdfCosArray;
 
 			if (structParents == null)
 			{
 				structParents = new PdfCosArray();
 
-				contentStreamContainer[ConditionProvider.StructureElements] = structParents;
+				contentStreamContainer[ReservedNames.StructureElements] = structParents;
 			}
 
 			structParents.Add(new PdfCosNumber(markedContentIdentifier));

@@ -641,7 +641,7 @@ namespace MivaFen
 					{
 						// A content stream tagged with this marker is reused for flattened
 						// widgets, so flattening twice does not add a second stream.
-						if (candidate.GetKeyValueAsString(ConditionProvider.TypeName, "") == ConditionProvider.FormFieldsLayer.Value)
+						if (candidate.GetKeyValueAsString(ReservedNames.TypeName, "") == ReservedNames.FormFieldsLayer.Value)
 						{
 							streamToFill = candidate;
 							insertStream = false;
@@ -652,7 +652,7 @@ namespace MivaFen
 				if (streamToFill == null)
 				{
 					streamToFill = new PdfCosStream();
-					streamToFill[ConditionProvider.TypeName] = ConditionProvider.FormFieldsLayer;
+					streamToFill[ReservedNames.TypeName] = ReservedNames.FormFieldsLayer;
 					streamToFill.InternalStream = new PdfBlockStream();
 				}
 
@@ -1297,7 +1297,7 @@ namespace MivaFen
 			{
 				container = pair.Key as PdfCosDictionaryContainer;
 				// Dictionaries that carry the lock token are numbered but not written.
-				if (container == null || container[ConditionProvider.TrueTypeParser] == null)
+				if (container == null || container[ReservedNames.TrueTypeParser] == null)
 				{
 					pair.Key.Write(document.IncrementalUpdater, pair.Key.Number);
 				}

@@ -476,8 +476,8 @@ namespace MivaFen.Annotations
             for (int i = 0; i < contents.Length; i++)
             {
                 PdfCosStream contentStream = contents[i] as PdfCosStream;
-                if (contentStream != null && contentStream.GetKeyValueAsString(ConditionProvider.TypeName, "") ==
-                                ConditionProvider.AnnotationsLayer.Value)
+                if (contentStream != null && contentStream.GetKeyValueAsString(ReservedNames.TypeName, "") ==
+                                ReservedNames.AnnotationsLayer.Value)
                 {
                     pageContent = contentStream;
                     newPageContent = false;
@@ -487,7 +487,7 @@ namespace MivaFen.Annotations
             if (pageContent == null)
             {
                 pageContent = new PdfCosStream();
-                pageContent[ConditionProvider.TypeName] = ConditionProvider.AnnotationsLayer;
+                pageContent[ReservedNames.TypeName] = ReservedNames.AnnotationsLayer;
                 pageContent.InternalStream = new PdfBlockStream();
             }
 

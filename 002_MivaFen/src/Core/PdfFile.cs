@@ -360,7 +360,7 @@ namespace MivaFen.Core
                 if (appearanceStream == null)
                 {
                     appearanceStream = new PdfCosStream();
-                    appearanceStream[ConditionProvider.TypeName] = ConditionProvider.FormFieldsLayer;
+                    appearanceStream[ReservedNames.TypeName] = ReservedNames.FormFieldsLayer;
                     appearanceStream.InternalStream = new PdfBlockStream();
                 }
 

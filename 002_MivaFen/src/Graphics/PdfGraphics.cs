@@ -912,7 +912,7 @@ namespace MivaFen.Graphics
 
 			if (trueTypeFont != null)
 			{
-				ContextInfo trueTypeFontMetricsInfo = font.FontDictionary[ConditionProvider.TrueTypeParser] as ContextInfo;
+				ContextInfo trueTypeFontMetricsInfo = font.FontDictionary[ReservedNames.TrueTypeParser] as ContextInfo;
 
 				if (trueTypeFontMetricsInfo != null)
 				{
@@ -1025,7 +1025,7 @@ namespace MivaFen.Graphics
 
 			if (trueTypeFont != null)
 			{
-				ContextInfo trueTypeFontMetricsInfo = appearanceOptions.Font.FontDictionary[ConditionProvider.TrueTypeParser] as ContextInfo;
+				ContextInfo trueTypeFontMetricsInfo = appearanceOptions.Font.FontDictionary[ReservedNames.TrueTypeParser] as ContextInfo;
 
 				if (trueTypeFontMetricsInfo != null)
 				{
@@ -1584,7 +1584,7 @@ namespace MivaFen.Graphics
 
 					if (trueTypeFont != null)
 					{
-						ContextInfo trueTypeFontMetricsInfo = textBlock.Font.FontDictionary[ConditionProvider.TrueTypeParser] as ContextInfo;
+						ContextInfo trueTypeFontMetricsInfo = textBlock.Font.FontDictionary[ReservedNames.TrueTypeParser] as ContextInfo;
 
 						if (trueTypeFontMetricsInfo != null)
 						{
@@ -1799,7 +1799,7 @@ namespace MivaFen.Graphics
 
 					if (trueTypeFont != null)
 					{
-						ContextInfo trueTypeFontMetricsInfo = textBlock.Font.FontDictionary[ConditionProvider.TrueTypeParser] as ContextInfo;
+						ContextInfo trueTypeFontMetricsInfo = textBlock.Font.FontDictionary[ReservedNames.TrueTypeParser] as ContextInfo;
 
 						if (trueTypeFontMetricsInfo != null)
 						{

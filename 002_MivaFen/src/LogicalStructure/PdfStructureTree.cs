@@ -247,12 +247,12 @@ namespace MivaFen.LogicalStructure
             if (!visited.Add(contentOwner))
                 return;
 
-            var parentReferences = contentOwner[ConditionProvider.StructureElements] as PdfCosArray;
+            var parentReferences = contentOwner[ReservedNames.StructureElements] as PdfCosArray;
             if (parentReferences != null)
             {
                 // The pending entry is removed so that a later pass does not add the same pairs
                 // again.
-                contentOwner[ConditionProvider.StructureElements] = null;
+                contentOwner[ReservedNames.StructureElements] = null;
 
                 var structParents = -1;
                 // An owner without StructParents gets a fresh key. An owner that already has one

@@ -163,7 +163,7 @@ namespace MivaFen.NetCore
 
 					if (currentFont != null)
 					{
-						ContextInfo fontInfo = currentFont[ConditionProvider.TrueTypeParser] as ContextInfo;
+						ContextInfo fontInfo = currentFont[ReservedNames.TrueTypeParser] as ContextInfo;
 						if (fontInfo != null)
 						{
 							TrueTypeFontData fp = fontInfo.Context as TrueTypeFontData;
@@ -228,7 +228,7 @@ namespace MivaFen.NetCore
 								}
 								// Clearing the attached font info marks this font as finalised, so
 								// a later pass writes nothing again.
-								currentFont[ConditionProvider.TrueTypeParser] = null;
+								currentFont[ReservedNames.TrueTypeParser] = null;
 							}
 						}
 					}

@@ -452,7 +452,7 @@ namespace MivaFen.NetCore
             font["/BaseFont"] = new PdfCosName(name);
             font["/Encoding"] = new PdfCosName("/Identity-H");
             font["/DescendantFonts"] = new PdfCosArray(new PdfCosObject[] { cidFont });
-            font[ConditionProvider.TrueTypeParser] = new ContextInfo(this);
+            font[ReservedNames.TrueTypeParser] = new ContextInfo(this);
 
             return font;
         }

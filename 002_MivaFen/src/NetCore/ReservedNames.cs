@@ -7,7 +7,7 @@ using MivaFen.Core.Cos;
 /// Reserved internal names written into documents by this library. They are kept static so all
 /// callers share the same instances.
 /// </summary>
-internal class ConditionProvider {
+internal class ReservedNames {
     #region Fields
 
     internal static PdfCosName StructureElements = new VerbatimCosName ("/XFSPDF:StructureElements");
@@ -19,7 +19,7 @@ internal class ConditionProvider {
 
     #region Constructors
 
-    public ConditionProvider () {
+    public ReservedNames () {
     }
     #endregion // Constructors
 }
