@@ -1031,7 +1031,7 @@ namespace MivaFen.NetCore
                 if (copyPages)
                 {
                     var originalObjectNumber = (pageDict as PdfCosDictionaryContainer).OriginalObjectNumber;
-                    pageDict = DeploymentScope.ReducePage(pageDict);
+                    pageDict = PageDictionaryCopier.CopyPage(pageDict);
                     (pageDict as PdfCosDictionaryContainer).OriginalObjectNumber = originalObjectNumber;
                     ResolveReferences(pageDict, true);
                     var pageAnnotsArray = pageDict[PdfNames.Annots] as PdfCosArray;

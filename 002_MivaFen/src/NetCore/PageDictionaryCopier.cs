@@ -4,25 +4,25 @@ using MivaFen.Core.Cos;
 
 namespace MivaFen.NetCore
 {
-    internal class DeploymentScope
+    internal class PageDictionaryCopier
    
     {
-        public DeploymentScope()
+        public PageDictionaryCopier()
         {
         }
 
-        internal static PdfCosDictionary ReducePage(PdfCosDictionary dictionary)
+        internal static PdfCosDictionary CopyPage(PdfCosDictionary dictionary)
         {
             // Work is done on a shallow copy, so the caller's page dictionary is never changed.
             // The Annots and Contents arrays are then replaced with new arrays, so edits to those
             // lists do not reach the source page.
-            dictionary = DeploymentScope.OpenDomain(dictionary);
-            ListSelection(dictionary);
-            SelectStore(dictionary);
+            dictionary = PageDictionaryCopier.ShallowCopy(dictionary);
+            CopyAnnotations(dictionary);
+            CopyContents(dictionary);
             return dictionary;
         }
 
-        internal static PdfCosDictionary OpenDomain(PdfCosDictionary dictionary)
+        internal static PdfCosDictionary ShallowCopy(PdfCosDictionary dictionary)
         {
             // The copy keeps the source's container kind. Values are shared rather than copied, so
             // nested objects are still shared with the source.
@@ -36,7 +36,7 @@ namespace MivaFen.NetCore
             return result;
         }
 
-        internal static void ListSelection(PdfCosDictionary dictionary)
+        internal static void CopyAnnotations(PdfCosDictionary dictionary)
         {
 
             PdfCosArray annotsArray = dictionary[PdfNames.Annots] as PdfCosArray;
@@ -54,7 +54,7 @@ namespace MivaFen.NetCore
                     // references are kept as they are, and entries of any other kind are dropped.
                     if (annotDictionary != null)
                     {
-                        annotDictionary = OpenDomain(annotDictionary);
+                        annotDictionary = ShallowCopy(annotDictionary);
                         copyPageAnnots.Add(annotDictionary);
                     }
                     else
@@ -71,7 +71,7 @@ namespace MivaFen.NetCore
             }
         }
 
-        internal static void SelectStore(PdfCosDictionary dictionary)
+        internal static void CopyContents(PdfCosDictionary dictionary)
         {
             PdfCosArray contentsArray = dictionary[PdfNames.Contents] as PdfCosArray;
 
