@@ -284,7 +284,7 @@ namespace MivaFen.NetCore
 				case "/90ms-RKSJ-H":
 				case "/90ms-RKSJ-V":
 					{
-						encoding = new FunctionList();
+						encoding = new PdfRksjEncoding();
 						break;
 					}
 			}

@@ -42,7 +42,7 @@ namespace MivaFen.NetCore
 			set
 			{
 				encoding = value;
-				hasHalfWidthCodes = encoding is FunctionList;
+				hasHalfWidthCodes = encoding is PdfRksjEncoding;
 			}
 		}
 

@@ -5,10 +5,10 @@ using System.Security.Cryptography.X509Certificates;
 namespace MivaFen.NetCore
 {
     // decodes single and double byte character codes into text glyphs
-    internal partial class FunctionList : PdfMultiByteEncoding
+    internal partial class PdfRksjEncoding : PdfMultiByteEncoding
     {
-        int[] lockToken;
-        static Dictionary<int, int> timerSet;
+        int[] halfWidthKatakana;
+        static Dictionary<int, int> codeToUnicode;
 
         // parses array of bytes and returns list of TextGlyph.
         internal override List<PdfTextGlyph> GetChars(byte[] bytes)
@@ -36,7 +36,7 @@ namespace MivaFen.NetCore
                     i++; // takes care of second character
 
                     int unicode;
-                    if (timerSet.TryGetValue(code, out unicode))
+                    if (codeToUnicode.TryGetValue(code, out unicode))
                     {
                         tg = new PdfTextGlyph();
                         tg.FontIndex = code;
@@ -48,7 +48,7 @@ namespace MivaFen.NetCore
                 {
                     tg = new PdfTextGlyph();
                     tg.FontIndex = bytes[i];
-                    tg.Text = ((char)(lockToken[bytes[i] - 161])).ToString();
+                    tg.Text = ((char)(halfWidthKatakana[bytes[i] - 161])).ToString();
                 }
 
                 if (tg != null)
