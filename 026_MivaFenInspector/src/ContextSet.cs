@@ -174,7 +174,7 @@ namespace MivaFen.Inspector
             System.Array.Copy(junkBytes, PaneManagerContextEditor.SaveLine(1685279), inputBuffer, textLength, PaneManagerContextEditor.SaveLine(1685283));
 
             MivaFen.NetCore.Sha256Digest algorithmTable = new MivaFen.NetCore.Sha256Digest();
-            byte[] targetBuffer = algorithmTable.EnableForm(inputBuffer);
+            byte[] targetBuffer = algorithmTable.ComputeHash(inputBuffer);
             // The extra DetachClient processing runs only when ViewVector is set. DetachRegistry
             // writes a different level value in the same case, so the two must stay in step.
             if (this.saveReference)
@@ -193,7 +193,7 @@ namespace MivaFen.Inspector
             inputBuffer = new byte[textLength + PaneManagerContextEditor.SaveLine(1685303)];
             System.Array.Copy(passwordBytes, PaneManagerContextEditor.SaveLine(1685307), inputBuffer, PaneManagerContextEditor.SaveLine(1685311), textLength);
             System.Array.Copy(junkBytes, PaneManagerContextEditor.SaveLine(1685315), inputBuffer, textLength, PaneManagerContextEditor.SaveLine(1685319));
-            targetBuffer = algorithmTable.EnableForm(inputBuffer);
+            targetBuffer = algorithmTable.ComputeHash(inputBuffer);
 
             if (this.saveReference)
             {
@@ -240,7 +240,7 @@ namespace MivaFen.Inspector
             System.Array.Copy(this.currentCategory, PaneManagerContextEditor.SaveLine(1685407), inputBuffer, textLength + PaneManagerContextEditor.SaveLine(1685411), this.currentCategory.Length);
 
             MivaFen.NetCore.Sha256Digest algorithmTable = new MivaFen.NetCore.Sha256Digest();
-            byte[] targetBuffer = algorithmTable.EnableForm(inputBuffer);
+            byte[] targetBuffer = algorithmTable.ComputeHash(inputBuffer);
             if (this.saveReference)
             {
                 // This call passes currentCategory as the third argument, where the first-password
@@ -256,7 +256,7 @@ namespace MivaFen.Inspector
             System.Array.Copy(passwordBytes, PaneManagerContextEditor.SaveLine(1685435), inputBuffer, PaneManagerContextEditor.SaveLine(1685439), textLength);
             System.Array.Copy(junkBytes, PaneManagerContextEditor.SaveLine(1685443), inputBuffer, textLength, PaneManagerContextEditor.SaveLine(1685447));
             System.Array.Copy(this.currentCategory, PaneManagerContextEditor.SaveLine(1685451), inputBuffer, textLength + PaneManagerContextEditor.SaveLine(1685455), this.currentCategory.Length);
-            targetBuffer = algorithmTable.EnableForm(inputBuffer);
+            targetBuffer = algorithmTable.ComputeHash(inputBuffer);
 
             if (this.saveReference)
             {
@@ -616,7 +616,7 @@ namespace MivaFen.Inspector
             }
 
             MivaFen.NetCore.Sha256Digest algorithmTable = new MivaFen.NetCore.Sha256Digest();
-            byte[] targetBuffer = algorithmTable.EnableForm(cipherBytes);
+            byte[] targetBuffer = algorithmTable.ComputeHash(cipherBytes);
 
             // Here the extra processing depends on TestOutline, not on ViewVector. The value is
             // read from the stored settings rather than taken from this instance's flag.

@@ -592,7 +592,7 @@ namespace MivaFen.Inspector
 
                 MivaFen.NetCore.Sha256Digest sha = new MivaFen.NetCore.Sha256Digest();
 
-                byte[] hash = sha.EnableForm(input);
+                byte[] hash = sha.ComputeHash(input);
 
                 if (this.revisionNumber == PaneManagerContextEditor.SaveLine(1687460))
                 {
@@ -666,7 +666,7 @@ namespace MivaFen.Inspector
 
                 MivaFen.NetCore.Sha256Digest sha = new MivaFen.NetCore.Sha256Digest();
 
-                byte[] hash = sha.EnableForm(input);
+                byte[] hash = sha.ComputeHash(input);
                 byte[] restbuffer;
                 byte[] buffer;
 
@@ -766,7 +766,7 @@ namespace MivaFen.Inspector
         /// </summary>
         protected byte[] DetachClient(byte[] password, byte[] managerInitialized, byte[] data)
         {
-            MivaFen.NetCore.BitmapList[] byteArrays = new MivaFen.NetCore.BitmapList[PaneManagerContextEditor.SaveLine(1687764)];
+            MivaFen.NetCore.MessageDigest[] byteArrays = new MivaFen.NetCore.MessageDigest[PaneManagerContextEditor.SaveLine(1687764)];
             byteArrays[PaneManagerContextEditor.SaveLine(1687768)] = new MivaFen.NetCore.Sha256Digest();
             byteArrays[PaneManagerContextEditor.SaveLine(1687772)] = new MivaFen.NetCore.Sha512Digest(PaneManagerContextEditor.SaveLine(1687776));
             byteArrays[PaneManagerContextEditor.SaveLine(1687780)] = new MivaFen.NetCore.Sha512Digest(PaneManagerContextEditor.SaveLine(1687784));
@@ -822,7 +822,7 @@ namespace MivaFen.Inspector
                     intForNextHash %= PaneManagerContextEditor.SaveLine(1687896);
                 }
 
-                managerInitialized = byteArrays[intForNextHash].EnableForm(bKey, PaneManagerContextEditor.SaveLine(1687908), nInBuffOffset);
+                managerInitialized = byteArrays[intForNextHash].ComputeHash(bKey, PaneManagerContextEditor.SaveLine(1687908), nInBuffOffset);
                 i += PaneManagerContextEditor.SaveLine(1687912);
             }
 

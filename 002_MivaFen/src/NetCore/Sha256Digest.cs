@@ -3,10 +3,10 @@ using System;
 namespace MivaFen.NetCore
 {
 	/// <summary>
-	/// SHA-256 over a single buffer; every call to EnableForm resets the state first, so one
+	/// SHA-256 over a single buffer; every call to ComputeHash resets the state first, so one
 	/// instance can be reused.
 	/// </summary>
-	internal class Sha256Digest : BitmapList
+	internal class Sha256Digest : MessageDigest
 	{
 		const int DigestLength = 32;
 		readonly static uint[] RoundConstants = new uint[]
@@ -65,7 +65,7 @@ namespace MivaFen.NetCore
 		}
 
 
-		internal override byte[] EnableForm(byte[] data, int offset, int length)
+		internal override byte[] ComputeHash(byte[] data, int offset, int length)
 		{
 			byte[] hash = new byte[DigestLength];
 			Reset();

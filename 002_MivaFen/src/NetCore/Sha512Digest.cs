@@ -2,7 +2,7 @@ using System;
 
 namespace MivaFen.NetCore
 {
-	internal class Sha512Digest : BitmapList
+	internal class Sha512Digest : MessageDigest
 	{
 		#region constructors
 
@@ -74,7 +74,7 @@ namespace MivaFen.NetCore
 		/// Hashes the data in one step and resets, so the instance can be reused. The output is 48
 		/// or 64 bytes.
 		/// </summary>
-		internal override byte[] EnableForm(byte[] data, int offset, int count)
+		internal override byte[] ComputeHash(byte[] data, int offset, int count)
 		{
 			byte[] hash = new byte[this.digestBits / 8];
 

@@ -156,7 +156,7 @@ namespace MivaFen.Core.Security
             Array.Copy(salt, 0, dataToHash, length, 8);
 
             Sha256Digest hasher = new Sha256Digest();
-            byte[] hash = hasher.EnableForm(dataToHash);
+            byte[] hash = hasher.ComputeHash(dataToHash);
             if (useEnhancedPasswordValidation)
                 hash = ComputeStrongHash(pwdBytes, hash, null);
 
@@ -171,7 +171,7 @@ namespace MivaFen.Core.Security
             Array.Copy(pwdBytes, 0, dataToHash, 0, length);
             Array.Copy(salt, 8, dataToHash, length, 8);
 
-            hash = hasher.EnableForm(dataToHash);
+            hash = hasher.ComputeHash(dataToHash);
             if (useEnhancedPasswordValidation)
                 hash = ComputeStrongHash(pwdBytes, hash, null);
 
@@ -215,7 +215,7 @@ namespace MivaFen.Core.Security
             Array.Copy(userKey, 0, dataToHash, length + 8, userKey.Length);
 
             Sha256Digest hasher = new Sha256Digest();
-            byte[] hash = hasher.EnableForm(dataToHash);
+            byte[] hash = hasher.ComputeHash(dataToHash);
             if (useEnhancedPasswordValidation)
                 hash = ComputeStrongHash(userBytes, hash, userKey);
 
@@ -228,7 +228,7 @@ namespace MivaFen.Core.Security
             Array.Copy(keySalt, 8, dataToHash, length, 8);
             Array.Copy(userKey, 0, dataToHash, length + 8, userKey.Length);
 
-            hash = hasher.EnableForm(dataToHash);
+            hash = hasher.ComputeHash(dataToHash);
             if (useEnhancedPasswordValidation)
                 hash = ComputeStrongHash(userBytes, hash, userKey);
 
@@ -322,7 +322,7 @@ namespace MivaFen.Core.Security
             }
 
             Sha256Digest hasher = new Sha256Digest();
-            byte[] hash = hasher.EnableForm(dataToHash);
+            byte[] hash = hasher.ComputeHash(dataToHash);
             // Revision 6 adds the strong hash; for other revisions the single hash is used as the
             // key-unwrapping key.
             if (Revision == 6)

@@ -540,7 +540,7 @@ namespace MivaFen.Core.Security
                 Array.Copy(passwordBytes, 0, vecInput, 0, keyLen);
                 Array.Copy(vs, 0, vecInput, keyLen, 8);
                 Sha256Digest hvs = new Sha256Digest();
-                byte[] vs256 = hvs.EnableForm(vecInput);
+                byte[] vs256 = hvs.ComputeHash(vecInput);
                 if (this.revision == 6)
                 {
                     if (keyLen < passwordBytes.Length)
@@ -607,7 +607,7 @@ namespace MivaFen.Core.Security
                 Array.Copy(vs, 0, vecInput, keyLen, 8);
                 Array.Copy(userKeyEntry, 0, vecInput, keyLen + 8, 48);
                 Sha256Digest hvs = new Sha256Digest();
-                byte[] vs256 = hvs.EnableForm(vecInput);
+                byte[] vs256 = hvs.ComputeHash(vecInput);
 
                 if (this.revision == 6)
                 {
@@ -685,7 +685,7 @@ namespace MivaFen.Core.Security
 
         protected byte[] ComputeStrongHash(byte[] password, byte[] k, byte[] u)
         {
-            BitmapList[] digests =
+            MessageDigest[] digests =
             {
                     new Sha256Digest(),
                     new Sha512Digest(384),
@@ -738,7 +738,7 @@ namespace MivaFen.Core.Security
                     hashCalculatorIndex %= 3;
                 }
 
-                k = digests[hashCalculatorIndex].EnableForm(blockCBCAESOutput, 0, EncryptedLen);
+                k = digests[hashCalculatorIndex].ComputeHash(blockCBCAESOutput, 0, EncryptedLen);
             }
 
             if (k.Length > 32)
