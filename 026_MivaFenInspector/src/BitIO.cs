@@ -4,7 +4,7 @@ namespace MivaFen.Inspector
     /// Bit-level reader or writer over a byte range from start to start+size. Bits move most
     /// significant first, through a 16-bit window in bitBuffer.
     /// </summary>
-    internal class ToolbarDictionaryAspectDesigner
+    internal class BitIO
     {
         private byte[] data = null;
         private int start = 0;
@@ -13,21 +13,21 @@ namespace MivaFen.Inspector
         private uint bitBuffer = 0;
         private uint bitCount = 0;
 
-        public ToolbarDictionaryAspectDesigner()
+        public BitIO()
         {
         }
 
         /// <summary>
         /// Creates a reader; the first bit read triggers a byte load because bitCount starts at 0.
         /// </summary>
-        public static ToolbarDictionaryAspectDesigner firstContainer(byte[] firstContainer, int activeAddress, uint userDataDisposed)
+        public static BitIO CreateReader(byte[] data, int start, uint size)
         {
-            ToolbarDictionaryAspectDesigner reader = new ToolbarDictionaryAspectDesigner();
+            BitIO reader = new BitIO();
 
-            reader.data = firstContainer;
-            reader.start = activeAddress;
-            reader.size = userDataDisposed;
-            reader.position = (uint)activeAddress;
+            reader.data = data;
+            reader.start = start;
+            reader.size = size;
+            reader.position = (uint)start;
             reader.bitBuffer = 0;
             reader.bitCount = 0;
 
@@ -37,14 +37,14 @@ namespace MivaFen.Inspector
         /// <summary>
         /// Creates a writer with the same starting state as the reader.
         /// </summary>
-        public static ToolbarDictionaryAspectDesigner activeAddress(byte[] firstContainer, int activeAddress, uint userDataDisposed)
+        public static BitIO CreateWriter(byte[] data, int start, uint size)
         {
-            ToolbarDictionaryAspectDesigner writer = new ToolbarDictionaryAspectDesigner();
+            BitIO writer = new BitIO();
 
-            writer.data = firstContainer;
-            writer.start = activeAddress;
-            writer.size = userDataDisposed;
-            writer.position = (uint)activeAddress;
+            writer.data = data;
+            writer.start = start;
+            writer.size = size;
+            writer.position = (uint)start;
             writer.bitBuffer = 0;
             writer.bitCount = 0;
 
@@ -54,40 +54,40 @@ namespace MivaFen.Inspector
         /// <summary>
         /// Number of bytes consumed or emitted since start.
         /// </summary>
-        public int userDataDisposed()
+        public int ByteCount()
         {
             return (int)(position - start);
         }
 
         /// <summary>
-        /// Writes the lowest activeAddress bits of firstContainer, highest first. For example (5,
+        /// Writes the lowest count bits of value, highest first. For example (5,
         /// 3) emits 1, 0, 1.
         /// </summary>
-        public void currentNode(uint firstContainer, uint activeAddress)
+        public void WriteBits(uint value, uint count)
         {
-            for (int userDataDisposed = (int)activeAddress - 1; userDataDisposed >= 0; userDataDisposed--) Join((firstContainer >> (userDataDisposed & 31)) & 1);
+            for (int i = (int)count - 1; i >= 0; i--) WriteBit((value >> (i & 31)) & 1);
         }
 
         /// <summary>
-        /// Reads firstContainer bits and assembles them highest first, so bits 1, 0, 1 give 5.
+        /// Reads count bits and assembles them highest first, so bits 1, 0, 1 give 5.
         /// </summary>
-        public uint addressSet(uint firstContainer)
+        public uint ReadBits(uint count)
         {
-            uint activeAddress = 0;
-            for (int userDataDisposed = (int)firstContainer - 1; userDataDisposed >= 0; userDataDisposed--) activeAddress |= ((ToggleResource()) << (userDataDisposed & 31));
-            return activeAddress;
+            uint value = 0;
+            for (int i = (int)count - 1; i >= 0; i--) value |= ((ReadBit()) << (i & 31));
+            return value;
         }
 
         /// <summary>
         /// Pushes one pending byte. If the buffer then holds 0xFF, bitCount becomes 7 and a second
         /// byte is pushed, so a 0xFF is followed by a byte with its top bit reserved.
         /// </summary>
-        public bool queryHeader()
+        public bool Flush()
         {
-            if (!ReplaceConnection()) return false;
+            if (!PutByte()) return false;
 
             if (bitCount == 7)
-                if (!ReplaceConnection()) return false;
+                if (!PutByte()) return false;
             return true;
         }
 
@@ -95,10 +95,10 @@ namespace MivaFen.Inspector
         /// Discards the rest of the current byte. The extra load when the low byte is 0xFF skips
         /// the stuffed byte that follows a 0xFF.
         /// </summary>
-        public bool SplitBookmark()
+        public bool AlignToByte()
         {
             if ((bitBuffer & 0xff) == 0xff)
-                if (!DetachControl()) return false;
+                if (!GetByte()) return false;
 
             bitCount = 0;
             return true;
@@ -108,23 +108,23 @@ namespace MivaFen.Inspector
         /// When the window is empty, the previous byte is emitted first; the result of that store
         /// is ignored, so writing past the end is silently dropped.
         /// </summary>
-        private void Join(uint firstContainer)
+        private void WriteBit(uint bit)
         {
             if (bitCount == 0)
             {
-                bool userDataDisposed = ReplaceConnection();
+                bool stored = PutByte();
             }
             bitCount--;
-            bitBuffer |= firstContainer << ((int)bitCount & 31);
+            bitBuffer |= bit << ((int)bitCount & 31);
         }
 
         /// <summary>
-        /// At the end of the range DetachControl fails and keeps returning zero-filled bits instead
+        /// At the end of the range GetByte fails and keeps returning zero-filled bits instead
         /// of signalling an error.
         /// </summary>
-        private uint ToggleResource()
+        private uint ReadBit()
         {
-            if (bitCount == 0) DetachControl();
+            if (bitCount == 0) GetByte();
 
             bitCount--;
             return ((bitBuffer >> ((int)bitCount & 31)) & 1);
@@ -132,9 +132,9 @@ namespace MivaFen.Inspector
 
         /// <summary>
         /// The previous low byte moves up. After a 0xFF, bitCount becomes 7 instead of 8, which is
-        /// what triggers the stuffing check in queryHeader.
+        /// what triggers the stuffing check in Flush.
         /// </summary>
-        private bool ReplaceConnection()
+        private bool PutByte()
         {
             bitBuffer = (bitBuffer << 8) & 0xFF00;
             bitCount = bitBuffer == 0xFF00 ? 7 : ((uint)8);
@@ -145,10 +145,10 @@ namespace MivaFen.Inspector
         }
 
         /// <summary>
-        /// Mirrors ReplaceConnection for reading. After a 0xFF byte, bitCount is 7 instead of 8, so
+        /// Mirrors PutByte for reading. After a 0xFF byte, bitCount is 7 instead of 8, so
         /// the stuffed top bit of the next byte is skipped.
         /// </summary>
-        private bool DetachControl()
+        private bool GetByte()
         {
             bitBuffer = (bitBuffer << 8) & 0xFF00;
             bitCount = bitBuffer == 0xFF00 ? ((uint)7) : 8;
