@@ -7,13 +7,13 @@ namespace MivaFen.Inspector
     /// Adapter that performs stream operations on a source passed as Object; each member rejects
     /// anything that is not a Stream with ArgumentException before touching it.
     /// </summary>
-    internal class DirectoryManagerAspectDesigner
+    internal class TiffStream
     {
-        public DirectoryManagerAspectDesigner()
+        public TiffStream()
         {
         }
 
-        public virtual Int32 BuildDomain(Object source, Byte[] buffer, Int32 offset, Int32 count)
+        public virtual Int32 Read(Object source, Byte[] buffer, Int32 offset, Int32 count)
         {
             Stream stream = source as Stream;
 
@@ -27,7 +27,7 @@ namespace MivaFen.Inspector
             return stream.Read(buffer, offset, count);
         }
 
-        public virtual void HideSolution(Object source, Byte[] buffer, Int32 offset, Int32 count)
+        public virtual void Write(Object source, Byte[] buffer, Int32 offset, Int32 count)
         {
             Stream stream = source as Stream;
 
@@ -41,7 +41,7 @@ namespace MivaFen.Inspector
             }
         }
 
-        public virtual Int64 OrderPackage(Object source, Int64 offset, SeekOrigin origin)
+        public virtual Int64 Seek(Object source, Int64 offset, SeekOrigin origin)
         {
             // Offset check runs before the type check, so a matching offset returns early even
             // when source is null or not a Stream.
@@ -59,7 +59,7 @@ namespace MivaFen.Inspector
             return stream.Seek(offset, origin);
         }
 
-        public virtual void Publish(Object source)
+        public virtual void Close(Object source)
         {
             Stream stream = source as Stream;
 
@@ -72,7 +72,7 @@ namespace MivaFen.Inspector
             stream.Close();
         }
 
-        public virtual Int64 ReduceAspect(Object source)
+        public virtual Int64 Size(Object source)
         {
             Stream stream = source as Stream;
 

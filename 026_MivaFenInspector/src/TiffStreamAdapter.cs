@@ -2,26 +2,26 @@ using System.IO;
 
 namespace MivaFen.Inspector
 {
-	internal class DirectoryTreeAspectDesigner : DirectoryManagerAspectDesigner
+	internal class TiffStreamAdapter : TiffStream
 	{
 
 		private Stream stream = null;
-		public DirectoryTreeAspectDesigner(Stream stream)
+		public TiffStreamAdapter(Stream stream)
 		{
 			this.stream = stream;
 		}
 
-		public override int BuildDomain(object handle, byte[] buffer, int offset, int count)
+		public override int Read(object handle, byte[] buffer, int offset, int count)
 		{
 			return this.stream.Read(buffer, offset, count);
 		}
 
-		public override void HideSolution(object handle, byte[] buffer, int offset, int count)
+		public override void Write(object handle, byte[] buffer, int offset, int count)
 		{
 			this.stream.Write(buffer, offset, count);
 		}
 
-		public override long OrderPackage(object handle, long offset, SeekOrigin origin)
+		public override long Seek(object handle, long offset, SeekOrigin origin)
 		{
 				// A seek to this one sentinel offset returns a fixed value and leaves the stream
 				// position unchanged; every other offset is passed to the wrapped stream.
@@ -33,11 +33,11 @@ namespace MivaFen.Inspector
 		/// <summary>
 		/// Closing is a no-op, so the wrapped stream stays open.
 		/// </summary>
-		public override void Publish(object handle)
+		public override void Close(object handle)
 		{
 		}
 
-		public override long ReduceAspect(object handle)
+		public override long Size(object handle)
 		{
 			return this.stream.Length;
 		}
