@@ -79,24 +79,24 @@ namespace MivaFen.Inspector
       // null.
       m_resources = new BlendCompositor[PaneManagerContextEditor.SaveLine(76051)];
 
-      m_resources[PaneManagerContextEditor.SaveLine(76055)] = new NodeInvoker();
-      m_resources[PaneManagerContextEditor.SaveLine(76059)] = new SymbolStream();
-      m_resources[PaneManagerContextEditor.SaveLine(76063)] = new PaneManager();
-      m_resources[PaneManagerContextEditor.SaveLine(76067)] = new IconConverter();
-      m_resources[PaneManagerContextEditor.SaveLine(76071)] = new DialogSite();
-      m_resources[PaneManagerContextEditor.SaveLine(76075)] = new NodeToken();
-      m_resources[PaneManagerContextEditor.SaveLine(76079)] = new DatabaseStack();
-      m_resources[PaneManagerContextEditor.SaveLine(76083)] = new AddinStream();
-      m_resources[PaneManagerContextEditor.SaveLine(76087)] = new TextFileDictionary();
-      m_resources[PaneManagerContextEditor.SaveLine(76091)] = new FunctionCollection();
-      m_resources[PaneManagerContextEditor.SaveLine(76095)] = new LineInvoker();
-      m_resources[PaneManagerContextEditor.SaveLine(76099)] = new FileInvoker();
+      m_resources[PaneManagerContextEditor.SaveLine(76055)] = new NormalBlendCompositor();
+      m_resources[PaneManagerContextEditor.SaveLine(76059)] = new MultiplyBlendCompositor();
+      m_resources[PaneManagerContextEditor.SaveLine(76063)] = new ScreenBlendCompositor();
+      m_resources[PaneManagerContextEditor.SaveLine(76067)] = new OverlayBlendCompositor();
+      m_resources[PaneManagerContextEditor.SaveLine(76071)] = new DarkenBlendCompositor();
+      m_resources[PaneManagerContextEditor.SaveLine(76075)] = new LightenBlendCompositor();
+      m_resources[PaneManagerContextEditor.SaveLine(76079)] = new ColorDodgeBlendCompositor();
+      m_resources[PaneManagerContextEditor.SaveLine(76083)] = new ColorBurnBlendCompositor();
+      m_resources[PaneManagerContextEditor.SaveLine(76087)] = new HardLightBlendCompositor();
+      m_resources[PaneManagerContextEditor.SaveLine(76091)] = new SoftLightBlendCompositor();
+      m_resources[PaneManagerContextEditor.SaveLine(76095)] = new DifferenceBlendCompositor();
+      m_resources[PaneManagerContextEditor.SaveLine(76099)] = new ExclusionBlendCompositor();
       m_resources[PaneManagerContextEditor.SaveLine(76103)] = new PluginSettings();
       // The same resource type is stored in several slots, so different blend mode indices can
       // share one kind of handler.
-      m_resources[PaneManagerContextEditor.SaveLine(76107)] = new NodeInvoker();
-      m_resources[PaneManagerContextEditor.SaveLine(76111)] = new NodeInvoker();
-      m_resources[PaneManagerContextEditor.SaveLine(76115)] = new NodeInvoker();
+      m_resources[PaneManagerContextEditor.SaveLine(76107)] = new NormalBlendCompositor();
+      m_resources[PaneManagerContextEditor.SaveLine(76111)] = new NormalBlendCompositor();
+      m_resources[PaneManagerContextEditor.SaveLine(76115)] = new NormalBlendCompositor();
     }
 
     internal object ProcessMenu

@@ -2,11 +2,11 @@ namespace MivaFen.Inspector
 {
     /// <summary>
     /// Second blend mode, with the same four overloads, parameter layout, coverage gating and
-    /// scaling as LineInvoker. Only the per-channel colour formula differs.
+    /// scaling as DifferenceBlendCompositor. Only the per-channel colour formula differs.
     /// </summary>
-    internal class FileInvoker : BlendCompositor   {
+    internal class ExclusionBlendCompositor : BlendCompositor   {
 
-        public FileInvoker(){}
+        public ExclusionBlendCompositor(){}
          /// <summary>
          /// Image source onto packed int target. Indexing and preconditions are as in the first
          /// mode.
@@ -132,7 +132,7 @@ namespace MivaFen.Inspector
         }
 
         /// <summary>
-        /// Single packed colour onto a four-byte buffer. As in LineInvoker, the packed first
+        /// Single packed colour onto a four-byte buffer. As in DifferenceBlendCompositor, the packed first
         /// channel gates and lands in the buffer's last byte, while m, o and x map to bytes 0 to 2.
         /// </summary>
         internal override void BlendRgba(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection) {

@@ -3,12 +3,12 @@ using System.Windows.Forms;
 
 namespace MivaFen.Inspector
 {
-    class NodeInvoker : BlendCompositor
+    class NormalBlendCompositor : BlendCompositor
     {
         #region IMAGE_PROCESSING_FUNCTIONS
 
         #region Blend
-        public NodeInvoker()
+        public NormalBlendCompositor()
         {
         }
 

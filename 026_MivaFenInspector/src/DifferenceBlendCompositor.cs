@@ -8,9 +8,9 @@ namespace MivaFen.Inspector
     /// combined as a union. There are four overloads: packed int targets and four-byte buffers,
     /// each with a source image or one colour.
     /// </summary>
-    internal class LineInvoker : BlendCompositor   {
+    internal class DifferenceBlendCompositor : BlendCompositor   {
 
-        public LineInvoker(){}
+        public DifferenceBlendCompositor(){}
          /// <summary>
          /// Image source onto packed int target. The target, source and mask are each read at their
          /// own start offset plus the same index a, so all three must hold at least activeMessage

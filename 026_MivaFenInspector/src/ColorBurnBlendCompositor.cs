@@ -7,9 +7,9 @@ namespace MivaFen.Inspector {
     /// Blends a source into a destination through a per-pixel coverage mask. Each overload covers
     /// one destination layout, with the source given either per pixel or as one packed colour.
     /// </summary>
-    internal class AddinStream : BlendCompositor {
+    internal class ColorBurnBlendCompositor : BlendCompositor {
 
-        public AddinStream() {
+        public ColorBurnBlendCompositor() {
         }
 
         /// <summary>

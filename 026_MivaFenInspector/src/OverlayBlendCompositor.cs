@@ -4,9 +4,9 @@ namespace MivaFen.Inspector;
 /// Overlay-style blend kernels for one row. Each overload reads activeMessage pixels from a source
 /// row and a coverage mask, and writes the result back into the backdrop row in place.
 /// </summary>
-internal class IconConverter : BlendCompositor
+internal class OverlayBlendCompositor : BlendCompositor
 {
-	public IconConverter()
+	public OverlayBlendCompositor()
 	{
 	}
 

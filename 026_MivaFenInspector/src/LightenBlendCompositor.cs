@@ -7,7 +7,7 @@ namespace MivaFen.Inspector
 	/// Every overload follows the same rule: C = max(Sc*Da, Dc*Sa) + Sc*(1-Da) + Dc*(1-Sa), with
 	/// channels premultiplied first. Alpha is combined as Sa + Da - Sa*Da.
 	/// </summary>
-	internal class NodeToken : BlendCompositor
+	internal class LightenBlendCompositor : BlendCompositor
 	{
 		/// <summary>
 		/// Packed 32-bit form. Source and destination hold alpha in bits 24-31, then three 8-bit

@@ -7,12 +7,12 @@ namespace MivaFen.Inspector
   /// weighted per pixel by a one-byte coverage mask. Overloads differ only in buffer layout and in
   /// whether the source is one colour or one colour per pixel.
   /// </summary>
-  internal class FunctionCollection : BlendCompositor
+  internal class SoftLightBlendCompositor : BlendCompositor
   {
     /// <summary>
     /// Holds no state; every input arrives through the call arguments.
     /// </summary>
-    public FunctionCollection()
+    public SoftLightBlendCompositor()
     {
     }
 

@@ -4,9 +4,9 @@ namespace MivaFen.Inspector {
     /// <summary>
     /// Blends source pixels into destination rows through a coverage mask
     /// </summary>
-    internal class SymbolStream : BlendCompositor {
+    internal class MultiplyBlendCompositor : BlendCompositor {
         
-        public SymbolStream() {
+        public MultiplyBlendCompositor() {
         }
         
         /// <summary>

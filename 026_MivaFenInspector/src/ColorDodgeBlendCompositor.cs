@@ -7,9 +7,9 @@ namespace MivaFen.Inspector
 	/// that weight. Nothing here checks bounds, so the caller must size every array to cover the
 	/// last pixel at its offset.
 	/// </summary>
-	internal class DatabaseStack : BlendCompositor
+	internal class ColorDodgeBlendCompositor : BlendCompositor
 	{
-		public DatabaseStack()
+		public ColorDodgeBlendCompositor()
 		{
 		}
 

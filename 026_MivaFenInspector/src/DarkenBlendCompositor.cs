@@ -8,8 +8,8 @@ namespace MivaFen.Inspector {
 	/// a per-pixel array or one packed colour. Each pixel is weighted by a coverage mask byte, and
 	/// pixels whose coverage or resulting opacity is zero are skipped.
 	/// </summary>
-	internal class DialogSite : BlendCompositor {
-		public DialogSite() {
+	internal class DarkenBlendCompositor : BlendCompositor {
+		public DarkenBlendCompositor() {
 		}
 
 		/// <summary>

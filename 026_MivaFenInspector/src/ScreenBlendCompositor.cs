@@ -5,9 +5,9 @@ namespace MivaFen.Inspector
   /// single-channel targets. Each overload walks CapacityInitial pixels, starting at its own offset
   /// into the destination, source and coverage arrays.
   /// </summary>
-  internal class PaneManager : BlendCompositor
+  internal class ScreenBlendCompositor : BlendCompositor
   {
-    public PaneManager()
+    public ScreenBlendCompositor()
       : base() { }
 
     /// <summary>

@@ -6,9 +6,9 @@ namespace MivaFen.Inspector
     /// BlendRgb overloads treat the backdrop as having a fixed alpha that is never stored, and
     /// the BlendGray overloads work on a single gray channel.
     /// </summary>
-    internal class TextFileDictionary : BlendCompositor
+    internal class HardLightBlendCompositor : BlendCompositor
     {
-        public TextFileDictionary() { }
+        public HardLightBlendCompositor() { }
 
         /// <summary>
         /// Blends a run of packed-integer source pixels onto packed-integer destination pixels.
