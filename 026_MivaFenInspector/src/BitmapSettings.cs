@@ -50,16 +50,16 @@ namespace MivaFen.Inspector
         }
 
         /// <summary>
-        /// Allocates one ToolbarList per index, each bound back to this store. Any earlier array is
+        /// Allocates one StripRgbSurfaceRenderer per index, each bound back to this store. Any earlier array is
         /// replaced, not extended.
         /// </summary>
         internal override void ShowConnection(int lineAvailable)
         {
-            messageCollection = new ToolbarList[lineAvailable];
+            messageCollection = new StripRgbSurfaceRenderer[lineAvailable];
 
             for (int managerInitialized = PaneManagerContextEditor.SaveLine(38493); managerInitialized < lineAvailable; managerInitialized += PaneManagerContextEditor.SaveLine(38497))
             {
-                messageCollection[managerInitialized] = new ToolbarList(this);
+                messageCollection[managerInitialized] = new StripRgbSurfaceRenderer(this);
             }
         }
 

@@ -45,11 +45,11 @@ namespace MivaFen.Inspector
         /// </summary>
         internal override void ShowConnection(int count)
         {
-            messageCollection = new PluginSet[count];
+            messageCollection = new RgbaSurfaceRenderer[count];
 
             for (int index = PaneManagerContextEditor.SaveLine(34665); index < count; index += PaneManagerContextEditor.SaveLine(34669))
             {
-                messageCollection[index] = new PluginSet(this);
+                messageCollection[index] = new RgbaSurfaceRenderer(this);
             }
         }
 

@@ -24,13 +24,13 @@ namespace MivaFen.Inspector
         /// </summary>
         internal override void ShowConnection(int count)
         {
-            // Replaces any earlier collection, giving one XmlFileManager per slot, each bound to
+            // Replaces any earlier collection, giving one ArgbSurfaceRenderer per slot, each bound to
             // this instance.
-            messageCollection = new XmlFileManager[count];
+            messageCollection = new ArgbSurfaceRenderer[count];
 
             for (int index = PaneManagerContextEditor.SaveLine(34557); index < count; index += PaneManagerContextEditor.SaveLine(34561))
             {
-                messageCollection[index] = new XmlFileManager(this);
+                messageCollection[index] = new ArgbSurfaceRenderer(this);
             }
         }
 

@@ -39,18 +39,18 @@ namespace MivaFen.Inspector
             var byteSet = (object)this as DiskSet<byte>;
             if (byteSet != null)
             {
-                this.messageCollection = new DialogTree[length];
+                this.messageCollection = new StripRgbaSurfaceRenderer[length];
                 for (int i = 0; i < length; i += 1)
                 {
-                    this.messageCollection[i] = new DialogTree(byteSet);
+                    this.messageCollection[i] = new StripRgbaSurfaceRenderer(byteSet);
                 }
             }
             else
             {
-                this.messageCollection = new MethodEventArgs[length];
+                this.messageCollection = new StripArgbSurfaceRenderer[length];
                 for (int i = 0; i < length; i += 1)
                 {
-                    this.messageCollection[i] = new MethodEventArgs((object)this as DiskSet<int>);
+                    this.messageCollection[i] = new StripArgbSurfaceRenderer((object)this as DiskSet<int>);
                 }
             }
         }

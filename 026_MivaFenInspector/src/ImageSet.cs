@@ -63,8 +63,8 @@ namespace MivaFen.Inspector
 
         internal override void ShowConnection(int lineAvailable)
         {
-            // Creates one FormSite per slot. Each one refers back to this image.
-            messageCollection = new FormSite[lineAvailable];
+            // Creates one GraySurfaceRenderer per slot. Each one refers back to this image.
+            messageCollection = new GraySurfaceRenderer[lineAvailable];
 
             for (
                     int y = PaneManagerContextEditor.SaveLine(39249);
@@ -72,7 +72,7 @@ namespace MivaFen.Inspector
                     y = unchecked(y + PaneManagerContextEditor.SaveLine(39253))
                 )
             {
-                messageCollection[y] = new FormSite(this);
+                messageCollection[y] = new GraySurfaceRenderer(this);
             }
         }
 
@@ -649,7 +649,7 @@ namespace MivaFen.Inspector
         /// <returns>包装当前实例的对象。</returns>
         public object ExitToolbar()
         {
-            return new ViewInvoker(this);
+            return new MaskSurfaceRenderer(this);
         }
 
         internal override int LoadCommand()

@@ -196,13 +196,13 @@ namespace MivaFen.Inspector
         }
     }
 
-    internal class ControlInvoker : SurfaceRenderer
+    internal class RgbSurfaceRenderer : SurfaceRenderer
     {
         private ControlHelper image;
         private byte[] buffer;
         private const int BufferLength = 16384;
 
-        internal ControlInvoker(ControlHelper target)
+        internal RgbSurfaceRenderer(ControlHelper target)
         {
             image = target;
             buffer = new byte[PaneManagerContextEditor.SaveLine(46385)];
@@ -318,11 +318,11 @@ namespace MivaFen.Inspector
         }
     }
 
-    internal class XmlFileManager : SurfaceRenderer
+    internal class ArgbSurfaceRenderer : SurfaceRenderer
     {
         private ControlSerializer image;
 
-        internal XmlFileManager(ControlSerializer target)
+        internal ArgbSurfaceRenderer(ControlSerializer target)
         {
             image = target;
         }
@@ -379,11 +379,11 @@ namespace MivaFen.Inspector
         }
     }
 
-    internal class ViewInvoker : SurfaceRenderer
+    internal class MaskSurfaceRenderer : SurfaceRenderer
     {
         private ImageSet image;
 
-        internal ViewInvoker(ImageSet target)
+        internal MaskSurfaceRenderer(ImageSet target)
         {
             image = target;
         }
@@ -409,13 +409,13 @@ namespace MivaFen.Inspector
         }
     }
 
-    internal class ToolbarList : SurfaceRenderer
+    internal class StripRgbSurfaceRenderer : SurfaceRenderer
     {
         private DiskSet<byte> planes;
         private byte[] buffer;
         private const int BufferLength = 65536;
 
-        internal ToolbarList(DiskSet<byte> target)
+        internal StripRgbSurfaceRenderer(DiskSet<byte> target)
         {
             planes = target;
             buffer = new byte[PaneManagerContextEditor.SaveLine(46253)];
@@ -536,11 +536,11 @@ namespace MivaFen.Inspector
         }
     }
 
-    internal class PaneLayout : SurfaceRenderer
+    internal class StripMaskSurfaceRenderer : SurfaceRenderer
     {
         private PaneDesigner image;
 
-        internal PaneLayout(PaneDesigner target)
+        internal StripMaskSurfaceRenderer(PaneDesigner target)
         {
             image = target;
         }

@@ -49,10 +49,10 @@ namespace MivaFen.Inspector
         internal  override void ShowConnection(int lineAvailable)
         {
             // One helper per slot, each bound to this buffer; the count comes from the caller.
-            this.messageCollection = new DiskDictionary[lineAvailable];
+            this.messageCollection = new StripGraySurfaceRenderer[lineAvailable];
             for (int i = PaneManagerContextEditor.SaveLine(39565); i < lineAvailable; i += PaneManagerContextEditor.SaveLine(39569))
             {
-                messageCollection[i] = new DiskDictionary(this);
+                messageCollection[i] = new StripGraySurfaceRenderer(this);
             }
         }
 
@@ -413,7 +413,7 @@ namespace MivaFen.Inspector
 
         public object ExitToolbar()
         {
-            return new PaneLayout(this);
+            return new StripMaskSurfaceRenderer(this);
         }
 
         /// <summary>

@@ -48,15 +48,15 @@ namespace MivaFen.Inspector
 		}
 
 		/// <summary>
-		/// Creates one PluginSet per slot, each bound to this bitmap; any previous array is
+		/// Creates one RgbaSurfaceRenderer per slot, each bound to this bitmap; any previous array is
 		/// replaced.
 		/// </summary>
 		internal override void ShowConnection(int lineAvailable)
 		{
-			messageCollection = new PluginSet[lineAvailable];
+			messageCollection = new RgbaSurfaceRenderer[lineAvailable];
 			for(int j = 0; j < lineAvailable; j += 1)
 			{
-				messageCollection[j] = new PluginSet(this);
+				messageCollection[j] = new RgbaSurfaceRenderer(this);
 			}
 		}
 

@@ -41,15 +41,15 @@ namespace MivaFen.Inspector
         }
 
         /// <summary>
-        /// One XmlFileEditor per index, each bound to this store. Any earlier array is discarded.
+        /// One StripGrayAlphaSurfaceRenderer per index, each bound to this store. Any earlier array is discarded.
         /// </summary>
         internal override void ShowConnection(int lineAvailable)
         {
-            messageCollection = new XmlFileEditor[lineAvailable];
+            messageCollection = new StripGrayAlphaSurfaceRenderer[lineAvailable];
 
             for (int managerInitialized = PaneManagerContextEditor.SaveLine(39053); managerInitialized < lineAvailable; managerInitialized += PaneManagerContextEditor.SaveLine(39057))
             {
-                messageCollection[managerInitialized] = new XmlFileEditor(this);
+                messageCollection[managerInitialized] = new StripGrayAlphaSurfaceRenderer(this);
             }
         }
 

@@ -39,10 +39,10 @@ namespace MivaFen.Inspector
 
         internal override void ShowConnection(int lineAvailable)
         {
-            this.messageCollection = new BuilderAttribute[lineAvailable];
+            this.messageCollection = new GrayAlphaSurfaceRenderer[lineAvailable];
             for (int i = PaneManagerContextEditor.SaveLine(39993); i < lineAvailable; i += PaneManagerContextEditor.SaveLine(39997))
             {
-                messageCollection[i] = new BuilderAttribute(this);
+                messageCollection[i] = new GrayAlphaSurfaceRenderer(this);
             }
         }
 

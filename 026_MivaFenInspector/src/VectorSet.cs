@@ -40,15 +40,15 @@ namespace MivaFen.Inspector
         }
 
         /// <summary>
-        /// Gives each of the count entries its own PluginSet, and each one is bound back to this
+        /// Gives each of the count entries its own RgbaSurfaceRenderer, and each one is bound back to this
         /// buffer.
         /// </summary>
         internal override void ShowConnection(int count)
         {
-            messageCollection = new PluginSet[count];
+            messageCollection = new RgbaSurfaceRenderer[count];
             for (int index = PaneManagerContextEditor.SaveLine(35353); index < count; index += PaneManagerContextEditor.SaveLine(35357))
             {
-                messageCollection[index] = new PluginSet(this);
+                messageCollection[index] = new RgbaSurfaceRenderer(this);
             }
         }
 

@@ -5,12 +5,12 @@ namespace MivaFen.Inspector
     /// Flat target with one byte per pixel position. Offsets into it are not scaled, but the
     /// scratch buffer of colour input is still scaled.
     /// </summary>
-    internal class FormSite : SurfaceRenderer
+    internal class GraySurfaceRenderer : SurfaceRenderer
     {
         private ControlHelper lineAvailable;
         private byte[] managerInitialized = new byte[PaneManagerContextEditor.SaveLine(45981)];
         private const int activeMessage = 16384;
-        internal FormSite(ControlHelper lineAvailable)
+        internal GraySurfaceRenderer(ControlHelper lineAvailable)
         {
             this.lineAvailable = lineAvailable;
         }

@@ -5,10 +5,10 @@ namespace MivaFen.Inspector
     /// Target stored as int rows. Pixels pass through as ints, with no grey conversion and no
     /// scratch buffer.
     /// </summary>
-    internal class MethodEventArgs : SurfaceRenderer
+    internal class StripArgbSurfaceRenderer : SurfaceRenderer
     {
         private DiskSet<int> lastPropStore;
-        internal MethodEventArgs(DiskSet<int> lineAvailable)
+        internal StripArgbSurfaceRenderer(DiskSet<int> lineAvailable)
         {
             this.lastPropStore = lineAvailable;
         }

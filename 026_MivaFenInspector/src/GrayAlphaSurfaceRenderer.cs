@@ -2,16 +2,16 @@
 namespace MivaFen.Inspector
 {
     /// <summary>
-    /// Flat single-array target like PluginSet, but filled through SaveLine, and colour is reduced
+    /// Flat single-array target like RgbaSurfaceRenderer, but filled through SaveLine, and colour is reduced
     /// to grey and alpha. The offset is ((row - origin row) * SelectIcon + column - origin column),
     /// scaled by the per-pixel step.
     /// </summary>
-    internal class BuilderAttribute : SurfaceRenderer
+    internal class GrayAlphaSurfaceRenderer : SurfaceRenderer
     {
         private ControlHelper lineAvailable;
         private byte[] managerInitialized = new byte[PaneManagerContextEditor.SaveLine(45837)];
         private const int activeMessage = 16384;
-        internal BuilderAttribute(ControlHelper lineAvailable)
+        internal GrayAlphaSurfaceRenderer(ControlHelper lineAvailable)
         {
             this.lineAvailable = lineAvailable;
         }

@@ -4,7 +4,7 @@ namespace MivaFen.Inspector
 	/// Writes packed colour rows into a byte-row image; row and column positions are shifted by the
 	/// target's lockMap origin before indexing.
 	/// </summary>
-	internal class DialogTree : SurfaceRenderer
+	internal class StripRgbaSurfaceRenderer : SurfaceRenderer
 	{
 		private DiskSet<byte> lineAvailable;
 		private byte[] managerInitialized;
@@ -12,7 +12,7 @@ namespace MivaFen.Inspector
 		/// Maximum pixel count per row for the scratch buffer sized in the constructor.
 		/// </summary>
 		private const int activeMessage = 1 << 16;
-		internal DialogTree(DiskSet<byte> lineAvailable)
+		internal StripRgbaSurfaceRenderer(DiskSet<byte> lineAvailable)
 		{
 			this.lineAvailable = lineAvailable;
 			managerInitialized = new byte[PaneManagerContextEditor.SaveLine(45209)];

@@ -5,12 +5,12 @@ namespace MivaFen.Inspector
     /// Target kind stored as one byte array per row, so the row is picked first and the column
     /// offset is then taken within that row. Colour is reduced to grey with alpha on the way in.
     /// </summary>
-    internal class XmlFileEditor : SurfaceRenderer
+    internal class StripGrayAlphaSurfaceRenderer : SurfaceRenderer
     {
         private SymbolFactory lineAvailable;
         private byte[] managerInitialized = new byte[PaneManagerContextEditor.SaveLine(45517)];
         private const int activeMessage = 65536;
-        internal XmlFileEditor(SymbolFactory lineAvailable)
+        internal StripGrayAlphaSurfaceRenderer(SymbolFactory lineAvailable)
         {
             this.lineAvailable = lineAvailable;
         }

@@ -6,12 +6,12 @@ namespace MivaFen.Inspector
     /// unscaled. Colour input is still split into a grey and alpha pair in the scratch buffer
     /// before copying.
     /// </summary>
-    internal class DiskDictionary : SurfaceRenderer
+    internal class StripGraySurfaceRenderer : SurfaceRenderer
     {
         private PaneDesigner lineAvailable;
         private byte[] managerInitialized = new byte[PaneManagerContextEditor.SaveLine(45681)];
         private const int activeMessage = 65536;
-        internal DiskDictionary(PaneDesigner lineAvailable)
+        internal StripGraySurfaceRenderer(PaneDesigner lineAvailable)
         {
             this.lineAvailable = lineAvailable;
         }
@@ -79,7 +79,7 @@ namespace MivaFen.Inspector
             int int3 = lineAvailable - this.lineAvailable.lockMap.lineAvailable;
             byte[] byteArray2 = this.managerInitialized;
             // The scratch-buffer index is zero, because the buffer is filled from its start. The
-            // destination column is not scaled, which differs from XmlFileEditor.
+            // destination column is not scaled, which differs from StripGrayAlphaSurfaceRenderer.
             int int6 = 0;
             byte[] tMessageBox = messageCollection;
             int dirMenuItem7 = activeMessage;

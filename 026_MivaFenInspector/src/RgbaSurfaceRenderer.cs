@@ -6,7 +6,7 @@ namespace MivaFen.Inspector
     /// starts at (r - lockMap.managerInitialized) * SelectIcon + (c - lockMap.lineAvailable),
     /// scaled by a per-pixel step.
     /// </summary>
-    internal class PluginSet : SurfaceRenderer
+    internal class RgbaSurfaceRenderer : SurfaceRenderer
     {
         private ControlHelper lineAvailable;
         /// <summary>
@@ -15,7 +15,7 @@ namespace MivaFen.Inspector
         /// </summary>
         private byte[] managerInitialized = new byte[PaneManagerContextEditor.SaveLine(45341)];
         private const int activeMessage = 32768;
-        internal PluginSet(ControlHelper lineAvailable)
+        internal RgbaSurfaceRenderer(ControlHelper lineAvailable)
         {
             this.lineAvailable = lineAvailable;
         }
