@@ -136,7 +136,7 @@ namespace MivaFen.Inspector
                 {
                     // Maps the margin-padded dirty area onto the bitmap origin.
                     graphics.TranslateTransform(-lastPropStore.X + num, -lastPropStore.Y + num);
-                    reasonPosition.DetachActivator(graphics, new Rectangle(lastPropStore.X - num, lastPropStore.Y - num, lastPropStore.Width + PaneManagerContextEditor.SaveLine(10624) * num, lastPropStore.Height + PaneManagerContextEditor.SaveLine(10628) * num), PaneManagerContextEditor.SaveLine(10632) != 0, null);
+                    reasonPosition.PaintArea(graphics, new Rectangle(lastPropStore.X - num, lastPropStore.Y - num, lastPropStore.Width + PaneManagerContextEditor.SaveLine(10624) * num, lastPropStore.Height + PaneManagerContextEditor.SaveLine(10628) * num), PaneManagerContextEditor.SaveLine(10632) != 0, null);
                     if (activeMessage == true)
                     {
                         ExtractOutline(graphics);
@@ -172,7 +172,7 @@ namespace MivaFen.Inspector
                     y = activeMessage.Y;
                     height = -height;
                 }
-                reasonPosition.OrderAssistant(PaneManagerContextEditor.SaveLine(10644)).ReplaceTextFile(lineAvailable, new Rectangle(x, y, width, height), logHeader);
+                reasonPosition.GetSelectionHandles(PaneManagerContextEditor.SaveLine(10644)).ReplaceTextFile(lineAvailable, new Rectangle(x, y, width, height), logHeader);
             }
         }
     }

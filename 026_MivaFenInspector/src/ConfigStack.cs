@@ -252,7 +252,7 @@ namespace MivaFen.Inspector
                     graphics.TranslateTransform(-this.lastRectangle.X + margin, -this.lastRectangle.Y + margin);
 
                     // Draw the appropriate part of the document.
-                    reasonPosition.DetachActivator(graphics, new Rectangle(this.lastRectangle.X - margin, this.lastRectangle.Y - margin, this.lastRectangle.Width + 2 * margin, this.lastRectangle.Height + 2 * margin), true, null);
+                    reasonPosition.PaintArea(graphics, new Rectangle(this.lastRectangle.X - margin, this.lastRectangle.Y - margin, this.lastRectangle.Width + 2 * margin, this.lastRectangle.Height + 2 * margin), true, null);
 
                     // With drawShape false only the page underneath is redrawn, which erases the
                     // preview on mouse up.
@@ -309,7 +309,7 @@ namespace MivaFen.Inspector
                 }
 
                 // Repaint the control.
-                reasonPosition.OrderAssistant(StubInvoker.rootUri).ReplaceTextFile(graphics, new Rectangle(x, y, width, height), this.appearance);
+                reasonPosition.GetSelectionHandles(StubInvoker.rootUri).ReplaceTextFile(graphics, new Rectangle(x, y, width, height), this.appearance);
             }
         }
         #endregion

@@ -159,7 +159,7 @@ namespace MivaFen.Inspector
         // ReplaceTextFile.
         this.lastPropStore = ReplaceTextFile(extractStub);
         
-        FormLoader disposeAssistant = new FormLoader(this.managerInitialized.CopyRegistry,navigateXmlFile,extractStub,lastPropStore,childVariable,addInService,buildBitmap,this.lastPropStore);
+        FormLoader disposeAssistant = new FormLoader(this.managerInitialized.SyncContext,navigateXmlFile,extractStub,lastPropStore,childVariable,addInService,buildBitmap,this.lastPropStore);
         
         disposeAssistant.DetachStore = activeMessage;
         
@@ -171,7 +171,7 @@ namespace MivaFen.Inspector
         
         // The scope snapshot travels with the request so the worker can tell whether its view
         // changed before drawing.
-        this.activeMessage.SelectMenuItem(disposeAssistant, new DiskScope.GroupDictionary(this.managerInitialized.ClearPlugin,this.managerInitialized.CloneMemory,this.managerInitialized.NavigateConfig,this.managerInitialized.ConnectAction));
+        this.activeMessage.SelectMenuItem(disposeAssistant, new DiskScope.ViewState(this.managerInitialized.DocumentId,this.managerInitialized.CloneMemory,this.managerInitialized.ScreenDpi,this.managerInitialized.ViewSize));
       }
       
       return rij;
@@ -208,7 +208,7 @@ namespace MivaFen.Inspector
     
     private void AttachNetwork(object lineAvailable)
     {
-      managerInitialized.CloneDialog();
+      managerInitialized.OnRenderQueueEmpty();
     }
     
     internal void ReduceDialog(int lineAvailable)

@@ -51,7 +51,7 @@ namespace MivaFen.Inspector
             {
                 if (value == null)
                 {
-                    this.ChangePath(true);
+                    this.OnDocumentClosing(true);
                     this.document = null;
                 }
                 else if (this.document != value)
@@ -218,7 +218,7 @@ namespace MivaFen.Inspector
         /// <summary>
         /// The shown document's number; it changes with every load (0 to 127, then 0 again), and the tiles carry it.
         /// </summary>
-        internal int ClearPlugin
+        internal int DocumentId
         {
             get { return this.documentId; }
         }
@@ -226,17 +226,17 @@ namespace MivaFen.Inspector
         /// <summary>
         /// The UI thread's context, which the tile renderer posts its results through.
         /// </summary>
-        internal SynchronizationContext CopyRegistry
+        internal SynchronizationContext SyncContext
         {
             get { return this.syncContext; }
         }
 
-        internal ConnectionHelper ViewSelection
+        internal ConnectionHelper TileManager
         {
             get { return this.tileManager; }
         }
 
-        internal BuilderSet RemoveDockingPane
+        internal BuilderSet Logger
         {
             get { return this.logger; }
         }
@@ -244,7 +244,7 @@ namespace MivaFen.Inspector
         /// <summary>
         /// The screen's resolution in dots per inch.
         /// </summary>
-        internal double NavigateConfig
+        internal double ScreenDpi
         {
             get
             {
@@ -258,22 +258,22 @@ namespace MivaFen.Inspector
         /// <summary>
         /// The resolution that 100% zoom stands for: the screen's.
         /// </summary>
-        internal double Rebuild
+        internal double BaseDpi
         {
-            get { return this.NavigateConfig; }
+            get { return this.ScreenDpi; }
         }
 
-        internal Size ConnectAction
+        internal Size ViewSize
         {
             get { return this.ClientSize; }
         }
 
-        internal List<ToolbarScope> BuildDockingPane
+        internal List<ToolbarScope> Pages
         {
             get { return this.pages; }
         }
 
-        internal HashSet<ToolbarScope> ToggleBuilder
+        internal HashSet<ToolbarScope> VisiblePages
         {
             get { return this.visiblePages; }
         }
@@ -281,17 +281,17 @@ namespace MivaFen.Inspector
         /// <summary>
         /// The tool that gets the mouse (see <see cref="FindServer"/>).
         /// </summary>
-        internal DirectoryEditor ProcessBookmark
+        internal DirectoryEditor ActiveTool
         {
             get { return this.activeTool; }
         }
 
-        internal bool CloseControl
+        internal bool HasElementAddingHandlers
         {
             get { return this.ElementAdding != null; }
         }
 
-        internal bool UncheckGroup
+        internal bool HasElementAddedHandlers
         {
             get { return this.ElementAdded != null; }
         }
@@ -299,9 +299,9 @@ namespace MivaFen.Inspector
         /// <summary>
         /// The document has loaded: a page is made for each of its pages and laid out.
         /// </summary>
-        internal void CloseDockingPane()
+        internal void OnDocumentLoaded()
         {
-            this.ChangePath(false);
+            this.OnDocumentClosing(false);
             this.documentId = (this.documentId + 1) % 128;
             foreach (TeltanexEventArgs page in this.document.JoinEmulator)
             {
@@ -319,7 +319,7 @@ namespace MivaFen.Inspector
         /// The document is closing: the pages are dropped with the renderer's tiles; false keeps the page number for
         /// the next load.
         /// </summary>
-        internal void ChangePath(bool resetPageNumber)
+        internal void OnDocumentClosing(bool resetPageNumber)
         {
             foreach (ToolbarScope page in this.pages)
             {
@@ -340,29 +340,29 @@ namespace MivaFen.Inspector
         /// <summary>
         /// The document's pages or pictures changed: the document is shown again from its current pages.
         /// </summary>
-        internal void SaveResource(ResourceStack change)
+        internal void OnDocumentChanged(ResourceStack change)
         {
-            this.CloseDockingPane();
+            this.OnDocumentLoaded();
         }
 
         /// <summary>
         /// The tile renderer starts a page; this view shows no progress.
         /// </summary>
-        internal void AllocateAspect(int pageIndex)
+        internal void OnPageRenderStarting(int pageIndex)
         {
         }
 
         /// <summary>
         /// The tile renderer has no request left; the tiles have drawn themselves already.
         /// </summary>
-        internal void CloneDialog()
+        internal void OnRenderQueueEmpty()
         {
         }
 
         /// <summary>
         /// Maps a point of a page (page units, y down) to the control's client area.
         /// </summary>
-        internal Point LoadMenuItem(int pageIndex, ActionList pagePoint)
+        internal Point PageToClient(int pageIndex, ActionList pagePoint)
         {
             ToolbarScope page = this.pages[pageIndex];
             Point point = page.DetachClient(pagePoint.SaveLine, pagePoint.RebuildAddin);
@@ -374,7 +374,7 @@ namespace MivaFen.Inspector
         /// <summary>
         /// The selection handles for the given handle mask, in the view's handle style (the round one).
         /// </summary>
-        internal StubInvoker OrderAssistant(int handles)
+        internal StubInvoker GetSelectionHandles(int handles)
         {
             return StubInvoker.ExitToolbar(DriveToken.lineAvailable, handles, 0);
         }
@@ -383,7 +383,7 @@ namespace MivaFen.Inspector
         /// Paints an area of the view (client coordinates) onto the graphics: the background, then each shown page
         /// that meets the area; while a picture is being resized, the page's repaint is told which one.
         /// </summary>
-        internal void DetachActivator(Graphics graphics, Rectangle area, bool resizing, IconSet resizedPicture)
+        internal void PaintArea(Graphics graphics, Rectangle area, bool resizing, IconSet resizedPicture)
         {
             using (SolidBrush background = new SolidBrush(this.BackColor))
             {
@@ -401,7 +401,7 @@ namespace MivaFen.Inspector
         /// <summary>
         /// Scrolls the document by the given distance (the pan tool).
         /// </summary>
-        internal void UpdateImage(int dx, int dy)
+        internal void ScrollBy(int dx, int dy)
         {
             if (this.pages.Count == 0)
             {
@@ -411,32 +411,32 @@ namespace MivaFen.Inspector
             this.Invalidate();
         }
 
-        internal void ReplaceStore(ActionService e)
+        internal void RaisePictureAdding(ActionService e)
         {
             this.PictureAdding?.Invoke(this, e);
         }
 
-        internal void ProcessMethod(ActionService e)
+        internal void RaisePictureAdded(ActionService e)
         {
             this.PictureAdded?.Invoke(this, e);
         }
 
-        internal void PublishDeployment(SelectionHelper e)
+        internal void RaiseElementAdding(SelectionHelper e)
         {
             this.ElementAdding?.Invoke(this, e);
         }
 
-        internal void ClearDialog(SelectionHelper e)
+        internal void RaiseElementAdded(SelectionHelper e)
         {
             this.ElementAdded?.Invoke(this, e);
         }
 
-        internal void UnregisterContext(TreeNodeFactory e)
+        internal void RaiseContentSelected(TreeNodeFactory e)
         {
             this.ContentSelected?.Invoke(this, e);
         }
 
-        internal void ClearQueue(TreeNodeFactory e)
+        internal void RaiseSelectedContentClick(TreeNodeFactory e)
         {
             this.SelectedContentClick?.Invoke(this, e);
         }
@@ -509,7 +509,7 @@ namespace MivaFen.Inspector
             {
                 return;
             }
-            double scale = this.zoom / 100.0 * this.Rebuild / 72.0;
+            double scale = this.zoom / 100.0 * this.BaseDpi / 72.0;
             foreach (ToolbarScope page in this.pages)
             {
                 page.ViewVector(this.zoom, scale);
@@ -560,14 +560,14 @@ namespace MivaFen.Inspector
         /// What the tile renderer checks a request against before drawing it: the document's number, the zoom, the
         /// screen's resolution and the client size at the time of the request.
         /// </summary>
-        internal class GroupDictionary
+        internal class ViewState
         {
             private int documentId;
             private int zoom;
             private double dpi;
             private Size clientSize;
 
-            internal GroupDictionary(int documentId, int zoom, double dpi, Size clientSize)
+            internal ViewState(int documentId, int zoom, double dpi, Size clientSize)
             {
                 this.documentId = documentId;
                 this.zoom = zoom;
@@ -575,22 +575,22 @@ namespace MivaFen.Inspector
                 this.clientSize = clientSize;
             }
 
-            internal int ReplaceComponent
+            internal int DocumentId
             {
                 get { return this.documentId; }
             }
 
-            internal int AttachDrive
+            internal int Zoom
             {
                 get { return this.zoom; }
             }
 
-            internal double ToggleDatabase
+            internal double Dpi
             {
                 get { return this.dpi; }
             }
 
-            internal Size EditConfig
+            internal Size ClientSize
             {
                 get { return this.clientSize; }
             }

@@ -83,7 +83,7 @@ namespace MivaFen.Inspector
             // partly loaded document.
             for (int index = PaneManagerContextEditor.SaveLine(6256); index < this.builderCollection.Count; index += PaneManagerContextEditor.SaveLine(6260))
             {
-                this.builderCollection[index].CloseDockingPane();
+                this.builderCollection[index].OnDocumentLoaded();
             }
         }
         public void CopyLine(string drivePath, string picturePath = null)
@@ -125,7 +125,7 @@ namespace MivaFen.Inspector
         {
             for (int index = PaneManagerContextEditor.SaveLine(6280); index < this.builderCollection.Count; index += PaneManagerContextEditor.SaveLine(6288))
             {
-                this.builderCollection[index].ChangePath(PaneManagerContextEditor.SaveLine(6284) != 0);
+                this.builderCollection[index].OnDocumentClosing(PaneManagerContextEditor.SaveLine(6284) != 0);
             }
             this.objectLookup.Clear();
             this.replaceUpdateResult.ToggleDatabase();
@@ -201,7 +201,7 @@ namespace MivaFen.Inspector
                         AddinLayout layout = (files.CloseSolution[index] is PaneEventArgs) ? new AddinLayout() : null;
                         result.AttachDrive.Add(layout);
                     }
-                    ProjectDictionary storeSource = new ProjectDictionary(tree.CopyRegistry, files, null, result);
+                    ProjectDictionary storeSource = new ProjectDictionary(tree.SyncContext, files, null, result);
                     this.objectLookup.Add(files, storeSource);
                     this.sendOrPostCallback.ExitAssistant(storeSource, CollectDevice());
                 }
@@ -236,7 +236,7 @@ namespace MivaFen.Inspector
             result.AttachDrive[PaneManagerContextEditor.SaveLine(6320) * partIndex] = new AddinLayout();
             AddinLayout layout = (item is PaneEventArgs) ? new AddinLayout() : null;
             result.AttachDrive[(PaneManagerContextEditor.SaveLine(6324) * partIndex) + PaneManagerContextEditor.SaveLine(6328)] = layout;
-            ProjectDictionary storeSource = new ProjectDictionary(tree.CopyRegistry, files, item, result);
+            ProjectDictionary storeSource = new ProjectDictionary(tree.SyncContext, files, item, result);
             this.sendOrPostCallback.ExitAssistant(storeSource, CollectDevice());
             return result;
         }
@@ -386,7 +386,7 @@ namespace MivaFen.Inspector
             {
                 if ((object.ReferenceEquals(this.builderCollection[builderIndex], docStore) ? 1 : 0) == PaneManagerContextEditor.SaveLine(6424))
                 {
-                    this.builderCollection[builderIndex].SaveResource(docPart);
+                    this.builderCollection[builderIndex].OnDocumentChanged(docPart);
                 }
             }
         }
@@ -400,7 +400,7 @@ namespace MivaFen.Inspector
             List<int[]> storeDrive = new List<int[]>();
             foreach (DiskScope buildSource in this.builderCollection)
             {
-                HashSet<ToolbarScope> caretArea = buildSource.ToggleBuilder;
+                HashSet<ToolbarScope> caretArea = buildSource.VisiblePages;
                 int[] registryXml = new int[caretArea.Count];
                 int position = PaneManagerContextEditor.SaveLine(6432);
                 foreach (ToolbarScope activeArea in caretArea)

@@ -154,7 +154,7 @@ namespace MivaFen.Inspector
                 using (System.Drawing.Graphics tempGraphics = System.Drawing.Graphics.FromImage(tempBitmap))
                 {
                     tempGraphics.TranslateTransform(-lastPropStore.X + penLineWidth, -lastPropStore.Y + penLineWidth);
-                    reasonPosition.DetachActivator(tempGraphics, new System.Drawing.Rectangle(lastPropStore.X - penLineWidth, lastPropStore.Y - penLineWidth, lastPropStore.Width + 2 * penLineWidth, lastPropStore.Height + 2 * penLineWidth), true,
+                    reasonPosition.PaintArea(tempGraphics, new System.Drawing.Rectangle(lastPropStore.X - penLineWidth, lastPropStore.Y - penLineWidth, lastPropStore.Width + 2 * penLineWidth, lastPropStore.Height + 2 * penLineWidth), true,
                         null);
 
                     if (activeMessage)
@@ -194,7 +194,7 @@ namespace MivaFen.Inspector
                     height = -height;
                 }
 
-                reasonPosition.OrderAssistant(0).ReplaceTextFile(lineAvailable, new System.Drawing.Rectangle(minX, minY, width, height), categorySet);
+                reasonPosition.GetSelectionHandles(0).ReplaceTextFile(lineAvailable, new System.Drawing.Rectangle(minX, minY, width, height), categorySet);
             }
         }
     }

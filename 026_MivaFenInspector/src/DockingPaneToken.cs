@@ -242,7 +242,7 @@ namespace MivaFen.Inspector
         /// </summary>
         protected override void FormatTeltanex(Graphics lineAvailable, Boolean managerInitialized)
         {
-            StubInvoker kernel = this.logHeader.OrderAssistant(PaneManagerContextEditor.SaveLine(14176));
+            StubInvoker kernel = this.logHeader.GetSelectionHandles(PaneManagerContextEditor.SaveLine(14176));
 
             if (managerInitialized)
             {

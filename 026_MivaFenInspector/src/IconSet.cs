@@ -181,7 +181,7 @@ namespace MivaFen.Inspector
                 // When childContainer is set, the stub index comes from the virtual CheckAddin, so
                 // subclasses can pick it. Otherwise a fixed table value is used.
                 int index = childContainer == true ? CheckAddin() : PaneManagerContextEditor.SaveLine(13652);
-                StubInvoker stub = logHeader.OrderAssistant(index);
+                StubInvoker stub = logHeader.GetSelectionHandles(index);
                 // The stub is drawn over the element's full current rectangle.
                 stub.ReplaceTextFile(lineAvailable, new System.Drawing.Rectangle(reasonPosition.SearchControl + SearchControl, reasonPosition.CleanPackage + CleanPackage, managerEnabled, idAvailable), logHeader.RegisterMenuItem);
             }
@@ -283,7 +283,7 @@ namespace MivaFen.Inspector
                     // removed, so that its resources are released.
                     if ((tiles.ContainsKey(keys[index]) ? 1 : 0) == PaneManagerContextEditor.SaveLine(13772))
                     {
-                        retrieveUnusedVitem.ViewSelection.ToggleDatabase.EditConfig(sessionEnabled[lineAvailable][keys[index]]);
+                        retrieveUnusedVitem.TileManager.ToggleDatabase.EditConfig(sessionEnabled[lineAvailable][keys[index]]);
                         sessionEnabled[lineAvailable].Remove(keys[index]);
                     }
                 }
@@ -301,10 +301,10 @@ namespace MivaFen.Inspector
             }
             // Each scale factor is the product of two ratios taken from the same two source
             // values.
-            double scaleX = retrieveUnusedVitem.CloneMemory / PaneManagerContextEditor.AttachDrive(13808) * retrieveUnusedVitem.Rebuild / PaneManagerContextEditor.AttachDrive(13816);
-            double scaleY = retrieveUnusedVitem.CloneMemory / PaneManagerContextEditor.AttachDrive(13824) * retrieveUnusedVitem.Rebuild / PaneManagerContextEditor.AttachDrive(13832);
+            double scaleX = retrieveUnusedVitem.CloneMemory / PaneManagerContextEditor.AttachDrive(13808) * retrieveUnusedVitem.BaseDpi / PaneManagerContextEditor.AttachDrive(13816);
+            double scaleY = retrieveUnusedVitem.CloneMemory / PaneManagerContextEditor.AttachDrive(13824) * retrieveUnusedVitem.BaseDpi / PaneManagerContextEditor.AttachDrive(13832);
             // The loader gets only the tiles that are still missing.
-            System.Collections.Generic.Dictionary<long, AssemblyEditor> loaded = retrieveUnusedVitem.ViewSelection.DisposeMethod(tiles, dataHeader, lineAvailable, scaleX, scaleY);
+            System.Collections.Generic.Dictionary<long, AssemblyEditor> loaded = retrieveUnusedVitem.TileManager.DisposeMethod(tiles, dataHeader, lineAvailable, scaleX, scaleY);
             foreach (var pair in loaded)
             {
                 // Loaded tiles are written by key with the indexer, so a tile returned with an
@@ -319,7 +319,7 @@ namespace MivaFen.Inspector
             // Every cached tile is handed back before the dictionary is cleared, and the clear
             // happens only after all tiles have been released.
             foreach (var entry in sessionEnabled[lineAvailable]) {
-                retrieveUnusedVitem.ViewSelection.ToggleDatabase.EditConfig(entry.Value);
+                retrieveUnusedVitem.TileManager.ToggleDatabase.EditConfig(entry.Value);
             }
             sessionEnabled[lineAvailable].Clear();
             // The device slot is then reset in dataHeader.
@@ -366,10 +366,10 @@ namespace MivaFen.Inspector
             }
             NavigateActivity(PaneManagerContextEditor.SaveLine(13868) != 0);
             QuoteComponent(lineAvailable);
-            logHeader.ViewSelection.ReduceDialog(nameCount.ExtractOutline);
+            logHeader.TileManager.ReduceDialog(nameCount.ExtractOutline);
             lineHeader = PaneManagerContextEditor.SaveLine(13872) != 0;
             // The reload uses the visible size of logHeader as the area to test each tile against.
-            LoadReference(lineAvailable, logHeader.CloneMemory, logHeader.ConnectAction.Width, logHeader.ConnectAction.Height); 
+            LoadReference(lineAvailable, logHeader.CloneMemory, logHeader.ViewSize.Width, logHeader.ViewSize.Height); 
         }
 
         protected virtual int CheckAddin() {
@@ -379,7 +379,7 @@ namespace MivaFen.Inspector
         {
             // The lookup uses the same stub index as CheckAddin, so overrides change both drawing
             // and hit lookup.
-            return logHeader.OrderAssistant(CheckAddin()).JoinEmulator(lineAvailable, managerInitialized, activeMessage);
+            return logHeader.GetSelectionHandles(CheckAddin()).JoinEmulator(lineAvailable, managerInitialized, activeMessage);
         }
         internal virtual DirectoryEditor FreeActivator(object lineAvailable) {
             return null;

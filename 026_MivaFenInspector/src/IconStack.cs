@@ -234,7 +234,7 @@ namespace MivaFen.Inspector
 
             // When a structure parent is active, the helper decides whether the element is
             // appended.
-            if (reasonPosition.CloseControl)
+            if (reasonPosition.HasElementAddingHandlers)
             {
                 // Attach the element to the current structure parent.
                 element.ExitAssistant[0].TestOutline = nameCount.OpenQueue;
@@ -243,7 +243,7 @@ namespace MivaFen.Inspector
                 // the append.
                 SelectionHelper helper = new SelectionHelper(element);
 
-                reasonPosition.PublishDeployment(helper);
+                reasonPosition.RaiseElementAdding(helper);
 
                 // Verify whether the element should be appended.
                 append = helper.SaveLine;
@@ -255,12 +255,12 @@ namespace MivaFen.Inspector
                 nameCount.OpenQueue.ExitAssistant.Add(element);
 
                 // This step runs only after the element is in the structure.
-                if (reasonPosition.UncheckGroup)
+                if (reasonPosition.HasElementAddedHandlers)
                 {
                     SelectionHelper tagHelper = new SelectionHelper(element);
 
                     // The tag helper is given to the viewer once the element has been added.
-                    reasonPosition.ClearDialog(tagHelper);
+                    reasonPosition.RaiseElementAdded(tagHelper);
                 }
 
                 // Restore the word-wrap.
@@ -337,7 +337,7 @@ namespace MivaFen.Inspector
                     graphics.TranslateTransform(-this.lastRectangle.X + margin, -this.lastRectangle.Y + margin);
 
                     // Draw the appropriate part of the document.
-                    reasonPosition.DetachActivator(graphics, new Rectangle(this.lastRectangle.X - margin, this.lastRectangle.Y - margin, this.lastRectangle.Width + 2 * margin, this.lastRectangle.Height + 2 * margin), true, null);
+                    reasonPosition.PaintArea(graphics, new Rectangle(this.lastRectangle.X - margin, this.lastRectangle.Y - margin, this.lastRectangle.Width + 2 * margin, this.lastRectangle.Height + 2 * margin), true, null);
 
                     // With drawShape false only the page underneath is redrawn, which erases the
                     // preview on mouse up.
@@ -394,7 +394,7 @@ namespace MivaFen.Inspector
                 }
 
                 // Repaint the control.
-                reasonPosition.OrderAssistant(StubInvoker.rootUri).ReplaceTextFile(graphics, new Rectangle(x, y, width, height), this.appearance);
+                reasonPosition.GetSelectionHandles(StubInvoker.rootUri).ReplaceTextFile(graphics, new Rectangle(x, y, width, height), this.appearance);
             }
         }
         #endregion

@@ -131,7 +131,7 @@ namespace MivaFen.Inspector
                 ProjectQueue items = RegisterMemory();
                 string pathData = JoinAction(items);
                 TreeNodeFactory designerAction = new TreeNodeFactory(nameCount.OpenQueue, items, pathData);
-                reasonPosition.ClearQueue(designerAction);
+                reasonPosition.RaiseSelectedContentClick(designerAction);
             }
         }
 
@@ -232,7 +232,7 @@ namespace MivaFen.Inspector
                 else
                 {
                     TreeNodeFactory designerAction = new TreeNodeFactory(nameCount.OpenQueue, items, managerSet);
-                    reasonPosition.UnregisterContext(designerAction);
+                    reasonPosition.RaiseContentSelected(designerAction);
                 }
             }
 

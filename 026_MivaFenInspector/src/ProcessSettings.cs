@@ -167,7 +167,7 @@ namespace MivaFen.Inspector
                 (managerEnabled.ResolveXmlFile.OpenQueue as EditorList).RebuildAssistant(quad, quad2);
                 managerEnabled.ResolveXmlFile.ExitImage = PaneManagerContextEditor.SaveLine(10344) != 0;
                 // Repaints the edited line at its new position through the token.
-                managerEnabled.ViewVector(reasonPosition.CloneMemory, reasonPosition.Rebuild);
+                managerEnabled.ViewVector(reasonPosition.CloneMemory, reasonPosition.BaseDpi);
             }
             // Reset so the next drag starts with no leftover start point.
             this.managerInitialized = PointF.Empty;
@@ -267,7 +267,7 @@ namespace MivaFen.Inspector
                     // Shifts drawing so that the dirty area's top-left corner, less the margin,
                     // lands at the bitmap origin.
                     graphics.TranslateTransform(-(int)(lastPropStore.X - num6 + PaneManagerContextEditor.AttachDrive(10444)), -(int)(lastPropStore.Y - num6 + PaneManagerContextEditor.AttachDrive(10452)));
-                    reasonPosition.DetachActivator(graphics, new Rectangle((int)(lastPropStore.X - num6 + PaneManagerContextEditor.AttachDrive(10460)), (int)(lastPropStore.Y - num6 + PaneManagerContextEditor.AttachDrive(10468)), num7, num8), PaneManagerContextEditor.SaveLine(10476) != 0, null);
+                    reasonPosition.PaintArea(graphics, new Rectangle((int)(lastPropStore.X - num6 + PaneManagerContextEditor.AttachDrive(10460)), (int)(lastPropStore.Y - num6 + PaneManagerContextEditor.AttachDrive(10468)), num7, num8), PaneManagerContextEditor.SaveLine(10476) != 0, null);
                     if (activeMessage == true)
                     {
                         ExtractOutline(graphics);
@@ -297,7 +297,7 @@ namespace MivaFen.Inspector
             // End handles are drawn only while an existing line is being edited.
             if (managerEnabled != null)
             {
-                StubInvoker zonePreserver = reasonPosition.OrderAssistant(PaneManagerContextEditor.SaveLine(10496));
+                StubInvoker zonePreserver = reasonPosition.GetSelectionHandles(PaneManagerContextEditor.SaveLine(10496));
                 using (SolidBrush registerMenuItem = zonePreserver.OrderComponent(reasonPosition.RegisterMenuItem))
                 {
                     // The temporary brush is assigned only while drawing the handles and removed

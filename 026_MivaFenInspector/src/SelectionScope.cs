@@ -342,7 +342,7 @@ namespace MivaFen.Inspector
                 switch (page.CleanComponent)
                 {
                     case 0:
-                        origin = imagePreview.LoadMenuItem(imagePreview.CopyMenu, new ActionList(0, page.ChangeDomain));
+                        origin = imagePreview.PageToClient(imagePreview.CopyMenu, new ActionList(0, page.ChangeDomain));
                         // For rotation 0, the anchor is page point (0, ChangeDomain) shifted left
                         // by 16 and down by 8. The x arrow points right, and the y arrow points
                         // up.
@@ -370,7 +370,7 @@ namespace MivaFen.Inspector
                     case -270:
                         // For 90, the anchor is page point (7, 15) shifted up and left by 24. The
                         // y arrow points down, and the x arrow points right.
-                        origin = imagePreview.LoadMenuItem(imagePreview.CopyMenu, new ActionList(7, 15));
+                        origin = imagePreview.PageToClient(imagePreview.CopyMenu, new ActionList(7, 15));
                         origin.X -= (offset + 16);
                         origin.Y -= (offset + 16);
                         path.StartFigure();
@@ -392,7 +392,7 @@ namespace MivaFen.Inspector
                         break;
                     case 180:
                     case -180:
-                        origin = imagePreview.LoadMenuItem(imagePreview.CopyMenu, new ActionList(page.QuoteComponent, 0));
+                        origin = imagePreview.PageToClient(imagePreview.CopyMenu, new ActionList(page.QuoteComponent, 0));
                         // For 180, the anchor is page point (QuoteComponent, 0) shifted right by 8
                         // and up by 24. The x arrow points left, and the y arrow points down.
                         origin.X += offset;
@@ -415,7 +415,7 @@ namespace MivaFen.Inspector
                         break;
                     case 270:
                     case -90:
-                        origin = imagePreview.LoadMenuItem(imagePreview.CopyMenu, new ActionList(page.QuoteComponent, page.ChangeDomain));
+                        origin = imagePreview.PageToClient(imagePreview.CopyMenu, new ActionList(page.QuoteComponent, page.ChangeDomain));
                         // For 270, the anchor is the far page corner shifted down and right by 24.
                         // The x arrow points up, and the y arrow points left.
                         origin.X += (offset + 16);
@@ -503,8 +503,8 @@ namespace MivaFen.Inspector
             ActionList pMin = new ActionList(Math.Min(p1.SaveLine, p2.SaveLine), Math.Min(p1.RebuildAddin, p2.RebuildAddin));
             ActionList pMax = new ActionList(Math.Max(p1.SaveLine, p2.SaveLine), Math.Max(p1.RebuildAddin, p2.RebuildAddin));
 
-            Point tl = imagePreview.LoadMenuItem(imagePreview.CopyMenu, pMin);
-            Point br = imagePreview.LoadMenuItem(imagePreview.CopyMenu, pMax);
+            Point tl = imagePreview.PageToClient(imagePreview.CopyMenu, pMin);
+            Point br = imagePreview.PageToClient(imagePreview.CopyMenu, pMax);
 
             Rectangle rect = new Rectangle(Math.Min(tl.X, br.X), Math.Min(tl.Y, br.Y), Math.Abs(br.X - tl.X), Math.Abs(br.Y - tl.Y));
 

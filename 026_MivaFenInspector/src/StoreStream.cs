@@ -28,7 +28,7 @@ namespace MivaFen.Inspector
     
     private int currentName;
     private int categoryEnabled;
-    private DiskScope.GroupDictionary childAddress;
+    private DiskScope.ViewState childAddress;
     private bool logHeader;
     
     internal System.Threading.SendOrPostCallback sessionEnabled;
@@ -88,7 +88,7 @@ namespace MivaFen.Inspector
     /// The flags are set under the same lock the worker waits on, so a wake-up cannot be lost
     /// between its check and its Wait.
     /// </summary>
-    internal void SelectMenuItem(FormLoader lineAvailable, DiskScope.GroupDictionary managerInitialized)
+    internal void SelectMenuItem(FormLoader lineAvailable, DiskScope.ViewState managerInitialized)
     {
       childAddress = managerInitialized;
       
@@ -180,7 +180,7 @@ namespace MivaFen.Inspector
           
           // The scope is read once, so a newer SelectMenuItem call cannot change it halfway
           // through a request.
-          DiskScope.GroupDictionary area = childAddress;
+          DiskScope.ViewState area = childAddress;
           
           // Requests that DisposeGroup rejects are skipped; for a scope mismatch, the rejection
           // has already been posted.
@@ -291,15 +291,15 @@ namespace MivaFen.Inspector
     /// for the scope's size. The second parameter is used, but the tiles are read from the
     /// activeManager field.
     /// </summary>
-    private bool DisposeGroup(FormLoader lineAvailable, DiskScope.GroupDictionary managerInitialized)
+    private bool DisposeGroup(FormLoader lineAvailable, DiskScope.ViewState managerInitialized)
     {
-      if ((activeManager.AttachNetwork[PaneManagerContextEditor.SaveLine(6976)].OrderComponent == managerInitialized.ReplaceComponent ? 1 : 0)==PaneManagerContextEditor.SaveLine(6980))
+      if ((activeManager.AttachNetwork[PaneManagerContextEditor.SaveLine(6976)].OrderComponent == managerInitialized.DocumentId ? 1 : 0)==PaneManagerContextEditor.SaveLine(6980))
       {
         lineAvailable.EditSymbol.Post(categorySet,activeManager);
         return PaneManagerContextEditor.SaveLine(6984)!=0;
       }
       
-      if ((activeManager.AttachNetwork[PaneManagerContextEditor.SaveLine(6988)].EditBuilder == managerInitialized.AttachDrive ? 1 : 0)==PaneManagerContextEditor.SaveLine(6992))
+      if ((activeManager.AttachNetwork[PaneManagerContextEditor.SaveLine(6988)].EditBuilder == managerInitialized.Zoom ? 1 : 0)==PaneManagerContextEditor.SaveLine(6992))
       {
         lineAvailable.EditSymbol.Post(categorySet,activeManager);
         return PaneManagerContextEditor.SaveLine(6996)!=0;
@@ -309,7 +309,7 @@ namespace MivaFen.Inspector
       
       for (int i = PaneManagerContextEditor.SaveLine(7004); i < activeManager.AttachNetwork.Count; i += PaneManagerContextEditor.SaveLine(7012))
       {
-        if (activeManager.AttachNetwork[i].AddAssembly.ExtractStub(activeManager.AttachNetwork[i],managerInitialized.EditConfig.Width,managerInitialized.EditConfig.Height))
+        if (activeManager.AttachNetwork[i].AddAssembly.ExtractStub(activeManager.AttachNetwork[i],managerInitialized.ClientSize.Width,managerInitialized.ClientSize.Height))
         {
           changesMade = PaneManagerContextEditor.SaveLine(7008)!=0;
           
@@ -319,13 +319,13 @@ namespace MivaFen.Inspector
       
       if (changesMade)
       {
-        double count = managerInitialized.ToggleDatabase;
+        double count = managerInitialized.Dpi;
         
         for (int i = PaneManagerContextEditor.SaveLine(7016); i < activeManager.AttachNetwork.Count; i += PaneManagerContextEditor.SaveLine(7028))
         {
           if ((activeManager.AttachNetwork[i].CleanComponent ? 1 : 0)==PaneManagerContextEditor.SaveLine(7020))
           {
-            activeManager.AttachNetwork[i].ChangeDomain((activeManager.AttachNetwork[i].AddAssembly.FindPartition ? 1 : 0)==PaneManagerContextEditor.SaveLine(7024),count,activeManager.AttachNetwork[i].AddAssembly.UnregisterWindow.RemoveDockingPane);
+            activeManager.AttachNetwork[i].ChangeDomain((activeManager.AttachNetwork[i].AddAssembly.FindPartition ? 1 : 0)==PaneManagerContextEditor.SaveLine(7024),count,activeManager.AttachNetwork[i].AddAssembly.UnregisterWindow.Logger);
           }
         }
       }

@@ -235,7 +235,7 @@ namespace MivaFen.Inspector
                     // Shifts drawing so page coordinates land inside the off-screen bitmap, whose
                     // origin is the repaint area minus the margin.
                     tempGraphics.TranslateTransform((int)(penLineWidth + 2 - lastPropStore.X), (int)(penLineWidth + 2 - lastPropStore.Y));
-                    reasonPosition.DetachActivator(tempGraphics, new System.Drawing.Rectangle((int)(lastPropStore.X - penLineWidth - 2),
+                    reasonPosition.PaintArea(tempGraphics, new System.Drawing.Rectangle((int)(lastPropStore.X - penLineWidth - 2),
                         (int)(lastPropStore.Y - penLineWidth - 2), width2, height2), true,
                         null);
 

@@ -149,7 +149,7 @@ internal class ToolbarScope : VectorScope
           lineAvailable.FillRectangle(Brushes.White, this.SearchControl + assemblyEditor.ShowConnection, this.CleanPackage + assemblyEditor.SelectProcess, assemblyEditor.DetachVector, assemblyEditor.BuildBitmap);
       }
     }
-    this.AttachBitmap(lineAvailable, new Rectangle(PaneManagerContextEditor.SaveLine(7328), PaneManagerContextEditor.SaveLine(7332), this.logHeader.ConnectAction.Width, this.logHeader.ConnectAction.Height));
+    this.AttachBitmap(lineAvailable, new Rectangle(PaneManagerContextEditor.SaveLine(7328), PaneManagerContextEditor.SaveLine(7332), this.logHeader.ViewSize.Width, this.logHeader.ViewSize.Height));
     for (int index = PaneManagerContextEditor.SaveLine(7336); index < this.messageCollection.Count; index += PaneManagerContextEditor.SaveLine(7340))
       this.messageCollection[index].DetachRegistry(lineAvailable);
   }
@@ -167,7 +167,7 @@ internal class ToolbarScope : VectorScope
     // the follow-up call is skipped.
     if ((this.logHeader == null ? PaneManagerContextEditor.SaveLine(7348) : (this.logHeader.IsDisposed ? 1 : 0) == PaneManagerContextEditor.SaveLine(7344) ? 1 : 0) != 0)
     {
-      Size connectAction = this.logHeader.ConnectAction;
+      Size connectAction = this.logHeader.ViewSize;
       if (this.ResolveImage(connectAction.Width, connectAction.Height))
       {
         using (System.Drawing.Graphics graphics = this.logHeader.CreateGraphics())
@@ -184,8 +184,8 @@ internal class ToolbarScope : VectorScope
               graphics.DrawImageUnscaled((Image) assemblyEditor.QuoteComponent.ToggleDatabase, rect.Left, rect.Top);
               // The outline overlay is redrawn only when this page is the host's current one,
               // because the tile image has just covered it.
-              if (this.logHeader.ProcessBookmark.PublishProcess == this)
-                this.logHeader.ProcessBookmark.ExtractOutline(graphics);
+              if (this.logHeader.ActiveTool.PublishProcess == this)
+                this.logHeader.ActiveTool.ExtractOutline(graphics);
               this.AttachBitmap(graphics, rect);
               for (int index = PaneManagerContextEditor.SaveLine(7356); index < this.messageCollection.Count; index += PaneManagerContextEditor.SaveLine(7364))
                 this.messageCollection[index].DeployNode(graphics, rect, PaneManagerContextEditor.SaveLine(7360) != 0);
@@ -300,7 +300,7 @@ internal class ToolbarScope : VectorScope
       if ((dictionary.ContainsKey(numArray[index]) ? 1 : 0) == PaneManagerContextEditor.SaveLine(7528))
       {
         // A stale tile is handed back to the host's tile store before it is removed from the slot.
-        this.logHeader.ViewSelection.ToggleDatabase.EditConfig(this.sessionEnabled[lineAvailable][numArray[index]]);
+        this.logHeader.TileManager.ToggleDatabase.EditConfig(this.sessionEnabled[lineAvailable][numArray[index]]);
         this.sessionEnabled[lineAvailable].Remove(numArray[index]);
       }
     }
@@ -312,10 +312,10 @@ internal class ToolbarScope : VectorScope
       if (this.sessionEnabled[lineAvailable].ContainsKey(numArray[index]))
         dictionary.Remove(numArray[index]);
     }
-    double num5 = (double) this.logHeader.CloneMemory / (double) PaneManagerContextEditor.AttachDrive(7564) * (double) this.logHeader.Rebuild / (double) PaneManagerContextEditor.AttachDrive(7572);
+    double num5 = (double) this.logHeader.CloneMemory / (double) PaneManagerContextEditor.AttachDrive(7564) * (double) this.logHeader.BaseDpi / (double) PaneManagerContextEditor.AttachDrive(7572);
     // The host's store returns the tiles it can supply now. Only these are put into the slot, and
     // the rest arrive later through ResolveNetwork.
-    Dictionary<long, AssemblyEditor> dictionary1 = this.logHeader.ViewSelection.DisposeMethod(dictionary, this.dataHeader, PaneManagerContextEditor.SaveLine(7580), num5, num5);
+    Dictionary<long, AssemblyEditor> dictionary1 = this.logHeader.TileManager.DisposeMethod(dictionary, this.dataHeader, PaneManagerContextEditor.SaveLine(7580), num5, num5);
     foreach (KeyValuePair<long, AssemblyEditor> keyValuePair in dictionary1)
       this.sessionEnabled[lineAvailable][keyValuePair.Key] = keyValuePair.Value;
     for (int index1 = PaneManagerContextEditor.SaveLine(7584); index1 < this.messageCollection.Count; index1 += PaneManagerContextEditor.SaveLine(7596))
@@ -347,7 +347,7 @@ internal class ToolbarScope : VectorScope
   private void PublishPane()
   {
     foreach (KeyValuePair<long, AssemblyEditor> keyValuePair in this.activeMessage)
-      this.logHeader.ViewSelection.ToggleDatabase.EditConfig(keyValuePair.Value);
+      this.logHeader.TileManager.ToggleDatabase.EditConfig(keyValuePair.Value);
     this.activeMessage.Clear();
   }
 
@@ -427,7 +427,7 @@ internal class ToolbarScope : VectorScope
     this.lastPropStore = PaneManagerContextEditor.SaveLine(7704) != 0;
     if (this.logHeader == null)
       return;
-    this.logHeader.AllocateAspect(this.logHeader.BuildDockingPane.IndexOf(this));
+    this.logHeader.OnPageRenderStarting(this.logHeader.Pages.IndexOf(this));
   }
 
   /// <summary>
@@ -579,8 +579,8 @@ internal class ToolbarScope : VectorScope
 
     public int Compare(ToolbarScope x, ToolbarScope y)
     {
-      int num1 = x.UnregisterWindow.BuildDockingPane.IndexOf(x);
-      int num2 = y.UnregisterWindow.BuildDockingPane.IndexOf(y);
+      int num1 = x.UnregisterWindow.Pages.IndexOf(x);
+      int num2 = y.UnregisterWindow.Pages.IndexOf(y);
       // Subtraction cannot overflow because list indices are small and non-negative. A page
       // missing from its list gets -1 and sorts first.
       return num1 - num2;

@@ -232,7 +232,7 @@ internal class VectorScope : IDisposable
 			while (enumerator.MoveNext())
 			{
 				KeyValuePair<long, AssemblyEditor> current = enumerator.Current;
-				logHeader.ViewSelection.ToggleDatabase.EditConfig(current.Value);
+				logHeader.TileManager.ToggleDatabase.EditConfig(current.Value);
 			}
 		}
 		sessionEnabled[lineAvailable].Clear();

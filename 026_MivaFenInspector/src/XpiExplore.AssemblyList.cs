@@ -46,7 +46,7 @@ namespace MivaFen.Inspector
                 // each move scrolls only the new distance.
                 int dx = location.X - lastPoint.X;
                 int dy = location.Y - lastPoint.Y;
-                reasonPosition.UpdateImage(dx, dy);
+                reasonPosition.ScrollBy(dx, dy);
                 // lastPoint is updated on every move so the scroll does not build up.
                 lastPoint = location;
             }

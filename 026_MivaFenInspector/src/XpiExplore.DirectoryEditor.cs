@@ -126,13 +126,13 @@ namespace MivaFen.Inspector
             item.FreeActivator = PaneManagerContextEditor.SaveLine(11372) != 0;
             item.TestOutline = nameCount.OpenQueue;
             ActionService args = new ActionService(item);
-            reasonPosition.ReplaceStore(args);
+            reasonPosition.RaisePictureAdding(args);
             bool accepted = args.ReplaceTextFile;
             if (accepted)
             {
                 nameCount.OpenQueue.DisposeMethod.Add(item);
                 args = new ActionService(item);
-                reasonPosition.ProcessMethod(args);
+                reasonPosition.RaisePictureAdded(args);
                 // The flag is set only after the item is in the collection and the owner has been
                 // notified, then OrderComponent finishes the setup.
                 item.FreeActivator = PaneManagerContextEditor.SaveLine(11376) != 0;
