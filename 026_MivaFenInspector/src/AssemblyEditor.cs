@@ -48,7 +48,7 @@ namespace MivaFen.Inspector
             // bits, and the low bits into one long. The casts to long come before the shifts so
             // that shifts of 32 or more don't wrap around in int.
             this.partValue = (long)highBits << PaneManagerContextEditor.SaveLine(6616) |
-                (long)source.UnregisterWindow.DocumentId << PaneManagerContextEditor.SaveLine(6620);
+                (long)source.View.DocumentId << PaneManagerContextEditor.SaveLine(6620);
             // lowBits is OR-ed in without a mask or a cast. If it were negative, its sign would
             // set every upper bit of the key.
             this.partValue = this.partValue |
@@ -71,7 +71,7 @@ namespace MivaFen.Inspector
             this.partDropTarget = height;
             this.traceViewer = (PaneManagerContextEditor.SaveLine(6636) != 0);
             this.partValue = (long)highBits << PaneManagerContextEditor.SaveLine(6640) |
-                (long)source.DetachForm.UnregisterWindow.DocumentId << PaneManagerContextEditor.SaveLine(6644);
+                (long)source.DetachForm.View.DocumentId << PaneManagerContextEditor.SaveLine(6644);
             this.partValue = this.partValue |
                 (long)source.ResolveXmlFile.ExtractOutline << PaneManagerContextEditor.SaveLine(6648) |
                 (long)upperBits << PaneManagerContextEditor.SaveLine(6652) |

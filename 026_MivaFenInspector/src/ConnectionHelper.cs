@@ -203,7 +203,7 @@ namespace MivaFen.Inspector
         item.ViewVector = PaneManagerContextEditor.SaveLine(6704)!=0;
       }
       
-      newState.AttachNetwork[PaneManagerContextEditor.SaveLine(6708)].AddAssembly.ResolveNetwork(newState.AttachNetwork,PaneManagerContextEditor.SaveLine(6712)!=0,newState.DetachStore);
+      newState.AttachNetwork[PaneManagerContextEditor.SaveLine(6708)].AddAssembly.RepaintTiles(newState.AttachNetwork,PaneManagerContextEditor.SaveLine(6712)!=0,newState.DetachStore);
     }
     
     private void AttachNetwork(object lineAvailable)

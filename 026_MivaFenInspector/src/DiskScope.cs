@@ -323,7 +323,7 @@ namespace MivaFen.Inspector
         {
             foreach (ToolbarScope page in this.pages)
             {
-                page.UnregisterWindow = null;
+                page.View = null;
             }
             this.pages.Clear();
             this.visiblePages.Clear();
@@ -366,8 +366,8 @@ namespace MivaFen.Inspector
         {
             ToolbarScope page = this.pages[pageIndex];
             Point point = page.DetachClient(pagePoint.SaveLine, pagePoint.RebuildAddin);
-            point.X += page.SearchControl;
-            point.Y += page.CleanPackage;
+            point.X += page.X;
+            point.Y += page.Y;
             return point;
         }
 
@@ -391,7 +391,7 @@ namespace MivaFen.Inspector
             }
             foreach (ToolbarScope page in this.visiblePages)
             {
-                if (area.IntersectsWith(new Rectangle(page.SearchControl, page.CleanPackage, page.SaveMemory, page.AttachSymbol)))
+                if (area.IntersectsWith(new Rectangle(page.X, page.Y, page.Width, page.Height)))
                 {
                     page.DeployNode(graphics, area, resizing, resizedPicture);
                 }
@@ -446,7 +446,7 @@ namespace MivaFen.Inspector
             base.OnPaint(e);
             foreach (ToolbarScope page in this.visiblePages)
             {
-                page.DetachRegistry(e.Graphics);
+                page.Paint(e.Graphics);
             }
             this.activeTool.ExtractOutline(e.Graphics);
             this.propStoreEnabled?.Invoke(this, e);
@@ -491,7 +491,7 @@ namespace MivaFen.Inspector
         {
             foreach (ToolbarScope page in this.visiblePages)
             {
-                if (page.AttachCommand(point.X, point.Y))
+                if (page.Contains(point.X, point.Y))
                 {
                     return page;
                 }
@@ -512,7 +512,7 @@ namespace MivaFen.Inspector
             double scale = this.zoom / 100.0 * this.BaseDpi / 72.0;
             foreach (ToolbarScope page in this.pages)
             {
-                page.ViewVector(this.zoom, scale);
+                page.SetZoom(this.zoom, scale);
             }
             this.IncreaseCommand.ToggleDatabase(this.pages, this.pageNumber, this.ToggleEditor, this.ToggleEditor);
             int first;
@@ -548,10 +548,10 @@ namespace MivaFen.Inspector
             for (int index = first; index < last; index++)
             {
                 ToolbarScope page = this.pages[index];
-                if (page.ResolveImage(client.Width, client.Height))
+                if (page.IsInView(client.Width, client.Height))
                 {
                     this.visiblePages.Add(page);
-                    page.LoadReference(page.SaveDevice(), this.zoom, client.Width, client.Height);
+                    page.UpdateTiles(page.CurrentSlot(), this.zoom, client.Width, client.Height);
                 }
             }
         }

@@ -105,9 +105,9 @@ namespace MivaFen.Inspector
         /// This is a pointer hit test. It only refines a hit that the base class has already
         /// accepted.
         /// </summary>
-        internal override Boolean AttachCommand(Int32 lineAvailable, Int32 managerInitialized)
+        internal override Boolean Contains(Int32 lineAvailable, Int32 managerInitialized)
         {
-            Boolean result = base.AttachCommand(lineAvailable, managerInitialized);
+            Boolean result = base.Contains(lineAvailable, managerInitialized);
 
             if (result)
             {
@@ -184,7 +184,7 @@ namespace MivaFen.Inspector
 
             transformed_point = this.reasonPosition.DetachClient(activeMessage.SaveLine, activeMessage.RebuildAddin);
 
-            nodeBounds = new Rectangle(this.reasonPosition.SearchControl + transformed_point.X - PaneManagerContextEditor.SaveLine(14116), this.reasonPosition.CleanPackage +
+            nodeBounds = new Rectangle(this.reasonPosition.X + transformed_point.X - PaneManagerContextEditor.SaveLine(14116), this.reasonPosition.Y +
                 transformed_point.Y - PaneManagerContextEditor.SaveLine(14120), PaneManagerContextEditor.SaveLine(14124), PaneManagerContextEditor.SaveLine(14128));
 
             return nodeBounds.Contains(lineAvailable, managerInitialized);
@@ -209,7 +209,7 @@ namespace MivaFen.Inspector
                 alpha = PaneManagerContextEditor.SaveLine(14144);
             }
 
-            ProcessSettings result = new ProcessSettings(this.logHeader, this);
+            ProcessSettings result = new ProcessSettings(this.view, this);
             ActionList source = ((OptionsStack)this.nameCount).UnregisterWindow;
             ActionList tablespace = ((OptionsStack)this.nameCount).SaveStub;
             PointF transformed_point1, transformed_point2;
@@ -217,12 +217,12 @@ namespace MivaFen.Inspector
             // ViewPane returns positions relative to the view, so the same offsets used for
             // drawing are added to keep feedback and handles aligned.
             transformed_point1 = this.reasonPosition.ViewPane(source.SaveLine, source.RebuildAddin);
-            transformed_point1.X = transformed_point1.X + this.reasonPosition.SearchControl;
-            transformed_point1.Y = transformed_point1.Y + this.reasonPosition.CleanPackage;
+            transformed_point1.X = transformed_point1.X + this.reasonPosition.X;
+            transformed_point1.Y = transformed_point1.Y + this.reasonPosition.Y;
 
             transformed_point2 = this.reasonPosition.ViewPane(tablespace.SaveLine, tablespace.RebuildAddin);
-            transformed_point2.X = transformed_point2.X + this.reasonPosition.SearchControl;
-            transformed_point2.Y = transformed_point2.Y + this.reasonPosition.CleanPackage;
+            transformed_point2.X = transformed_point2.X + this.reasonPosition.X;
+            transformed_point2.Y = transformed_point2.Y + this.reasonPosition.Y;
 
             Object[] arguments = new Object[PaneManagerContextEditor.SaveLine(14152)];
             arguments[PaneManagerContextEditor.SaveLine(14156)] = alpha;
@@ -242,31 +242,31 @@ namespace MivaFen.Inspector
         /// </summary>
         protected override void FormatTeltanex(Graphics lineAvailable, Boolean managerInitialized)
         {
-            StubInvoker kernel = this.logHeader.GetSelectionHandles(PaneManagerContextEditor.SaveLine(14176));
+            StubInvoker kernel = this.view.GetSelectionHandles(PaneManagerContextEditor.SaveLine(14176));
 
             if (managerInitialized)
             {
-                using (SolidBrush brush = kernel.OrderComponent(this.logHeader.RegisterMenuItem))
+                using (SolidBrush brush = kernel.OrderComponent(this.view.RegisterMenuItem))
                 {
                     // The brush is attached to the shared RegisterMenuItem only while both handles
                     // are drawn. It is detached before the using block disposes it, so nothing
                     // keeps a disposed brush.
-                    this.logHeader.RegisterMenuItem.EditConfig = brush;
+                    this.view.RegisterMenuItem.EditConfig = brush;
                     ActionList source = ((OptionsStack)this.nameCount).UnregisterWindow;
 
                     Point transformed_point = this.reasonPosition.DetachClient(source.SaveLine, source.RebuildAddin);
 
-                    kernel.ReduceDialog(lineAvailable, this.reasonPosition.SearchControl + transformed_point.X, this.reasonPosition.CleanPackage + transformed_point.Y,
-                    this.logHeader.RegisterMenuItem);
+                    kernel.ReduceDialog(lineAvailable, this.reasonPosition.X + transformed_point.X, this.reasonPosition.Y + transformed_point.Y,
+                    this.view.RegisterMenuItem);
 
                     ActionList tablespace = ((OptionsStack)this.nameCount).SaveStub;
 
                     transformed_point = this.reasonPosition.DetachClient(tablespace.SaveLine, tablespace.RebuildAddin);
 
-                    kernel.ReduceDialog(lineAvailable, this.reasonPosition.SearchControl + transformed_point.X, this.reasonPosition.CleanPackage + transformed_point.Y,
-                                 this.logHeader.RegisterMenuItem);
+                    kernel.ReduceDialog(lineAvailable, this.reasonPosition.X + transformed_point.X, this.reasonPosition.Y + transformed_point.Y,
+                                 this.view.RegisterMenuItem);
 
-                    this.logHeader.RegisterMenuItem.EditConfig = null;
+                    this.view.RegisterMenuItem.EditConfig = null;
                 }
             }
         }

@@ -29,7 +29,7 @@ namespace MivaFen.Inspector {
 		/// Calculates the pane width available for the given pane.
 		/// </summary>
 		internal override int AttachDrive(System.Collections.Generic.List<ToolbarScope> panes, int paneIndex, int availableWidth, double scale) {
-			int borderWidth = panes[paneIndex].UnregisterWindow.ToggleEditor;
+			int borderWidth = panes[paneIndex].View.ToggleEditor;
 			PaneInvoker verticalOptions = panes[paneIndex].OpenQueue.RemoveProcess;
 
 			int[] columnSizings = SelectionCollection.EditSymbol(verticalOptions.QuoteToolbox, verticalOptions.CleanComponent, verticalOptions.SaveMemory * scale, verticalOptions.SaveMemory * scale);

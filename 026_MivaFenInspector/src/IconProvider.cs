@@ -37,14 +37,14 @@ internal class IconProvider : ProcessSet
 
 	#region protected methods
 
-	protected override void SelectIcon()
+	protected override void CreateTileSlots()
 	{
 		// Each call replaces every table, so any entries added before are dropped.
-		sessionEnabled = new Dictionary<Int64, AssemblyEditor>[ClearResource];
-		for (Int32 registration = PaneManagerContextEditor.SaveLine(13908); registration < sessionEnabled.Length; registration +=
+		tileSlots = new Dictionary<Int64, AssemblyEditor>[ClearResource];
+		for (Int32 registration = PaneManagerContextEditor.SaveLine(13908); registration < tileSlots.Length; registration +=
 			PaneManagerContextEditor.SaveLine(13912))
 		{
-			sessionEnabled[registration] = new Dictionary<Int64, AssemblyEditor>();
+			tileSlots[registration] = new Dictionary<Int64, AssemblyEditor>();
 		}
 	}
 
@@ -52,7 +52,7 @@ internal class IconProvider : ProcessSet
 
 	#region internal methods
 
-	internal override Int32 SaveDevice()
+	internal override Int32 CurrentSlot()
 	{
 		SolutionLoader worker = nameCount as SolutionLoader;
 		// The DisposeGroup setting of the SolutionLoader chooses between the two modes.

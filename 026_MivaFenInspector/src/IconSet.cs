@@ -30,8 +30,8 @@ namespace MivaFen.Inspector
         /// <summary>
         /// These are absolute coordinates: the container origin plus this element's offset.
         /// </summary>
-        internal int ShowProject { get { return categorySet + reasonPosition.SearchControl; } }
-        internal int ClearWindow { get { return nextWrapper + reasonPosition.CleanPackage; } }
+        internal int ShowProject { get { return x + reasonPosition.X; } }
+        internal int ClearWindow { get { return y + reasonPosition.Y; } }
         internal override ResourceTree BuildBitmap
         {
             get
@@ -55,14 +55,14 @@ namespace MivaFen.Inspector
             // This gives the stretch from the size the tiles were made at to the current size. For
             // example, a width of 1200 against a baseline of 800 gives 1.5. The operands are cast
             // to double, so a zero baseline gives Infinity or NaN instead of an exception.
-            windowSet = (double)managerEnabled / (double)currentSyncObject;
-            captionCache = (double)idAvailable / (double)pathCount;
+            windowSet = (double)width / (double)currentSyncObject;
+            captionCache = (double)height / (double)pathCount;
             // The baseline moves to the current size only when asked. Otherwise the ratios keep
             // describing the existing tiles until they are rebuilt.
             if (lineAvailable)
             {
-                currentSyncObject = managerEnabled;
-                pathCount = idAvailable;
+                currentSyncObject = width;
+                pathCount = height;
             }
 
         }
@@ -72,33 +72,33 @@ namespace MivaFen.Inspector
             lineHeader = PaneManagerContextEditor.SaveLine(13536) != 0;
         }
 
-        internal override bool ResolveImage(int lineAvailable, int managerInitialized)
+        internal override bool IsInView(int lineAvailable, int managerInitialized)
         {
             return VectorScope.
-                          ResolveImage(reasonPosition.SearchControl + categorySet, reasonPosition.CleanPackage + nextWrapper,
-                                        managerEnabled, idAvailable, PaneManagerContextEditor.SaveLine(13540), PaneManagerContextEditor.SaveLine(13544),
+                          Intersects(reasonPosition.X + x, reasonPosition.Y + y,
+                                        width, height, PaneManagerContextEditor.SaveLine(13540), PaneManagerContextEditor.SaveLine(13544),
                                         lineAvailable, managerInitialized);
         }
 
-        internal override void DetachRegistry(System.Drawing.Graphics lineAvailable)
+        internal override void Paint(System.Drawing.Graphics lineAvailable)
         {
             if (this.childAddress == false) { }
 
             else
             {
-                int device = SaveDevice();
-                foreach (var entry in sessionEnabled[device])
+                int device = CurrentSlot();
+                foreach (var entry in tileSlots[device])
                 {
                     AssemblyEditor editor = entry.Value;
                     if (entry.Value.QuoteComponent != null)
                     {
-                        // Here the offset comes from SearchControl and CleanPackage, not from
-                        // categorySet and nextWrapper as in the other drawing paths.
+                        // Here the offset comes from the properties X and Y, not from
+                        // the fields x and y as in the other drawing paths.
                         lineAvailable.DrawImageUnscaled((System.Drawing.Image)entry.Value.QuoteComponent.
                                                                                                     ToggleDatabase,
-                                                                  reasonPosition.SearchControl + SearchControl +
-                                                                  editor.ShowConnection, reasonPosition.CleanPackage +
-                                                                                        CleanPackage +
+                                                                  reasonPosition.X + X +
+                                                                  editor.ShowConnection, reasonPosition.Y +
+                                                                                        Y +
                                                                                         editor.SelectProcess);
                     }
                 }
@@ -117,17 +117,17 @@ namespace MivaFen.Inspector
 
             else
             {
-                int device = SaveDevice();
+                int device = CurrentSlot();
                 if (activeMessage)
                 {
-                    foreach (var entry in sessionEnabled[device])
+                    foreach (var entry in tileSlots[device])
                     {
                         // In the scaled path, each tile's offset and size are multiplied by the
                         // stretch ratios, so old tiles fill the new area until new tiles arrive.
-                        int left = reasonPosition.SearchControl + categorySet + (int)(windowSet *
+                        int left = reasonPosition.X + x + (int)(windowSet *
                                                                                      entry.Value.ShowConnection +
                                                                                       PaneManagerContextEditor.AttachDrive(13608));
-                        int top = reasonPosition.CleanPackage + nextWrapper + (int)(captionCache *
+                        int top = reasonPosition.Y + y + (int)(captionCache *
                                                                                     entry.Value.SelectProcess +
                                                                                     PaneManagerContextEditor.AttachDrive(13616));
                         int width = (int)(windowSet * entry.Value.DetachVector + PaneManagerContextEditor.AttachDrive(13624));
@@ -143,25 +143,25 @@ namespace MivaFen.Inspector
                 }
                 else
                 {
-                    foreach (var entry in sessionEnabled[device])
+                    foreach (var entry in tileSlots[device])
                     {
                         // The unscaled path places tiles at their stored offsets and sizes,
                         // without the stretch ratios.
-                        if ((!managerInitialized.IntersectsWith(new System.Drawing.Rectangle(reasonPosition.SearchControl +
-                                                                                            categorySet +
+                        if ((!managerInitialized.IntersectsWith(new System.Drawing.Rectangle(reasonPosition.X +
+                                                                                            x +
                                                                                             entry.Value.ShowConnection,
-                                                                                            reasonPosition.CleanPackage +
-                                                                                            nextWrapper +
+                                                                                            reasonPosition.Y +
+                                                                                            y +
                                                                                             entry.Value.SelectProcess,
                                                                                             entry.Value.DetachVector,
                                                                                             entry.Value.BuildBitmap)) ?
                             PaneManagerContextEditor.SaveLine(13644) : entry.Value.QuoteComponent != null ? 1 : 0) != 0) { lineAvailable.DrawImageUnscaled((System.Drawing.Image)entry.Value.QuoteComponent.
                                                                                                                                                                          ToggleDatabase,
-                                                                                                                                                   reasonPosition.SearchControl +
-                                                                                                                                                   categorySet +
+                                                                                                                                                   reasonPosition.X +
+                                                                                                                                                   x +
                                                                                                                                                    entry.Value.ShowConnection,
-                                                                                                                                                   reasonPosition.CleanPackage +
-                                                                                                                                                   nextWrapper +
+                                                                                                                                                   reasonPosition.Y +
+                                                                                                                                                   y +
                                                                                                                                                    entry.Value.SelectProcess); }
                     }
                 }
@@ -181,16 +181,16 @@ namespace MivaFen.Inspector
                 // When childContainer is set, the stub index comes from the virtual CheckAddin, so
                 // subclasses can pick it. Otherwise a fixed table value is used.
                 int index = childContainer == true ? CheckAddin() : PaneManagerContextEditor.SaveLine(13652);
-                StubInvoker stub = logHeader.GetSelectionHandles(index);
+                StubInvoker stub = view.GetSelectionHandles(index);
                 // The stub is drawn over the element's full current rectangle.
-                stub.ReplaceTextFile(lineAvailable, new System.Drawing.Rectangle(reasonPosition.SearchControl + SearchControl, reasonPosition.CleanPackage + CleanPackage, managerEnabled, idAvailable), logHeader.RegisterMenuItem);
+                stub.ReplaceTextFile(lineAvailable, new System.Drawing.Rectangle(reasonPosition.X + X, reasonPosition.Y + Y, width, height), view.RegisterMenuItem);
             }
         }
 
         protected virtual void LoadCommand(System.Collections.Generic.IEnumerable<AssemblyEditor> lineAvailable) {
         }
 
-        internal override void ViewVector(int lineAvailable, double managerInitialized)
+        internal override void SetZoom(int lineAvailable, double managerInitialized)
         {
             // Each re-layout advances firstPath.
             firstPath += PaneManagerContextEditor.SaveLine(13656);
@@ -200,44 +200,44 @@ namespace MivaFen.Inspector
             ResourceTree tree = partition.PublishNode(scope);
             int[] bounds = SelectionCollection.EditSymbol(tree, partition.CleanComponent, partition.SaveMemory * managerInitialized, partition.SaveMemory * managerInitialized);
             // Width and height are the differences between pairs of entries in the bounds array.
-            managerEnabled = bounds[PaneManagerContextEditor.SaveLine(13660)] - bounds[PaneManagerContextEditor.SaveLine(13664)];
+            width = bounds[PaneManagerContextEditor.SaveLine(13660)] - bounds[PaneManagerContextEditor.SaveLine(13664)];
             // At re-layout, the baseline is reset to the new size, so the stretch ratios describe
             // the freshly laid-out element.
-            currentSyncObject = managerEnabled;
-            idAvailable = bounds[PaneManagerContextEditor.SaveLine(13668)] - bounds[PaneManagerContextEditor.SaveLine(13672)];
-            pathCount = idAvailable;
+            currentSyncObject = width;
+            height = bounds[PaneManagerContextEditor.SaveLine(13668)] - bounds[PaneManagerContextEditor.SaveLine(13672)];
+            pathCount = height;
             rootWindow = bounds[PaneManagerContextEditor.SaveLine(13676)];
             sessionDisposed = bounds[PaneManagerContextEditor.SaveLine(13680)];
             // The container maps the scope's position to a point, and that point becomes the
             // element's offset within its container.
             System.Drawing.Point location = reasonPosition.DetachClient(scope.ReplaceComponent, scope.AttachDrive);
-            categorySet = location.X;
-            nextWrapper = location.Y;
+            x = location.X;
+            y = location.Y;
             windowSet = captionCache = PaneManagerContextEditor.AttachDrive(13684);
         }
 
-        internal override bool AttachCommand(int lineAvailable, int managerInitialized)
+        internal override bool Contains(int lineAvailable, int managerInitialized)
         {
             // This is a half-open test: the left and top edges count as inside, and the right and
             // bottom edges do not. If the x range or the top check fails, the table value decides
             // the result.
-            return lineAvailable >= (reasonPosition.SearchControl + categorySet) && lineAvailable < (reasonPosition.SearchControl + categorySet + managerEnabled) && managerInitialized >= (reasonPosition.CleanPackage + nextWrapper) ? managerInitialized < (reasonPosition.CleanPackage + nextWrapper + idAvailable) : PaneManagerContextEditor.
+            return lineAvailable >= (reasonPosition.X + x) && lineAvailable < (reasonPosition.X + x + width) && managerInitialized >= (reasonPosition.Y + y) ? managerInitialized < (reasonPosition.Y + y + height) : PaneManagerContextEditor.
             SaveLine(13692) != 0;
         }
 
         internal virtual bool IncreaseDockingPane(System.Drawing.Rectangle lineAvailable) {
             return
-                VectorScope.ResolveImage(lineAvailable.Left, lineAvailable.Top, lineAvailable.Width,
-                                          lineAvailable.Height, reasonPosition.SearchControl + categorySet,
-                                          reasonPosition.CleanPackage + nextWrapper, managerEnabled, idAvailable);
+                VectorScope.Intersects(lineAvailable.Left, lineAvailable.Top, lineAvailable.Width,
+                                          lineAvailable.Height, reasonPosition.X + x,
+                                          reasonPosition.Y + y, width, height);
         }
 
-        internal override void LoadReference(int lineAvailable, int managerInitialized, int activeMessage, int lastPropStore)
+        internal override void UpdateTiles(int lineAvailable, int managerInitialized, int activeMessage, int lastPropStore)
         {
-            DiskScope retrieveUnusedVitem = reasonPosition.UnregisterWindow;
+            DiskScope retrieveUnusedVitem = reasonPosition.View;
             System.Collections.Generic.Dictionary<long, AssemblyEditor> tiles = new System.Collections.Generic.Dictionary<long, AssemblyEditor>();
-            int rows = (idAvailable + PaneManagerContextEditor.SaveLine(13696) - PaneManagerContextEditor.SaveLine(13700)) / PaneManagerContextEditor.SaveLine(13704);
-            int columns = (managerEnabled + PaneManagerContextEditor.SaveLine(13708) - PaneManagerContextEditor.SaveLine(13712)) / PaneManagerContextEditor.SaveLine(13716);
+            int rows = (height + PaneManagerContextEditor.SaveLine(13696) - PaneManagerContextEditor.SaveLine(13700)) / PaneManagerContextEditor.SaveLine(13704);
+            int columns = (width + PaneManagerContextEditor.SaveLine(13708) - PaneManagerContextEditor.SaveLine(13712)) / PaneManagerContextEditor.SaveLine(13716);
             for (int row = PaneManagerContextEditor.SaveLine(13720); row < rows; row+= PaneManagerContextEditor.SaveLine(13756)) {
                 for (int column = PaneManagerContextEditor.SaveLine(13724); column < columns; column += PaneManagerContextEditor.SaveLine(13752))
                 {
@@ -246,12 +246,12 @@ namespace MivaFen.Inspector
                     // The last column and row are clipped to what remains. For example, with a
                     // width of 1000 and a tile size of 256, the fourth column starts at 768 and is
                     // 232 wide.
-                    int tileWidth = System.Math.Min(managerEnabled - offsetX, PaneManagerContextEditor.SaveLine(13736));
-                    int tileHeight = System.Math.Min(idAvailable - offsetY, PaneManagerContextEditor.SaveLine(13740));
+                    int tileWidth = System.Math.Min(width - offsetX, PaneManagerContextEditor.SaveLine(13736));
+                    int tileHeight = System.Math.Min(height - offsetY, PaneManagerContextEditor.SaveLine(13740));
                     // A tile is built only when its screen rectangle passes the visibility test
                     // against the given area.
-                    if (VectorScope.ResolveImage(reasonPosition.SearchControl + categorySet + offsetX,
-                                                                 reasonPosition.CleanPackage + nextWrapper + offsetY, tileWidth,
+                    if (VectorScope.Intersects(reasonPosition.X + x + offsetX,
+                                                                 reasonPosition.Y + y + offsetY, tileWidth,
                                                                  tileHeight, PaneManagerContextEditor.SaveLine(13744), PaneManagerContextEditor.SaveLine(13748),
                                                                  activeMessage, lastPropStore))
                     {
@@ -266,14 +266,14 @@ namespace MivaFen.Inspector
 
             // The pruning below runs only when the larger of the two counts is above the
             // threshold.
-            int count = System.Math.Max(sessionEnabled[lineAvailable].Count, tiles.Count);
+            int count = System.Math.Max(tileSlots[lineAvailable].Count, tiles.Count);
             if (count > PaneManagerContextEditor.SaveLine(13760))
             {
                 // The array is sized to the larger of the two counts so that it can hold the keys
                 // of both the cached set and the new set, one after the other.
                 long[] keys = new long[count];
-                sessionEnabled[lineAvailable].Keys.CopyTo(keys, PaneManagerContextEditor.SaveLine(13764));
-                int index = sessionEnabled[lineAvailable].Count - PaneManagerContextEditor.SaveLine(13768);
+                tileSlots[lineAvailable].Keys.CopyTo(keys, PaneManagerContextEditor.SaveLine(13764));
+                int index = tileSlots[lineAvailable].Count - PaneManagerContextEditor.SaveLine(13768);
 
                 // This walks the cached keys from the end. The keys were copied into an array
                 // first, so entries can be removed from the dictionary while the loop runs.
@@ -283,8 +283,8 @@ namespace MivaFen.Inspector
                     // removed, so that its resources are released.
                     if ((tiles.ContainsKey(keys[index]) ? 1 : 0) == PaneManagerContextEditor.SaveLine(13772))
                     {
-                        retrieveUnusedVitem.TileManager.ToggleDatabase.EditConfig(sessionEnabled[lineAvailable][keys[index]]);
-                        sessionEnabled[lineAvailable].Remove(keys[index]);
+                        retrieveUnusedVitem.TileManager.ToggleDatabase.EditConfig(tileSlots[lineAvailable][keys[index]]);
+                        tileSlots[lineAvailable].Remove(keys[index]);
                     }
                 }
 
@@ -296,7 +296,7 @@ namespace MivaFen.Inspector
                 {
                     // Tiles that are already cached are dropped from the request, so only the
                     // missing ones are passed to DisposeMethod.
-                    if (sessionEnabled[lineAvailable].ContainsKey(keys[keyIndex])) { tiles.Remove(keys[keyIndex]); }
+                    if (tileSlots[lineAvailable].ContainsKey(keys[keyIndex])) { tiles.Remove(keys[keyIndex]); }
                 }
             }
             // Each scale factor is the product of two ratios taken from the same two source
@@ -309,28 +309,28 @@ namespace MivaFen.Inspector
             {
                 // Loaded tiles are written by key with the indexer, so a tile returned with an
                 // existing key replaces the cached one instead of throwing.
-                sessionEnabled[lineAvailable][pair.Key] = pair.Value;
+                tileSlots[lineAvailable][pair.Key] = pair.Value;
             }
         }
 
-        internal override void QuoteComponent(int lineAvailable)
+        internal override void ClearSlot(int lineAvailable)
         {
-            DiskScope retrieveUnusedVitem = reasonPosition.UnregisterWindow;
+            DiskScope retrieveUnusedVitem = reasonPosition.View;
             // Every cached tile is handed back before the dictionary is cleared, and the clear
             // happens only after all tiles have been released.
-            foreach (var entry in sessionEnabled[lineAvailable]) {
+            foreach (var entry in tileSlots[lineAvailable]) {
                 retrieveUnusedVitem.TileManager.ToggleDatabase.EditConfig(entry.Value);
             }
-            sessionEnabled[lineAvailable].Clear();
+            tileSlots[lineAvailable].Clear();
             // The device slot is then reset in dataHeader.
             dataHeader.AttachDrive(lineAvailable);
         }
 
-        internal override bool ExtractStub(AssemblyEditor lineAvailable, int managerInitialized, int activeMessage)
+        internal override bool IsTileInView(AssemblyEditor lineAvailable, int managerInitialized, int activeMessage)
         {
             return VectorScope.
-                            ResolveImage(lineAvailable.ShowConnection + categorySet + reasonPosition.SearchControl,
-                                       lineAvailable.SelectProcess + nextWrapper + reasonPosition.CleanPackage,
+                            Intersects(lineAvailable.ShowConnection + x + reasonPosition.X,
+                                       lineAvailable.SelectProcess + y + reasonPosition.Y,
                                         lineAvailable.DetachVector, lineAvailable.BuildBitmap, PaneManagerContextEditor.SaveLine(13840), PaneManagerContextEditor.SaveLine(13844),
                                        managerInitialized,
                                         activeMessage);
@@ -365,11 +365,11 @@ namespace MivaFen.Inspector
                 firstPath += PaneManagerContextEditor.SaveLine(13864);
             }
             NavigateActivity(PaneManagerContextEditor.SaveLine(13868) != 0);
-            QuoteComponent(lineAvailable);
-            logHeader.TileManager.ReduceDialog(nameCount.ExtractOutline);
+            ClearSlot(lineAvailable);
+            view.TileManager.ReduceDialog(nameCount.ExtractOutline);
             lineHeader = PaneManagerContextEditor.SaveLine(13872) != 0;
-            // The reload uses the visible size of logHeader as the area to test each tile against.
-            LoadReference(lineAvailable, logHeader.CloneMemory, logHeader.ViewSize.Width, logHeader.ViewSize.Height); 
+            // The reload uses the visible size of view as the area to test each tile against.
+            UpdateTiles(lineAvailable, view.CloneMemory, view.ViewSize.Width, view.ViewSize.Height); 
         }
 
         protected virtual int CheckAddin() {
@@ -379,7 +379,7 @@ namespace MivaFen.Inspector
         {
             // The lookup uses the same stub index as CheckAddin, so overrides change both drawing
             // and hit lookup.
-            return logHeader.GetSelectionHandles(CheckAddin()).JoinEmulator(lineAvailable, managerInitialized, activeMessage);
+            return view.GetSelectionHandles(CheckAddin()).JoinEmulator(lineAvailable, managerInitialized, activeMessage);
         }
         internal virtual DirectoryEditor FreeActivator(object lineAvailable) {
             return null;

@@ -69,7 +69,7 @@ namespace MivaFen.Inspector
             bool retval = false;
             // Control coordinates are turned into the path coordinates used by syncObject by
             // subtracting nameCount's offsets. ExtractOutline applies the reverse shift.
-            Point point = new Point(activeActivator.X - nameCount.SearchControl, activeActivator.Y - nameCount.CleanPackage);
+            Point point = new Point(activeActivator.X - nameCount.X, activeActivator.Y - nameCount.Y);
 
             for (int i = 0; i < syncObject.Count; i++)
             {
@@ -315,7 +315,7 @@ namespace MivaFen.Inspector
             if (nameCount != null)
             {
                 // Translation by nameCount's offsets maps the stored paths onto the control.
-                using (Matrix matrix = new Matrix(1, 0, 0, 1, nameCount.SearchControl, nameCount.CleanPackage))
+                using (Matrix matrix = new Matrix(1, 0, 0, 1, nameCount.X, nameCount.Y))
                 {
                     using (GraphicsPath displayPath = new GraphicsPath())
                     {
@@ -458,8 +458,8 @@ namespace MivaFen.Inspector
             // Bounds are moved back into control coordinates by adding nameCount's offsets and
             // padded by 4 pixels. With no selection this is a 4 by 4 rectangle at those offsets.
             return new Rectangle(
-              (int)(resultAppRectangleF.Left + nameCount.SearchControl),
-              (int)(resultAppRectangleF.Top + nameCount.CleanPackage),
+              (int)(resultAppRectangleF.Left + nameCount.X),
+              (int)(resultAppRectangleF.Top + nameCount.Y),
               (int)(resultAppRectangleF.Width + 4),
               (int)(resultAppRectangleF.Height + 4));
         }

@@ -167,7 +167,7 @@ namespace MivaFen.Inspector
                 (managerEnabled.ResolveXmlFile.OpenQueue as EditorList).RebuildAssistant(quad, quad2);
                 managerEnabled.ResolveXmlFile.ExitImage = PaneManagerContextEditor.SaveLine(10344) != 0;
                 // Repaints the edited line at its new position through the token.
-                managerEnabled.ViewVector(reasonPosition.CloneMemory, reasonPosition.BaseDpi);
+                managerEnabled.SetZoom(reasonPosition.CloneMemory, reasonPosition.BaseDpi);
             }
             // Reset so the next drag starts with no leftover start point.
             this.managerInitialized = PointF.Empty;

@@ -39,7 +39,7 @@ namespace MivaFen.Inspector {
 		/// Calculates the pane width available in the row of the given pane.
 		/// </summary>
 		internal override int AttachDrive(System.Collections.Generic.List<ToolbarScope> panes, int paneIndex, int availableWidth, double scale) {
-			int borderWidth = panes[paneIndex].UnregisterWindow.ToggleEditor;
+			int borderWidth = panes[paneIndex].View.ToggleEditor;
 			// Never more columns than panes. With 3 panes and 4 columns, one row holds 3 panes,
 			// not 4.
 			int rowOptions = System.Math.Min(this.columns, panes.Count);
@@ -87,8 +87,8 @@ namespace MivaFen.Inspector {
 			int firstPaneIndex = this.currentPage * pagesPerRow;
 			int lastPaneIndex = System.Math.Min(panes.Count, firstPaneIndex + pagesPerRow);
 			for (int index = firstPaneIndex; index < lastPaneIndex; index++) {
-				panes[index].SearchControl = offsetX + panes[index].TestOutline;
-				panes[index].CleanPackage = offsetY + panes[index].ExtractOutline;
+				panes[index].X = offsetX + panes[index].TestOutline;
+				panes[index].Y = offsetY + panes[index].ExtractOutline;
 			}
 		}
 

@@ -198,7 +198,7 @@ namespace MivaFen.Inspector
           try
           {
             this.lockMap.RenderTile(PaneManagerContextEditor.SaveLine(6912),activeManager.HidePartition,new PartitionAttribute(selectedComponent.CleanOptions,selectedComponent.SaveComponent,
-              selectedComponent.CleanOptions + selectedComponent.SaveMemory,selectedComponent.SaveComponent + selectedComponent.AttachSymbol),selectedComponent.BuildBitmap,selectedComponent.CloneMenuItem,activeManager.JoinEmulator[PaneManagerContextEditor.SaveLine(6916)],activeManager.JoinEmulator[PaneManagerContextEditor.SaveLine(6920)],
+              selectedComponent.CleanOptions + selectedComponent.Width,selectedComponent.SaveComponent + selectedComponent.Height),selectedComponent.BuildBitmap,selectedComponent.CloneMenuItem,activeManager.JoinEmulator[PaneManagerContextEditor.SaveLine(6916)],activeManager.JoinEmulator[PaneManagerContextEditor.SaveLine(6920)],
               activeManager.JoinEmulator[PaneManagerContextEditor.SaveLine(6924)] - activeManager.JoinEmulator[PaneManagerContextEditor.SaveLine(6928)],activeManager.JoinEmulator[PaneManagerContextEditor.SaveLine(6932)] - activeManager.JoinEmulator[PaneManagerContextEditor.SaveLine(6936)],activeManager.ProcessMenu,
               activeManager.SelectMenuItem,activeManager.ReplaceTextFile,childVariable);
           }
@@ -309,7 +309,7 @@ namespace MivaFen.Inspector
       
       for (int i = PaneManagerContextEditor.SaveLine(7004); i < activeManager.AttachNetwork.Count; i += PaneManagerContextEditor.SaveLine(7012))
       {
-        if (activeManager.AttachNetwork[i].AddAssembly.ExtractStub(activeManager.AttachNetwork[i],managerInitialized.ClientSize.Width,managerInitialized.ClientSize.Height))
+        if (activeManager.AttachNetwork[i].AddAssembly.IsTileInView(activeManager.AttachNetwork[i],managerInitialized.ClientSize.Width,managerInitialized.ClientSize.Height))
         {
           changesMade = PaneManagerContextEditor.SaveLine(7008)!=0;
           
@@ -325,7 +325,7 @@ namespace MivaFen.Inspector
         {
           if ((activeManager.AttachNetwork[i].CleanComponent ? 1 : 0)==PaneManagerContextEditor.SaveLine(7020))
           {
-            activeManager.AttachNetwork[i].ChangeDomain((activeManager.AttachNetwork[i].AddAssembly.FindPartition ? 1 : 0)==PaneManagerContextEditor.SaveLine(7024),count,activeManager.AttachNetwork[i].AddAssembly.UnregisterWindow.Logger);
+            activeManager.AttachNetwork[i].ChangeDomain((activeManager.AttachNetwork[i].AddAssembly.FindPartition ? 1 : 0)==PaneManagerContextEditor.SaveLine(7024),count,activeManager.AttachNetwork[i].AddAssembly.View.Logger);
           }
         }
       }

@@ -31,8 +31,8 @@ namespace MivaFen.Inspector {
 			// This moves every pane from its computed layout position by the offset. It assumes
 			// the layout positions have already been set.
 			for (int index = 0; index < panes.Count; index++) {
-				panes[index].SearchControl = offsetX + panes[index].TestOutline;
-				panes[index].CleanPackage = offsetY + panes[index].ExtractOutline;
+				panes[index].X = offsetX + panes[index].TestOutline;
+				panes[index].Y = offsetY + panes[index].ExtractOutline;
 			}
 		}
 		/// <summary>

@@ -32,8 +32,8 @@ namespace MivaFen.Inspector
         /// </summary>
         private void AddStub(System.Drawing.Point lineAvailable)
         {
-            lineAvailable.X -= nameCount.SearchControl;
-            lineAvailable.Y -= nameCount.CleanPackage;
+            lineAvailable.X -= nameCount.X;
+            lineAvailable.Y -= nameCount.Y;
 
             rootUri.Add(lineAvailable);
         }
@@ -143,8 +143,8 @@ namespace MivaFen.Inspector
             this.activeMessage = managerInitialized;
 
             System.Drawing.Point lastPoint = rootUri[rootUri.Count - 1];
-            lastPoint.X += nameCount.SearchControl;
-            lastPoint.Y += nameCount.CleanPackage;
+            lastPoint.X += nameCount.X;
+            lastPoint.Y += nameCount.Y;
 
             // With Ctrl held the segment snaps to horizontal, vertical or 45 degrees. A ratio
             // dx/dy below tan 22.5 (about 0.414) gives vertical, above tan 67.5 (about 2.414)
@@ -269,7 +269,7 @@ namespace MivaFen.Inspector
                 // Consecutive points are joined, so every segment up to the last point is drawn.
                 for (int ctr = 0; ctr < rootUri.Count - 1; ctr += 1)
                 {
-                    currentPath.AddLine(nameCount.SearchControl + rootUri[ctr].X, nameCount.CleanPackage + rootUri[ctr].Y, nameCount.SearchControl + rootUri[ctr + 1].X, nameCount.CleanPackage + rootUri[ctr + 1].Y);
+                    currentPath.AddLine(nameCount.X + rootUri[ctr].X, nameCount.Y + rootUri[ctr].Y, nameCount.X + rootUri[ctr + 1].X, nameCount.Y + rootUri[ctr + 1].Y);
                 }
 
                 if (lockMap.AttachDrive != null)

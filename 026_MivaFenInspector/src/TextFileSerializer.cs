@@ -241,7 +241,7 @@ namespace MivaFen.Inspector
 
         internal override int AttachDrive(System.Collections.Generic.List<ToolbarScope> lineAvailable, int managerInitialized, int activeMessage, double lastPropStore)
         {
-            int num  = lineAvailable[managerInitialized].UnregisterWindow.ToggleEditor;
+            int num  = lineAvailable[managerInitialized].View.ToggleEditor;
             // The column count is capped by the number of items, so fewer items than the limit
             // give a single row with one column per item.
             int num2 = Math.Min(this.lineAvailable, lineAvailable.Count);

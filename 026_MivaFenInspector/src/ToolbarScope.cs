@@ -7,7 +7,7 @@ using System.Drawing.Drawing2D;
 namespace MivaFen.Inspector;
 
 /// <summary>
-/// One page in the viewer. It keeps image tiles per zoom slot in sessionEnabled, parks older tiles
+/// One page in the viewer. It keeps image tiles per zoom slot in tileSlots, parks older tiles
 /// in activeMessage so they can be drawn scaled, owns child items in messageCollection, and keeps
 /// shaded regions in childVariable.
 /// </summary>
@@ -24,7 +24,7 @@ internal class ToolbarScope : VectorScope
   internal ToolbarScope(TeltanexEventArgs lineAvailable, DiskScope managerInitialized)
   {
     activeManager = lineAvailable;
-    logHeader = managerInitialized;
+    view = managerInitialized;
     this.lastPropStore = PaneManagerContextEditor.SaveLine(7816) != 0;
     this.currentName = PaneManagerContextEditor.SaveLine(7820) != 0;
     this.lineAvailable = PaneManagerContextEditor.SaveLine(7824) != 0;
@@ -37,7 +37,7 @@ internal class ToolbarScope : VectorScope
     for (int index = PaneManagerContextEditor.SaveLine(7832); index < lineAvailable.DisposeMethod.Count; index += PaneManagerContextEditor.SaveLine(7836))
     {
       IconSet iconSet = IconSet.EditStream(lineAvailable.DisposeMethod[index], this);
-      iconSet.UnregisterWindow = managerInitialized;
+      iconSet.View = managerInitialized;
       this.messageCollection.Add(iconSet);
     }
   }
@@ -50,9 +50,9 @@ internal class ToolbarScope : VectorScope
 
   internal int ExtractOutline { get; set; }
 
-  internal int ExitImage => this.managerEnabled + PaneManagerContextEditor.SaveLine(7248);
+  internal int ExitImage => this.width + PaneManagerContextEditor.SaveLine(7248);
 
-  internal int AddAspect => this.idAvailable + PaneManagerContextEditor.SaveLine(7252);
+  internal int AddAspect => this.height + PaneManagerContextEditor.SaveLine(7252);
 
   internal override ResourceTree BuildBitmap => this.activeManager.RemoveProcess.QuoteToolbox;
 
@@ -63,31 +63,31 @@ internal class ToolbarScope : VectorScope
   /// The version advances, so tiles of the old size stop matching, and a page that had finished drawing shows its
   /// old tiles stretched once the zoom changes. The child items follow.
   /// </summary>
-  internal override void ViewVector(int zoom, double scale)
+  internal override void SetZoom(int zoom, double scale)
   {
     ++this.firstPath;
     this.lineAvailable = this.lineAvailable || this.categoryEnabled != zoom && this.managerInitialized;
     this.categoryEnabled = zoom;
     PaneInvoker page = this.activeManager.RemoveProcess;
     int[] box = SelectionCollection.EditSymbol(page.QuoteToolbox, page.CleanComponent, page.SaveMemory * scale, page.SaveMemory * scale);
-    this.managerEnabled = box[2] - box[0];
-    this.idAvailable = box[3] - box[1];
+    this.width = box[2] - box[0];
+    this.height = box[3] - box[1];
     this.rootWindow = box[0];
     this.sessionDisposed = box[1];
     for (int index = 0; index < this.messageCollection.Count; ++index)
-      this.messageCollection[index].ViewVector(zoom, scale);
+      this.messageCollection[index].SetZoom(zoom, scale);
   }
 
   /// <summary>
   /// Painting order matters. The background and border go first, then tiles, then shading, then
   /// child items, so that shading and children stay on top of the images.
   /// </summary>
-  internal override void DetachRegistry(System.Drawing.Graphics lineAvailable)
+  internal override void Paint(System.Drawing.Graphics lineAvailable)
   {
     if (this.lineAvailable)
-      lineAvailable.FillRectangle(Brushes.White, this.categorySet, this.nextWrapper, this.managerEnabled, this.idAvailable);
+      lineAvailable.FillRectangle(Brushes.White, this.x, this.y, this.width, this.height);
     this.TestSelection(lineAvailable);
-    int num1 = this.SaveDevice();
+    int num1 = this.CurrentSlot();
     if (this.lineAvailable)
     {
       PartitionAttribute partitionAttribute = new PartitionAttribute(PaneManagerContextEditor.SaveLine(7256), PaneManagerContextEditor.SaveLine(7260), PaneManagerContextEditor.SaveLine(7264), PaneManagerContextEditor.SaveLine(7268));
@@ -103,8 +103,8 @@ internal class ToolbarScope : VectorScope
           // Example: a current scale of 150 and a tile rendered at 100 give a factor of 1.5, so a
           // 256-pixel tile is drawn 384 pixels wide.
           num2 = (float) this.categoryEnabled / (float) assemblyEditor.EditBuilder;
-          int x = (int) ((double) this.SearchControl + (double) num2 * (double) assemblyEditor.ShowConnection + (double) PaneManagerContextEditor.AttachDrive(7276));
-          int num4 = (int) ((double) this.CleanPackage + (double) num2 * (double) assemblyEditor.SelectProcess + (double) PaneManagerContextEditor.AttachDrive(7284));
+          int x = (int) ((double) this.X + (double) num2 * (double) assemblyEditor.ShowConnection + (double) PaneManagerContextEditor.AttachDrive(7276));
+          int num4 = (int) ((double) this.Y + (double) num2 * (double) assemblyEditor.SelectProcess + (double) PaneManagerContextEditor.AttachDrive(7284));
           int num5 = (int) ((double) num2 * (double) assemblyEditor.DetachVector + (double) PaneManagerContextEditor.AttachDrive(7292));
           int num6 = (int) ((double) num2 * (double) assemblyEditor.BuildBitmap + (double) PaneManagerContextEditor.AttachDrive(7300));
           lineAvailable.DrawImage((Image) keyValuePair.Value.QuoteComponent.ToggleDatabase, x, num4, num5, num6);
@@ -112,27 +112,27 @@ internal class ToolbarScope : VectorScope
         }
       }
       // Tiles for the current slot are drawn at their native size, over the stretched ones.
-      foreach (KeyValuePair<long, AssemblyEditor> keyValuePair in this.sessionEnabled[num1])
+      foreach (KeyValuePair<long, AssemblyEditor> keyValuePair in this.tileSlots[num1])
       {
         AssemblyEditor assemblyEditor = keyValuePair.Value;
         if ((keyValuePair.Value.QuoteComponent == null ? PaneManagerContextEditor.SaveLine(7312) : (keyValuePair.Value.CloneMenuItem ? 1 : 0) == PaneManagerContextEditor.SaveLine(7308) ? 1 : 0) != 0)
-          lineAvailable.DrawImageUnscaled((Image) keyValuePair.Value.QuoteComponent.ToggleDatabase, this.SearchControl + assemblyEditor.ShowConnection, this.CleanPackage + assemblyEditor.SelectProcess);
+          lineAvailable.DrawImageUnscaled((Image) keyValuePair.Value.QuoteComponent.ToggleDatabase, this.X + assemblyEditor.ShowConnection, this.Y + assemblyEditor.SelectProcess);
       }
       // This second pass draws current tiles again wherever they overlap an area covered by a
       // stretched parked tile. It runs only when the factor is below a threshold, so sharp tiles
       // are not hidden under scaled-down ones.
       if ((double) num2 < (double) PaneManagerContextEditor.ReplaceComponent(7316))
       {
-        foreach (KeyValuePair<long, AssemblyEditor> keyValuePair in this.sessionEnabled[num1])
+        foreach (KeyValuePair<long, AssemblyEditor> keyValuePair in this.tileSlots[num1])
         {
           AssemblyEditor assemblyEditor = keyValuePair.Value;
           int num7;
           if (keyValuePair.Value.QuoteComponent != null && keyValuePair.Value.CloneMenuItem)
-            num7 = (partitionAttribute.DisposeMethod(this.SearchControl + assemblyEditor.ShowConnection, this.CleanPackage + assemblyEditor.SelectProcess, this.SearchControl + assemblyEditor.ShowConnection + assemblyEditor.DetachVector, this.CleanPackage + assemblyEditor.SelectProcess + assemblyEditor.BuildBitmap) ? 1 : 0) == PaneManagerContextEditor.SaveLine(7320) ? 1 : 0;
+            num7 = (partitionAttribute.DisposeMethod(this.X + assemblyEditor.ShowConnection, this.Y + assemblyEditor.SelectProcess, this.X + assemblyEditor.ShowConnection + assemblyEditor.DetachVector, this.Y + assemblyEditor.SelectProcess + assemblyEditor.BuildBitmap) ? 1 : 0) == PaneManagerContextEditor.SaveLine(7320) ? 1 : 0;
           else
             num7 = PaneManagerContextEditor.SaveLine(7324);
           if (num7 != 0)
-            lineAvailable.DrawImageUnscaled((Image) keyValuePair.Value.QuoteComponent.ToggleDatabase, this.SearchControl + assemblyEditor.ShowConnection, this.CleanPackage + assemblyEditor.SelectProcess);
+            lineAvailable.DrawImageUnscaled((Image) keyValuePair.Value.QuoteComponent.ToggleDatabase, this.X + assemblyEditor.ShowConnection, this.Y + assemblyEditor.SelectProcess);
         }
       }
     }
@@ -140,43 +140,43 @@ internal class ToolbarScope : VectorScope
     {
       // Without parked tiles, a tile that has no image yet is painted white. This keeps stale
       // pixels from showing through.
-      foreach (KeyValuePair<long, AssemblyEditor> keyValuePair in this.sessionEnabled[num1])
+      foreach (KeyValuePair<long, AssemblyEditor> keyValuePair in this.tileSlots[num1])
       {
         AssemblyEditor assemblyEditor = keyValuePair.Value;
         if (keyValuePair.Value.QuoteComponent != null)
-          lineAvailable.DrawImageUnscaled((Image) keyValuePair.Value.QuoteComponent.ToggleDatabase, this.SearchControl + assemblyEditor.ShowConnection, this.CleanPackage + assemblyEditor.SelectProcess);
+          lineAvailable.DrawImageUnscaled((Image) keyValuePair.Value.QuoteComponent.ToggleDatabase, this.X + assemblyEditor.ShowConnection, this.Y + assemblyEditor.SelectProcess);
         else
-          lineAvailable.FillRectangle(Brushes.White, this.SearchControl + assemblyEditor.ShowConnection, this.CleanPackage + assemblyEditor.SelectProcess, assemblyEditor.DetachVector, assemblyEditor.BuildBitmap);
+          lineAvailable.FillRectangle(Brushes.White, this.X + assemblyEditor.ShowConnection, this.Y + assemblyEditor.SelectProcess, assemblyEditor.DetachVector, assemblyEditor.BuildBitmap);
       }
     }
-    this.AttachBitmap(lineAvailable, new Rectangle(PaneManagerContextEditor.SaveLine(7328), PaneManagerContextEditor.SaveLine(7332), this.logHeader.ViewSize.Width, this.logHeader.ViewSize.Height));
+    this.AttachBitmap(lineAvailable, new Rectangle(PaneManagerContextEditor.SaveLine(7328), PaneManagerContextEditor.SaveLine(7332), this.view.ViewSize.Width, this.view.ViewSize.Height));
     for (int index = PaneManagerContextEditor.SaveLine(7336); index < this.messageCollection.Count; index += PaneManagerContextEditor.SaveLine(7340))
-      this.messageCollection[index].DetachRegistry(lineAvailable);
+      this.messageCollection[index].Paint(lineAvailable);
   }
 
   /// <summary>
   /// Repaints only the listed tiles, straight onto the host control, for example when their images
   /// become ready. Tiles that were dropped or belong to another slot are skipped.
   /// </summary>
-  internal override void ResolveNetwork(
+  internal override void RepaintTiles(
     IEnumerable<AssemblyEditor> lineAvailable,
     bool managerInitialized,
     int activeMessage)
   {
     // The host may be gone or disposed by the time tiles arrive. In that case nothing is drawn and
     // the follow-up call is skipped.
-    if ((this.logHeader == null ? PaneManagerContextEditor.SaveLine(7348) : (this.logHeader.IsDisposed ? 1 : 0) == PaneManagerContextEditor.SaveLine(7344) ? 1 : 0) != 0)
+    if ((this.view == null ? PaneManagerContextEditor.SaveLine(7348) : (this.view.IsDisposed ? 1 : 0) == PaneManagerContextEditor.SaveLine(7344) ? 1 : 0) != 0)
     {
-      Size connectAction = this.logHeader.ViewSize;
-      if (this.ResolveImage(connectAction.Width, connectAction.Height))
+      Size connectAction = this.view.ViewSize;
+      if (this.IsInView(connectAction.Width, connectAction.Height))
       {
-        using (System.Drawing.Graphics graphics = this.logHeader.CreateGraphics())
+        using (System.Drawing.Graphics graphics = this.view.CreateGraphics())
         {
           foreach (AssemblyEditor assemblyEditor in lineAvailable)
           {
-            if ((!this.sessionEnabled[activeMessage].ContainsKey(assemblyEditor.DisposeGroup) ? PaneManagerContextEditor.SaveLine(7352) : (assemblyEditor.CopyMethod == this.CleanAssistant ? 1 : 0)) != 0)
+            if ((!this.tileSlots[activeMessage].ContainsKey(assemblyEditor.DisposeGroup) ? PaneManagerContextEditor.SaveLine(7352) : (assemblyEditor.CopyMethod == this.CleanAssistant ? 1 : 0)) != 0)
             {
-              Rectangle rect = new Rectangle(this.SearchControl + assemblyEditor.ShowConnection, this.CleanPackage + assemblyEditor.SelectProcess, assemblyEditor.DetachVector, assemblyEditor.BuildBitmap);
+              Rectangle rect = new Rectangle(this.X + assemblyEditor.ShowConnection, this.Y + assemblyEditor.SelectProcess, assemblyEditor.DetachVector, assemblyEditor.BuildBitmap);
               // Each tile is drawn under its own clip. The state is restored afterwards so the
               // clip does not carry over to the next tile.
               GraphicsState gstate = graphics.Save();
@@ -184,8 +184,8 @@ internal class ToolbarScope : VectorScope
               graphics.DrawImageUnscaled((Image) assemblyEditor.QuoteComponent.ToggleDatabase, rect.Left, rect.Top);
               // The outline overlay is redrawn only when this page is the host's current one,
               // because the tile image has just covered it.
-              if (this.logHeader.ActiveTool.PublishProcess == this)
-                this.logHeader.ActiveTool.ExtractOutline(graphics);
+              if (this.view.ActiveTool.PublishProcess == this)
+                this.view.ActiveTool.ExtractOutline(graphics);
               this.AttachBitmap(graphics, rect);
               for (int index = PaneManagerContextEditor.SaveLine(7356); index < this.messageCollection.Count; index += PaneManagerContextEditor.SaveLine(7364))
                 this.messageCollection[index].DeployNode(graphics, rect, PaneManagerContextEditor.SaveLine(7360) != 0);
@@ -210,10 +210,10 @@ internal class ToolbarScope : VectorScope
     IconSet lastPropStore)
   {
     Rectangle r1 = Rectangle.Empty;
-    int index = this.SaveDevice();
-    foreach (KeyValuePair<long, AssemblyEditor> keyValuePair in this.sessionEnabled[index])
+    int index = this.CurrentSlot();
+    foreach (KeyValuePair<long, AssemblyEditor> keyValuePair in this.tileSlots[index])
     {
-      Rectangle r2 = new Rectangle(this.SearchControl + keyValuePair.Value.ShowConnection, this.CleanPackage + keyValuePair.Value.SelectProcess, keyValuePair.Value.DetachVector, keyValuePair.Value.BuildBitmap);
+      Rectangle r2 = new Rectangle(this.X + keyValuePair.Value.ShowConnection, this.Y + keyValuePair.Value.SelectProcess, keyValuePair.Value.DetachVector, keyValuePair.Value.BuildBitmap);
       int num;
       if (managerInitialized.IntersectsWith(r2))
         num = keyValuePair.Value.QuoteComponent != null ? 1 : 0;
@@ -221,7 +221,7 @@ internal class ToolbarScope : VectorScope
         num = PaneManagerContextEditor.SaveLine(7372);
       if (num != 0)
       {
-        lineAvailable.DrawImageUnscaled((Image) keyValuePair.Value.QuoteComponent.ToggleDatabase, this.SearchControl + keyValuePair.Value.ShowConnection, this.CleanPackage + keyValuePair.Value.SelectProcess);
+        lineAvailable.DrawImageUnscaled((Image) keyValuePair.Value.QuoteComponent.ToggleDatabase, this.X + keyValuePair.Value.ShowConnection, this.Y + keyValuePair.Value.SelectProcess);
         // Rectangle.Union with an empty rectangle would include the origin, so the first hit is
         // taken as it is.
         if (r1.IsEmpty)
@@ -239,7 +239,7 @@ internal class ToolbarScope : VectorScope
 
   internal void TestSelection(System.Drawing.Graphics lineAvailable)
   {
-    lineAvailable.DrawRectangle(Pens.Black, this.categorySet - PaneManagerContextEditor.SaveLine(7388), this.nextWrapper - PaneManagerContextEditor.SaveLine(7392), this.managerEnabled + PaneManagerContextEditor.SaveLine(7396), this.idAvailable + PaneManagerContextEditor.SaveLine(7400));
+    lineAvailable.DrawRectangle(Pens.Black, this.x - PaneManagerContextEditor.SaveLine(7388), this.y - PaneManagerContextEditor.SaveLine(7392), this.width + PaneManagerContextEditor.SaveLine(7396), this.height + PaneManagerContextEditor.SaveLine(7400));
   }
 
   internal void QuoteWindow(System.Drawing.Graphics lineAvailable)
@@ -255,15 +255,15 @@ internal class ToolbarScope : VectorScope
   /// Rebuilds the tile grid for slot lineAvailable. Existing tiles whose key is still needed are
   /// kept. Tiles that are no longer needed are released, and only the missing ones are requested.
   /// </summary>
-  internal override void LoadReference(
+  internal override void UpdateTiles(
     int lineAvailable,
     int managerInitialized,
     int activeMessage,
     int lastPropStore)
   {
     Dictionary<long, AssemblyEditor> dictionary = new Dictionary<long, AssemblyEditor>();
-    int num1 = (this.idAvailable + PaneManagerContextEditor.SaveLine(7448) - PaneManagerContextEditor.SaveLine(7452)) / PaneManagerContextEditor.SaveLine(7456);
-    int num2 = (this.managerEnabled + PaneManagerContextEditor.SaveLine(7460) - PaneManagerContextEditor.SaveLine(7464)) / PaneManagerContextEditor.SaveLine(7468);
+    int num1 = (this.height + PaneManagerContextEditor.SaveLine(7448) - PaneManagerContextEditor.SaveLine(7452)) / PaneManagerContextEditor.SaveLine(7456);
+    int num2 = (this.width + PaneManagerContextEditor.SaveLine(7460) - PaneManagerContextEditor.SaveLine(7464)) / PaneManagerContextEditor.SaveLine(7468);
     for (int index1 = PaneManagerContextEditor.SaveLine(7472); index1 < num1; index1 += PaneManagerContextEditor.SaveLine(7508))
     {
       for (int index2 = PaneManagerContextEditor.SaveLine(7476); index2 < num2; index2 += PaneManagerContextEditor.SaveLine(7504))
@@ -272,11 +272,11 @@ internal class ToolbarScope : VectorScope
         int y = index1 * PaneManagerContextEditor.SaveLine(7484);
         // Edge tiles are clipped to the page, so the last column or row can be narrower than a
         // full tile.
-        int num3 = Math.Min(this.managerEnabled - x, PaneManagerContextEditor.SaveLine(7488));
-        int num4 = Math.Min(this.idAvailable - y, PaneManagerContextEditor.SaveLine(7492));
+        int num3 = Math.Min(this.width - x, PaneManagerContextEditor.SaveLine(7488));
+        int num4 = Math.Min(this.height - y, PaneManagerContextEditor.SaveLine(7492));
         // Only tiles that fall inside the visible window given by the last two arguments are
         // created.
-        if (VectorScope.ResolveImage(x + this.categorySet, y + this.nextWrapper, num3, num4, PaneManagerContextEditor.SaveLine(7496), PaneManagerContextEditor.SaveLine(7500), activeMessage, lastPropStore))
+        if (VectorScope.Intersects(x + this.x, y + this.y, num3, num4, PaneManagerContextEditor.SaveLine(7496), PaneManagerContextEditor.SaveLine(7500), activeMessage, lastPropStore))
         {
           AssemblyEditor assemblyEditor = new AssemblyEditor(this, lineAvailable, managerInitialized, index1, index2, num3, num4);
           dictionary.Add(assemblyEditor.DisposeGroup, assemblyEditor);
@@ -287,21 +287,21 @@ internal class ToolbarScope : VectorScope
     // grid changes. This gives the painter something to stretch while new tiles load.
     if ((byte) (!this.lineAvailable ? PaneManagerContextEditor.SaveLine(7516) : this.activeMessage.Count == PaneManagerContextEditor.SaveLine(7512) ? 1 : 0) != 0)
     {
-      foreach (KeyValuePair<long, AssemblyEditor> keyValuePair in this.sessionEnabled[lineAvailable])
+      foreach (KeyValuePair<long, AssemblyEditor> keyValuePair in this.tileSlots[lineAvailable])
         this.activeMessage[keyValuePair.Key] = keyValuePair.Value;
-      this.sessionEnabled[lineAvailable].Clear();
+      this.tileSlots[lineAvailable].Clear();
     }
     // The key array is sized to the larger of the two sets so that it can hold both copies in
     // turn. Keys are copied out because removing from a Dictionary while enumerating it throws.
-    long[] numArray = new long[Math.Max(this.sessionEnabled[lineAvailable].Count, dictionary.Count)];
-    this.sessionEnabled[lineAvailable].Keys.CopyTo(numArray, PaneManagerContextEditor.SaveLine(7520));
-    for (int index = this.sessionEnabled[lineAvailable].Count - PaneManagerContextEditor.SaveLine(7524); (index < PaneManagerContextEditor.SaveLine(7536) ? 1 : 0) == PaneManagerContextEditor.SaveLine(7540); index -= PaneManagerContextEditor.SaveLine(7532))
+    long[] numArray = new long[Math.Max(this.tileSlots[lineAvailable].Count, dictionary.Count)];
+    this.tileSlots[lineAvailable].Keys.CopyTo(numArray, PaneManagerContextEditor.SaveLine(7520));
+    for (int index = this.tileSlots[lineAvailable].Count - PaneManagerContextEditor.SaveLine(7524); (index < PaneManagerContextEditor.SaveLine(7536) ? 1 : 0) == PaneManagerContextEditor.SaveLine(7540); index -= PaneManagerContextEditor.SaveLine(7532))
     {
       if ((dictionary.ContainsKey(numArray[index]) ? 1 : 0) == PaneManagerContextEditor.SaveLine(7528))
       {
         // A stale tile is handed back to the host's tile store before it is removed from the slot.
-        this.logHeader.TileManager.ToggleDatabase.EditConfig(this.sessionEnabled[lineAvailable][numArray[index]]);
-        this.sessionEnabled[lineAvailable].Remove(numArray[index]);
+        this.view.TileManager.ToggleDatabase.EditConfig(this.tileSlots[lineAvailable][numArray[index]]);
+        this.tileSlots[lineAvailable].Remove(numArray[index]);
       }
     }
     dictionary.Keys.CopyTo(numArray, PaneManagerContextEditor.SaveLine(7544));
@@ -309,19 +309,19 @@ internal class ToolbarScope : VectorScope
     {
       // Keys already present are dropped from the request, so tiles that are still valid are never
       // rendered twice.
-      if (this.sessionEnabled[lineAvailable].ContainsKey(numArray[index]))
+      if (this.tileSlots[lineAvailable].ContainsKey(numArray[index]))
         dictionary.Remove(numArray[index]);
     }
-    double num5 = (double) this.logHeader.CloneMemory / (double) PaneManagerContextEditor.AttachDrive(7564) * (double) this.logHeader.BaseDpi / (double) PaneManagerContextEditor.AttachDrive(7572);
+    double num5 = (double) this.view.CloneMemory / (double) PaneManagerContextEditor.AttachDrive(7564) * (double) this.view.BaseDpi / (double) PaneManagerContextEditor.AttachDrive(7572);
     // The host's store returns the tiles it can supply now. Only these are put into the slot, and
-    // the rest arrive later through ResolveNetwork.
-    Dictionary<long, AssemblyEditor> dictionary1 = this.logHeader.TileManager.DisposeMethod(dictionary, this.dataHeader, PaneManagerContextEditor.SaveLine(7580), num5, num5);
+    // the rest arrive later through RepaintTiles.
+    Dictionary<long, AssemblyEditor> dictionary1 = this.view.TileManager.DisposeMethod(dictionary, this.dataHeader, PaneManagerContextEditor.SaveLine(7580), num5, num5);
     foreach (KeyValuePair<long, AssemblyEditor> keyValuePair in dictionary1)
-      this.sessionEnabled[lineAvailable][keyValuePair.Key] = keyValuePair.Value;
+      this.tileSlots[lineAvailable][keyValuePair.Key] = keyValuePair.Value;
     for (int index1 = PaneManagerContextEditor.SaveLine(7584); index1 < this.messageCollection.Count; index1 += PaneManagerContextEditor.SaveLine(7596))
     {
       for (int index2 = PaneManagerContextEditor.SaveLine(7588); index2 < this.messageCollection[index1].ClearResource; index2 += PaneManagerContextEditor.SaveLine(7592))
-        this.messageCollection[index1].LoadReference(index2, managerInitialized, activeMessage, lastPropStore);
+        this.messageCollection[index1].UpdateTiles(index2, managerInitialized, activeMessage, lastPropStore);
     }
   }
 
@@ -329,13 +329,13 @@ internal class ToolbarScope : VectorScope
   /// The base clears the slot. Children are then cleared slot by slot, and finally the parked tiles
   /// are released.
   /// </summary>
-  internal override void QuoteComponent(int lineAvailable)
+  internal override void ClearSlot(int lineAvailable)
   {
-    base.QuoteComponent(lineAvailable);
+    base.ClearSlot(lineAvailable);
     for (int index1 = PaneManagerContextEditor.SaveLine(7600); index1 < this.messageCollection.Count; index1 += PaneManagerContextEditor.SaveLine(7612))
     {
       for (int index2 = PaneManagerContextEditor.SaveLine(7604); index2 < this.messageCollection[index1].ClearResource; index2 += PaneManagerContextEditor.SaveLine(7608))
-        this.messageCollection[index1].QuoteComponent(index2);
+        this.messageCollection[index1].ClearSlot(index2);
     }
     this.PublishPane();
   }
@@ -347,7 +347,7 @@ internal class ToolbarScope : VectorScope
   private void PublishPane()
   {
     foreach (KeyValuePair<long, AssemblyEditor> keyValuePair in this.activeMessage)
-      this.logHeader.TileManager.ToggleDatabase.EditConfig(keyValuePair.Value);
+      this.view.TileManager.ToggleDatabase.EditConfig(keyValuePair.Value);
     this.activeMessage.Clear();
   }
 
@@ -358,22 +358,22 @@ internal class ToolbarScope : VectorScope
   /// </summary>
   internal double BatchBuildNetwork(Size lineAvailable)
   {
-    int val1 = Math.Max(this.categorySet, PaneManagerContextEditor.SaveLine(7616));
-    int val1_1 = Math.Max(this.nextWrapper, PaneManagerContextEditor.SaveLine(7620));
-    int val1_2 = Math.Min(this.categorySet + this.managerEnabled, lineAvailable.Width);
-    int val1_3 = Math.Min(this.nextWrapper + this.idAvailable, lineAvailable.Height);
-    return (double) ((val1_2 - val1) * (val1_3 - val1_1)) / (double) (this.managerEnabled * this.idAvailable);
+    int val1 = Math.Max(this.x, PaneManagerContextEditor.SaveLine(7616));
+    int val1_1 = Math.Max(this.y, PaneManagerContextEditor.SaveLine(7620));
+    int val1_2 = Math.Min(this.x + this.width, lineAvailable.Width);
+    int val1_3 = Math.Min(this.y + this.height, lineAvailable.Height);
+    return (double) ((val1_2 - val1) * (val1_3 - val1_1)) / (double) (this.width * this.height);
   }
 
   /// <summary>
   /// Converts a region in page units to a pixel rectangle relative to the page's own origin.
-  /// Callers add categorySet and nextWrapper to place it on screen.
+  /// Callers add x and y to place it on screen.
   /// </summary>
   internal Rectangle AddStub(NetworkScope lineAvailable)
   {
     Point point = this.DetachClient(lineAvailable.ReplaceComponent, lineAvailable.AttachDrive);
-    int num1 = (int) ((double) this.managerEnabled * lineAvailable.ToggleDatabase / (double) this.activeManager.RemoveProcess.QuoteComponent + (double) PaneManagerContextEditor.AttachDrive(7624));
-    int num2 = (int) ((double) this.idAvailable * lineAvailable.EditConfig / (double) this.activeManager.RemoveProcess.ChangeDomain + (double) PaneManagerContextEditor.AttachDrive(7632));
+    int num1 = (int) ((double) this.width * lineAvailable.ToggleDatabase / (double) this.activeManager.RemoveProcess.QuoteComponent + (double) PaneManagerContextEditor.AttachDrive(7624));
+    int num2 = (int) ((double) this.height * lineAvailable.EditConfig / (double) this.activeManager.RemoveProcess.ChangeDomain + (double) PaneManagerContextEditor.AttachDrive(7632));
     return new Rectangle(point.X, point.Y, num1, num2);
   }
 
@@ -383,15 +383,15 @@ internal class ToolbarScope : VectorScope
   /// </summary>
   internal Point DetachClient(double lineAvailable, double managerInitialized)
   {
-    int x = (int) ((double) this.managerEnabled * lineAvailable / (double) this.activeManager.RemoveProcess.QuoteComponent + (double) PaneManagerContextEditor.AttachDrive(7640));
-    int y = (int) ((double) this.idAvailable * managerInitialized / (double) this.activeManager.RemoveProcess.ChangeDomain + (double) PaneManagerContextEditor.AttachDrive(7648));
+    int x = (int) ((double) this.width * lineAvailable / (double) this.activeManager.RemoveProcess.QuoteComponent + (double) PaneManagerContextEditor.AttachDrive(7640));
+    int y = (int) ((double) this.height * managerInitialized / (double) this.activeManager.RemoveProcess.ChangeDomain + (double) PaneManagerContextEditor.AttachDrive(7648));
     return new Point(x, y);
   }
 
   internal PointF ViewPane(double lineAvailable, double managerInitialized)
   {
-    float x = (float) ((double) this.managerEnabled * lineAvailable / (double) this.activeManager.RemoveProcess.QuoteComponent + (double) PaneManagerContextEditor.AttachDrive(7656));
-    float y = (float) ((double) this.idAvailable * managerInitialized / (double) this.activeManager.RemoveProcess.ChangeDomain + (double) PaneManagerContextEditor.AttachDrive(7664));
+    float x = (float) ((double) this.width * lineAvailable / (double) this.activeManager.RemoveProcess.QuoteComponent + (double) PaneManagerContextEditor.AttachDrive(7656));
+    float y = (float) ((double) this.height * managerInitialized / (double) this.activeManager.RemoveProcess.ChangeDomain + (double) PaneManagerContextEditor.AttachDrive(7664));
     return new PointF(x, y);
   }
 
@@ -401,8 +401,8 @@ internal class ToolbarScope : VectorScope
   /// </summary>
   internal ActionList ListControl(float lineAvailable, float managerInitialized)
   {
-    double num1 = this.activeManager.RemoveProcess.QuoteComponent * (double) (lineAvailable - (float) this.categorySet) / (double) this.managerEnabled;
-    double managerInitialized1 = this.activeManager.RemoveProcess.ChangeDomain * (double) (managerInitialized - (float) this.nextWrapper) / (double) this.idAvailable;
+    double num1 = this.activeManager.RemoveProcess.QuoteComponent * (double) (lineAvailable - (float) this.x) / (double) this.width;
+    double managerInitialized1 = this.activeManager.RemoveProcess.ChangeDomain * (double) (managerInitialized - (float) this.y) / (double) this.height;
     return new ActionList(num1, managerInitialized1);
   }
 
@@ -425,9 +425,9 @@ internal class ToolbarScope : VectorScope
   {
     this.managerInitialized = PaneManagerContextEditor.SaveLine(7700) != 0;
     this.lastPropStore = PaneManagerContextEditor.SaveLine(7704) != 0;
-    if (this.logHeader == null)
+    if (this.view == null)
       return;
-    this.logHeader.OnPageRenderStarting(this.logHeader.Pages.IndexOf(this));
+    this.view.OnPageRenderStarting(this.view.Pages.IndexOf(this));
   }
 
   /// <summary>
@@ -437,7 +437,7 @@ internal class ToolbarScope : VectorScope
   {
     for (int index = this.messageCollection.Count - PaneManagerContextEditor.SaveLine(7724); (index < PaneManagerContextEditor.SaveLine(7732) ? 1 : 0) == PaneManagerContextEditor.SaveLine(7736); index -= PaneManagerContextEditor.SaveLine(7728))
     {
-      if (this.messageCollection[index].AttachCommand(lineAvailable, managerInitialized))
+      if (this.messageCollection[index].Contains(lineAvailable, managerInitialized))
         return this.messageCollection[index];
     }
     return (IconSet) null;
@@ -466,14 +466,14 @@ internal class ToolbarScope : VectorScope
     int val1_4 = PaneManagerContextEditor.SaveLine(7760);
     foreach (IconSet iconSet in lineAvailable)
     {
-      if (iconSet.SearchControl < val1_1)
-        val1_1 = iconSet.SearchControl;
-      if (iconSet.CleanPackage < val1_3)
-        val1_3 = iconSet.CleanPackage;
-      if (iconSet.SearchControl + iconSet.SaveMemory > val1_2)
-        val1_2 = iconSet.SearchControl + iconSet.SaveMemory;
-      if (iconSet.CleanPackage + iconSet.AttachSymbol > val1_4)
-        val1_4 = iconSet.CleanPackage + iconSet.AttachSymbol;
+      if (iconSet.X < val1_1)
+        val1_1 = iconSet.X;
+      if (iconSet.Y < val1_3)
+        val1_3 = iconSet.Y;
+      if (iconSet.X + iconSet.Width > val1_2)
+        val1_2 = iconSet.X + iconSet.Width;
+      if (iconSet.Y + iconSet.Height > val1_4)
+        val1_4 = iconSet.Y + iconSet.Height;
     }
     return new Rectangle(val1_1, val1_3, val1_2 - val1_1, val1_4 - val1_3);
   }
@@ -501,7 +501,7 @@ internal class ToolbarScope : VectorScope
   /// </summary>
   private void PublishProcess(System.Drawing.Graphics lineAvailable, Rectangle managerInitialized)
   {
-    using (SolidBrush solidBrush = new SolidBrush(this.logHeader.DisableServer))
+    using (SolidBrush solidBrush = new SolidBrush(this.view.DisableServer))
     {
       using (GraphicsPath graphicsPath = new GraphicsPath())
       {
@@ -509,8 +509,8 @@ internal class ToolbarScope : VectorScope
         for (int index = PaneManagerContextEditor.SaveLine(7776); index < this.childVariable.Count; index += PaneManagerContextEditor.SaveLine(7784))
         {
           Rectangle rect = this.AddStub(this.childVariable[index].ToggleDatabase);
-          rect.X += this.categorySet;
-          rect.Y += this.nextWrapper;
+          rect.X += this.x;
+          rect.Y += this.y;
           rect.Intersect(managerInitialized);
           if ((rect.IsEmpty ? 1 : 0) == PaneManagerContextEditor.SaveLine(7780))
             graphicsPath.AddRectangle(rect);
@@ -539,15 +539,15 @@ internal class ToolbarScope : VectorScope
   internal void UnregisterTreeNode() => this.childVariable.Clear();
 
   /// <summary>
-  /// The rootUri flag guards against a second release. Every tile in every slot is disposed and its
+  /// The disposed flag guards against a second release. Every tile in every slot is disposed and its
   /// dictionary is emptied. After this the child list is null, so members that walk it must not be
   /// called.
   /// </summary>
-  protected override void CleanComponent(bool lineAvailable)
+  protected override void Dispose(bool lineAvailable)
   {
-    if ((this.rootUri ? 1 : 0) != PaneManagerContextEditor.SaveLine(7792))
+    if ((this.disposed ? 1 : 0) != PaneManagerContextEditor.SaveLine(7792))
       return;
-    Dictionary<long, AssemblyEditor>[] sessions = this.sessionEnabled;
+    Dictionary<long, AssemblyEditor>[] sessions = this.tileSlots;
     for (int index1 = PaneManagerContextEditor.SaveLine(7796); index1 < sessions.Length; index1 += PaneManagerContextEditor.SaveLine(7800))
     {
       Dictionary<long, AssemblyEditor> dictionary = sessions[index1];
@@ -565,7 +565,7 @@ internal class ToolbarScope : VectorScope
     }
     this.messageCollection.Clear();
     this.messageCollection = (List<IconSet>) null;
-    this.rootUri = PaneManagerContextEditor.SaveLine(7812) != 0;
+    this.disposed = PaneManagerContextEditor.SaveLine(7812) != 0;
   }
 
   /// <summary>
@@ -579,8 +579,8 @@ internal class ToolbarScope : VectorScope
 
     public int Compare(ToolbarScope x, ToolbarScope y)
     {
-      int num1 = x.UnregisterWindow.Pages.IndexOf(x);
-      int num2 = y.UnregisterWindow.Pages.IndexOf(y);
+      int num1 = x.View.Pages.IndexOf(x);
+      int num2 = y.View.Pages.IndexOf(y);
       // Subtraction cannot overflow because list indices are small and non-negative. A page
       // missing from its list gets -1 and sorts first.
       return num1 - num2;

@@ -6,7 +6,7 @@ namespace MivaFen.Inspector;
 
 internal class VectorScope : IDisposable
 {
-	protected bool rootUri;
+	protected bool disposed;
 
 	protected bool currentName;
 
@@ -14,19 +14,19 @@ internal class VectorScope : IDisposable
 
 	protected bool childAddress;
 
-	protected DiskScope logHeader;
+	protected DiskScope view;
 
-	protected Dictionary<long, AssemblyEditor>[] sessionEnabled;
+	protected Dictionary<long, AssemblyEditor>[] tileSlots;
 
 	protected ConditionFactory dataHeader;
 
-	protected int categorySet;
+	protected int x;
 
-	protected int nextWrapper;
+	protected int y;
 
-	protected int managerEnabled;
+	protected int width;
 
-	protected int idAvailable;
+	protected int height;
 
 	protected int rootWindow;
 
@@ -50,15 +50,15 @@ internal class VectorScope : IDisposable
 		}
 	}
 
-	internal DiskScope UnregisterWindow
+	internal DiskScope View
 	{
 		get
 		{
-			return logHeader;
+			return view;
 		}
 		set
 		{
-			logHeader = value;
+			view = value;
 		}
 	}
 
@@ -71,10 +71,10 @@ internal class VectorScope : IDisposable
 			// The result starts from a fixed seed and is folded with every cached item's
 			// CloneMenuItem in the current layer; an empty layer returns the seed unchanged.
 			bool result = PaneManagerContextEditor.SaveLine(7840) != 0;
-			// SaveDevice picks the layer. Its slot must have been allocated by SelectIcon, or
+			// CurrentSlot picks the layer. Its slot must have been allocated by CreateTileSlots, or
 			// indexing yields null and GetEnumerator throws.
-			int index = SaveDevice();
-			using Dictionary<long, AssemblyEditor>.Enumerator enumerator = sessionEnabled[index].GetEnumerator();
+			int index = CurrentSlot();
+			using Dictionary<long, AssemblyEditor>.Enumerator enumerator = tileSlots[index].GetEnumerator();
 			while (enumerator.MoveNext())
 			{
 				KeyValuePair<long, AssemblyEditor> current = enumerator.Current;
@@ -84,51 +84,51 @@ internal class VectorScope : IDisposable
 		}
 	}
 
-	internal int SearchControl
+	internal int X
 	{
 		get
 		{
-			return categorySet;
+			return x;
 		}
 		set
 		{
-			categorySet = value;
+			x = value;
 		}
 	}
 
-	internal int CleanPackage
+	internal int Y
 	{
 		get
 		{
-			return nextWrapper;
+			return y;
 		}
 		set
 		{
-			nextWrapper = value;
+			y = value;
 		}
 	}
 
-	internal int SaveMemory
+	internal int Width
 	{
 		get
 		{
-			return managerEnabled;
+			return width;
 		}
 		set
 		{
-			managerEnabled = value;
+			width = value;
 		}
 	}
 
-	internal int AttachSymbol
+	internal int Height
 	{
 		get
 		{
-			return idAvailable;
+			return height;
 		}
 		set
 		{
-			idAvailable = value;
+			height = value;
 		}
 	}
 
@@ -160,9 +160,9 @@ internal class VectorScope : IDisposable
 		currentName = PaneManagerContextEditor.SaveLine(7948) != 0;
 		dataHeader = new ConditionFactory();
 		childAddress = PaneManagerContextEditor.SaveLine(7952) != 0;
-		// SelectIcon is virtual and runs here, so a derived override executes before the derived
+		// CreateTileSlots is virtual and runs here, so a derived override executes before the derived
 		// constructor body and must not rely on fields that constructor sets.
-		SelectIcon();
+		CreateTileSlots();
 	}
 
 	/// <summary>
@@ -170,24 +170,24 @@ internal class VectorScope : IDisposable
 	/// compared separately, so a rectangle touching only an edge depends on the strict comparisons
 	/// below.
 	/// </summary>
-	internal static bool ResolveImage(int lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, int childVariable, int messageCollection, int activeManager, int addressAvailable)
+	internal static bool Intersects(int lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, int childVariable, int messageCollection, int activeManager, int addressAvailable)
 	{
 		bool result = ((lineAvailable + activeMessage >= childVariable && managerInitialized + lastPropStore >= messageCollection && managerInitialized < messageCollection + addressAvailable) ? (((lineAvailable < childVariable + activeManager ? 1 : 0) == PaneManagerContextEditor.SaveLine(7860)) ? 1 : 0) : PaneManagerContextEditor.SaveLine(7864)) != 0;
 		return (result ? 1 : 0) == PaneManagerContextEditor.SaveLine(7868);
 	}
 
-	internal virtual bool ResolveImage(int lineAvailable, int managerInitialized)
+	internal virtual bool IsInView(int lineAvailable, int managerInitialized)
 	{
-		// Tests this scope's bounds (SearchControl, CleanPackage, SaveMemory, AttachSymbol)
+		// Tests this scope's bounds (X, Y, Width, Height)
 		// against a rectangle whose size is the two arguments.
-		return ResolveImage(categorySet, nextWrapper, managerEnabled, idAvailable, PaneManagerContextEditor.SaveLine(7872), PaneManagerContextEditor.SaveLine(7876), lineAvailable, managerInitialized);
+		return Intersects(x, y, width, height, PaneManagerContextEditor.SaveLine(7872), PaneManagerContextEditor.SaveLine(7876), lineAvailable, managerInitialized);
 	}
 
-	internal virtual void DetachRegistry(System.Drawing.Graphics lineAvailable)
+	internal virtual void Paint(System.Drawing.Graphics graphics)
 	{
 	}
 
-	internal virtual void ResolveNetwork(IEnumerable<AssemblyEditor> lineAvailable, bool managerInitialized, int activeMessage)
+	internal virtual void RepaintTiles(IEnumerable<AssemblyEditor> lineAvailable, bool managerInitialized, int activeMessage)
 	{
 	}
 
@@ -202,69 +202,69 @@ internal class VectorScope : IDisposable
 		ChangeDomain(lineAvailable, PaneManagerContextEditor.SaveLine(7892) != 0, managerInitialized);
 	}
 
-	protected virtual void SelectIcon()
+	protected virtual void CreateTileSlots()
 	{
 		// Only one slot is filled. Derived classes that use more layers must override this method
 		// and allocate their own dictionaries.
-		sessionEnabled = new Dictionary<long, AssemblyEditor>[PaneManagerContextEditor.SaveLine(7896)];
-		sessionEnabled[PaneManagerContextEditor.SaveLine(7900)] = new Dictionary<long, AssemblyEditor>();
+		tileSlots = new Dictionary<long, AssemblyEditor>[PaneManagerContextEditor.SaveLine(7896)];
+		tileSlots[PaneManagerContextEditor.SaveLine(7900)] = new Dictionary<long, AssemblyEditor>();
 	}
 
-	internal virtual int SaveDevice()
+	internal virtual int CurrentSlot()
 	{
 		return PaneManagerContextEditor.SaveLine(7904);
 	}
 
-	internal virtual void ViewVector(int lineAvailable, double managerInitialized)
+	internal virtual void SetZoom(int zoom, double scale)
 	{
 	}
 
-	internal virtual void LoadReference(int lineAvailable, int managerInitialized, int activeMessage, int lastPropStore)
+	internal virtual void UpdateTiles(int lineAvailable, int managerInitialized, int activeMessage, int lastPropStore)
 	{
 	}
 
-	internal virtual void QuoteComponent(int lineAvailable)
+	internal virtual void ClearSlot(int slot)
 	{
 		// Each cached item is handed to the view's editor before the layer is cleared. Reversing
 		// this order would leave nothing to hand over.
-		using (Dictionary<long, AssemblyEditor>.Enumerator enumerator = sessionEnabled[lineAvailable].GetEnumerator())
+		using (Dictionary<long, AssemblyEditor>.Enumerator enumerator = tileSlots[slot].GetEnumerator())
 		{
 			while (enumerator.MoveNext())
 			{
 				KeyValuePair<long, AssemblyEditor> current = enumerator.Current;
-				logHeader.TileManager.ToggleDatabase.EditConfig(current.Value);
+				view.TileManager.ToggleDatabase.EditConfig(current.Value);
 			}
 		}
-		sessionEnabled[lineAvailable].Clear();
+		tileSlots[slot].Clear();
 		// dataHeader is told about the cleared layer only after the dictionary is empty.
-		dataHeader.AttachDrive(lineAvailable);
+		dataHeader.AttachDrive(slot);
 	}
 
-	internal virtual bool ExtractStub(AssemblyEditor lineAvailable, int managerInitialized, int activeMessage)
+	internal virtual bool IsTileInView(AssemblyEditor lineAvailable, int managerInitialized, int activeMessage)
 	{
 		// The item's coordinates are relative to this scope, so the scope origin is added before
 		// the overlap test.
-		return ResolveImage(lineAvailable.ShowConnection + categorySet, lineAvailable.SelectProcess + nextWrapper, lineAvailable.DetachVector, lineAvailable.BuildBitmap, PaneManagerContextEditor.SaveLine(7908), PaneManagerContextEditor.SaveLine(7912), managerInitialized, activeMessage);
+		return Intersects(lineAvailable.ShowConnection + x, lineAvailable.SelectProcess + y, lineAvailable.DetachVector, lineAvailable.BuildBitmap, PaneManagerContextEditor.SaveLine(7908), PaneManagerContextEditor.SaveLine(7912), managerInitialized, activeMessage);
 	}
 
-	internal virtual bool AttachCommand(int lineAvailable, int managerInitialized)
+	internal virtual bool Contains(int pointX, int pointY)
 	{
 		// Half-open containment: with origin 10 and width 5, x = 10 is inside and x = 15 is
 		// outside. The same holds vertically.
-		return ((lineAvailable >= categorySet && lineAvailable < categorySet + managerEnabled && managerInitialized >= nextWrapper) ? ((managerInitialized < nextWrapper + idAvailable) ? 1 : 0) : PaneManagerContextEditor.SaveLine(7916)) != 0;
+		return ((pointX >= x && pointX < x + width && pointY >= y) ? ((pointY < y + height) ? 1 : 0) : PaneManagerContextEditor.SaveLine(7916)) != 0;
 	}
 
 	protected virtual void ChangeDomain(IEnumerable<AssemblyEditor> lineAvailable, bool managerInitialized, int activeMessage)
 	{
 	}
 
-	protected virtual void CleanComponent(bool lineAvailable)
+	protected virtual void Dispose(bool disposing)
 	{
-		// rootUri guards against running twice, so Dispose followed by the finalizer, or a
+		// disposed guards against running twice, so Dispose followed by the finalizer, or a
 		// repeated Dispose, disposes the cached items only once.
-		if ((rootUri ? 1 : 0) == PaneManagerContextEditor.SaveLine(7920))
+		if ((disposed ? 1 : 0) == PaneManagerContextEditor.SaveLine(7920))
 		{
-			Dictionary<long, AssemblyEditor>[] array = sessionEnabled;
+			Dictionary<long, AssemblyEditor>[] array = tileSlots;
 			for (int i = PaneManagerContextEditor.SaveLine(7924); i < array.Length; i += PaneManagerContextEditor.SaveLine(7928))
 			{
 				Dictionary<long, AssemblyEditor> dictionary = array[i];
@@ -279,18 +279,18 @@ internal class VectorScope : IDisposable
 				}
 				dictionary.Clear();
 			}
-			rootUri = PaneManagerContextEditor.SaveLine(7932) != 0;
+			disposed = PaneManagerContextEditor.SaveLine(7932) != 0;
 		}
 	}
 
 	~VectorScope()
 	{
-		CleanComponent(PaneManagerContextEditor.SaveLine(7936) != 0);
+		Dispose(PaneManagerContextEditor.SaveLine(7936) != 0);
 	}
 
 	public void Dispose()
 	{
-		CleanComponent(PaneManagerContextEditor.SaveLine(7940) != 0);
+		Dispose(PaneManagerContextEditor.SaveLine(7940) != 0);
 		// Cleanup has already run, so the finalizer is no longer needed.
 		GC.SuppressFinalize(this);
 	}

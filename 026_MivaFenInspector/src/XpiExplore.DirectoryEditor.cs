@@ -79,24 +79,24 @@ namespace MivaFen.Inspector
         /// </summary>
         protected PointF SortRegistry(PointF point)
         {
-            if (point.X < nameCount.SearchControl)
+            if (point.X < nameCount.X)
             {
-                point.X = nameCount.SearchControl;
+                point.X = nameCount.X;
             }
 
-            if (point.Y < nameCount.CleanPackage)
+            if (point.Y < nameCount.Y)
             {
-                point.Y = nameCount.CleanPackage;
+                point.Y = nameCount.Y;
             }
 
-            if (point.X > nameCount.SearchControl + nameCount.SaveMemory)
+            if (point.X > nameCount.X + nameCount.Width)
             {
-                point.X = nameCount.SearchControl + nameCount.SaveMemory;
+                point.X = nameCount.X + nameCount.Width;
             }
 
-            if (point.Y > nameCount.CleanPackage + nameCount.AttachSymbol)
+            if (point.Y > nameCount.Y + nameCount.Height)
             {
-                point.Y = nameCount.CleanPackage + nameCount.AttachSymbol;
+                point.Y = nameCount.Y + nameCount.Height;
             }
 
             return point;
