@@ -36,7 +36,7 @@ namespace MivaFen.Inspector
             }
             return result;
         }
-        internal override void ExtractTemplate(ToolbarScope lineAvailable, Point managerInitialized, MouseButtons activeMessage)
+        internal override void ExtractTemplate(ViewerPage lineAvailable, Point managerInitialized, MouseButtons activeMessage)
         {
             if (activeMessage != (MouseButtons)PaneManagerContextEditor.SaveLine(10548) ? PaneManagerContextEditor.SaveLine(10552) != 0 : lineAvailable != null)
             {
@@ -46,7 +46,7 @@ namespace MivaFen.Inspector
                 nameCount = lineAvailable;
             }
         }
-        internal override void OpenQueue(ToolbarScope lineAvailable, Point managerInitialized, MouseButtons activeMessage)
+        internal override void OpenQueue(ViewerPage lineAvailable, Point managerInitialized, MouseButtons activeMessage)
         {
             if (this.lineAvailable)
             {
@@ -57,7 +57,7 @@ namespace MivaFen.Inspector
                 PublishPane(lineAvailable, managerInitialized, activeMessage: PaneManagerContextEditor.SaveLine(10560) != 0);
             }
         }
-        internal override void TestOutline(ToolbarScope lineAvailable, Point managerInitialized, MouseButtons activeMessage)
+        internal override void TestOutline(ViewerPage lineAvailable, Point managerInitialized, MouseButtons activeMessage)
         {
             if ((this.lineAvailable ? 1 : 0) == PaneManagerContextEditor.SaveLine(10564))
             {
@@ -92,7 +92,7 @@ namespace MivaFen.Inspector
         /// Same dirty-area repaint as the line tool, but using integer coordinates and with no
         /// snapping.
         /// </summary>
-        private void PublishPane(ToolbarScope lineAvailable, Point managerInitialized, bool activeMessage)
+        private void PublishPane(ViewerPage lineAvailable, Point managerInitialized, bool activeMessage)
         {
             this.activeMessage = managerInitialized;
             int x = this.managerInitialized.X;

@@ -26,7 +26,7 @@ namespace MivaFen.Inspector
         internal const int rootUri = 63;
         internal const int currentName = 1;
 
-        VectorScope iconImage;
+        TiledViewItem iconImage;
         int metadataKey;
         long partValue;
         int path;
@@ -37,7 +37,7 @@ namespace MivaFen.Inspector
         bool mapButtons;
         ComponentDictionary opcodeStore;
 
-        internal AssemblyEditor(ToolbarScope source, int highBits, int upperBits, int lowerBits, int lowBits, int width, int height)
+        internal AssemblyEditor(ViewerPage source, int highBits, int upperBits, int lowerBits, int lowBits, int width, int height)
         {
             this.opcodeStore = null;
             this.iconImage = source;
@@ -63,7 +63,7 @@ namespace MivaFen.Inspector
         /// Same packing as the other constructor, except the id field comes from the picture's own
         /// id rather than the page's.
         /// </summary>
-        internal AssemblyEditor(IconSet source, int highBits, int upperBits, int lowerBits, int lowBits, int width, int height)
+        internal AssemblyEditor(PageElement source, int highBits, int upperBits, int lowerBits, int lowBits, int width, int height)
         {
             this.opcodeStore = null;
             this.iconImage = source;
@@ -82,7 +82,7 @@ namespace MivaFen.Inspector
 
         }
 
-        internal VectorScope AddAssembly
+        internal TiledViewItem AddAssembly
         {
             get { return this.iconImage; }
             set { this.iconImage = value; }

@@ -30,7 +30,7 @@ namespace MivaFen.Inspector
             return managerInitialized == MouseButtons.Left && this.managerInitialized.X == activeMessage.X && this.managerInitialized.Y == activeMessage.Y;
         }
 
-        internal override void ExtractTemplate(ToolbarScope lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
+        internal override void ExtractTemplate(ViewerPage lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
         {
             if (activeMessage == MouseButtons.Left && lineAvailable != null)
             {
@@ -42,7 +42,7 @@ namespace MivaFen.Inspector
             }
         }
 
-        internal override void OpenQueue(ToolbarScope lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
+        internal override void OpenQueue(ViewerPage lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
         {
             if (this.containsName)
             {
@@ -55,7 +55,7 @@ namespace MivaFen.Inspector
             }
         }
 
-        internal override void TestOutline(ToolbarScope lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
+        internal override void TestOutline(ViewerPage lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
         {
             if (this.containsName == false)
             {
@@ -91,7 +91,7 @@ namespace MivaFen.Inspector
         /// Repaints the union of the old and new frames through an off-screen bitmap, with margin
         /// equal to pen width plus one, and then records the new frame.
         /// </summary>
-        private void PublishPane(ToolbarScope lineAvailable, System.Drawing.Point managerInitialized, bool activeMessage)
+        private void PublishPane(ViewerPage lineAvailable, System.Drawing.Point managerInitialized, bool activeMessage)
         {
             this.activeMessage = managerInitialized;
 

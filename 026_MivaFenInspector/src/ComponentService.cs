@@ -9,11 +9,11 @@ using System;
 /// <summary>
 /// Represents an export format.
 /// </summary>
-internal class ComponentService : IconSet
+internal class ComponentService : PageElement
 {
 	#region constructors
 
-	internal ComponentService(DiskQueue item, ToolbarScope builder) : base(item, builder)
+	internal ComponentService(DiskQueue item, ViewerPage builder) : base(item, builder)
 	{
 	}
 

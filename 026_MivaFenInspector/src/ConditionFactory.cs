@@ -5,7 +5,7 @@ namespace MivaFen.Inspector
 	/// <summary>
 	/// The tiles of one page (or picture) that have been sent to the tile renderer: the tiles' versions
 	/// (<see cref="AssemblyEditor.CopyMethod"/>) grouped under the tiles' keys, with the layer each key belongs to. A
-	/// key is dropped once its set is empty. Written from its callers (VectorScope, IconSet, ConnectionHelper).
+	/// key is dropped once its set is empty. Written from its callers (TiledViewItem, PageElement, ConnectionHelper).
 	/// </summary>
 	internal class ConditionFactory
 	{

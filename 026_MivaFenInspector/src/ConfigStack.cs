@@ -70,7 +70,7 @@ namespace MivaFen.Inspector
         /// <param name="tools">Drawing control.</param>
         /// <param name="point">Mouse position.</param>
         /// <param name="button">Mouse button.</param>
-        internal override void ExtractTemplate(ToolbarScope tools, Point point, MouseButtons button)
+        internal override void ExtractTemplate(ViewerPage tools, Point point, MouseButtons button)
         {
             // Only a left press starts a drag; the control is stored so mouse up finishes on the
             // same one.
@@ -92,7 +92,7 @@ namespace MivaFen.Inspector
         /// <param name="tools">Drawing control.</param>
         /// <param name="point">Mouse position.</param>
         /// <param name="button">Mouse button.</param>
-        internal override void OpenQueue(ToolbarScope tools, Point point, MouseButtons button)
+        internal override void OpenQueue(ViewerPage tools, Point point, MouseButtons button)
         {
             // Moves without a prior left press are ignored.
             if (this.isDrawing)
@@ -115,7 +115,7 @@ namespace MivaFen.Inspector
         /// <param name="tools">Drawing control.</param>
         /// <param name="point">Mouse position.</param>
         /// <param name="button">Mouse button.</param>
-        internal override void TestOutline(ToolbarScope tools, Point point, MouseButtons button)
+        internal override void TestOutline(ViewerPage tools, Point point, MouseButtons button)
         {
             // A mouse up without a matching left press does nothing.
             if (!this.isDrawing)
@@ -193,7 +193,7 @@ namespace MivaFen.Inspector
         /// <param name="tools">Drawing control.</param>
         /// <param name="point">End point.</param>
         /// <param name="drawShape">Whether to draw the shape preview.</param>
-        private void PublishPane(ToolbarScope tools, Point point, bool drawShape)
+        private void PublishPane(ViewerPage tools, Point point, bool drawShape)
         {
             // End point.
             this.endPoint = point;

@@ -107,7 +107,7 @@ namespace MivaFen.Inspector
       {
         // Only the first collected tile decides the render path; every tile in the batch is
         // assumed to share the same AddAssembly kind.
-        ToolbarScope attachManager = navigateXmlFile[PaneManagerContextEditor.SaveLine(6676)].AddAssembly as ToolbarScope;
+        ViewerPage attachManager = navigateXmlFile[PaneManagerContextEditor.SaveLine(6676)].AddAssembly as ViewerPage;
         
         if (attachManager != null)
         {
@@ -129,8 +129,8 @@ namespace MivaFen.Inspector
         else
         {
           // This cast is not null-checked, so a first tile whose AddAssembly is neither a
-          // ToolbarScope nor an IconSet throws here.
-          IconSet addinData = navigateXmlFile[PaneManagerContextEditor.SaveLine(6680)].AddAssembly as IconSet;
+          // ViewerPage nor a PageElement throws here.
+          PageElement addinData = navigateXmlFile[PaneManagerContextEditor.SaveLine(6680)].AddAssembly as PageElement;
           
           PaneInvoker proc = addinData.ResolveXmlFile.TestOutline.RemoveProcess;
           SymbolStack proj = addinData.ResolveXmlFile.OpenQueue;

@@ -4,9 +4,9 @@ namespace MivaFen.Inspector
     using System.Collections.Generic;
     using System.Runtime.InteropServices;
 
-    class ContextDictionary : IconSet
+    class ContextDictionary : PageElement
     {
-        internal ContextDictionary(TextFileDesigner lineAvailable, ToolbarScope managerInitialized) : base(lineAvailable, managerInitialized)
+        internal ContextDictionary(TextFileDesigner lineAvailable, ViewerPage managerInitialized) : base(lineAvailable, managerInitialized)
         {
         }
 

@@ -9,11 +9,11 @@ using System;
 /// <summary>
 /// Represents an export format.
 /// </summary>
-internal class DatabaseEventArgs : IconSet
+internal class DatabaseEventArgs : PageElement
 {
 	#region constructors
 
-	internal DatabaseEventArgs(ToolbarTable item, ToolbarScope builder) : base(item, builder)
+	internal DatabaseEventArgs(ToolbarTable item, ViewerPage builder) : base(item, builder)
 	{
 	}
 

@@ -1,17 +1,17 @@
 namespace MivaFen.Inspector
 {
     /// <summary>
-    /// Keeps an IconSet exposed through ListControl; the value is stored as given, with no checks.
+    /// Keeps a PageElement exposed through ListControl; the value is stored as given, with no checks.
     /// </summary>
     internal class DeploymentScope : DirectoryEditor
     {
-        protected IconSet managerEnabled;
+        protected PageElement managerEnabled;
 
         internal DeploymentScope(DiskScope lineAvailable)
             : base(lineAvailable)
         { }
 
-        internal IconSet ListControl
+        internal PageElement ListControl
         {
             get { return managerEnabled; }
             set { managerEnabled = value; }

@@ -11,7 +11,7 @@ namespace MivaFen.Inspector
     /// written from its callers: the view settings the Inspector's form sets and its editing tools read (document,
     /// page index, zoom in percent, the appearances the tools draw with, colours), the events the form handles, the
     /// document's notices (load, clear, change), and what the pages, the tile renderer and the tools ask of it.
-    /// The pages (<see cref="ToolbarScope"/>) are sized from the zoom, placed by the page layout
+    /// The pages (<see cref="ViewerPage"/>) are sized from the zoom, placed by the page layout
     /// (<see cref="IncreaseCommand"/>), draw themselves, and get their tiles from the tile renderer
     /// (<see cref="ConnectionHelper"/>); the mouse goes to the tool of the interaction mode (<see cref="FindServer"/>).
     /// </summary>
@@ -22,8 +22,8 @@ namespace MivaFen.Inspector
         private int zoom = 100;
         private ActionScope interactionMode;
         private DirectoryEditor activeTool;
-        private List<ToolbarScope> pages = new List<ToolbarScope>();
-        private HashSet<ToolbarScope> visiblePages = new HashSet<ToolbarScope>();
+        private List<ViewerPage> pages = new List<ViewerPage>();
+        private HashSet<ViewerPage> visiblePages = new HashSet<ViewerPage>();
         private ConnectionHelper tileManager;
         private SynchronizationContext syncContext;
         private BuilderSet logger = new BuilderSet();
@@ -268,12 +268,12 @@ namespace MivaFen.Inspector
             get { return this.ClientSize; }
         }
 
-        internal List<ToolbarScope> Pages
+        internal List<ViewerPage> Pages
         {
             get { return this.pages; }
         }
 
-        internal HashSet<ToolbarScope> VisiblePages
+        internal HashSet<ViewerPage> VisiblePages
         {
             get { return this.visiblePages; }
         }
@@ -305,7 +305,7 @@ namespace MivaFen.Inspector
             this.documentId = (this.documentId + 1) % 128;
             foreach (TeltanexEventArgs page in this.document.JoinEmulator)
             {
-                this.pages.Add(new ToolbarScope(page, this));
+                this.pages.Add(new ViewerPage(page, this));
             }
             if (this.pageNumber >= this.pages.Count)
             {
@@ -321,7 +321,7 @@ namespace MivaFen.Inspector
         /// </summary>
         internal void OnDocumentClosing(bool resetPageNumber)
         {
-            foreach (ToolbarScope page in this.pages)
+            foreach (ViewerPage page in this.pages)
             {
                 page.View = null;
             }
@@ -364,7 +364,7 @@ namespace MivaFen.Inspector
         /// </summary>
         internal Point PageToClient(int pageIndex, ActionList pagePoint)
         {
-            ToolbarScope page = this.pages[pageIndex];
+            ViewerPage page = this.pages[pageIndex];
             Point point = page.DetachClient(pagePoint.SaveLine, pagePoint.RebuildAddin);
             point.X += page.X;
             point.Y += page.Y;
@@ -383,13 +383,13 @@ namespace MivaFen.Inspector
         /// Paints an area of the view (client coordinates) onto the graphics: the background, then each shown page
         /// that meets the area; while a picture is being resized, the page's repaint is told which one.
         /// </summary>
-        internal void PaintArea(Graphics graphics, Rectangle area, bool resizing, IconSet resizedPicture)
+        internal void PaintArea(Graphics graphics, Rectangle area, bool resizing, PageElement resizedPicture)
         {
             using (SolidBrush background = new SolidBrush(this.BackColor))
             {
                 graphics.FillRectangle(background, area);
             }
-            foreach (ToolbarScope page in this.visiblePages)
+            foreach (ViewerPage page in this.visiblePages)
             {
                 if (area.IntersectsWith(new Rectangle(page.X, page.Y, page.Width, page.Height)))
                 {
@@ -444,7 +444,7 @@ namespace MivaFen.Inspector
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
-            foreach (ToolbarScope page in this.visiblePages)
+            foreach (ViewerPage page in this.visiblePages)
             {
                 page.Paint(e.Graphics);
             }
@@ -487,9 +487,9 @@ namespace MivaFen.Inspector
             base.Dispose(disposing);
         }
 
-        private ToolbarScope PageAt(Point point)
+        private ViewerPage PageAt(Point point)
         {
-            foreach (ToolbarScope page in this.visiblePages)
+            foreach (ViewerPage page in this.visiblePages)
             {
                 if (page.Contains(point.X, point.Y))
                 {
@@ -510,7 +510,7 @@ namespace MivaFen.Inspector
                 return;
             }
             double scale = this.zoom / 100.0 * this.BaseDpi / 72.0;
-            foreach (ToolbarScope page in this.pages)
+            foreach (ViewerPage page in this.pages)
             {
                 page.SetZoom(this.zoom, scale);
             }
@@ -547,7 +547,7 @@ namespace MivaFen.Inspector
             this.IncreaseCommand.EditConfig(this.pages, out first, out last);
             for (int index = first; index < last; index++)
             {
-                ToolbarScope page = this.pages[index];
+                ViewerPage page = this.pages[index];
                 if (page.IsInView(client.Width, client.Height))
                 {
                     this.visiblePages.Add(page);

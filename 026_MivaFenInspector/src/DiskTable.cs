@@ -50,7 +50,7 @@ namespace MivaFen.Inspector
             }
             return result;
         }
-        internal override void ExtractTemplate(ToolbarScope lineAvailable, Point managerInitialized, MouseButtons activeMessage)
+        internal override void ExtractTemplate(ViewerPage lineAvailable, Point managerInitialized, MouseButtons activeMessage)
         {
             // Only the expected button starts a stroke, and only over a page (a non-null page
             // argument).
@@ -64,7 +64,7 @@ namespace MivaFen.Inspector
                 rootUri.Add(managerInitialized);
             }
         }
-        internal override void OpenQueue(ToolbarScope lineAvailable, Point managerInitialized, MouseButtons activeMessage)
+        internal override void OpenQueue(ViewerPage lineAvailable, Point managerInitialized, MouseButtons activeMessage)
         {
             if (this.lineAvailable)
             {
@@ -83,7 +83,7 @@ namespace MivaFen.Inspector
                 rootUri.Add(managerInitialized);
             }
         }
-        internal override void TestOutline(ToolbarScope lineAvailable, Point managerInitialized, MouseButtons activeMessage)
+        internal override void TestOutline(ViewerPage lineAvailable, Point managerInitialized, MouseButtons activeMessage)
         {
             // Mouse up without a prior mouse down on this tool does nothing.
             if ((this.lineAvailable ? 1 : 0) == PaneManagerContextEditor.SaveLine(10180))

@@ -400,10 +400,10 @@ namespace MivaFen.Inspector
             List<int[]> storeDrive = new List<int[]>();
             foreach (DiskScope buildSource in this.builderCollection)
             {
-                HashSet<ToolbarScope> caretArea = buildSource.VisiblePages;
+                HashSet<ViewerPage> caretArea = buildSource.VisiblePages;
                 int[] registryXml = new int[caretArea.Count];
                 int position = PaneManagerContextEditor.SaveLine(6432);
-                foreach (ToolbarScope activeArea in caretArea)
+                foreach (ViewerPage activeArea in caretArea)
                 {
                     registryXml[position] = activeArea.OpenQueue.RemoveProcess.GetHashCode();
                     position += PaneManagerContextEditor.SaveLine(6436);

@@ -31,7 +31,7 @@ namespace MivaFen.Inspector
             return managerInitialized == MouseButtons.Left && this.managerInitialized.X == activeMessage.X && this.managerInitialized.Y == activeMessage.Y;
         }
 
-        internal override void ExtractTemplate(ToolbarScope lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
+        internal override void ExtractTemplate(ViewerPage lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
         {
             if (activeMessage == MouseButtons.Left && lineAvailable != null)
             {
@@ -43,7 +43,7 @@ namespace MivaFen.Inspector
             }
         }
 
-        internal override void OpenQueue(ToolbarScope lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
+        internal override void OpenQueue(ViewerPage lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
         {
             if (this.containsName)
             {
@@ -56,7 +56,7 @@ namespace MivaFen.Inspector
             }
         }
 
-        internal override void TestOutline(ToolbarScope lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
+        internal override void TestOutline(ViewerPage lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
         {
             if (this.containsName == false)
             {
@@ -109,7 +109,7 @@ namespace MivaFen.Inspector
         /// Preview painting is the same as in AssemblyProvider: repaint the union of old and new
         /// frames with a pen-width margin, then remember the new frame.
         /// </summary>
-        private void PublishPane(ToolbarScope lineAvailable, System.Drawing.Point managerInitialized, bool activeMessage)
+        private void PublishPane(ViewerPage lineAvailable, System.Drawing.Point managerInitialized, bool activeMessage)
         {
             this.activeMessage = managerInitialized;
 

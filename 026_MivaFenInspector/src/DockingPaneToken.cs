@@ -7,9 +7,9 @@ namespace MivaFen.Inspector
     /// Overlay for a line segment given by the start and end points of its OptionsStack. It
     /// supports rectangle selection, pointer hit tests and drawing of handles at both ends.
     /// </summary>
-    class DockingPaneToken : IconSet
+    class DockingPaneToken : PageElement
     {
-        internal DockingPaneToken(OptionsStack lineAvailable, ToolbarScope managerInitialized) : base(lineAvailable, managerInitialized)
+        internal DockingPaneToken(OptionsStack lineAvailable, ViewerPage managerInitialized) : base(lineAvailable, managerInitialized)
         {
         }
 

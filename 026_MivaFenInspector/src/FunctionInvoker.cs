@@ -28,7 +28,7 @@ namespace MivaFen.Inspector {
 		/// <summary>
 		/// Calculates the pane width available for the given pane.
 		/// </summary>
-		internal override int AttachDrive(System.Collections.Generic.List<ToolbarScope> panes, int paneIndex, int availableWidth, double scale) {
+		internal override int AttachDrive(System.Collections.Generic.List<ViewerPage> panes, int paneIndex, int availableWidth, double scale) {
 			int borderWidth = panes[paneIndex].View.ToggleEditor;
 			PaneInvoker verticalOptions = panes[paneIndex].OpenQueue.RemoveProcess;
 
@@ -40,7 +40,7 @@ namespace MivaFen.Inspector {
 			return num;
 		}
 
-		internal override System.Drawing.Size ToggleDatabase(System.Collections.Generic.List<ToolbarScope> panes, int paneIndex, int spacingX, int spacingY) {
+		internal override System.Drawing.Size ToggleDatabase(System.Collections.Generic.List<ViewerPage> panes, int paneIndex, int spacingX, int spacingY) {
 			// Here the local "rows" is the number of panes stacked in each column, and numRows is
 			// the number of columns. Panes fill down first, then move across.
 			int rows = System.Math.Min(this.columns, panes.Count);

@@ -3,9 +3,9 @@ namespace MivaFen.Inspector
     /// <summary>
     /// This overlay only selects its icon, chosen by the OpenQueue.BuildDockingPane flag.
     /// </summary>
-    class GroupType : IconSet
+    class GroupType : PageElement
     {
-        internal GroupType(DriveEditor lineAvailable, ToolbarScope managerInitialized) : base(lineAvailable, managerInitialized)
+        internal GroupType(DriveEditor lineAvailable, ViewerPage managerInitialized) : base(lineAvailable, managerInitialized)
         {
         }
 

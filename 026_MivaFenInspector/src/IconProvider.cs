@@ -14,7 +14,7 @@ internal class IconProvider : ProcessSet
 {
 	#region constructors
 
-	internal IconProvider(SolutionLoader item, ToolbarScope builder) : base(item, builder)
+	internal IconProvider(SolutionLoader item, ViewerPage builder) : base(item, builder)
 	{
 	}
 

@@ -43,7 +43,7 @@ namespace MivaFen.Inspector
         /// <param name="tools">Drawing control.</param>
         /// <param name="point">Mouse position.</param>
         /// <param name="button">Mouse button.</param>
-        internal override void ExtractTemplate(ToolbarScope tools, Point point, MouseButtons button)
+        internal override void ExtractTemplate(ViewerPage tools, Point point, MouseButtons button)
         {
         }
 
@@ -53,7 +53,7 @@ namespace MivaFen.Inspector
         /// <param name="tools">Drawing control.</param>
         /// <param name="point">Mouse position.</param>
         /// <param name="button">Mouse button.</param>
-        internal override void OpenQueue(ToolbarScope tools, Point point, MouseButtons button)
+        internal override void OpenQueue(ViewerPage tools, Point point, MouseButtons button)
         {
         }
 
@@ -63,7 +63,7 @@ namespace MivaFen.Inspector
         /// <param name="tools">Drawing control.</param>
         /// <param name="point">Mouse position.</param>
         /// <param name="button">Mouse button.</param>
-        internal override void TestOutline(ToolbarScope tools, Point point, MouseButtons button)
+        internal override void TestOutline(ViewerPage tools, Point point, MouseButtons button)
         {
             // A null control means no note is placed; unlike the drag tools this one needs no
             // preceding mouse down.

@@ -124,7 +124,7 @@ namespace MivaFen.Inspector
             return resultRedirect;
         }
 
-        internal override void TestSelection(ToolbarScope lineAvailable, Point managerInitialized, MouseButtons activeMessage)
+        internal override void TestSelection(ViewerPage lineAvailable, Point managerInitialized, MouseButtons activeMessage)
         {
             if (CloseAssistant(managerInitialized) && activeMessage == MouseButtons.Left)
             {
@@ -135,7 +135,7 @@ namespace MivaFen.Inspector
             }
         }
 
-        internal override void ExtractTemplate(ToolbarScope lineAvailable, Point managerInitialized, MouseButtons activeMessage)
+        internal override void ExtractTemplate(ViewerPage lineAvailable, Point managerInitialized, MouseButtons activeMessage)
         {
             if (activeMessage == MouseButtons.Left && lineAvailable != null)
             {
@@ -157,7 +157,7 @@ namespace MivaFen.Inspector
             }
         }
 
-        internal override void OpenQueue(ToolbarScope lineAvailable, Point managerInitialized, MouseButtons activeMessage)
+        internal override void OpenQueue(ViewerPage lineAvailable, Point managerInitialized, MouseButtons activeMessage)
         {
             if (this.lineAvailable && firstCancel != null)
             {
@@ -169,7 +169,7 @@ namespace MivaFen.Inspector
             }
         }
 
-        internal override void TestOutline(ToolbarScope lineAvailable, Point managerInitialized, MouseButtons activeMessage)
+        internal override void TestOutline(ViewerPage lineAvailable, Point managerInitialized, MouseButtons activeMessage)
         {
             if (!this.lineAvailable)
             {
@@ -242,7 +242,7 @@ namespace MivaFen.Inspector
             PublishPane(lineAvailable, rc, containerCache == WindowService.lastPropStore);
         }
 
-        private void PublishPane(ToolbarScope lineAvailable, Rectangle managerInitialized, bool activeMessage)
+        private void PublishPane(ViewerPage lineAvailable, Rectangle managerInitialized, bool activeMessage)
         {
             // The old and new areas are united so that pixels of the previous selection that are
             // no longer selected are repainted too.
@@ -592,11 +592,11 @@ namespace MivaFen.Inspector
         /// <summary>
         /// Gets the index of the image component near the specified point.
         /// </summary>
-        /// <param name="providerManager">The <see cref="ToolbarScope"/> to test for the index of the component.</param>
+        /// <param name="providerManager">The <see cref="ViewerPage"/> to test for the index of the component.</param>
         /// <param name="dispatchError">The collection of <see cref="AddinResolver"/> to test.</param>
         /// <param name="lineAvailable">The <see cref="Point"/> to test for the index of the component.</param>
         /// <param name="managerInitialized">The image component index associated with the indicated point.</param>
-        internal static int ToggleMethod(ToolbarScope providerManager, ProjectQueue dispatchError, Point lineAvailable, out int managerInitialized)
+        internal static int ToggleMethod(ViewerPage providerManager, ProjectQueue dispatchError, Point lineAvailable, out int managerInitialized)
         {
             // Both results stay -1 when no line holds the point. The component index stays -1 when
             // a line matches but none of its components do.

@@ -22,15 +22,15 @@ namespace MivaFen.Inspector
             return managerInitialized == MouseButtons.Left;
         }
 
-        internal override void ExtractTemplate(ToolbarScope lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
+        internal override void ExtractTemplate(ViewerPage lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
         {
         }
 
-        internal override void OpenQueue(ToolbarScope lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
+        internal override void OpenQueue(ViewerPage lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
         {
         }
 
-        internal override void TestOutline(ToolbarScope lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
+        internal override void TestOutline(ViewerPage lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
         {
             if (lineAvailable != null)
             {

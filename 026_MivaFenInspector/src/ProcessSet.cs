@@ -9,11 +9,11 @@ using System;
 /// <summary>
 /// Represents an export format.
 /// </summary>
-internal class ProcessSet : IconSet
+internal class ProcessSet : PageElement
 {
 	#region constructors
 
-	internal ProcessSet(VectorDictionary item, ToolbarScope builder) : base(item, builder)
+	internal ProcessSet(VectorDictionary item, ViewerPage builder) : base(item, builder)
 	{
 	}
 

@@ -71,7 +71,7 @@ namespace MivaFen.Inspector
                 activeMessage = array[PaneManagerContextEditor.SaveLine(10280)];
             }
         }
-        internal override void ExtractTemplate(ToolbarScope lineAvailable, Point managerInitialized, MouseButtons activeMessage)
+        internal override void ExtractTemplate(ViewerPage lineAvailable, Point managerInitialized, MouseButtons activeMessage)
         {
             if (activeMessage != (MouseButtons)PaneManagerContextEditor.SaveLine(10284) ? PaneManagerContextEditor.SaveLine(10288) != 0 : lineAvailable != null)
             {
@@ -86,7 +86,7 @@ namespace MivaFen.Inspector
                 }
             }
         }
-        internal override void OpenQueue(ToolbarScope lineAvailable, Point managerInitialized, MouseButtons activeMessage)
+        internal override void OpenQueue(ViewerPage lineAvailable, Point managerInitialized, MouseButtons activeMessage)
         {
             if (this.lineAvailable)
             {
@@ -99,7 +99,7 @@ namespace MivaFen.Inspector
                 PublishPane(lineAvailable, managerInitialized, PaneManagerContextEditor.SaveLine(10296) != 0);
             }
         }
-        internal override void TestOutline(ToolbarScope lineAvailable, Point managerInitialized, MouseButtons activeMessage)
+        internal override void TestOutline(ViewerPage lineAvailable, Point managerInitialized, MouseButtons activeMessage)
         {
             if ((this.lineAvailable ? 1 : 0) == PaneManagerContextEditor.SaveLine(10300))
             {
@@ -176,7 +176,7 @@ namespace MivaFen.Inspector
         /// Moves the free end to the cursor, applies Shift snapping, then repaints only the area
         /// covered by the old and new line.
         /// </summary>
-        private void PublishPane(ToolbarScope lineAvailable, Point managerInitialized, bool activeMessage)
+        private void PublishPane(ViewerPage lineAvailable, Point managerInitialized, bool activeMessage)
         {
             this.activeMessage = managerInitialized;
             int num;

@@ -4,9 +4,9 @@ namespace MivaFen.Inspector
     /// The icon depends on DeployNode. The BuildDockingPane flag takes priority over it whenever it
     /// is set.
     /// </summary>
-    class ProjectEventArgs : IconSet
+    class ProjectEventArgs : PageElement
     {
-        internal ProjectEventArgs(FileScope lineAvailable, ToolbarScope managerInitialized) : base(lineAvailable, managerInitialized)
+        internal ProjectEventArgs(FileScope lineAvailable, ViewerPage managerInitialized) : base(lineAvailable, managerInitialized)
         {
         }
 

@@ -38,7 +38,7 @@ namespace MivaFen.Inspector {
 		/// <summary>
 		/// Calculates the pane width available in the row of the given pane.
 		/// </summary>
-		internal override int AttachDrive(System.Collections.Generic.List<ToolbarScope> panes, int paneIndex, int availableWidth, double scale) {
+		internal override int AttachDrive(System.Collections.Generic.List<ViewerPage> panes, int paneIndex, int availableWidth, double scale) {
 			int borderWidth = panes[paneIndex].View.ToggleEditor;
 			// Never more columns than panes. With 3 panes and 4 columns, one row holds 3 panes,
 			// not 4.
@@ -68,7 +68,7 @@ namespace MivaFen.Inspector {
 		/// <summary>
 		/// Obtains the range of panes on the current page.
 		/// </summary>
-		internal override void EditConfig(System.Collections.Generic.List<ToolbarScope> panes, out int firstPaneIndex, out int lastPaneIndex) {
+		internal override void EditConfig(System.Collections.Generic.List<ViewerPage> panes, out int firstPaneIndex, out int lastPaneIndex) {
 			// One page holds rows*columns panes. With the default 4x4 that is 16, and page 2
 			// starts at index 32.
 			int pagesPerRow = this.rows * this.columns;
@@ -80,7 +80,7 @@ namespace MivaFen.Inspector {
 		/// <summary>
 		/// Shifts the panes of the current page to their new position.
 		/// </summary>
-		internal override void RemoveProcess(System.Collections.Generic.List<ToolbarScope> panes, int offsetX, int offsetY) {
+		internal override void RemoveProcess(System.Collections.Generic.List<ViewerPage> panes, int offsetX, int offsetY) {
 			// Only panes on the current page are moved, so panes on other pages keep their old
 			// positions.
 			int pagesPerRow = this.rows * this.columns;
@@ -95,7 +95,7 @@ namespace MivaFen.Inspector {
 		/// <summary>
 		/// Obtains the minimum window size required for the parent container.
 		/// </summary>
-		internal override System.Drawing.Size ToggleDatabase(System.Collections.Generic.List<ToolbarScope> panes, int paneIndex, int spacingX, int spacingY) {
+		internal override System.Drawing.Size ToggleDatabase(System.Collections.Generic.List<ViewerPage> panes, int paneIndex, int spacingX, int spacingY) {
 			// columns for each row of panes.
 			int columns = System.Math.Min(this.columns, panes.Count);
 

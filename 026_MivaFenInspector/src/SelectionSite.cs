@@ -9,11 +9,11 @@ using System;
 /// <summary>
 /// Represents an export format.
 /// </summary>
-internal class SelectionSite : IconSet
+internal class SelectionSite : PageElement
 {
 	#region constructors
 
-	internal SelectionSite(EditorService item, ToolbarScope builder) : base(item, builder)
+	internal SelectionSite(EditorService item, ViewerPage builder) : base(item, builder)
 	{
 	}
 

@@ -189,7 +189,7 @@ namespace MivaFen.Inspector
             continue;
           }
           
-          VectorScope selectedComponent = activeManager.AttachNetwork[PaneManagerContextEditor.SaveLine(6900)].AddAssembly;
+          TiledViewItem selectedComponent = activeManager.AttachNetwork[PaneManagerContextEditor.SaveLine(6900)].AddAssembly;
           
           childVariable.EditBuilder = (!selectedComponent.FindPartition ? PaneManagerContextEditor.SaveLine(6904) : PaneManagerContextEditor.SaveLine(6908));
           

@@ -12,14 +12,14 @@ namespace MivaFen.Inspector {
 		/// <summary>
 		/// Calculates the pane width available for the given pane.
 		/// </summary>
-		internal virtual int AttachDrive(System.Collections.Generic.List<ToolbarScope> panes, int paneIndex, int availableWidth, double scale) {
+		internal virtual int AttachDrive(System.Collections.Generic.List<ViewerPage> panes, int paneIndex, int availableWidth, double scale) {
 			// The base configurator gives no width. Subclasses that size panes override this.
 			return 0;
 		}
 		/// <summary>
 		/// Obtains the range of arranged frame panes.
 		/// </summary>
-		internal virtual void EditConfig(System.Collections.Generic.List<ToolbarScope> panes, out int firstPaneIndex, out int lastPaneIndex) {
+		internal virtual void EditConfig(System.Collections.Generic.List<ViewerPage> panes, out int firstPaneIndex, out int lastPaneIndex) {
 			// By default every pane is in range, with an exclusive end.
 			firstPaneIndex = 0;
 			lastPaneIndex = panes.Count;
@@ -27,7 +27,7 @@ namespace MivaFen.Inspector {
 		/// <summary>
 		/// Arranges given frame panes and shifts them to its new position.
 		/// </summary>
-		internal virtual void RemoveProcess(System.Collections.Generic.List<ToolbarScope> panes, int offsetX, int offsetY) {
+		internal virtual void RemoveProcess(System.Collections.Generic.List<ViewerPage> panes, int offsetX, int offsetY) {
 			// This moves every pane from its computed layout position by the offset. It assumes
 			// the layout positions have already been set.
 			for (int index = 0; index < panes.Count; index++) {
@@ -38,7 +38,7 @@ namespace MivaFen.Inspector {
 		/// <summary>
 		/// Obtains the minimum container size required for the parent container.
 		/// </summary>
-		internal virtual System.Drawing.Size ToggleDatabase(System.Collections.Generic.List<ToolbarScope> panes, int paneIndex, int spacingX, int spacingY) {
+		internal virtual System.Drawing.Size ToggleDatabase(System.Collections.Generic.List<ViewerPage> panes, int paneIndex, int spacingX, int spacingY) {
 			// The base returns the default size, meaning no minimum.
 			return default(System.Drawing.Size);
 		}

@@ -3,9 +3,9 @@ namespace MivaFen.Inspector
     /// <summary>
     /// This overlay only supplies an icon, and it is the same in every state.
     /// </summary>
-    class SymbolList : IconSet
+    class SymbolList : PageElement
     {
-        internal SymbolList(DomainLayout lineAvailable, ToolbarScope managerInitialized) : base(lineAvailable, managerInitialized)
+        internal SymbolList(DomainLayout lineAvailable, ViewerPage managerInitialized) : base(lineAvailable, managerInitialized)
         {
         }
 

@@ -46,7 +46,7 @@ namespace MivaFen.Inspector
             return managerInitialized == MouseButtons.Right;
         }
 
-        internal override void ExtractTemplate(ToolbarScope lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
+        internal override void ExtractTemplate(ViewerPage lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
         {
             // A stroke starts only on a left press with a page under the mouse and no stroke
             // already in progress.
@@ -58,7 +58,7 @@ namespace MivaFen.Inspector
             }
         }
 
-        internal override void OpenQueue(ToolbarScope lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
+        internal override void OpenQueue(ViewerPage lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
         {
             if (rootUri.Count > 0)
             {
@@ -75,7 +75,7 @@ namespace MivaFen.Inspector
         /// Each release commits the segment ending at the mouse, so the list grows by one point
         /// per segment, joined to the previous point as ExtractOutline reads it.
         /// </summary>
-        internal override void TestOutline(ToolbarScope lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
+        internal override void TestOutline(ViewerPage lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
         {
             if (rootUri.Count == 0)
             {
@@ -138,7 +138,7 @@ namespace MivaFen.Inspector
         /// Draws the live preview of the segment from the last stored point to the mouse, then
         /// removes the temporary end point again so the list is unchanged on return.
         /// </summary>
-        private void PublishPane(ToolbarScope lineAvailable, System.Drawing.Point managerInitialized, bool activeMessage)
+        private void PublishPane(ViewerPage lineAvailable, System.Drawing.Point managerInitialized, bool activeMessage)
         {
             this.activeMessage = managerInitialized;
 

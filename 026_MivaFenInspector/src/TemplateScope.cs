@@ -1,8 +1,8 @@
 namespace MivaFen.Inspector
 {
   /// <summary>
-  /// A shaded region of a page view (ToolbarScope's shaded regions): its rectangle in page units,
-  /// which ToolbarScope maps to the screen when it darkens it.
+  /// A shaded region of a page view (ViewerPage's shaded regions): its rectangle in page units,
+  /// which ViewerPage maps to the screen when it darkens it.
   /// </summary>
   internal class TemplateScope
   {

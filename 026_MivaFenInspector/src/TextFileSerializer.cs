@@ -239,7 +239,7 @@ namespace MivaFen.Inspector
             this.lineAvailable = lineAvailable;
         }
 
-        internal override int AttachDrive(System.Collections.Generic.List<ToolbarScope> lineAvailable, int managerInitialized, int activeMessage, double lastPropStore)
+        internal override int AttachDrive(System.Collections.Generic.List<ViewerPage> lineAvailable, int managerInitialized, int activeMessage, double lastPropStore)
         {
             int num  = lineAvailable[managerInitialized].View.ToggleEditor;
             // The column count is capped by the number of items, so fewer items than the limit
@@ -266,7 +266,7 @@ namespace MivaFen.Inspector
             return (int)(PaneManagerContextEditor.SaveLine(16005) * (activeMessage - num7) / num6);
         }
 
-        internal override System.Drawing.Size ToggleDatabase(System.Collections.Generic.List<ToolbarScope> lineAvailable, int managerInitialized, int activeMessage, int lastPropStore)
+        internal override System.Drawing.Size ToggleDatabase(System.Collections.Generic.List<ViewerPage> lineAvailable, int managerInitialized, int activeMessage, int lastPropStore)
         {
             int num           = Math.Min(this.lineAvailable, lineAvailable.Count);
             // Ceiling division gives the row count. For example, 7 items in 3 columns give (7 + 3

@@ -3,9 +3,9 @@ namespace MivaFen.Inspector
     /// <summary>
     /// This overlay only supplies an icon, and it is the same in every state.
     /// </summary>
-    class ToolboxContext : IconSet
+    class ToolboxContext : PageElement
     {
-        internal ToolboxContext(SelectionAttribute lineAvailable, ToolbarScope managerInitialized) : base(lineAvailable, managerInitialized)
+        internal ToolboxContext(SelectionAttribute lineAvailable, ViewerPage managerInitialized) : base(lineAvailable, managerInitialized)
         {
         }
 

@@ -3,9 +3,9 @@ namespace MivaFen.Inspector
     /// <summary>
     /// This overlay only selects its icon, chosen by the OpenQueue.BuildDockingPane flag.
     /// </summary>
-    class ViewFactory : IconSet
+    class ViewFactory : PageElement
     {
-        internal ViewFactory(MenuItemEventArgs lineAvailable, ToolbarScope managerInitialized) : base(lineAvailable, managerInitialized)
+        internal ViewFactory(MenuItemEventArgs lineAvailable, ViewerPage managerInitialized) : base(lineAvailable, managerInitialized)
         {
         }
 

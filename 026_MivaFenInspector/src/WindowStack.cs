@@ -9,11 +9,11 @@ using System;
 /// <summary>
 /// Represents an export format.
 /// </summary>
-internal class WindowStack : IconSet
+internal class WindowStack : PageElement
 {
 	#region constructors
 
-	internal WindowStack(StreamSite item, ToolbarScope builder) : base(item, builder)
+	internal WindowStack(StreamSite item, ViewerPage builder) : base(item, builder)
 	{
 	}
 

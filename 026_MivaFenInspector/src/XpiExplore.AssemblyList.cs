@@ -27,7 +27,7 @@ namespace MivaFen.Inspector
             return PaneManagerContextEditor.SaveLine(11440) != 0;
         }
 
-        internal override void ExtractTemplate(ToolbarScope view, Point location, MouseButtons buttons)
+        internal override void ExtractTemplate(ViewerPage view, Point location, MouseButtons buttons)
         {
             // Only an exact button match starts a drag, so pressing several buttons together does
             // not start one.
@@ -38,7 +38,7 @@ namespace MivaFen.Inspector
             }
         }
 
-        internal override void OpenQueue(ToolbarScope view, Point location, MouseButtons buttons)
+        internal override void OpenQueue(ViewerPage view, Point location, MouseButtons buttons)
         {
             if (dragging)
             {
@@ -52,7 +52,7 @@ namespace MivaFen.Inspector
             }
         }
 
-        internal override void TestOutline(ToolbarScope view, Point location, MouseButtons buttons)
+        internal override void TestOutline(ViewerPage view, Point location, MouseButtons buttons)
         {
             dragging = PaneManagerContextEditor.SaveLine(11452) != 0;
         }

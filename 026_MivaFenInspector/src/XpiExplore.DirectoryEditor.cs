@@ -15,7 +15,7 @@ namespace MivaFen.Inspector
     internal class DirectoryEditor : IDisposable
     {
         protected DiskScope reasonPosition;
-        protected ToolbarScope nameCount;
+        protected ViewerPage nameCount;
         protected int currentCategory = 0;
         protected bool currentSyncObject;
 
@@ -27,25 +27,25 @@ namespace MivaFen.Inspector
             currentCategory = owner.CloneMemory;
         }
 
-        internal ToolbarScope PublishProcess => nameCount;
+        internal ViewerPage PublishProcess => nameCount;
 
-        internal virtual void ExtractTemplate(ToolbarScope view, Point location, MouseButtons buttons)
+        internal virtual void ExtractTemplate(ViewerPage view, Point location, MouseButtons buttons)
         {
         }
 
-        internal virtual void OpenQueue(ToolbarScope view, Point location, MouseButtons buttons)
+        internal virtual void OpenQueue(ViewerPage view, Point location, MouseButtons buttons)
         {
         }
 
-        internal virtual void TestOutline(ToolbarScope view, Point location, MouseButtons buttons)
+        internal virtual void TestOutline(ViewerPage view, Point location, MouseButtons buttons)
         {
         }
 
-        internal virtual void TestSelection(ToolbarScope view, Point location, MouseButtons buttons)
+        internal virtual void TestSelection(ViewerPage view, Point location, MouseButtons buttons)
         {
         }
 
-        internal virtual void AddAspect(ToolbarScope view, Point location, MouseButtons buttons)
+        internal virtual void AddAspect(ViewerPage view, Point location, MouseButtons buttons)
         {
         }
 

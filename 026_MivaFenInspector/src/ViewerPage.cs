@@ -11,17 +11,17 @@ namespace MivaFen.Inspector;
 /// in activeMessage so they can be drawn scaled, owns child items in messageCollection, and keeps
 /// shaded regions in childVariable.
 /// </summary>
-internal class ToolbarScope : VectorScope
+internal class ViewerPage : TiledViewItem
 {
   private bool lineAvailable;
   private bool managerInitialized;
   protected Dictionary<long, AssemblyEditor> activeMessage;
   private bool lastPropStore;
   private List<TemplateScope> childVariable;
-  private List<IconSet> messageCollection;
+  private List<PageElement> messageCollection;
   private TeltanexEventArgs activeManager;
 
-  internal ToolbarScope(TeltanexEventArgs lineAvailable, DiskScope managerInitialized)
+  internal ViewerPage(TeltanexEventArgs lineAvailable, DiskScope managerInitialized)
   {
     activeManager = lineAvailable;
     view = managerInitialized;
@@ -31,18 +31,18 @@ internal class ToolbarScope : VectorScope
     this.managerInitialized = PaneManagerContextEditor.SaveLine(7828) != 0;
     this.activeMessage = new Dictionary<long, AssemblyEditor>();
     this.childVariable = new List<TemplateScope>();
-    this.messageCollection = new List<IconSet>();
+    this.messageCollection = new List<PageElement>();
     // Each child item is built from its source entry and bound to the same host control, so it can
     // reach the control's state.
     for (int index = PaneManagerContextEditor.SaveLine(7832); index < lineAvailable.DisposeMethod.Count; index += PaneManagerContextEditor.SaveLine(7836))
     {
-      IconSet iconSet = IconSet.EditStream(lineAvailable.DisposeMethod[index], this);
+      PageElement iconSet = PageElement.EditStream(lineAvailable.DisposeMethod[index], this);
       iconSet.View = managerInitialized;
       this.messageCollection.Add(iconSet);
     }
   }
 
-  internal List<IconSet> ExtractTemplate => this.messageCollection;
+  internal List<PageElement> ExtractTemplate => this.messageCollection;
 
   internal TeltanexEventArgs OpenQueue => this.activeManager;
 
@@ -207,7 +207,7 @@ internal class ToolbarScope : VectorScope
     System.Drawing.Graphics lineAvailable,
     Rectangle managerInitialized,
     bool activeMessage,
-    IconSet lastPropStore)
+    PageElement lastPropStore)
   {
     Rectangle r1 = Rectangle.Empty;
     int index = this.CurrentSlot();
@@ -276,7 +276,7 @@ internal class ToolbarScope : VectorScope
         int num4 = Math.Min(this.height - y, PaneManagerContextEditor.SaveLine(7492));
         // Only tiles that fall inside the visible window given by the last two arguments are
         // created.
-        if (VectorScope.Intersects(x + this.x, y + this.y, num3, num4, PaneManagerContextEditor.SaveLine(7496), PaneManagerContextEditor.SaveLine(7500), activeMessage, lastPropStore))
+        if (TiledViewItem.Intersects(x + this.x, y + this.y, num3, num4, PaneManagerContextEditor.SaveLine(7496), PaneManagerContextEditor.SaveLine(7500), activeMessage, lastPropStore))
         {
           AssemblyEditor assemblyEditor = new AssemblyEditor(this, lineAvailable, managerInitialized, index1, index2, num3, num4);
           dictionary.Add(assemblyEditor.DisposeGroup, assemblyEditor);
@@ -433,19 +433,19 @@ internal class ToolbarScope : VectorScope
   /// <summary>
   /// Searches from the last child back to the first, so the topmost item drawn wins a hit test.
   /// </summary>
-  internal IconSet SaveEmulator(int lineAvailable, int managerInitialized)
+  internal PageElement SaveEmulator(int lineAvailable, int managerInitialized)
   {
     for (int index = this.messageCollection.Count - PaneManagerContextEditor.SaveLine(7724); (index < PaneManagerContextEditor.SaveLine(7732) ? 1 : 0) == PaneManagerContextEditor.SaveLine(7736); index -= PaneManagerContextEditor.SaveLine(7728))
     {
       if (this.messageCollection[index].Contains(lineAvailable, managerInitialized))
         return this.messageCollection[index];
     }
-    return (IconSet) null;
+    return (PageElement) null;
   }
 
-  internal List<IconSet> FindIcon(Rectangle lineAvailable)
+  internal List<PageElement> FindIcon(Rectangle lineAvailable)
   {
-    List<IconSet> iconSetList = new List<IconSet>();
+    List<PageElement> iconSetList = new List<PageElement>();
     for (int index = PaneManagerContextEditor.SaveLine(7740); index < this.messageCollection.Count; index += PaneManagerContextEditor.SaveLine(7744))
     {
       if (this.messageCollection[index].IncreaseDockingPane(lineAvailable))
@@ -458,13 +458,13 @@ internal class ToolbarScope : VectorScope
   /// Gives the bounding box of the given items. For an empty sequence, the starting values are
   /// returned unchanged.
   /// </summary>
-  internal Rectangle ProcessControl(IEnumerable<IconSet> lineAvailable)
+  internal Rectangle ProcessControl(IEnumerable<PageElement> lineAvailable)
   {
     int val1_1 = PaneManagerContextEditor.SaveLine(7748);
     int val1_2 = PaneManagerContextEditor.SaveLine(7752);
     int val1_3 = PaneManagerContextEditor.SaveLine(7756);
     int val1_4 = PaneManagerContextEditor.SaveLine(7760);
-    foreach (IconSet iconSet in lineAvailable)
+    foreach (PageElement iconSet in lineAvailable)
     {
       if (iconSet.X < val1_1)
         val1_1 = iconSet.X;
@@ -482,7 +482,7 @@ internal class ToolbarScope : VectorScope
   /// The back-reference is cleared before removal, so a detached item no longer points at this
   /// page.
   /// </summary>
-  internal void EditView(IconSet lineAvailable)
+  internal void EditView(PageElement lineAvailable)
   {
     lineAvailable.DetachForm = null;
     bool flag = this.messageCollection.Remove(lineAvailable);
@@ -564,20 +564,20 @@ internal class ToolbarScope : VectorScope
       this.messageCollection[index].Dispose();
     }
     this.messageCollection.Clear();
-    this.messageCollection = (List<IconSet>) null;
+    this.messageCollection = (List<PageElement>) null;
     this.disposed = PaneManagerContextEditor.SaveLine(7812) != 0;
   }
 
   /// <summary>
   /// Orders pages by their position in the owner's page list.
   /// </summary>
-  internal class SelectionFactory : IComparer<ToolbarScope>
+  internal class SelectionFactory : IComparer<ViewerPage>
   {
     public SelectionFactory()
     {
     }
 
-    public int Compare(ToolbarScope x, ToolbarScope y)
+    public int Compare(ViewerPage x, ViewerPage y)
     {
       int num1 = x.View.Pages.IndexOf(x);
       int num2 = y.View.Pages.IndexOf(y);

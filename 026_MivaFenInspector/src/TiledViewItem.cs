@@ -4,7 +4,7 @@ using System.Drawing;
 
 namespace MivaFen.Inspector;
 
-internal class VectorScope : IDisposable
+internal class TiledViewItem : IDisposable
 {
 	protected bool disposed;
 
@@ -154,7 +154,7 @@ internal class VectorScope : IDisposable
 
 	internal virtual int ClearResource => PaneManagerContextEditor.SaveLine(7856);
 
-	internal VectorScope()
+	internal TiledViewItem()
 	{
 		firstPath = PaneManagerContextEditor.SaveLine(7944);
 		currentName = PaneManagerContextEditor.SaveLine(7948) != 0;
@@ -283,7 +283,7 @@ internal class VectorScope : IDisposable
 		}
 	}
 
-	~VectorScope()
+	~TiledViewItem()
 	{
 		Dispose(PaneManagerContextEditor.SaveLine(7936) != 0);
 	}

@@ -1,9 +1,9 @@
 namespace MivaFen.Inspector
 {
-    internal class IconSet: VectorScope
+    internal class PageElement: TiledViewItem
     {
         private bool lineHeader;
-        protected ToolbarScope reasonPosition;
+        protected ViewerPage reasonPosition;
         protected ContextInvoker nameCount;
         private double currentCategory;
         private int currentSyncObject;
@@ -13,7 +13,7 @@ namespace MivaFen.Inspector
         private bool lastUrl;
         private bool childContainer;
         private object keywordsLength;
-        protected IconSet(ContextInvoker lineAvailable, ToolbarScope managerInitialized)
+        protected PageElement(ContextInvoker lineAvailable, ViewerPage managerInitialized)
         {
             reasonPosition = managerInitialized;
             nameCount = lineAvailable;
@@ -24,7 +24,7 @@ namespace MivaFen.Inspector
             currentCategory = lineAvailable.SaveAspect.ToggleDatabase / lineAvailable.SaveAspect.EditConfig;
         }
 
-        internal ToolbarScope DetachForm { get { return reasonPosition; } set { reasonPosition = value; } }
+        internal ViewerPage DetachForm { get { return reasonPosition; } set { reasonPosition = value; } }
         internal ContextInvoker ResolveXmlFile { get { return nameCount; } set { nameCount = value; } }
         internal double CleanSolution { get { return currentCategory; } }
         /// <summary>
@@ -74,7 +74,7 @@ namespace MivaFen.Inspector
 
         internal override bool IsInView(int lineAvailable, int managerInitialized)
         {
-            return VectorScope.
+            return TiledViewItem.
                           Intersects(reasonPosition.X + x, reasonPosition.Y + y,
                                         width, height, PaneManagerContextEditor.SaveLine(13540), PaneManagerContextEditor.SaveLine(13544),
                                         lineAvailable, managerInitialized);
@@ -227,7 +227,7 @@ namespace MivaFen.Inspector
 
         internal virtual bool IncreaseDockingPane(System.Drawing.Rectangle lineAvailable) {
             return
-                VectorScope.Intersects(lineAvailable.Left, lineAvailable.Top, lineAvailable.Width,
+                TiledViewItem.Intersects(lineAvailable.Left, lineAvailable.Top, lineAvailable.Width,
                                           lineAvailable.Height, reasonPosition.X + x,
                                           reasonPosition.Y + y, width, height);
         }
@@ -250,7 +250,7 @@ namespace MivaFen.Inspector
                     int tileHeight = System.Math.Min(height - offsetY, PaneManagerContextEditor.SaveLine(13740));
                     // A tile is built only when its screen rectangle passes the visibility test
                     // against the given area.
-                    if (VectorScope.Intersects(reasonPosition.X + x + offsetX,
+                    if (TiledViewItem.Intersects(reasonPosition.X + x + offsetX,
                                                                  reasonPosition.Y + y + offsetY, tileWidth,
                                                                  tileHeight, PaneManagerContextEditor.SaveLine(13744), PaneManagerContextEditor.SaveLine(13748),
                                                                  activeMessage, lastPropStore))
@@ -328,7 +328,7 @@ namespace MivaFen.Inspector
 
         internal override bool IsTileInView(AssemblyEditor lineAvailable, int managerInitialized, int activeMessage)
         {
-            return VectorScope.
+            return TiledViewItem.
                             Intersects(lineAvailable.ShowConnection + x + reasonPosition.X,
                                        lineAvailable.SelectProcess + y + reasonPosition.Y,
                                         lineAvailable.DetachVector, lineAvailable.BuildBitmap, PaneManagerContextEditor.SaveLine(13840), PaneManagerContextEditor.SaveLine(13844),
@@ -385,11 +385,11 @@ namespace MivaFen.Inspector
             return null;
         }
 
-        internal static IconSet EditStream(ContextInvoker lineAvailable, ToolbarScope managerInitialized)
+        internal static PageElement EditStream(ContextInvoker lineAvailable, ViewerPage managerInitialized)
         {
             // Each `as` cast gives null when the invoker is not of the expected type, and the
             // constructor receives that null.
-            IconSet result = null; StoreContext context = lineAvailable.OpenQueue.ChangeDevice;
+            PageElement result = null; StoreContext context = lineAvailable.OpenQueue.ChangeDevice;
             switch (context)
             {
                 case StoreContext.managerInitialized: result = new SymbolList(lineAvailable as DomainLayout, managerInitialized); break;
@@ -445,7 +445,7 @@ namespace MivaFen.Inspector
 
                     break;
                 // Container kinds without their own case get the base element.
-                default: result = new IconSet(lineAvailable, managerInitialized); break;
+                default: result = new PageElement(lineAvailable, managerInitialized); break;
 
             }
             return           result;
