@@ -4,7 +4,7 @@ namespace MivaFen.Inspector
 
 	/// <summary>
 	/// The tiles of one page (or picture) that have been sent to the tile renderer: the tiles' versions
-	/// (<see cref="AssemblyEditor.CopyMethod"/>) grouped under the tiles' keys, with the layer each key belongs to. A
+	/// (<see cref="ViewTile.Version"/>) grouped under the tiles' keys, with the layer each key belongs to. A
 	/// key is dropped once its set is empty. Written from its callers (TiledViewItem, PageElement, ConnectionHelper).
 	/// </summary>
 	internal class ConditionFactory
@@ -29,39 +29,39 @@ namespace MivaFen.Inspector
 		/// <summary>
 		/// Records a tile as sent; a version already held changes nothing.
 		/// </summary>
-		internal void SaveLine(AssemblyEditor tile)
+		internal void SaveLine(ViewTile tile)
 		{
-			if (!this.sentTiles.ContainsKey(tile.DisposeGroup))
+			if (!this.sentTiles.ContainsKey(tile.Key))
 			{
-				this.sentTiles[tile.DisposeGroup] = new HashSet<int>();
-				this.tileLayers[tile.DisposeGroup] = tile.SaveAspect;
+				this.sentTiles[tile.Key] = new HashSet<int>();
+				this.tileLayers[tile.Key] = tile.SaveAspect;
 			}
-			this.sentTiles[tile.DisposeGroup].Add(tile.CopyMethod);
+			this.sentTiles[tile.Key].Add(tile.Version);
 		}
 
 		/// <summary>
 		/// Whether this version of the tile has been sent.
 		/// </summary>
-		internal bool RebuildAddin(AssemblyEditor tile)
+		internal bool RebuildAddin(ViewTile tile)
 		{
 			HashSet<int> versions;
-			return this.sentTiles.TryGetValue(tile.DisposeGroup, out versions) && versions.Contains(tile.CopyMethod);
+			return this.sentTiles.TryGetValue(tile.Key, out versions) && versions.Contains(tile.Version);
 		}
 
 		/// <summary>
 		/// Forgets a sent tile; true only if it was held.
 		/// </summary>
-		internal bool ReplaceComponent(AssemblyEditor tile)
+		internal bool ReplaceComponent(ViewTile tile)
 		{
 			HashSet<int> versions;
-			if (!this.sentTiles.TryGetValue(tile.DisposeGroup, out versions) || !versions.Remove(tile.CopyMethod))
+			if (!this.sentTiles.TryGetValue(tile.Key, out versions) || !versions.Remove(tile.Version))
 			{
 				return false;
 			}
 			if (versions.Count == 0)
 			{
-				this.sentTiles.Remove(tile.DisposeGroup);
-				this.tileLayers.Remove(tile.DisposeGroup);
+				this.sentTiles.Remove(tile.Key);
+				this.tileLayers.Remove(tile.Key);
 			}
 			return true;
 		}

@@ -67,22 +67,22 @@ namespace MivaFen.Inspector
     /// Returns the tiles to display, keyed by id. Cached tiles replace the incoming ones, and any
     /// tile the scope reports as needing a redraw is queued for one shared background render.
     /// </summary>
-    internal System.Collections.Generic.Dictionary<long,AssemblyEditor> DisposeMethod(System.Collections.Generic.Dictionary<long,AssemblyEditor> lineAvailable, ConditionFactory managerInitialized, int activeMessage, double lastPropStore, double childVariable)
+    internal System.Collections.Generic.Dictionary<long,ViewTile> DisposeMethod(System.Collections.Generic.Dictionary<long,ViewTile> lineAvailable, ConditionFactory managerInitialized, int activeMessage, double lastPropStore, double childVariable)
     {
-      System.Collections.Generic.Dictionary<long,AssemblyEditor> rij = new System.Collections.Generic.Dictionary<long,AssemblyEditor>();
+      System.Collections.Generic.Dictionary<long,ViewTile> rij = new System.Collections.Generic.Dictionary<long,ViewTile>();
       
-      System.Collections.Generic.List<AssemblyEditor> navigateXmlFile = new System.Collections.Generic.List<AssemblyEditor>();
+      System.Collections.Generic.List<ViewTile> navigateXmlFile = new System.Collections.Generic.List<ViewTile>();
       
-      foreach (System.Collections.Generic.KeyValuePair<long,AssemblyEditor> item in lineAvailable)
+      foreach (System.Collections.Generic.KeyValuePair<long,ViewTile> item in lineAvailable)
       {
         // The cache hands back either its stored tile, a reused tile or the incoming one, so later
         // steps must use newPage and never item.Value.
-        AssemblyEditor newPage = this.childVariable.RemoveProcess(item.Value);
+        ViewTile newPage = this.childVariable.RemoveProcess(item.Value);
         
         if ((newPage.CloneMenuItem ? 1 : 0)==PaneManagerContextEditor.SaveLine(6664))
         {
           // This branch keeps the caller's key, while the else branch keys by the tile's own
-          // DisposeGroup; the two can differ when the cache recycled a tile.
+          // Key; the two can differ when the cache recycled a tile.
           rij.Add(item.Key,newPage);
         }
         else
@@ -98,8 +98,8 @@ namespace MivaFen.Inspector
           }
           
           // Dictionary.Add throws on a duplicate key, so two inputs resolving to the same
-          // DisposeGroup would fail here.
-          rij.Add(newPage.DisposeGroup,newPage);
+          // Key would fail here.
+          rij.Add(newPage.Key,newPage);
         }
       }
       
@@ -107,7 +107,7 @@ namespace MivaFen.Inspector
       {
         // Only the first collected tile decides the render path; every tile in the batch is
         // assumed to share the same AddAssembly kind.
-        ViewerPage attachManager = navigateXmlFile[PaneManagerContextEditor.SaveLine(6676)].AddAssembly as ViewerPage;
+        ViewerPage attachManager = navigateXmlFile[PaneManagerContextEditor.SaveLine(6676)].Owner as ViewerPage;
         
         if (attachManager != null)
         {
@@ -130,7 +130,7 @@ namespace MivaFen.Inspector
         {
           // This cast is not null-checked, so a first tile whose AddAssembly is neither a
           // ViewerPage nor a PageElement throws here.
-          PageElement addinData = navigateXmlFile[PaneManagerContextEditor.SaveLine(6680)].AddAssembly as PageElement;
+          PageElement addinData = navigateXmlFile[PaneManagerContextEditor.SaveLine(6680)].Owner as PageElement;
           
           PaneInvoker proc = addinData.ResolveXmlFile.TestOutline.RemoveProcess;
           SymbolStack proj = addinData.ResolveXmlFile.OpenQueue;
@@ -185,7 +185,7 @@ namespace MivaFen.Inspector
     {
       FormLoader newState = (FormLoader)lineAvailable;
       
-      newState.AttachNetwork[PaneManagerContextEditor.SaveLine(6696)].AddAssembly.SelectMenu(newState.AttachNetwork,newState.DetachStore);
+      newState.AttachNetwork[PaneManagerContextEditor.SaveLine(6696)].Owner.SelectMenu(newState.AttachNetwork,newState.DetachStore);
       childVariable.ToggleDatabase(newState.AttachNetwork);
     }
     
@@ -197,13 +197,13 @@ namespace MivaFen.Inspector
     {
       FormLoader newState = (FormLoader)lineAvailable;
       
-      foreach (AssemblyEditor item in newState.AttachNetwork)
+      foreach (ViewTile item in newState.AttachNetwork)
       {
         item.CloneMenuItem = PaneManagerContextEditor.SaveLine(6700)!=0;
         item.ViewVector = PaneManagerContextEditor.SaveLine(6704)!=0;
       }
       
-      newState.AttachNetwork[PaneManagerContextEditor.SaveLine(6708)].AddAssembly.RepaintTiles(newState.AttachNetwork,PaneManagerContextEditor.SaveLine(6712)!=0,newState.DetachStore);
+      newState.AttachNetwork[PaneManagerContextEditor.SaveLine(6708)].Owner.RepaintTiles(newState.AttachNetwork,PaneManagerContextEditor.SaveLine(6712)!=0,newState.DetachStore);
     }
     
     private void AttachNetwork(object lineAvailable)
@@ -225,35 +225,35 @@ namespace MivaFen.Inspector
     /// Computes the union bounding box of the tiles as four ints: min X, min Y, max right and max
     /// bottom. The width and height are later found as right minus X and bottom minus Y.
     /// </summary>
-    private int[] CopyLine(System.Collections.Generic.List<AssemblyEditor> lineAvailable)
+    private int[] CopyLine(System.Collections.Generic.List<ViewTile> lineAvailable)
     {
       int handleArea = PaneManagerContextEditor.SaveLine(6716);
       int count = PaneManagerContextEditor.SaveLine(6720);
       int @event = PaneManagerContextEditor.SaveLine(6724);
       int recState = PaneManagerContextEditor.SaveLine(6728);
       
-      foreach (AssemblyEditor item in lineAvailable)
+      foreach (ViewTile item in lineAvailable)
       {
         // Example: tiles at X=0 width 256 and X=256 width 256 give min X 0 and max right 512, so
         // the width is 512.
-        if (item.ShowConnection < handleArea)
+        if (item.X < handleArea)
         {
-          handleArea = item.ShowConnection;
+          handleArea = item.X;
         }
         
-        if (item.SelectProcess < count)
+        if (item.Y < count)
         {
-          count = item.SelectProcess;
+          count = item.Y;
         }
         
-        if (item.ShowConnection + item.DetachVector > @event)
+        if (item.X + item.Width > @event)
         {
-          @event = item.ShowConnection + item.DetachVector;
+          @event = item.X + item.Width;
         }
         
-        if (item.SelectProcess + item.BuildBitmap > recState)
+        if (item.Y + item.Height > recState)
         {
-          recState = item.SelectProcess + item.BuildBitmap;
+          recState = item.Y + item.Height;
         }
       }
       

@@ -19,27 +19,27 @@ namespace MivaFen.Inspector
         /// Masks bits in rendered pixel rows, but only when the StubType display mode matches. Any
         /// other mode leaves the pixels untouched.
         /// </summary>
-        protected override void LoadCommand(IEnumerable<AssemblyEditor> lineAvailable)
+        protected override void LoadCommand(IEnumerable<ViewTile> lineAvailable)
         {
             if ((Int32)((StubType)this.nameCount.OpenQueue).DeleteTemplate == PaneManagerContextEditor.SaveLine(14220))
             {
-                foreach (AssemblyEditor drive in lineAvailable)
+                foreach (ViewTile drive in lineAvailable)
                 {
                     // One buffer per drive is reused for every row of that drive.
-                    Int32[] values = new Int32[drive.DetachVector];
+                    Int32[] values = new Int32[drive.Width];
 
-                    for (Int32 beta = PaneManagerContextEditor.SaveLine(14224); beta < drive.BuildBitmap; beta += PaneManagerContextEditor.SaveLine(14248))
+                    for (Int32 beta = PaneManagerContextEditor.SaveLine(14224); beta < drive.Height; beta += PaneManagerContextEditor.SaveLine(14248))
                     {
                         // The pixel data lives in unmanaged memory, so each row is copied into a
                         // managed array, masked, and then written back to the same address.
-                        Marshal.Copy(IntPtr.Add(drive.QuoteComponent.AttachDrive, beta * drive.DetachVector * sizeof(Int32)), values, PaneManagerContextEditor.SaveLine(14228), drive.DetachVector);
+                        Marshal.Copy(IntPtr.Add(drive.Buffer.AttachDrive, beta * drive.Width * sizeof(Int32)), values, PaneManagerContextEditor.SaveLine(14228), drive.Width);
 
-                        for (Int32 tag = PaneManagerContextEditor.SaveLine(14232); tag < drive.DetachVector; tag += PaneManagerContextEditor.SaveLine(14240))
+                        for (Int32 tag = PaneManagerContextEditor.SaveLine(14232); tag < drive.Width; tag += PaneManagerContextEditor.SaveLine(14240))
                         {
                             values[tag] = values[tag] & PaneManagerContextEditor.SaveLine(14236);
                         }
 
-                        Marshal.Copy(values, PaneManagerContextEditor.SaveLine(14244), IntPtr.Add(drive.QuoteComponent.AttachDrive, beta * drive.DetachVector * sizeof(Int32)), drive.DetachVector);
+                        Marshal.Copy(values, PaneManagerContextEditor.SaveLine(14244), IntPtr.Add(drive.Buffer.AttachDrive, beta * drive.Width * sizeof(Int32)), drive.Width);
                     }
                 }
             }

@@ -40,11 +40,11 @@ internal class IconProvider : ProcessSet
 	protected override void CreateTileSlots()
 	{
 		// Each call replaces every table, so any entries added before are dropped.
-		tileSlots = new Dictionary<Int64, AssemblyEditor>[ClearResource];
+		tileSlots = new Dictionary<Int64, ViewTile>[ClearResource];
 		for (Int32 registration = PaneManagerContextEditor.SaveLine(13908); registration < tileSlots.Length; registration +=
 			PaneManagerContextEditor.SaveLine(13912))
 		{
-			tileSlots[registration] = new Dictionary<Int64, AssemblyEditor>();
+			tileSlots[registration] = new Dictionary<Int64, ViewTile>();
 		}
 	}
 

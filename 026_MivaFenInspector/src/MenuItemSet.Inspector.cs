@@ -12,7 +12,7 @@ namespace MivaFen.Inspector
     /// Puts a tile back into the cache under its key, stamped with the time. A tile still in use by a request, or
     /// already disposed, is not taken. Over capacity, the least recently used tiles are disposed and dropped.
     /// </summary>
-    internal void EditConfig(AssemblyEditor lineAvailable)
+    internal void EditConfig(ViewTile lineAvailable)
     {
       if (lineAvailable.ViewVector || lineAvailable.ResolveNetwork)
       {
@@ -21,7 +21,7 @@ namespace MivaFen.Inspector
 
       QueueSet entry = new QueueSet(lineAvailable);
       entry.managerInitialized = DateTime.Now.Ticks;
-      activeMessage[lineAvailable.DisposeGroup] = entry;
+      activeMessage[lineAvailable.Key] = entry;
 
       while (activeMessage.Count > managerInitialized)
       {

@@ -22,10 +22,10 @@ namespace MivaFen.Inspector
     /// </summary>
     private class QueueSet
     {
-      internal AssemblyEditor lineAvailable;
+      internal ViewTile lineAvailable;
       internal long managerInitialized;
       
-      internal QueueSet(AssemblyEditor lineAvailable)
+      internal QueueSet(ViewTile lineAvailable)
       {
         this.lineAvailable = lineAvailable;
       }
@@ -49,9 +49,9 @@ namespace MivaFen.Inspector
       get { return activeMessage.Count; }
     }
 
-    internal void ToggleDatabase(System.Collections.Generic.List<AssemblyEditor> lineAvailable)
+    internal void ToggleDatabase(System.Collections.Generic.List<ViewTile> lineAvailable)
     {
-      foreach (AssemblyEditor item in lineAvailable)
+      foreach (ViewTile item in lineAvailable)
       {
         EditConfig(item);
       }
@@ -62,28 +62,28 @@ namespace MivaFen.Inspector
     /// returned as is. Otherwise the incoming tile is used while the cache is below capacity; once
     /// full, an entry of the same size is recycled by loading the new tile into it.
     /// </summary>
-    internal AssemblyEditor RemoveProcess(AssemblyEditor lineAvailable)
+    internal ViewTile RemoveProcess(ViewTile lineAvailable)
     {
-      AssemblyEditor rij = null;
+      ViewTile rij = null;
       
       bool iia = PaneManagerContextEditor.SaveLine(6808)!=0;
       
-      if (activeMessage.ContainsKey(lineAvailable.DisposeGroup))
+      if (activeMessage.ContainsKey(lineAvailable.Key))
       {
-        QueueSet jbe = activeMessage[lineAvailable.DisposeGroup];
+        QueueSet jbe = activeMessage[lineAvailable.Key];
         
         // The access time is updated even when the entry ends up rejected.
         jbe.managerInitialized = DateTime.Now.Ticks;
         
-        rij = activeMessage[lineAvailable.DisposeGroup].lineAvailable;
+        rij = activeMessage[lineAvailable.Key].lineAvailable;
         
         // A cached tile is valid only while its CopyMethod still matches the request's.
-        iia = rij.CopyMethod == lineAvailable.CopyMethod;
+        iia = rij.Version == lineAvailable.Version;
       }
       
       if (iia)
       {
-        activeMessage.Remove(lineAvailable.DisposeGroup);
+        activeMessage.Remove(lineAvailable.Key);
       }
       else
       {
@@ -99,7 +99,7 @@ namespace MivaFen.Inspector
           {
             // Recycling needs a tile with equal DetachVector and BuildBitmap, so its pixel storage
             // can hold the new content.
-            if ((byte)(item.Value.lineAvailable.DetachVector != lineAvailable.DetachVector ? PaneManagerContextEditor.SaveLine(6812) : item.Value.lineAvailable.BuildBitmap == lineAvailable.BuildBitmap ? 1 : 0)!=0)
+            if ((byte)(item.Value.lineAvailable.Width != lineAvailable.Width ? PaneManagerContextEditor.SaveLine(6812) : item.Value.lineAvailable.Height == lineAvailable.Height ? 1 : 0)!=0)
             {
               rij = item.Value.lineAvailable;
               
@@ -113,10 +113,10 @@ namespace MivaFen.Inspector
           }
           else
           {
-            activeMessage.Remove(rij.DisposeGroup);
+            activeMessage.Remove(rij.Key);
             
-            rij.LoadReference(lineAvailable);
-            rij.SaveDevice((lineAvailable.AddAssembly.FindPartition ? 1 : 0)==PaneManagerContextEditor.SaveLine(6816));
+            rij.CopyFrom(lineAvailable);
+            rij.SaveDevice((lineAvailable.Owner.FindPartition ? 1 : 0)==PaneManagerContextEditor.SaveLine(6816));
           }
         }
         

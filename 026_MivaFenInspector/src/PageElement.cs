@@ -89,17 +89,17 @@ namespace MivaFen.Inspector
                 int device = CurrentSlot();
                 foreach (var entry in tileSlots[device])
                 {
-                    AssemblyEditor editor = entry.Value;
-                    if (entry.Value.QuoteComponent != null)
+                    ViewTile editor = entry.Value;
+                    if (entry.Value.Buffer != null)
                     {
                         // Here the offset comes from the properties X and Y, not from
                         // the fields x and y as in the other drawing paths.
-                        lineAvailable.DrawImageUnscaled((System.Drawing.Image)entry.Value.QuoteComponent.
+                        lineAvailable.DrawImageUnscaled((System.Drawing.Image)entry.Value.Buffer.
                                                                                                     ToggleDatabase,
                                                                   reasonPosition.X + X +
-                                                                  editor.ShowConnection, reasonPosition.Y +
+                                                                  editor.X, reasonPosition.Y +
                                                                                         Y +
-                                                                                        editor.SelectProcess);
+                                                                                        editor.Y);
                     }
                 }
 
@@ -125,20 +125,20 @@ namespace MivaFen.Inspector
                         // In the scaled path, each tile's offset and size are multiplied by the
                         // stretch ratios, so old tiles fill the new area until new tiles arrive.
                         int left = reasonPosition.X + x + (int)(windowSet *
-                                                                                     entry.Value.ShowConnection +
+                                                                                     entry.Value.X +
                                                                                       PaneManagerContextEditor.AttachDrive(13608));
                         int top = reasonPosition.Y + y + (int)(captionCache *
-                                                                                    entry.Value.SelectProcess +
+                                                                                    entry.Value.Y +
                                                                                     PaneManagerContextEditor.AttachDrive(13616));
-                        int width = (int)(windowSet * entry.Value.DetachVector + PaneManagerContextEditor.AttachDrive(13624));
-                        int height = (int)(captionCache * entry.Value.BuildBitmap + PaneManagerContextEditor.AttachDrive(13632));
+                        int width = (int)(windowSet * entry.Value.Width + PaneManagerContextEditor.AttachDrive(13624));
+                        int height = (int)(captionCache * entry.Value.Height + PaneManagerContextEditor.AttachDrive(13632));
                         // When the tile meets the clip rectangle, it is drawn only if its image
                         // exists. When it does not meet the rectangle, the table value alone
                         // decides.
                         if ((!managerInitialized.
                                 IntersectsWith(new System.Drawing.
                                                          Rectangle(left, top,
-                                                         width, height)) ? PaneManagerContextEditor.SaveLine(13640) : entry.Value.QuoteComponent != null ? 1 : 0) != 0) { lineAvailable.DrawImage((System.Drawing.Image)entry.Value.QuoteComponent.ToggleDatabase, left, top, width, height); }
+                                                         width, height)) ? PaneManagerContextEditor.SaveLine(13640) : entry.Value.Buffer != null ? 1 : 0) != 0) { lineAvailable.DrawImage((System.Drawing.Image)entry.Value.Buffer.ToggleDatabase, left, top, width, height); }
                     }
                 }
                 else
@@ -149,20 +149,20 @@ namespace MivaFen.Inspector
                         // without the stretch ratios.
                         if ((!managerInitialized.IntersectsWith(new System.Drawing.Rectangle(reasonPosition.X +
                                                                                             x +
-                                                                                            entry.Value.ShowConnection,
+                                                                                            entry.Value.X,
                                                                                             reasonPosition.Y +
                                                                                             y +
-                                                                                            entry.Value.SelectProcess,
-                                                                                            entry.Value.DetachVector,
-                                                                                            entry.Value.BuildBitmap)) ?
-                            PaneManagerContextEditor.SaveLine(13644) : entry.Value.QuoteComponent != null ? 1 : 0) != 0) { lineAvailable.DrawImageUnscaled((System.Drawing.Image)entry.Value.QuoteComponent.
+                                                                                            entry.Value.Y,
+                                                                                            entry.Value.Width,
+                                                                                            entry.Value.Height)) ?
+                            PaneManagerContextEditor.SaveLine(13644) : entry.Value.Buffer != null ? 1 : 0) != 0) { lineAvailable.DrawImageUnscaled((System.Drawing.Image)entry.Value.Buffer.
                                                                                                                                                                          ToggleDatabase,
                                                                                                                                                    reasonPosition.X +
                                                                                                                                                    x +
-                                                                                                                                                   entry.Value.ShowConnection,
+                                                                                                                                                   entry.Value.X,
                                                                                                                                                    reasonPosition.Y +
                                                                                                                                                    y +
-                                                                                                                                                   entry.Value.SelectProcess); }
+                                                                                                                                                   entry.Value.Y); }
                     }
                 }
                 if (lastUrl == true)
@@ -187,7 +187,7 @@ namespace MivaFen.Inspector
             }
         }
 
-        protected virtual void LoadCommand(System.Collections.Generic.IEnumerable<AssemblyEditor> lineAvailable) {
+        protected virtual void LoadCommand(System.Collections.Generic.IEnumerable<ViewTile> lineAvailable) {
         }
 
         internal override void SetZoom(int lineAvailable, double managerInitialized)
@@ -235,7 +235,7 @@ namespace MivaFen.Inspector
         internal override void UpdateTiles(int lineAvailable, int managerInitialized, int activeMessage, int lastPropStore)
         {
             DiskScope retrieveUnusedVitem = reasonPosition.View;
-            System.Collections.Generic.Dictionary<long, AssemblyEditor> tiles = new System.Collections.Generic.Dictionary<long, AssemblyEditor>();
+            System.Collections.Generic.Dictionary<long, ViewTile> tiles = new System.Collections.Generic.Dictionary<long, ViewTile>();
             int rows = (height + PaneManagerContextEditor.SaveLine(13696) - PaneManagerContextEditor.SaveLine(13700)) / PaneManagerContextEditor.SaveLine(13704);
             int columns = (width + PaneManagerContextEditor.SaveLine(13708) - PaneManagerContextEditor.SaveLine(13712)) / PaneManagerContextEditor.SaveLine(13716);
             for (int row = PaneManagerContextEditor.SaveLine(13720); row < rows; row+= PaneManagerContextEditor.SaveLine(13756)) {
@@ -255,11 +255,11 @@ namespace MivaFen.Inspector
                                                                  tileHeight, PaneManagerContextEditor.SaveLine(13744), PaneManagerContextEditor.SaveLine(13748),
                                                                  activeMessage, lastPropStore))
                     {
-                        AssemblyEditor tile = new
-                        AssemblyEditor(this, lineAvailable, managerInitialized, row, column, tileWidth, tileHeight);
+                        ViewTile tile = new
+                        ViewTile(this, lineAvailable, managerInitialized, row, column, tileWidth, tileHeight);
                         // Dictionary.Add throws on a duplicate key, so each tile built in this
-                        // pass must have a distinct DisposeGroup.
-                        tiles.Add(tile.DisposeGroup, tile);
+                        // pass must have a distinct Key.
+                        tiles.Add(tile.Key, tile);
                     }
                 }
             }
@@ -304,7 +304,7 @@ namespace MivaFen.Inspector
             double scaleX = retrieveUnusedVitem.CloneMemory / PaneManagerContextEditor.AttachDrive(13808) * retrieveUnusedVitem.BaseDpi / PaneManagerContextEditor.AttachDrive(13816);
             double scaleY = retrieveUnusedVitem.CloneMemory / PaneManagerContextEditor.AttachDrive(13824) * retrieveUnusedVitem.BaseDpi / PaneManagerContextEditor.AttachDrive(13832);
             // The loader gets only the tiles that are still missing.
-            System.Collections.Generic.Dictionary<long, AssemblyEditor> loaded = retrieveUnusedVitem.TileManager.DisposeMethod(tiles, dataHeader, lineAvailable, scaleX, scaleY);
+            System.Collections.Generic.Dictionary<long, ViewTile> loaded = retrieveUnusedVitem.TileManager.DisposeMethod(tiles, dataHeader, lineAvailable, scaleX, scaleY);
             foreach (var pair in loaded)
             {
                 // Loaded tiles are written by key with the indexer, so a tile returned with an
@@ -326,23 +326,23 @@ namespace MivaFen.Inspector
             dataHeader.AttachDrive(lineAvailable);
         }
 
-        internal override bool IsTileInView(AssemblyEditor lineAvailable, int managerInitialized, int activeMessage)
+        internal override bool IsTileInView(ViewTile lineAvailable, int managerInitialized, int activeMessage)
         {
             return TiledViewItem.
-                            Intersects(lineAvailable.ShowConnection + x + reasonPosition.X,
-                                       lineAvailable.SelectProcess + y + reasonPosition.Y,
-                                        lineAvailable.DetachVector, lineAvailable.BuildBitmap, PaneManagerContextEditor.SaveLine(13840), PaneManagerContextEditor.SaveLine(13844),
+                            Intersects(lineAvailable.X + x + reasonPosition.X,
+                                       lineAvailable.Y + y + reasonPosition.Y,
+                                        lineAvailable.Width, lineAvailable.Height, PaneManagerContextEditor.SaveLine(13840), PaneManagerContextEditor.SaveLine(13844),
                                        managerInitialized,
                                         activeMessage);
         }
 
-        protected override void ChangeDomain(System.Collections.Generic.IEnumerable<AssemblyEditor> lineAvailable, bool managerInitialized, int activeMessage)
+        protected override void ChangeDomain(System.Collections.Generic.IEnumerable<ViewTile> lineAvailable, bool managerInitialized, int activeMessage)
         {
             // Disposal runs only when NavigateXmlFile is above the threshold. Each editor is
             // disposed only when ReplaceComponent's result matches the table value.
             if (dataHeader.NavigateXmlFile > PaneManagerContextEditor.SaveLine(13848))
             {
-                foreach (AssemblyEditor editor in lineAvailable)
+                foreach (ViewTile editor in lineAvailable)
                 {
                     if ((dataHeader.ReplaceComponent(editor) ? 1 : 0) == PaneManagerContextEditor.SaveLine(13852))
                     {

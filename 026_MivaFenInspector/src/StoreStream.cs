@@ -94,8 +94,8 @@ namespace MivaFen.Inspector
       
       // These two values from the first tile are stored by the caller side but never read in this
       // class.
-      this.currentName = lineAvailable.AttachNetwork[PaneManagerContextEditor.SaveLine(6852)].OrderComponent;
-      this.categoryEnabled = lineAvailable.AttachNetwork[PaneManagerContextEditor.SaveLine(6856)].EditBuilder;
+      this.currentName = lineAvailable.AttachNetwork[PaneManagerContextEditor.SaveLine(6852)].DocumentId;
+      this.categoryEnabled = lineAvailable.AttachNetwork[PaneManagerContextEditor.SaveLine(6856)].Zoom;
       
       this.lastPropStore.Enqueue(lineAvailable);
       
@@ -189,7 +189,7 @@ namespace MivaFen.Inspector
             continue;
           }
           
-          TiledViewItem selectedComponent = activeManager.AttachNetwork[PaneManagerContextEditor.SaveLine(6900)].AddAssembly;
+          TiledViewItem selectedComponent = activeManager.AttachNetwork[PaneManagerContextEditor.SaveLine(6900)].Owner;
           
           childVariable.EditBuilder = (!selectedComponent.FindPartition ? PaneManagerContextEditor.SaveLine(6904) : PaneManagerContextEditor.SaveLine(6908));
           
@@ -287,19 +287,19 @@ namespace MivaFen.Inspector
     
     /// <summary>
     /// Decides whether a request is still worth drawing. It is dropped if the first tile's
-    /// OrderComponent or EditBuilder no longer matches the scope, or if no tile reports a change
+    /// DocumentId or Zoom no longer matches the scope, or if no tile reports a change
     /// for the scope's size. The second parameter is used, but the tiles are read from the
     /// activeManager field.
     /// </summary>
     private bool DisposeGroup(FormLoader lineAvailable, DiskScope.ViewState managerInitialized)
     {
-      if ((activeManager.AttachNetwork[PaneManagerContextEditor.SaveLine(6976)].OrderComponent == managerInitialized.DocumentId ? 1 : 0)==PaneManagerContextEditor.SaveLine(6980))
+      if ((activeManager.AttachNetwork[PaneManagerContextEditor.SaveLine(6976)].DocumentId == managerInitialized.DocumentId ? 1 : 0)==PaneManagerContextEditor.SaveLine(6980))
       {
         lineAvailable.EditSymbol.Post(categorySet,activeManager);
         return PaneManagerContextEditor.SaveLine(6984)!=0;
       }
       
-      if ((activeManager.AttachNetwork[PaneManagerContextEditor.SaveLine(6988)].EditBuilder == managerInitialized.Zoom ? 1 : 0)==PaneManagerContextEditor.SaveLine(6992))
+      if ((activeManager.AttachNetwork[PaneManagerContextEditor.SaveLine(6988)].Zoom == managerInitialized.Zoom ? 1 : 0)==PaneManagerContextEditor.SaveLine(6992))
       {
         lineAvailable.EditSymbol.Post(categorySet,activeManager);
         return PaneManagerContextEditor.SaveLine(6996)!=0;
@@ -309,7 +309,7 @@ namespace MivaFen.Inspector
       
       for (int i = PaneManagerContextEditor.SaveLine(7004); i < activeManager.AttachNetwork.Count; i += PaneManagerContextEditor.SaveLine(7012))
       {
-        if (activeManager.AttachNetwork[i].AddAssembly.IsTileInView(activeManager.AttachNetwork[i],managerInitialized.ClientSize.Width,managerInitialized.ClientSize.Height))
+        if (activeManager.AttachNetwork[i].Owner.IsTileInView(activeManager.AttachNetwork[i],managerInitialized.ClientSize.Width,managerInitialized.ClientSize.Height))
         {
           changesMade = PaneManagerContextEditor.SaveLine(7008)!=0;
           
@@ -323,9 +323,9 @@ namespace MivaFen.Inspector
         
         for (int i = PaneManagerContextEditor.SaveLine(7016); i < activeManager.AttachNetwork.Count; i += PaneManagerContextEditor.SaveLine(7028))
         {
-          if ((activeManager.AttachNetwork[i].CleanComponent ? 1 : 0)==PaneManagerContextEditor.SaveLine(7020))
+          if ((activeManager.AttachNetwork[i].HasBuffer ? 1 : 0)==PaneManagerContextEditor.SaveLine(7020))
           {
-            activeManager.AttachNetwork[i].ChangeDomain((activeManager.AttachNetwork[i].AddAssembly.FindPartition ? 1 : 0)==PaneManagerContextEditor.SaveLine(7024),count,activeManager.AttachNetwork[i].AddAssembly.View.Logger);
+            activeManager.AttachNetwork[i].CreateBuffer((activeManager.AttachNetwork[i].Owner.FindPartition ? 1 : 0)==PaneManagerContextEditor.SaveLine(7024),count,activeManager.AttachNetwork[i].Owner.View.Logger);
           }
         }
       }
@@ -344,19 +344,19 @@ namespace MivaFen.Inspector
     /// Example: a tile at (300,200) with origin (256,128) starts at buffer column 44, row 72, with
     /// a row stride equal to the merged width.
     /// </summary>
-    private void SaveAspect(int[] lineAvailable, System.Collections.Generic.List<AssemblyEditor> managerInitialized, int[] activeMessage, bool lastPropStore)
+    private void SaveAspect(int[] lineAvailable, System.Collections.Generic.List<ViewTile> managerInitialized, int[] activeMessage, bool lastPropStore)
     {
       int startX = activeMessage[PaneManagerContextEditor.SaveLine(7032)];
       int startY = activeMessage[PaneManagerContextEditor.SaveLine(7036)];
       int width = activeMessage[PaneManagerContextEditor.SaveLine(7040)] - activeMessage[PaneManagerContextEditor.SaveLine(7044)];
       int height = activeMessage[PaneManagerContextEditor.SaveLine(7048)] - activeMessage[PaneManagerContextEditor.SaveLine(7052)];
       
-      foreach (AssemblyEditor item in managerInitialized)
+      foreach (ViewTile item in managerInitialized)
       {
-        int kci = item.ShowConnection;
-        int wvy = item.SelectProcess;
+        int kci = item.X;
+        int wvy = item.Y;
         
-        if (item.CleanComponent)
+        if (item.HasBuffer)
         {
           item.SelectIcon(lineAvailable,kci - startX,wvy - startY,width);
         }
@@ -375,7 +375,7 @@ namespace MivaFen.Inspector
     private System.Threading.SynchronizationContext lineAvailable;
     
     
-    private System.Collections.Generic.List<AssemblyEditor> managerInitialized;
+    private System.Collections.Generic.List<ViewTile> managerInitialized;
     
     private uint activeMessage;
     
@@ -396,7 +396,7 @@ namespace MivaFen.Inspector
     private double currentName;
     
     // Constructor 
-    internal FormLoader(System.Threading.SynchronizationContext lineAvailable, System.Collections.Generic.List<AssemblyEditor> managerInitialized, int[] activeMessage,
+    internal FormLoader(System.Threading.SynchronizationContext lineAvailable, System.Collections.Generic.List<ViewTile> managerInitialized, int[] activeMessage,
       double lastPropStore, double childVariable, ProjectInvoker messageCollection, AddinLayout activeManager, int[] addressAvailable)
     {
       this.lineAvailable = lineAvailable;
@@ -420,7 +420,7 @@ namespace MivaFen.Inspector
     }
     
   // property AttachNetwork 
-    internal System.Collections.Generic.List<AssemblyEditor> AttachNetwork
+    internal System.Collections.Generic.List<ViewTile> AttachNetwork
     {
       get { return managerInitialized; }
     }

@@ -16,7 +16,7 @@ internal class TiledViewItem : IDisposable
 
 	protected DiskScope view;
 
-	protected Dictionary<long, AssemblyEditor>[] tileSlots;
+	protected Dictionary<long, ViewTile>[] tileSlots;
 
 	protected ConditionFactory dataHeader;
 
@@ -74,10 +74,10 @@ internal class TiledViewItem : IDisposable
 			// CurrentSlot picks the layer. Its slot must have been allocated by CreateTileSlots, or
 			// indexing yields null and GetEnumerator throws.
 			int index = CurrentSlot();
-			using Dictionary<long, AssemblyEditor>.Enumerator enumerator = tileSlots[index].GetEnumerator();
+			using Dictionary<long, ViewTile>.Enumerator enumerator = tileSlots[index].GetEnumerator();
 			while (enumerator.MoveNext())
 			{
-				KeyValuePair<long, AssemblyEditor> current = enumerator.Current;
+				KeyValuePair<long, ViewTile> current = enumerator.Current;
 				result = result ? (current.Value.CloneMenuItem ? 1 : 0) == PaneManagerContextEditor.SaveLine(7844) : PaneManagerContextEditor.SaveLine(7848) != 0;
 			}
 			return result;
@@ -187,11 +187,11 @@ internal class TiledViewItem : IDisposable
 	{
 	}
 
-	internal virtual void RepaintTiles(IEnumerable<AssemblyEditor> lineAvailable, bool managerInitialized, int activeMessage)
+	internal virtual void RepaintTiles(IEnumerable<ViewTile> lineAvailable, bool managerInitialized, int activeMessage)
 	{
 	}
 
-	internal void SelectMenu(List<AssemblyEditor> lineAvailable, int managerInitialized)
+	internal void SelectMenu(List<ViewTile> lineAvailable, int managerInitialized)
 	{
 		// Sets the flag on every item before ChangeDomain runs, so overrides see the whole list
 		// already updated.
@@ -206,8 +206,8 @@ internal class TiledViewItem : IDisposable
 	{
 		// Only one slot is filled. Derived classes that use more layers must override this method
 		// and allocate their own dictionaries.
-		tileSlots = new Dictionary<long, AssemblyEditor>[PaneManagerContextEditor.SaveLine(7896)];
-		tileSlots[PaneManagerContextEditor.SaveLine(7900)] = new Dictionary<long, AssemblyEditor>();
+		tileSlots = new Dictionary<long, ViewTile>[PaneManagerContextEditor.SaveLine(7896)];
+		tileSlots[PaneManagerContextEditor.SaveLine(7900)] = new Dictionary<long, ViewTile>();
 	}
 
 	internal virtual int CurrentSlot()
@@ -227,11 +227,11 @@ internal class TiledViewItem : IDisposable
 	{
 		// Each cached item is handed to the view's editor before the layer is cleared. Reversing
 		// this order would leave nothing to hand over.
-		using (Dictionary<long, AssemblyEditor>.Enumerator enumerator = tileSlots[slot].GetEnumerator())
+		using (Dictionary<long, ViewTile>.Enumerator enumerator = tileSlots[slot].GetEnumerator())
 		{
 			while (enumerator.MoveNext())
 			{
-				KeyValuePair<long, AssemblyEditor> current = enumerator.Current;
+				KeyValuePair<long, ViewTile> current = enumerator.Current;
 				view.TileManager.ToggleDatabase.EditConfig(current.Value);
 			}
 		}
@@ -240,11 +240,11 @@ internal class TiledViewItem : IDisposable
 		dataHeader.AttachDrive(slot);
 	}
 
-	internal virtual bool IsTileInView(AssemblyEditor lineAvailable, int managerInitialized, int activeMessage)
+	internal virtual bool IsTileInView(ViewTile lineAvailable, int managerInitialized, int activeMessage)
 	{
 		// The item's coordinates are relative to this scope, so the scope origin is added before
 		// the overlap test.
-		return Intersects(lineAvailable.ShowConnection + x, lineAvailable.SelectProcess + y, lineAvailable.DetachVector, lineAvailable.BuildBitmap, PaneManagerContextEditor.SaveLine(7908), PaneManagerContextEditor.SaveLine(7912), managerInitialized, activeMessage);
+		return Intersects(lineAvailable.X + x, lineAvailable.Y + y, lineAvailable.Width, lineAvailable.Height, PaneManagerContextEditor.SaveLine(7908), PaneManagerContextEditor.SaveLine(7912), managerInitialized, activeMessage);
 	}
 
 	internal virtual bool Contains(int pointX, int pointY)
@@ -254,7 +254,7 @@ internal class TiledViewItem : IDisposable
 		return ((pointX >= x && pointX < x + width && pointY >= y) ? ((pointY < y + height) ? 1 : 0) : PaneManagerContextEditor.SaveLine(7916)) != 0;
 	}
 
-	protected virtual void ChangeDomain(IEnumerable<AssemblyEditor> lineAvailable, bool managerInitialized, int activeMessage)
+	protected virtual void ChangeDomain(IEnumerable<ViewTile> lineAvailable, bool managerInitialized, int activeMessage)
 	{
 	}
 
@@ -264,11 +264,11 @@ internal class TiledViewItem : IDisposable
 		// repeated Dispose, disposes the cached items only once.
 		if ((disposed ? 1 : 0) == PaneManagerContextEditor.SaveLine(7920))
 		{
-			Dictionary<long, AssemblyEditor>[] array = tileSlots;
+			Dictionary<long, ViewTile>[] array = tileSlots;
 			for (int i = PaneManagerContextEditor.SaveLine(7924); i < array.Length; i += PaneManagerContextEditor.SaveLine(7928))
 			{
-				Dictionary<long, AssemblyEditor> dictionary = array[i];
-				using (Dictionary<long, AssemblyEditor>.Enumerator enumerator = dictionary.GetEnumerator())
+				Dictionary<long, ViewTile> dictionary = array[i];
+				using (Dictionary<long, ViewTile>.Enumerator enumerator = dictionary.GetEnumerator())
 				{
 					while (enumerator.MoveNext())
 					{

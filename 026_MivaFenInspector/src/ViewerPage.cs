@@ -15,7 +15,7 @@ internal class ViewerPage : TiledViewItem
 {
   private bool lineAvailable;
   private bool managerInitialized;
-  protected Dictionary<long, AssemblyEditor> activeMessage;
+  protected Dictionary<long, ViewTile> activeMessage;
   private bool lastPropStore;
   private List<TemplateScope> childVariable;
   private List<PageElement> messageCollection;
@@ -29,7 +29,7 @@ internal class ViewerPage : TiledViewItem
     this.currentName = PaneManagerContextEditor.SaveLine(7820) != 0;
     this.lineAvailable = PaneManagerContextEditor.SaveLine(7824) != 0;
     this.managerInitialized = PaneManagerContextEditor.SaveLine(7828) != 0;
-    this.activeMessage = new Dictionary<long, AssemblyEditor>();
+    this.activeMessage = new Dictionary<long, ViewTile>();
     this.childVariable = new List<TemplateScope>();
     this.messageCollection = new List<PageElement>();
     // Each child item is built from its source entry and bound to the same host control, so it can
@@ -95,44 +95,44 @@ internal class ViewerPage : TiledViewItem
       // Parked tiles were rendered at another zoom. They are stretched by the ratio of the current
       // scale to their own and drawn first, so the page is not blank while new tiles load. Each
       // drawn area is recorded in partitionAttribute.
-      foreach (KeyValuePair<long, AssemblyEditor> keyValuePair in this.activeMessage)
+      foreach (KeyValuePair<long, ViewTile> keyValuePair in this.activeMessage)
       {
-        if (keyValuePair.Value.QuoteComponent != null)
+        if (keyValuePair.Value.Buffer != null)
         {
-          AssemblyEditor assemblyEditor = keyValuePair.Value;
+          ViewTile assemblyEditor = keyValuePair.Value;
           // Example: a current scale of 150 and a tile rendered at 100 give a factor of 1.5, so a
           // 256-pixel tile is drawn 384 pixels wide.
-          num2 = (float) this.categoryEnabled / (float) assemblyEditor.EditBuilder;
-          int x = (int) ((double) this.X + (double) num2 * (double) assemblyEditor.ShowConnection + (double) PaneManagerContextEditor.AttachDrive(7276));
-          int num4 = (int) ((double) this.Y + (double) num2 * (double) assemblyEditor.SelectProcess + (double) PaneManagerContextEditor.AttachDrive(7284));
-          int num5 = (int) ((double) num2 * (double) assemblyEditor.DetachVector + (double) PaneManagerContextEditor.AttachDrive(7292));
-          int num6 = (int) ((double) num2 * (double) assemblyEditor.BuildBitmap + (double) PaneManagerContextEditor.AttachDrive(7300));
-          lineAvailable.DrawImage((Image) keyValuePair.Value.QuoteComponent.ToggleDatabase, x, num4, num5, num6);
+          num2 = (float) this.categoryEnabled / (float) assemblyEditor.Zoom;
+          int x = (int) ((double) this.X + (double) num2 * (double) assemblyEditor.X + (double) PaneManagerContextEditor.AttachDrive(7276));
+          int num4 = (int) ((double) this.Y + (double) num2 * (double) assemblyEditor.Y + (double) PaneManagerContextEditor.AttachDrive(7284));
+          int num5 = (int) ((double) num2 * (double) assemblyEditor.Width + (double) PaneManagerContextEditor.AttachDrive(7292));
+          int num6 = (int) ((double) num2 * (double) assemblyEditor.Height + (double) PaneManagerContextEditor.AttachDrive(7300));
+          lineAvailable.DrawImage((Image) keyValuePair.Value.Buffer.ToggleDatabase, x, num4, num5, num6);
           partitionAttribute.RemoveProcess(x, num4, x + num5, num4 + num6);
         }
       }
       // Tiles for the current slot are drawn at their native size, over the stretched ones.
-      foreach (KeyValuePair<long, AssemblyEditor> keyValuePair in this.tileSlots[num1])
+      foreach (KeyValuePair<long, ViewTile> keyValuePair in this.tileSlots[num1])
       {
-        AssemblyEditor assemblyEditor = keyValuePair.Value;
-        if ((keyValuePair.Value.QuoteComponent == null ? PaneManagerContextEditor.SaveLine(7312) : (keyValuePair.Value.CloneMenuItem ? 1 : 0) == PaneManagerContextEditor.SaveLine(7308) ? 1 : 0) != 0)
-          lineAvailable.DrawImageUnscaled((Image) keyValuePair.Value.QuoteComponent.ToggleDatabase, this.X + assemblyEditor.ShowConnection, this.Y + assemblyEditor.SelectProcess);
+        ViewTile assemblyEditor = keyValuePair.Value;
+        if ((keyValuePair.Value.Buffer == null ? PaneManagerContextEditor.SaveLine(7312) : (keyValuePair.Value.CloneMenuItem ? 1 : 0) == PaneManagerContextEditor.SaveLine(7308) ? 1 : 0) != 0)
+          lineAvailable.DrawImageUnscaled((Image) keyValuePair.Value.Buffer.ToggleDatabase, this.X + assemblyEditor.X, this.Y + assemblyEditor.Y);
       }
       // This second pass draws current tiles again wherever they overlap an area covered by a
       // stretched parked tile. It runs only when the factor is below a threshold, so sharp tiles
       // are not hidden under scaled-down ones.
       if ((double) num2 < (double) PaneManagerContextEditor.ReplaceComponent(7316))
       {
-        foreach (KeyValuePair<long, AssemblyEditor> keyValuePair in this.tileSlots[num1])
+        foreach (KeyValuePair<long, ViewTile> keyValuePair in this.tileSlots[num1])
         {
-          AssemblyEditor assemblyEditor = keyValuePair.Value;
+          ViewTile assemblyEditor = keyValuePair.Value;
           int num7;
-          if (keyValuePair.Value.QuoteComponent != null && keyValuePair.Value.CloneMenuItem)
-            num7 = (partitionAttribute.DisposeMethod(this.X + assemblyEditor.ShowConnection, this.Y + assemblyEditor.SelectProcess, this.X + assemblyEditor.ShowConnection + assemblyEditor.DetachVector, this.Y + assemblyEditor.SelectProcess + assemblyEditor.BuildBitmap) ? 1 : 0) == PaneManagerContextEditor.SaveLine(7320) ? 1 : 0;
+          if (keyValuePair.Value.Buffer != null && keyValuePair.Value.CloneMenuItem)
+            num7 = (partitionAttribute.DisposeMethod(this.X + assemblyEditor.X, this.Y + assemblyEditor.Y, this.X + assemblyEditor.X + assemblyEditor.Width, this.Y + assemblyEditor.Y + assemblyEditor.Height) ? 1 : 0) == PaneManagerContextEditor.SaveLine(7320) ? 1 : 0;
           else
             num7 = PaneManagerContextEditor.SaveLine(7324);
           if (num7 != 0)
-            lineAvailable.DrawImageUnscaled((Image) keyValuePair.Value.QuoteComponent.ToggleDatabase, this.X + assemblyEditor.ShowConnection, this.Y + assemblyEditor.SelectProcess);
+            lineAvailable.DrawImageUnscaled((Image) keyValuePair.Value.Buffer.ToggleDatabase, this.X + assemblyEditor.X, this.Y + assemblyEditor.Y);
         }
       }
     }
@@ -140,13 +140,13 @@ internal class ViewerPage : TiledViewItem
     {
       // Without parked tiles, a tile that has no image yet is painted white. This keeps stale
       // pixels from showing through.
-      foreach (KeyValuePair<long, AssemblyEditor> keyValuePair in this.tileSlots[num1])
+      foreach (KeyValuePair<long, ViewTile> keyValuePair in this.tileSlots[num1])
       {
-        AssemblyEditor assemblyEditor = keyValuePair.Value;
-        if (keyValuePair.Value.QuoteComponent != null)
-          lineAvailable.DrawImageUnscaled((Image) keyValuePair.Value.QuoteComponent.ToggleDatabase, this.X + assemblyEditor.ShowConnection, this.Y + assemblyEditor.SelectProcess);
+        ViewTile assemblyEditor = keyValuePair.Value;
+        if (keyValuePair.Value.Buffer != null)
+          lineAvailable.DrawImageUnscaled((Image) keyValuePair.Value.Buffer.ToggleDatabase, this.X + assemblyEditor.X, this.Y + assemblyEditor.Y);
         else
-          lineAvailable.FillRectangle(Brushes.White, this.X + assemblyEditor.ShowConnection, this.Y + assemblyEditor.SelectProcess, assemblyEditor.DetachVector, assemblyEditor.BuildBitmap);
+          lineAvailable.FillRectangle(Brushes.White, this.X + assemblyEditor.X, this.Y + assemblyEditor.Y, assemblyEditor.Width, assemblyEditor.Height);
       }
     }
     this.AttachBitmap(lineAvailable, new Rectangle(PaneManagerContextEditor.SaveLine(7328), PaneManagerContextEditor.SaveLine(7332), this.view.ViewSize.Width, this.view.ViewSize.Height));
@@ -159,7 +159,7 @@ internal class ViewerPage : TiledViewItem
   /// become ready. Tiles that were dropped or belong to another slot are skipped.
   /// </summary>
   internal override void RepaintTiles(
-    IEnumerable<AssemblyEditor> lineAvailable,
+    IEnumerable<ViewTile> lineAvailable,
     bool managerInitialized,
     int activeMessage)
   {
@@ -172,16 +172,16 @@ internal class ViewerPage : TiledViewItem
       {
         using (System.Drawing.Graphics graphics = this.view.CreateGraphics())
         {
-          foreach (AssemblyEditor assemblyEditor in lineAvailable)
+          foreach (ViewTile assemblyEditor in lineAvailable)
           {
-            if ((!this.tileSlots[activeMessage].ContainsKey(assemblyEditor.DisposeGroup) ? PaneManagerContextEditor.SaveLine(7352) : (assemblyEditor.CopyMethod == this.CleanAssistant ? 1 : 0)) != 0)
+            if ((!this.tileSlots[activeMessage].ContainsKey(assemblyEditor.Key) ? PaneManagerContextEditor.SaveLine(7352) : (assemblyEditor.Version == this.CleanAssistant ? 1 : 0)) != 0)
             {
-              Rectangle rect = new Rectangle(this.X + assemblyEditor.ShowConnection, this.Y + assemblyEditor.SelectProcess, assemblyEditor.DetachVector, assemblyEditor.BuildBitmap);
+              Rectangle rect = new Rectangle(this.X + assemblyEditor.X, this.Y + assemblyEditor.Y, assemblyEditor.Width, assemblyEditor.Height);
               // Each tile is drawn under its own clip. The state is restored afterwards so the
               // clip does not carry over to the next tile.
               GraphicsState gstate = graphics.Save();
               graphics.SetClip(rect);
-              graphics.DrawImageUnscaled((Image) assemblyEditor.QuoteComponent.ToggleDatabase, rect.Left, rect.Top);
+              graphics.DrawImageUnscaled((Image) assemblyEditor.Buffer.ToggleDatabase, rect.Left, rect.Top);
               // The outline overlay is redrawn only when this page is the host's current one,
               // because the tile image has just covered it.
               if (this.view.ActiveTool.PublishProcess == this)
@@ -211,17 +211,17 @@ internal class ViewerPage : TiledViewItem
   {
     Rectangle r1 = Rectangle.Empty;
     int index = this.CurrentSlot();
-    foreach (KeyValuePair<long, AssemblyEditor> keyValuePair in this.tileSlots[index])
+    foreach (KeyValuePair<long, ViewTile> keyValuePair in this.tileSlots[index])
     {
-      Rectangle r2 = new Rectangle(this.X + keyValuePair.Value.ShowConnection, this.Y + keyValuePair.Value.SelectProcess, keyValuePair.Value.DetachVector, keyValuePair.Value.BuildBitmap);
+      Rectangle r2 = new Rectangle(this.X + keyValuePair.Value.X, this.Y + keyValuePair.Value.Y, keyValuePair.Value.Width, keyValuePair.Value.Height);
       int num;
       if (managerInitialized.IntersectsWith(r2))
-        num = keyValuePair.Value.QuoteComponent != null ? 1 : 0;
+        num = keyValuePair.Value.Buffer != null ? 1 : 0;
       else
         num = PaneManagerContextEditor.SaveLine(7372);
       if (num != 0)
       {
-        lineAvailable.DrawImageUnscaled((Image) keyValuePair.Value.QuoteComponent.ToggleDatabase, this.X + keyValuePair.Value.ShowConnection, this.Y + keyValuePair.Value.SelectProcess);
+        lineAvailable.DrawImageUnscaled((Image) keyValuePair.Value.Buffer.ToggleDatabase, this.X + keyValuePair.Value.X, this.Y + keyValuePair.Value.Y);
         // Rectangle.Union with an empty rectangle would include the origin, so the first hit is
         // taken as it is.
         if (r1.IsEmpty)
@@ -261,7 +261,7 @@ internal class ViewerPage : TiledViewItem
     int activeMessage,
     int lastPropStore)
   {
-    Dictionary<long, AssemblyEditor> dictionary = new Dictionary<long, AssemblyEditor>();
+    Dictionary<long, ViewTile> dictionary = new Dictionary<long, ViewTile>();
     int num1 = (this.height + PaneManagerContextEditor.SaveLine(7448) - PaneManagerContextEditor.SaveLine(7452)) / PaneManagerContextEditor.SaveLine(7456);
     int num2 = (this.width + PaneManagerContextEditor.SaveLine(7460) - PaneManagerContextEditor.SaveLine(7464)) / PaneManagerContextEditor.SaveLine(7468);
     for (int index1 = PaneManagerContextEditor.SaveLine(7472); index1 < num1; index1 += PaneManagerContextEditor.SaveLine(7508))
@@ -278,8 +278,8 @@ internal class ViewerPage : TiledViewItem
         // created.
         if (TiledViewItem.Intersects(x + this.x, y + this.y, num3, num4, PaneManagerContextEditor.SaveLine(7496), PaneManagerContextEditor.SaveLine(7500), activeMessage, lastPropStore))
         {
-          AssemblyEditor assemblyEditor = new AssemblyEditor(this, lineAvailable, managerInitialized, index1, index2, num3, num4);
-          dictionary.Add(assemblyEditor.DisposeGroup, assemblyEditor);
+          ViewTile assemblyEditor = new ViewTile(this, lineAvailable, managerInitialized, index1, index2, num3, num4);
+          dictionary.Add(assemblyEditor.Key, assemblyEditor);
         }
       }
     }
@@ -287,7 +287,7 @@ internal class ViewerPage : TiledViewItem
     // grid changes. This gives the painter something to stretch while new tiles load.
     if ((byte) (!this.lineAvailable ? PaneManagerContextEditor.SaveLine(7516) : this.activeMessage.Count == PaneManagerContextEditor.SaveLine(7512) ? 1 : 0) != 0)
     {
-      foreach (KeyValuePair<long, AssemblyEditor> keyValuePair in this.tileSlots[lineAvailable])
+      foreach (KeyValuePair<long, ViewTile> keyValuePair in this.tileSlots[lineAvailable])
         this.activeMessage[keyValuePair.Key] = keyValuePair.Value;
       this.tileSlots[lineAvailable].Clear();
     }
@@ -315,8 +315,8 @@ internal class ViewerPage : TiledViewItem
     double num5 = (double) this.view.CloneMemory / (double) PaneManagerContextEditor.AttachDrive(7564) * (double) this.view.BaseDpi / (double) PaneManagerContextEditor.AttachDrive(7572);
     // The host's store returns the tiles it can supply now. Only these are put into the slot, and
     // the rest arrive later through RepaintTiles.
-    Dictionary<long, AssemblyEditor> dictionary1 = this.view.TileManager.DisposeMethod(dictionary, this.dataHeader, PaneManagerContextEditor.SaveLine(7580), num5, num5);
-    foreach (KeyValuePair<long, AssemblyEditor> keyValuePair in dictionary1)
+    Dictionary<long, ViewTile> dictionary1 = this.view.TileManager.DisposeMethod(dictionary, this.dataHeader, PaneManagerContextEditor.SaveLine(7580), num5, num5);
+    foreach (KeyValuePair<long, ViewTile> keyValuePair in dictionary1)
       this.tileSlots[lineAvailable][keyValuePair.Key] = keyValuePair.Value;
     for (int index1 = PaneManagerContextEditor.SaveLine(7584); index1 < this.messageCollection.Count; index1 += PaneManagerContextEditor.SaveLine(7596))
     {
@@ -346,7 +346,7 @@ internal class ViewerPage : TiledViewItem
   /// </summary>
   private void PublishPane()
   {
-    foreach (KeyValuePair<long, AssemblyEditor> keyValuePair in this.activeMessage)
+    foreach (KeyValuePair<long, ViewTile> keyValuePair in this.activeMessage)
       this.view.TileManager.ToggleDatabase.EditConfig(keyValuePair.Value);
     this.activeMessage.Clear();
   }
@@ -547,15 +547,15 @@ internal class ViewerPage : TiledViewItem
   {
     if ((this.disposed ? 1 : 0) != PaneManagerContextEditor.SaveLine(7792))
       return;
-    Dictionary<long, AssemblyEditor>[] sessions = this.tileSlots;
+    Dictionary<long, ViewTile>[] sessions = this.tileSlots;
     for (int index1 = PaneManagerContextEditor.SaveLine(7796); index1 < sessions.Length; index1 += PaneManagerContextEditor.SaveLine(7800))
     {
-      Dictionary<long, AssemblyEditor> dictionary = sessions[index1];
-      foreach (KeyValuePair<long, AssemblyEditor> keyValuePair in dictionary)
+      Dictionary<long, ViewTile> dictionary = sessions[index1];
+      foreach (KeyValuePair<long, ViewTile> keyValuePair in dictionary)
         keyValuePair.Value.Dispose();
       dictionary.Clear();
     }
-    foreach (KeyValuePair<long, AssemblyEditor> keyValuePair in this.activeMessage)
+    foreach (KeyValuePair<long, ViewTile> keyValuePair in this.activeMessage)
       keyValuePair.Value.Dispose();
     this.activeMessage.Clear();
     for (int index = PaneManagerContextEditor.SaveLine(7804); index < this.messageCollection.Count; index += PaneManagerContextEditor.SaveLine(7808))

@@ -7,7 +7,7 @@ namespace MivaFen.Inspector
     /// A render tile. A tile's identity is packed into one 64-bit key that the getters below
     /// unpack, and the tile's pixel buffer is created later.
     /// </summary>
-    internal class AssemblyEditor : IDisposable
+    internal class ViewTile : IDisposable
     {
 
         /// <summary>
@@ -17,139 +17,139 @@ namespace MivaFen.Inspector
         internal const int lineAvailable = 512;
         const int ViewSet = 255;
         const int BuildConfig = 8;
-        const int GridDocument = 2 * AssemblyEditor.BuildConfig;
+        const int GridDocument = 2 * ViewTile.BuildConfig;
         const int SpectrumControl = 65535;
-        const int QuoteList = 4 * AssemblyEditor.BuildConfig;
+        const int QuoteList = 4 * ViewTile.BuildConfig;
         const int FormatImage = 16777215;
-        const int ClipCache = 7 * AssemblyEditor.BuildConfig;
+        const int ClipCache = 7 * ViewTile.BuildConfig;
         const int AttachPallet = 127;
         internal const int rootUri = 63;
         internal const int currentName = 1;
 
-        TiledViewItem iconImage;
-        int metadataKey;
-        long partValue;
-        int path;
-        int partDropTarget;
+        TiledViewItem owner;
+        int version;
+        long key;
+        int width;
+        int height;
         bool traceViewer;
         int[] sharpCaption;
         bool metadataPath;
         bool mapButtons;
-        ComponentDictionary opcodeStore;
+        ComponentDictionary buffer;
 
-        internal AssemblyEditor(ViewerPage source, int highBits, int upperBits, int lowerBits, int lowBits, int width, int height)
+        internal ViewTile(ViewerPage source, int highBits, int upperBits, int lowerBits, int lowBits, int width, int height)
         {
-            this.opcodeStore = null;
-            this.iconImage = source;
-            this.path = width;
-            this.partDropTarget = height;
+            this.buffer = null;
+            this.owner = source;
+            this.width = width;
+            this.height = height;
             this.traceViewer = PaneManagerContextEditor.SaveLine(6612) != 0;
-            // Packs the high bits, the owner's ClearPlugin value, the page id, the upper and lower
+            // Packs the high bits, the owner's DocumentId value, the page id, the upper and lower
             // bits, and the low bits into one long. The casts to long come before the shifts so
             // that shifts of 32 or more don't wrap around in int.
-            this.partValue = (long)highBits << PaneManagerContextEditor.SaveLine(6616) |
+            this.key = (long)highBits << PaneManagerContextEditor.SaveLine(6616) |
                 (long)source.View.DocumentId << PaneManagerContextEditor.SaveLine(6620);
             // lowBits is OR-ed in without a mask or a cast. If it were negative, its sign would
             // set every upper bit of the key.
-            this.partValue = this.partValue |
+            this.key = this.key |
                 (long)source.OpenQueue.AttachDrive << PaneManagerContextEditor.SaveLine(6624) |
                 (long)upperBits << PaneManagerContextEditor.SaveLine(6628) |
                 (long)lowerBits << PaneManagerContextEditor.SaveLine(6632) |
                 lowBits;
-            this.metadataKey = source.CleanAssistant;
+            this.version = source.CleanAssistant;
         }
 
         /// <summary>
         /// Same packing as the other constructor, except the id field comes from the picture's own
         /// id rather than the page's.
         /// </summary>
-        internal AssemblyEditor(PageElement source, int highBits, int upperBits, int lowerBits, int lowBits, int width, int height)
+        internal ViewTile(PageElement source, int highBits, int upperBits, int lowerBits, int lowBits, int width, int height)
         {
-            this.opcodeStore = null;
-            this.iconImage = source;
-            this.path = width;
-            this.partDropTarget = height;
+            this.buffer = null;
+            this.owner = source;
+            this.width = width;
+            this.height = height;
             this.traceViewer = (PaneManagerContextEditor.SaveLine(6636) != 0);
-            this.partValue = (long)highBits << PaneManagerContextEditor.SaveLine(6640) |
+            this.key = (long)highBits << PaneManagerContextEditor.SaveLine(6640) |
                 (long)source.DetachForm.View.DocumentId << PaneManagerContextEditor.SaveLine(6644);
-            this.partValue = this.partValue |
+            this.key = this.key |
                 (long)source.ResolveXmlFile.ExtractOutline << PaneManagerContextEditor.SaveLine(6648) |
                 (long)upperBits << PaneManagerContextEditor.SaveLine(6652) |
                 (long)lowerBits << PaneManagerContextEditor.SaveLine(6656) |
                 lowBits;
-            this.metadataKey = source.CleanAssistant;
+            this.version = source.CleanAssistant;
             this.traceViewer = (PaneManagerContextEditor.SaveLine(6660) != 0);
 
         }
 
-        internal TiledViewItem AddAssembly
+        internal TiledViewItem Owner
         {
-            get { return this.iconImage; }
-            set { this.iconImage = value; }
+            get { return this.owner; }
+            set { this.owner = value; }
         }
 
-        internal int CopyMethod
+        internal int Version
         {
-            get { return this.metadataKey; }
-            set { this.metadataKey = value; }
+            get { return this.version; }
+            set { this.version = value; }
         }
 
-        internal long DisposeGroup
+        internal long Key
         {
-            get { return this.partValue; }
+            get { return this.key; }
         }
 
         internal int SaveAspect
         {
-            get { return (int)((this.partValue >> PaneManagerContextEditor.SaveLine(6532)) & PaneManagerContextEditor.SaveLine(6536)); }
+            get { return (int)((this.key >> PaneManagerContextEditor.SaveLine(6532)) & PaneManagerContextEditor.SaveLine(6536)); }
         }
 
-        internal int OrderComponent
+        internal int DocumentId
         {
-            get { return (int)((this.partValue >> PaneManagerContextEditor.SaveLine(6540)) & PaneManagerContextEditor.SaveLine(6544)); }
+            get { return (int)((this.key >> PaneManagerContextEditor.SaveLine(6540)) & PaneManagerContextEditor.SaveLine(6544)); }
         }
 
         internal int ExitToolbar
         {
-            get { return (int)((this.partValue >> PaneManagerContextEditor.SaveLine(6548)) & PaneManagerContextEditor.SaveLine(6552)); }
+            get { return (int)((this.key >> PaneManagerContextEditor.SaveLine(6548)) & PaneManagerContextEditor.SaveLine(6552)); }
         }
 
-        internal int EditBuilder
+        internal int Zoom
         {
-            get { return (int)((this.partValue >> PaneManagerContextEditor.SaveLine(6556)) & PaneManagerContextEditor.SaveLine(6560)); }
+            get { return (int)((this.key >> PaneManagerContextEditor.SaveLine(6556)) & PaneManagerContextEditor.SaveLine(6560)); }
         }
 
-        internal int FreeView
+        internal int Row
         {
-            get { return (int)((this.partValue >> PaneManagerContextEditor.SaveLine(6564)) & PaneManagerContextEditor.SaveLine(6568)); }
+            get { return (int)((this.key >> PaneManagerContextEditor.SaveLine(6564)) & PaneManagerContextEditor.SaveLine(6568)); }
         }
 
-        internal int RemoveGroup
+        internal int Column
         {
-            get { return (int)(this.partValue & PaneManagerContextEditor.SaveLine(6572)); }
+            get { return (int)(this.key & PaneManagerContextEditor.SaveLine(6572)); }
         }
 
         /// <summary>
         /// Turns a packed field into a pixel coordinate by multiplying by a fixed factor.
         /// </summary>
-        internal int ShowConnection
+        internal int X
         {
-            get { return this.RemoveGroup * PaneManagerContextEditor.SaveLine(6576); }
+            get { return this.Column * PaneManagerContextEditor.SaveLine(6576); }
         }
 
-        internal int SelectProcess
+        internal int Y
         {
-            get { return this.FreeView * PaneManagerContextEditor.SaveLine(6580); }
+            get { return this.Row * PaneManagerContextEditor.SaveLine(6580); }
         }
 
-        internal int DetachVector
+        internal int Width
         {
-            get { return this.path; }
+            get { return this.width; }
         }
 
-        internal int BuildBitmap
+        internal int Height
         {
-            get { return this.partDropTarget; }
+            get { return this.height; }
         }
 
         internal bool CloneMenuItem
@@ -179,16 +179,16 @@ namespace MivaFen.Inspector
         /// Copies the key, size, source and metadata key from another tile, but not the pixel
         /// buffer or any flags.
         /// </summary>
-        internal void LoadReference(AssemblyEditor imageEditor)
+        internal void CopyFrom(ViewTile imageEditor)
         {
-            this.partValue = imageEditor.DisposeGroup;
-            this.path = imageEditor.DetachVector;
-            this.partDropTarget = imageEditor.BuildBitmap;
-            this.iconImage = imageEditor.AddAssembly;
-            this.metadataKey = imageEditor.CopyMethod;
+            this.key = imageEditor.Key;
+            this.width = imageEditor.Width;
+            this.height = imageEditor.Height;
+            this.owner = imageEditor.Owner;
+            this.version = imageEditor.Version;
         }
 
-        ~AssemblyEditor()
+        ~ViewTile()
         {
             this.DisableAssistant(PaneManagerContextEditor.SaveLine(6584) != 0);
         }
@@ -199,24 +199,24 @@ namespace MivaFen.Inspector
             GC.SuppressFinalize(this);
         }
 
-        internal ComponentDictionary QuoteComponent
+        internal ComponentDictionary Buffer
         {
-            get { return this.opcodeStore; }
+            get { return this.buffer; }
         }
 
         /// <summary>
         /// Allocates a fresh pixel buffer sized to the tile at the given scale. Any existing buffer
         /// is replaced here without being disposed.
         /// </summary>
-        internal void ChangeDomain(bool refresh, double scale, BuilderSet target)
+        internal void CreateBuffer(bool refresh, double scale, BuilderSet target)
         {
-            this.opcodeStore = new ComponentDictionary(this.path, this.partDropTarget, (float)scale, target);
+            this.buffer = new ComponentDictionary(this.width, this.height, (float)scale, target);
             this.SaveDevice(refresh);
         }
 
-        internal bool CleanComponent
+        internal bool HasBuffer
         {
-            get { return this.opcodeStore != null; }
+            get { return this.buffer != null; }
         }
 
         internal void ClearResource()
@@ -234,11 +234,11 @@ namespace MivaFen.Inspector
         /// </summary>
         internal void SelectIcon(int[] pixels, int offsetX, int offsetY, int stride)
         {
-            for (int rectIndex = PaneManagerContextEditor.SaveLine(6592); rectIndex < this.partDropTarget; rectIndex += PaneManagerContextEditor.SaveLine(6600))
+            for (int rectIndex = PaneManagerContextEditor.SaveLine(6592); rectIndex < this.height; rectIndex += PaneManagerContextEditor.SaveLine(6600))
             {
                 // The destination offset is in bytes, row * width * pixel size, while Marshal.Copy
                 // counts its length in ints.
-                Marshal.Copy(pixels, ((rectIndex + offsetY) * stride) + offsetX, IntPtr.Add(this.opcodeStore.AttachDrive, rectIndex * this.path * PaneManagerContextEditor.SaveLine(6596)), this.path);
+                Marshal.Copy(pixels, ((rectIndex + offsetY) * stride) + offsetX, IntPtr.Add(this.buffer.AttachDrive, rectIndex * this.width * PaneManagerContextEditor.SaveLine(6596)), this.width);
             }
         }
 
@@ -250,10 +250,10 @@ namespace MivaFen.Inspector
         {
             if ((this.metadataPath ? 1 : 0) == PaneManagerContextEditor.SaveLine(6604))
             {
-                if (this.opcodeStore != null)
+                if (this.buffer != null)
                 {
-                    this.opcodeStore.Dispose();
-                    this.opcodeStore = null;
+                    this.buffer.Dispose();
+                    this.buffer = null;
                 }
 
                 this.metadataPath = PaneManagerContextEditor.SaveLine(6608) != 0;
