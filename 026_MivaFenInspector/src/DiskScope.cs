@@ -13,7 +13,7 @@ namespace MivaFen.Inspector
     /// document's notices (load, clear, change), and what the pages, the tile renderer and the tools ask of it.
     /// The pages (<see cref="ViewerPage"/>) are sized from the zoom, placed by the page layout
     /// (<see cref="IncreaseCommand"/>), draw themselves, and get their tiles from the tile renderer
-    /// (<see cref="ConnectionHelper"/>); the mouse goes to the tool of the interaction mode (<see cref="FindServer"/>).
+    /// (<see cref="Inspector.TileManager"/>); the mouse goes to the tool of the interaction mode (<see cref="FindServer"/>).
     /// </summary>
     public class DiskScope : System.Windows.Forms.Control
     {
@@ -24,7 +24,7 @@ namespace MivaFen.Inspector
         private DirectoryEditor activeTool;
         private List<ViewerPage> pages = new List<ViewerPage>();
         private HashSet<ViewerPage> visiblePages = new HashSet<ViewerPage>();
-        private ConnectionHelper tileManager;
+        private TileManager tileManager;
         private SynchronizationContext syncContext;
         private BuilderSet logger = new BuilderSet();
         private int documentId;
@@ -36,7 +36,7 @@ namespace MivaFen.Inspector
             // The control's constructor has put the Windows Forms context on this (the UI) thread; the tile
             // renderer posts its results back through it.
             this.syncContext = SynchronizationContext.Current;
-            this.tileManager = new ConnectionHelper(this);
+            this.tileManager = new TileManager(this);
             this.activeTool = new DirectoryEditor(this);
         }
 
@@ -231,7 +231,7 @@ namespace MivaFen.Inspector
             get { return this.syncContext; }
         }
 
-        internal ConnectionHelper TileManager
+        internal TileManager TileManager
         {
             get { return this.tileManager; }
         }

@@ -283,7 +283,7 @@ namespace MivaFen.Inspector
                     // removed, so that its resources are released.
                     if ((tiles.ContainsKey(keys[index]) ? 1 : 0) == PaneManagerContextEditor.SaveLine(13772))
                     {
-                        retrieveUnusedVitem.TileManager.ToggleDatabase.EditConfig(tileSlots[lineAvailable][keys[index]]);
+                        retrieveUnusedVitem.TileManager.Cache.EditConfig(tileSlots[lineAvailable][keys[index]]);
                         tileSlots[lineAvailable].Remove(keys[index]);
                     }
                 }
@@ -295,7 +295,7 @@ namespace MivaFen.Inspector
                 for (; (keyIndex < PaneManagerContextEditor.SaveLine(13800) ? 1 : 0) == PaneManagerContextEditor.SaveLine(13804); keyIndex-= PaneManagerContextEditor.SaveLine(13796))
                 {
                     // Tiles that are already cached are dropped from the request, so only the
-                    // missing ones are passed to DisposeMethod.
+                    // missing ones are passed to GetTiles.
                     if (tileSlots[lineAvailable].ContainsKey(keys[keyIndex])) { tiles.Remove(keys[keyIndex]); }
                 }
             }
@@ -304,7 +304,7 @@ namespace MivaFen.Inspector
             double scaleX = retrieveUnusedVitem.CloneMemory / PaneManagerContextEditor.AttachDrive(13808) * retrieveUnusedVitem.BaseDpi / PaneManagerContextEditor.AttachDrive(13816);
             double scaleY = retrieveUnusedVitem.CloneMemory / PaneManagerContextEditor.AttachDrive(13824) * retrieveUnusedVitem.BaseDpi / PaneManagerContextEditor.AttachDrive(13832);
             // The loader gets only the tiles that are still missing.
-            System.Collections.Generic.Dictionary<long, ViewTile> loaded = retrieveUnusedVitem.TileManager.DisposeMethod(tiles, dataHeader, lineAvailable, scaleX, scaleY);
+            System.Collections.Generic.Dictionary<long, ViewTile> loaded = retrieveUnusedVitem.TileManager.GetTiles(tiles, dataHeader, lineAvailable, scaleX, scaleY);
             foreach (var pair in loaded)
             {
                 // Loaded tiles are written by key with the indexer, so a tile returned with an
@@ -319,7 +319,7 @@ namespace MivaFen.Inspector
             // Every cached tile is handed back before the dictionary is cleared, and the clear
             // happens only after all tiles have been released.
             foreach (var entry in tileSlots[lineAvailable]) {
-                retrieveUnusedVitem.TileManager.ToggleDatabase.EditConfig(entry.Value);
+                retrieveUnusedVitem.TileManager.Cache.EditConfig(entry.Value);
             }
             tileSlots[lineAvailable].Clear();
             // The device slot is then reset in dataHeader.

@@ -18,7 +18,7 @@ internal class TiledViewItem : IDisposable
 
 	protected Dictionary<long, ViewTile>[] tileSlots;
 
-	protected ConditionFactory dataHeader;
+	protected RequestedTiles dataHeader;
 
 	protected int x;
 
@@ -62,7 +62,7 @@ internal class TiledViewItem : IDisposable
 		}
 	}
 
-	internal ConditionFactory SaveStub => dataHeader;
+	internal RequestedTiles SaveStub => dataHeader;
 
 	internal bool AttachConnection
 	{
@@ -158,7 +158,7 @@ internal class TiledViewItem : IDisposable
 	{
 		firstPath = PaneManagerContextEditor.SaveLine(7944);
 		currentName = PaneManagerContextEditor.SaveLine(7948) != 0;
-		dataHeader = new ConditionFactory();
+		dataHeader = new RequestedTiles();
 		childAddress = PaneManagerContextEditor.SaveLine(7952) != 0;
 		// CreateTileSlots is virtual and runs here, so a derived override executes before the derived
 		// constructor body and must not rely on fields that constructor sets.
@@ -232,7 +232,7 @@ internal class TiledViewItem : IDisposable
 			while (enumerator.MoveNext())
 			{
 				KeyValuePair<long, ViewTile> current = enumerator.Current;
-				view.TileManager.ToggleDatabase.EditConfig(current.Value);
+				view.TileManager.Cache.EditConfig(current.Value);
 			}
 		}
 		tileSlots[slot].Clear();

@@ -300,7 +300,7 @@ internal class ViewerPage : TiledViewItem
       if ((dictionary.ContainsKey(numArray[index]) ? 1 : 0) == PaneManagerContextEditor.SaveLine(7528))
       {
         // A stale tile is handed back to the host's tile store before it is removed from the slot.
-        this.view.TileManager.ToggleDatabase.EditConfig(this.tileSlots[lineAvailable][numArray[index]]);
+        this.view.TileManager.Cache.EditConfig(this.tileSlots[lineAvailable][numArray[index]]);
         this.tileSlots[lineAvailable].Remove(numArray[index]);
       }
     }
@@ -315,7 +315,7 @@ internal class ViewerPage : TiledViewItem
     double num5 = (double) this.view.CloneMemory / (double) PaneManagerContextEditor.AttachDrive(7564) * (double) this.view.BaseDpi / (double) PaneManagerContextEditor.AttachDrive(7572);
     // The host's store returns the tiles it can supply now. Only these are put into the slot, and
     // the rest arrive later through RepaintTiles.
-    Dictionary<long, ViewTile> dictionary1 = this.view.TileManager.DisposeMethod(dictionary, this.dataHeader, PaneManagerContextEditor.SaveLine(7580), num5, num5);
+    Dictionary<long, ViewTile> dictionary1 = this.view.TileManager.GetTiles(dictionary, this.dataHeader, PaneManagerContextEditor.SaveLine(7580), num5, num5);
     foreach (KeyValuePair<long, ViewTile> keyValuePair in dictionary1)
       this.tileSlots[lineAvailable][keyValuePair.Key] = keyValuePair.Value;
     for (int index1 = PaneManagerContextEditor.SaveLine(7584); index1 < this.messageCollection.Count; index1 += PaneManagerContextEditor.SaveLine(7596))
@@ -347,7 +347,7 @@ internal class ViewerPage : TiledViewItem
   private void PublishPane()
   {
     foreach (KeyValuePair<long, ViewTile> keyValuePair in this.activeMessage)
-      this.view.TileManager.ToggleDatabase.EditConfig(keyValuePair.Value);
+      this.view.TileManager.Cache.EditConfig(keyValuePair.Value);
     this.activeMessage.Clear();
   }
 

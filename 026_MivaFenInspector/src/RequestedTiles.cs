@@ -5,14 +5,14 @@ namespace MivaFen.Inspector
 	/// <summary>
 	/// The tiles of one page (or picture) that have been sent to the tile renderer: the tiles' versions
 	/// (<see cref="ViewTile.Version"/>) grouped under the tiles' keys, with the layer each key belongs to. A
-	/// key is dropped once its set is empty. Written from its callers (TiledViewItem, PageElement, ConnectionHelper).
+	/// key is dropped once its set is empty. Written from its callers (TiledViewItem, PageElement, TileManager).
 	/// </summary>
-	internal class ConditionFactory
+	internal class RequestedTiles
 	{
 		private Dictionary<long, HashSet<int>> sentTiles;
 		private Dictionary<long, int> tileLayers;
 
-		internal ConditionFactory()
+		internal RequestedTiles()
 		{
 			this.sentTiles = new Dictionary<long, HashSet<int>>();
 			this.tileLayers = new Dictionary<long, int>();

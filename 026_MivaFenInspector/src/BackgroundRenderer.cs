@@ -8,18 +8,18 @@ namespace MivaFen.Inspector
   /// Background renderer: one dedicated thread takes requests from a concurrent queue, draws them,
   /// and posts the results through each request's SynchronizationContext.
   /// </summary>
-  internal class StoreStream
+  internal class BackgroundRenderer
   {
     private object lineAvailable;
     
-    private ConnectionHelper managerInitialized;
+    private TileManager managerInitialized;
     private System.Threading.Thread activeMessage;
     
-    private System.Collections.Concurrent.ConcurrentQueue<FormLoader> lastPropStore;
+    private System.Collections.Concurrent.ConcurrentQueue<RenderRequest> lastPropStore;
     private ResourceList childVariable;
     
     private volatile bool messageCollection;
-    private FormLoader activeManager;
+    private RenderRequest activeManager;
     private WindowDesigner addressAvailable;
     
     private PdfTileRenderer lockMap;
@@ -38,11 +38,11 @@ namespace MivaFen.Inspector
     private bool nextWrapper;
     
     // Constructor 
-    internal StoreStream(ConnectionHelper lineAvailable)
+    internal BackgroundRenderer(TileManager lineAvailable)
     {
       this.lineAvailable = new object();
       this.managerInitialized = lineAvailable;
-      this.lastPropStore = new System.Collections.Concurrent.ConcurrentQueue<FormLoader>();
+      this.lastPropStore = new System.Collections.Concurrent.ConcurrentQueue<RenderRequest>();
       this.childVariable = new ResourceList();
       
       this.activeMessage = new System.Threading.Thread(AddAssembly);
@@ -88,7 +88,7 @@ namespace MivaFen.Inspector
     /// The flags are set under the same lock the worker waits on, so a wake-up cannot be lost
     /// between its check and its Wait.
     /// </summary>
-    internal void SelectMenuItem(FormLoader lineAvailable, DiskScope.ViewState managerInitialized)
+    internal void SelectMenuItem(RenderRequest lineAvailable, DiskScope.ViewState managerInitialized)
     {
       childAddress = managerInitialized;
       
@@ -291,7 +291,7 @@ namespace MivaFen.Inspector
     /// for the scope's size. The second parameter is used, but the tiles are read from the
     /// activeManager field.
     /// </summary>
-    private bool DisposeGroup(FormLoader lineAvailable, DiskScope.ViewState managerInitialized)
+    private bool DisposeGroup(RenderRequest lineAvailable, DiskScope.ViewState managerInitialized)
     {
       if ((activeManager.AttachNetwork[PaneManagerContextEditor.SaveLine(6976)].DocumentId == managerInitialized.DocumentId ? 1 : 0)==PaneManagerContextEditor.SaveLine(6980))
       {
@@ -370,7 +370,7 @@ namespace MivaFen.Inspector
   /// One render request: the tiles, their merged bounds, the shared buffer, and the UI context the
   /// results are posted to.
   /// </summary>
-  internal class FormLoader
+  internal class RenderRequest
   {
     private System.Threading.SynchronizationContext lineAvailable;
     
@@ -396,7 +396,7 @@ namespace MivaFen.Inspector
     private double currentName;
     
     // Constructor 
-    internal FormLoader(System.Threading.SynchronizationContext lineAvailable, System.Collections.Generic.List<ViewTile> managerInitialized, int[] activeMessage,
+    internal RenderRequest(System.Threading.SynchronizationContext lineAvailable, System.Collections.Generic.List<ViewTile> managerInitialized, int[] activeMessage,
       double lastPropStore, double childVariable, ProjectInvoker messageCollection, AddinLayout activeManager, int[] addressAvailable)
     {
       this.lineAvailable = lineAvailable;

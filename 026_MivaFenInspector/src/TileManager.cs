@@ -9,65 +9,65 @@ namespace MivaFen.Inspector
   /// Coordinates tile rendering: a tile cache, a background renderer and the bookkeeping that turns
   /// a set of dirty tiles into one render request.
   /// </summary>
-  internal class ConnectionHelper:System.IDisposable
+  internal class TileManager:System.IDisposable
   {
-    private uint lineAvailable;
-    private DiskScope managerInitialized;
-    private StoreStream activeMessage;
+    private uint requestCounter;
+    private DiskScope view;
+    private BackgroundRenderer renderer;
     private int[] lastPropStore;
     
-    private MenuItemSet childVariable;
+    private MenuItemSet cache;
     
     // Constructor 
-    internal ConnectionHelper(DiskScope lineAvailable)
+    internal TileManager(DiskScope lineAvailable)
     {
       // Attributes initialization
-      this.managerInitialized = lineAvailable;
-      this.childVariable = new MenuItemSet();
+      this.view = lineAvailable;
+      this.cache = new MenuItemSet();
       
       // The renderer starts its worker thread in its constructor, so these handlers are attached
-      // after that thread is already running; requests only arrive through DisposeMethod, after
+      // after that thread is already running; requests only arrive through GetTiles, after
       // construction.
-      this.activeMessage = new StoreStream(this);
-      this.activeMessage.sessionEnabled += EditSymbol;
-      this.activeMessage.categorySet += ExitAssistant;
-      this.activeMessage.dataHeader += AttachNetwork;
+      this.renderer = new BackgroundRenderer(this);
+      this.renderer.sessionEnabled += OnRenderCompleted;
+      this.renderer.categorySet += OnRenderDropped;
+      this.renderer.dataHeader += OnQueueEmpty;
       
       // Seed for the request counter; each queued render takes the current value and then advances
       // it.
-      this.lineAvailable = (uint)PaneManagerContextEditor.SaveLine(6784);
+      this.requestCounter = (uint)PaneManagerContextEditor.SaveLine(6784);
     }
     
   // property AttachDrive 
-    internal DiskScope AttachDrive
+    internal DiskScope View
     {
-      get { return managerInitialized; }
+      get { return view; }
     }
     
   // property ToggleDatabase 
-    internal MenuItemSet ToggleDatabase
+    internal MenuItemSet Cache
     {
-      get { return childVariable; }
+      get { return cache; }
     }
     
   // property EditConfig 
     internal WindowDesigner EditConfig
     {
-      get { return activeMessage.PublishReference; }
-      set { activeMessage.PublishReference = value; }
+      get { return renderer.PublishReference; }
+      set { renderer.PublishReference = value; }
     }
     
   // property RemoveProcess 
     internal bool RemoveProcess
     {
-      get { return activeMessage.ProcessMenu; }
+      get { return renderer.ProcessMenu; }
     }
 
     /// <summary>
     /// Returns the tiles to display, keyed by id. Cached tiles replace the incoming ones, and any
     /// tile the scope reports as needing a redraw is queued for one shared background render.
     /// </summary>
-    internal System.Collections.Generic.Dictionary<long,ViewTile> DisposeMethod(System.Collections.Generic.Dictionary<long,ViewTile> lineAvailable, ConditionFactory managerInitialized, int activeMessage, double lastPropStore, double childVariable)
+    internal System.Collections.Generic.Dictionary<long,ViewTile> GetTiles(System.Collections.Generic.Dictionary<long,ViewTile> lineAvailable, RequestedTiles managerInitialized, int activeMessage, double lastPropStore, double childVariable)
     {
       System.Collections.Generic.Dictionary<long,ViewTile> rij = new System.Collections.Generic.Dictionary<long,ViewTile>();
       
@@ -77,7 +77,7 @@ namespace MivaFen.Inspector
       {
         // The cache hands back either its stored tile, a reused tile or the incoming one, so later
         // steps must use newPage and never item.Value.
-        ViewTile newPage = this.childVariable.RemoveProcess(item.Value);
+        ViewTile newPage = this.cache.RemoveProcess(item.Value);
         
         if ((newPage.CloneMenuItem ? 1 : 0)==PaneManagerContextEditor.SaveLine(6664))
         {
@@ -116,14 +116,14 @@ namespace MivaFen.Inspector
         
         // The merged bounds of all dirty tiles are used both to size the shared buffer and to
         // position each tile within it.
-        int[] extractStub = CopyLine(navigateXmlFile);
+        int[] extractStub = GetBounds(navigateXmlFile);
         
         ProjectInvoker addInService = null;
         AddinLayout buildBitmap = null;
         
         if (attachManager != null)
         {
-          addInService = this.managerInitialized.EnableProject.PublishReference(this.managerInitialized,attachManager.OpenQueue.RemoveProcess);
+          addInService = this.view.EnableProject.PublishReference(this.view,attachManager.OpenQueue.RemoveProcess);
           buildBitmap = addInService.ReplaceComponent;
         }
         else
@@ -141,13 +141,13 @@ namespace MivaFen.Inspector
           // back, so later calls take the PublishReference path.
           if (addinData.ResolveXmlFile.ExitImage)
           {
-            addInService = this.managerInitialized.EnableProject.ProcessMenu(this.managerInitialized,proj);
+            addInService = this.view.EnableProject.ProcessMenu(this.view,proj);
             
             addinData.ResolveXmlFile.ExitImage = PaneManagerContextEditor.SaveLine(6684)!=0;
           }
           else
           {
-            addInService = this.managerInitialized.EnableProject.PublishReference(this.managerInitialized,proc);
+            addInService = this.view.EnableProject.PublishReference(this.view,proc);
           }
           
           // The layout is found by a row-major style index: a stride times idx, offset by
@@ -156,22 +156,22 @@ namespace MivaFen.Inspector
         }
         
         // The shared pixel buffer is reused across requests and only grows, through
-        // ReplaceTextFile.
-        this.lastPropStore = ReplaceTextFile(extractStub);
+        // GetBuffer.
+        this.lastPropStore = GetBuffer(extractStub);
         
-        FormLoader disposeAssistant = new FormLoader(this.managerInitialized.SyncContext,navigateXmlFile,extractStub,lastPropStore,childVariable,addInService,buildBitmap,this.lastPropStore);
+        RenderRequest disposeAssistant = new RenderRequest(this.view.SyncContext,navigateXmlFile,extractStub,lastPropStore,childVariable,addInService,buildBitmap,this.lastPropStore);
         
         disposeAssistant.DetachStore = activeMessage;
         
         // Post-increment on a uint; once the counter passes uint.MaxValue it wraps around instead
         // of throwing.
-        uint requestId = this.lineAvailable;
-        this.lineAvailable =  (uint)(this.lineAvailable + PaneManagerContextEditor.SaveLine(6692));
+        uint requestId = this.requestCounter;
+        this.requestCounter =  (uint)(this.requestCounter + PaneManagerContextEditor.SaveLine(6692));
         disposeAssistant.ReduceDialog = requestId;
         
         // The scope snapshot travels with the request so the worker can tell whether its view
         // changed before drawing.
-        this.activeMessage.SelectMenuItem(disposeAssistant, new DiskScope.ViewState(this.managerInitialized.DocumentId,this.managerInitialized.CloneMemory,this.managerInitialized.ScreenDpi,this.managerInitialized.ViewSize));
+        this.renderer.SelectMenuItem(disposeAssistant, new DiskScope.ViewState(this.view.DocumentId,this.view.CloneMemory,this.view.ScreenDpi,this.view.ViewSize));
       }
       
       return rij;
@@ -181,21 +181,21 @@ namespace MivaFen.Inspector
     /// UI-thread callback for a render that was dropped or did not complete: the tiles are handed
     /// back and returned to the cache.
     /// </summary>
-    private void ExitAssistant(object lineAvailable)
+    private void OnRenderDropped(object lineAvailable)
     {
-      FormLoader newState = (FormLoader)lineAvailable;
+      RenderRequest newState = (RenderRequest)lineAvailable;
       
       newState.AttachNetwork[PaneManagerContextEditor.SaveLine(6696)].Owner.SelectMenu(newState.AttachNetwork,newState.DetachStore);
-      childVariable.ToggleDatabase(newState.AttachNetwork);
+      cache.ToggleDatabase(newState.AttachNetwork);
     }
     
     /// <summary>
     /// UI-thread callback after a successful render: the tile flags are updated first, then the
     /// owner is notified with the whole batch.
     /// </summary>
-    private void EditSymbol(object lineAvailable)
+    private void OnRenderCompleted(object lineAvailable)
     {
-      FormLoader newState = (FormLoader)lineAvailable;
+      RenderRequest newState = (RenderRequest)lineAvailable;
       
       foreach (ViewTile item in newState.AttachNetwork)
       {
@@ -206,26 +206,26 @@ namespace MivaFen.Inspector
       newState.AttachNetwork[PaneManagerContextEditor.SaveLine(6708)].Owner.RepaintTiles(newState.AttachNetwork,PaneManagerContextEditor.SaveLine(6712)!=0,newState.DetachStore);
     }
     
-    private void AttachNetwork(object lineAvailable)
+    private void OnQueueEmpty(object lineAvailable)
     {
-      managerInitialized.OnRenderQueueEmpty();
+      view.OnRenderQueueEmpty();
     }
     
     internal void ReduceDialog(int lineAvailable)
     {
-      childVariable.DisposeMethod(lineAvailable);
+      cache.DisposeMethod(lineAvailable);
     }
     
     internal void JoinEmulator()
     {
-      childVariable.ExitAssistant();
+      cache.ExitAssistant();
     }
     
     /// <summary>
     /// Computes the union bounding box of the tiles as four ints: min X, min Y, max right and max
     /// bottom. The width and height are later found as right minus X and bottom minus Y.
     /// </summary>
-    private int[] CopyLine(System.Collections.Generic.List<ViewTile> lineAvailable)
+    private int[] GetBounds(System.Collections.Generic.List<ViewTile> lineAvailable)
     {
       int handleArea = PaneManagerContextEditor.SaveLine(6716);
       int count = PaneManagerContextEditor.SaveLine(6720);
@@ -271,7 +271,7 @@ namespace MivaFen.Inspector
     /// Returns a buffer holding at least width*height ints. When it must grow, it is allocated with
     /// padding added to each dimension, so small later growth reuses it; it is never shrunk.
     /// </summary>
-    internal int[] ReplaceTextFile(int[] lineAvailable)
+    internal int[] GetBuffer(int[] lineAvailable)
     {
       int width = lineAvailable[PaneManagerContextEditor.SaveLine(6752)] - lineAvailable[PaneManagerContextEditor.SaveLine(6756)];
       int height = lineAvailable[PaneManagerContextEditor.SaveLine(6760)] - lineAvailable[PaneManagerContextEditor.SaveLine(6764)];
@@ -292,16 +292,16 @@ namespace MivaFen.Inspector
     public void Dispose()
     {
       System.Threading.ManualResetEventSlim rte = new System.Threading.ManualResetEventSlim(PaneManagerContextEditor.SaveLine(6780)!=0);
-      activeMessage.DisableAssistant(rte);
+      renderer.DisableAssistant(rte);
       rte.Wait();
       rte.Dispose();
       
       // The dataHeader handler is not detached here.
-      this.activeMessage.sessionEnabled -= EditSymbol;
-      this.activeMessage.categorySet -= ExitAssistant;
-      this.activeMessage = null;
+      this.renderer.sessionEnabled -= OnRenderCompleted;
+      this.renderer.categorySet -= OnRenderDropped;
+      this.renderer = null;
       
-      this.childVariable.Dispose();
+      this.cache.Dispose();
     }
   }
 }
