@@ -32,14 +32,14 @@ namespace MivaFen.Inspector
                     {
                         // The pixel data lives in unmanaged memory, so each row is copied into a
                         // managed array, masked, and then written back to the same address.
-                        Marshal.Copy(IntPtr.Add(drive.Buffer.AttachDrive, beta * drive.Width * sizeof(Int32)), values, PaneManagerContextEditor.SaveLine(14228), drive.Width);
+                        Marshal.Copy(IntPtr.Add(drive.Buffer.Pointer, beta * drive.Width * sizeof(Int32)), values, PaneManagerContextEditor.SaveLine(14228), drive.Width);
 
                         for (Int32 tag = PaneManagerContextEditor.SaveLine(14232); tag < drive.Width; tag += PaneManagerContextEditor.SaveLine(14240))
                         {
                             values[tag] = values[tag] & PaneManagerContextEditor.SaveLine(14236);
                         }
 
-                        Marshal.Copy(values, PaneManagerContextEditor.SaveLine(14244), IntPtr.Add(drive.Buffer.AttachDrive, beta * drive.Width * sizeof(Int32)), drive.Width);
+                        Marshal.Copy(values, PaneManagerContextEditor.SaveLine(14244), IntPtr.Add(drive.Buffer.Pointer, beta * drive.Width * sizeof(Int32)), drive.Width);
                     }
                 }
             }

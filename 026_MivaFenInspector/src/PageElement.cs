@@ -95,7 +95,7 @@ namespace MivaFen.Inspector
                         // Here the offset comes from the properties X and Y, not from
                         // the fields x and y as in the other drawing paths.
                         lineAvailable.DrawImageUnscaled((System.Drawing.Image)entry.Value.Buffer.
-                                                                                                    ToggleDatabase,
+                                                                                                    Bitmap,
                                                                   reasonPosition.X + X +
                                                                   editor.X, reasonPosition.Y +
                                                                                         Y +
@@ -138,7 +138,7 @@ namespace MivaFen.Inspector
                         if ((!managerInitialized.
                                 IntersectsWith(new System.Drawing.
                                                          Rectangle(left, top,
-                                                         width, height)) ? PaneManagerContextEditor.SaveLine(13640) : entry.Value.Buffer != null ? 1 : 0) != 0) { lineAvailable.DrawImage((System.Drawing.Image)entry.Value.Buffer.ToggleDatabase, left, top, width, height); }
+                                                         width, height)) ? PaneManagerContextEditor.SaveLine(13640) : entry.Value.Buffer != null ? 1 : 0) != 0) { lineAvailable.DrawImage((System.Drawing.Image)entry.Value.Buffer.Bitmap, left, top, width, height); }
                     }
                 }
                 else
@@ -156,7 +156,7 @@ namespace MivaFen.Inspector
                                                                                             entry.Value.Width,
                                                                                             entry.Value.Height)) ?
                             PaneManagerContextEditor.SaveLine(13644) : entry.Value.Buffer != null ? 1 : 0) != 0) { lineAvailable.DrawImageUnscaled((System.Drawing.Image)entry.Value.Buffer.
-                                                                                                                                                                         ToggleDatabase,
+                                                                                                                                                                         Bitmap,
                                                                                                                                                    reasonPosition.X +
                                                                                                                                                    x +
                                                                                                                                                    entry.Value.X,
@@ -283,7 +283,7 @@ namespace MivaFen.Inspector
                     // removed, so that its resources are released.
                     if ((tiles.ContainsKey(keys[index]) ? 1 : 0) == PaneManagerContextEditor.SaveLine(13772))
                     {
-                        retrieveUnusedVitem.TileManager.Cache.EditConfig(tileSlots[lineAvailable][keys[index]]);
+                        retrieveUnusedVitem.TileManager.Cache.Return(tileSlots[lineAvailable][keys[index]]);
                         tileSlots[lineAvailable].Remove(keys[index]);
                     }
                 }
@@ -319,7 +319,7 @@ namespace MivaFen.Inspector
             // Every cached tile is handed back before the dictionary is cleared, and the clear
             // happens only after all tiles have been released.
             foreach (var entry in tileSlots[lineAvailable]) {
-                retrieveUnusedVitem.TileManager.Cache.EditConfig(entry.Value);
+                retrieveUnusedVitem.TileManager.Cache.Return(entry.Value);
             }
             tileSlots[lineAvailable].Clear();
             // The device slot is then reset in dataHeader.

@@ -16,14 +16,14 @@ namespace MivaFen.Inspector
     private BackgroundRenderer renderer;
     private int[] lastPropStore;
     
-    private MenuItemSet cache;
+    private TileCache cache;
     
     // Constructor 
     internal TileManager(DiskScope lineAvailable)
     {
       // Attributes initialization
       this.view = lineAvailable;
-      this.cache = new MenuItemSet();
+      this.cache = new TileCache();
       
       // The renderer starts its worker thread in its constructor, so these handlers are attached
       // after that thread is already running; requests only arrive through GetTiles, after
@@ -45,7 +45,7 @@ namespace MivaFen.Inspector
     }
     
   // property ToggleDatabase 
-    internal MenuItemSet Cache
+    internal TileCache Cache
     {
       get { return cache; }
     }
@@ -77,7 +77,7 @@ namespace MivaFen.Inspector
       {
         // The cache hands back either its stored tile, a reused tile or the incoming one, so later
         // steps must use newPage and never item.Value.
-        ViewTile newPage = this.cache.RemoveProcess(item.Value);
+        ViewTile newPage = this.cache.Acquire(item.Value);
         
         if ((newPage.CloneMenuItem ? 1 : 0)==PaneManagerContextEditor.SaveLine(6664))
         {
@@ -186,7 +186,7 @@ namespace MivaFen.Inspector
       RenderRequest newState = (RenderRequest)lineAvailable;
       
       newState.AttachNetwork[PaneManagerContextEditor.SaveLine(6696)].Owner.SelectMenu(newState.AttachNetwork,newState.DetachStore);
-      cache.ToggleDatabase(newState.AttachNetwork);
+      cache.ReturnAll(newState.AttachNetwork);
     }
     
     /// <summary>
@@ -213,12 +213,12 @@ namespace MivaFen.Inspector
     
     internal void ReduceDialog(int lineAvailable)
     {
-      cache.DisposeMethod(lineAvailable);
+      cache.Invalidate(lineAvailable);
     }
     
     internal void JoinEmulator()
     {
-      cache.ExitAssistant();
+      cache.Clear();
     }
     
     /// <summary>

@@ -232,7 +232,7 @@ internal class TiledViewItem : IDisposable
 			while (enumerator.MoveNext())
 			{
 				KeyValuePair<long, ViewTile> current = enumerator.Current;
-				view.TileManager.Cache.EditConfig(current.Value);
+				view.TileManager.Cache.Return(current.Value);
 			}
 		}
 		tileSlots[slot].Clear();

@@ -35,7 +35,7 @@ namespace MivaFen.Inspector
         int[] sharpCaption;
         bool metadataPath;
         bool mapButtons;
-        ComponentDictionary buffer;
+        TileBitmap buffer;
 
         internal ViewTile(ViewerPage source, int highBits, int upperBits, int lowerBits, int lowBits, int width, int height)
         {
@@ -199,7 +199,7 @@ namespace MivaFen.Inspector
             GC.SuppressFinalize(this);
         }
 
-        internal ComponentDictionary Buffer
+        internal TileBitmap Buffer
         {
             get { return this.buffer; }
         }
@@ -210,7 +210,7 @@ namespace MivaFen.Inspector
         /// </summary>
         internal void CreateBuffer(bool refresh, double scale, BuilderSet target)
         {
-            this.buffer = new ComponentDictionary(this.width, this.height, (float)scale, target);
+            this.buffer = new TileBitmap(this.width, this.height, (float)scale, target);
             this.SaveDevice(refresh);
         }
 
@@ -238,7 +238,7 @@ namespace MivaFen.Inspector
             {
                 // The destination offset is in bytes, row * width * pixel size, while Marshal.Copy
                 // counts its length in ints.
-                Marshal.Copy(pixels, ((rectIndex + offsetY) * stride) + offsetX, IntPtr.Add(this.buffer.AttachDrive, rectIndex * this.width * PaneManagerContextEditor.SaveLine(6596)), this.width);
+                Marshal.Copy(pixels, ((rectIndex + offsetY) * stride) + offsetX, IntPtr.Add(this.buffer.Pointer, rectIndex * this.width * PaneManagerContextEditor.SaveLine(6596)), this.width);
             }
         }
 

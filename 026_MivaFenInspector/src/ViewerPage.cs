@@ -107,7 +107,7 @@ internal class ViewerPage : TiledViewItem
           int num4 = (int) ((double) this.Y + (double) num2 * (double) assemblyEditor.Y + (double) PaneManagerContextEditor.AttachDrive(7284));
           int num5 = (int) ((double) num2 * (double) assemblyEditor.Width + (double) PaneManagerContextEditor.AttachDrive(7292));
           int num6 = (int) ((double) num2 * (double) assemblyEditor.Height + (double) PaneManagerContextEditor.AttachDrive(7300));
-          lineAvailable.DrawImage((Image) keyValuePair.Value.Buffer.ToggleDatabase, x, num4, num5, num6);
+          lineAvailable.DrawImage((Image) keyValuePair.Value.Buffer.Bitmap, x, num4, num5, num6);
           partitionAttribute.RemoveProcess(x, num4, x + num5, num4 + num6);
         }
       }
@@ -116,7 +116,7 @@ internal class ViewerPage : TiledViewItem
       {
         ViewTile assemblyEditor = keyValuePair.Value;
         if ((keyValuePair.Value.Buffer == null ? PaneManagerContextEditor.SaveLine(7312) : (keyValuePair.Value.CloneMenuItem ? 1 : 0) == PaneManagerContextEditor.SaveLine(7308) ? 1 : 0) != 0)
-          lineAvailable.DrawImageUnscaled((Image) keyValuePair.Value.Buffer.ToggleDatabase, this.X + assemblyEditor.X, this.Y + assemblyEditor.Y);
+          lineAvailable.DrawImageUnscaled((Image) keyValuePair.Value.Buffer.Bitmap, this.X + assemblyEditor.X, this.Y + assemblyEditor.Y);
       }
       // This second pass draws current tiles again wherever they overlap an area covered by a
       // stretched parked tile. It runs only when the factor is below a threshold, so sharp tiles
@@ -132,7 +132,7 @@ internal class ViewerPage : TiledViewItem
           else
             num7 = PaneManagerContextEditor.SaveLine(7324);
           if (num7 != 0)
-            lineAvailable.DrawImageUnscaled((Image) keyValuePair.Value.Buffer.ToggleDatabase, this.X + assemblyEditor.X, this.Y + assemblyEditor.Y);
+            lineAvailable.DrawImageUnscaled((Image) keyValuePair.Value.Buffer.Bitmap, this.X + assemblyEditor.X, this.Y + assemblyEditor.Y);
         }
       }
     }
@@ -144,7 +144,7 @@ internal class ViewerPage : TiledViewItem
       {
         ViewTile assemblyEditor = keyValuePair.Value;
         if (keyValuePair.Value.Buffer != null)
-          lineAvailable.DrawImageUnscaled((Image) keyValuePair.Value.Buffer.ToggleDatabase, this.X + assemblyEditor.X, this.Y + assemblyEditor.Y);
+          lineAvailable.DrawImageUnscaled((Image) keyValuePair.Value.Buffer.Bitmap, this.X + assemblyEditor.X, this.Y + assemblyEditor.Y);
         else
           lineAvailable.FillRectangle(Brushes.White, this.X + assemblyEditor.X, this.Y + assemblyEditor.Y, assemblyEditor.Width, assemblyEditor.Height);
       }
@@ -181,7 +181,7 @@ internal class ViewerPage : TiledViewItem
               // clip does not carry over to the next tile.
               GraphicsState gstate = graphics.Save();
               graphics.SetClip(rect);
-              graphics.DrawImageUnscaled((Image) assemblyEditor.Buffer.ToggleDatabase, rect.Left, rect.Top);
+              graphics.DrawImageUnscaled((Image) assemblyEditor.Buffer.Bitmap, rect.Left, rect.Top);
               // The outline overlay is redrawn only when this page is the host's current one,
               // because the tile image has just covered it.
               if (this.view.ActiveTool.PublishProcess == this)
@@ -221,7 +221,7 @@ internal class ViewerPage : TiledViewItem
         num = PaneManagerContextEditor.SaveLine(7372);
       if (num != 0)
       {
-        lineAvailable.DrawImageUnscaled((Image) keyValuePair.Value.Buffer.ToggleDatabase, this.X + keyValuePair.Value.X, this.Y + keyValuePair.Value.Y);
+        lineAvailable.DrawImageUnscaled((Image) keyValuePair.Value.Buffer.Bitmap, this.X + keyValuePair.Value.X, this.Y + keyValuePair.Value.Y);
         // Rectangle.Union with an empty rectangle would include the origin, so the first hit is
         // taken as it is.
         if (r1.IsEmpty)
@@ -300,7 +300,7 @@ internal class ViewerPage : TiledViewItem
       if ((dictionary.ContainsKey(numArray[index]) ? 1 : 0) == PaneManagerContextEditor.SaveLine(7528))
       {
         // A stale tile is handed back to the host's tile store before it is removed from the slot.
-        this.view.TileManager.Cache.EditConfig(this.tileSlots[lineAvailable][numArray[index]]);
+        this.view.TileManager.Cache.Return(this.tileSlots[lineAvailable][numArray[index]]);
         this.tileSlots[lineAvailable].Remove(numArray[index]);
       }
     }
@@ -347,7 +347,7 @@ internal class ViewerPage : TiledViewItem
   private void PublishPane()
   {
     foreach (KeyValuePair<long, ViewTile> keyValuePair in this.activeMessage)
-      this.view.TileManager.Cache.EditConfig(keyValuePair.Value);
+      this.view.TileManager.Cache.Return(keyValuePair.Value);
     this.activeMessage.Clear();
   }
 

@@ -9,14 +9,14 @@ namespace MivaFen.Inspector
 	/// Off-screen bitmap over unmanaged memory; the Bitmap uses _buffer directly, so the memory
 	/// must outlive it.
 	/// </summary>
-	internal class ComponentDictionary : IDisposable
+	internal class TileBitmap : IDisposable
 	{
 		private BuilderSet _imageContainerControl;
 		private IntPtr _buffer;
 		private bool _imageCreated;
 		private Bitmap _imageBuffer;
 
-		internal ComponentDictionary(int width, int height, float dpi, BuilderSet imageContainerControl)
+		internal TileBitmap(int width, int height, float dpi, BuilderSet imageContainerControl)
 		{
 			_imageContainerControl = imageContainerControl;
 
@@ -32,17 +32,17 @@ namespace MivaFen.Inspector
 			_imageBuffer.SetResolution(dpi, dpi);
 		}
 
-		internal IntPtr AttachDrive
+		internal IntPtr Pointer
 		{
 			get { return _buffer; }
 		}
 
-		internal Bitmap ToggleDatabase
+		internal Bitmap Bitmap
 		{
 			get { return _imageBuffer; }
 		}
 
-		protected virtual void ReplaceComponent(bool disposing)
+		protected virtual void Dispose(bool disposing)
 		{
 			// Guards against releasing the buffer twice by comparing the created flag to a
 			// configured value.
@@ -64,7 +64,7 @@ namespace MivaFen.Inspector
 
 		public void Dispose()
 		{
-			ReplaceComponent(PaneManagerContextEditor.SaveLine(7108) != 0);
+			Dispose(PaneManagerContextEditor.SaveLine(7108) != 0);
 			GC.SuppressFinalize(this);
 		}
 	}
