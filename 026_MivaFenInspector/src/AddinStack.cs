@@ -36,42 +36,42 @@ namespace MivaFen.Inspector
             }
             return result;
         }
-        internal override void ExtractTemplate(ViewerPage lineAvailable, Point managerInitialized, MouseButtons activeMessage)
+        internal override void OnMouseDown(ViewerPage lineAvailable, Point managerInitialized, MouseButtons activeMessage)
         {
             if (activeMessage != (MouseButtons)PaneManagerContextEditor.SaveLine(10548) ? PaneManagerContextEditor.SaveLine(10552) != 0 : lineAvailable != null)
             {
                 this.lineAvailable = PaneManagerContextEditor.SaveLine(10556) != 0;
                 this.managerInitialized = managerInitialized;
                 this.activeMessage = managerInitialized;
-                nameCount = lineAvailable;
+                page = lineAvailable;
             }
         }
-        internal override void OpenQueue(ViewerPage lineAvailable, Point managerInitialized, MouseButtons activeMessage)
+        internal override void OnMouseMove(ViewerPage lineAvailable, Point managerInitialized, MouseButtons activeMessage)
         {
             if (this.lineAvailable)
             {
-                if (reasonPosition.EditProcess)
+                if (owner.EditProcess)
                 {
-                    managerInitialized = SortRegistry(managerInitialized);
+                    managerInitialized = ClampToView(managerInitialized);
                 }
                 PublishPane(lineAvailable, managerInitialized, activeMessage: PaneManagerContextEditor.SaveLine(10560) != 0);
             }
         }
-        internal override void TestOutline(ViewerPage lineAvailable, Point managerInitialized, MouseButtons activeMessage)
+        internal override void OnMouseUp(ViewerPage lineAvailable, Point managerInitialized, MouseButtons activeMessage)
         {
             if ((this.lineAvailable ? 1 : 0) == PaneManagerContextEditor.SaveLine(10564))
             {
                 return;
             }
             this.lineAvailable = PaneManagerContextEditor.SaveLine(10568) != 0;
-            if (reasonPosition.EditProcess)
+            if (owner.EditProcess)
             {
-                managerInitialized = SortRegistry(managerInitialized);
+                managerInitialized = ClampToView(managerInitialized);
             }
-            PublishPane(nameCount, managerInitialized, activeMessage: PaneManagerContextEditor.SaveLine(10572) != 0);
+            PublishPane(page, managerInitialized, activeMessage: PaneManagerContextEditor.SaveLine(10572) != 0);
             PathLoader pathLoader = new PathLoader();
             // The final box in view space is converted through the page captured at mouse down.
-            pathLoader.SearchControl = nameCount.ExtractSelection(lastPropStore);
+            pathLoader.SearchControl = page.ExtractSelection(lastPropStore);
             AspectTable registerToolbar = new AspectTable(IconConverterContextEditor.NavigateXmlFile(19595));
             pathLoader.RegisterToolbar = registerToolbar;
             Pen attachDrive = logHeader.AttachDrive;
@@ -86,7 +86,7 @@ namespace MivaFen.Inspector
                 }
                 pathLoader.CloseControl.ToggleDatabase = AddinList.RemoveProcess(attachDrive);
             }
-            CloseSolution(pathLoader);
+            AddElement(pathLoader);
         }
         /// <summary>
         /// Same dirty-area repaint as the line tool, but using integer coordinates and with no
@@ -136,13 +136,13 @@ namespace MivaFen.Inspector
                 {
                     // Maps the margin-padded dirty area onto the bitmap origin.
                     graphics.TranslateTransform(-lastPropStore.X + num, -lastPropStore.Y + num);
-                    reasonPosition.PaintArea(graphics, new Rectangle(lastPropStore.X - num, lastPropStore.Y - num, lastPropStore.Width + PaneManagerContextEditor.SaveLine(10624) * num, lastPropStore.Height + PaneManagerContextEditor.SaveLine(10628) * num), PaneManagerContextEditor.SaveLine(10632) != 0, null);
+                    owner.PaintArea(graphics, new Rectangle(lastPropStore.X - num, lastPropStore.Y - num, lastPropStore.Width + PaneManagerContextEditor.SaveLine(10624) * num, lastPropStore.Height + PaneManagerContextEditor.SaveLine(10628) * num), PaneManagerContextEditor.SaveLine(10632) != 0, null);
                     if (activeMessage == true)
                     {
-                        ExtractOutline(graphics);
+                        Paint(graphics);
                     }
                 }
-                using (System.Drawing.Graphics graphics2 = reasonPosition.CreateGraphics())
+                using (System.Drawing.Graphics graphics2 = owner.CreateGraphics())
                 {
                     graphics2.DrawImageUnscaled(bitmap, lastPropStore.X - num, lastPropStore.Y - num);
                 }
@@ -152,7 +152,7 @@ namespace MivaFen.Inspector
             lastPropStore.Width = width;
             lastPropStore.Height = height;
         }
-        internal override void ExtractOutline(System.Drawing.Graphics lineAvailable)
+        internal override void Paint(System.Drawing.Graphics lineAvailable)
         {
             if (this.lineAvailable)
             {
@@ -172,7 +172,7 @@ namespace MivaFen.Inspector
                     y = activeMessage.Y;
                     height = -height;
                 }
-                reasonPosition.GetSelectionHandles(PaneManagerContextEditor.SaveLine(10644)).ReplaceTextFile(lineAvailable, new Rectangle(x, y, width, height), logHeader);
+                owner.GetSelectionHandles(PaneManagerContextEditor.SaveLine(10644)).ReplaceTextFile(lineAvailable, new Rectangle(x, y, width, height), logHeader);
             }
         }
     }

@@ -30,7 +30,7 @@ namespace MivaFen.Inspector
             return managerInitialized == MouseButtons.Left && this.managerInitialized.X == activeMessage.X && this.managerInitialized.Y == activeMessage.Y;
         }
 
-        internal override void ExtractTemplate(ViewerPage lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
+        internal override void OnMouseDown(ViewerPage lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
         {
             if (activeMessage == MouseButtons.Left && lineAvailable != null)
             {
@@ -38,42 +38,42 @@ namespace MivaFen.Inspector
                 this.managerInitialized = managerInitialized;
                 this.activeMessage = managerInitialized;
 
-                nameCount = lineAvailable;
+                page = lineAvailable;
             }
         }
 
-        internal override void OpenQueue(ViewerPage lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
+        internal override void OnMouseMove(ViewerPage lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
         {
             if (this.containsName)
             {
-                if (reasonPosition.EditProcess)
+                if (owner.EditProcess)
                 {
-                    managerInitialized = SortRegistry(managerInitialized);
+                    managerInitialized = ClampToView(managerInitialized);
                 }
 
                 PublishPane(lineAvailable, managerInitialized, true);
             }
         }
 
-        internal override void TestOutline(ViewerPage lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
+        internal override void OnMouseUp(ViewerPage lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
         {
             if (this.containsName == false)
             {
                 return;
             }
 
-            // Cleared before the final preview so ExtractOutline no longer draws the outline.
+            // Cleared before the final preview so Paint no longer draws the outline.
             this.containsName = false;
 
-            if (reasonPosition.EditProcess)
+            if (owner.EditProcess)
             {
-                managerInitialized = SortRegistry(managerInitialized);
+                managerInitialized = ClampToView(managerInitialized);
             }
 
-            PublishPane(nameCount, managerInitialized, false);
+            PublishPane(page, managerInitialized, false);
 
             TextFileProvider currentEndpoint = new TextFileProvider();
-            currentEndpoint.SearchControl = nameCount.ExtractSelection(lastPropStore);
+            currentEndpoint.SearchControl = page.ExtractSelection(lastPropStore);
             // The brush alpha becomes the annotation opacity, 0 to 1; for example an alpha of 128
             // gives about 0.50.
             currentEndpoint.ConnectLine = currentEndpoint.ConnectLine;
@@ -84,7 +84,7 @@ namespace MivaFen.Inspector
                 currentEndpoint.CleanSolution = currentBrush.Color.A / 255d;
             }
 
-            CloseSolution(currentEndpoint);
+            AddElement(currentEndpoint);
         }
 
         /// <summary>
@@ -136,16 +136,16 @@ namespace MivaFen.Inspector
                 using (System.Drawing.Graphics tempGraphics = System.Drawing.Graphics.FromImage(tempBitmap))
                 {
                     tempGraphics.TranslateTransform(-lastPropStore.X + penLineWidth, -lastPropStore.Y + penLineWidth);
-                    reasonPosition.PaintArea(tempGraphics, new System.Drawing.Rectangle(lastPropStore.X - penLineWidth, lastPropStore.Y - penLineWidth, lastPropStore.Width + 2 * penLineWidth, lastPropStore.Height + 2 * penLineWidth), true,
+                    owner.PaintArea(tempGraphics, new System.Drawing.Rectangle(lastPropStore.X - penLineWidth, lastPropStore.Y - penLineWidth, lastPropStore.Width + 2 * penLineWidth, lastPropStore.Height + 2 * penLineWidth), true,
                         null);
 
                     if (activeMessage)
                     {
-                        ExtractOutline(tempGraphics);
+                        Paint(tempGraphics);
                     }
                 }
 
-                using (System.Drawing.Graphics currentGraphics = reasonPosition.CreateGraphics())
+                using (System.Drawing.Graphics currentGraphics = owner.CreateGraphics())
                 {
                     currentGraphics.DrawImageUnscaled(tempBitmap, lastPropStore.X - penLineWidth, lastPropStore.Y - penLineWidth);
                 }
@@ -161,7 +161,7 @@ namespace MivaFen.Inspector
         /// Draws only while a drag is active; the rectangle is normalised so any drag direction
         /// gives positive width and height.
         /// </summary>
-        internal override void ExtractOutline(System.Drawing.Graphics lineAvailable)
+        internal override void Paint(System.Drawing.Graphics lineAvailable)
         {
             if (this.containsName)
             {
@@ -180,7 +180,7 @@ namespace MivaFen.Inspector
                     height = -height;
                 }
 
-                reasonPosition.GetSelectionHandles(0).ReplaceTextFile(lineAvailable, new System.Drawing.Rectangle(minX, minY, width, height), lockMap);
+                owner.GetSelectionHandles(0).ReplaceTextFile(lineAvailable, new System.Drawing.Rectangle(minX, minY, width, height), lockMap);
             }
         }
     }

@@ -70,7 +70,7 @@ namespace MivaFen.Inspector
         /// <param name="tools">Drawing control.</param>
         /// <param name="point">Mouse position.</param>
         /// <param name="button">Mouse button.</param>
-        internal override void ExtractTemplate(ViewerPage tools, Point point, MouseButtons button)
+        internal override void OnMouseDown(ViewerPage tools, Point point, MouseButtons button)
         {
             // Only a left press starts a drag; the control is stored so mouse up finishes on the
             // same one.
@@ -82,7 +82,7 @@ namespace MivaFen.Inspector
                 this.startPoint = point;
                 this.endPoint = point;
 
-                nameCount = tools;
+                page = tools;
             }
         }
 
@@ -92,16 +92,16 @@ namespace MivaFen.Inspector
         /// <param name="tools">Drawing control.</param>
         /// <param name="point">Mouse position.</param>
         /// <param name="button">Mouse button.</param>
-        internal override void OpenQueue(ViewerPage tools, Point point, MouseButtons button)
+        internal override void OnMouseMove(ViewerPage tools, Point point, MouseButtons button)
         {
             // Moves without a prior left press are ignored.
             if (this.isDrawing)
             {
                 // Check if we are editing page text. 
-                if (reasonPosition.EditProcess)
+                if (owner.EditProcess)
                 {
                     // Ensure point is inside control bounds.
-                    point = SortRegistry(point);
+                    point = ClampToView(point);
                 }
 
                 // Draw the shape preview.
@@ -115,7 +115,7 @@ namespace MivaFen.Inspector
         /// <param name="tools">Drawing control.</param>
         /// <param name="point">Mouse position.</param>
         /// <param name="button">Mouse button.</param>
-        internal override void TestOutline(ViewerPage tools, Point point, MouseButtons button)
+        internal override void OnMouseUp(ViewerPage tools, Point point, MouseButtons button)
         {
             // A mouse up without a matching left press does nothing.
             if (!this.isDrawing)
@@ -128,14 +128,14 @@ namespace MivaFen.Inspector
             this.isDrawing = false;
 
             // Check if we are editing page text. 
-            if (reasonPosition.EditProcess)
+            if (owner.EditProcess)
             {
                 // Ensure point is inside control bounds.
-                point = SortRegistry(point);
+                point = ClampToView(point);
             }
 
             // Restore the area under the shape rectangle.
-            this.PublishPane(nameCount, point, false);
+            this.PublishPane(page, point, false);
 
             // Do not draw a 0 x 0 px artifact.
             if (this.lastRectangle.Width > 0 && this.lastRectangle.Height > 0)
@@ -145,7 +145,7 @@ namespace MivaFen.Inspector
                 ActivatorSite shape = new ActivatorSite();
 
                 // Bounds of the shape.
-                shape.SearchControl = nameCount.ExtractSelection(this.lastRectangle);
+                shape.SearchControl = page.ExtractSelection(this.lastRectangle);
 
                 // Copy the fill properties if there are any.
                 SolidBrush fill = this.appearance.ToggleDatabase;
@@ -182,7 +182,7 @@ namespace MivaFen.Inspector
                 }
 
                 // Add the shape to the document.
-                this.CloseSolution(shape);
+                this.AddElement(shape);
             }
         }
 
@@ -252,19 +252,19 @@ namespace MivaFen.Inspector
                     graphics.TranslateTransform(-this.lastRectangle.X + margin, -this.lastRectangle.Y + margin);
 
                     // Draw the appropriate part of the document.
-                    reasonPosition.PaintArea(graphics, new Rectangle(this.lastRectangle.X - margin, this.lastRectangle.Y - margin, this.lastRectangle.Width + 2 * margin, this.lastRectangle.Height + 2 * margin), true, null);
+                    owner.PaintArea(graphics, new Rectangle(this.lastRectangle.X - margin, this.lastRectangle.Y - margin, this.lastRectangle.Width + 2 * margin, this.lastRectangle.Height + 2 * margin), true, null);
 
                     // With drawShape false only the page underneath is redrawn, which erases the
                     // preview on mouse up.
                     if (drawShape)
                     {
                         // Display the shape.
-                        this.ExtractOutline(graphics);
+                        this.Paint(graphics);
                     }
                 }
 
                 // Create graphics for the pageViewer control.
-                using (Graphics screen = reasonPosition.CreateGraphics())
+                using (Graphics screen = owner.CreateGraphics())
                 {
                     // Copy the temporary image to the screen.
                     screen.DrawImageUnscaled(buffer, this.lastRectangle.X - margin, this.lastRectangle.Y - margin);
@@ -273,7 +273,7 @@ namespace MivaFen.Inspector
 
             // Save the point values.
             this.lastRectangle.X = x;
-            // The stored rectangle is reset to the current drag, which TestOutline then checks for
+            // The stored rectangle is reset to the current drag, which OnMouseUp then checks for
             // zero size.
             this.lastRectangle.Y = y;
             this.lastRectangle.Width = width;
@@ -284,7 +284,7 @@ namespace MivaFen.Inspector
         /// This method draws the shape.
         /// </summary>
         /// <param name="graphics">Drawing context.</param>
-        internal override void ExtractOutline(Graphics graphics)
+        internal override void Paint(Graphics graphics)
         {
             // Outside a drag nothing is drawn.
             if (this.isDrawing)
@@ -309,7 +309,7 @@ namespace MivaFen.Inspector
                 }
 
                 // Repaint the control.
-                reasonPosition.GetSelectionHandles(StubInvoker.rootUri).ReplaceTextFile(graphics, new Rectangle(x, y, width, height), this.appearance);
+                owner.GetSelectionHandles(StubInvoker.rootUri).ReplaceTextFile(graphics, new Rectangle(x, y, width, height), this.appearance);
             }
         }
         #endregion

@@ -3,7 +3,7 @@ namespace MivaFen.Inspector
     /// <summary>
     /// Keeps a PageElement exposed through ListControl; the value is stored as given, with no checks.
     /// </summary>
-    internal class DeploymentScope : DirectoryEditor
+    internal class DeploymentScope : PointerTool
     {
         protected PageElement managerEnabled;
 

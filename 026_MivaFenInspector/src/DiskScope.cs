@@ -21,7 +21,7 @@ namespace MivaFen.Inspector
         private int pageNumber;
         private int zoom = 100;
         private ActionScope interactionMode;
-        private DirectoryEditor activeTool;
+        private PointerTool activeTool;
         private List<ViewerPage> pages = new List<ViewerPage>();
         private HashSet<ViewerPage> visiblePages = new HashSet<ViewerPage>();
         private TileManager tileManager;
@@ -37,7 +37,7 @@ namespace MivaFen.Inspector
             // renderer posts its results back through it.
             this.syncContext = SynchronizationContext.Current;
             this.tileManager = new TileManager(this);
-            this.activeTool = new DirectoryEditor(this);
+            this.activeTool = new PointerTool(this);
         }
 
         /// <summary>
@@ -126,7 +126,7 @@ namespace MivaFen.Inspector
             {
                 this.interactionMode = value;
                 this.activeTool.Dispose();
-                this.activeTool = DirectoryEditor.UnregisterTreeNode(value, this);
+                this.activeTool = PointerTool.Create(value, this);
             }
         }
 
@@ -281,7 +281,7 @@ namespace MivaFen.Inspector
         /// <summary>
         /// The tool that gets the mouse (see <see cref="FindServer"/>).
         /// </summary>
-        internal DirectoryEditor ActiveTool
+        internal PointerTool ActiveTool
         {
             get { return this.activeTool; }
         }
@@ -448,7 +448,7 @@ namespace MivaFen.Inspector
             {
                 page.Paint(e.Graphics);
             }
-            this.activeTool.ExtractOutline(e.Graphics);
+            this.activeTool.Paint(e.Graphics);
             this.propStoreEnabled?.Invoke(this, e);
         }
 
@@ -461,19 +461,19 @@ namespace MivaFen.Inspector
         protected override void OnMouseDown(MouseEventArgs e)
         {
             base.OnMouseDown(e);
-            this.activeTool.ExtractTemplate(this.PageAt(e.Location), e.Location, e.Button);
+            this.activeTool.OnMouseDown(this.PageAt(e.Location), e.Location, e.Button);
         }
 
         protected override void OnMouseMove(MouseEventArgs e)
         {
             base.OnMouseMove(e);
-            this.activeTool.OpenQueue(this.PageAt(e.Location), e.Location, e.Button);
+            this.activeTool.OnMouseMove(this.PageAt(e.Location), e.Location, e.Button);
         }
 
         protected override void OnMouseUp(MouseEventArgs e)
         {
             base.OnMouseUp(e);
-            this.activeTool.TestOutline(this.PageAt(e.Location), e.Location, e.Button);
+            this.activeTool.OnMouseUp(this.PageAt(e.Location), e.Location, e.Button);
         }
 
         protected override void Dispose(bool disposing)

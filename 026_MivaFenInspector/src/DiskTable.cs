@@ -50,7 +50,7 @@ namespace MivaFen.Inspector
             }
             return result;
         }
-        internal override void ExtractTemplate(ViewerPage lineAvailable, Point managerInitialized, MouseButtons activeMessage)
+        internal override void OnMouseDown(ViewerPage lineAvailable, Point managerInitialized, MouseButtons activeMessage)
         {
             // Only the expected button starts a stroke, and only over a page (a non-null page
             // argument).
@@ -58,21 +58,21 @@ namespace MivaFen.Inspector
             {
                 // Segments are drawn straight onto the view as the mouse moves, so a graphics
                 // object is held for the whole drag.
-                categoryEnabled = reasonPosition.CreateGraphics();
+                categoryEnabled = owner.CreateGraphics();
                 this.lineAvailable = PaneManagerContextEditor.SaveLine(10168) != 0;
-                nameCount = lineAvailable;
+                page = lineAvailable;
                 rootUri.Add(managerInitialized);
             }
         }
-        internal override void OpenQueue(ViewerPage lineAvailable, Point managerInitialized, MouseButtons activeMessage)
+        internal override void OnMouseMove(ViewerPage lineAvailable, Point managerInitialized, MouseButtons activeMessage)
         {
             if (this.lineAvailable)
             {
-                if (reasonPosition.EditProcess)
+                if (owner.EditProcess)
                 {
                     // The snapped point is both drawn and stored, so the preview matches what is
                     // saved.
-                    managerInitialized = SortRegistry(managerInitialized);
+                    managerInitialized = ClampToView(managerInitialized);
                 }
                 if (currentName.AttachDrive != null)
                 {
@@ -83,7 +83,7 @@ namespace MivaFen.Inspector
                 rootUri.Add(managerInitialized);
             }
         }
-        internal override void TestOutline(ViewerPage lineAvailable, Point managerInitialized, MouseButtons activeMessage)
+        internal override void OnMouseUp(ViewerPage lineAvailable, Point managerInitialized, MouseButtons activeMessage)
         {
             // Mouse up without a prior mouse down on this tool does nothing.
             if ((this.lineAvailable ? 1 : 0) == PaneManagerContextEditor.SaveLine(10180))
@@ -94,9 +94,9 @@ namespace MivaFen.Inspector
             // Released here because it was created in mouse down; this must come before any early
             // exit added below.
             categoryEnabled.Dispose();
-            if (reasonPosition.EditProcess)
+            if (owner.EditProcess)
             {
-                managerInitialized = SortRegistry(managerInitialized);
+                managerInitialized = ClampToView(managerInitialized);
             }
             ConfigProvider configProvider = new ConfigProvider();
             ActionList[][] list = new ActionList[PaneManagerContextEditor.SaveLine(10188)][];
@@ -105,7 +105,7 @@ namespace MivaFen.Inspector
             list[PaneManagerContextEditor.SaveLine(10192)] = new ActionList[rootUri.Count];
             for (int i = PaneManagerContextEditor.SaveLine(10196); i < rootUri.Count; i += PaneManagerContextEditor.SaveLine(10204))
             {
-                list[PaneManagerContextEditor.SaveLine(10200)][i] = nameCount.ListControl(rootUri[i].X, rootUri[i].Y);
+                list[PaneManagerContextEditor.SaveLine(10200)][i] = page.ListControl(rootUri[i].X, rootUri[i].Y);
             }
             configProvider.PrintView = list;
             Pen pen = currentName.AttachDrive;
@@ -124,11 +124,11 @@ namespace MivaFen.Inspector
                 // 255.
                 configProvider.CleanSolution = pen.Color.A / PaneManagerContextEditor.AttachDrive(10216);
             }
-            CloseSolution(configProvider);
+            AddElement(configProvider);
             // Clearing after the annotation is added keeps the next stroke from joining this one.
             rootUri.Clear();
         }
-        internal override void ExtractOutline(System.Drawing.Graphics lineAvailable)
+        internal override void Paint(System.Drawing.Graphics lineAvailable)
         {
             if (this.lineAvailable)
             {

@@ -31,7 +31,7 @@ namespace MivaFen.Inspector
             return managerInitialized == MouseButtons.Left && this.managerInitialized.X == activeMessage.X && this.managerInitialized.Y == activeMessage.Y;
         }
 
-        internal override void ExtractTemplate(ViewerPage lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
+        internal override void OnMouseDown(ViewerPage lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
         {
             if (activeMessage == MouseButtons.Left && lineAvailable != null)
             {
@@ -39,24 +39,24 @@ namespace MivaFen.Inspector
                 this.managerInitialized = managerInitialized;
                 this.activeMessage = managerInitialized;
 
-                nameCount = lineAvailable;
+                page = lineAvailable;
             }
         }
 
-        internal override void OpenQueue(ViewerPage lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
+        internal override void OnMouseMove(ViewerPage lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
         {
             if (this.containsName)
             {
-                if (reasonPosition.EditProcess)
+                if (owner.EditProcess)
                 {
-                    managerInitialized = SortRegistry(managerInitialized);
+                    managerInitialized = ClampToView(managerInitialized);
                 }
 
                 PublishPane(lineAvailable, managerInitialized, true);
             }
         }
 
-        internal override void TestOutline(ViewerPage lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
+        internal override void OnMouseUp(ViewerPage lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
         {
             if (this.containsName == false)
             {
@@ -65,15 +65,15 @@ namespace MivaFen.Inspector
 
             this.containsName = false;
 
-            if (reasonPosition.EditProcess)
+            if (owner.EditProcess)
             {
-                managerInitialized = SortRegistry(managerInitialized);
+                managerInitialized = ClampToView(managerInitialized);
             }
 
-            PublishPane(nameCount, managerInitialized, false);
+            PublishPane(page, managerInitialized, false);
 
             BuilderStack currentEndpoint = dataHeader ? new IconCollection() : new BuilderStack();
-            currentEndpoint.SearchControl = nameCount.ExtractSelection(lastPropStore);
+            currentEndpoint.SearchControl = page.ExtractSelection(lastPropStore);
 
             System.Drawing.SolidBrush currentBrush = categorySet.ToggleDatabase;
             if (currentBrush != null)
@@ -102,7 +102,7 @@ namespace MivaFen.Inspector
                 currentEndpoint.CleanSolution = pen.Color.A / 255d;
             }
 
-            CloseSolution(currentEndpoint);
+            AddElement(currentEndpoint);
         }
 
         /// <summary>
@@ -154,16 +154,16 @@ namespace MivaFen.Inspector
                 using (System.Drawing.Graphics tempGraphics = System.Drawing.Graphics.FromImage(tempBitmap))
                 {
                     tempGraphics.TranslateTransform(-lastPropStore.X + penLineWidth, -lastPropStore.Y + penLineWidth);
-                    reasonPosition.PaintArea(tempGraphics, new System.Drawing.Rectangle(lastPropStore.X - penLineWidth, lastPropStore.Y - penLineWidth, lastPropStore.Width + 2 * penLineWidth, lastPropStore.Height + 2 * penLineWidth), true,
+                    owner.PaintArea(tempGraphics, new System.Drawing.Rectangle(lastPropStore.X - penLineWidth, lastPropStore.Y - penLineWidth, lastPropStore.Width + 2 * penLineWidth, lastPropStore.Height + 2 * penLineWidth), true,
                         null);
 
                     if (activeMessage)
                     {
-                        ExtractOutline(tempGraphics);
+                        Paint(tempGraphics);
                     }
                 }
 
-                using (System.Drawing.Graphics currentGraphics = reasonPosition.CreateGraphics())
+                using (System.Drawing.Graphics currentGraphics = owner.CreateGraphics())
                 {
                     currentGraphics.DrawImageUnscaled(tempBitmap, lastPropStore.X - penLineWidth, lastPropStore.Y - penLineWidth);
                 }
@@ -175,7 +175,7 @@ namespace MivaFen.Inspector
             lastPropStore.Height = height;
         }
 
-        internal override void ExtractOutline(System.Drawing.Graphics lineAvailable)
+        internal override void Paint(System.Drawing.Graphics lineAvailable)
         {
             if (this.containsName)
             {
@@ -194,7 +194,7 @@ namespace MivaFen.Inspector
                     height = -height;
                 }
 
-                reasonPosition.GetSelectionHandles(0).ReplaceTextFile(lineAvailable, new System.Drawing.Rectangle(minX, minY, width, height), categorySet);
+                owner.GetSelectionHandles(0).ReplaceTextFile(lineAvailable, new System.Drawing.Rectangle(minX, minY, width, height), categorySet);
             }
         }
     }

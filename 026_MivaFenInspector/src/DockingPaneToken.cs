@@ -194,7 +194,7 @@ namespace MivaFen.Inspector
         /// Builds the drag feedback. The alpha differs when the pointer is on the start handle, and
         /// both endpoints are passed in view coordinates.
         /// </summary>
-        internal override DirectoryEditor FreeActivator(Object lineAvailable)
+        internal override PointerTool FreeActivator(Object lineAvailable)
         {
             Int32 alpha;
 

@@ -70,7 +70,7 @@ namespace MivaFen.Inspector
         /// <param name="tools">Drawing control.</param>
         /// <param name="point">Mouse position.</param>
         /// <param name="button">Mouse button.</param>
-        internal override void ExtractTemplate(ViewerPage tools, Point point, MouseButtons button)
+        internal override void OnMouseDown(ViewerPage tools, Point point, MouseButtons button)
         {
             // Only a left press starts a drag; the tool context is stored so mouse up can finish
             // on the same control even if a different one is passed later.
@@ -80,9 +80,9 @@ namespace MivaFen.Inspector
                 this.startPoint = point;
                 this.endPoint = point;
 
-                // Kept for TestOutline, which uses this stored control rather than its own
+                // Kept for OnMouseUp, which uses this stored control rather than its own
                 // argument.
-                nameCount = tools;
+                page = tools;
             }
         }
 
@@ -92,16 +92,16 @@ namespace MivaFen.Inspector
         /// <param name="tools">Drawing control.</param>
         /// <param name="point">Mouse position.</param>
         /// <param name="button">Mouse button.</param>
-        internal override void OpenQueue(ViewerPage tools, Point point, MouseButtons button)
+        internal override void OnMouseMove(ViewerPage tools, Point point, MouseButtons button)
         {
             // Moves without a prior left press are ignored, so hovering draws nothing.
             if (this.isDrawing)
             {
                 // Check if we are editing page text. 
-                if (reasonPosition.EditProcess)
+                if (owner.EditProcess)
                 {
                     // Ensure point is inside control bounds.
-                    point = SortRegistry(point);
+                    point = ClampToView(point);
                 }
 
                 // Draw the ellipse preview.
@@ -115,7 +115,7 @@ namespace MivaFen.Inspector
         /// <param name="tools">Drawing control.</param>
         /// <param name="point">Mouse position.</param>
         /// <param name="button">Mouse button.</param>
-        internal override void TestOutline(ViewerPage tools, Point point, MouseButtons button)
+        internal override void OnMouseUp(ViewerPage tools, Point point, MouseButtons button)
         {
             // A mouse up without a matching left press does nothing, so a stray release never adds
             // an ellipse.
@@ -129,21 +129,21 @@ namespace MivaFen.Inspector
             this.isDrawing = false;
 
             // Check if we are editing page text. 
-            if (reasonPosition.EditProcess)
+            if (owner.EditProcess)
             {
                 // Ensure point is inside control bounds.
-                point = SortRegistry(point);
+                point = ClampToView(point);
             }
 
             // Restore the area under the ellipse rectangle.
-            this.PublishPane(nameCount, point, false);
+            this.PublishPane(page, point, false);
 
             // Unlike the shape tool, no size check is made here, so a click without dragging still
             // adds an ellipse with zero width or height.
             MethodCollection ellipse = new MethodCollection();
 
             // Bounds of the ellipse.
-            ellipse.SearchControl = nameCount.ExtractSelection(this.lastRectangle);
+            ellipse.SearchControl = page.ExtractSelection(this.lastRectangle);
 
             // Copy the fill properties if there are any.
             SolidBrush fill = this.appearance.ToggleDatabase;
@@ -195,7 +195,7 @@ namespace MivaFen.Inspector
             }
 
             // Add the ellipse to the document.
-            this.CloseSolution(ellipse);
+            this.AddElement(ellipse);
         }
 
         #region Draw geometry: ellipse preview
@@ -267,7 +267,7 @@ namespace MivaFen.Inspector
                     graphics.TranslateTransform(-this.lastRectangle.X + margin, -this.lastRectangle.Y + margin);
 
                     // Draw the appropriate part of the document.
-                    reasonPosition.PaintArea(graphics, new Rectangle(this.lastRectangle.X - margin, this.lastRectangle.Y - margin, this.lastRectangle.Width + 2 * margin, this.lastRectangle.Height + 2 * margin), true, null);
+                    owner.PaintArea(graphics, new Rectangle(this.lastRectangle.X - margin, this.lastRectangle.Y - margin, this.lastRectangle.Width + 2 * margin, this.lastRectangle.Height + 2 * margin), true, null);
 
                     // With drawShape false only the page underneath is repainted, which erases the
                     // preview on mouse up.
@@ -277,12 +277,12 @@ namespace MivaFen.Inspector
                         graphics.SmoothingMode = SmoothingMode.AntiAlias;
 
                         // Display an ellipse.
-                        this.ExtractOutline(graphics);
+                        this.Paint(graphics);
                     }
                 }
 
                 // Create graphics for the pageViewer control.
-                using (Graphics screen = reasonPosition.CreateGraphics())
+                using (Graphics screen = owner.CreateGraphics())
                 {
                     // Copy the temporary image to the screen.
                     screen.DrawImageUnscaled(buffer, this.lastRectangle.X - margin, this.lastRectangle.Y - margin);
@@ -302,7 +302,7 @@ namespace MivaFen.Inspector
         /// This method draw ellipse.
         /// </summary>
         /// <param name="graphics">Drawing context.</param>
-        internal override void ExtractOutline(Graphics graphics)
+        internal override void Paint(Graphics graphics)
         {
             // Outside a drag nothing is drawn, so repaints of the control do not show a stale
             // preview.
@@ -343,7 +343,7 @@ namespace MivaFen.Inspector
                 }
 
                 // Repaint the control.
-                reasonPosition.GetSelectionHandles(StubInvoker.rootUri).ReplaceTextFile(graphics, new Rectangle(x, y, width, height), reasonPosition.SelectTreeNode);
+                owner.GetSelectionHandles(StubInvoker.rootUri).ReplaceTextFile(graphics, new Rectangle(x, y, width, height), owner.SelectTreeNode);
             }
         }
         #endregion

@@ -78,7 +78,7 @@ namespace MivaFen.Inspector
         /// <param name="tools">Drawing control.</param>
         /// <param name="point">Mouse position.</param>
         /// <param name="button">Mouse button.</param>
-        internal override void ExtractTemplate(ViewerPage tools, Point point, MouseButtons button)
+        internal override void OnMouseDown(ViewerPage tools, Point point, MouseButtons button)
         {
             // Only a left press starts a drag; the control is stored so mouse up finishes on the
             // same one.
@@ -90,7 +90,7 @@ namespace MivaFen.Inspector
                 this.startPoint = point;
                 this.endPoint = point;
 
-                nameCount = tools;
+                page = tools;
             }
         }
 
@@ -100,16 +100,16 @@ namespace MivaFen.Inspector
         /// <param name="tools">Drawing control.</param>
         /// <param name="point">Mouse position.</param>
         /// <param name="button">Mouse button.</param>
-        internal override void OpenQueue(ViewerPage tools, Point point, MouseButtons button)
+        internal override void OnMouseMove(ViewerPage tools, Point point, MouseButtons button)
         {
             // Moves without a prior left press are ignored.
             if (this.isDrawing)
             {
                 // Check if we are editing page text. 
-                if (reasonPosition.EditProcess)
+                if (owner.EditProcess)
                 {
                     // Ensure point is inside control bounds.
-                    point = SortRegistry(point);
+                    point = ClampToView(point);
                 }
 
                 // Draw the figure preview.
@@ -123,7 +123,7 @@ namespace MivaFen.Inspector
         /// <param name="tools">Drawing control.</param>
         /// <param name="point">Mouse position.</param>
         /// <param name="button">Mouse button.</param>
-        internal override void TestOutline(ViewerPage tools, Point point, MouseButtons button)
+        internal override void OnMouseUp(ViewerPage tools, Point point, MouseButtons button)
         {
             // A mouse up without a matching left press does nothing.
             if (!this.isDrawing)
@@ -136,14 +136,14 @@ namespace MivaFen.Inspector
             this.isDrawing = false;
 
             // Check if we are editing page text. 
-            if (reasonPosition.EditProcess)
+            if (owner.EditProcess)
             {
                 // Ensure point is inside control bounds.
-                point = SortRegistry(point);
+                point = ClampToView(point);
             }
 
             // Restore the area under the figure rectangle.
-            this.PublishPane(nameCount, point, false);
+            this.PublishPane(page, point, false);
 
             // No size check is made, so a click without dragging still creates a figure with zero
             // width or height.
@@ -187,7 +187,7 @@ namespace MivaFen.Inspector
 
             // Bounds come from the preview rectangle, which PublishPane has just set to the final
             // drag.
-            figure.QuoteComponent[0].SearchControl = nameCount.ExtractSelection(this.lastRectangle);
+            figure.QuoteComponent[0].SearchControl = page.ExtractSelection(this.lastRectangle);
 
             // Copy the fill color if there is any.
             SolidBrush fill = this.appearance.ToggleDatabase;
@@ -234,16 +234,16 @@ namespace MivaFen.Inspector
 
             // When a structure parent is active, the helper decides whether the element is
             // appended.
-            if (reasonPosition.HasElementAddingHandlers)
+            if (owner.HasElementAddingHandlers)
             {
                 // Attach the element to the current structure parent.
-                element.ExitAssistant[0].TestOutline = nameCount.OpenQueue;
+                element.ExitAssistant[0].TestOutline = page.OpenQueue;
 
                 // The helper is passed to the viewer, which may set SaveLine to false to cancel
                 // the append.
                 SelectionHelper helper = new SelectionHelper(element);
 
-                reasonPosition.RaiseElementAdding(helper);
+                owner.RaiseElementAdding(helper);
 
                 // Verify whether the element should be appended.
                 append = helper.SaveLine;
@@ -252,15 +252,15 @@ namespace MivaFen.Inspector
             if (append)
             {
                 // Append the figure to the structure element.
-                nameCount.OpenQueue.ExitAssistant.Add(element);
+                page.OpenQueue.ExitAssistant.Add(element);
 
                 // This step runs only after the element is in the structure.
-                if (reasonPosition.HasElementAddedHandlers)
+                if (owner.HasElementAddedHandlers)
                 {
                     SelectionHelper tagHelper = new SelectionHelper(element);
 
                     // The tag helper is given to the viewer once the element has been added.
-                    reasonPosition.RaiseElementAdded(tagHelper);
+                    owner.RaiseElementAdded(tagHelper);
                 }
 
                 // Restore the word-wrap.
@@ -337,19 +337,19 @@ namespace MivaFen.Inspector
                     graphics.TranslateTransform(-this.lastRectangle.X + margin, -this.lastRectangle.Y + margin);
 
                     // Draw the appropriate part of the document.
-                    reasonPosition.PaintArea(graphics, new Rectangle(this.lastRectangle.X - margin, this.lastRectangle.Y - margin, this.lastRectangle.Width + 2 * margin, this.lastRectangle.Height + 2 * margin), true, null);
+                    owner.PaintArea(graphics, new Rectangle(this.lastRectangle.X - margin, this.lastRectangle.Y - margin, this.lastRectangle.Width + 2 * margin, this.lastRectangle.Height + 2 * margin), true, null);
 
                     // With drawShape false only the page underneath is redrawn, which erases the
                     // preview on mouse up.
                     if (drawShape)
                     {
                         // Display the figure.
-                        this.ExtractOutline(graphics);
+                        this.Paint(graphics);
                     }
                 }
 
                 // Create graphics for the pageViewer control.
-                using (Graphics screen = reasonPosition.CreateGraphics())
+                using (Graphics screen = owner.CreateGraphics())
                 {
                     // Copy the temporary image to the screen.
                     screen.DrawImageUnscaled(buffer, this.lastRectangle.X - margin, this.lastRectangle.Y - margin);
@@ -369,7 +369,7 @@ namespace MivaFen.Inspector
         /// This method draw pageViewer object.
         /// </summary>
         /// <param name="graphics">Drawing context.</param>
-        internal override void ExtractOutline(Graphics graphics)
+        internal override void Paint(Graphics graphics)
         {
             // Outside a drag nothing is drawn.
             if (this.isDrawing)
@@ -394,7 +394,7 @@ namespace MivaFen.Inspector
                 }
 
                 // Repaint the control.
-                reasonPosition.GetSelectionHandles(StubInvoker.rootUri).ReplaceTextFile(graphics, new Rectangle(x, y, width, height), this.appearance);
+                owner.GetSelectionHandles(StubInvoker.rootUri).ReplaceTextFile(graphics, new Rectangle(x, y, width, height), this.appearance);
             }
         }
         #endregion

@@ -43,7 +43,7 @@ namespace MivaFen.Inspector
         /// <param name="tools">Drawing control.</param>
         /// <param name="point">Mouse position.</param>
         /// <param name="button">Mouse button.</param>
-        internal override void ExtractTemplate(ViewerPage tools, Point point, MouseButtons button)
+        internal override void OnMouseDown(ViewerPage tools, Point point, MouseButtons button)
         {
         }
 
@@ -53,7 +53,7 @@ namespace MivaFen.Inspector
         /// <param name="tools">Drawing control.</param>
         /// <param name="point">Mouse position.</param>
         /// <param name="button">Mouse button.</param>
-        internal override void OpenQueue(ViewerPage tools, Point point, MouseButtons button)
+        internal override void OnMouseMove(ViewerPage tools, Point point, MouseButtons button)
         {
         }
 
@@ -63,21 +63,21 @@ namespace MivaFen.Inspector
         /// <param name="tools">Drawing control.</param>
         /// <param name="point">Mouse position.</param>
         /// <param name="button">Mouse button.</param>
-        internal override void TestOutline(ViewerPage tools, Point point, MouseButtons button)
+        internal override void OnMouseUp(ViewerPage tools, Point point, MouseButtons button)
         {
             // A null control means no note is placed; unlike the drag tools this one needs no
             // preceding mouse down.
             if (tools != null)
             {
                 // Remember the drawing control.
-                nameCount = tools;
+                page = tools;
 
                 // The note is anchored at the clicked point converted through the drawing control,
                 // not at a dragged rectangle.
                 WindowSerializer note = new WindowSerializer();
 
                 // Location taken from the clicked point.
-                note.ConnectAction = nameCount.ListControl(point.X, point.Y);
+                note.ConnectAction = page.ListControl(point.X, point.Y);
 
                 // Copy the fill properties if there are any.
                 SolidBrush fill = this.appearance.ToggleDatabase;
@@ -112,7 +112,7 @@ namespace MivaFen.Inspector
 
                 // Called with the stored control so the note is added to the same page the click
                 // was on.
-                this.CloseSolution(note);
+                this.AddElement(note);
             }
         }
     }

@@ -12,7 +12,7 @@ namespace MivaFen.Inspector
     /// <summary>
     /// Represents the <see cref="MenuSite"/> that is used to edit the path.
     /// </summary>
-    internal class MenuSite : DirectoryEditor
+    internal class MenuSite : PointerTool
     {
         #region Fields
 
@@ -68,8 +68,8 @@ namespace MivaFen.Inspector
         {
             bool retval = false;
             // Control coordinates are turned into the path coordinates used by syncObject by
-            // subtracting nameCount's offsets. ExtractOutline applies the reverse shift.
-            Point point = new Point(activeActivator.X - nameCount.X, activeActivator.Y - nameCount.Y);
+            // subtracting page's offsets. Paint applies the reverse shift.
+            Point point = new Point(activeActivator.X - page.X, activeActivator.Y - page.Y);
 
             for (int i = 0; i < syncObject.Count; i++)
             {
@@ -130,12 +130,12 @@ namespace MivaFen.Inspector
             {
                 ProjectQueue items = RegisterMemory();
                 string pathData = JoinAction(items);
-                TreeNodeFactory designerAction = new TreeNodeFactory(nameCount.OpenQueue, items, pathData);
-                reasonPosition.RaiseSelectedContentClick(designerAction);
+                TreeNodeFactory designerAction = new TreeNodeFactory(page.OpenQueue, items, pathData);
+                owner.RaiseSelectedContentClick(designerAction);
             }
         }
 
-        internal override void ExtractTemplate(ViewerPage lineAvailable, Point managerInitialized, MouseButtons activeMessage)
+        internal override void OnMouseDown(ViewerPage lineAvailable, Point managerInitialized, MouseButtons activeMessage)
         {
             if (activeMessage == MouseButtons.Left && lineAvailable != null)
             {
@@ -144,24 +144,24 @@ namespace MivaFen.Inspector
                 // Start and end both begin at the press point, so a click without movement is
                 // recognised on release.
                 this.activeMessage = managerInitialized;
-                nameCount = lineAvailable;
+                page = lineAvailable;
                 // -1 marks "nothing selected". FreeMenu, RegisterMemory and ViewProject then
                 // return empty results.
                 propStoreEnabled = generatorMap = generatorInitialized = lastNames = -1;
                 managerSet = string.Empty;
                 LoadBitmap();
-                // The lines of the pressed page are fetched once per drag; OpenQueue does nothing
+                // The lines of the pressed page are fetched once per drag; OnMouseMove does nothing
                 // while firstCancel is null.
-                ProjectInvoker EditProcess = reasonPosition.EnableProject.PublishReference(reasonPosition, lineAvailable.OpenQueue.RemoveProcess);
+                ProjectInvoker EditProcess = owner.EnableProject.PublishReference(owner, lineAvailable.OpenQueue.RemoveProcess);
                 firstCancel = EditProcess.ToggleDatabase;
             }
         }
 
-        internal override void OpenQueue(ViewerPage lineAvailable, Point managerInitialized, MouseButtons activeMessage)
+        internal override void OnMouseMove(ViewerPage lineAvailable, Point managerInitialized, MouseButtons activeMessage)
         {
             if (this.lineAvailable && firstCancel != null)
             {
-                managerInitialized = SortRegistry(managerInitialized);
+                managerInitialized = ClampToView(managerInitialized);
                 this.activeMessage = managerInitialized;
                 ReplaceMenu(this.managerInitialized, this.activeMessage);
                 Rectangle rc = FreeMenu();
@@ -169,7 +169,7 @@ namespace MivaFen.Inspector
             }
         }
 
-        internal override void TestOutline(ViewerPage lineAvailable, Point managerInitialized, MouseButtons activeMessage)
+        internal override void OnMouseUp(ViewerPage lineAvailable, Point managerInitialized, MouseButtons activeMessage)
         {
             if (!this.lineAvailable)
             {
@@ -187,7 +187,7 @@ namespace MivaFen.Inspector
             }
             else
             {
-                managerInitialized = SortRegistry(managerInitialized);
+                managerInitialized = ClampToView(managerInitialized);
                 this.activeMessage = managerInitialized;
                 ReplaceMenu(this.managerInitialized, this.activeMessage);
                 ProjectQueue items = RegisterMemory();
@@ -227,12 +227,12 @@ namespace MivaFen.Inspector
                             }
                     }
 
-                    CloseSolution(options);
+                    AddElement(options);
                 }
                 else
                 {
-                    TreeNodeFactory designerAction = new TreeNodeFactory(nameCount.OpenQueue, items, managerSet);
-                    reasonPosition.RaiseContentSelected(designerAction);
+                    TreeNodeFactory designerAction = new TreeNodeFactory(page.OpenQueue, items, managerSet);
+                    owner.RaiseContentSelected(designerAction);
                 }
             }
 
@@ -279,18 +279,18 @@ namespace MivaFen.Inspector
                 {
                     // Shifts drawing so the top left of the padded area lands at bitmap origin.
                     g.TranslateTransform(-lastPropStore.X + decorationSize, -lastPropStore.Y + decorationSize);
-                    nameCount.DeployNode(g, new Rectangle(lastPropStore.X - decorationSize, lastPropStore.Y - decorationSize, lastPropStore.Width + 2 * decorationSize, lastPropStore.Height + 2 * decorationSize), true, null);
+                    page.DeployNode(g, new Rectangle(lastPropStore.X - decorationSize, lastPropStore.Y - decorationSize, lastPropStore.Width + 2 * decorationSize, lastPropStore.Height + 2 * decorationSize), true, null);
 
                     // Draw the path outline into the bitmap.
                     if (activeMessage)
                     {
                         // The selection shape is drawn only when the caller asks for it;
-                        // TestOutline requests it only in Adjustment mode.
-                        ExtractOutline(g);
+                        // OnMouseUp requests it only in Adjustment mode.
+                        Paint(g);
                     }
                 }
 
-                using (System.Drawing.Graphics g = reasonPosition.CreateGraphics())
+                using (System.Drawing.Graphics g = owner.CreateGraphics())
                 {
                     // The page and selection are composed off screen and copied in one step, which
                     // avoids flicker.
@@ -310,12 +310,12 @@ namespace MivaFen.Inspector
         /// Performs the specified action when the path is displayed.
         /// </summary>
         /// <param name="lineAvailable">The <see cref="Graphics"/> used to draw the path.</param>
-        internal override void ExtractOutline(System.Drawing.Graphics lineAvailable)
+        internal override void Paint(System.Drawing.Graphics lineAvailable)
         {
-            if (nameCount != null)
+            if (page != null)
             {
                 // Translation by nameCount's offsets maps the stored paths onto the control.
-                using (Matrix matrix = new Matrix(1, 0, 0, 1, nameCount.X, nameCount.Y))
+                using (Matrix matrix = new Matrix(1, 0, 0, 1, page.X, page.Y))
                 {
                     using (GraphicsPath displayPath = new GraphicsPath())
                     {
@@ -364,8 +364,8 @@ namespace MivaFen.Inspector
         private void ReplaceMenu(Point lineAvailable, Point managerInitialized)
         {
             int i1, i2;
-            int index1 = ToggleMethod(nameCount, firstCancel, lineAvailable, out i1);
-            int index2 = ToggleMethod(nameCount, firstCancel, managerInitialized, out i2);
+            int index1 = ToggleMethod(page, firstCancel, lineAvailable, out i1);
+            int index2 = ToggleMethod(page, firstCancel, managerInitialized, out i2);
 
             // When either end is not over a line, the previous indices are kept, so the selection
             // does not jump while the pointer crosses a gap.
@@ -458,8 +458,8 @@ namespace MivaFen.Inspector
             // Bounds are moved back into control coordinates by adding nameCount's offsets and
             // padded by 4 pixels. With no selection this is a 4 by 4 rectangle at those offsets.
             return new Rectangle(
-              (int)(resultAppRectangleF.Left + nameCount.X),
-              (int)(resultAppRectangleF.Top + nameCount.Y),
+              (int)(resultAppRectangleF.Left + page.X),
+              (int)(resultAppRectangleF.Top + page.Y),
               (int)(resultAppRectangleF.Width + 4),
               (int)(resultAppRectangleF.Height + 4));
         }
@@ -683,10 +683,10 @@ namespace MivaFen.Inspector
         /// <returns>The 2-D vector image shape indicated by the specified points.</returns>
         private GraphicsPath ConnectConfig(ActionList lineAvailable, ActionList managerInitialized, ActionList activeMessage, ActionList lastPropStore)
         {
-            PointF a = nameCount.ViewPane(lineAvailable.SaveLine, lineAvailable.RebuildAddin);
-            PointF b = nameCount.ViewPane(managerInitialized.SaveLine, managerInitialized.RebuildAddin);
-            PointF c = nameCount.ViewPane(activeMessage.SaveLine, activeMessage.RebuildAddin);
-            PointF d = nameCount.ViewPane(lastPropStore.SaveLine, lastPropStore.RebuildAddin);
+            PointF a = page.ViewPane(lineAvailable.SaveLine, lineAvailable.RebuildAddin);
+            PointF b = page.ViewPane(managerInitialized.SaveLine, managerInitialized.RebuildAddin);
+            PointF c = page.ViewPane(activeMessage.SaveLine, activeMessage.RebuildAddin);
+            PointF d = page.ViewPane(lastPropStore.SaveLine, lastPropStore.RebuildAddin);
 
             GraphicsPath resultPath = new GraphicsPath();
             // Block and overlay modes draw a closed quad a-b-c-d. Element draws only the a-b edge.

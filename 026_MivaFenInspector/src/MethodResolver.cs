@@ -22,23 +22,23 @@ namespace MivaFen.Inspector
             return managerInitialized == MouseButtons.Left;
         }
 
-        internal override void ExtractTemplate(ViewerPage lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
+        internal override void OnMouseDown(ViewerPage lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
         {
         }
 
-        internal override void OpenQueue(ViewerPage lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
+        internal override void OnMouseMove(ViewerPage lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
         {
         }
 
-        internal override void TestOutline(ViewerPage lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
+        internal override void OnMouseUp(ViewerPage lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
         {
             if (lineAvailable != null)
             {
-                nameCount = lineAvailable;
+                page = lineAvailable;
                 GroupProvider currentEndpoint = new GroupProvider();
                 // The note position is converted from the screen point to page coordinates by the
                 // page itself.
-                currentEndpoint.ConnectAction = nameCount.ListControl(managerInitialized.X, managerInitialized.Y);
+                currentEndpoint.ConnectAction = page.ListControl(managerInitialized.X, managerInitialized.Y);
 
                 System.Drawing.SolidBrush currentBrush = nextWrapper.ToggleDatabase;
                 if (currentBrush != null)
@@ -58,7 +58,7 @@ namespace MivaFen.Inspector
                     currentEndpoint.CleanSolution = currentPen.Color.A / 255d;
                 }
 
-                CloseSolution(currentEndpoint);
+                AddElement(currentEndpoint);
             }
         }
     }

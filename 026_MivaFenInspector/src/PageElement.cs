@@ -381,7 +381,7 @@ namespace MivaFen.Inspector
             // and hit lookup.
             return view.GetSelectionHandles(CheckAddin()).JoinEmulator(lineAvailable, managerInitialized, activeMessage);
         }
-        internal virtual DirectoryEditor FreeActivator(object lineAvailable) {
+        internal virtual PointerTool FreeActivator(object lineAvailable) {
             return null;
         }
 

@@ -71,12 +71,12 @@ namespace MivaFen.Inspector
                 activeMessage = array[PaneManagerContextEditor.SaveLine(10280)];
             }
         }
-        internal override void ExtractTemplate(ViewerPage lineAvailable, Point managerInitialized, MouseButtons activeMessage)
+        internal override void OnMouseDown(ViewerPage lineAvailable, Point managerInitialized, MouseButtons activeMessage)
         {
             if (activeMessage != (MouseButtons)PaneManagerContextEditor.SaveLine(10284) ? PaneManagerContextEditor.SaveLine(10288) != 0 : lineAvailable != null)
             {
                 this.lineAvailable = PaneManagerContextEditor.SaveLine(10292) != 0;
-                nameCount = lineAvailable;
+                page = lineAvailable;
                 // When editing an existing line, both ends already came from the argument pair, so
                 // mouse down must not overwrite them.
                 if (managerEnabled == null)
@@ -86,37 +86,37 @@ namespace MivaFen.Inspector
                 }
             }
         }
-        internal override void OpenQueue(ViewerPage lineAvailable, Point managerInitialized, MouseButtons activeMessage)
+        internal override void OnMouseMove(ViewerPage lineAvailable, Point managerInitialized, MouseButtons activeMessage)
         {
             if (this.lineAvailable)
             {
-                if (reasonPosition.EditProcess)
+                if (owner.EditProcess)
                 {
-                    managerInitialized = SortRegistry(managerInitialized);
+                    managerInitialized = ClampToView(managerInitialized);
                 }
                 // The preview during the drag leaves out the line itself until the cursor point
                 // has been updated.
                 PublishPane(lineAvailable, managerInitialized, PaneManagerContextEditor.SaveLine(10296) != 0);
             }
         }
-        internal override void TestOutline(ViewerPage lineAvailable, Point managerInitialized, MouseButtons activeMessage)
+        internal override void OnMouseUp(ViewerPage lineAvailable, Point managerInitialized, MouseButtons activeMessage)
         {
             if ((this.lineAvailable ? 1 : 0) == PaneManagerContextEditor.SaveLine(10300))
             {
                 return;
             }
             this.lineAvailable = PaneManagerContextEditor.SaveLine(10304) != 0;
-            if (reasonPosition.EditProcess)
+            if (owner.EditProcess)
             {
-                managerInitialized = SortRegistry(managerInitialized);
+                managerInitialized = ClampToView(managerInitialized);
             }
             // Final redraw with the outline, so the view shows the finished line before the
             // annotation is added.
-            PublishPane(nameCount, managerInitialized, PaneManagerContextEditor.SaveLine(10308) != 0);
+            PublishPane(page, managerInitialized, PaneManagerContextEditor.SaveLine(10308) != 0);
             if (managerEnabled == null)
             {
                 EditorList pdfDocumentItem = new EditorList();
-                pdfDocumentItem.RebuildAssistant(nameCount.ListControl(this.managerInitialized.X, this.managerInitialized.Y), nameCount.ListControl(this.activeMessage.X, this.activeMessage.Y));
+                pdfDocumentItem.RebuildAssistant(page.ListControl(this.managerInitialized.X, this.managerInitialized.Y), page.ListControl(this.activeMessage.X, this.activeMessage.Y));
                 SolidBrush toggleDatabase = currentName.ToggleDatabase;
                 if (toggleDatabase != null)
                 {
@@ -143,7 +143,7 @@ namespace MivaFen.Inspector
                     // it.
                     pdfDocumentItem.CleanSolution = attachDrive.Color.A / PaneManagerContextEditor.AttachDrive(10332);
                 }
-                CloseSolution(pdfDocumentItem);
+                AddElement(pdfDocumentItem);
             }
             else
             {
@@ -156,18 +156,18 @@ namespace MivaFen.Inspector
                 // keeps the line's start and end the same.
                 if (childAddress == true)
                 {
-                    quad = nameCount.ListControl(this.managerInitialized.X, this.managerInitialized.Y);
-                    quad2 = nameCount.ListControl(this.activeMessage.X, this.activeMessage.Y);
+                    quad = page.ListControl(this.managerInitialized.X, this.managerInitialized.Y);
+                    quad2 = page.ListControl(this.activeMessage.X, this.activeMessage.Y);
                 }
                 else
                 {
-                    quad = nameCount.ListControl(this.activeMessage.X, this.activeMessage.Y);
-                    quad2 = nameCount.ListControl(this.managerInitialized.X, this.managerInitialized.Y);
+                    quad = page.ListControl(this.activeMessage.X, this.activeMessage.Y);
+                    quad2 = page.ListControl(this.managerInitialized.X, this.managerInitialized.Y);
                 }
                 (managerEnabled.ResolveXmlFile.OpenQueue as EditorList).RebuildAssistant(quad, quad2);
                 managerEnabled.ResolveXmlFile.ExitImage = PaneManagerContextEditor.SaveLine(10344) != 0;
                 // Repaints the edited line at its new position through the token.
-                managerEnabled.SetZoom(reasonPosition.CloneMemory, reasonPosition.BaseDpi);
+                managerEnabled.SetZoom(owner.CloneMemory, owner.BaseDpi);
             }
             // Reset so the next drag starts with no leftover start point.
             this.managerInitialized = PointF.Empty;
@@ -211,11 +211,11 @@ namespace MivaFen.Inspector
                         this.activeMessage.X = this.managerInitialized.X + num * num5;
                         this.activeMessage.Y = this.managerInitialized.Y + num2 * num5;
                     }
-                    if (reasonPosition.EditProcess)
+                    if (owner.EditProcess)
                     {
                         // The snapped point is aligned again, because snapping can move it off the
                         // grid.
-                        this.activeMessage = SortRegistry(this.activeMessage);
+                        this.activeMessage = ClampToView(this.activeMessage);
                     }
                 }
             }
@@ -267,13 +267,13 @@ namespace MivaFen.Inspector
                     // Shifts drawing so that the dirty area's top-left corner, less the margin,
                     // lands at the bitmap origin.
                     graphics.TranslateTransform(-(int)(lastPropStore.X - num6 + PaneManagerContextEditor.AttachDrive(10444)), -(int)(lastPropStore.Y - num6 + PaneManagerContextEditor.AttachDrive(10452)));
-                    reasonPosition.PaintArea(graphics, new Rectangle((int)(lastPropStore.X - num6 + PaneManagerContextEditor.AttachDrive(10460)), (int)(lastPropStore.Y - num6 + PaneManagerContextEditor.AttachDrive(10468)), num7, num8), PaneManagerContextEditor.SaveLine(10476) != 0, null);
+                    owner.PaintArea(graphics, new Rectangle((int)(lastPropStore.X - num6 + PaneManagerContextEditor.AttachDrive(10460)), (int)(lastPropStore.Y - num6 + PaneManagerContextEditor.AttachDrive(10468)), num7, num8), PaneManagerContextEditor.SaveLine(10476) != 0, null);
                     if (activeMessage == true)
                     {
-                        ExtractOutline(graphics);
+                        Paint(graphics);
                     }
                 }
-                using (System.Drawing.Graphics graphics2 = reasonPosition.CreateGraphics())
+                using (System.Drawing.Graphics graphics2 = owner.CreateGraphics())
                 {
                     graphics2.DrawImageUnscaled(bitmap, (int)(lastPropStore.X - num6 + PaneManagerContextEditor.AttachDrive(10480)), (int)(lastPropStore.Y - num6 + PaneManagerContextEditor.AttachDrive(10488)));
                 }
@@ -284,7 +284,7 @@ namespace MivaFen.Inspector
             lastPropStore.Width = width;
             lastPropStore.Height = height;
         }
-        internal override void ExtractOutline(System.Drawing.Graphics lineAvailable)
+        internal override void Paint(System.Drawing.Graphics lineAvailable)
         {
             if (this.lineAvailable == false)
             {
@@ -297,15 +297,15 @@ namespace MivaFen.Inspector
             // End handles are drawn only while an existing line is being edited.
             if (managerEnabled != null)
             {
-                StubInvoker zonePreserver = reasonPosition.GetSelectionHandles(PaneManagerContextEditor.SaveLine(10496));
-                using (SolidBrush registerMenuItem = zonePreserver.OrderComponent(reasonPosition.RegisterMenuItem))
+                StubInvoker zonePreserver = owner.GetSelectionHandles(PaneManagerContextEditor.SaveLine(10496));
+                using (SolidBrush registerMenuItem = zonePreserver.OrderComponent(owner.RegisterMenuItem))
                 {
                     // The temporary brush is assigned only while drawing the handles and removed
                     // before it is disposed.
-                    reasonPosition.RegisterMenuItem.EditConfig = registerMenuItem;
-                    zonePreserver.ReduceDialog(lineAvailable, (int)(managerInitialized.X + PaneManagerContextEditor.AttachDrive(10500)), (int)(managerInitialized.Y + PaneManagerContextEditor.AttachDrive(10508)), reasonPosition.RegisterMenuItem);
-                    zonePreserver.ReduceDialog(lineAvailable, (int)(activeMessage.X + PaneManagerContextEditor.AttachDrive(10516)), (int)(activeMessage.Y + PaneManagerContextEditor.AttachDrive(10524)), reasonPosition.RegisterMenuItem);
-                    reasonPosition.RegisterMenuItem.EditConfig = null;
+                    owner.RegisterMenuItem.EditConfig = registerMenuItem;
+                    zonePreserver.ReduceDialog(lineAvailable, (int)(managerInitialized.X + PaneManagerContextEditor.AttachDrive(10500)), (int)(managerInitialized.Y + PaneManagerContextEditor.AttachDrive(10508)), owner.RegisterMenuItem);
+                    zonePreserver.ReduceDialog(lineAvailable, (int)(activeMessage.X + PaneManagerContextEditor.AttachDrive(10516)), (int)(activeMessage.Y + PaneManagerContextEditor.AttachDrive(10524)), owner.RegisterMenuItem);
+                    owner.RegisterMenuItem.EditConfig = null;
                 }
             }
         }

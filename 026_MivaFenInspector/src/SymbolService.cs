@@ -32,8 +32,8 @@ namespace MivaFen.Inspector
         /// </summary>
         private void AddStub(System.Drawing.Point lineAvailable)
         {
-            lineAvailable.X -= nameCount.X;
-            lineAvailable.Y -= nameCount.Y;
+            lineAvailable.X -= page.X;
+            lineAvailable.Y -= page.Y;
 
             rootUri.Add(lineAvailable);
         }
@@ -46,25 +46,25 @@ namespace MivaFen.Inspector
             return managerInitialized == MouseButtons.Right;
         }
 
-        internal override void ExtractTemplate(ViewerPage lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
+        internal override void OnMouseDown(ViewerPage lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
         {
             // A stroke starts only on a left press with a page under the mouse and no stroke
             // already in progress.
             if (activeMessage == MouseButtons.Left && lineAvailable != null && rootUri.Count == 0)
             {
-                nameCount = lineAvailable;
+                page = lineAvailable;
 
                 AddStub(managerInitialized);
             }
         }
 
-        internal override void OpenQueue(ViewerPage lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
+        internal override void OnMouseMove(ViewerPage lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
         {
             if (rootUri.Count > 0)
             {
-                if (reasonPosition.EditProcess)
+                if (owner.EditProcess)
                 {
-                    managerInitialized = SortRegistry(managerInitialized);
+                    managerInitialized = ClampToView(managerInitialized);
                 }
 
                 PublishPane(lineAvailable, managerInitialized, false);
@@ -73,18 +73,18 @@ namespace MivaFen.Inspector
 
         /// <summary>
         /// Each release commits the segment ending at the mouse, so the list grows by one point
-        /// per segment, joined to the previous point as ExtractOutline reads it.
+        /// per segment, joined to the previous point as Paint reads it.
         /// </summary>
-        internal override void TestOutline(ViewerPage lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
+        internal override void OnMouseUp(ViewerPage lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
         {
             if (rootUri.Count == 0)
             {
                 return;
             }
 
-            if (reasonPosition.EditProcess)
+            if (owner.EditProcess)
             {
-                managerInitialized = SortRegistry(managerInitialized);
+                managerInitialized = ClampToView(managerInitialized);
             }
 
             PublishPane(lineAvailable, managerInitialized, false);
@@ -143,8 +143,8 @@ namespace MivaFen.Inspector
             this.activeMessage = managerInitialized;
 
             System.Drawing.Point lastPoint = rootUri[rootUri.Count - 1];
-            lastPoint.X += nameCount.X;
-            lastPoint.Y += nameCount.Y;
+            lastPoint.X += page.X;
+            lastPoint.Y += page.Y;
 
             // With Ctrl held the segment snaps to horizontal, vertical or 45 degrees. A ratio
             // dx/dy below tan 22.5 (about 0.414) gives vertical, above tan 67.5 (about 2.414)
@@ -174,14 +174,14 @@ namespace MivaFen.Inspector
                         this.activeMessage.Y = (int)lastPoint.Y + signY * distXY;
                     }
 
-                    if (reasonPosition.EditProcess)
+                    if (owner.EditProcess)
                     {
-                        this.activeMessage = SortRegistry(this.activeMessage);
+                        this.activeMessage = ClampToView(this.activeMessage);
                     }
                 }
             }
 
-            // Temporarily appended so ExtractOutline can draw the preview segment; removed at the
+            // Temporarily appended so Paint can draw the preview segment; removed at the
             // end.
             AddStub(this.activeMessage);
 
@@ -235,17 +235,17 @@ namespace MivaFen.Inspector
                     // Shifts drawing so page coordinates land inside the off-screen bitmap, whose
                     // origin is the repaint area minus the margin.
                     tempGraphics.TranslateTransform((int)(penLineWidth + 2 - lastPropStore.X), (int)(penLineWidth + 2 - lastPropStore.Y));
-                    reasonPosition.PaintArea(tempGraphics, new System.Drawing.Rectangle((int)(lastPropStore.X - penLineWidth - 2),
+                    owner.PaintArea(tempGraphics, new System.Drawing.Rectangle((int)(lastPropStore.X - penLineWidth - 2),
                         (int)(lastPropStore.Y - penLineWidth - 2), width2, height2), true,
                         null);
 
                     if (activeMessage)
                     {
-                        ExtractOutline(tempGraphics);
+                        Paint(tempGraphics);
                     }
                 }
 
-                using (System.Drawing.Graphics currentGraphics = reasonPosition.CreateGraphics())
+                using (System.Drawing.Graphics currentGraphics = owner.CreateGraphics())
                 {
                     // Drawing into a bitmap first and copying it in one call avoids flicker from
                     // drawing straight on screen.
@@ -262,14 +262,14 @@ namespace MivaFen.Inspector
             rootUri.RemoveAt(rootUri.Count - 1);
         }
 
-        internal override void ExtractOutline(System.Drawing.Graphics lineAvailable)
+        internal override void Paint(System.Drawing.Graphics lineAvailable)
         {
             using (GraphicsPath currentPath = new GraphicsPath())
             {
                 // Consecutive points are joined, so every segment up to the last point is drawn.
                 for (int ctr = 0; ctr < rootUri.Count - 1; ctr += 1)
                 {
-                    currentPath.AddLine(nameCount.X + rootUri[ctr].X, nameCount.Y + rootUri[ctr].Y, nameCount.X + rootUri[ctr + 1].X, nameCount.Y + rootUri[ctr + 1].Y);
+                    currentPath.AddLine(page.X + rootUri[ctr].X, page.Y + rootUri[ctr].Y, page.X + rootUri[ctr + 1].X, page.Y + rootUri[ctr + 1].Y);
                 }
 
                 if (lockMap.AttachDrive != null)

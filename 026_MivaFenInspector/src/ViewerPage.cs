@@ -184,8 +184,8 @@ internal class ViewerPage : TiledViewItem
               graphics.DrawImageUnscaled((Image) assemblyEditor.Buffer.Bitmap, rect.Left, rect.Top);
               // The outline overlay is redrawn only when this page is the host's current one,
               // because the tile image has just covered it.
-              if (this.view.ActiveTool.PublishProcess == this)
-                this.view.ActiveTool.ExtractOutline(graphics);
+              if (this.view.ActiveTool.Page == this)
+                this.view.ActiveTool.Paint(graphics);
               this.AttachBitmap(graphics, rect);
               for (int index = PaneManagerContextEditor.SaveLine(7356); index < this.messageCollection.Count; index += PaneManagerContextEditor.SaveLine(7364))
                 this.messageCollection[index].DeployNode(graphics, rect, PaneManagerContextEditor.SaveLine(7360) != 0);

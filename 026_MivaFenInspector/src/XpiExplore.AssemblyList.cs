@@ -11,7 +11,7 @@ namespace MivaFen.Inspector
     /// Pan tool: dragging with the chosen mouse button scrolls the view by the distance the pointer
     /// moved.
     /// </summary>
-    internal class AssemblyList : DirectoryEditor
+    internal class AssemblyList : PointerTool
     {
         private bool dragging;
         private Point lastPoint;
@@ -27,7 +27,7 @@ namespace MivaFen.Inspector
             return PaneManagerContextEditor.SaveLine(11440) != 0;
         }
 
-        internal override void ExtractTemplate(ViewerPage view, Point location, MouseButtons buttons)
+        internal override void OnMouseDown(ViewerPage view, Point location, MouseButtons buttons)
         {
             // Only an exact button match starts a drag, so pressing several buttons together does
             // not start one.
@@ -38,7 +38,7 @@ namespace MivaFen.Inspector
             }
         }
 
-        internal override void OpenQueue(ViewerPage view, Point location, MouseButtons buttons)
+        internal override void OnMouseMove(ViewerPage view, Point location, MouseButtons buttons)
         {
             if (dragging)
             {
@@ -46,13 +46,13 @@ namespace MivaFen.Inspector
                 // each move scrolls only the new distance.
                 int dx = location.X - lastPoint.X;
                 int dy = location.Y - lastPoint.Y;
-                reasonPosition.ScrollBy(dx, dy);
+                owner.ScrollBy(dx, dy);
                 // lastPoint is updated on every move so the scroll does not build up.
                 lastPoint = location;
             }
         }
 
-        internal override void TestOutline(ViewerPage view, Point location, MouseButtons buttons)
+        internal override void OnMouseUp(ViewerPage view, Point location, MouseButtons buttons)
         {
             dragging = PaneManagerContextEditor.SaveLine(11452) != 0;
         }

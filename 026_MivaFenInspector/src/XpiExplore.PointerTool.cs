@@ -12,32 +12,32 @@ namespace MivaFen.Inspector
     /// Base pointer tool. Each virtual handler does nothing here, so a mode that needs no behaviour
     /// can use this class as it is.
     /// </summary>
-    internal class DirectoryEditor : IDisposable
+    internal class PointerTool : IDisposable
     {
-        protected DiskScope reasonPosition;
-        protected ViewerPage nameCount;
+        protected DiskScope owner;
+        protected ViewerPage page;
         protected int currentCategory = 0;
         protected bool currentSyncObject;
 
-        internal DirectoryEditor(DiskScope owner)
+        internal PointerTool(DiskScope owner)
         {
-            reasonPosition = owner;
+            this.owner = owner;
             // The category starts from the owner's current value and can be changed later through
             // AttachBitmap.
             currentCategory = owner.CloneMemory;
         }
 
-        internal ViewerPage PublishProcess => nameCount;
+        internal ViewerPage Page => page;
 
-        internal virtual void ExtractTemplate(ViewerPage view, Point location, MouseButtons buttons)
+        internal virtual void OnMouseDown(ViewerPage view, Point location, MouseButtons buttons)
         {
         }
 
-        internal virtual void OpenQueue(ViewerPage view, Point location, MouseButtons buttons)
+        internal virtual void OnMouseMove(ViewerPage view, Point location, MouseButtons buttons)
         {
         }
 
-        internal virtual void TestOutline(ViewerPage view, Point location, MouseButtons buttons)
+        internal virtual void OnMouseUp(ViewerPage view, Point location, MouseButtons buttons)
         {
         }
 
@@ -59,7 +59,7 @@ namespace MivaFen.Inspector
             return PaneManagerContextEditor.SaveLine(11368) != 0;
         }
 
-        internal virtual void ExtractOutline(System.Drawing.Graphics graphics)
+        internal virtual void Paint(System.Drawing.Graphics graphics)
         {
         }
 
@@ -77,26 +77,26 @@ namespace MivaFen.Inspector
         /// spans its width and height. Both axes are clamped on their own, so a corner point stays
         /// on the nearest corner.
         /// </summary>
-        protected PointF SortRegistry(PointF point)
+        protected PointF ClampToView(PointF point)
         {
-            if (point.X < nameCount.X)
+            if (point.X < page.X)
             {
-                point.X = nameCount.X;
+                point.X = page.X;
             }
 
-            if (point.Y < nameCount.Y)
+            if (point.Y < page.Y)
             {
-                point.Y = nameCount.Y;
+                point.Y = page.Y;
             }
 
-            if (point.X > nameCount.X + nameCount.Width)
+            if (point.X > page.X + page.Width)
             {
-                point.X = nameCount.X + nameCount.Width;
+                point.X = page.X + page.Width;
             }
 
-            if (point.Y > nameCount.Y + nameCount.Height)
+            if (point.Y > page.Y + page.Height)
             {
-                point.Y = nameCount.Y + nameCount.Height;
+                point.Y = page.Y + page.Height;
             }
 
             return point;
@@ -106,10 +106,10 @@ namespace MivaFen.Inspector
         /// The integer overload clamps in floating point and then truncates toward zero, so
         /// fractional view limits round down.
         /// </summary>
-        protected Point SortRegistry(Point point)
+        protected Point ClampToView(Point point)
         {
             PointF p = point;
-            p = SortRegistry(p);
+            p = ClampToView(p);
             point.X = (Int32)p.X;
             point.Y = (Int32)p.Y;
             return point;
@@ -120,19 +120,19 @@ namespace MivaFen.Inspector
         /// the view's collection only if the owner accepts it, and a second notice is raised only
         /// after it has been added.
         /// </summary>
-        protected void CloseSolution(SymbolStack source)
+        protected void AddElement(SymbolStack source)
         {
             ContextInvoker item = ContextInvoker.CleanComponent(source);
             item.FreeActivator = PaneManagerContextEditor.SaveLine(11372) != 0;
-            item.TestOutline = nameCount.OpenQueue;
+            item.TestOutline = page.OpenQueue;
             ActionService args = new ActionService(item);
-            reasonPosition.RaisePictureAdding(args);
+            owner.RaisePictureAdding(args);
             bool accepted = args.ReplaceTextFile;
             if (accepted)
             {
-                nameCount.OpenQueue.DisposeMethod.Add(item);
+                page.OpenQueue.DisposeMethod.Add(item);
                 args = new ActionService(item);
-                reasonPosition.RaisePictureAdded(args);
+                owner.RaisePictureAdded(args);
                 // The flag is set only after the item is in the collection and the owner has been
                 // notified, then OrderComponent finishes the setup.
                 item.FreeActivator = PaneManagerContextEditor.SaveLine(11376) != 0;
@@ -144,9 +144,9 @@ namespace MivaFen.Inspector
         /// Factory that maps a pointer mode to its tool. Modes that are not listed fall back to the
         /// base tool, which does nothing, so a mode is never left without a tool.
         /// </summary>
-        internal static DirectoryEditor UnregisterTreeNode(ActionScope tool, DiskScope owner)
+        internal static PointerTool Create(ActionScope tool, DiskScope owner)
         {
-            DirectoryEditor editTool = null;
+            PointerTool editTool = null;
             switch (tool)
             {
                 case ActionScope.managerInitialized:
@@ -225,7 +225,7 @@ namespace MivaFen.Inspector
                     break;
                 case ActionScope.lineAvailable:
                 default:
-                    editTool = new DirectoryEditor(owner);
+                    editTool = new PointerTool(owner);
                     break;
             }
 
