@@ -10,7 +10,7 @@ namespace MivaFen.Inspector
     /// Box or ellipse tool with one drag flow; the constructor flag picks the style set and whether
     /// an IconCollection or a plain BuilderStack is built.
     /// </summary>
-    internal class DockingPaneProvider : CommandEditor
+    internal class DockingPaneProvider : DrawingTool
     {
         private bool dataHeader;
         private bool containsName;
@@ -106,7 +106,7 @@ namespace MivaFen.Inspector
         }
 
         /// <summary>
-        /// Preview painting is the same as in AssemblyProvider: repaint the union of old and new
+        /// Preview painting is the same as in RectangleSelectionTool: repaint the union of old and new
         /// frames with a pen-width margin, then remember the new frame.
         /// </summary>
         private void PublishPane(ViewerPage lineAvailable, System.Drawing.Point managerInitialized, bool activeMessage)

@@ -209,7 +209,7 @@ namespace MivaFen.Inspector
                 alpha = PaneManagerContextEditor.SaveLine(14144);
             }
 
-            ProcessSettings result = new ProcessSettings(this.view, this);
+            LineTool result = new LineTool(this.view, this);
             ActionList source = ((OptionsStack)this.nameCount).UnregisterWindow;
             ActionList tablespace = ((OptionsStack)this.nameCount).SaveStub;
             PointF transformed_point1, transformed_point2;

@@ -7,7 +7,7 @@ namespace MivaFen.Inspector
     /// <summary>
     /// Point-note tool: a single left release on a page places one note, and no preview is drawn.
     /// </summary>
-    internal class MethodResolver : CommandEditor
+    internal class MethodResolver : DrawingTool
     {
         private AddinList nextWrapper;
 

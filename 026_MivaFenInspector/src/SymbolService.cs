@@ -7,10 +7,10 @@ using System.Windows.Forms;
 
 namespace MivaFen.Inspector
 {
-    internal class SymbolService : CommandEditor
+    internal class SymbolService : DrawingTool
     {
         /// <summary>
-        /// Points are stored relative to the page offset (SearchControl, CleanPackage) so the path
+        /// Points are stored relative to the page offset (X, Y) so the path
         /// survives a page scroll; the offset is added back when drawing.
         /// </summary>
         private List<System.Drawing.Point> rootUri = new List<System.Drawing.Point>();
@@ -27,7 +27,7 @@ namespace MivaFen.Inspector
         }
 
         /// <summary>
-        /// Precondition: nameCount must already be set, since the point is made page-relative by
+        /// Precondition: page must already be set, since the point is made page-relative by
         /// subtracting its offsets.
         /// </summary>
         private void AddStub(System.Drawing.Point lineAvailable)

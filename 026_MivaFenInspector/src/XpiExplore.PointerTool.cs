@@ -150,19 +150,19 @@ namespace MivaFen.Inspector
             switch (tool)
             {
                 case ActionScope.managerInitialized:
-                    editTool = new AssemblyList(owner);
+                    editTool = new PanTool(owner);
                     break;
                 case ActionScope.activeMessage:
-                    editTool = new SymbolEditor(owner, PaneManagerContextEditor.SaveLine(11380) != 0);
+                    editTool = new EditTool(owner, PaneManagerContextEditor.SaveLine(11380) != 0);
                     break;
                 case ActionScope.lastPropStore:
                     editTool = new MethodResolver(owner);
                     break;
                 case ActionScope.childVariable:
-                    editTool = new LineStream(owner);
+                    editTool = new NoteTool(owner);
                     break;
                 case ActionScope.messageCollection:
-                    editTool = new FileLoader(owner);
+                    editTool = new EllipseTool(owner);
                     break;
                 case ActionScope.activeManager:
                     editTool = new DockingPaneProvider(owner, PaneManagerContextEditor.SaveLine(11384) != 0);
@@ -171,16 +171,16 @@ namespace MivaFen.Inspector
                     editTool = new DockingPaneProvider(owner, PaneManagerContextEditor.SaveLine(11388) != 0);
                     break;
                 case ActionScope.lockMap:
-                    editTool = new AddinStack(owner);
+                    editTool = new RectangleTool(owner);
                     break;
                 case ActionScope.rootUri:
-                    editTool = new AssemblyProvider(owner);
+                    editTool = new RectangleSelectionTool(owner);
                     break;
                 case ActionScope.currentName:
-                    editTool = new ProcessSettings(owner, null);
+                    editTool = new LineTool(owner, null);
                     break;
                 case ActionScope.categoryEnabled:
-                    editTool = new DiskTable(owner);
+                    editTool = new InkTool(owner);
                     break;
                 case ActionScope.childAddress:
                     editTool = new SymbolService(owner, (StoreContext)PaneManagerContextEditor.SaveLine(11392));
@@ -192,10 +192,10 @@ namespace MivaFen.Inspector
                     editTool = new SymbolService(owner, (StoreContext)PaneManagerContextEditor.SaveLine(11400));
                     break;
                 case ActionScope.dataHeader:
-                    editTool = new ConfigStack(owner);
+                    editTool = new ShapeTool(owner);
                     break;
                 case ActionScope.categorySet:
-                    editTool = new SymbolEditor(owner, PaneManagerContextEditor.SaveLine(11404) != 0);
+                    editTool = new EditTool(owner, PaneManagerContextEditor.SaveLine(11404) != 0);
                     break;
                 // Several modes share one tool type; any difference between them must come from
                 // state held outside the tool.
@@ -206,22 +206,22 @@ namespace MivaFen.Inspector
                 case ActionScope.sessionDisposed:
                 case ActionScope.firstPath:
                 case ActionScope.lineHeader:
-                    editTool = new IconStack(owner);
+                    editTool = new FigureTool(owner);
                     break;
                 case ActionScope.reasonPosition:
-                    editTool = new MenuSite(owner, owner.LoadQueue, (WindowService)PaneManagerContextEditor.SaveLine(11408));
+                    editTool = new PathEditTool(owner, owner.LoadQueue, (WindowService)PaneManagerContextEditor.SaveLine(11408));
                     break;
                 case ActionScope.nameCount:
-                    editTool = new MenuSite(owner, owner.ReplaceMenu, (WindowService)PaneManagerContextEditor.SaveLine(11412));
+                    editTool = new PathEditTool(owner, owner.ReplaceMenu, (WindowService)PaneManagerContextEditor.SaveLine(11412));
                     break;
                 case ActionScope.currentCategory:
-                    editTool = new MenuSite(owner, owner.FreeMenu, (WindowService)PaneManagerContextEditor.SaveLine(11416));
+                    editTool = new PathEditTool(owner, owner.FreeMenu, (WindowService)PaneManagerContextEditor.SaveLine(11416));
                     break;
                 case ActionScope.currentSyncObject:
-                    editTool = new MenuSite(owner, owner.RegisterMemory, (WindowService)PaneManagerContextEditor.SaveLine(11420));
+                    editTool = new PathEditTool(owner, owner.RegisterMemory, (WindowService)PaneManagerContextEditor.SaveLine(11420));
                     break;
                 case ActionScope.pathCount:
-                    editTool = new MenuSite(owner, owner.JoinAction, (WindowService)PaneManagerContextEditor.SaveLine(11424));
+                    editTool = new PathEditTool(owner, owner.JoinAction, (WindowService)PaneManagerContextEditor.SaveLine(11424));
                     break;
                 case ActionScope.lineAvailable:
                 default:

@@ -7,9 +7,9 @@ namespace MivaFen.Inspector
     using System.Windows.Forms;
 
     /// <summary>
-    /// Class ConfigStack: shape drawing tool.
+    /// Class EllipseTool: ellipse drawing tool.
     /// </summary>
-    internal class ConfigStack : CommandEditor
+    internal class EllipseTool : DrawingTool
     {
         /// <summary>
         /// Drawing in progress.
@@ -38,17 +38,17 @@ namespace MivaFen.Inspector
 
         #region Constructors
         /// <summary>
-        /// Initializes a new instance of the ConfigStack class.
+        /// Initializes a new instance of the EllipseTool class.
         /// </summary>
         /// <param name="dataHandler">The tool context.</param>
-        internal ConfigStack(DiskScope dataHandler) : base(dataHandler)
+        internal EllipseTool(DiskScope dataHandler) : base(dataHandler)
         {
             // An empty rectangle means no preview has been drawn yet, so the first PublishPane
             // call does not union with it.
             this.lastRectangle = new Rectangle();
 
             // Appearance properties (fill and border).
-            this.appearance = dataHandler.ViewProject;
+            this.appearance = dataHandler.SaveMenu;
         }
         #endregion
 
@@ -72,16 +72,16 @@ namespace MivaFen.Inspector
         /// <param name="button">Mouse button.</param>
         internal override void OnMouseDown(ViewerPage tools, Point point, MouseButtons button)
         {
-            // Only a left press starts a drag; the control is stored so mouse up finishes on the
-            // same one.
+            // Only a left press starts a drag; the tool context is stored so mouse up can finish
+            // on the same control even if a different one is passed later.
             if (button == MouseButtons.Left && tools != null)
             {
-                // Update track mouse move.
                 this.isDrawing = true;
-
                 this.startPoint = point;
                 this.endPoint = point;
 
+                // Kept for OnMouseUp, which uses this stored control rather than its own
+                // argument.
                 page = tools;
             }
         }
@@ -94,7 +94,7 @@ namespace MivaFen.Inspector
         /// <param name="button">Mouse button.</param>
         internal override void OnMouseMove(ViewerPage tools, Point point, MouseButtons button)
         {
-            // Moves without a prior left press are ignored.
+            // Moves without a prior left press are ignored, so hovering draws nothing.
             if (this.isDrawing)
             {
                 // Check if we are editing page text. 
@@ -104,7 +104,7 @@ namespace MivaFen.Inspector
                     point = ClampToView(point);
                 }
 
-                // Draw the shape preview.
+                // Draw the ellipse preview.
                 this.PublishPane(tools, point, true);
             }
         }
@@ -117,7 +117,8 @@ namespace MivaFen.Inspector
         /// <param name="button">Mouse button.</param>
         internal override void OnMouseUp(ViewerPage tools, Point point, MouseButtons button)
         {
-            // A mouse up without a matching left press does nothing.
+            // A mouse up without a matching left press does nothing, so a stray release never adds
+            // an ellipse.
             if (!this.isDrawing)
             {
                 // We have not started drawing. We don't have to proceed.
@@ -134,65 +135,77 @@ namespace MivaFen.Inspector
                 point = ClampToView(point);
             }
 
-            // Restore the area under the shape rectangle.
+            // Restore the area under the ellipse rectangle.
             this.PublishPane(page, point, false);
 
-            // Do not draw a 0 x 0 px artifact.
-            if (this.lastRectangle.Width > 0 && this.lastRectangle.Height > 0)
+            // Unlike the shape tool, no size check is made here, so a click without dragging still
+            // adds an ellipse with zero width or height.
+            MethodCollection ellipse = new MethodCollection();
+
+            // Bounds of the ellipse.
+            ellipse.SearchControl = page.ExtractSelection(this.lastRectangle);
+
+            // Copy the fill properties if there are any.
+            SolidBrush fill = this.appearance.ToggleDatabase;
+
+            // A null fill brush leaves the ellipse unfilled; fill alpha is only copied when it is
+            // below 255, so opaque fills keep the default opacity.
+            if (fill != null)
             {
-                // Only reached when the drag has both width and height above zero, so a plain
-                // click or a purely horizontal or vertical drag adds nothing.
-                ActivatorSite shape = new ActivatorSite();
+                // Copy fill color.
+                ellipse.AttachOptions = new PackageSerializer(fill.Color.R, fill.Color.G, fill.Color.B);
 
-                // Bounds of the shape.
-                shape.SearchControl = page.ExtractSelection(this.lastRectangle);
-
-                // Copy the fill properties if there are any.
-                SolidBrush fill = this.appearance.ToggleDatabase;
-
-                // Fill alpha is only copied below 255, so opaque fills keep the default opacity.
-                if (fill != null)
+                // For example, alpha 128 gives 128 / 255, about 0.502.
+                if (fill.Color.A < 255)
                 {
-                    // Copy fill color.
-                    shape.AttachOptions = new PackageSerializer(fill.Color.R, fill.Color.G, fill.Color.B);
-
-                    // For example, alpha 200 gives 200 / 255, about 0.784.
-                    if (fill.Color.A < 255)
-                    {
-                        // The alpha value is present and less then 255. Transform it to float from 0.0f to 1.0f.
-                        shape.CleanSolution = (float)fill.Color.A / 255;
-                    }
+                    // The alpha value is present and less then 255. Transform it to float from 0.0f to 1.0f.
+                    ellipse.CleanSolution = (float)fill.Color.A / 255;
                 }
-
-                // Copy the border pen properties if there are any.
-                Pen border = this.appearance.AttachDrive;
-
-                // The border alpha is written after the fill alpha and always replaces it when a
-                // border is set.
-                if (border != null)
-                {
-                    // Set line color.
-                    shape.SaveMenu = new PackageSerializer(border.Color.R, border.Color.G, border.Color.B);
-
-                    // Set line width.
-                    shape.AllocateBookmark = border.Width;
-
-                    // Set line color alpha.
-                    shape.CleanSolution = (float)border.Color.A / 255;
-                }
-
-                // Add the shape to the document.
-                this.AddElement(shape);
             }
+
+            // Copy the border pen properties if there are any.
+            Pen border = this.appearance.AttachDrive;
+
+            // When a border exists its alpha is written last and overwrites any fill alpha set
+            // above, even when the border is fully opaque (255 gives 1.0).
+            if (border != null)
+            {
+                // Create information about the border.
+                ellipse.CloseControl = new ResourceDictionary();
+
+                // Set line color.
+                ellipse.CloseControl.RemoveProcess = new PackageSerializer(border.Color.R, border.Color.G, border.Color.B);
+
+                // Set line width.
+                ellipse.CloseControl.EditConfig = border.Width;
+
+                // Any non-solid dash style, including custom ones, is marked simply as dashed; the
+                // exact pattern is copied on the next step.
+                if (border.DashStyle != DashStyle.Solid)
+                {
+                    // Mark the border as dashed.
+                    ellipse.CloseControl.AttachDrive = BookmarkEditor.managerInitialized;
+                }
+
+                // Now copy the dash pattern if the line is dashed.
+                ellipse.CloseControl.ToggleDatabase = AddinList.RemoveProcess(border);
+
+                // Set line color alpha.
+                ellipse.CleanSolution = (float)border.Color.A / 255;
+            }
+
+            // Add the ellipse to the document.
+            this.AddElement(ellipse);
         }
 
-        #region Draw geometry: shape preview
+        #region Draw geometry: ellipse preview
+
         /// <summary>
-        /// This method draws the shape preview to the control.
+        /// This method draws an ellipse to the control.
         /// </summary>
         /// <param name="tools">Drawing control.</param>
         /// <param name="point">End point.</param>
-        /// <param name="drawShape">Whether to draw the shape preview.</param>
+        /// <param name="drawShape">Whether to draw the ellipse preview.</param>
         private void PublishPane(ViewerPage tools, Point point, bool drawShape)
         {
             // End point.
@@ -202,8 +215,8 @@ namespace MivaFen.Inspector
             int x = this.startPoint.X;
             int width = this.endPoint.X - this.startPoint.X;
 
-            // Dragging left or up gives a negative extent; the rectangle is normalised so width
-            // and height are never negative.
+            // Dragging left or up gives a negative extent; the rectangle is normalised so it
+            // always has a non-negative width and height.
             if (width < 0)
             {
                 x = this.endPoint.X;
@@ -229,21 +242,23 @@ namespace MivaFen.Inspector
             }
             else if (!this.lastRectangle.Contains(current))
             {
-                // The union covers the previous and current preview, so shrinking the drag
-                // repaints what the larger preview left behind.
+                // The union covers both the previous preview and the new one, so shrinking the
+                // drag repaints the area the older, larger preview left behind.
                 this.lastRectangle = Rectangle.Union(this.lastRectangle, current);
             }
 
-            // Extra margin around the shape for the border.
+            // Extra margin around the ellipse for the border.
             int margin = 1;
 
             if (this.appearance.AttachDrive != null)
             {
-                // For example, a 1 px border gives a 3 px margin on every side.
+                // The margin grows with the pen width so a thick border drawn on the edge is fully
+                // repainted; for example a 3.5 px pen gives (int)3.5 + 2 = 5 px on every side.
                 margin = (int)this.appearance.AttachDrive.Width + 2;
             }
 
-            // Composing off screen and copying in one call avoids flicker while dragging.
+            // The page area and preview are composed off screen first and copied in one call,
+            // which avoids flicker during the drag.
             using (Bitmap buffer = new Bitmap(this.lastRectangle.Width + 2 * margin, this.lastRectangle.Height + 2 * margin, PixelFormat.Format32bppPArgb))
             {
                 using (Graphics graphics = Graphics.FromImage(buffer))
@@ -254,11 +269,14 @@ namespace MivaFen.Inspector
                     // Draw the appropriate part of the document.
                     owner.PaintArea(graphics, new Rectangle(this.lastRectangle.X - margin, this.lastRectangle.Y - margin, this.lastRectangle.Width + 2 * margin, this.lastRectangle.Height + 2 * margin), true, null);
 
-                    // With drawShape false only the page underneath is redrawn, which erases the
+                    // With drawShape false only the page underneath is repainted, which erases the
                     // preview on mouse up.
                     if (drawShape)
                     {
-                        // Display the shape.
+                        // Turn anti-aliasing on.
+                        graphics.SmoothingMode = SmoothingMode.AntiAlias;
+
+                        // Display an ellipse.
                         this.Paint(graphics);
                     }
                 }
@@ -273,20 +291,21 @@ namespace MivaFen.Inspector
 
             // Save the point values.
             this.lastRectangle.X = x;
-            // The stored rectangle is reset to the current drag, which OnMouseUp then checks for
-            // zero size.
+            // After drawing, the stored rectangle is reset to the current drag only, so the next
+            // move unions just the last preview with the new one.
             this.lastRectangle.Y = y;
             this.lastRectangle.Width = width;
             this.lastRectangle.Height = height;
         }
 
         /// <summary>
-        /// This method draws the shape.
+        /// This method draw ellipse.
         /// </summary>
         /// <param name="graphics">Drawing context.</param>
         internal override void Paint(Graphics graphics)
         {
-            // Outside a drag nothing is drawn.
+            // Outside a drag nothing is drawn, so repaints of the control do not show a stale
+            // preview.
             if (this.isDrawing)
             {
                 // Turn start and end points to rectangle, X and Y coordinates should start with smaller value.
@@ -308,8 +327,23 @@ namespace MivaFen.Inspector
                     height = -height;
                 }
 
+                // Draw the ellipsis using fill and color properties;
+                // Fill the ellipse if the fill color was set.
+                if (this.appearance.ToggleDatabase != null)
+                {
+                    // The brush and pen are the shared appearance objects, so the preview always
+                    // matches what mouse up will copy into the ellipse.
+                    graphics.FillEllipse(this.appearance.ToggleDatabase, x, y, width, height);
+                }
+
+                // Draw the outline if the outline color was set.
+                if (this.appearance.AttachDrive != null)
+                {
+                    graphics.DrawEllipse(this.appearance.AttachDrive, x, y, width, height);
+                }
+
                 // Repaint the control.
-                owner.GetSelectionHandles(StubInvoker.rootUri).ReplaceTextFile(graphics, new Rectangle(x, y, width, height), this.appearance);
+                owner.GetSelectionHandles(StubInvoker.rootUri).ReplaceTextFile(graphics, new Rectangle(x, y, width, height), owner.SelectTreeNode);
             }
         }
         #endregion

@@ -4,9 +4,9 @@ namespace MivaFen.Inspector
     using System.Windows.Forms;
 
     /// <summary>
-    /// Class LineStream: places a note at the clicked point.
+    /// Class NoteTool: places a note at the clicked point.
     /// </summary>
-    internal class LineStream : CommandEditor
+    internal class NoteTool : DrawingTool
     {
         /// <summary>
         /// Appearance settings.
@@ -15,10 +15,10 @@ namespace MivaFen.Inspector
 
         #region Constructors
         /// <summary>
-        /// Initializes a new instance of the LineStream class.
+        /// Initializes a new instance of the NoteTool class.
         /// </summary>
         /// <param name="dataHandler">The tool context.</param>
-        internal LineStream(DiskScope dataHandler) : base(dataHandler)
+        internal NoteTool(DiskScope dataHandler) : base(dataHandler)
         {
             // Appearance properties (color).
             this.appearance = dataHandler.RemoveImage;

@@ -11,12 +11,12 @@ namespace MivaFen.Inspector
     /// Pan tool: dragging with the chosen mouse button scrolls the view by the distance the pointer
     /// moved.
     /// </summary>
-    internal class AssemblyList : PointerTool
+    internal class PanTool : PointerTool
     {
         private bool dragging;
         private Point lastPoint;
 
-        internal AssemblyList(DiskScope owner)
+        internal PanTool(DiskScope owner)
             : base(owner)
         {
             dragging = PaneManagerContextEditor.SaveLine(11456) != 0;

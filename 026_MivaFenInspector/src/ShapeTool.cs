@@ -7,9 +7,9 @@ namespace MivaFen.Inspector
     using System.Windows.Forms;
 
     /// <summary>
-    /// Class FileLoader: ellipse drawing tool.
+    /// Class ShapeTool: shape drawing tool.
     /// </summary>
-    internal class FileLoader : CommandEditor
+    internal class ShapeTool : DrawingTool
     {
         /// <summary>
         /// Drawing in progress.
@@ -38,17 +38,17 @@ namespace MivaFen.Inspector
 
         #region Constructors
         /// <summary>
-        /// Initializes a new instance of the FileLoader class.
+        /// Initializes a new instance of the ShapeTool class.
         /// </summary>
         /// <param name="dataHandler">The tool context.</param>
-        internal FileLoader(DiskScope dataHandler) : base(dataHandler)
+        internal ShapeTool(DiskScope dataHandler) : base(dataHandler)
         {
             // An empty rectangle means no preview has been drawn yet, so the first PublishPane
             // call does not union with it.
             this.lastRectangle = new Rectangle();
 
             // Appearance properties (fill and border).
-            this.appearance = dataHandler.SaveMenu;
+            this.appearance = dataHandler.ViewProject;
         }
         #endregion
 
@@ -72,16 +72,16 @@ namespace MivaFen.Inspector
         /// <param name="button">Mouse button.</param>
         internal override void OnMouseDown(ViewerPage tools, Point point, MouseButtons button)
         {
-            // Only a left press starts a drag; the tool context is stored so mouse up can finish
-            // on the same control even if a different one is passed later.
+            // Only a left press starts a drag; the control is stored so mouse up finishes on the
+            // same one.
             if (button == MouseButtons.Left && tools != null)
             {
+                // Update track mouse move.
                 this.isDrawing = true;
+
                 this.startPoint = point;
                 this.endPoint = point;
 
-                // Kept for OnMouseUp, which uses this stored control rather than its own
-                // argument.
                 page = tools;
             }
         }
@@ -94,7 +94,7 @@ namespace MivaFen.Inspector
         /// <param name="button">Mouse button.</param>
         internal override void OnMouseMove(ViewerPage tools, Point point, MouseButtons button)
         {
-            // Moves without a prior left press are ignored, so hovering draws nothing.
+            // Moves without a prior left press are ignored.
             if (this.isDrawing)
             {
                 // Check if we are editing page text. 
@@ -104,7 +104,7 @@ namespace MivaFen.Inspector
                     point = ClampToView(point);
                 }
 
-                // Draw the ellipse preview.
+                // Draw the shape preview.
                 this.PublishPane(tools, point, true);
             }
         }
@@ -117,8 +117,7 @@ namespace MivaFen.Inspector
         /// <param name="button">Mouse button.</param>
         internal override void OnMouseUp(ViewerPage tools, Point point, MouseButtons button)
         {
-            // A mouse up without a matching left press does nothing, so a stray release never adds
-            // an ellipse.
+            // A mouse up without a matching left press does nothing.
             if (!this.isDrawing)
             {
                 // We have not started drawing. We don't have to proceed.
@@ -135,77 +134,65 @@ namespace MivaFen.Inspector
                 point = ClampToView(point);
             }
 
-            // Restore the area under the ellipse rectangle.
+            // Restore the area under the shape rectangle.
             this.PublishPane(page, point, false);
 
-            // Unlike the shape tool, no size check is made here, so a click without dragging still
-            // adds an ellipse with zero width or height.
-            MethodCollection ellipse = new MethodCollection();
-
-            // Bounds of the ellipse.
-            ellipse.SearchControl = page.ExtractSelection(this.lastRectangle);
-
-            // Copy the fill properties if there are any.
-            SolidBrush fill = this.appearance.ToggleDatabase;
-
-            // A null fill brush leaves the ellipse unfilled; fill alpha is only copied when it is
-            // below 255, so opaque fills keep the default opacity.
-            if (fill != null)
+            // Do not draw a 0 x 0 px artifact.
+            if (this.lastRectangle.Width > 0 && this.lastRectangle.Height > 0)
             {
-                // Copy fill color.
-                ellipse.AttachOptions = new PackageSerializer(fill.Color.R, fill.Color.G, fill.Color.B);
+                // Only reached when the drag has both width and height above zero, so a plain
+                // click or a purely horizontal or vertical drag adds nothing.
+                ActivatorSite shape = new ActivatorSite();
 
-                // For example, alpha 128 gives 128 / 255, about 0.502.
-                if (fill.Color.A < 255)
+                // Bounds of the shape.
+                shape.SearchControl = page.ExtractSelection(this.lastRectangle);
+
+                // Copy the fill properties if there are any.
+                SolidBrush fill = this.appearance.ToggleDatabase;
+
+                // Fill alpha is only copied below 255, so opaque fills keep the default opacity.
+                if (fill != null)
                 {
-                    // The alpha value is present and less then 255. Transform it to float from 0.0f to 1.0f.
-                    ellipse.CleanSolution = (float)fill.Color.A / 255;
-                }
-            }
+                    // Copy fill color.
+                    shape.AttachOptions = new PackageSerializer(fill.Color.R, fill.Color.G, fill.Color.B);
 
-            // Copy the border pen properties if there are any.
-            Pen border = this.appearance.AttachDrive;
-
-            // When a border exists its alpha is written last and overwrites any fill alpha set
-            // above, even when the border is fully opaque (255 gives 1.0).
-            if (border != null)
-            {
-                // Create information about the border.
-                ellipse.CloseControl = new ResourceDictionary();
-
-                // Set line color.
-                ellipse.CloseControl.RemoveProcess = new PackageSerializer(border.Color.R, border.Color.G, border.Color.B);
-
-                // Set line width.
-                ellipse.CloseControl.EditConfig = border.Width;
-
-                // Any non-solid dash style, including custom ones, is marked simply as dashed; the
-                // exact pattern is copied on the next step.
-                if (border.DashStyle != DashStyle.Solid)
-                {
-                    // Mark the border as dashed.
-                    ellipse.CloseControl.AttachDrive = BookmarkEditor.managerInitialized;
+                    // For example, alpha 200 gives 200 / 255, about 0.784.
+                    if (fill.Color.A < 255)
+                    {
+                        // The alpha value is present and less then 255. Transform it to float from 0.0f to 1.0f.
+                        shape.CleanSolution = (float)fill.Color.A / 255;
+                    }
                 }
 
-                // Now copy the dash pattern if the line is dashed.
-                ellipse.CloseControl.ToggleDatabase = AddinList.RemoveProcess(border);
+                // Copy the border pen properties if there are any.
+                Pen border = this.appearance.AttachDrive;
 
-                // Set line color alpha.
-                ellipse.CleanSolution = (float)border.Color.A / 255;
+                // The border alpha is written after the fill alpha and always replaces it when a
+                // border is set.
+                if (border != null)
+                {
+                    // Set line color.
+                    shape.SaveMenu = new PackageSerializer(border.Color.R, border.Color.G, border.Color.B);
+
+                    // Set line width.
+                    shape.AllocateBookmark = border.Width;
+
+                    // Set line color alpha.
+                    shape.CleanSolution = (float)border.Color.A / 255;
+                }
+
+                // Add the shape to the document.
+                this.AddElement(shape);
             }
-
-            // Add the ellipse to the document.
-            this.AddElement(ellipse);
         }
 
-        #region Draw geometry: ellipse preview
-
+        #region Draw geometry: shape preview
         /// <summary>
-        /// This method draws an ellipse to the control.
+        /// This method draws the shape preview to the control.
         /// </summary>
         /// <param name="tools">Drawing control.</param>
         /// <param name="point">End point.</param>
-        /// <param name="drawShape">Whether to draw the ellipse preview.</param>
+        /// <param name="drawShape">Whether to draw the shape preview.</param>
         private void PublishPane(ViewerPage tools, Point point, bool drawShape)
         {
             // End point.
@@ -215,8 +202,8 @@ namespace MivaFen.Inspector
             int x = this.startPoint.X;
             int width = this.endPoint.X - this.startPoint.X;
 
-            // Dragging left or up gives a negative extent; the rectangle is normalised so it
-            // always has a non-negative width and height.
+            // Dragging left or up gives a negative extent; the rectangle is normalised so width
+            // and height are never negative.
             if (width < 0)
             {
                 x = this.endPoint.X;
@@ -242,23 +229,21 @@ namespace MivaFen.Inspector
             }
             else if (!this.lastRectangle.Contains(current))
             {
-                // The union covers both the previous preview and the new one, so shrinking the
-                // drag repaints the area the older, larger preview left behind.
+                // The union covers the previous and current preview, so shrinking the drag
+                // repaints what the larger preview left behind.
                 this.lastRectangle = Rectangle.Union(this.lastRectangle, current);
             }
 
-            // Extra margin around the ellipse for the border.
+            // Extra margin around the shape for the border.
             int margin = 1;
 
             if (this.appearance.AttachDrive != null)
             {
-                // The margin grows with the pen width so a thick border drawn on the edge is fully
-                // repainted; for example a 3.5 px pen gives (int)3.5 + 2 = 5 px on every side.
+                // For example, a 1 px border gives a 3 px margin on every side.
                 margin = (int)this.appearance.AttachDrive.Width + 2;
             }
 
-            // The page area and preview are composed off screen first and copied in one call,
-            // which avoids flicker during the drag.
+            // Composing off screen and copying in one call avoids flicker while dragging.
             using (Bitmap buffer = new Bitmap(this.lastRectangle.Width + 2 * margin, this.lastRectangle.Height + 2 * margin, PixelFormat.Format32bppPArgb))
             {
                 using (Graphics graphics = Graphics.FromImage(buffer))
@@ -269,14 +254,11 @@ namespace MivaFen.Inspector
                     // Draw the appropriate part of the document.
                     owner.PaintArea(graphics, new Rectangle(this.lastRectangle.X - margin, this.lastRectangle.Y - margin, this.lastRectangle.Width + 2 * margin, this.lastRectangle.Height + 2 * margin), true, null);
 
-                    // With drawShape false only the page underneath is repainted, which erases the
+                    // With drawShape false only the page underneath is redrawn, which erases the
                     // preview on mouse up.
                     if (drawShape)
                     {
-                        // Turn anti-aliasing on.
-                        graphics.SmoothingMode = SmoothingMode.AntiAlias;
-
-                        // Display an ellipse.
+                        // Display the shape.
                         this.Paint(graphics);
                     }
                 }
@@ -291,21 +273,20 @@ namespace MivaFen.Inspector
 
             // Save the point values.
             this.lastRectangle.X = x;
-            // After drawing, the stored rectangle is reset to the current drag only, so the next
-            // move unions just the last preview with the new one.
+            // The stored rectangle is reset to the current drag, which OnMouseUp then checks for
+            // zero size.
             this.lastRectangle.Y = y;
             this.lastRectangle.Width = width;
             this.lastRectangle.Height = height;
         }
 
         /// <summary>
-        /// This method draw ellipse.
+        /// This method draws the shape.
         /// </summary>
         /// <param name="graphics">Drawing context.</param>
         internal override void Paint(Graphics graphics)
         {
-            // Outside a drag nothing is drawn, so repaints of the control do not show a stale
-            // preview.
+            // Outside a drag nothing is drawn.
             if (this.isDrawing)
             {
                 // Turn start and end points to rectangle, X and Y coordinates should start with smaller value.
@@ -327,23 +308,8 @@ namespace MivaFen.Inspector
                     height = -height;
                 }
 
-                // Draw the ellipsis using fill and color properties;
-                // Fill the ellipse if the fill color was set.
-                if (this.appearance.ToggleDatabase != null)
-                {
-                    // The brush and pen are the shared appearance objects, so the preview always
-                    // matches what mouse up will copy into the ellipse.
-                    graphics.FillEllipse(this.appearance.ToggleDatabase, x, y, width, height);
-                }
-
-                // Draw the outline if the outline color was set.
-                if (this.appearance.AttachDrive != null)
-                {
-                    graphics.DrawEllipse(this.appearance.AttachDrive, x, y, width, height);
-                }
-
                 // Repaint the control.
-                owner.GetSelectionHandles(StubInvoker.rootUri).ReplaceTextFile(graphics, new Rectangle(x, y, width, height), owner.SelectTreeNode);
+                owner.GetSelectionHandles(StubInvoker.rootUri).ReplaceTextFile(graphics, new Rectangle(x, y, width, height), this.appearance);
             }
         }
         #endregion

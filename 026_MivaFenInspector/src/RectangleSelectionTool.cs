@@ -9,7 +9,7 @@ namespace MivaFen.Inspector
     /// Rectangle selection tool: a left press starts, dragging previews, release creates the
     /// annotation from the covered area.
     /// </summary>
-    internal class AssemblyProvider : CommandEditor
+    internal class RectangleSelectionTool : DrawingTool
     {
         private bool containsName;
         private System.Drawing.Point managerInitialized;
@@ -17,7 +17,7 @@ namespace MivaFen.Inspector
         private System.Drawing.Rectangle lastPropStore = new System.Drawing.Rectangle();
         private AddinList lockMap;
 
-        internal AssemblyProvider(DiskScope lineAvailable)
+        internal RectangleSelectionTool(DiskScope lineAvailable)
             : base(lineAvailable)
         {
             lockMap = lineAvailable.HidePath;

@@ -7,9 +7,9 @@ namespace MivaFen.Inspector
     using System.Windows.Forms;
 
     /// <summary>
-    /// Class IconStack: figure drawing tool.
+    /// Class FigureTool: figure drawing tool.
     /// </summary>
-    internal class IconStack : CommandEditor
+    internal class FigureTool : DrawingTool
     {
         /// <summary>
         /// Kind of figure to create.
@@ -43,10 +43,10 @@ namespace MivaFen.Inspector
 
         #region Constructors
         /// <summary>
-        /// Initializes a new instance of the IconStack class.
+        /// Initializes a new instance of the FigureTool class.
         /// </summary>
         /// <param name="dataHandler">The tool context.</param>
-        internal IconStack(DiskScope dataHandler) : base(dataHandler)
+        internal FigureTool(DiskScope dataHandler) : base(dataHandler)
         {
             // An empty rectangle means no preview has been drawn yet, so the first PublishPane
             // call does not union with it.

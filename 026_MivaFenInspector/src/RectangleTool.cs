@@ -6,14 +6,14 @@ namespace MivaFen.Inspector
     /// Rectangle tool: drags a box and adds it to the page as a square annotation with the current
     /// pen.
     /// </summary>
-    internal class AddinStack : CommandEditor
+    internal class RectangleTool : DrawingTool
     {
         private bool lineAvailable;
         private Point managerInitialized;
         private Point activeMessage;
         private Rectangle lastPropStore;
         private AddinList logHeader;
-        internal AddinStack(DiskScope lineAvailable) : base(lineAvailable)
+        internal RectangleTool(DiskScope lineAvailable) : base(lineAvailable)
         {
             lastPropStore = new Rectangle();
             logHeader = lineAvailable.FindProcess;

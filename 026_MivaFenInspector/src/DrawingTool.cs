@@ -4,16 +4,16 @@ using System.Windows.Forms;
 namespace MivaFen.Inspector
 {
     /// <summary>
-    /// CommandEditor: base class for the drawing tools.
+    /// DrawingTool: base class for the drawing tools.
     /// </summary>
-    internal class CommandEditor : DeploymentScope
+    internal class DrawingTool : DeploymentScope
     {
         #region Initialization: constructor
         /// <summary>
-        /// Initializes a new instance of the CommandEditor class.
+        /// Initializes a new instance of the DrawingTool class.
         /// </summary>
         /// <param name="client">The tool context.</param>
-        internal CommandEditor(DiskScope client) : base(client)
+        internal DrawingTool(DiskScope client) : base(client)
         {
         }
         #endregion

@@ -10,9 +10,9 @@ using MivaFen.Inspector.Properties;
 namespace MivaFen.Inspector
 {
     /// <summary>
-    /// Represents the <see cref="MenuSite"/> that is used to edit the path.
+    /// Represents the <see cref="PathEditTool"/> that is used to edit the path.
     /// </summary>
-    internal class MenuSite : PointerTool
+    internal class PathEditTool : PointerTool
     {
         #region Fields
 
@@ -36,12 +36,12 @@ namespace MivaFen.Inspector
         #region Constructors
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="MenuSite"/> class.
+        /// Initializes a new instance of the <see cref="PathEditTool"/> class.
         /// </summary>
-        /// <param name="providerManager">The <see cref="DiskScope"/> used by the <see cref="MenuSite"/>.</param>
+        /// <param name="providerManager">The <see cref="DiskScope"/> used by the <see cref="PathEditTool"/>.</param>
         /// <param name="pathStyle">The <see cref="AddinList"/> used to style the path.</param>
         /// <param name="editingMode">The <see cref="WindowService"/> used when editing the path.</param>
-        internal MenuSite(DiskScope providerManager, AddinList pathStyle, WindowService editingMode)
+        internal PathEditTool(DiskScope providerManager, AddinList pathStyle, WindowService editingMode)
             : base(providerManager)
         {
             lastPropStore = Rectangle.Empty;

@@ -7,7 +7,7 @@ namespace MivaFen.Inspector
     /// Freehand ink tool: collects the pointer path while the mouse is down and adds it to the page
     /// as one ink stroke on release.
     /// </summary>
-    internal class DiskTable : CommandEditor
+    internal class InkTool : DrawingTool
     {
         private bool lineAvailable;
         /// <summary>
@@ -22,7 +22,7 @@ namespace MivaFen.Inspector
         /// progress.
         /// </summary>
         private System.Drawing.Graphics categoryEnabled;
-        internal DiskTable(DiskScope lineAvailable) : base(lineAvailable)
+        internal InkTool(DiskScope lineAvailable) : base(lineAvailable)
         {
             lastPropStore = Rectangle.Empty;
             currentName = lineAvailable.ChangeNetwork;

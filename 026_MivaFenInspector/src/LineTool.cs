@@ -7,7 +7,7 @@ namespace MivaFen.Inspector
     /// Line tool: drags a new line, or moves one end of an existing line when a handle token is
     /// passed in.
     /// </summary>
-    internal class ProcessSettings : CommandEditor
+    internal class LineTool : DrawingTool
     {
         bool lineAvailable;
         bool childAddress;
@@ -19,7 +19,7 @@ namespace MivaFen.Inspector
         /// A non-null token means an end of an existing line is being dragged instead of a new line
         /// being drawn.
         /// </summary>
-        internal ProcessSettings(DiskScope lineAvailable, DockingPaneToken managerInitialized) : base(lineAvailable)
+        internal LineTool(DiskScope lineAvailable, DockingPaneToken managerInitialized) : base(lineAvailable)
         {
             lastPropStore = Rectangle.Empty;
             currentName = lineAvailable.ResolveDialog;

@@ -7,9 +7,9 @@ namespace MivaFen.Inspector
     /// names its counterpart but does not declare it either), so it takes the modes' place without
     /// the selecting, moving and resizing: the mouse and key handlers are the base tool's.
     /// </summary>
-    internal class SymbolEditor : PointerTool
+    internal class EditTool : PointerTool
     {
-        internal SymbolEditor(DiskScope owner, bool formFields)
+        internal EditTool(DiskScope owner, bool formFields)
             : base(owner)
         {
         }
