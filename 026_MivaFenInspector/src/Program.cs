@@ -323,13 +323,13 @@ namespace MivaFen.Inspector
     /// objects without an exception must pass null for activeMessage first, because a third
     /// positional argument always binds to the Exception parameter.
     /// </summary>
-    internal interface BitmapTypeContextEditor
+    internal interface ILogger
     {
         /// <summary>
         /// A lone Exception passed third fills activeMessage, not lastPropStore, so lastPropStore
         /// is then an empty array, not null.
         /// </summary>
-        bool AttachDrive(TeltanexTableContextEditor lineAvailable, System.Func<string> managerInitialized, System.Exception activeMessage = null, params object[] lastPropStore);
+        bool Log(LogLevel lineAvailable, System.Func<string> managerInitialized, System.Exception activeMessage = null, params object[] lastPropStore);
     }
     public enum BookmarkEditor
     {

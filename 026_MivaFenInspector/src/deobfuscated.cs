@@ -310,14 +310,14 @@ namespace MivaFen.Inspector
         activeMessage = 2,
         lastPropStore = 3
     }
-    internal enum TeltanexTableContextEditor : int
+    internal enum LogLevel : int
     {
-        lineAvailable = 0,
-        managerInitialized = 1,
-        activeMessage = 2,
-        lastPropStore = 3,
-        childVariable = 4,
-        messageCollection = 5
+        Trace = 0,
+        Debug = 1,
+        Info = 2,
+        Warn = 3,
+        Error = 4,
+        Fatal = 5
     }
     /// <summary>
     /// default(PluginOptions) is 0, which is managerInitialized, not lineAvailable. An
