@@ -848,7 +848,7 @@ namespace MivaFen.Inspector
     /// exception is null when the caller omits it. args is an empty array when no extra values are
     /// passed.
     /// </summary>
-    internal delegate bool ImageResolverContextEditor(LogLevel level, Func<string> messageFactory, Exception exception = null, params object[] args);
+    internal delegate bool Logger(LogLevel level, Func<string> messageFactory, Exception exception = null, params object[] args);
 
     /// <summary>
     /// These are fixed notice texts. Their lines are separated by \n, and each constant is a

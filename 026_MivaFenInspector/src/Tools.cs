@@ -22,19 +22,19 @@ namespace MivaFen.Inspector
     /// </summary>
     internal delegate void ToolboxStream(BuilderSerializer path, OptionsInvoker gs, MenuLoader fillMode, bool isTextPath);
 
-    internal interface TreeNodeTokenContextEditor
+    internal interface ILogManager
     {
-        ImageResolverContextEditor ExitAssistant(string name);
+        Logger GetLogger(string name);
 
         /// <summary>
         /// The caller receives an IDisposable and is responsible for disposing it.
         /// </summary>
-        IDisposable EditSymbol(string name);
+        IDisposable OpenNestedLogger(string name);
 
         /// <summary>
         /// The default for option is compiled into each caller. Changing it affects only callers
         /// that are recompiled.
         /// </summary>
-        IDisposable AttachNetwork(string name, object value, bool option = false);
+        IDisposable OpenMappedLogger(string name, object value, bool option = false);
     }
 }
