@@ -3,38 +3,38 @@ namespace MivaFen.Inspector
     using System;
     using System.Globalization;
 
-    internal class PathListContextEditor
+    internal class ErrorManager
     {
-        internal int managerInitialized;
+        internal int messageCode;
 
-        internal object[] activeMessage;
+        internal object[] messageParameters;
 
-        internal int lastPropStore;
+        internal int traceLevel;
 
-        internal int childVariable;
+        internal int warningCount;
 
-        public PathListContextEditor()
+        public ErrorManager()
         {
         }
 
-        public int lineAvailable
+        public int TraceLevel
         {
             get
             {
-                return this.lastPropStore;
+                return this.traceLevel;
             }
 
             set
             {
-                this.lastPropStore = value;
+                this.traceLevel = value;
             }
         }
 
-        public int messageCollection
+        public int WarningCount
         {
             get
             {
-                return this.childVariable;
+                return this.warningCount;
             }
         }
 
@@ -42,79 +42,79 @@ namespace MivaFen.Inspector
         /// Emits the message text first, then throws an exception carrying the same text, so
         /// callers see it logged even if the exception is caught.
         /// </summary>
-        public virtual void ToggleDatabase()
+        public virtual void ErrorExit()
         {
-            EditConfig();
-            throw new Exception(DisposeMethod());
+            OutputMessage();
+            throw new Exception(FormatMessage());
         }
 
         /// <summary>
-        /// Levels at or above the threshold are traced only when lastPropStore is at least that
-        /// level. Levels below it are counted in childVariable, and only the first one, or every
-        /// one once lastPropStore is high enough, gets printed.
+        /// Levels at or above the threshold are traced only when traceLevel is at least that
+        /// level. Levels below it are counted in warningCount, and only the first one, or every
+        /// one once traceLevel is high enough, gets printed.
         /// </summary>
-        public virtual void RemoveProcess(int level)
+        public virtual void EmitMessage(int level)
         {
             if (level >= PaneManagerContextEditor.SaveLine(2930076))
             {
-                if (lastPropStore >= level)
+                if (traceLevel >= level)
                 {
-                    EditConfig();
+                    OutputMessage();
                 }
             }
             else
             {
-                if (childVariable == 0 || lastPropStore >= PaneManagerContextEditor.SaveLine(2930080))
+                if (warningCount == 0 || traceLevel >= PaneManagerContextEditor.SaveLine(2930080))
                 {
-                    EditConfig();
+                    OutputMessage();
                 }
 
-                childVariable += PaneManagerContextEditor.SaveLine(2930084);
+                warningCount += PaneManagerContextEditor.SaveLine(2930084);
             }
         }
 
         /// <summary>
         /// Writes the formatted current message to the console.
         /// </summary>
-        public virtual void EditConfig()
+        public virtual void OutputMessage()
         {
-            Console.WriteLine(DisposeMethod());
+            Console.WriteLine(FormatMessage());
         }
 
         /// <summary>
-        /// Looks up the text for managerInitialized. An unknown code falls back to a generic text,
+        /// Looks up the text for messageCode. An unknown code falls back to a generic text,
         /// with the code itself placed in the arguments so it still appears in the output.
         /// </summary>
-        public virtual string DisposeMethod()
+        public virtual string FormatMessage()
         {
-            string text = EditSymbol(managerInitialized);
+            string text = GetMessageText(messageCode);
             if (text == null || text == IconConverterContextEditor.NavigateXmlFile(776923))
             {
-                activeMessage = new object[PaneManagerContextEditor.SaveLine(2930088)];
-                activeMessage[PaneManagerContextEditor.SaveLine(2930092)] = managerInitialized;
-                text = EditSymbol(PaneManagerContextEditor.SaveLine(2930096));
+                messageParameters = new object[PaneManagerContextEditor.SaveLine(2930088)];
+                messageParameters[PaneManagerContextEditor.SaveLine(2930092)] = messageCode;
+                text = GetMessageText(PaneManagerContextEditor.SaveLine(2930096));
             }
 
             // Formatting uses the current culture, so numbers in the arguments follow the user's
             // locale.
-            return string.Format(CultureInfo.CurrentCulture, text, activeMessage);
+            return string.Format(CultureInfo.CurrentCulture, text, messageParameters);
         }
 
         /// <summary>
         /// Resets the counter and the current message code, so the next message starts from a clean
         /// state.
         /// </summary>
-        public virtual void ExitAssistant()
+        public virtual void Reset()
         {
-            childVariable = PaneManagerContextEditor.SaveLine(2930100);
-            managerInitialized = PaneManagerContextEditor.SaveLine(2930104);
+            warningCount = PaneManagerContextEditor.SaveLine(2930100);
+            messageCode = PaneManagerContextEditor.SaveLine(2930104);
         }
 
         /// <summary>
         /// Maps each message code to its text. Codes not listed fall through to the default text
-        /// after the switch, which DisposeMethod recognises as an unknown code.
+        /// after the switch, which FormatMessage recognises as an unknown code.
         /// </summary>
-        protected virtual string EditSymbol(int messageCode)
+        protected virtual string GetMessageText(int messageCode)
         {
             switch ((DiskListContextEditor)messageCode)
             {
