@@ -1382,18 +1382,18 @@ namespace MivaFen.Inspector
     /// result). An implementation that swaps their bodies still compiles, so only the names tell
     /// them apart.
     /// </summary>
-    internal interface DockingPaneListContextEditor
+    internal interface ICodecStream
     {
-        uint lineAvailable(byte[] lineAvailable, long managerInitialized, uint activeMessage);
-        uint managerInitialized(byte[] lineAvailable, long managerInitialized, uint activeMessage);
+        uint Read(byte[] buffer, long offset, uint count);
+        uint Write(byte[] buffer, long offset, uint count);
 
-        long RebuildAddin(long lineAvailable);
+        long Seek(long offset);
 
-        bool ReplaceComponent(long lineAvailable);
+        bool Skip(long count);
 
-        void AttachDrive();
+        void Close();
 
-        ulong ToggleDatabase();
+        ulong Length();
 
         bool EditConfig();
     }

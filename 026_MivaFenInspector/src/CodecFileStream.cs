@@ -8,7 +8,7 @@ namespace MivaFen.Inspector
   /// Wraps a FileStream for reading, writing and seeking, and exposes its length. Dispose may be
   /// called more than once.
   /// </summary>
-  internal class ReferenceStreamContextEditor : DockingPaneListContextEditor, System.IDisposable
+  internal class CodecFileStream : ICodecStream, System.IDisposable
   {
     private const uint endMarker = 0xffffffff;
 
@@ -18,15 +18,15 @@ namespace MivaFen.Inspector
     /// The second argument selects one of two FileStream open modes. Both modes come from SaveLine
     /// lookups and are cast to the System.IO enums.
     /// </summary>
-    public ReferenceStreamContextEditor(string lineAvailable, bool managerInitialized)
+    public CodecFileStream(string path, bool setAccessAndShare)
     {
-      if (managerInitialized)
+      if (setAccessAndShare)
       {
-        fileStream = new System.IO.FileStream(lineAvailable, (FileMode)PaneManagerContextEditor.SaveLine(2702065), (FileAccess)PaneManagerContextEditor.SaveLine(2702069), (FileShare)PaneManagerContextEditor.SaveLine(2702073));
+        fileStream = new System.IO.FileStream(path, (FileMode)PaneManagerContextEditor.SaveLine(2702065), (FileAccess)PaneManagerContextEditor.SaveLine(2702069), (FileShare)PaneManagerContextEditor.SaveLine(2702073));
       }
       else
       {
-        fileStream = new System.IO.FileStream(lineAvailable, (FileMode)PaneManagerContextEditor.SaveLine(2702077));
+        fileStream = new System.IO.FileStream(path, (FileMode)PaneManagerContextEditor.SaveLine(2702077));
       }
     }
 
@@ -40,11 +40,11 @@ namespace MivaFen.Inspector
       fileStream = null;
     }
 
-    public uint lineAvailable(byte[] lineAvailable, long managerInitialized, uint activeMessage)
+    public uint Read(byte[] buffer, long offset, uint count)
     {
       // The offset and count are cast to int, so values above int.MaxValue wrap around and Read
       // throws.
-      uint lastProp = (uint)fileStream.Read(lineAvailable, (int)managerInitialized, (int)activeMessage);
+      uint lastProp = (uint)fileStream.Read(buffer, (int)offset, (int)count);
 
       // A zero-byte read, meaning end of file, is replaced by a SaveLine value, so callers cannot
       // test the result against 0.
@@ -52,30 +52,30 @@ namespace MivaFen.Inspector
       return lastProp;
     }
 
-    public uint managerInitialized(byte[] lineAvailable, long managerInitialized, uint activeMessage)
+    public uint Write(byte[] buffer, long offset, uint count)
     {
-      fileStream.Write(lineAvailable, (int)managerInitialized, (int)activeMessage);
+      fileStream.Write(buffer, (int)offset, (int)count);
       // Returns the requested count rather than a count of bytes written, because FileStream.Write
       // either writes everything or throws.
-      return activeMessage;
+      return count;
     }
 
-    public long RebuildAddin(long lineAvailable)
+    public long Seek(long offset)
     {
       // The position Seek returns is discarded, and the method returns the requested offset
       // instead.
-      long messageCollection = fileStream.Seek(lineAvailable, (System.IO.SeekOrigin)PaneManagerContextEditor.SaveLine(2702049));
-      return lineAvailable;
+      long messageCollection = fileStream.Seek(offset, (System.IO.SeekOrigin)PaneManagerContextEditor.SaveLine(2702049));
+      return offset;
     }
 
-    public bool ReplaceComponent(long lineAvailable)
+    public bool Skip(long count)
     {
-      fileStream.Seek(lineAvailable, System.IO.SeekOrigin.Current);
+      fileStream.Seek(count, System.IO.SeekOrigin.Current);
       return true;
     }
 
-    public void AttachDrive() { Dispose(); }
-    public ulong ToggleDatabase() { return (ulong)fileStream.Length; }
+    public void Close() { Dispose(); }
+    public ulong Length() { return (ulong)fileStream.Length; }
     public bool EditConfig() { return true; }
   }
 }
