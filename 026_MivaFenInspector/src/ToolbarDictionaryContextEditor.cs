@@ -14,22 +14,22 @@ namespace MivaFen.Inspector
 
 		#region Fields
 
-		private EmulatorScopeContextEditor   lineAvailable;
-		private bool                     managerInitialized;
-		private FormSiteContextEditor  childVariable;
-		private MethodEventArgsContextEditor        lockMap;
-		private int[]                    currentName;
+		private EmulatorScopeContextEditor   codec;
+		private bool                     produceTiledImage;
+		private FormSiteContextEditor  progressionOrder;
+		private MethodEventArgsContextEditor        qualityMode;
+		private int[]                    initialPrecintSizes;
 
-		private int    activeMessage = PaneManagerContextEditor.SaveLine(2964496);  
-		private int    lastPropStore = PaneManagerContextEditor.SaveLine(2964500);  
-		private int    messageCollection = PaneManagerContextEditor.SaveLine(2964504);
-		private int    activeManager = PaneManagerContextEditor.SaveLine(2964508);  
-		private int    addressAvailable = PaneManagerContextEditor.SaveLine(2964512);
+		private int    tileWidth = PaneManagerContextEditor.SaveLine(2964496);  
+		private int    tileHeight = PaneManagerContextEditor.SaveLine(2964500);  
+		private int    resolutionLevelCount = PaneManagerContextEditor.SaveLine(2964504);
+		private int    initialCodeBlockWidth = PaneManagerContextEditor.SaveLine(2964508);  
+		private int    initialCodeBlockHeight = PaneManagerContextEditor.SaveLine(2964512);
 		/// <summary>
 		/// QualityValues starts as a fixed-length array; setting the property replaces the array
 		/// instead of copying it.
 		/// </summary>
-		private float[]                 rootUri = new float[PaneManagerContextEditor.SaveLine(2964516)];
+		private float[]                 qualityValues = new float[PaneManagerContextEditor.SaveLine(2964516)];
 
 		#endregion
 
@@ -37,62 +37,62 @@ namespace MivaFen.Inspector
 
 		public EmulatorScopeContextEditor Codec
 		{
-			get => lineAvailable;
-			set => lineAvailable = value;
+			get => codec;
+			set => codec = value;
 		}
 
 		public bool ProduceTiledImage
 		{
-			get => managerInitialized;
-			set => managerInitialized = value;
+			get => produceTiledImage;
+			set => produceTiledImage = value;
 		}
 
 		public int TileWidth
 		{
-			get => activeMessage;
-			set => activeMessage = value;
+			get => tileWidth;
+			set => tileWidth = value;
 		}
 
 		public int TileHeight
 		{
-			get => lastPropStore;
-			set => lastPropStore = value;
+			get => tileHeight;
+			set => tileHeight = value;
 		}
 
 		public FormSiteContextEditor ProgressionOrder
 		{
-			get => childVariable;
-			set => childVariable = value;
+			get => progressionOrder;
+			set => progressionOrder = value;
 		}
 
 		public int ResolutionLevelCount
 		{
-			get => messageCollection;
-			set => messageCollection = value;
+			get => resolutionLevelCount;
+			set => resolutionLevelCount = value;
 		}
 
 		public int InitialCodeBlockWidth
 		{
-			get => activeManager;
-			set => activeManager = value;
+			get => initialCodeBlockWidth;
+			set => initialCodeBlockWidth = value;
 		}
 
 		public int InitialCodeBlockHeight
 		{
-			get => addressAvailable;
-			set => addressAvailable = value;
+			get => initialCodeBlockHeight;
+			set => initialCodeBlockHeight = value;
 		}
 
 		public MethodEventArgsContextEditor QualityMode
 		{
-			get => lockMap;
-			set => lockMap = value;
+			get => qualityMode;
+			set => qualityMode = value;
 		}
 
 		public float[] QualityValues
 		{
-			get => rootUri;
-			set => rootUri = value;
+			get => qualityValues;
+			set => qualityValues = value;
 		}
 
 		/// <summary>
@@ -100,8 +100,8 @@ namespace MivaFen.Inspector
 		/// </summary>
 		public int[] InitialPrecintSizes
 		{
-			get => currentName;
-			set => currentName = value;
+			get => initialPrecintSizes;
+			set => initialPrecintSizes = value;
 		}
 
 		#endregion Public properties
