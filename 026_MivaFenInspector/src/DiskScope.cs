@@ -26,7 +26,7 @@ namespace MivaFen.Inspector
         private HashSet<ViewerPage> visiblePages = new HashSet<ViewerPage>();
         private TileManager tileManager;
         private SynchronizationContext syncContext;
-        private BuilderSet logger = new BuilderSet();
+        private LogEntryQueue logger = new LogEntryQueue();
         private int documentId;
         private Point documentOrigin;
         private Size documentSize;
@@ -236,7 +236,7 @@ namespace MivaFen.Inspector
             get { return this.tileManager; }
         }
 
-        internal BuilderSet Logger
+        internal LogEntryQueue Logger
         {
             get { return this.logger; }
         }

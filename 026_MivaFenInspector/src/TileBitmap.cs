@@ -11,12 +11,12 @@ namespace MivaFen.Inspector
 	/// </summary>
 	internal class TileBitmap : IDisposable
 	{
-		private BuilderSet _imageContainerControl;
+		private LogEntryQueue _imageContainerControl;
 		private IntPtr _buffer;
 		private bool _imageCreated;
 		private Bitmap _imageBuffer;
 
-		internal TileBitmap(int width, int height, float dpi, BuilderSet imageContainerControl)
+		internal TileBitmap(int width, int height, float dpi, LogEntryQueue imageContainerControl)
 		{
 			_imageContainerControl = imageContainerControl;
 

@@ -208,7 +208,7 @@ namespace MivaFen.Inspector
         /// Allocates a fresh pixel buffer sized to the tile at the given scale. Any existing buffer
         /// is replaced here without being disposed.
         /// </summary>
-        internal void CreateBuffer(bool refresh, double scale, BuilderSet target)
+        internal void CreateBuffer(bool refresh, double scale, LogEntryQueue target)
         {
             this.buffer = new TileBitmap(this.width, this.height, (float)scale, target);
             this.SaveDevice(refresh);

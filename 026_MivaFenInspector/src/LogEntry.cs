@@ -9,35 +9,35 @@ namespace MivaFen.Inspector
     /// One timestamped diagnostic entry. It is written as a start line, a field block and an end
     /// line, and subclasses can extend the field block.
     /// </summary>
-    internal class TextFileSerializer
+    internal class LogEntry
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private Guid lineAvailable;
+        private Guid id;
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private DialogInvoker managerInitialized;
+        private DialogInvoker entryType;
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private DateTime activeMessage;
+        private DateTime timestamp;
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private int lastPropStore;
+        private int threadId;
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private string childVariable;
+        private string message;
 
         /// <summary>
         /// The ID, UTC timestamp and thread are captured when the entry is created, not when it is
         /// written.
         /// </summary>
-        public TextFileSerializer()
+        public LogEntry()
         {
             ID        = Guid.NewGuid();
             Timestamp = DateTime.UtcNow;
             ThreadID  = Thread.CurrentThread.ManagedThreadId;
         }
 
-        public TextFileSerializer(DialogInvoker lineAvailable, string managerInitialized) : this()
+        public LogEntry(DialogInvoker lineAvailable, string managerInitialized) : this()
         {
             EntryType = lineAvailable;
             Message   = managerInitialized;
@@ -45,51 +45,51 @@ namespace MivaFen.Inspector
 
         internal Guid ID
         {
-            get => lineAvailable;
-            set => lineAvailable = value;
+            get => id;
+            set => id = value;
         }
 
         internal DialogInvoker EntryType
         {
-            get => managerInitialized;
-            set => managerInitialized = value;
+            get => entryType;
+            set => entryType = value;
         }
 
         internal DateTime Timestamp
         {
-            get => activeMessage;
-            set => activeMessage = value;
+            get => timestamp;
+            set => timestamp = value;
         }
 
         internal int ThreadID
         {
-            get => lastPropStore;
-            set => lastPropStore = value;
+            get => threadId;
+            set => threadId = value;
         }
 
         internal string Message
         {
-            get => childVariable;
-            set => childVariable = value;
+            get => message;
+            set => message = value;
         }
 
         /// <summary>
         /// The order is fixed: opening line, fields, closing line. Overrides should keep this
         /// framing so the file stays well formed.
         /// </summary>
-        internal virtual void ToggleDatabase(StreamWriter lineAvailable)
+        internal virtual void Write(StreamWriter lineAvailable)
         {
-            EditConfig(lineAvailable);
-            RemoveProcess(lineAvailable);
-            DisposeMethod(lineAvailable);
+            WriteStart(lineAvailable);
+            WriteFields(lineAvailable);
+            WriteEnd(lineAvailable);
         }
 
-        internal virtual void EditConfig(StreamWriter lineAvailable)
+        internal virtual void WriteStart(StreamWriter lineAvailable)
         {
             lineAvailable.WriteLine(IconConverterContextEditor.NavigateXmlFile(21211));
         }
 
-        internal virtual void RemoveProcess(StreamWriter lineAvailable)
+        internal virtual void WriteFields(StreamWriter lineAvailable)
         {
             lineAvailable.WriteLine(IconConverterContextEditor.NavigateXmlFile(21218) + ID + IconConverterContextEditor.NavigateXmlFile(21241));
             lineAvailable.WriteLine(IconConverterContextEditor.NavigateXmlFile(21246) + EntryType + IconConverterContextEditor.NavigateXmlFile(21241));
@@ -102,7 +102,7 @@ namespace MivaFen.Inspector
             lineAvailable.Write(IconConverterContextEditor.NavigateXmlFile(21359) + Message.Replace(IconConverterContextEditor.NavigateXmlFile(21392), IconConverterContextEditor.NavigateXmlFile(21395)) + IconConverterContextEditor.NavigateXmlFile(21392));
         }
 
-        internal virtual void DisposeMethod(StreamWriter lineAvailable)
+        internal virtual void WriteEnd(StreamWriter lineAvailable)
         {
             // The closing text starts on a new line because the message field is written without a
             // line break.
@@ -114,44 +114,44 @@ namespace MivaFen.Inspector
     /// A thread-safe queue of log entries. Every member except the constructor is
     /// [Conditional("LOGGER")], so calls to them are removed from builds that do not define LOGGER.
     /// </summary>
-    internal class BuilderSet
+    internal class LogEntryQueue
     {
-        private System.Collections.Concurrent.ConcurrentQueue<TextFileSerializer> lineAvailable;
+        private System.Collections.Concurrent.ConcurrentQueue<LogEntry> entries;
 
-        internal BuilderSet()
+        internal LogEntryQueue()
         {
-            lineAvailable = new System.Collections.Concurrent.ConcurrentQueue<TextFileSerializer>();
+            entries = new System.Collections.Concurrent.ConcurrentQueue<LogEntry>();
         }
 
         [Conditional("LOGGER")]
-        internal void NavigateXmlFile()
+        internal void Clear()
         {
             // Clears the log by swapping in a new queue. Any enqueue that races with this call may
             // land in the discarded queue.
-            lineAvailable = new System.Collections.Concurrent.ConcurrentQueue<TextFileSerializer>();
+            entries = new System.Collections.Concurrent.ConcurrentQueue<LogEntry>();
         }
 
         [Conditional("LOGGER")]
-        internal void SaveLine(TextFileSerializer lineAvailable)
+        internal void Add(LogEntry lineAvailable)
         {
-            this.lineAvailable.Enqueue(lineAvailable);
+            this.entries.Enqueue(lineAvailable);
         }
 
         [Conditional("LOGGER")]
-        internal void RebuildAddin(int lineAvailable, DialogInvoker managerInitialized, string activeMessage)
+        internal void AddObjectEntry(int lineAvailable, DialogInvoker managerInitialized, string activeMessage)
         {
-            DatabaseFactory logEntry = new DatabaseFactory(lineAvailable, managerInitialized, activeMessage);
-            this.lineAvailable.Enqueue(logEntry);
+            ObjectLogEntry logEntry = new ObjectLogEntry(lineAvailable, managerInitialized, activeMessage);
+            this.entries.Enqueue(logEntry);
         }
 
         [Conditional("LOGGER")]
-        internal void ReplaceComponent(StreamWriter lineAvailable)
+        internal void WriteTo(StreamWriter lineAvailable)
         {
             lineAvailable.WriteLine(IconConverterContextEditor.NavigateXmlFile(21407));
             bool first = true;
             // Enumerating a ConcurrentQueue gives a snapshot, so entries added while writing do
             // not appear in this file.
-            foreach (TextFileSerializer managerInitialized in this.lineAvailable)
+            foreach (LogEntry managerInitialized in this.entries)
             {
                 // A separator is written before each entry except the first, so none appears
                 // before the first entry or after the last.
@@ -160,7 +160,7 @@ namespace MivaFen.Inspector
                     lineAvailable.WriteLine(IconConverterContextEditor.NavigateXmlFile(21356));
                 }
 
-                managerInitialized.ToggleDatabase(lineAvailable);
+                managerInitialized.Write(lineAvailable);
                 first = false;
             }
 
@@ -168,7 +168,7 @@ namespace MivaFen.Inspector
         }
 
         [Conditional("LOGGER")]
-        internal void ReplaceComponent(string lineAvailable)
+        internal void CreateFile(string lineAvailable)
         {
             // This overload only creates or truncates the file at the given path; it writes no
             // entries.
@@ -182,16 +182,16 @@ namespace MivaFen.Inspector
     /// <summary>
     /// A log entry that also records an object ID, written after the base fields.
     /// </summary>
-    internal class DatabaseFactory : TextFileSerializer
+    internal class ObjectLogEntry : LogEntry
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private int messageCollection;
 
-        internal DatabaseFactory()
+        internal ObjectLogEntry()
         {
         }
 
-        internal DatabaseFactory(int lineAvailable, DialogInvoker managerInitialized, string activeMessage) : base(managerInitialized, activeMessage)
+        internal ObjectLogEntry(int lineAvailable, DialogInvoker managerInitialized, string activeMessage) : base(managerInitialized, activeMessage)
         {
             ObjectID = lineAvailable;
         }
@@ -202,9 +202,9 @@ namespace MivaFen.Inspector
             set => messageCollection = value;
         }
 
-        internal override void RemoveProcess(StreamWriter lineAvailable)
+        internal override void WriteFields(StreamWriter lineAvailable)
         {
-            base.RemoveProcess(lineAvailable);
+            base.WriteFields(lineAvailable);
             // Ends the base message line before the ObjectID field, because the base class writes
             // the message without a line break.
             lineAvailable.WriteLine(IconConverterContextEditor.NavigateXmlFile(21356));
