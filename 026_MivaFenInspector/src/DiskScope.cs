@@ -365,7 +365,7 @@ namespace MivaFen.Inspector
         internal Point PageToClient(int pageIndex, ActionList pagePoint)
         {
             ViewerPage page = this.pages[pageIndex];
-            Point point = page.DetachClient(pagePoint.SaveLine, pagePoint.RebuildAddin);
+            Point point = page.PageToPixels(pagePoint.SaveLine, pagePoint.RebuildAddin);
             point.X += page.X;
             point.Y += page.Y;
             return point;
@@ -393,7 +393,7 @@ namespace MivaFen.Inspector
             {
                 if (area.IntersectsWith(new Rectangle(page.X, page.Y, page.Width, page.Height)))
                 {
-                    page.DeployNode(graphics, area, resizing, resizedPicture);
+                    page.RepaintArea(graphics, area, resizing, resizedPicture);
                 }
             }
         }

@@ -405,7 +405,7 @@ namespace MivaFen.Inspector
                 int position = PaneManagerContextEditor.SaveLine(6432);
                 foreach (ViewerPage activeArea in caretArea)
                 {
-                    registryXml[position] = activeArea.OpenQueue.RemoveProcess.GetHashCode();
+                    registryXml[position] = activeArea.DocumentPage.RemoveProcess.GetHashCode();
                     position += PaneManagerContextEditor.SaveLine(6436);
                 }
                 storeDrive.Add(registryXml);

@@ -73,7 +73,7 @@ namespace MivaFen.Inspector
             PublishPane(page, managerInitialized, false);
 
             BuilderStack currentEndpoint = dataHeader ? new IconCollection() : new BuilderStack();
-            currentEndpoint.SearchControl = page.ExtractSelection(lastPropStore);
+            currentEndpoint.SearchControl = page.PixelsToPageRect(lastPropStore);
 
             System.Drawing.SolidBrush currentBrush = categorySet.ToggleDatabase;
             if (currentBrush != null)

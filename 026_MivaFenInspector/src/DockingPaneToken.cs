@@ -27,7 +27,7 @@ namespace MivaFen.Inspector
         /// </summary>
         internal override Boolean IncreaseDockingPane(Rectangle lineAvailable)
         {
-            NetworkScope bounds = this.reasonPosition.ExtractSelection(lineAvailable);
+            NetworkScope bounds = this.reasonPosition.PixelsToPageRect(lineAvailable);
 
             // credential holds the bottom edge of the rectangle.
             Double left, credential, right, top;
@@ -111,7 +111,7 @@ namespace MivaFen.Inspector
 
             if (result)
             {
-                ActionList point = this.reasonPosition.ListControl(lineAvailable, managerInitialized);
+                ActionList point = this.reasonPosition.PixelsToPage(lineAvailable, managerInitialized);
                 ActionList source = ((OptionsStack)this.nameCount).UnregisterWindow;
                 ActionList tablespace = ((OptionsStack)this.nameCount).SaveStub;
                 Double relationId = ((OptionsStack)this.nameCount).FindPartition.EditConfig;
@@ -182,7 +182,7 @@ namespace MivaFen.Inspector
             Point transformed_point;
             Rectangle nodeBounds;
 
-            transformed_point = this.reasonPosition.DetachClient(activeMessage.SaveLine, activeMessage.RebuildAddin);
+            transformed_point = this.reasonPosition.PageToPixels(activeMessage.SaveLine, activeMessage.RebuildAddin);
 
             nodeBounds = new Rectangle(this.reasonPosition.X + transformed_point.X - PaneManagerContextEditor.SaveLine(14116), this.reasonPosition.Y +
                 transformed_point.Y - PaneManagerContextEditor.SaveLine(14120), PaneManagerContextEditor.SaveLine(14124), PaneManagerContextEditor.SaveLine(14128));
@@ -216,11 +216,11 @@ namespace MivaFen.Inspector
 
             // ViewPane returns positions relative to the view, so the same offsets used for
             // drawing are added to keep feedback and handles aligned.
-            transformed_point1 = this.reasonPosition.ViewPane(source.SaveLine, source.RebuildAddin);
+            transformed_point1 = this.reasonPosition.PageToPixelsF(source.SaveLine, source.RebuildAddin);
             transformed_point1.X = transformed_point1.X + this.reasonPosition.X;
             transformed_point1.Y = transformed_point1.Y + this.reasonPosition.Y;
 
-            transformed_point2 = this.reasonPosition.ViewPane(tablespace.SaveLine, tablespace.RebuildAddin);
+            transformed_point2 = this.reasonPosition.PageToPixelsF(tablespace.SaveLine, tablespace.RebuildAddin);
             transformed_point2.X = transformed_point2.X + this.reasonPosition.X;
             transformed_point2.Y = transformed_point2.Y + this.reasonPosition.Y;
 
@@ -254,14 +254,14 @@ namespace MivaFen.Inspector
                     this.view.RegisterMenuItem.EditConfig = brush;
                     ActionList source = ((OptionsStack)this.nameCount).UnregisterWindow;
 
-                    Point transformed_point = this.reasonPosition.DetachClient(source.SaveLine, source.RebuildAddin);
+                    Point transformed_point = this.reasonPosition.PageToPixels(source.SaveLine, source.RebuildAddin);
 
                     kernel.ReduceDialog(lineAvailable, this.reasonPosition.X + transformed_point.X, this.reasonPosition.Y + transformed_point.Y,
                     this.view.RegisterMenuItem);
 
                     ActionList tablespace = ((OptionsStack)this.nameCount).SaveStub;
 
-                    transformed_point = this.reasonPosition.DetachClient(tablespace.SaveLine, tablespace.RebuildAddin);
+                    transformed_point = this.reasonPosition.PageToPixels(tablespace.SaveLine, tablespace.RebuildAddin);
 
                     kernel.ReduceDialog(lineAvailable, this.reasonPosition.X + transformed_point.X, this.reasonPosition.Y + transformed_point.Y,
                                  this.view.RegisterMenuItem);

@@ -143,7 +143,7 @@ namespace MivaFen.Inspector
             MethodCollection ellipse = new MethodCollection();
 
             // Bounds of the ellipse.
-            ellipse.SearchControl = page.ExtractSelection(this.lastRectangle);
+            ellipse.SearchControl = page.PixelsToPageRect(this.lastRectangle);
 
             // Copy the fill properties if there are any.
             SolidBrush fill = this.appearance.ToggleDatabase;

@@ -187,7 +187,7 @@ namespace MivaFen.Inspector
 
             // Bounds come from the preview rectangle, which PublishPane has just set to the final
             // drag.
-            figure.QuoteComponent[0].SearchControl = page.ExtractSelection(this.lastRectangle);
+            figure.QuoteComponent[0].SearchControl = page.PixelsToPageRect(this.lastRectangle);
 
             // Copy the fill color if there is any.
             SolidBrush fill = this.appearance.ToggleDatabase;
@@ -237,7 +237,7 @@ namespace MivaFen.Inspector
             if (owner.HasElementAddingHandlers)
             {
                 // Attach the element to the current structure parent.
-                element.ExitAssistant[0].TestOutline = page.OpenQueue;
+                element.ExitAssistant[0].TestOutline = page.DocumentPage;
 
                 // The helper is passed to the viewer, which may set SaveLine to false to cancel
                 // the append.
@@ -252,7 +252,7 @@ namespace MivaFen.Inspector
             if (append)
             {
                 // Append the figure to the structure element.
-                page.OpenQueue.ExitAssistant.Add(element);
+                page.DocumentPage.ExitAssistant.Add(element);
 
                 // This step runs only after the element is in the structure.
                 if (owner.HasElementAddedHandlers)

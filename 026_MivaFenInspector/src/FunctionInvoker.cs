@@ -30,7 +30,7 @@ namespace MivaFen.Inspector {
 		/// </summary>
 		internal override int AttachDrive(System.Collections.Generic.List<ViewerPage> panes, int paneIndex, int availableWidth, double scale) {
 			int borderWidth = panes[paneIndex].View.ToggleEditor;
-			PaneInvoker verticalOptions = panes[paneIndex].OpenQueue.RemoveProcess;
+			PaneInvoker verticalOptions = panes[paneIndex].DocumentPage.RemoveProcess;
 
 			int[] columnSizings = SelectionCollection.EditSymbol(verticalOptions.QuoteToolbox, verticalOptions.CleanComponent, verticalOptions.SaveMemory * scale, verticalOptions.SaveMemory * scale);
 			int frameBorderWidth = (columnSizings[1] - columnSizings[0]);

@@ -105,7 +105,7 @@ namespace MivaFen.Inspector
             list[PaneManagerContextEditor.SaveLine(10192)] = new ActionList[rootUri.Count];
             for (int i = PaneManagerContextEditor.SaveLine(10196); i < rootUri.Count; i += PaneManagerContextEditor.SaveLine(10204))
             {
-                list[PaneManagerContextEditor.SaveLine(10200)][i] = page.ListControl(rootUri[i].X, rootUri[i].Y);
+                list[PaneManagerContextEditor.SaveLine(10200)][i] = page.PixelsToPage(rootUri[i].X, rootUri[i].Y);
             }
             configProvider.PrintView = list;
             Pen pen = currentName.AttachDrive;

@@ -116,7 +116,7 @@ namespace MivaFen.Inspector
             if (managerEnabled == null)
             {
                 EditorList pdfDocumentItem = new EditorList();
-                pdfDocumentItem.RebuildAssistant(page.ListControl(this.managerInitialized.X, this.managerInitialized.Y), page.ListControl(this.activeMessage.X, this.activeMessage.Y));
+                pdfDocumentItem.RebuildAssistant(page.PixelsToPage(this.managerInitialized.X, this.managerInitialized.Y), page.PixelsToPage(this.activeMessage.X, this.activeMessage.Y));
                 SolidBrush toggleDatabase = currentName.ToggleDatabase;
                 if (toggleDatabase != null)
                 {
@@ -156,13 +156,13 @@ namespace MivaFen.Inspector
                 // keeps the line's start and end the same.
                 if (childAddress == true)
                 {
-                    quad = page.ListControl(this.managerInitialized.X, this.managerInitialized.Y);
-                    quad2 = page.ListControl(this.activeMessage.X, this.activeMessage.Y);
+                    quad = page.PixelsToPage(this.managerInitialized.X, this.managerInitialized.Y);
+                    quad2 = page.PixelsToPage(this.activeMessage.X, this.activeMessage.Y);
                 }
                 else
                 {
-                    quad = page.ListControl(this.activeMessage.X, this.activeMessage.Y);
-                    quad2 = page.ListControl(this.managerInitialized.X, this.managerInitialized.Y);
+                    quad = page.PixelsToPage(this.activeMessage.X, this.activeMessage.Y);
+                    quad2 = page.PixelsToPage(this.managerInitialized.X, this.managerInitialized.Y);
                 }
                 (managerEnabled.ResolveXmlFile.OpenQueue as EditorList).RebuildAssistant(quad, quad2);
                 managerEnabled.ResolveXmlFile.ExitImage = PaneManagerContextEditor.SaveLine(10344) != 0;

@@ -255,7 +255,7 @@ namespace MivaFen.Inspector
             int num7        = num;
             for (int i = num4; i < num5; i += PaneManagerContextEditor.SaveLine(16001))
             {
-                PaneInvoker renderer = lineAvailable[i].OpenQueue.RemoveProcess;
+                PaneInvoker renderer = lineAvailable[i].DocumentPage.RemoveProcess;
                 int[]  array         = SelectionCollection.EditSymbol(renderer.QuoteToolbox, renderer.CleanComponent, renderer.SaveMemory * lastPropStore, renderer.SaveMemory * lastPropStore);
                 num6 += array[PaneManagerContextEditor.SaveLine(15989)] - array[PaneManagerContextEditor.SaveLine(15993)];
                 num7 += num + PaneManagerContextEditor.SaveLine(15997);

@@ -38,7 +38,7 @@ namespace MivaFen.Inspector
                 GroupProvider currentEndpoint = new GroupProvider();
                 // The note position is converted from the screen point to page coordinates by the
                 // page itself.
-                currentEndpoint.ConnectAction = page.ListControl(managerInitialized.X, managerInitialized.Y);
+                currentEndpoint.ConnectAction = page.PixelsToPage(managerInitialized.X, managerInitialized.Y);
 
                 System.Drawing.SolidBrush currentBrush = nextWrapper.ToggleDatabase;
                 if (currentBrush != null)

@@ -77,7 +77,7 @@ namespace MivaFen.Inspector
                 WindowSerializer note = new WindowSerializer();
 
                 // Location taken from the clicked point.
-                note.ConnectAction = page.ListControl(point.X, point.Y);
+                note.ConnectAction = page.PixelsToPage(point.X, point.Y);
 
                 // Copy the fill properties if there are any.
                 SolidBrush fill = this.appearance.ToggleDatabase;

@@ -210,7 +210,7 @@ namespace MivaFen.Inspector
             sessionDisposed = bounds[PaneManagerContextEditor.SaveLine(13680)];
             // The container maps the scope's position to a point, and that point becomes the
             // element's offset within its container.
-            System.Drawing.Point location = reasonPosition.DetachClient(scope.ReplaceComponent, scope.AttachDrive);
+            System.Drawing.Point location = reasonPosition.PageToPixels(scope.ReplaceComponent, scope.AttachDrive);
             x = location.X;
             y = location.Y;
             windowSet = captionCache = PaneManagerContextEditor.AttachDrive(13684);

@@ -130,7 +130,7 @@ namespace MivaFen.Inspector
             {
                 ProjectQueue items = RegisterMemory();
                 string pathData = JoinAction(items);
-                TreeNodeFactory designerAction = new TreeNodeFactory(page.OpenQueue, items, pathData);
+                TreeNodeFactory designerAction = new TreeNodeFactory(page.DocumentPage, items, pathData);
                 owner.RaiseSelectedContentClick(designerAction);
             }
         }
@@ -152,7 +152,7 @@ namespace MivaFen.Inspector
                 LoadBitmap();
                 // The lines of the pressed page are fetched once per drag; OnMouseMove does nothing
                 // while firstCancel is null.
-                ProjectInvoker EditProcess = owner.EnableProject.PublishReference(owner, lineAvailable.OpenQueue.RemoveProcess);
+                ProjectInvoker EditProcess = owner.EnableProject.PublishReference(owner, lineAvailable.DocumentPage.RemoveProcess);
                 firstCancel = EditProcess.ToggleDatabase;
             }
         }
@@ -231,7 +231,7 @@ namespace MivaFen.Inspector
                 }
                 else
                 {
-                    TreeNodeFactory designerAction = new TreeNodeFactory(page.OpenQueue, items, managerSet);
+                    TreeNodeFactory designerAction = new TreeNodeFactory(page.DocumentPage, items, managerSet);
                     owner.RaiseContentSelected(designerAction);
                 }
             }
@@ -279,7 +279,7 @@ namespace MivaFen.Inspector
                 {
                     // Shifts drawing so the top left of the padded area lands at bitmap origin.
                     g.TranslateTransform(-lastPropStore.X + decorationSize, -lastPropStore.Y + decorationSize);
-                    page.DeployNode(g, new Rectangle(lastPropStore.X - decorationSize, lastPropStore.Y - decorationSize, lastPropStore.Width + 2 * decorationSize, lastPropStore.Height + 2 * decorationSize), true, null);
+                    page.RepaintArea(g, new Rectangle(lastPropStore.X - decorationSize, lastPropStore.Y - decorationSize, lastPropStore.Width + 2 * decorationSize, lastPropStore.Height + 2 * decorationSize), true, null);
 
                     // Draw the path outline into the bitmap.
                     if (activeMessage)
@@ -602,7 +602,7 @@ namespace MivaFen.Inspector
             // a line matches but none of its components do.
             managerInitialized = -1;
             int resultMethod = -1;
-            ActionList fp = providerManager.ListControl(lineAvailable.X, lineAvailable.Y);
+            ActionList fp = providerManager.PixelsToPage(lineAvailable.X, lineAvailable.Y);
 
             for (int i = 0; i < dispatchError.Count; i += 1)
             {
@@ -683,10 +683,10 @@ namespace MivaFen.Inspector
         /// <returns>The 2-D vector image shape indicated by the specified points.</returns>
         private GraphicsPath ConnectConfig(ActionList lineAvailable, ActionList managerInitialized, ActionList activeMessage, ActionList lastPropStore)
         {
-            PointF a = page.ViewPane(lineAvailable.SaveLine, lineAvailable.RebuildAddin);
-            PointF b = page.ViewPane(managerInitialized.SaveLine, managerInitialized.RebuildAddin);
-            PointF c = page.ViewPane(activeMessage.SaveLine, activeMessage.RebuildAddin);
-            PointF d = page.ViewPane(lastPropStore.SaveLine, lastPropStore.RebuildAddin);
+            PointF a = page.PageToPixelsF(lineAvailable.SaveLine, lineAvailable.RebuildAddin);
+            PointF b = page.PageToPixelsF(managerInitialized.SaveLine, managerInitialized.RebuildAddin);
+            PointF c = page.PageToPixelsF(activeMessage.SaveLine, activeMessage.RebuildAddin);
+            PointF d = page.PageToPixelsF(lastPropStore.SaveLine, lastPropStore.RebuildAddin);
 
             GraphicsPath resultPath = new GraphicsPath();
             // Block and overlay modes draw a closed quad a-b-c-d. Element draws only the a-b edge.

@@ -53,7 +53,7 @@ namespace MivaFen.Inspector {
 			double sizingTotal = 0;
 			int borderTotal = borderWidth;
 			for (int rowPaneIndex = firstRowPaneIndex; rowPaneIndex < lastRowPaneIndex; rowPaneIndex++) {
-				PaneInvoker verticalOptions = panes[rowPaneIndex].OpenQueue.RemoveProcess;
+				PaneInvoker verticalOptions = panes[rowPaneIndex].DocumentPage.RemoveProcess;
 				// Only the span between the two returned sizings counts toward the row's share of
 				// the width.
 				int[] rowSizings = SelectionCollection.EditSymbol(verticalOptions.QuoteToolbox, verticalOptions.CleanComponent, verticalOptions.SaveMemory * scale, verticalOptions.SaveMemory * scale);

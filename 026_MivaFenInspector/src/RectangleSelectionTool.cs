@@ -73,7 +73,7 @@ namespace MivaFen.Inspector
             PublishPane(page, managerInitialized, false);
 
             TextFileProvider currentEndpoint = new TextFileProvider();
-            currentEndpoint.SearchControl = page.ExtractSelection(lastPropStore);
+            currentEndpoint.SearchControl = page.PixelsToPageRect(lastPropStore);
             // The brush alpha becomes the annotation opacity, 0 to 1; for example an alpha of 128
             // gives about 0.50.
             currentEndpoint.ConnectLine = currentEndpoint.ConnectLine;

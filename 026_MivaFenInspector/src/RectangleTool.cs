@@ -71,7 +71,7 @@ namespace MivaFen.Inspector
             PublishPane(page, managerInitialized, activeMessage: PaneManagerContextEditor.SaveLine(10572) != 0);
             PathLoader pathLoader = new PathLoader();
             // The final box in view space is converted through the page captured at mouse down.
-            pathLoader.SearchControl = page.ExtractSelection(lastPropStore);
+            pathLoader.SearchControl = page.PixelsToPageRect(lastPropStore);
             AspectTable registerToolbar = new AspectTable(IconConverterContextEditor.NavigateXmlFile(19595));
             pathLoader.RegisterToolbar = registerToolbar;
             Pen attachDrive = logHeader.AttachDrive;

@@ -145,7 +145,7 @@ namespace MivaFen.Inspector
                 ActivatorSite shape = new ActivatorSite();
 
                 // Bounds of the shape.
-                shape.SearchControl = page.ExtractSelection(this.lastRectangle);
+                shape.SearchControl = page.PixelsToPageRect(this.lastRectangle);
 
                 // Copy the fill properties if there are any.
                 SolidBrush fill = this.appearance.ToggleDatabase;

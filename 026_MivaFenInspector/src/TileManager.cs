@@ -123,7 +123,7 @@ namespace MivaFen.Inspector
         
         if (attachManager != null)
         {
-          addInService = this.view.EnableProject.PublishReference(this.view,attachManager.OpenQueue.RemoveProcess);
+          addInService = this.view.EnableProject.PublishReference(this.view,attachManager.DocumentPage.RemoveProcess);
           buildBitmap = addInService.ReplaceComponent;
         }
         else

@@ -52,7 +52,7 @@ namespace MivaFen.Inspector
             // lowBits is OR-ed in without a mask or a cast. If it were negative, its sign would
             // set every upper bit of the key.
             this.key = this.key |
-                (long)source.OpenQueue.AttachDrive << PaneManagerContextEditor.SaveLine(6624) |
+                (long)source.DocumentPage.AttachDrive << PaneManagerContextEditor.SaveLine(6624) |
                 (long)upperBits << PaneManagerContextEditor.SaveLine(6628) |
                 (long)lowerBits << PaneManagerContextEditor.SaveLine(6632) |
                 lowBits;

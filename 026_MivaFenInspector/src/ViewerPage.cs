@@ -8,43 +8,43 @@ namespace MivaFen.Inspector;
 
 /// <summary>
 /// One page in the viewer. It keeps image tiles per zoom slot in tileSlots, parks older tiles
-/// in activeMessage so they can be drawn scaled, owns child items in messageCollection, and keeps
-/// shaded regions in childVariable.
+/// in parkedTiles so they can be drawn scaled, owns child items in elements, and keeps
+/// shaded regions in shadedRegions.
 /// </summary>
 internal class ViewerPage : TiledViewItem
 {
   private bool lineAvailable;
   private bool managerInitialized;
-  protected Dictionary<long, ViewTile> activeMessage;
+  protected Dictionary<long, ViewTile> parkedTiles;
   private bool lastPropStore;
-  private List<TemplateScope> childVariable;
-  private List<PageElement> messageCollection;
-  private TeltanexEventArgs activeManager;
+  private List<TemplateScope> shadedRegions;
+  private List<PageElement> elements;
+  private TeltanexEventArgs documentPage;
 
   internal ViewerPage(TeltanexEventArgs lineAvailable, DiskScope managerInitialized)
   {
-    activeManager = lineAvailable;
+    documentPage = lineAvailable;
     view = managerInitialized;
     this.lastPropStore = PaneManagerContextEditor.SaveLine(7816) != 0;
     this.currentName = PaneManagerContextEditor.SaveLine(7820) != 0;
     this.lineAvailable = PaneManagerContextEditor.SaveLine(7824) != 0;
     this.managerInitialized = PaneManagerContextEditor.SaveLine(7828) != 0;
-    this.activeMessage = new Dictionary<long, ViewTile>();
-    this.childVariable = new List<TemplateScope>();
-    this.messageCollection = new List<PageElement>();
+    this.parkedTiles = new Dictionary<long, ViewTile>();
+    this.shadedRegions = new List<TemplateScope>();
+    this.elements = new List<PageElement>();
     // Each child item is built from its source entry and bound to the same host control, so it can
     // reach the control's state.
     for (int index = PaneManagerContextEditor.SaveLine(7832); index < lineAvailable.DisposeMethod.Count; index += PaneManagerContextEditor.SaveLine(7836))
     {
       PageElement iconSet = PageElement.EditStream(lineAvailable.DisposeMethod[index], this);
       iconSet.View = managerInitialized;
-      this.messageCollection.Add(iconSet);
+      this.elements.Add(iconSet);
     }
   }
 
-  internal List<PageElement> ExtractTemplate => this.messageCollection;
+  internal List<PageElement> Elements => this.elements;
 
-  internal TeltanexEventArgs OpenQueue => this.activeManager;
+  internal TeltanexEventArgs DocumentPage => this.documentPage;
 
   internal int TestOutline { get; set; }
 
@@ -54,9 +54,9 @@ internal class ViewerPage : TiledViewItem
 
   internal int AddAspect => this.height + PaneManagerContextEditor.SaveLine(7252);
 
-  internal override ResourceTree BuildBitmap => this.activeManager.RemoveProcess.QuoteToolbox;
+  internal override ResourceTree BuildBitmap => this.documentPage.RemoveProcess.QuoteToolbox;
 
-  internal override int CloneMenuItem => this.activeManager.RemoveProcess.CleanComponent;
+  internal override int CloneMenuItem => this.documentPage.RemoveProcess.CleanComponent;
 
   /// <summary>
   /// Sizes the page for a zoom: its box at UserUnit * scale pixels per unit gives the size and the image origin.
@@ -68,14 +68,14 @@ internal class ViewerPage : TiledViewItem
     ++this.firstPath;
     this.lineAvailable = this.lineAvailable || this.categoryEnabled != zoom && this.managerInitialized;
     this.categoryEnabled = zoom;
-    PaneInvoker page = this.activeManager.RemoveProcess;
+    PaneInvoker page = this.documentPage.RemoveProcess;
     int[] box = SelectionCollection.EditSymbol(page.QuoteToolbox, page.CleanComponent, page.SaveMemory * scale, page.SaveMemory * scale);
     this.width = box[2] - box[0];
     this.height = box[3] - box[1];
     this.rootWindow = box[0];
     this.sessionDisposed = box[1];
-    for (int index = 0; index < this.messageCollection.Count; ++index)
-      this.messageCollection[index].SetZoom(zoom, scale);
+    for (int index = 0; index < this.elements.Count; ++index)
+      this.elements[index].SetZoom(zoom, scale);
   }
 
   /// <summary>
@@ -95,7 +95,7 @@ internal class ViewerPage : TiledViewItem
       // Parked tiles were rendered at another zoom. They are stretched by the ratio of the current
       // scale to their own and drawn first, so the page is not blank while new tiles load. Each
       // drawn area is recorded in partitionAttribute.
-      foreach (KeyValuePair<long, ViewTile> keyValuePair in this.activeMessage)
+      foreach (KeyValuePair<long, ViewTile> keyValuePair in this.parkedTiles)
       {
         if (keyValuePair.Value.Buffer != null)
         {
@@ -150,8 +150,8 @@ internal class ViewerPage : TiledViewItem
       }
     }
     this.AttachBitmap(lineAvailable, new Rectangle(PaneManagerContextEditor.SaveLine(7328), PaneManagerContextEditor.SaveLine(7332), this.view.ViewSize.Width, this.view.ViewSize.Height));
-    for (int index = PaneManagerContextEditor.SaveLine(7336); index < this.messageCollection.Count; index += PaneManagerContextEditor.SaveLine(7340))
-      this.messageCollection[index].Paint(lineAvailable);
+    for (int index = PaneManagerContextEditor.SaveLine(7336); index < this.elements.Count; index += PaneManagerContextEditor.SaveLine(7340))
+      this.elements[index].Paint(lineAvailable);
   }
 
   /// <summary>
@@ -187,8 +187,8 @@ internal class ViewerPage : TiledViewItem
               if (this.view.ActiveTool.Page == this)
                 this.view.ActiveTool.Paint(graphics);
               this.AttachBitmap(graphics, rect);
-              for (int index = PaneManagerContextEditor.SaveLine(7356); index < this.messageCollection.Count; index += PaneManagerContextEditor.SaveLine(7364))
-                this.messageCollection[index].DeployNode(graphics, rect, PaneManagerContextEditor.SaveLine(7360) != 0);
+              for (int index = PaneManagerContextEditor.SaveLine(7356); index < this.elements.Count; index += PaneManagerContextEditor.SaveLine(7364))
+                this.elements[index].DeployNode(graphics, rect, PaneManagerContextEditor.SaveLine(7360) != 0);
               graphics.Restore(gstate);
             }
           }
@@ -203,7 +203,7 @@ internal class ViewerPage : TiledViewItem
   /// Redraws the tiles that intersect an area, then redraws shading and children over the union of
   /// that area and the tiles touched. Anything overwritten by a tile is painted again.
   /// </summary>
-  internal void DeployNode(
+  internal void RepaintArea(
     System.Drawing.Graphics lineAvailable,
     Rectangle managerInitialized,
     bool activeMessage,
@@ -233,8 +233,8 @@ internal class ViewerPage : TiledViewItem
     Rectangle rectangle = r1.IsEmpty ? managerInitialized : Rectangle.Union(r1, managerInitialized);
     this.TestSelection(lineAvailable);
     this.AttachBitmap(lineAvailable, rectangle);
-    for (int index1 = PaneManagerContextEditor.SaveLine(7376); index1 < this.messageCollection.Count; index1 += PaneManagerContextEditor.SaveLine(7384))
-      this.messageCollection[index1].DeployNode(lineAvailable, rectangle, (!activeMessage ? PaneManagerContextEditor.SaveLine(7380) : ((object) this.messageCollection[index1] == (object) lastPropStore ? 1 : 0)) != 0);
+    for (int index1 = PaneManagerContextEditor.SaveLine(7376); index1 < this.elements.Count; index1 += PaneManagerContextEditor.SaveLine(7384))
+      this.elements[index1].DeployNode(lineAvailable, rectangle, (!activeMessage ? PaneManagerContextEditor.SaveLine(7380) : ((object) this.elements[index1] == (object) lastPropStore ? 1 : 0)) != 0);
   }
 
   internal void TestSelection(System.Drawing.Graphics lineAvailable)
@@ -248,7 +248,7 @@ internal class ViewerPage : TiledViewItem
 
   private void AttachBitmap(System.Drawing.Graphics lineAvailable, Rectangle managerInitialized)
   {
-    this.PublishProcess(lineAvailable, managerInitialized);
+    this.PaintShadedRegions(lineAvailable, managerInitialized);
   }
 
   /// <summary>
@@ -285,10 +285,10 @@ internal class ViewerPage : TiledViewItem
     }
     // When there are no parked tiles yet, the current tiles are moved to the parked set before the
     // grid changes. This gives the painter something to stretch while new tiles load.
-    if ((byte) (!this.lineAvailable ? PaneManagerContextEditor.SaveLine(7516) : this.activeMessage.Count == PaneManagerContextEditor.SaveLine(7512) ? 1 : 0) != 0)
+    if ((byte) (!this.lineAvailable ? PaneManagerContextEditor.SaveLine(7516) : this.parkedTiles.Count == PaneManagerContextEditor.SaveLine(7512) ? 1 : 0) != 0)
     {
       foreach (KeyValuePair<long, ViewTile> keyValuePair in this.tileSlots[lineAvailable])
-        this.activeMessage[keyValuePair.Key] = keyValuePair.Value;
+        this.parkedTiles[keyValuePair.Key] = keyValuePair.Value;
       this.tileSlots[lineAvailable].Clear();
     }
     // The key array is sized to the larger of the two sets so that it can hold both copies in
@@ -318,10 +318,10 @@ internal class ViewerPage : TiledViewItem
     Dictionary<long, ViewTile> dictionary1 = this.view.TileManager.GetTiles(dictionary, this.dataHeader, PaneManagerContextEditor.SaveLine(7580), num5, num5);
     foreach (KeyValuePair<long, ViewTile> keyValuePair in dictionary1)
       this.tileSlots[lineAvailable][keyValuePair.Key] = keyValuePair.Value;
-    for (int index1 = PaneManagerContextEditor.SaveLine(7584); index1 < this.messageCollection.Count; index1 += PaneManagerContextEditor.SaveLine(7596))
+    for (int index1 = PaneManagerContextEditor.SaveLine(7584); index1 < this.elements.Count; index1 += PaneManagerContextEditor.SaveLine(7596))
     {
-      for (int index2 = PaneManagerContextEditor.SaveLine(7588); index2 < this.messageCollection[index1].ClearResource; index2 += PaneManagerContextEditor.SaveLine(7592))
-        this.messageCollection[index1].UpdateTiles(index2, managerInitialized, activeMessage, lastPropStore);
+      for (int index2 = PaneManagerContextEditor.SaveLine(7588); index2 < this.elements[index1].ClearResource; index2 += PaneManagerContextEditor.SaveLine(7592))
+        this.elements[index1].UpdateTiles(index2, managerInitialized, activeMessage, lastPropStore);
     }
   }
 
@@ -332,10 +332,10 @@ internal class ViewerPage : TiledViewItem
   internal override void ClearSlot(int lineAvailable)
   {
     base.ClearSlot(lineAvailable);
-    for (int index1 = PaneManagerContextEditor.SaveLine(7600); index1 < this.messageCollection.Count; index1 += PaneManagerContextEditor.SaveLine(7612))
+    for (int index1 = PaneManagerContextEditor.SaveLine(7600); index1 < this.elements.Count; index1 += PaneManagerContextEditor.SaveLine(7612))
     {
-      for (int index2 = PaneManagerContextEditor.SaveLine(7604); index2 < this.messageCollection[index1].ClearResource; index2 += PaneManagerContextEditor.SaveLine(7608))
-        this.messageCollection[index1].ClearSlot(index2);
+      for (int index2 = PaneManagerContextEditor.SaveLine(7604); index2 < this.elements[index1].ClearResource; index2 += PaneManagerContextEditor.SaveLine(7608))
+        this.elements[index1].ClearSlot(index2);
     }
     this.PublishPane();
   }
@@ -346,9 +346,9 @@ internal class ViewerPage : TiledViewItem
   /// </summary>
   private void PublishPane()
   {
-    foreach (KeyValuePair<long, ViewTile> keyValuePair in this.activeMessage)
+    foreach (KeyValuePair<long, ViewTile> keyValuePair in this.parkedTiles)
       this.view.TileManager.Cache.Return(keyValuePair.Value);
-    this.activeMessage.Clear();
+    this.parkedTiles.Clear();
   }
 
   /// <summary>
@@ -356,7 +356,7 @@ internal class ViewerPage : TiledViewItem
   /// 200×300 visible on a 400×600 page gives 0.25. A page of zero size yields NaN, not an
   /// exception, because the division is in double.
   /// </summary>
-  internal double BatchBuildNetwork(Size lineAvailable)
+  internal double VisibleFraction(Size lineAvailable)
   {
     int val1 = Math.Max(this.x, PaneManagerContextEditor.SaveLine(7616));
     int val1_1 = Math.Max(this.y, PaneManagerContextEditor.SaveLine(7620));
@@ -369,11 +369,11 @@ internal class ViewerPage : TiledViewItem
   /// Converts a region in page units to a pixel rectangle relative to the page's own origin.
   /// Callers add x and y to place it on screen.
   /// </summary>
-  internal Rectangle AddStub(NetworkScope lineAvailable)
+  internal Rectangle PageToPixelsRect(NetworkScope lineAvailable)
   {
-    Point point = this.DetachClient(lineAvailable.ReplaceComponent, lineAvailable.AttachDrive);
-    int num1 = (int) ((double) this.width * lineAvailable.ToggleDatabase / (double) this.activeManager.RemoveProcess.QuoteComponent + (double) PaneManagerContextEditor.AttachDrive(7624));
-    int num2 = (int) ((double) this.height * lineAvailable.EditConfig / (double) this.activeManager.RemoveProcess.ChangeDomain + (double) PaneManagerContextEditor.AttachDrive(7632));
+    Point point = this.PageToPixels(lineAvailable.ReplaceComponent, lineAvailable.AttachDrive);
+    int num1 = (int) ((double) this.width * lineAvailable.ToggleDatabase / (double) this.documentPage.RemoveProcess.QuoteComponent + (double) PaneManagerContextEditor.AttachDrive(7624));
+    int num2 = (int) ((double) this.height * lineAvailable.EditConfig / (double) this.documentPage.RemoveProcess.ChangeDomain + (double) PaneManagerContextEditor.AttachDrive(7632));
     return new Rectangle(point.X, point.Y, num1, num2);
   }
 
@@ -381,28 +381,28 @@ internal class ViewerPage : TiledViewItem
   /// Scales page units to pixels by the ratio of the drawn size to the page size on each axis,
   /// independently.
   /// </summary>
-  internal Point DetachClient(double lineAvailable, double managerInitialized)
+  internal Point PageToPixels(double lineAvailable, double managerInitialized)
   {
-    int x = (int) ((double) this.width * lineAvailable / (double) this.activeManager.RemoveProcess.QuoteComponent + (double) PaneManagerContextEditor.AttachDrive(7640));
-    int y = (int) ((double) this.height * managerInitialized / (double) this.activeManager.RemoveProcess.ChangeDomain + (double) PaneManagerContextEditor.AttachDrive(7648));
+    int x = (int) ((double) this.width * lineAvailable / (double) this.documentPage.RemoveProcess.QuoteComponent + (double) PaneManagerContextEditor.AttachDrive(7640));
+    int y = (int) ((double) this.height * managerInitialized / (double) this.documentPage.RemoveProcess.ChangeDomain + (double) PaneManagerContextEditor.AttachDrive(7648));
     return new Point(x, y);
   }
 
-  internal PointF ViewPane(double lineAvailable, double managerInitialized)
+  internal PointF PageToPixelsF(double lineAvailable, double managerInitialized)
   {
-    float x = (float) ((double) this.width * lineAvailable / (double) this.activeManager.RemoveProcess.QuoteComponent + (double) PaneManagerContextEditor.AttachDrive(7656));
-    float y = (float) ((double) this.height * managerInitialized / (double) this.activeManager.RemoveProcess.ChangeDomain + (double) PaneManagerContextEditor.AttachDrive(7664));
+    float x = (float) ((double) this.width * lineAvailable / (double) this.documentPage.RemoveProcess.QuoteComponent + (double) PaneManagerContextEditor.AttachDrive(7656));
+    float y = (float) ((double) this.height * managerInitialized / (double) this.documentPage.RemoveProcess.ChangeDomain + (double) PaneManagerContextEditor.AttachDrive(7664));
     return new PointF(x, y);
   }
 
   /// <summary>
-  /// This is the inverse of DetachClient. It takes a screen point, removes the page origin first
+  /// This is the inverse of PageToPixels. It takes a screen point, removes the page origin first
   /// and then scales it back to page units.
   /// </summary>
-  internal ActionList ListControl(float lineAvailable, float managerInitialized)
+  internal ActionList PixelsToPage(float lineAvailable, float managerInitialized)
   {
-    double num1 = this.activeManager.RemoveProcess.QuoteComponent * (double) (lineAvailable - (float) this.x) / (double) this.width;
-    double managerInitialized1 = this.activeManager.RemoveProcess.ChangeDomain * (double) (managerInitialized - (float) this.y) / (double) this.height;
+    double num1 = this.documentPage.RemoveProcess.QuoteComponent * (double) (lineAvailable - (float) this.x) / (double) this.width;
+    double managerInitialized1 = this.documentPage.RemoveProcess.ChangeDomain * (double) (managerInitialized - (float) this.y) / (double) this.height;
     return new ActionList(num1, managerInitialized1);
   }
 
@@ -410,10 +410,10 @@ internal class ViewerPage : TiledViewItem
   /// Converts both corners separately and then takes their difference, so rounding does not
   /// accumulate into the size.
   /// </summary>
-  internal NetworkScope ExtractSelection(Rectangle lineAvailable)
+  internal NetworkScope PixelsToPageRect(Rectangle lineAvailable)
   {
-    ActionList actionList1 = this.ListControl((float) lineAvailable.Left, (float) lineAvailable.Top);
-    ActionList actionList2 = this.ListControl((float) (lineAvailable.Left + lineAvailable.Width), (float) (lineAvailable.Top + lineAvailable.Height));
+    ActionList actionList1 = this.PixelsToPage((float) lineAvailable.Left, (float) lineAvailable.Top);
+    ActionList actionList2 = this.PixelsToPage((float) (lineAvailable.Left + lineAvailable.Width), (float) (lineAvailable.Top + lineAvailable.Height));
     return new NetworkScope(actionList1.SaveLine, actionList1.RebuildAddin, actionList2.SaveLine - actionList1.SaveLine, actionList2.RebuildAddin - actionList1.RebuildAddin);
   }
 
@@ -433,23 +433,23 @@ internal class ViewerPage : TiledViewItem
   /// <summary>
   /// Searches from the last child back to the first, so the topmost item drawn wins a hit test.
   /// </summary>
-  internal PageElement SaveEmulator(int lineAvailable, int managerInitialized)
+  internal PageElement ElementAt(int lineAvailable, int managerInitialized)
   {
-    for (int index = this.messageCollection.Count - PaneManagerContextEditor.SaveLine(7724); (index < PaneManagerContextEditor.SaveLine(7732) ? 1 : 0) == PaneManagerContextEditor.SaveLine(7736); index -= PaneManagerContextEditor.SaveLine(7728))
+    for (int index = this.elements.Count - PaneManagerContextEditor.SaveLine(7724); (index < PaneManagerContextEditor.SaveLine(7732) ? 1 : 0) == PaneManagerContextEditor.SaveLine(7736); index -= PaneManagerContextEditor.SaveLine(7728))
     {
-      if (this.messageCollection[index].Contains(lineAvailable, managerInitialized))
-        return this.messageCollection[index];
+      if (this.elements[index].Contains(lineAvailable, managerInitialized))
+        return this.elements[index];
     }
     return (PageElement) null;
   }
 
-  internal List<PageElement> FindIcon(Rectangle lineAvailable)
+  internal List<PageElement> ElementsIn(Rectangle lineAvailable)
   {
     List<PageElement> iconSetList = new List<PageElement>();
-    for (int index = PaneManagerContextEditor.SaveLine(7740); index < this.messageCollection.Count; index += PaneManagerContextEditor.SaveLine(7744))
+    for (int index = PaneManagerContextEditor.SaveLine(7740); index < this.elements.Count; index += PaneManagerContextEditor.SaveLine(7744))
     {
-      if (this.messageCollection[index].IncreaseDockingPane(lineAvailable))
-        iconSetList.Add(this.messageCollection[index]);
+      if (this.elements[index].IncreaseDockingPane(lineAvailable))
+        iconSetList.Add(this.elements[index]);
     }
     return iconSetList;
   }
@@ -458,7 +458,7 @@ internal class ViewerPage : TiledViewItem
   /// Gives the bounding box of the given items. For an empty sequence, the starting values are
   /// returned unchanged.
   /// </summary>
-  internal Rectangle ProcessControl(IEnumerable<PageElement> lineAvailable)
+  internal Rectangle GetBounds(IEnumerable<PageElement> lineAvailable)
   {
     int val1_1 = PaneManagerContextEditor.SaveLine(7748);
     int val1_2 = PaneManagerContextEditor.SaveLine(7752);
@@ -482,33 +482,33 @@ internal class ViewerPage : TiledViewItem
   /// The back-reference is cleared before removal, so a detached item no longer points at this
   /// page.
   /// </summary>
-  internal void EditView(PageElement lineAvailable)
+  internal void RemoveElement(PageElement lineAvailable)
   {
     lineAvailable.DetachForm = null;
-    bool flag = this.messageCollection.Remove(lineAvailable);
+    bool flag = this.elements.Remove(lineAvailable);
   }
 
-  internal void PublishBookmark()
+  internal void ClearElements()
   {
-    for (int index = PaneManagerContextEditor.SaveLine(7764); index < this.messageCollection.Count; index += PaneManagerContextEditor.SaveLine(7768))
-      this.messageCollection[index].DetachForm = null;
-    this.messageCollection.Clear();
+    for (int index = PaneManagerContextEditor.SaveLine(7764); index < this.elements.Count; index += PaneManagerContextEditor.SaveLine(7768))
+      this.elements[index].DetachForm = null;
+    this.elements.Clear();
   }
 
   /// <summary>
   /// All shaded regions go into one path and are filled once, so overlapping regions are not
   /// darkened twice. Each region is shifted to screen space and clipped to the repaint area.
   /// </summary>
-  private void PublishProcess(System.Drawing.Graphics lineAvailable, Rectangle managerInitialized)
+  private void PaintShadedRegions(System.Drawing.Graphics lineAvailable, Rectangle managerInitialized)
   {
     using (SolidBrush solidBrush = new SolidBrush(this.view.DisableServer))
     {
       using (GraphicsPath graphicsPath = new GraphicsPath())
       {
         graphicsPath.FillMode = (FillMode) PaneManagerContextEditor.SaveLine(7772);
-        for (int index = PaneManagerContextEditor.SaveLine(7776); index < this.childVariable.Count; index += PaneManagerContextEditor.SaveLine(7784))
+        for (int index = PaneManagerContextEditor.SaveLine(7776); index < this.shadedRegions.Count; index += PaneManagerContextEditor.SaveLine(7784))
         {
-          Rectangle rect = this.AddStub(this.childVariable[index].ToggleDatabase);
+          Rectangle rect = this.PageToPixelsRect(this.shadedRegions[index].ToggleDatabase);
           rect.X += this.x;
           rect.Y += this.y;
           rect.Intersect(managerInitialized);
@@ -523,20 +523,20 @@ internal class ViewerPage : TiledViewItem
   /// <summary>
   /// Replaces every shaded region with a single one.
   /// </summary>
-  internal bool SortRegistry(TemplateScope lineAvailable)
+  internal bool SetShadedRegion(TemplateScope lineAvailable)
   {
-    this.childVariable.Clear();
-    this.childVariable.Add(lineAvailable);
+    this.shadedRegions.Clear();
+    this.shadedRegions.Add(lineAvailable);
     return PaneManagerContextEditor.SaveLine(7788) != 0;
   }
 
-  internal void CloseSolution(List<TemplateScope> lineAvailable)
+  internal void SetShadedRegions(List<TemplateScope> lineAvailable)
   {
-    this.childVariable.Clear();
-    this.childVariable.AddRange((IEnumerable<TemplateScope>) lineAvailable);
+    this.shadedRegions.Clear();
+    this.shadedRegions.AddRange((IEnumerable<TemplateScope>) lineAvailable);
   }
 
-  internal void UnregisterTreeNode() => this.childVariable.Clear();
+  internal void ClearShadedRegions() => this.shadedRegions.Clear();
 
   /// <summary>
   /// The disposed flag guards against a second release. Every tile in every slot is disposed and its
@@ -555,16 +555,16 @@ internal class ViewerPage : TiledViewItem
         keyValuePair.Value.Dispose();
       dictionary.Clear();
     }
-    foreach (KeyValuePair<long, ViewTile> keyValuePair in this.activeMessage)
+    foreach (KeyValuePair<long, ViewTile> keyValuePair in this.parkedTiles)
       keyValuePair.Value.Dispose();
-    this.activeMessage.Clear();
-    for (int index = PaneManagerContextEditor.SaveLine(7804); index < this.messageCollection.Count; index += PaneManagerContextEditor.SaveLine(7808))
+    this.parkedTiles.Clear();
+    for (int index = PaneManagerContextEditor.SaveLine(7804); index < this.elements.Count; index += PaneManagerContextEditor.SaveLine(7808))
     {
-      this.messageCollection[index].DetachForm = null;
-      this.messageCollection[index].Dispose();
+      this.elements[index].DetachForm = null;
+      this.elements[index].Dispose();
     }
-    this.messageCollection.Clear();
-    this.messageCollection = (List<PageElement>) null;
+    this.elements.Clear();
+    this.elements = (List<PageElement>) null;
     this.disposed = PaneManagerContextEditor.SaveLine(7812) != 0;
   }
 

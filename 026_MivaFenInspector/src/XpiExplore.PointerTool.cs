@@ -124,13 +124,13 @@ namespace MivaFen.Inspector
         {
             ContextInvoker item = ContextInvoker.CleanComponent(source);
             item.FreeActivator = PaneManagerContextEditor.SaveLine(11372) != 0;
-            item.TestOutline = page.OpenQueue;
+            item.TestOutline = page.DocumentPage;
             ActionService args = new ActionService(item);
             owner.RaisePictureAdding(args);
             bool accepted = args.ReplaceTextFile;
             if (accepted)
             {
-                page.OpenQueue.DisposeMethod.Add(item);
+                page.DocumentPage.DisposeMethod.Add(item);
                 args = new ActionService(item);
                 owner.RaisePictureAdded(args);
                 // The flag is set only after the item is in the collection and the owner has been
