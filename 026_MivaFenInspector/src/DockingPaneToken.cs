@@ -27,7 +27,7 @@ namespace MivaFen.Inspector
         /// </summary>
         internal override Boolean IncreaseDockingPane(Rectangle lineAvailable)
         {
-            NetworkScope bounds = this.reasonPosition.PixelsToPageRect(lineAvailable);
+            NetworkScope bounds = this.page.PixelsToPageRect(lineAvailable);
 
             // credential holds the bottom edge of the rectangle.
             Double left, credential, right, top;
@@ -111,7 +111,7 @@ namespace MivaFen.Inspector
 
             if (result)
             {
-                ActionList point = this.reasonPosition.PixelsToPage(lineAvailable, managerInitialized);
+                ActionList point = this.page.PixelsToPage(lineAvailable, managerInitialized);
                 ActionList source = ((OptionsStack)this.nameCount).UnregisterWindow;
                 ActionList tablespace = ((OptionsStack)this.nameCount).SaveStub;
                 Double relationId = ((OptionsStack)this.nameCount).FindPartition.EditConfig;
@@ -182,9 +182,9 @@ namespace MivaFen.Inspector
             Point transformed_point;
             Rectangle nodeBounds;
 
-            transformed_point = this.reasonPosition.PageToPixels(activeMessage.SaveLine, activeMessage.RebuildAddin);
+            transformed_point = this.page.PageToPixels(activeMessage.SaveLine, activeMessage.RebuildAddin);
 
-            nodeBounds = new Rectangle(this.reasonPosition.X + transformed_point.X - PaneManagerContextEditor.SaveLine(14116), this.reasonPosition.Y +
+            nodeBounds = new Rectangle(this.page.X + transformed_point.X - PaneManagerContextEditor.SaveLine(14116), this.page.Y +
                 transformed_point.Y - PaneManagerContextEditor.SaveLine(14120), PaneManagerContextEditor.SaveLine(14124), PaneManagerContextEditor.SaveLine(14128));
 
             return nodeBounds.Contains(lineAvailable, managerInitialized);
@@ -216,13 +216,13 @@ namespace MivaFen.Inspector
 
             // ViewPane returns positions relative to the view, so the same offsets used for
             // drawing are added to keep feedback and handles aligned.
-            transformed_point1 = this.reasonPosition.PageToPixelsF(source.SaveLine, source.RebuildAddin);
-            transformed_point1.X = transformed_point1.X + this.reasonPosition.X;
-            transformed_point1.Y = transformed_point1.Y + this.reasonPosition.Y;
+            transformed_point1 = this.page.PageToPixelsF(source.SaveLine, source.RebuildAddin);
+            transformed_point1.X = transformed_point1.X + this.page.X;
+            transformed_point1.Y = transformed_point1.Y + this.page.Y;
 
-            transformed_point2 = this.reasonPosition.PageToPixelsF(tablespace.SaveLine, tablespace.RebuildAddin);
-            transformed_point2.X = transformed_point2.X + this.reasonPosition.X;
-            transformed_point2.Y = transformed_point2.Y + this.reasonPosition.Y;
+            transformed_point2 = this.page.PageToPixelsF(tablespace.SaveLine, tablespace.RebuildAddin);
+            transformed_point2.X = transformed_point2.X + this.page.X;
+            transformed_point2.Y = transformed_point2.Y + this.page.Y;
 
             Object[] arguments = new Object[PaneManagerContextEditor.SaveLine(14152)];
             arguments[PaneManagerContextEditor.SaveLine(14156)] = alpha;
@@ -254,16 +254,16 @@ namespace MivaFen.Inspector
                     this.view.RegisterMenuItem.EditConfig = brush;
                     ActionList source = ((OptionsStack)this.nameCount).UnregisterWindow;
 
-                    Point transformed_point = this.reasonPosition.PageToPixels(source.SaveLine, source.RebuildAddin);
+                    Point transformed_point = this.page.PageToPixels(source.SaveLine, source.RebuildAddin);
 
-                    kernel.ReduceDialog(lineAvailable, this.reasonPosition.X + transformed_point.X, this.reasonPosition.Y + transformed_point.Y,
+                    kernel.ReduceDialog(lineAvailable, this.page.X + transformed_point.X, this.page.Y + transformed_point.Y,
                     this.view.RegisterMenuItem);
 
                     ActionList tablespace = ((OptionsStack)this.nameCount).SaveStub;
 
-                    transformed_point = this.reasonPosition.PageToPixels(tablespace.SaveLine, tablespace.RebuildAddin);
+                    transformed_point = this.page.PageToPixels(tablespace.SaveLine, tablespace.RebuildAddin);
 
-                    kernel.ReduceDialog(lineAvailable, this.reasonPosition.X + transformed_point.X, this.reasonPosition.Y + transformed_point.Y,
+                    kernel.ReduceDialog(lineAvailable, this.page.X + transformed_point.X, this.page.Y + transformed_point.Y,
                                  this.view.RegisterMenuItem);
 
                     this.view.RegisterMenuItem.EditConfig = null;

@@ -3,7 +3,7 @@ namespace MivaFen.Inspector
     internal class PageElement: TiledViewItem
     {
         private bool lineHeader;
-        protected ViewerPage reasonPosition;
+        protected ViewerPage page;
         protected ContextInvoker nameCount;
         private double currentCategory;
         private int currentSyncObject;
@@ -15,7 +15,7 @@ namespace MivaFen.Inspector
         private object keywordsLength;
         protected PageElement(ContextInvoker lineAvailable, ViewerPage managerInitialized)
         {
-            reasonPosition = managerInitialized;
+            page = managerInitialized;
             nameCount = lineAvailable;
             windowSet = captionCache = PaneManagerContextEditor.AttachDrive(13892);
             lineHeader = PaneManagerContextEditor.SaveLine(13900) != 0;
@@ -24,14 +24,14 @@ namespace MivaFen.Inspector
             currentCategory = lineAvailable.SaveAspect.ToggleDatabase / lineAvailable.SaveAspect.EditConfig;
         }
 
-        internal ViewerPage DetachForm { get { return reasonPosition; } set { reasonPosition = value; } }
+        internal ViewerPage Page { get { return page; } set { page = value; } }
         internal ContextInvoker ResolveXmlFile { get { return nameCount; } set { nameCount = value; } }
         internal double CleanSolution { get { return currentCategory; } }
         /// <summary>
         /// These are absolute coordinates: the container origin plus this element's offset.
         /// </summary>
-        internal int ShowProject { get { return x + reasonPosition.X; } }
-        internal int ClearWindow { get { return y + reasonPosition.Y; } }
+        internal int AbsoluteX { get { return x + page.X; } }
+        internal int AbsoluteY { get { return y + page.Y; } }
         internal override ResourceTree BuildBitmap
         {
             get
@@ -75,7 +75,7 @@ namespace MivaFen.Inspector
         internal override bool IsInView(int lineAvailable, int managerInitialized)
         {
             return TiledViewItem.
-                          Intersects(reasonPosition.X + x, reasonPosition.Y + y,
+                          Intersects(page.X + x, page.Y + y,
                                         width, height, PaneManagerContextEditor.SaveLine(13540), PaneManagerContextEditor.SaveLine(13544),
                                         lineAvailable, managerInitialized);
         }
@@ -96,8 +96,8 @@ namespace MivaFen.Inspector
                         // the fields x and y as in the other drawing paths.
                         lineAvailable.DrawImageUnscaled((System.Drawing.Image)entry.Value.Buffer.
                                                                                                     Bitmap,
-                                                                  reasonPosition.X + X +
-                                                                  editor.X, reasonPosition.Y +
+                                                                  page.X + X +
+                                                                  editor.X, page.Y +
                                                                                         Y +
                                                                                         editor.Y);
                     }
@@ -124,10 +124,10 @@ namespace MivaFen.Inspector
                     {
                         // In the scaled path, each tile's offset and size are multiplied by the
                         // stretch ratios, so old tiles fill the new area until new tiles arrive.
-                        int left = reasonPosition.X + x + (int)(windowSet *
+                        int left = page.X + x + (int)(windowSet *
                                                                                      entry.Value.X +
                                                                                       PaneManagerContextEditor.AttachDrive(13608));
-                        int top = reasonPosition.Y + y + (int)(captionCache *
+                        int top = page.Y + y + (int)(captionCache *
                                                                                     entry.Value.Y +
                                                                                     PaneManagerContextEditor.AttachDrive(13616));
                         int width = (int)(windowSet * entry.Value.Width + PaneManagerContextEditor.AttachDrive(13624));
@@ -147,20 +147,20 @@ namespace MivaFen.Inspector
                     {
                         // The unscaled path places tiles at their stored offsets and sizes,
                         // without the stretch ratios.
-                        if ((!managerInitialized.IntersectsWith(new System.Drawing.Rectangle(reasonPosition.X +
+                        if ((!managerInitialized.IntersectsWith(new System.Drawing.Rectangle(page.X +
                                                                                             x +
                                                                                             entry.Value.X,
-                                                                                            reasonPosition.Y +
+                                                                                            page.Y +
                                                                                             y +
                                                                                             entry.Value.Y,
                                                                                             entry.Value.Width,
                                                                                             entry.Value.Height)) ?
                             PaneManagerContextEditor.SaveLine(13644) : entry.Value.Buffer != null ? 1 : 0) != 0) { lineAvailable.DrawImageUnscaled((System.Drawing.Image)entry.Value.Buffer.
                                                                                                                                                                          Bitmap,
-                                                                                                                                                   reasonPosition.X +
+                                                                                                                                                   page.X +
                                                                                                                                                    x +
                                                                                                                                                    entry.Value.X,
-                                                                                                                                                   reasonPosition.Y +
+                                                                                                                                                   page.Y +
                                                                                                                                                    y +
                                                                                                                                                    entry.Value.Y); }
                     }
@@ -183,7 +183,7 @@ namespace MivaFen.Inspector
                 int index = childContainer == true ? CheckAddin() : PaneManagerContextEditor.SaveLine(13652);
                 StubInvoker stub = view.GetSelectionHandles(index);
                 // The stub is drawn over the element's full current rectangle.
-                stub.ReplaceTextFile(lineAvailable, new System.Drawing.Rectangle(reasonPosition.X + X, reasonPosition.Y + Y, width, height), view.RegisterMenuItem);
+                stub.ReplaceTextFile(lineAvailable, new System.Drawing.Rectangle(page.X + X, page.Y + Y, width, height), view.RegisterMenuItem);
             }
         }
 
@@ -210,7 +210,7 @@ namespace MivaFen.Inspector
             sessionDisposed = bounds[PaneManagerContextEditor.SaveLine(13680)];
             // The container maps the scope's position to a point, and that point becomes the
             // element's offset within its container.
-            System.Drawing.Point location = reasonPosition.PageToPixels(scope.ReplaceComponent, scope.AttachDrive);
+            System.Drawing.Point location = page.PageToPixels(scope.ReplaceComponent, scope.AttachDrive);
             x = location.X;
             y = location.Y;
             windowSet = captionCache = PaneManagerContextEditor.AttachDrive(13684);
@@ -221,20 +221,20 @@ namespace MivaFen.Inspector
             // This is a half-open test: the left and top edges count as inside, and the right and
             // bottom edges do not. If the x range or the top check fails, the table value decides
             // the result.
-            return lineAvailable >= (reasonPosition.X + x) && lineAvailable < (reasonPosition.X + x + width) && managerInitialized >= (reasonPosition.Y + y) ? managerInitialized < (reasonPosition.Y + y + height) : PaneManagerContextEditor.
+            return lineAvailable >= (page.X + x) && lineAvailable < (page.X + x + width) && managerInitialized >= (page.Y + y) ? managerInitialized < (page.Y + y + height) : PaneManagerContextEditor.
             SaveLine(13692) != 0;
         }
 
         internal virtual bool IncreaseDockingPane(System.Drawing.Rectangle lineAvailable) {
             return
                 TiledViewItem.Intersects(lineAvailable.Left, lineAvailable.Top, lineAvailable.Width,
-                                          lineAvailable.Height, reasonPosition.X + x,
-                                          reasonPosition.Y + y, width, height);
+                                          lineAvailable.Height, page.X + x,
+                                          page.Y + y, width, height);
         }
 
         internal override void UpdateTiles(int lineAvailable, int managerInitialized, int activeMessage, int lastPropStore)
         {
-            DiskScope retrieveUnusedVitem = reasonPosition.View;
+            DiskScope retrieveUnusedVitem = page.View;
             System.Collections.Generic.Dictionary<long, ViewTile> tiles = new System.Collections.Generic.Dictionary<long, ViewTile>();
             int rows = (height + PaneManagerContextEditor.SaveLine(13696) - PaneManagerContextEditor.SaveLine(13700)) / PaneManagerContextEditor.SaveLine(13704);
             int columns = (width + PaneManagerContextEditor.SaveLine(13708) - PaneManagerContextEditor.SaveLine(13712)) / PaneManagerContextEditor.SaveLine(13716);
@@ -250,8 +250,8 @@ namespace MivaFen.Inspector
                     int tileHeight = System.Math.Min(height - offsetY, PaneManagerContextEditor.SaveLine(13740));
                     // A tile is built only when its screen rectangle passes the visibility test
                     // against the given area.
-                    if (TiledViewItem.Intersects(reasonPosition.X + x + offsetX,
-                                                                 reasonPosition.Y + y + offsetY, tileWidth,
+                    if (TiledViewItem.Intersects(page.X + x + offsetX,
+                                                                 page.Y + y + offsetY, tileWidth,
                                                                  tileHeight, PaneManagerContextEditor.SaveLine(13744), PaneManagerContextEditor.SaveLine(13748),
                                                                  activeMessage, lastPropStore))
                     {
@@ -315,7 +315,7 @@ namespace MivaFen.Inspector
 
         internal override void ClearSlot(int lineAvailable)
         {
-            DiskScope retrieveUnusedVitem = reasonPosition.View;
+            DiskScope retrieveUnusedVitem = page.View;
             // Every cached tile is handed back before the dictionary is cleared, and the clear
             // happens only after all tiles have been released.
             foreach (var entry in tileSlots[lineAvailable]) {
@@ -329,8 +329,8 @@ namespace MivaFen.Inspector
         internal override bool IsTileInView(ViewTile lineAvailable, int managerInitialized, int activeMessage)
         {
             return TiledViewItem.
-                            Intersects(lineAvailable.X + x + reasonPosition.X,
-                                       lineAvailable.Y + y + reasonPosition.Y,
+                            Intersects(lineAvailable.X + x + page.X,
+                                       lineAvailable.Y + y + page.Y,
                                         lineAvailable.Width, lineAvailable.Height, PaneManagerContextEditor.SaveLine(13840), PaneManagerContextEditor.SaveLine(13844),
                                        managerInitialized,
                                         activeMessage);

@@ -71,7 +71,7 @@ namespace MivaFen.Inspector
             this.height = height;
             this.traceViewer = (PaneManagerContextEditor.SaveLine(6636) != 0);
             this.key = (long)highBits << PaneManagerContextEditor.SaveLine(6640) |
-                (long)source.DetachForm.View.DocumentId << PaneManagerContextEditor.SaveLine(6644);
+                (long)source.Page.View.DocumentId << PaneManagerContextEditor.SaveLine(6644);
             this.key = this.key |
                 (long)source.ResolveXmlFile.ExtractOutline << PaneManagerContextEditor.SaveLine(6648) |
                 (long)upperBits << PaneManagerContextEditor.SaveLine(6652) |

@@ -484,14 +484,14 @@ internal class ViewerPage : TiledViewItem
   /// </summary>
   internal void RemoveElement(PageElement lineAvailable)
   {
-    lineAvailable.DetachForm = null;
+    lineAvailable.Page = null;
     bool flag = this.elements.Remove(lineAvailable);
   }
 
   internal void ClearElements()
   {
     for (int index = PaneManagerContextEditor.SaveLine(7764); index < this.elements.Count; index += PaneManagerContextEditor.SaveLine(7768))
-      this.elements[index].DetachForm = null;
+      this.elements[index].Page = null;
     this.elements.Clear();
   }
 
@@ -560,7 +560,7 @@ internal class ViewerPage : TiledViewItem
     this.parkedTiles.Clear();
     for (int index = PaneManagerContextEditor.SaveLine(7804); index < this.elements.Count; index += PaneManagerContextEditor.SaveLine(7808))
     {
-      this.elements[index].DetachForm = null;
+      this.elements[index].Page = null;
       this.elements[index].Dispose();
     }
     this.elements.Clear();
