@@ -197,8 +197,8 @@ namespace MivaFen.Inspector
           // thread. The outcome is then chosen by the request's CopyLine state.
           try
           {
-            this.lockMap.RenderTile(PaneManagerContextEditor.SaveLine(6912),activeManager.HidePartition,new PartitionAttribute(selectedComponent.CleanOptions,selectedComponent.SaveComponent,
-              selectedComponent.CleanOptions + selectedComponent.Width,selectedComponent.SaveComponent + selectedComponent.Height),selectedComponent.BuildBitmap,selectedComponent.CloneMenuItem,activeManager.JoinEmulator[PaneManagerContextEditor.SaveLine(6916)],activeManager.JoinEmulator[PaneManagerContextEditor.SaveLine(6920)],
+            this.lockMap.RenderTile(PaneManagerContextEditor.SaveLine(6912),activeManager.HidePartition,new PartitionAttribute(selectedComponent.ImageOriginX,selectedComponent.ImageOriginY,
+              selectedComponent.ImageOriginX + selectedComponent.Width,selectedComponent.ImageOriginY + selectedComponent.Height),selectedComponent.BuildBitmap,selectedComponent.CloneMenuItem,activeManager.JoinEmulator[PaneManagerContextEditor.SaveLine(6916)],activeManager.JoinEmulator[PaneManagerContextEditor.SaveLine(6920)],
               activeManager.JoinEmulator[PaneManagerContextEditor.SaveLine(6924)] - activeManager.JoinEmulator[PaneManagerContextEditor.SaveLine(6928)],activeManager.JoinEmulator[PaneManagerContextEditor.SaveLine(6932)] - activeManager.JoinEmulator[PaneManagerContextEditor.SaveLine(6936)],activeManager.ProcessMenu,
               activeManager.SelectMenuItem,activeManager.ReplaceTextFile,childVariable);
           }

@@ -192,9 +192,9 @@ namespace MivaFen.Inspector
 
         internal override void SetZoom(int lineAvailable, double managerInitialized)
         {
-            // Each re-layout advances firstPath.
-            firstPath += PaneManagerContextEditor.SaveLine(13656);
-            categoryEnabled = lineAvailable;
+            // Each re-layout advances version.
+            version += PaneManagerContextEditor.SaveLine(13656);
+            zoom = lineAvailable;
             PaneInvoker partition = nameCount.OpenQueue.FormatPartition;
             NetworkScope scope = nameCount.OpenQueue.SearchControl;
             ResourceTree tree = partition.PublishNode(scope);
@@ -206,8 +206,8 @@ namespace MivaFen.Inspector
             currentSyncObject = width;
             height = bounds[PaneManagerContextEditor.SaveLine(13668)] - bounds[PaneManagerContextEditor.SaveLine(13672)];
             pathCount = height;
-            rootWindow = bounds[PaneManagerContextEditor.SaveLine(13676)];
-            sessionDisposed = bounds[PaneManagerContextEditor.SaveLine(13680)];
+            imageOriginX = bounds[PaneManagerContextEditor.SaveLine(13676)];
+            imageOriginY = bounds[PaneManagerContextEditor.SaveLine(13680)];
             // The container maps the scope's position to a point, and that point becomes the
             // element's offset within its container.
             System.Drawing.Point location = page.PageToPixels(scope.ReplaceComponent, scope.AttachDrive);
@@ -362,7 +362,7 @@ namespace MivaFen.Inspector
         internal void ShowServer(int lineAvailable)
         {
             if (lineAvailable == PaneManagerContextEditor.SaveLine(13860)) {
-                firstPath += PaneManagerContextEditor.SaveLine(13864);
+                version += PaneManagerContextEditor.SaveLine(13864);
             }
             NavigateActivity(PaneManagerContextEditor.SaveLine(13868) != 0);
             ClearSlot(lineAvailable);

@@ -10,7 +10,7 @@ internal class TiledViewItem : IDisposable
 
 	protected bool currentName;
 
-	protected int categoryEnabled;
+	protected int zoom;
 
 	protected bool childAddress;
 
@@ -28,15 +28,15 @@ internal class TiledViewItem : IDisposable
 
 	protected int height;
 
-	protected int rootWindow;
+	protected int imageOriginX;
 
-	protected int sessionDisposed;
+	protected int imageOriginY;
 
-	protected int firstPath;
+	protected int version;
 
 	internal bool FindPartition => currentName;
 
-	internal int UncheckDirectory => categoryEnabled;
+	internal int Zoom => zoom;
 
 	internal bool QuoteToolbox
 	{
@@ -132,23 +132,23 @@ internal class TiledViewItem : IDisposable
 		}
 	}
 
-	internal int CleanOptions => rootWindow;
+	internal int ImageOriginX => imageOriginX;
 
-	internal int SaveComponent => sessionDisposed;
+	internal int ImageOriginY => imageOriginY;
 
 	internal virtual ResourceTree BuildBitmap => null;
 
 	internal virtual int CloneMenuItem => PaneManagerContextEditor.SaveLine(7852);
 
-	internal int CleanAssistant
+	internal int Version
 	{
 		get
 		{
-			return firstPath;
+			return version;
 		}
 		set
 		{
-			firstPath = value;
+			version = value;
 		}
 	}
 
@@ -156,7 +156,7 @@ internal class TiledViewItem : IDisposable
 
 	internal TiledViewItem()
 	{
-		firstPath = PaneManagerContextEditor.SaveLine(7944);
+		version = PaneManagerContextEditor.SaveLine(7944);
 		currentName = PaneManagerContextEditor.SaveLine(7948) != 0;
 		dataHeader = new RequestedTiles();
 		childAddress = PaneManagerContextEditor.SaveLine(7952) != 0;

@@ -56,7 +56,7 @@ namespace MivaFen.Inspector
                 (long)upperBits << PaneManagerContextEditor.SaveLine(6628) |
                 (long)lowerBits << PaneManagerContextEditor.SaveLine(6632) |
                 lowBits;
-            this.version = source.CleanAssistant;
+            this.version = source.Version;
         }
 
         /// <summary>
@@ -77,7 +77,7 @@ namespace MivaFen.Inspector
                 (long)upperBits << PaneManagerContextEditor.SaveLine(6652) |
                 (long)lowerBits << PaneManagerContextEditor.SaveLine(6656) |
                 lowBits;
-            this.version = source.CleanAssistant;
+            this.version = source.Version;
             this.traceViewer = (PaneManagerContextEditor.SaveLine(6660) != 0);
 
         }

@@ -65,15 +65,15 @@ internal class ViewerPage : TiledViewItem
   /// </summary>
   internal override void SetZoom(int zoom, double scale)
   {
-    ++this.firstPath;
-    this.lineAvailable = this.lineAvailable || this.categoryEnabled != zoom && this.managerInitialized;
-    this.categoryEnabled = zoom;
+    ++this.version;
+    this.lineAvailable = this.lineAvailable || this.zoom != zoom && this.managerInitialized;
+    this.zoom = zoom;
     PaneInvoker page = this.documentPage.RemoveProcess;
     int[] box = SelectionCollection.EditSymbol(page.QuoteToolbox, page.CleanComponent, page.SaveMemory * scale, page.SaveMemory * scale);
     this.width = box[2] - box[0];
     this.height = box[3] - box[1];
-    this.rootWindow = box[0];
-    this.sessionDisposed = box[1];
+    this.imageOriginX = box[0];
+    this.imageOriginY = box[1];
     for (int index = 0; index < this.elements.Count; ++index)
       this.elements[index].SetZoom(zoom, scale);
   }
@@ -102,7 +102,7 @@ internal class ViewerPage : TiledViewItem
           ViewTile assemblyEditor = keyValuePair.Value;
           // Example: a current scale of 150 and a tile rendered at 100 give a factor of 1.5, so a
           // 256-pixel tile is drawn 384 pixels wide.
-          num2 = (float) this.categoryEnabled / (float) assemblyEditor.Zoom;
+          num2 = (float) this.zoom / (float) assemblyEditor.Zoom;
           int x = (int) ((double) this.X + (double) num2 * (double) assemblyEditor.X + (double) PaneManagerContextEditor.AttachDrive(7276));
           int num4 = (int) ((double) this.Y + (double) num2 * (double) assemblyEditor.Y + (double) PaneManagerContextEditor.AttachDrive(7284));
           int num5 = (int) ((double) num2 * (double) assemblyEditor.Width + (double) PaneManagerContextEditor.AttachDrive(7292));
@@ -174,7 +174,7 @@ internal class ViewerPage : TiledViewItem
         {
           foreach (ViewTile assemblyEditor in lineAvailable)
           {
-            if ((!this.tileSlots[activeMessage].ContainsKey(assemblyEditor.Key) ? PaneManagerContextEditor.SaveLine(7352) : (assemblyEditor.Version == this.CleanAssistant ? 1 : 0)) != 0)
+            if ((!this.tileSlots[activeMessage].ContainsKey(assemblyEditor.Key) ? PaneManagerContextEditor.SaveLine(7352) : (assemblyEditor.Version == this.Version ? 1 : 0)) != 0)
             {
               Rectangle rect = new Rectangle(this.X + assemblyEditor.X, this.Y + assemblyEditor.Y, assemblyEditor.Width, assemblyEditor.Height);
               // Each tile is drawn under its own clip. The state is restored afterwards so the
