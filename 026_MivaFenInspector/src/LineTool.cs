@@ -19,7 +19,7 @@ namespace MivaFen.Inspector
         /// A non-null token means an end of an existing line is being dragged instead of a new line
         /// being drawn.
         /// </summary>
-        internal LineTool(DiskScope lineAvailable, DockingPaneToken managerInitialized) : base(lineAvailable)
+        internal LineTool(DiskScope lineAvailable, LineElement managerInitialized) : base(lineAvailable)
         {
             lastPropStore = Rectangle.Empty;
             currentName = lineAvailable.ResolveDialog;

@@ -407,7 +407,7 @@ namespace MivaFen.Inspector
                 case StoreContext.childVariable: result =
                                                 new
                                                 ProjectEventArgs(lineAvailable as FileScope, managerInitialized); break;
-                case StoreContext.addressAvailable: result = new DockingPaneToken(lineAvailable as OptionsStack, managerInitialized); break;
+                case StoreContext.addressAvailable: result = new LineElement(lineAvailable as OptionsStack, managerInitialized); break;
                 case StoreContext.rootUri: result =
                                                 new SelectionSite(lineAvailable as EditorService, managerInitialized); break;
 

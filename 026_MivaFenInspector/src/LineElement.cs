@@ -7,9 +7,9 @@ namespace MivaFen.Inspector
     /// Overlay for a line segment given by the start and end points of its OptionsStack. It
     /// supports rectangle selection, pointer hit tests and drawing of handles at both ends.
     /// </summary>
-    class DockingPaneToken : PageElement
+    class LineElement : PageElement
     {
-        internal DockingPaneToken(OptionsStack lineAvailable, ViewerPage managerInitialized) : base(lineAvailable, managerInitialized)
+        internal LineElement(OptionsStack lineAvailable, ViewerPage managerInitialized) : base(lineAvailable, managerInitialized)
         {
         }
 
