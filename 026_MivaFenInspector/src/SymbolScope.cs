@@ -3,7 +3,7 @@ namespace MivaFen.Inspector
     /// <summary>
     /// One lookup of the substitution table (missing from the files; written from its callers): the
     /// lookup header of DeploymentCollection and its subtables, read like DiskLayout reads the
-    /// positioning lookups. The subtable kinds are those that DeviceLayout (extension subtable) and
+    /// positioning lookups. The subtable kinds are those that ExtensionSubstitution (extension subtable) and
     /// Server map: single, alternate, multiple, ligature, context, chained context, extension.
     /// </summary>
     internal class SymbolScope : DeploymentCollection
@@ -36,7 +36,7 @@ namespace MivaFen.Inspector
                 switch (result.lastManager)
                 {
                     case ComponentLoader.lineAvailable:
-                        result.sessionInitialized[i] = AssistantHelper.QuotePackage(lineAvailable);
+                        result.sessionInitialized[i] = SingleSubstitution.QuotePackage(lineAvailable);
                         break;
 
                     case ComponentLoader.managerInitialized:
@@ -48,7 +48,7 @@ namespace MivaFen.Inspector
                         break;
 
                     case ComponentLoader.lastPropStore:
-                        result.sessionInitialized[i] = TemplateSite.QuotePackage(lineAvailable);
+                        result.sessionInitialized[i] = LigatureSubstitution.QuotePackage(lineAvailable);
                         break;
 
                     case ComponentLoader.childVariable:
@@ -60,7 +60,7 @@ namespace MivaFen.Inspector
                         break;
 
                     case ComponentLoader.activeManager:
-                        result.sessionInitialized[i] = DeviceLayout.QuotePackage(lineAvailable, activeMessage, out extensionType);
+                        result.sessionInitialized[i] = ExtensionSubstitution.QuotePackage(lineAvailable, activeMessage, out extensionType);
                         break;
                 }
 

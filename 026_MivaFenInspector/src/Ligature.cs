@@ -5,12 +5,12 @@ namespace MivaFen.Inspector
   /// <summary>
   /// One ligature: the output glyph and the components that follow the first glyph.
   /// </summary>
-  internal class ConditionTree : ViewCollection
+  internal class Ligature : ViewCollection
   {
     private int rootWrapper;
     private int[] containerList;
 
-    public ConditionTree()
+    public Ligature()
     {
     }
 
@@ -26,9 +26,9 @@ namespace MivaFen.Inspector
       set => this.containerList = value;
     }
 
-    internal static ConditionTree QuotePackage(Stream lineAvailable)
+    internal static Ligature QuotePackage(Stream lineAvailable)
     {
-      ConditionTree conditionTree = new ConditionTree();
+      Ligature conditionTree = new Ligature();
       conditionTree.rootWrapper = (int) ViewCollection.UpdateAddin(lineAvailable, ref conditionTree.uriToken);
       ushort num = ViewCollection.UpdateAddin(lineAvailable, ref conditionTree.uriToken);
       // The stored count includes the first glyph, which is not stored again; Math.Max keeps a

@@ -5,9 +5,9 @@ namespace MivaFen.Inspector
   /// <summary>
   /// Dispatches a wrapped lookup to the reader for the inner subtable type it names.
   /// </summary>
-  internal class DeviceLayout : ServerEventArgs
+  internal class ExtensionSubstitution : ServerEventArgs
   {
-    public DeviceLayout()
+    public ExtensionSubstitution()
     {
     }
 
@@ -34,13 +34,13 @@ namespace MivaFen.Inspector
       switch (activeMessage - PaneManagerContextEditor.SaveLine(1631027))
       {
         case 0:
-          return (ServerEventArgs) AssistantHelper.QuotePackage(lineAvailable);
+          return (ServerEventArgs) SingleSubstitution.QuotePackage(lineAvailable);
         case 1:
           return (ServerEventArgs) DeploymentSettings.QuotePackage(lineAvailable);
         case 2:
           return (ServerEventArgs) LineSerializer.QuotePackage(lineAvailable);
         case 3:
-          return (ServerEventArgs) TemplateSite.QuotePackage(lineAvailable);
+          return (ServerEventArgs) LigatureSubstitution.QuotePackage(lineAvailable);
         case 4:
           // These two readers also take the shared lookup context, unlike the rest.
           return PartitionEventArgs.QuotePackage(lineAvailable, managerInitialized);

@@ -5,12 +5,12 @@ namespace MivaFen.Inspector
   /// <summary>
   /// Ligature substitution: each coverage index owns a set of ligatures, tried in stored order.
   /// </summary>
-  internal class TemplateSite : ServerEventArgs
+  internal class LigatureSubstitution : ServerEventArgs
   {
     private PathAttribute logInitialized;
-    private ConditionTree[][] syncObjectHandle;
+    private Ligature[][] syncObjectHandle;
 
-    public TemplateSite()
+    public LigatureSubstitution()
     {
     }
 
@@ -20,7 +20,7 @@ namespace MivaFen.Inspector
       set => this.logInitialized = value;
     }
 
-    internal ConditionTree[][] ReplaceNetwork
+    internal Ligature[][] ReplaceNetwork
     {
       get => this.syncObjectHandle;
       set => this.syncObjectHandle = value;
@@ -30,10 +30,10 @@ namespace MivaFen.Inspector
     /// Nested offsets are relative at two levels: a set's offset is from the subtable start, and a
     /// ligature's offset is from its set.
     /// </summary>
-    internal static TemplateSite QuotePackage(Stream lineAvailable)
+    internal static LigatureSubstitution QuotePackage(Stream lineAvailable)
     {
       long position = lineAvailable.Position;
-      TemplateSite templateSite = new TemplateSite();
+      LigatureSubstitution templateSite = new LigatureSubstitution();
       int num1 = (int) ViewCollection.UpdateAddin(lineAvailable, ref templateSite.uriToken);
       int num2 = (int) ViewCollection.UpdateAddin(lineAvailable, ref templateSite.uriToken);
       ushort cancelAvailable = ViewCollection.UpdateAddin(lineAvailable, ref templateSite.uriToken);
@@ -45,20 +45,20 @@ namespace MivaFen.Inspector
         long num3 = lineAvailable.Seek(position + (long) num2, (SeekOrigin) PaneManagerContextEditor.SaveLine(1631035));
         templateSite.logInitialized = PathAttribute.QuotePackage(lineAvailable);
       }
-      templateSite.syncObjectHandle = new ConditionTree[(int) cancelAvailable][];
+      templateSite.syncObjectHandle = new Ligature[(int) cancelAvailable][];
       for (int index1 = PaneManagerContextEditor.SaveLine(1631039); index1 < (int) cancelAvailable; index1 += PaneManagerContextEditor.SaveLine(1631059))
       {
         long num3 = lineAvailable.Seek(position + (long) activeKeywords[index1], (SeekOrigin) PaneManagerContextEditor.SaveLine(1631043));
         ushort rootSession = ViewCollection.UpdateAddin(lineAvailable, ref templateSite.uriToken);
         ushort[] filterCount = new ushort[(int) rootSession];
         ViewCollection.ReplaceVector(lineAvailable, filterCount, ref templateSite.uriToken);
-        templateSite.syncObjectHandle[index1] = new ConditionTree[(int) rootSession];
+        templateSite.syncObjectHandle[index1] = new Ligature[(int) rootSession];
         for (int index2 = PaneManagerContextEditor.SaveLine(1631047); index2 < (int) rootSession; index2 += PaneManagerContextEditor.SaveLine(1631055))
         {
           // The ligature position adds the set offset to the ligature offset, both measured from
           // the saved subtable start.
           long num4 = lineAvailable.Seek(position + (long) activeKeywords[index1] + (long) filterCount[index2], (SeekOrigin) PaneManagerContextEditor.SaveLine(1631051));
-          templateSite.syncObjectHandle[index1][index2] = ConditionTree.QuotePackage(lineAvailable);
+          templateSite.syncObjectHandle[index1][index2] = Ligature.QuotePackage(lineAvailable);
         }
       }
       return templateSite;
@@ -83,7 +83,7 @@ namespace MivaFen.Inspector
           // through unchanged.
           if (num >= PaneManagerContextEditor.SaveLine(1631067) ? (num < this.syncObjectHandle.Length ? 1 : 0) != 0 : PaneManagerContextEditor.SaveLine(1631071) != 0)
           {
-            ConditionTree[] conditionTreeArray = this.syncObjectHandle[num];
+            Ligature[] conditionTreeArray = this.syncObjectHandle[num];
             // The flag records whether any ligature matched, so the unmatched glyph is only added
             // once, after every candidate has been tried.
             bool flag = PaneManagerContextEditor.SaveLine(1631075) != 0;

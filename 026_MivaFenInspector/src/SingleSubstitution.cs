@@ -6,7 +6,7 @@ namespace MivaFen.Inspector
   /// Single substitution in two formats: a signed delta added to the glyph id, or a direct lookup
   /// into a substitute array.
   /// </summary>
-  internal class AssistantHelper : ServerEventArgs
+  internal class SingleSubstitution : ServerEventArgs
   {
     private ushort lastQuery;
     private ushort managerMap;
@@ -15,7 +15,7 @@ namespace MivaFen.Inspector
     private ushort idHandle;
     private int[] categoryPosition;
 
-    public AssistantHelper()
+    public SingleSubstitution()
     {
     }
 
@@ -59,10 +59,10 @@ namespace MivaFen.Inspector
     /// The format field decides which body follows; any other format marks the record as failed but
     /// still reads the coverage table.
     /// </summary>
-    internal static AssistantHelper QuotePackage(Stream lineAvailable)
+    internal static SingleSubstitution QuotePackage(Stream lineAvailable)
     {
       long position = lineAvailable.Position;
-      AssistantHelper assistantHelper = new AssistantHelper();
+      SingleSubstitution assistantHelper = new SingleSubstitution();
       assistantHelper.lastQuery = ViewCollection.UpdateAddin(lineAvailable, ref assistantHelper.uriToken);
       assistantHelper.managerMap = ViewCollection.UpdateAddin(lineAvailable, ref assistantHelper.uriToken);
       if ((int) assistantHelper.lastQuery == PaneManagerContextEditor.SaveLine(1631255))
