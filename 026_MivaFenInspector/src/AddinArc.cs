@@ -193,8 +193,8 @@ namespace MivaFen.Inspector {
       this.categoryEnabled.Position = (long)PaneManagerContextEditor.SaveLine(2629561);
     }
     /// <summary>
-    /// Writes the image through an OptionsTable encoder. The first branch decodes the data with
-    /// ControlSite and re-encodes it. Otherwise the raw samples are written, converted first when
+    /// Writes the image through an OptionsTable encoder. The first branch passes the data through
+    /// Group4Encoder and re-encodes it. Otherwise the raw samples are written, converted first when
     /// the colour space has no direct encoder setting.
     /// </summary>
     void QuoteComponent(TeltanexManager lineAvailable, System.IO.Stream managerInitialized, int activeMessage) {
@@ -211,8 +211,8 @@ namespace MivaFen.Inspector {
       if (this.sessionEnabled != PaneManagerContextEditor.SaveLine(2629573)
         ? (byte)PaneManagerContextEditor.SaveLine(2629581) != 0
         : (int)colorSpace == PaneManagerContextEditor.SaveLine(2629577)) {
-        ControlSite decoder = new ControlSite(this.lastPropStore, this.childVariable, lineAvailable, PaneManagerContextEditor.SaveLine(2629585) != 0);
-        TeltanexManager decoded = decoder.OrderComponent();
+        Group4Encoder decoder = new Group4Encoder(this.lastPropStore, this.childVariable, lineAvailable, PaneManagerContextEditor.SaveLine(2629585) != 0);
+        TeltanexManager decoded = decoder.Encode();
         short format = (short)PaneManagerContextEditor.SaveLine(2629589);
         // The encoder format depends on a flag read from the entry at
         // SelectionLoader.sessionPosition. When that entry is absent, the AddinHelper at

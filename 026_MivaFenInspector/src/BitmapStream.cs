@@ -130,8 +130,8 @@ namespace MivaFen.Inspector
 
             MemoryStream pending = new MemoryStream(file);
 
-            ControlSite directoryList = new ControlSite(lockMap.ReplaceComponent, lockMap.AttachDrive, pending, PaneManagerContextEditor.SaveLine(38853) != 0);
-            TeltanexManager tableRow = directoryList.OrderComponent();
+            Group4Encoder directoryList = new Group4Encoder(lockMap.ReplaceComponent, lockMap.AttachDrive, pending, PaneManagerContextEditor.SaveLine(38853) != 0);
+            TeltanexManager tableRow = directoryList.Encode();
             tableRow.WriteTo(lineAvailable);
         }
 

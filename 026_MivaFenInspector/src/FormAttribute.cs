@@ -294,8 +294,8 @@ namespace MivaFen.Inspector {
                options = bitmapStream.CreateStream();
                lineAvailable = bitmapStream;
             }
-            ControlSite site = new(lineAvailable.SelectIcon, lineAvailable.SaveDevice, options, PaneManagerContextEditor.SaveLine(40301) != 0);
-            manager = site.OrderComponent();
+            Group4Encoder site = new(lineAvailable.SelectIcon, lineAvailable.SaveDevice, options, PaneManagerContextEditor.SaveLine(40301) != 0);
+            manager = site.Encode();
             // On the converted path, the caller's format value is replaced and the two extra
             // settings come from the options.
             lastPropStore = PaneManagerContextEditor.SaveLine(40305);

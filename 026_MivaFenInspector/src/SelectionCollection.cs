@@ -615,9 +615,9 @@ namespace MivaFen.Inspector {
                     lineAvailable = proxy;
                 }
 
-                ControlSite buttonHandler;
-                buttonHandler = new ControlSite(lineAvailable.SelectIcon, lineAvailable.SaveDevice, command, PaneManagerContextEditor.SaveLine(31633) != 0);
-                resultMgr = buttonHandler.OrderComponent();
+                Group4Encoder buttonHandler;
+                buttonHandler = new Group4Encoder(lineAvailable.SelectIcon, lineAvailable.SaveDevice, command, PaneManagerContextEditor.SaveLine(31633) != 0);
+                resultMgr = buttonHandler.Encode();
                 lastPropStore = 1;
             }
 

@@ -640,8 +640,8 @@ namespace MivaFen.Inspector
                     }
 
                     encoded.Position = PaneManagerContextEditor.SaveLine(1233358);
-                    var converter = new ControlSite(ImageWidth, ImageHeight, encoded, PaneManagerContextEditor.SaveLine(1233362) != 0);
-                    encoded = (DirectoryContext) converter.OrderComponent();
+                    var converter = new Group4Encoder(ImageWidth, ImageHeight, encoded, PaneManagerContextEditor.SaveLine(1233362) != 0);
+                    encoded = (DirectoryContext) converter.Encode();
                     encoded = (DirectoryContext) output.ExitAssistant.RemoveGroup(encoded, (int) objectNumber, PaneManagerContextEditor.SaveLine(1233366));
                     encoded.WriteTo(output.DisposeMethod);
                     return;

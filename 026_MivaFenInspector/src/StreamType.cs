@@ -166,10 +166,10 @@ namespace MivaFen.Inspector
                 managerInitialized[pageLink] = (int)lineAvailable.Position;
 
                 MemoryStream file = new MemoryStream(outline[pageLink]);
-                ControlSite directoryList = new ControlSite(SelectIcon, PaneManagerContextEditor.SaveLine(38989), file, PaneManagerContextEditor.SaveLine(38993) != 0);
+                Group4Encoder directoryList = new Group4Encoder(SelectIcon, PaneManagerContextEditor.SaveLine(38989), file, PaneManagerContextEditor.SaveLine(38993) != 0);
                 // OrderComponent's result is cast with as, so a result of another type yields null
                 // and fails at Length.
-                DirectoryContext tableRow = directoryList.OrderComponent() as DirectoryContext;
+                DirectoryContext tableRow = directoryList.Encode() as DirectoryContext;
                 // The length is taken before WriteTo, from the compressed block itself rather than
                 // from the stream position.
                 activeMessage[pageLink] = (int)tableRow.Length;

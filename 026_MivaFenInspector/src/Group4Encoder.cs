@@ -9,16 +9,16 @@ namespace MivaFen.Inspector
     /// set bit is black). The coding is the core library's CcittEncoder; the result comes back in
     /// this part's own block stream.
     /// </summary>
-    internal class ControlSite
+    internal class Group4Encoder
     {
         private CcittEncoder encoder;
 
-        internal ControlSite(int width, int height, Stream source, bool blackIs1)
+        internal Group4Encoder(int width, int height, Stream source, bool blackIs1)
         {
             this.encoder = new CcittEncoder(width, height, source, blackIs1);
         }
 
-        internal TeltanexManager OrderComponent()
+        internal TeltanexManager Encode()
         {
             var encoded = this.encoder.Encode();
             var result = new DirectoryContext();
