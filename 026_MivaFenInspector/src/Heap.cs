@@ -22,10 +22,10 @@ namespace MivaFen.Inspector
             switch (lookupType)
             {
                 case ComponentLoader.lineAvailable:
-                    return DialogSerializer.QuotePackage(lineAvailable);
+                    return SingleAdjustment.QuotePackage(lineAvailable);
 
                 case ComponentLoader.managerInitialized:
-                    return MenuItemDictionary.QuotePackage(lineAvailable);
+                    return PairAdjustment.QuotePackage(lineAvailable);
 
                 case ComponentLoader.activeMessage:
                     return ContextOptions.QuotePackage(lineAvailable);
@@ -94,11 +94,11 @@ namespace MivaFen.Inspector
                 switch (lookupType)
                 {
                     case ComponentLoader.lineAvailable:
-                        result.sessionInitialized[i] = DialogSerializer.QuotePackage(lineAvailable);
+                        result.sessionInitialized[i] = SingleAdjustment.QuotePackage(lineAvailable);
                         break;
 
                     case ComponentLoader.managerInitialized:
-                        result.sessionInitialized[i] = MenuItemDictionary.QuotePackage(lineAvailable);
+                        result.sessionInitialized[i] = PairAdjustment.QuotePackage(lineAvailable);
                         break;
 
                     case ComponentLoader.activeMessage:
@@ -721,14 +721,14 @@ namespace MivaFen.Inspector
         }
     }
 
-    internal class MenuItemDictionary : ServerEventArgs
+    internal class PairAdjustment : ServerEventArgs
     {
         protected ushort lastQuery;
         protected short versionCount;
         protected short generatorPosition;
         protected PathAttribute logInitialized;
 
-        public MenuItemDictionary()
+        public PairAdjustment()
         {
         }
 
@@ -745,9 +745,9 @@ namespace MivaFen.Inspector
             }
         }
 
-        internal static MenuItemDictionary QuotePackage(System.IO.Stream lineAvailable)
+        internal static PairAdjustment QuotePackage(System.IO.Stream lineAvailable)
         {
-            MenuItemDictionary result = null;
+            PairAdjustment result = null;
             bool ok = true;
             ushort format = ViewCollection.UpdateAddin(lineAvailable, ref ok);
 
@@ -781,7 +781,7 @@ namespace MivaFen.Inspector
         }
     }
 
-    internal class PackageDesigner : MenuItemDictionary
+    internal class PackageDesigner : PairAdjustment
     {
         private ConfigDictionary[][] idHeader;
 
@@ -842,7 +842,7 @@ namespace MivaFen.Inspector
         }
     }
 
-    internal class CommandType : MenuItemDictionary
+    internal class CommandType : PairAdjustment
     {
         private DialogContext nextUri;
         private DialogContext rootReason;

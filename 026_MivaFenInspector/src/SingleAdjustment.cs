@@ -2,25 +2,25 @@ namespace MivaFen.Inspector
 {
     /// <summary>
     /// Single adjustment subtable of a GPOS lookup (lookup type 1, read as the pair adjustment
-    /// subtable MenuItemDictionary is): format, coverage offset and value format, then one value
+    /// subtable PairAdjustment is): format, coverage offset and value format, then one value
     /// record for every covered glyph (format 1) or a count and one record per coverage index
     /// (format 2). The coverage table follows at its offset.
     /// </summary>
-    internal class DialogSerializer : ServerEventArgs
+    internal class SingleAdjustment : ServerEventArgs
     {
         private ushort format;
         private short valueFormat;
         private ContextDesigner[] values;
         private PathAttribute coverage;
 
-        internal DialogSerializer()
+        internal SingleAdjustment()
         {
         }
 
-        internal static DialogSerializer QuotePackage(System.IO.Stream lineAvailable)
+        internal static SingleAdjustment QuotePackage(System.IO.Stream lineAvailable)
         {
             long start = lineAvailable.Position;
-            DialogSerializer result = new DialogSerializer();
+            SingleAdjustment result = new SingleAdjustment();
 
             result.format = ViewCollection.UpdateAddin(lineAvailable, ref result.uriToken);
             ushort coverageOffset = ViewCollection.UpdateAddin(lineAvailable, ref result.uriToken);
