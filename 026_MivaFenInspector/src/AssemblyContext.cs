@@ -459,7 +459,7 @@ namespace MivaFen.Inspector
                                         // skipped.
                                         BuilderList layout = BuilderList.PublishReference(textRun.DetachVector, textRun.BuildBitmap, direction);
                                         textRun.SelectProcess = layout.EditConfig();
-                                        MethodToken token = layout as MethodToken;
+                                        BidiTextRun token = layout as BidiTextRun;
                                         if (token != null && direction == PdfTextDirection.RightToLeft)
                                         {
                                                 var parts = textRun.SelectProcess;
@@ -504,7 +504,7 @@ namespace MivaFen.Inspector
                         {
                                 BuilderList layout = BuilderList.PublishReference(textRun.DetachVector, textRun.BuildBitmap, direction);
                                 textRun.SelectProcess = layout.EditConfig();
-                                MethodToken token = layout as MethodToken;
+                                BidiTextRun token = layout as BidiTextRun;
                                 if (token != null && direction == PdfTextDirection.RightToLeft)
                                 {
                                         var parts = textRun.SelectProcess;

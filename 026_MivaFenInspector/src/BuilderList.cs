@@ -111,7 +111,7 @@ namespace MivaFen.Inspector
 			// The site setting alone picks which of the two concrete list types is built; the
 			// string takes no part in the choice.
 			if (ProcessMenu(lineAvailable, managerInitialized))
-				return new MethodToken(lineAvailable, managerInitialized, activeMessage);
+				return new BidiTextRun(lineAvailable, managerInitialized, activeMessage);
 			else
 			{
 				return new ConfigContext(lineAvailable, managerInitialized);

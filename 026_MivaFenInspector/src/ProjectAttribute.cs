@@ -91,7 +91,7 @@ namespace MivaFen.Inspector
             // tokens; otherwise a DeviceList wraps the raw string.
             if (BuilderList.ProcessMenu(lineAvailable, managerInitialized))
             {
-                var scanner = new MethodToken(lineAvailable, managerInitialized, activeMessage);
+                var scanner = new BidiTextRun(lineAvailable, managerInitialized, activeMessage);
 
                 var tokens = scanner.EditConfig();
 

@@ -1,7 +1,7 @@
 namespace MivaFen.Inspector
 {
 	/// <summary>
-	/// Shapes one direction run of a MethodToken into a glyph run: each code point becomes the
+	/// Shapes one direction run of a BidiTextRun into a glyph run: each code point becomes the
 	/// glyph the font's character map gives it (with the font's switched-on features, as the plain
 	/// text run does; 0 when the font has none), advanced by the font's own advance in font units,
 	/// with no offsets. The script is taken but no substitution or positioning table is applied.
@@ -9,9 +9,9 @@ namespace MivaFen.Inspector
 	/// text. Space and line break code points keep their code in the break byte that
 	/// PaneSerializer splits words at.
 	/// </summary>
-	internal class FileCollection
+	internal class RunShaper
 	{
-		internal PaneSerializer OrderPartition(int[] codePoints, OutlineService font, DirectoryScope direction, TemplateToken script)
+		internal PaneSerializer Shape(int[] codePoints, OutlineService font, DirectoryScope direction, TemplateToken script)
 		{
 			NetworkDictionary face = font.ChangeDomain;
 			int count = codePoints.Length;

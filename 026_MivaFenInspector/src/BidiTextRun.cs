@@ -6,12 +6,12 @@ namespace MivaFen.Inspector
   /// Text run that is split into direction runs and shaped per run, so each run keeps its own glyph
   /// list alongside its source text.
   /// </summary>
-  internal class MethodToken : BuilderList
+  internal class BidiTextRun : BuilderList
   {
     private System.Collections.Generic.List<ContextAttribute> runs;
     private System.Collections.Generic.List<PaneSerializer> shapedRuns;
 
-        internal MethodToken(string text, ResourceSite font, PdfTextDirection direction) : base(text, font)
+        internal BidiTextRun(string text, ResourceSite font, PdfTextDirection direction) : base(text, font)
         {
             this.childVariable = direction;
             // The three replacements normalise the text before shaping; their order matters
@@ -42,13 +42,13 @@ namespace MivaFen.Inspector
             }
             OutlineService outlineService = (OutlineService)(object)font;
             this.shapedRuns = new System.Collections.Generic.List<PaneSerializer>();
-            FileCollection fileCollection = new FileCollection();
+            RunShaper fileCollection = new RunShaper();
             // runs and shapedRuns are filled in step, so index i in one always matches index i in
             // the other.
             this.runs = DriveManager.OrderPartition(spanContent);
             for (int i = PaneManagerContextEditor.SaveLine(1400546); i < this.runs.Count; i += PaneManagerContextEditor.SaveLine(1400550))
             {
-                PaneSerializer shapedRun = fileCollection.OrderPartition(this.runs[i].SaveLine, outlineService, this.runs[i].RebuildAddin.managerInitialized, this.runs[i].RebuildAddin.ReplaceComponent);
+                PaneSerializer shapedRun = fileCollection.Shape(this.runs[i].SaveLine, outlineService, this.runs[i].RebuildAddin.managerInitialized, this.runs[i].RebuildAddin.ReplaceComponent);
                 this.shapedRuns.Add(shapedRun);
             }
             this.lastPropStore = (PackageTree)PaneManagerContextEditor.SaveLine(1400554);
