@@ -374,9 +374,9 @@ namespace MivaFen.Inspector
         /// <summary>
         /// The selection handles for the given handle mask, in the view's handle style (the round one).
         /// </summary>
-        internal StubInvoker GetSelectionHandles(int handles)
+        internal SelectionHandles GetSelectionHandles(int handles)
         {
-            return StubInvoker.ExitToolbar(DriveToken.lineAvailable, handles, 0);
+            return SelectionHandles.Create(DriveToken.lineAvailable, handles, 0);
         }
 
         /// <summary>

@@ -343,7 +343,7 @@ namespace MivaFen.Inspector
                 }
 
                 // Repaint the control.
-                owner.GetSelectionHandles(StubInvoker.rootUri).ReplaceTextFile(graphics, new Rectangle(x, y, width, height), owner.SelectTreeNode);
+                owner.GetSelectionHandles(SelectionHandles.rootUri).Draw(graphics, new Rectangle(x, y, width, height), owner.SelectTreeNode);
             }
         }
         #endregion

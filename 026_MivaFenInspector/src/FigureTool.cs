@@ -394,7 +394,7 @@ namespace MivaFen.Inspector
                 }
 
                 // Repaint the control.
-                owner.GetSelectionHandles(StubInvoker.rootUri).ReplaceTextFile(graphics, new Rectangle(x, y, width, height), this.appearance);
+                owner.GetSelectionHandles(SelectionHandles.rootUri).Draw(graphics, new Rectangle(x, y, width, height), this.appearance);
             }
         }
         #endregion

@@ -242,11 +242,11 @@ namespace MivaFen.Inspector
         /// </summary>
         protected override void FormatTeltanex(Graphics lineAvailable, Boolean managerInitialized)
         {
-            StubInvoker kernel = this.view.GetSelectionHandles(PaneManagerContextEditor.SaveLine(14176));
+            SelectionHandles kernel = this.view.GetSelectionHandles(PaneManagerContextEditor.SaveLine(14176));
 
             if (managerInitialized)
             {
-                using (SolidBrush brush = kernel.OrderComponent(this.view.RegisterMenuItem))
+                using (SolidBrush brush = kernel.CreateHandleBrush(this.view.RegisterMenuItem))
                 {
                     // The brush is attached to the shared RegisterMenuItem only while both handles
                     // are drawn. It is detached before the using block disposes it, so nothing
@@ -256,14 +256,14 @@ namespace MivaFen.Inspector
 
                     Point transformed_point = this.page.PageToPixels(source.SaveLine, source.RebuildAddin);
 
-                    kernel.ReduceDialog(lineAvailable, this.page.X + transformed_point.X, this.page.Y + transformed_point.Y,
+                    kernel.DrawHandles(lineAvailable, this.page.X + transformed_point.X, this.page.Y + transformed_point.Y,
                     this.view.RegisterMenuItem);
 
                     ActionList tablespace = ((OptionsStack)this.nameCount).SaveStub;
 
                     transformed_point = this.page.PageToPixels(tablespace.SaveLine, tablespace.RebuildAddin);
 
-                    kernel.ReduceDialog(lineAvailable, this.page.X + transformed_point.X, this.page.Y + transformed_point.Y,
+                    kernel.DrawHandles(lineAvailable, this.page.X + transformed_point.X, this.page.Y + transformed_point.Y,
                                  this.view.RegisterMenuItem);
 
                     this.view.RegisterMenuItem.EditConfig = null;

@@ -297,14 +297,14 @@ namespace MivaFen.Inspector
             // End handles are drawn only while an existing line is being edited.
             if (managerEnabled != null)
             {
-                StubInvoker zonePreserver = owner.GetSelectionHandles(PaneManagerContextEditor.SaveLine(10496));
-                using (SolidBrush registerMenuItem = zonePreserver.OrderComponent(owner.RegisterMenuItem))
+                SelectionHandles zonePreserver = owner.GetSelectionHandles(PaneManagerContextEditor.SaveLine(10496));
+                using (SolidBrush registerMenuItem = zonePreserver.CreateHandleBrush(owner.RegisterMenuItem))
                 {
                     // The temporary brush is assigned only while drawing the handles and removed
                     // before it is disposed.
                     owner.RegisterMenuItem.EditConfig = registerMenuItem;
-                    zonePreserver.ReduceDialog(lineAvailable, (int)(managerInitialized.X + PaneManagerContextEditor.AttachDrive(10500)), (int)(managerInitialized.Y + PaneManagerContextEditor.AttachDrive(10508)), owner.RegisterMenuItem);
-                    zonePreserver.ReduceDialog(lineAvailable, (int)(activeMessage.X + PaneManagerContextEditor.AttachDrive(10516)), (int)(activeMessage.Y + PaneManagerContextEditor.AttachDrive(10524)), owner.RegisterMenuItem);
+                    zonePreserver.DrawHandles(lineAvailable, (int)(managerInitialized.X + PaneManagerContextEditor.AttachDrive(10500)), (int)(managerInitialized.Y + PaneManagerContextEditor.AttachDrive(10508)), owner.RegisterMenuItem);
+                    zonePreserver.DrawHandles(lineAvailable, (int)(activeMessage.X + PaneManagerContextEditor.AttachDrive(10516)), (int)(activeMessage.Y + PaneManagerContextEditor.AttachDrive(10524)), owner.RegisterMenuItem);
                     owner.RegisterMenuItem.EditConfig = null;
                 }
             }

@@ -181,9 +181,9 @@ namespace MivaFen.Inspector
                 // When childContainer is set, the stub index comes from the virtual CheckAddin, so
                 // subclasses can pick it. Otherwise a fixed table value is used.
                 int index = childContainer == true ? CheckAddin() : PaneManagerContextEditor.SaveLine(13652);
-                StubInvoker stub = view.GetSelectionHandles(index);
+                SelectionHandles stub = view.GetSelectionHandles(index);
                 // The stub is drawn over the element's full current rectangle.
-                stub.ReplaceTextFile(lineAvailable, new System.Drawing.Rectangle(page.X + X, page.Y + Y, width, height), view.RegisterMenuItem);
+                stub.Draw(lineAvailable, new System.Drawing.Rectangle(page.X + X, page.Y + Y, width, height), view.RegisterMenuItem);
             }
         }
 
@@ -379,7 +379,7 @@ namespace MivaFen.Inspector
         {
             // The lookup uses the same stub index as CheckAddin, so overrides change both drawing
             // and hit lookup.
-            return view.GetSelectionHandles(CheckAddin()).JoinEmulator(lineAvailable, managerInitialized, activeMessage);
+            return view.GetSelectionHandles(CheckAddin()).HitTest(lineAvailable, managerInitialized, activeMessage);
         }
         internal virtual PointerTool FreeActivator(object lineAvailable) {
             return null;

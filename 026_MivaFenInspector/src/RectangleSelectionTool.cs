@@ -180,7 +180,7 @@ namespace MivaFen.Inspector
                     height = -height;
                 }
 
-                owner.GetSelectionHandles(0).ReplaceTextFile(lineAvailable, new System.Drawing.Rectangle(minX, minY, width, height), lockMap);
+                owner.GetSelectionHandles(0).Draw(lineAvailable, new System.Drawing.Rectangle(minX, minY, width, height), lockMap);
             }
         }
     }

@@ -172,7 +172,7 @@ namespace MivaFen.Inspector
                     y = activeMessage.Y;
                     height = -height;
                 }
-                owner.GetSelectionHandles(PaneManagerContextEditor.SaveLine(10644)).ReplaceTextFile(lineAvailable, new Rectangle(x, y, width, height), logHeader);
+                owner.GetSelectionHandles(PaneManagerContextEditor.SaveLine(10644)).Draw(lineAvailable, new Rectangle(x, y, width, height), logHeader);
             }
         }
     }

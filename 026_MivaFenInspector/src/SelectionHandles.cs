@@ -6,9 +6,9 @@ namespace MivaFen.Inspector
     /// <summary>
     /// Base class for selection handles around a shape: the constructor takes a handle mask and
     /// size, the base draws the frame and hit-tests the handles, and subclasses override
-    /// ReduceDialog to give each handle its shape.
+    /// DrawHandles to give each handle its shape.
     /// </summary>
-    internal class StubInvoker
+    internal class SelectionHandles
     {
         internal const int lineAvailable = 12;
 
@@ -46,7 +46,7 @@ namespace MivaFen.Inspector
         /// </summary>
         protected int childAddress;
 
-        internal StubInvoker(int lineAvailable, int managerInitialized)
+        internal SelectionHandles(int lineAvailable, int managerInitialized)
         {
             currentName       = lineAvailable;
             childAddress      = managerInitialized;
@@ -67,7 +67,7 @@ namespace MivaFen.Inspector
 
         /// <summary>
         /// Each of the eight properties below masks currentName and compares the result with a
-        /// looked-up value. They are tested in the same order in JoinEmulator and ReplaceTextFile.
+        /// looked-up value. They are tested in the same order in HitTest and Draw.
         /// </summary>
         internal bool PublishReference => (currentName & PaneManagerContextEditor.SaveLine(15568)) == PaneManagerContextEditor.SaveLine(15572);
 
@@ -87,9 +87,9 @@ namespace MivaFen.Inspector
 
         /// <summary>
         /// Builds the brush used to fill the handles. The caller owns the returned brush and must
-        /// dispose it; ReplaceTextFile does so with a using block.
+        /// dispose it; Draw does so with a using block.
         /// </summary>
-        internal SolidBrush OrderComponent(AddinList lineAvailable)
+        internal SolidBrush CreateHandleBrush(AddinList lineAvailable)
         {
             // The fill colour is copied with only its R, G and B parts, so the handle brush is
             // always opaque.
@@ -130,7 +130,7 @@ namespace MivaFen.Inspector
         /// rectangle contains the point (lineAvailable, managerInitialized). If none does, it
         /// returns a looked-up fallback.
         /// </summary>
-        internal virtual ProcessInfo JoinEmulator(int lineAvailable, int managerInitialized, Rectangle activeMessage)
+        internal virtual ProcessInfo HitTest(int lineAvailable, int managerInitialized, Rectangle activeMessage)
         {
             // This lookup table maps each handle's recorded index to the ProcessInfo that is
             // returned.
@@ -143,56 +143,56 @@ namespace MivaFen.Inspector
             Rectangle[] array3                                 = null;
             if (PublishReference)
             {
-                array3 = CopyLine(activeMessage, (ProcessInfo)PaneManagerContextEditor.SaveLine(15713));
+                array3 = GetHandleRectangles(activeMessage, (ProcessInfo)PaneManagerContextEditor.SaveLine(15713));
                 list.Add(array3);
                 list2.Add(PaneManagerContextEditor.SaveLine(15717));
             }
 
             if (ProcessMenu)
             {
-                array3 = CopyLine(activeMessage, (ProcessInfo)PaneManagerContextEditor.SaveLine(15721));
+                array3 = GetHandleRectangles(activeMessage, (ProcessInfo)PaneManagerContextEditor.SaveLine(15721));
                 list.Add(array3);
                 list2.Add(PaneManagerContextEditor.SaveLine(15725));
             }
 
             if (SelectMenuItem)
             {
-                array3 = CopyLine(activeMessage, (ProcessInfo)PaneManagerContextEditor.SaveLine(15729));
+                array3 = GetHandleRectangles(activeMessage, (ProcessInfo)PaneManagerContextEditor.SaveLine(15729));
                 list.Add(array3);
                 list2.Add(PaneManagerContextEditor.SaveLine(15733));
             }
 
             if (DisableAssistant)
             {
-                array3 = CopyLine(activeMessage, (ProcessInfo)PaneManagerContextEditor.SaveLine(15737));
+                array3 = GetHandleRectangles(activeMessage, (ProcessInfo)PaneManagerContextEditor.SaveLine(15737));
                 list.Add(array3);
                 list2.Add(PaneManagerContextEditor.SaveLine(15741));
             }
 
             if (AddAssembly)
             {
-                array3 = CopyLine(activeMessage, (ProcessInfo)PaneManagerContextEditor.SaveLine(15745));
+                array3 = GetHandleRectangles(activeMessage, (ProcessInfo)PaneManagerContextEditor.SaveLine(15745));
                 list.Add(array3);
                 list2.Add(PaneManagerContextEditor.SaveLine(15749));
             }
 
             if (CopyMethod)
             {
-                array3 = CopyLine(activeMessage, (ProcessInfo)PaneManagerContextEditor.SaveLine(15753));
+                array3 = GetHandleRectangles(activeMessage, (ProcessInfo)PaneManagerContextEditor.SaveLine(15753));
                 list.Add(array3);
                 list2.Add(PaneManagerContextEditor.SaveLine(15757));
             }
 
             if (DisposeGroup)
             {
-                array3 = CopyLine(activeMessage, (ProcessInfo)PaneManagerContextEditor.SaveLine(15761));
+                array3 = GetHandleRectangles(activeMessage, (ProcessInfo)PaneManagerContextEditor.SaveLine(15761));
                 list.Add(array3);
                 list2.Add(PaneManagerContextEditor.SaveLine(15765));
             }
 
             if (SaveAspect)
             {
-                array3 = CopyLine(activeMessage, (ProcessInfo)PaneManagerContextEditor.SaveLine(15769));
+                array3 = GetHandleRectangles(activeMessage, (ProcessInfo)PaneManagerContextEditor.SaveLine(15769));
                 list.Add(array3);
                 list2.Add(PaneManagerContextEditor.SaveLine(15773));
             }
@@ -222,7 +222,7 @@ namespace MivaFen.Inspector
         /// Builds the rectangle array for one handle position. Only the slot chosen by the switch
         /// is filled, so the other slots remain empty rectangles.
         /// </summary>
-        internal virtual Rectangle[] CopyLine(Rectangle lineAvailable, ProcessInfo managerInitialized)
+        internal virtual Rectangle[] GetHandleRectangles(Rectangle lineAvailable, ProcessInfo managerInitialized)
         {
             // num is the handle's side length; corner handles sit entirely outside the shape by
             // num pixels.
@@ -268,7 +268,7 @@ namespace MivaFen.Inspector
         /// Draws the shape's frame and, when the mask passes the unsigned threshold, its handles.
         /// The unsigned cast makes a negative mask compare as a very large value.
         /// </summary>
-        internal virtual void ReplaceTextFile(System.Drawing.Graphics lineAvailable, Rectangle managerInitialized, AddinList activeMessage)
+        internal virtual void Draw(System.Drawing.Graphics lineAvailable, Rectangle managerInitialized, AddinList activeMessage)
         {
             if ((uint)currentName > (uint)PaneManagerContextEditor.SaveLine(15857))
             {
@@ -288,58 +288,58 @@ namespace MivaFen.Inspector
 
                 managerInitialized.Inflate(-categoryEnabled, -categoryEnabled);
                 Rectangle[] array = null;
-                using (SolidBrush solidBrush = OrderComponent(activeMessage))
+                using (SolidBrush solidBrush = CreateHandleBrush(activeMessage))
                 {
-                    // EditConfig carries the temporary brush to the ReduceDialog overrides. It is
+                    // EditConfig carries the temporary brush to the DrawHandles overrides. It is
                     // cleared before the using block disposes the brush, so no disposed brush
                     // stays reachable.
                     activeMessage.EditConfig = solidBrush;
                     if (PublishReference)
                     {
-                        array = CopyLine(managerInitialized, (ProcessInfo)PaneManagerContextEditor.SaveLine(15861));
-                        ReduceDialog(lineAvailable, array, activeMessage);
+                        array = GetHandleRectangles(managerInitialized, (ProcessInfo)PaneManagerContextEditor.SaveLine(15861));
+                        DrawHandles(lineAvailable, array, activeMessage);
                     }
 
                     if (ProcessMenu)
                     {
-                        array = CopyLine(managerInitialized, (ProcessInfo)PaneManagerContextEditor.SaveLine(15865));
-                        ReduceDialog(lineAvailable, array, activeMessage);
+                        array = GetHandleRectangles(managerInitialized, (ProcessInfo)PaneManagerContextEditor.SaveLine(15865));
+                        DrawHandles(lineAvailable, array, activeMessage);
                     }
 
                     if (SelectMenuItem)
                     {
-                        array = CopyLine(managerInitialized, (ProcessInfo)PaneManagerContextEditor.SaveLine(15869));
-                        ReduceDialog(lineAvailable, array, activeMessage);
+                        array = GetHandleRectangles(managerInitialized, (ProcessInfo)PaneManagerContextEditor.SaveLine(15869));
+                        DrawHandles(lineAvailable, array, activeMessage);
                     }
 
                     if (DisableAssistant)
                     {
-                        array = CopyLine(managerInitialized, (ProcessInfo)PaneManagerContextEditor.SaveLine(15873));
-                        ReduceDialog(lineAvailable, array, activeMessage);
+                        array = GetHandleRectangles(managerInitialized, (ProcessInfo)PaneManagerContextEditor.SaveLine(15873));
+                        DrawHandles(lineAvailable, array, activeMessage);
                     }
 
                     if (AddAssembly)
                     {
-                        array = CopyLine(managerInitialized, (ProcessInfo)PaneManagerContextEditor.SaveLine(15877));
-                        ReduceDialog(lineAvailable, array, activeMessage);
+                        array = GetHandleRectangles(managerInitialized, (ProcessInfo)PaneManagerContextEditor.SaveLine(15877));
+                        DrawHandles(lineAvailable, array, activeMessage);
                     }
 
                     if (CopyMethod)
                     {
-                        array = CopyLine(managerInitialized, (ProcessInfo)PaneManagerContextEditor.SaveLine(15881));
-                        ReduceDialog(lineAvailable, array, activeMessage);
+                        array = GetHandleRectangles(managerInitialized, (ProcessInfo)PaneManagerContextEditor.SaveLine(15881));
+                        DrawHandles(lineAvailable, array, activeMessage);
                     }
 
                     if (DisposeGroup)
                     {
-                        array = CopyLine(managerInitialized, (ProcessInfo)PaneManagerContextEditor.SaveLine(15885));
-                        ReduceDialog(lineAvailable, array, activeMessage);
+                        array = GetHandleRectangles(managerInitialized, (ProcessInfo)PaneManagerContextEditor.SaveLine(15885));
+                        DrawHandles(lineAvailable, array, activeMessage);
                     }
 
                     if (SaveAspect)
                     {
-                        array = CopyLine(managerInitialized, (ProcessInfo)PaneManagerContextEditor.SaveLine(15889));
-                        ReduceDialog(lineAvailable, array, activeMessage);
+                        array = GetHandleRectangles(managerInitialized, (ProcessInfo)PaneManagerContextEditor.SaveLine(15889));
+                        DrawHandles(lineAvailable, array, activeMessage);
                     }
 
                     activeMessage.EditConfig = null;
@@ -361,14 +361,14 @@ namespace MivaFen.Inspector
         }
 
         /// <summary>
-        /// Both ReduceDialog overloads do nothing in the base class, so a plain StubInvoker draws
+        /// Both DrawHandles overloads do nothing in the base class, so a plain SelectionHandles draws
         /// the frame but no handles.
         /// </summary>
-        internal virtual void ReduceDialog(System.Drawing.Graphics lineAvailable, int managerInitialized, int activeMessage, AddinList lastPropStore)
+        internal virtual void DrawHandles(System.Drawing.Graphics lineAvailable, int managerInitialized, int activeMessage, AddinList lastPropStore)
         {
         }
 
-        internal virtual void ReduceDialog(System.Drawing.Graphics lineAvailable, Rectangle[] managerInitialized, AddinList activeMessage)
+        internal virtual void DrawHandles(System.Drawing.Graphics lineAvailable, Rectangle[] managerInitialized, AddinList activeMessage)
         {
         }
 
@@ -376,19 +376,19 @@ namespace MivaFen.Inspector
         /// Factory for the handle style. For a DriveToken value other than the three handled cases
         /// it returns null, so callers must check the result.
         /// </summary>
-        internal static StubInvoker ExitToolbar(DriveToken lineAvailable, int managerInitialized, int activeMessage)
+        internal static SelectionHandles Create(DriveToken lineAvailable, int managerInitialized, int activeMessage)
         {
-            StubInvoker result = null;
+            SelectionHandles result = null;
             switch (lineAvailable)
             {
                 case DriveToken.lineAvailable:
-                    result = new GroupOptions(managerInitialized, activeMessage);
+                    result = new EllipseHandles(managerInitialized, activeMessage);
                     break;
                 case DriveToken.managerInitialized:
-                    result = new BookmarkList(managerInitialized, activeMessage);
+                    result = new SquareHandles(managerInitialized, activeMessage);
                     break;
                 case DriveToken.activeMessage:
-                    result = new MemorySettings(managerInitialized, activeMessage);
+                    result = new DiamondHandles(managerInitialized, activeMessage);
                     break;
             }
 

@@ -5,16 +5,16 @@ namespace MivaFen.Inspector
     /// <summary>
     /// Handle style that draws each handle as a square.
     /// </summary>
-    internal class BookmarkList : StubInvoker
+    internal class SquareHandles : SelectionHandles
     {
-        internal BookmarkList(int lineAvailable, int managerInitialized) : base(lineAvailable, managerInitialized)
+        internal SquareHandles(int lineAvailable, int managerInitialized) : base(lineAvailable, managerInitialized)
         {
         }
 
-        internal override void ReduceDialog(System.Drawing.Graphics lineAvailable, int managerInitialized, int activeMessage, AddinList lastPropStore)
+        internal override void DrawHandles(System.Drawing.Graphics lineAvailable, int managerInitialized, int activeMessage, AddinList lastPropStore)
         {
             // Draws a square centred on a point. The fill uses EditConfig, which is set only while
-            // ReplaceTextFile is drawing.
+            // Draw is drawing.
             lineAvailable.FillRectangle(lastPropStore.EditConfig, managerInitialized - PaneManagerContextEditor.SaveLine(15937), activeMessage - PaneManagerContextEditor.SaveLine(15941), PaneManagerContextEditor.SaveLine(15945), PaneManagerContextEditor.SaveLine(15949));
             if (lastPropStore.AttachDrive != null)
             {
@@ -22,9 +22,9 @@ namespace MivaFen.Inspector
             }
         }
 
-        internal override void ReduceDialog(System.Drawing.Graphics lineAvailable, Rectangle[] managerInitialized, AddinList activeMessage)
+        internal override void DrawHandles(System.Drawing.Graphics lineAvailable, Rectangle[] managerInitialized, AddinList activeMessage)
         {
-            // Draws the square in the rectangle slot that CopyLine filled for this handle.
+            // Draws the square in the rectangle slot that GetHandleRectangles filled for this handle.
             lineAvailable.FillRectangle(activeMessage.EditConfig, managerInitialized[PaneManagerContextEditor.SaveLine(15969)]);
             if (activeMessage.AttachDrive != null)
             {

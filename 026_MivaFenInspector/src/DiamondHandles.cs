@@ -6,14 +6,14 @@ namespace MivaFen.Inspector
 	/// <summary>
 	/// Draws a diamond marker, filled and then outlined only when an outline pen is set.
 	/// </summary>
-	internal class MemorySettings : StubInvoker
+	internal class DiamondHandles : SelectionHandles
 	{
-		internal MemorySettings(int width, int height) : base(width, height)
+		internal DiamondHandles(int width, int height) : base(width, height)
 		{
 		}
 
 		
-		internal override void ReduceDialog(System.Drawing.Graphics graphics, int x, int y, AddinList model)
+		internal override void DrawHandles(System.Drawing.Graphics graphics, int x, int y, AddinList model)
 		{
 			using (GraphicsPath p = HidePartition(x, y))
 			{
@@ -24,7 +24,7 @@ namespace MivaFen.Inspector
 				}
 			}
 		}
-		internal override void ReduceDialog(System.Drawing.Graphics graphics, Rectangle[] ss, AddinList model)
+		internal override void DrawHandles(System.Drawing.Graphics graphics, Rectangle[] ss, AddinList model)
 		{
 			// The centre is taken from the first rectangle.
 			var p = HidePartition(ss[0].X + ss[0].Width / 2, ss[0].Y + ss[0].Height / 2);

@@ -5,16 +5,16 @@ namespace MivaFen.Inspector
     /// <summary>
     /// Handle style that draws each handle as an ellipse.
     /// </summary>
-    internal class GroupOptions : StubInvoker
+    internal class EllipseHandles : SelectionHandles
     {
-        internal GroupOptions(int lineAvailable, int managerInitialized) : base(lineAvailable, managerInitialized)
+        internal EllipseHandles(int lineAvailable, int managerInitialized) : base(lineAvailable, managerInitialized)
         {
         }
 
-        internal override void ReduceDialog(System.Drawing.Graphics lineAvailable, int managerInitialized, int activeMessage, AddinList lastPropStore)
+        internal override void DrawHandles(System.Drawing.Graphics lineAvailable, int managerInitialized, int activeMessage, AddinList lastPropStore)
         {
             // Draws an ellipse centred on a point. The fill uses EditConfig, which is set only
-            // while ReplaceTextFile is drawing.
+            // while Draw is drawing.
             lineAvailable.FillEllipse(lastPropStore.EditConfig, managerInitialized - PaneManagerContextEditor.SaveLine(15897), activeMessage - PaneManagerContextEditor.SaveLine(15901), PaneManagerContextEditor.SaveLine(15905), PaneManagerContextEditor.SaveLine(15909));
             if (lastPropStore.AttachDrive != null)
             {
@@ -22,9 +22,9 @@ namespace MivaFen.Inspector
             }
         }
 
-        internal override void ReduceDialog(System.Drawing.Graphics lineAvailable, Rectangle[] managerInitialized, AddinList activeMessage)
+        internal override void DrawHandles(System.Drawing.Graphics lineAvailable, Rectangle[] managerInitialized, AddinList activeMessage)
         {
-            // Draws the ellipse in the single rectangle slot that CopyLine filled for this handle.
+            // Draws the ellipse in the single rectangle slot that GetHandleRectangles filled for this handle.
             lineAvailable.FillEllipse(activeMessage.EditConfig, managerInitialized[PaneManagerContextEditor.SaveLine(15929)]);
             if (activeMessage.AttachDrive != null)
             {
