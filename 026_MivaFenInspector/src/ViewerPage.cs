@@ -17,7 +17,7 @@ internal class ViewerPage : TiledViewItem
   private bool managerInitialized;
   protected Dictionary<long, ViewTile> parkedTiles;
   private bool lastPropStore;
-  private List<TemplateScope> shadedRegions;
+  private List<ShadedRegion> shadedRegions;
   private List<PageElement> elements;
   private TeltanexEventArgs documentPage;
 
@@ -30,7 +30,7 @@ internal class ViewerPage : TiledViewItem
     this.lineAvailable = PaneManagerContextEditor.SaveLine(7824) != 0;
     this.managerInitialized = PaneManagerContextEditor.SaveLine(7828) != 0;
     this.parkedTiles = new Dictionary<long, ViewTile>();
-    this.shadedRegions = new List<TemplateScope>();
+    this.shadedRegions = new List<ShadedRegion>();
     this.elements = new List<PageElement>();
     // Each child item is built from its source entry and bound to the same host control, so it can
     // reach the control's state.
@@ -508,7 +508,7 @@ internal class ViewerPage : TiledViewItem
         graphicsPath.FillMode = (FillMode) PaneManagerContextEditor.SaveLine(7772);
         for (int index = PaneManagerContextEditor.SaveLine(7776); index < this.shadedRegions.Count; index += PaneManagerContextEditor.SaveLine(7784))
         {
-          Rectangle rect = this.PageToPixelsRect(this.shadedRegions[index].ToggleDatabase);
+          Rectangle rect = this.PageToPixelsRect(this.shadedRegions[index].Bounds);
           rect.X += this.x;
           rect.Y += this.y;
           rect.Intersect(managerInitialized);
@@ -523,17 +523,17 @@ internal class ViewerPage : TiledViewItem
   /// <summary>
   /// Replaces every shaded region with a single one.
   /// </summary>
-  internal bool SetShadedRegion(TemplateScope lineAvailable)
+  internal bool SetShadedRegion(ShadedRegion lineAvailable)
   {
     this.shadedRegions.Clear();
     this.shadedRegions.Add(lineAvailable);
     return PaneManagerContextEditor.SaveLine(7788) != 0;
   }
 
-  internal void SetShadedRegions(List<TemplateScope> lineAvailable)
+  internal void SetShadedRegions(List<ShadedRegion> lineAvailable)
   {
     this.shadedRegions.Clear();
-    this.shadedRegions.AddRange((IEnumerable<TemplateScope>) lineAvailable);
+    this.shadedRegions.AddRange((IEnumerable<ShadedRegion>) lineAvailable);
   }
 
   internal void ClearShadedRegions() => this.shadedRegions.Clear();

@@ -4,8 +4,8 @@ namespace MivaFen.Inspector
   /// A shaded region of a page view (ViewerPage's shaded regions): its rectangle in page units,
   /// which ViewerPage maps to the screen when it darkens it.
   /// </summary>
-  internal class TemplateScope
+  internal class ShadedRegion
   {
-    internal NetworkScope ToggleDatabase { get; set; }
+    internal NetworkScope Bounds { get; set; }
   }
 }
