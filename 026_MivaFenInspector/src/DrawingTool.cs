@@ -6,7 +6,7 @@ namespace MivaFen.Inspector
     /// <summary>
     /// DrawingTool: base class for the drawing tools.
     /// </summary>
-    internal class DrawingTool : DeploymentScope
+    internal class DrawingTool : ElementTool
     {
         #region Initialization: constructor
         /// <summary>

@@ -23,7 +23,7 @@ namespace MivaFen.Inspector
         {
             lastPropStore = Rectangle.Empty;
             currentName = lineAvailable.ResolveDialog;
-            managerEnabled = managerInitialized;
+            element = managerInitialized;
             if (managerInitialized != null)
             {
                 // Sets a flag on the token as soon as this tool takes it over; it is set again in
@@ -79,7 +79,7 @@ namespace MivaFen.Inspector
                 page = lineAvailable;
                 // When editing an existing line, both ends already came from the argument pair, so
                 // mouse down must not overwrite them.
-                if (managerEnabled == null)
+                if (element == null)
                 {
                     this.managerInitialized = managerInitialized;
                     this.activeMessage = managerInitialized;
@@ -113,7 +113,7 @@ namespace MivaFen.Inspector
             // Final redraw with the outline, so the view shows the finished line before the
             // annotation is added.
             PublishPane(page, managerInitialized, PaneManagerContextEditor.SaveLine(10308) != 0);
-            if (managerEnabled == null)
+            if (element == null)
             {
                 EditorList pdfDocumentItem = new EditorList();
                 pdfDocumentItem.RebuildAssistant(page.PixelsToPage(this.managerInitialized.X, this.managerInitialized.Y), page.PixelsToPage(this.activeMessage.X, this.activeMessage.Y));
@@ -149,7 +149,7 @@ namespace MivaFen.Inspector
             {
                 // Editing an existing line writes the new ends back into its annotation rather
                 // than creating a new one.
-                managerEnabled.QuoteToolbox = PaneManagerContextEditor.SaveLine(10340) != 0;
+                element.QuoteToolbox = PaneManagerContextEditor.SaveLine(10340) != 0;
                 ActionList quad;
                 ActionList quad2;
                 // The two points are swapped back to annotation order, so dragging either handle
@@ -164,10 +164,10 @@ namespace MivaFen.Inspector
                     quad = page.PixelsToPage(this.activeMessage.X, this.activeMessage.Y);
                     quad2 = page.PixelsToPage(this.managerInitialized.X, this.managerInitialized.Y);
                 }
-                (managerEnabled.ResolveXmlFile.OpenQueue as EditorList).RebuildAssistant(quad, quad2);
-                managerEnabled.ResolveXmlFile.ExitImage = PaneManagerContextEditor.SaveLine(10344) != 0;
+                (element.ResolveXmlFile.OpenQueue as EditorList).RebuildAssistant(quad, quad2);
+                element.ResolveXmlFile.ExitImage = PaneManagerContextEditor.SaveLine(10344) != 0;
                 // Repaints the edited line at its new position through the token.
-                managerEnabled.SetZoom(owner.CloneMemory, owner.BaseDpi);
+                element.SetZoom(owner.CloneMemory, owner.BaseDpi);
             }
             // Reset so the next drag starts with no leftover start point.
             this.managerInitialized = PointF.Empty;
@@ -295,7 +295,7 @@ namespace MivaFen.Inspector
                 lineAvailable.DrawLine(currentName.AttachDrive, managerInitialized.X, managerInitialized.Y, activeMessage.X, activeMessage.Y);
             }
             // End handles are drawn only while an existing line is being edited.
-            if (managerEnabled != null)
+            if (element != null)
             {
                 SelectionHandles zonePreserver = owner.GetSelectionHandles(PaneManagerContextEditor.SaveLine(10496));
                 using (SolidBrush registerMenuItem = zonePreserver.CreateHandleBrush(owner.RegisterMenuItem))
