@@ -31,7 +31,7 @@ namespace MivaFen.Annotations
 		/// Wraps an existing dictionary as it is. No defaults are written and the appearance is not
 		/// rebuilt.
 		/// </summary>
-		internal PdfLineAnnotation(PdfCosDictionary syncObjectToken) : base(syncObjectToken)
+		internal PdfLineAnnotation(PdfCosDictionary annotationDictionary) : base(annotationDictionary)
 		{
 			this.annotationType = PdfAnnotationType.Line;
 		}//method
@@ -600,12 +600,12 @@ namespace MivaFen.Annotations
 					// The end markers are written to the stream before the line itself. The points
 					// they return replace the raw end points, so the line is trimmed to meet each
 					// marker.
-					PdfPoint startPointToggle = this.ToggleFunction(appearanceStream.InternalStream, startPoint, endPoint);
-					PdfPoint endPointAllocate = this.AllocateCommand(appearanceStream.InternalStream, startPoint, endPoint);
+					PdfPoint lineStart = this.DrawStartSymbol(appearanceStream.InternalStream, startPoint, endPoint);
+					PdfPoint lineEnd = this.DrawEndSymbol(appearanceStream.InternalStream, startPoint, endPoint);
 				
-					ContentStreamWriter.WriteNumbers(appearanceStream.InternalStream, new double[] { startPointToggle.X, startPointToggle.Y });
+					ContentStreamWriter.WriteNumbers(appearanceStream.InternalStream, new double[] { lineStart.X, lineStart.Y });
 					ContentStreamWriter.WriteText(appearanceStream.InternalStream, "m\n");
-					ContentStreamWriter.WriteNumbers(appearanceStream.InternalStream, new double[] { endPointAllocate.X, endPointAllocate.Y });
+					ContentStreamWriter.WriteNumbers(appearanceStream.InternalStream, new double[] { lineEnd.X, lineEnd.Y });
 					ContentStreamWriter.WriteText(appearanceStream.InternalStream, "l " + apStrv[apStrKey] + "\n");
 				}//if
 			}//if
@@ -618,58 +618,58 @@ namespace MivaFen.Annotations
 			this.appearance = new PdfAnnotationAppearance(appearanceStream);
 		}//method
 		
-		private PdfPoint ToggleFunction(Stream syncObjectToken, PdfPoint startPoint, PdfPoint endPoint)
+		private PdfPoint DrawStartSymbol(Stream stream, PdfPoint startPoint, PdfPoint endPoint)
 		{
 			
 			PdfLineEndSymbol symbol = this.StartLineSymbol;
-			PdfPoint startPointToggle = null;
+			PdfPoint symbolEnd = null;
 			switch(symbol)
 			{
 				case PdfLineEndSymbol.None:
-					startPointToggle = startPoint;
+					symbolEnd = startPoint;
 					break;
 				case PdfLineEndSymbol.Circle:
-                    startPointToggle = this.SortPackage(syncObjectToken, startPoint, endPoint);					
+                    symbolEnd = this.DrawCircle(stream, startPoint, endPoint);					
 					break;
 				case PdfLineEndSymbol.ClosedArrow:
-                    startPointToggle = this.ShowActivator(syncObjectToken, startPoint, endPoint, false);
+                    symbolEnd = this.DrawArrow(stream, startPoint, endPoint, false);
 					break;
 				case PdfLineEndSymbol.OpenArrow:
-                    startPointToggle = this.ShowActivator(syncObjectToken, startPoint, endPoint, true);
+                    symbolEnd = this.DrawArrow(stream, startPoint, endPoint, true);
 					break;
 				case PdfLineEndSymbol.Square:
 				case PdfLineEndSymbol.Diamond:
-					startPointToggle = this.DrawPolygonSymbol(syncObjectToken, startPoint, endPoint, symbol == PdfLineEndSymbol.Diamond);
+					symbolEnd = this.DrawPolygonSymbol(stream, startPoint, endPoint, symbol == PdfLineEndSymbol.Diamond);
 					break;
 			}//switch
-			return startPointToggle;
+			return symbolEnd;
 		}//method
 
-		private PdfPoint AllocateCommand(Stream syncObjectToken, PdfPoint startPoint, PdfPoint endPoint)
+		private PdfPoint DrawEndSymbol(Stream stream, PdfPoint startPoint, PdfPoint endPoint)
 		{
 			
 			PdfLineEndSymbol symbol = this.EndLineSymbol;
-			PdfPoint endPointAllocate = null;
+			PdfPoint symbolEnd = null;
 			switch(symbol)
 			{
 				case PdfLineEndSymbol.None:
-					endPointAllocate = endPoint;
+					symbolEnd = endPoint;
 					break;
 				case PdfLineEndSymbol.Circle:
-                    endPointAllocate = this.SortPackage(syncObjectToken, endPoint, startPoint);					
+                    symbolEnd = this.DrawCircle(stream, endPoint, startPoint);					
 					break;
 				case PdfLineEndSymbol.ClosedArrow:
-                    endPointAllocate = this.ShowActivator(syncObjectToken, endPoint, startPoint, false);
+                    symbolEnd = this.DrawArrow(stream, endPoint, startPoint, false);
 					break;
 				case PdfLineEndSymbol.OpenArrow:
-                    endPointAllocate = this.ShowActivator(syncObjectToken, endPoint, startPoint, true);
+                    symbolEnd = this.DrawArrow(stream, endPoint, startPoint, true);
 					break;
 				case PdfLineEndSymbol.Square:
 				case PdfLineEndSymbol.Diamond:
-					endPointAllocate = this.DrawPolygonSymbol(syncObjectToken, endPoint, startPoint, symbol == PdfLineEndSymbol.Diamond);
+					symbolEnd = this.DrawPolygonSymbol(stream, endPoint, startPoint, symbol == PdfLineEndSymbol.Diamond);
 					break;
 			}//switch
-			return endPointAllocate;
+			return symbolEnd;
 		}//method
 
 		/// <summary>
@@ -678,7 +678,7 @@ namespace MivaFen.Annotations
 		/// of width 2 that is min(33.3, 10) = 10. The return value is where the line itself should
 		/// begin.
 		/// </summary>
-		private PdfPoint ShowActivator(Stream syncObjectToken, PdfPoint startPoint, PdfPoint endPoint, bool timerSet)
+		private PdfPoint DrawArrow(Stream stream, PdfPoint startPoint, PdfPoint endPoint, bool open)
 		{
 			double lWidth = this.LineWidth;
 			double sLength = Math.Min(Math.Sqrt((startPoint.X - endPoint.X) * (startPoint.X - endPoint.X) + 
@@ -694,21 +694,21 @@ namespace MivaFen.Annotations
 			double y1 = y4 - sLength / 2.0 * Math.Cos(angle);
 			double x3 = x4 + sLength / 2.0 * Math.Sin(angle);
 			double y3 = y4 + sLength / 2.0 * Math.Cos(angle);            
-            ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { x1, y1 });
-            ContentStreamWriter.WriteText(syncObjectToken, "m ");
-            ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { startPoint.X, startPoint.Y });
-            ContentStreamWriter.WriteText(syncObjectToken, "l ");
-            ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { x3, y3 });
-            ContentStreamWriter.WriteText(syncObjectToken, "l ");
+            ContentStreamWriter.WriteNumbers(stream, new double[] { x1, y1 });
+            ContentStreamWriter.WriteText(stream, "m ");
+            ContentStreamWriter.WriteNumbers(stream, new double[] { startPoint.X, startPoint.Y });
+            ContentStreamWriter.WriteText(stream, "l ");
+            ContentStreamWriter.WriteNumbers(stream, new double[] { x3, y3 });
+            ContentStreamWriter.WriteText(stream, "l ");
 			// Only the closed arrow closes the triangle with "h". The open arrow stays two strokes
 			// meeting at the tip.
-			if(!timerSet)
+			if(!open)
 			{
-                ContentStreamWriter.WriteText(syncObjectToken, "h ");
+                ContentStreamWriter.WriteText(stream, "h ");
 			}//if
 			// A closed arrow returns its base centre, so the line stops at the triangle and does
 			// not run through it. An open arrow returns the tip, so the line reaches the point.
-			if(!timerSet)
+			if(!open)
 			{
 				return new PdfPoint(x4, y4);
 			}
@@ -723,7 +723,7 @@ namespace MivaFen.Annotations
 		/// start and end at its rightmost point. The radius is the shorter of a third of the line
 		/// and three line widths. For a 100-unit line of width 2 that is min(33.3, 6) = 6.
 		/// </summary>
-		private PdfPoint SortPackage(Stream syncObjectToken, PdfPoint startPoint, PdfPoint endPoint)
+		private PdfPoint DrawCircle(Stream stream, PdfPoint startPoint, PdfPoint endPoint)
 		{
 			double lWidth = this.LineWidth;
 			double sLength = Math.Min(Math.Sqrt((startPoint.X - endPoint.X) * (startPoint.X - endPoint.X) + 
@@ -736,28 +736,28 @@ namespace MivaFen.Annotations
 			// Control points are placed this fraction of the radius out from each quarter point,
 			// which makes each curve follow a quarter of the circle.
 			double r = 0.5522999763488770;
-            ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] { startPoint.X + sLength, startPoint.Y });
-            ContentStreamWriter.WriteText(syncObjectToken, "m\n");
-            ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] 
+            ContentStreamWriter.WriteNumbers(stream, new double[] { startPoint.X + sLength, startPoint.Y });
+            ContentStreamWriter.WriteText(stream, "m\n");
+            ContentStreamWriter.WriteNumbers(stream, new double[] 
 				{ startPoint.X + sLength, startPoint.Y + sLength * r,
 				  startPoint.X + sLength * r, startPoint.Y + sLength,
 				  startPoint.X, startPoint.Y + sLength });
-            ContentStreamWriter.WriteText(syncObjectToken, "c\n");
-            ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] 
+            ContentStreamWriter.WriteText(stream, "c\n");
+            ContentStreamWriter.WriteNumbers(stream, new double[] 
 				{ startPoint.X - sLength * r, startPoint.Y + sLength,
 					startPoint.X - sLength, startPoint.Y + sLength * r,
 					startPoint.X - sLength, startPoint.Y });
-            ContentStreamWriter.WriteText(syncObjectToken, "c\n");
-            ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] 
+            ContentStreamWriter.WriteText(stream, "c\n");
+            ContentStreamWriter.WriteNumbers(stream, new double[] 
 				{ startPoint.X - sLength, startPoint.Y - sLength * r,
 					startPoint.X - sLength * r, startPoint.Y - sLength,
 					startPoint.X, startPoint.Y - sLength });
-            ContentStreamWriter.WriteText(syncObjectToken, "c\n");
-            ContentStreamWriter.WriteNumbers(syncObjectToken, new double[] 
+            ContentStreamWriter.WriteText(stream, "c\n");
+            ContentStreamWriter.WriteNumbers(stream, new double[] 
 				{ startPoint.X + sLength * r, startPoint.Y - sLength,
 					startPoint.X + sLength, startPoint.Y - sLength * r,
 					startPoint.X + sLength, startPoint.Y });
-            ContentStreamWriter.WriteText(syncObjectToken, "c\n");
+            ContentStreamWriter.WriteText(stream, "c\n");
 			return new PdfPoint(x4, y4);
 		}//method
 
