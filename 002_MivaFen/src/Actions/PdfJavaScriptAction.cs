@@ -18,16 +18,16 @@ namespace MivaFen.Actions
             }
 
 
-        internal PdfJavaScriptAction(PdfCosDictionary syncObjectToken)
-            : base(syncObjectToken)
+        internal PdfJavaScriptAction(PdfCosDictionary cosAction)
+            : base(cosAction)
             {
             // A /JS given as a string is converted to a stream here, so the Script property only
             // ever has to read a stream.
-            PdfCosStream js = (syncObjectToken[PdfNames.JS] as PdfCosStream);
+            PdfCosStream js = (cosAction[PdfNames.JS] as PdfCosStream);
             if (js == null)
                 {
                 js = new PdfCosStream();
-                string str = syncObjectToken.GetKeyValueAsString("/JS", "");
+                string str = cosAction.GetKeyValueAsString("/JS", "");
                 if (str != "")
                     {
                     // Prefixing U+FEFF writes the byte order mark FE FF, so "ab" becomes 6 bytes:
@@ -44,7 +44,7 @@ namespace MivaFen.Actions
                         js.Stream = bytes;
                     }
                 // The converted stream replaces the string entry, so later reads find a stream.
-                syncObjectToken[PdfNames.JS] = js;
+                cosAction[PdfNames.JS] = js;
                 }
             }
         #endregion

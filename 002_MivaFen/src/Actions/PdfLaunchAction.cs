@@ -19,8 +19,8 @@ namespace MivaFen.Actions
             }
 
 
-        internal PdfLaunchAction(PdfCosDictionary syncObjectToken)
-            : base(syncObjectToken)
+        internal PdfLaunchAction(PdfCosDictionary cosAction)
+            : base(cosAction)
             {
             }
         #endregion

@@ -20,8 +20,8 @@ namespace MivaFen.Actions
             }
 
 
-        internal PdfNamedAction(PdfCosDictionary syncObjectToken)
-            : base(syncObjectToken)
+        internal PdfNamedAction(PdfCosDictionary cosAction)
+            : base(cosAction)
             {
             }
         #endregion

@@ -21,19 +21,19 @@ namespace MivaFen.Actions
             }
 
 
-        internal PdfRemoteGoToAction(PdfCosDictionary syncObjectToken)
-            : base(syncObjectToken)
+        internal PdfRemoteGoToAction(PdfCosDictionary cosAction)
+            : base(cosAction)
             {
             // /D may be an explicit page array or a named destination string; only the array form
             // is exposed through Destination.
-            PdfCosArray array = (syncObjectToken[PdfNames.D] as PdfCosArray);
+            PdfCosArray array = (cosAction[PdfNames.D] as PdfCosArray);
             if (array != null)
                 {
                 wrapperToken = new PdfPageNumberDestination(array);
                 }
             else
                 {
-                PdfCosString dest = (syncObjectToken[PdfNames.D] as PdfCosString);
+                PdfCosString dest = (cosAction[PdfNames.D] as PdfCosString);
                 if (dest != null)
                     {
                     windowToken = dest.Value;

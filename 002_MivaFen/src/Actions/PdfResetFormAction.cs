@@ -20,13 +20,13 @@ namespace MivaFen.Actions
             }
 
 
-        internal PdfResetFormAction(PdfCosDictionary syncObjectToken)
-            : base(syncObjectToken)
+        internal PdfResetFormAction(PdfCosDictionary cosAction)
+            : base(cosAction)
             {
             fields = new List<string>();
             // Only string entries in /Fields are read; other entry types, such as field
             // references, are skipped.
-            PdfCosArray array = syncObjectToken.GetKeyValueAsArray("/Fields", null);
+            PdfCosArray array = cosAction.GetKeyValueAsArray("/Fields", null);
             if (array != null)
                 {
                 for (int i = 0; i < array.Length; i++)

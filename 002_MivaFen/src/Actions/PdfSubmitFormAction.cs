@@ -24,12 +24,12 @@ namespace MivaFen.Actions
             }
 
 
-        internal PdfSubmitFormAction(PdfCosDictionary syncObjectToken)
-            : base(syncObjectToken)
+        internal PdfSubmitFormAction(PdfCosDictionary cosAction)
+            : base(cosAction)
             {
             fields = new List<string>();
             // Only string entries in /Fields are collected; other entries are ignored.
-            PdfCosArray array = syncObjectToken.GetKeyValueAsArray("/Fields", null);
+            PdfCosArray array = cosAction.GetKeyValueAsArray("/Fields", null);
             if (array != null)
                 {
                 for (int i = 0; i < array.Length; i++)

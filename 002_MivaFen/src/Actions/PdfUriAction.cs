@@ -26,8 +26,8 @@ namespace MivaFen.Actions
             }
 
 
-        internal PdfUriAction(PdfCosDictionary syncObjectToken)
-            : base(syncObjectToken)
+        internal PdfUriAction(PdfCosDictionary cosAction)
+            : base(cosAction)
             {
             }
         #endregion

@@ -12,10 +12,10 @@ namespace MivaFen.Annotations
     /// </summary>
     public class PdfAnnotationCollection : Collection<PdfAnnotation>
     {
-        private PdfPage syncObjectToken;
-        internal PdfAnnotationCollection(PdfPage syncObjectToken)
+        private PdfPage page;
+        internal PdfAnnotationCollection(PdfPage page)
         {
-            this.syncObjectToken = syncObjectToken;
+            this.page = page;
         }
 
         /// <summary>
@@ -29,23 +29,23 @@ namespace MivaFen.Annotations
             // single entry.
             if (IndexOf(newItem) == -1)
             {
-                var annotationsArray = syncObjectToken.ContentStreamContainer[PdfNames.Annots] as PdfCosArray;
+                var annotationsArray = page.ContentStreamContainer[PdfNames.Annots] as PdfCosArray;
                 // The page may have no annotation array yet; one is created on first insert and
                 // then kept in the page data.
                 if (annotationsArray == null)
                 {
                     annotationsArray = new PdfCosArray();
-                    syncObjectToken.ContentStreamContainer[PdfNames.Annots] = annotationsArray;
+                    page.ContentStreamContainer[PdfNames.Annots] = annotationsArray;
                 }
                 base.InsertItem(index, newItem);
-                newItem.Page = syncObjectToken;
+                newItem.Page = page;
                 // The entry is added only if the stored array does not already hold it, so the
                 // collection and the array keep the same positions.
                 if (annotationsArray.IndexOf(newItem.CosAnnotation) == -1)
                 {
                     annotationsArray.Insert(index, newItem.CosAnnotation);
                     // Each stored annotation points back to its page dictionary through P.
-                    newItem.CosAnnotation[PdfNames.P] = syncObjectToken.ContentStreamContainer;
+                    newItem.CosAnnotation[PdfNames.P] = page.ContentStreamContainer;
                 }
             }
         }
@@ -60,17 +60,17 @@ namespace MivaFen.Annotations
             // The replaced annotation is detached from the page before the new one takes its slot.
             base[index].Page = null;
             base.SetItem(index, newItem);
-            newItem.Page = syncObjectToken;
-            PdfCosArray annotationsArray = syncObjectToken.ContentStreamContainer[PdfNames.Annots] as PdfCosArray;
+            newItem.Page = page;
+            PdfCosArray annotationsArray = page.ContentStreamContainer[PdfNames.Annots] as PdfCosArray;
             if (annotationsArray == null)
             {
                 annotationsArray = new PdfCosArray();
-                syncObjectToken.ContentStreamContainer[PdfNames.Annots] = annotationsArray;
+                page.ContentStreamContainer[PdfNames.Annots] = annotationsArray;
             }
             // The new entry overwrites the same position in the stored array, keeping both lists
             // aligned by index.
             annotationsArray[index] = newItem.CosAnnotation;
-            newItem.CosAnnotation[PdfNames.P] = syncObjectToken.ContentStreamContainer;
+            newItem.CosAnnotation[PdfNames.P] = page.ContentStreamContainer;
         }
 
         /// <summary>
@@ -81,7 +81,7 @@ namespace MivaFen.Annotations
         {
             base[index].Page = null;
             base.RemoveItem(index);
-            PdfCosArray annotationsArray = syncObjectToken.ContentStreamContainer[PdfNames.Annots] as PdfCosArray;
+            PdfCosArray annotationsArray = page.ContentStreamContainer[PdfNames.Annots] as PdfCosArray;
             // Removal relies on the stored array existing and matching this collection by index.
             annotationsArray.RemoveAt(index);
         }
@@ -98,7 +98,7 @@ namespace MivaFen.Annotations
             }
             // Setting the entry to null removes the page's annotation array rather than leaving an
             // empty one.
-            syncObjectToken.ContentStreamContainer[PdfNames.Annots] = null;
+            page.ContentStreamContainer[PdfNames.Annots] = null;
             base.ClearItems();
         }
 
@@ -120,7 +120,7 @@ namespace MivaFen.Annotations
             // the stored array and the page link, do not run during the move.
             base.RemoveItem(index);
             base.InsertItem(index + step, annotation);
-            var annotationsArray = syncObjectToken.ContentStreamContainer[PdfNames.Annots] as PdfCosArray;
+            var annotationsArray = page.ContentStreamContainer[PdfNames.Annots] as PdfCosArray;
             // The stored array is assumed to be in the same order as this collection, so the same
             // index and step move the matching entry.
             var objToMove = annotationsArray[index];
@@ -154,7 +154,7 @@ namespace MivaFen.Annotations
             GenerateAppearance();
         }
 
-        internal PdfCircleAnnotation(PdfCosDictionary syncObjectToken) : base(syncObjectToken)
+        internal PdfCircleAnnotation(PdfCosDictionary annotationDictionary) : base(annotationDictionary)
         {
             annotationType = PdfAnnotationType.Circle;
         }

@@ -29,8 +29,8 @@ namespace MivaFen.Annotations
         /// This wraps an existing dictionary and keeps its entries unchanged, setting only the
         /// annotation type.
         /// </summary>
-        internal PdfInkAnnotation(PdfCosDictionary syncObjectToken)
-            : base(syncObjectToken)
+        internal PdfInkAnnotation(PdfCosDictionary annotationDictionary)
+            : base(annotationDictionary)
         {
             annotationType = PdfAnnotationType.Ink;
         }

@@ -33,7 +33,7 @@ namespace MivaFen.Annotations
 			annotationType = PdfAnnotationType.Link;
 		}
 
-		internal PdfLinkAnnotation(PdfCosDictionary syncObjectToken) : base(syncObjectToken)
+		internal PdfLinkAnnotation(PdfCosDictionary annotationDictionary) : base(annotationDictionary)
 		{
 			// An /A entry that is not a dictionary is ignored and Action stays null.
 			PdfCosDictionary action = CosAnnotation[PdfNames.A] as PdfCosDictionary;

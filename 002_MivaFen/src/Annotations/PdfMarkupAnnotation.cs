@@ -17,7 +17,7 @@ namespace MivaFen.Annotations
 			Subject = GetType().Name;
 		}
 
-		internal PdfMarkupAnnotation(PdfCosDictionary syncObjectToken) : base(syncObjectToken)
+		internal PdfMarkupAnnotation(PdfCosDictionary annotationDictionary) : base(annotationDictionary)
 		{
 		}
 

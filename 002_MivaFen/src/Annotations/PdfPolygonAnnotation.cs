@@ -33,7 +33,7 @@ namespace MivaFen.Annotations
 		/// <summary>
 		/// Loaded polygons keep their stored /C and appearance; only the annotation type is set.
 		/// </summary>
-		internal PdfPolygonAnnotation(PdfCosDictionary syncObjectToken) : base(syncObjectToken)
+		internal PdfPolygonAnnotation(PdfCosDictionary annotationDictionary) : base(annotationDictionary)
 		{
 			// Set abstract annotation type
 			annotationType = PdfAnnotationType.Polygon;

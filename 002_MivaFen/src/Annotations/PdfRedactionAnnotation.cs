@@ -33,13 +33,13 @@ namespace MivaFen.Annotations
             GenerateAppearance();
         }
 
-        internal PdfRedactionAnnotation(PdfCosDictionary syncObjectToken) : base(syncObjectToken)
+        internal PdfRedactionAnnotation(PdfCosDictionary annotationDictionary) : base(annotationDictionary)
         {
             annotationType = PdfAnnotationType.Redaction;
 
             // An /RO entry that is not a stream is ignored, and the overlay stays null, which
             // falls back to the interior-color fill.
-            var roStreamSale = syncObjectToken[PdfNames.RO] as PdfCosStream;
+            var roStreamSale = annotationDictionary[PdfNames.RO] as PdfCosStream;
             if (roStreamSale != null)
             {
                 overlayAppearance = new PdfFormXObject(roStreamSale);

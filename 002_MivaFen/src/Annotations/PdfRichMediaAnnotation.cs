@@ -31,7 +31,7 @@ namespace MivaFen.Annotations
         /// Missing settings are created and written back, but missing content stays null until
         /// FlashPayload is set.
         /// </summary>
-        internal PdfRichMediaAnnotation(PdfCosDictionary syncObjectToken) : base(syncObjectToken)
+        internal PdfRichMediaAnnotation(PdfCosDictionary annotationDictionary) : base(annotationDictionary)
         {
             annotationType = PdfAnnotationType.RichMedia;
 

@@ -30,7 +30,7 @@ namespace MivaFen.Annotations
 		/// The loading constructor keeps the entries of the existing dictionary and writes no
 		/// defaults.
 		/// </summary>
-		internal PdfRubberStampAnnotation(PdfCosDictionary syncObjectToken) : base(syncObjectToken)
+		internal PdfRubberStampAnnotation(PdfCosDictionary annotationDictionary) : base(annotationDictionary)
 		{
 			annotationType = PdfAnnotationType.RubberStamp;
 		}

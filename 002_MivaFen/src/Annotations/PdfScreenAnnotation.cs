@@ -45,9 +45,9 @@ namespace MivaFen.Annotations
 			CosAnnotation[PdfNames.A] = renditionActionPerformer.CosAction;
 		}
 
-		internal PdfScreenAnnotation(PdfCosDictionary syncObjectToken) : base(syncObjectToken)
+		internal PdfScreenAnnotation(PdfCosDictionary annotationDictionary) : base(annotationDictionary)
 		{
-			PdfCosDictionary actionDictionary = syncObjectToken[PdfNames.A] as PdfCosDictionary;
+			PdfCosDictionary actionDictionary = annotationDictionary[PdfNames.A] as PdfCosDictionary;
 
 			if (actionDictionary != null)
 			{
@@ -57,7 +57,7 @@ namespace MivaFen.Annotations
 			}
 
 			// retrieve placeholder form xobject
-			PdfCosDictionary appCharacteristicsDictionary = syncObjectToken[PdfNames.MK] as PdfCosDictionary;
+			PdfCosDictionary appCharacteristicsDictionary = annotationDictionary[PdfNames.MK] as PdfCosDictionary;
 
 			if (appCharacteristicsDictionary != null)
 			{

@@ -28,7 +28,7 @@ namespace MivaFen.Annotations
             GenerateAppearance();
         }
 
-        internal PdfTextAnnotation(PdfCosDictionary syncObjectToken) : base(syncObjectToken)
+        internal PdfTextAnnotation(PdfCosDictionary annotationDictionary) : base(annotationDictionary)
         {
             annotationType = PdfAnnotationType.Text;
 
