@@ -25,7 +25,7 @@ namespace MivaFen.Graphics.OptionalContent
         /// Returns the live dictionary itself, which collections store in their arrays, so the same
         /// instance is shared.
         /// </summary>
-        internal PdfCosDictionary EnableClient
+        internal PdfCosDictionary CosObject
         {
             get
             {
