@@ -233,7 +233,7 @@ namespace MivaFen.Annotations
                 {
                     // The new rotation is passed to an existing appearance so that its Matrix
                     // matches.
-                    this.appearance.DisposeStore = value;
+                    this.appearance.Rotation = value;
                 }
             }
         }

@@ -19,7 +19,7 @@ namespace MivaFen.Annotations
         /// <summary>
         /// Always reads as 0. Writing it rewrites Matrix so that the BBox turns by the given angle.
         /// </summary>
-        internal virtual int DisposeStore
+        internal virtual int Rotation
         {
             get { return 0; }
             set
