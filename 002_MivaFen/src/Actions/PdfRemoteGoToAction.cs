@@ -10,8 +10,8 @@ namespace MivaFen.Actions
     /// </summary>
     public class PdfRemoteGoToAction : PdfAction
         {
-        private string windowToken;
-        private PdfPageNumberDestination wrapperToken;
+        private string namedDestination;
+        private PdfPageNumberDestination destination;
 
 
         public PdfRemoteGoToAction()
@@ -29,23 +29,23 @@ namespace MivaFen.Actions
             PdfCosArray array = (cosAction[PdfNames.D] as PdfCosArray);
             if (array != null)
                 {
-                wrapperToken = new PdfPageNumberDestination(array);
+                destination = new PdfPageNumberDestination(array);
                 }
             else
                 {
                 PdfCosString dest = (cosAction[PdfNames.D] as PdfCosString);
                 if (dest != null)
                     {
-                    windowToken = dest.Value;
+                    namedDestination = dest.Value;
                     }
                 }
             }
 
-        internal string ShowFile
+        internal string NamedDestination
             {
             get
                 {
-                return windowToken;
+                return namedDestination;
                 }
             }
 
@@ -57,23 +57,23 @@ namespace MivaFen.Actions
             {
             get
                 {
-                return wrapperToken;
+                return destination;
                 }
             set
                 {
                 // The dictionary is written only when the reference changes, so setting the same
                 // object again does nothing.
-                if (wrapperToken != value)
+                if (destination != value)
                     {
-                    wrapperToken = value;
-                    if (wrapperToken == null)
+                    destination = value;
+                    if (destination == null)
                         {
                         // Clearing the destination removes /D.
                         CosAction[PdfNames.D] = null;
                         return;
                         }
 
-                    CosAction[PdfNames.D] = wrapperToken.CloseNode;
+                    CosAction[PdfNames.D] = destination.CloseNode;
                     }
                 }
             }
