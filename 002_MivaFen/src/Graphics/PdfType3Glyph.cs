@@ -43,7 +43,7 @@ namespace MivaFen.Graphics
 			}
 			NetCore.ContentOperatorWriter.WritePageTransform(graphics.ContentStream.InternalStream, 0, 0, size.Width, size.Height, 0);
 		}
-		internal byte EditMemory
+		internal byte CharCode
 		{
 			get { return glyphCode; }
 		}

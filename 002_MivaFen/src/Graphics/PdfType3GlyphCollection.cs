@@ -19,22 +19,22 @@ namespace MivaFen.Graphics
 			base.InsertItem(index, newItem);
 			// Adding a glyph with a code already present replaces that CharProcs entry while both
 			// items stay in the list.
-			var internalGlyphName = string.Format("/{0:x02}", newItem.EditMemory);
+			var internalGlyphName = string.Format("/{0:x02}", newItem.CharCode);
 			charProcs[internalGlyphName] = newItem.ContentStreamContainer;
 		}
 		protected override void SetItem(int index, PdfType3Glyph newItem)
 		{
 			var oldItem = this[index];
 			base.SetItem(index, newItem);
-			charProcs.RemoveKey(string.Format("/{0:x02}", oldItem.EditMemory));
-			var internalGlyphName = string.Format("/{0:x02}", newItem.EditMemory);
+			charProcs.RemoveKey(string.Format("/{0:x02}", oldItem.CharCode));
+			var internalGlyphName = string.Format("/{0:x02}", newItem.CharCode);
 			charProcs[internalGlyphName] = newItem.ContentStreamContainer;
 		}
 		protected override void RemoveItem(int index)
 		{
 			var item = this[index] as PdfType3Glyph;
 			base.RemoveItem(index);
-			var internalGlyphName = string.Format("/{0:x02}", item.EditMemory);
+			var internalGlyphName = string.Format("/{0:x02}", item.CharCode);
 			charProcs.RemoveKey(internalGlyphName);
 		}
 		protected override void ClearItems()
