@@ -80,7 +80,7 @@ namespace MivaFen.Graphics
 				fontFace = PdfStandardFontFace.ZapfDingbats;
 			}
 
-			CopyOutline();
+			InitializeMetrics();
 		}
 
 		/// <summary>
@@ -103,7 +103,7 @@ namespace MivaFen.Graphics
 			this.fontFace = fontFace;
 			Underline = false;
 			Strikethrough = false;
-			FontDictionary = UpdateTreeNode();
+			FontDictionary = CreateCosFont();
 		}
 
 		/// <summary>
@@ -118,7 +118,7 @@ namespace MivaFen.Graphics
 			Bold = font.Bold;
 			Underline = font.Underline;
 			Strikethrough = font.Strikethrough;
-			FontDictionary = UpdateTreeNode();
+			FontDictionary = CreateCosFont();
 		}
 
 		/// <summary>
@@ -135,7 +135,7 @@ namespace MivaFen.Graphics
 				if (fontFace != value)
 				{
 					fontFace = value;
-					FontDictionary = UpdateTreeNode();
+					FontDictionary = CreateCosFont();
 				}
 			}
 		}
@@ -423,7 +423,7 @@ namespace MivaFen.Graphics
 			}
 		}
 
-		private PdfCosDictionaryContainer UpdateTreeNode()
+		private PdfCosDictionaryContainer CreateCosFont()
 		{
 			PdfCosDictionaryContainer fontDictionary = null;
 			int faceIndex = (int)fontFace;
@@ -446,11 +446,11 @@ namespace MivaFen.Graphics
 				fontDictionary = innerFont.FontDictionary as PdfCosDictionaryContainer;
 				encoding = new PdfUnicodeEncoding();
 			}
-			CopyOutline();
+			InitializeMetrics();
 			return fontDictionary;
 		}
 
-		private void CopyOutline()
+		private void InitializeMetrics()
 		{
 			if (innerFont == null)
 			{
