@@ -42,13 +42,13 @@ namespace MivaFen.Graphics.Fonts.Otf
 
         #region properties
 
-        internal ushort SearchPane
+        internal ushort MajorVersion
         {
             get { return this.majorVersion; }
             set { this.majorVersion = value; }
         }
 
-        internal ushort ExtractOptions
+        internal ushort MinorVersion
         {
             get { return this.minorVersion; }
             set { this.minorVersion = value; }
@@ -64,7 +64,7 @@ namespace MivaFen.Graphics.Fonts.Otf
             set { this.ascender = value; }
         }
 
-        internal int RegisterGroup
+        internal int ScaledAscender
         {
             // Integer division truncates toward zero. With ascender 1854 and 2048 units per EM,
             // 1854*1000/2048 = 905.
@@ -81,7 +81,7 @@ namespace MivaFen.Graphics.Fonts.Otf
             set { this.descender = value; }
         }
 
-        internal int UncheckActivity
+        internal int ScaledDescender
         {
             // Descender is usually negative, and truncation rounds it toward zero. With -434 and
             // 2048 units per EM the result is -211.
@@ -98,7 +98,7 @@ namespace MivaFen.Graphics.Fonts.Otf
             set { this.lineGap = value; }
         }
 
-        internal int FreeForm
+        internal int ScaledLineGap
         {
             get { return this.lineGap * 1000 / this.fontEmUnits; } // normalize to 1000 units = 1 EM
         }
@@ -113,94 +113,94 @@ namespace MivaFen.Graphics.Fonts.Otf
             set { this.advanceWidthMax = value; }
         }
 
-        internal int BatchBuildStream
+        internal int ScaledAdvanceWidthMax
         {
             // The ushort is promoted to int, so 65535*1000 does not overflow.
             get { return this.advanceWidthMax * 1000 / this.fontEmUnits; } // normalize to 1000 units = 1 EM
         }
 
-        internal short ExitPackage
+        internal short MinLeftSideBearing
         {
             get { return this.minLeftSideBearing; }
             set { this.minLeftSideBearing = value; }
         }
 
-        internal int OrderSolution
+        internal int ScaledMinLeftSideBearing
         {
             get { return this.minLeftSideBearing * 1000 / this.fontEmUnits; } // normalize to 1000 units = 1 EM
         }
 
-        internal short UnregisterMemory
+        internal short MinRightSideBearing
         {
             get { return this.minRightSideBearing; }
             set { this.minRightSideBearing = value; }
         }
 
-        internal int BuildToolbox
+        internal int ScaledMinRightSideBearing
         {
             get { return this.minRightSideBearing * 1000 / this.fontEmUnits; } // normalize to 1000 units = 1 EM
         }
 
-        internal short CloseOutline
+        internal short XMaxExtent
         {
             get { return this.xMaxExtent; }
             set { this.xMaxExtent = value; }
         }
 
-        internal int ViewAssistant
+        internal int ScaledXMaxExtent
         {
             get { return this.xMaxExtent * 1000 / this.fontEmUnits; } // normalize to 1000 units = 1 EM
         }
 
-        internal short DeployForm
+        internal short CaretSlopeRise
         {
             get { return this.caretSlopeRise; }
             set { this.caretSlopeRise = value; }
         }
 
-        internal short ClearDomain
+        internal short CaretSlopeRun
         {
             get { return this.caretSlopeRun; }
             set { this.caretSlopeRun = value; }
         }
 
-        internal short OpenNode
+        internal short CaretOffset
         {
             get { return this.caretOffset; }
             set { this.caretOffset = value; }
         }
 
-        internal short CloseDevice
+        internal short Reserved1
         {
             get { return this.reserved1; }
             set { this.reserved1 = value; }
         }
 
-        internal short SaveBuilder
+        internal short Reserved2
         {
             get { return this.reserved2; }
             set { this.reserved2 = value; }
         }
 
-        internal short ToggleServer
+        internal short Reserved3
         {
             get { return this.reserved3; }
             set { this.reserved3 = value; }
         }
 
-        internal short ExitAspect
+        internal short Reserved4
         {
             get { return this.reserved4; }
             set { this.reserved4 = value; }
         }
 
-        internal short OrderAssistant
+        internal short Reserved5
         {
             get { return this.reserved5; }
             set { this.reserved5 = value; }
         }
 
-        internal ushort DetachIcon
+        internal ushort NumberOfHMetrics
         {
             get { return this.numberOfHMetrics; }
             set { this.numberOfHMetrics = value; }
@@ -211,39 +211,39 @@ namespace MivaFen.Graphics.Fonts.Otf
         /// <summary>
         /// Parses table data.
         /// </summary>
-        /// <param name="addressInstance">Reference to stream that contains table data.</param>
-        /// <param name="queryHeader">Table length.</param>
-        /// <param name="currentCategory">Design units per EM.</param>
+        /// <param name="stream">Reference to stream that contains table data.</param>
+        /// <param name="tableLength">Table length.</param>
+        /// <param name="unitsPerEm">Design units per EM.</param>
         /// <returns>Parsed table object.</returns>
-        internal static OtfHheaTable BuildComponent(Stream addressInstance, uint queryHeader, int currentCategory)
+        internal static OtfHheaTable Read(Stream stream, uint tableLength, int unitsPerEm)
         {
-            long baseOffset = addressInstance.Position;
-            OtfHheaTable hheaTable = new OtfHheaTable(currentCategory);
-            if (queryHeader > 0)
+            long baseOffset = stream.Position;
+            OtfHheaTable hheaTable = new OtfHheaTable(unitsPerEm);
+            if (tableLength > 0)
             {
-                hheaTable.IsValid = baseOffset + queryHeader <= addressInstance.Length;
+                hheaTable.IsValid = baseOffset + tableLength <= stream.Length;
             }
 
-            hheaTable.majorVersion = ReadUInt16(addressInstance, ref hheaTable.isValid);
-            hheaTable.minorVersion = ReadUInt16(addressInstance, ref hheaTable.isValid);
-            hheaTable.ascender = ReadInt16(addressInstance, ref hheaTable.isValid);
-            hheaTable.descender = ReadInt16(addressInstance, ref hheaTable.isValid);
-            hheaTable.lineGap = ReadInt16(addressInstance, ref hheaTable.isValid);
-            hheaTable.advanceWidthMax = ReadUInt16(addressInstance, ref hheaTable.isValid);
-            hheaTable.minLeftSideBearing = ReadInt16(addressInstance, ref hheaTable.isValid);
-            hheaTable.minRightSideBearing = ReadInt16(addressInstance, ref hheaTable.isValid);
-            hheaTable.xMaxExtent = ReadInt16(addressInstance, ref hheaTable.isValid);
-            hheaTable.caretSlopeRise = ReadInt16(addressInstance, ref hheaTable.isValid);
-            hheaTable.caretSlopeRun = ReadInt16(addressInstance, ref hheaTable.isValid);
-            hheaTable.caretOffset = ReadInt16(addressInstance, ref hheaTable.isValid);
-            hheaTable.reserved1 = ReadInt16(addressInstance, ref hheaTable.isValid);
-            hheaTable.reserved2 = ReadInt16(addressInstance, ref hheaTable.isValid);
-            hheaTable.reserved3 = ReadInt16(addressInstance, ref hheaTable.isValid);
-            hheaTable.reserved4 = ReadInt16(addressInstance, ref hheaTable.isValid);
-            hheaTable.reserved5 = ReadInt16(addressInstance, ref hheaTable.isValid);
+            hheaTable.majorVersion = ReadUInt16(stream, ref hheaTable.isValid);
+            hheaTable.minorVersion = ReadUInt16(stream, ref hheaTable.isValid);
+            hheaTable.ascender = ReadInt16(stream, ref hheaTable.isValid);
+            hheaTable.descender = ReadInt16(stream, ref hheaTable.isValid);
+            hheaTable.lineGap = ReadInt16(stream, ref hheaTable.isValid);
+            hheaTable.advanceWidthMax = ReadUInt16(stream, ref hheaTable.isValid);
+            hheaTable.minLeftSideBearing = ReadInt16(stream, ref hheaTable.isValid);
+            hheaTable.minRightSideBearing = ReadInt16(stream, ref hheaTable.isValid);
+            hheaTable.xMaxExtent = ReadInt16(stream, ref hheaTable.isValid);
+            hheaTable.caretSlopeRise = ReadInt16(stream, ref hheaTable.isValid);
+            hheaTable.caretSlopeRun = ReadInt16(stream, ref hheaTable.isValid);
+            hheaTable.caretOffset = ReadInt16(stream, ref hheaTable.isValid);
+            hheaTable.reserved1 = ReadInt16(stream, ref hheaTable.isValid);
+            hheaTable.reserved2 = ReadInt16(stream, ref hheaTable.isValid);
+            hheaTable.reserved3 = ReadInt16(stream, ref hheaTable.isValid);
+            hheaTable.reserved4 = ReadInt16(stream, ref hheaTable.isValid);
+            hheaTable.reserved5 = ReadInt16(stream, ref hheaTable.isValid);
             // Gives the number of advance/bearing pairs in 'hmtx', and is passed to that table's
             // parser.
-            hheaTable.numberOfHMetrics = ReadUInt16(addressInstance, ref hheaTable.isValid);
+            hheaTable.numberOfHMetrics = ReadUInt16(stream, ref hheaTable.isValid);
 
             return hheaTable;
         }

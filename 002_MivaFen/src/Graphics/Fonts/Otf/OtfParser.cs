@@ -159,13 +159,13 @@ namespace MivaFen.Graphics.Fonts.Otf
 					case OtfTableTag.Hhea:
 						// Hhea, Hmtx, Kern, Loca and OS/2 read HeadTable, and Loca and Post read
 						// Maxp. A font or tag order without these tables loaded first throws here.
-						table = OtfHheaTable.BuildComponent(otfStream, tableLength, otfFont.HeadTable.UnitsPerEm);
+						table = OtfHheaTable.Read(otfStream, tableLength, otfFont.HeadTable.UnitsPerEm);
 						otfFont.HheaTable = table as OtfHheaTable;
 						break;
 
 					case OtfTableTag.Hmtx:
 						OtfHheaTable hheaTable = otfFont.GetFontTable(OtfTableTag.Hhea) as OtfHheaTable;
-						table = OtfHmtxTable.BuildComponent(otfStream, tableLength, hheaTable.DetachIcon, otfFont.HeadTable.UnitsPerEm);
+						table = OtfHmtxTable.BuildComponent(otfStream, tableLength, hheaTable.NumberOfHMetrics, otfFont.HeadTable.UnitsPerEm);
 						otfFont.HmtxTable = table as OtfHmtxTable;
 						break;
 
