@@ -44,37 +44,37 @@ namespace MivaFen.Graphics.Fonts.Otf
 
         #region properties
 
-        internal ushort SearchPane
+        internal ushort MajorVersion
         {
             get { return this.majorVersion; }
             set { this.majorVersion = value; }
         }
 
-        internal ushort ExtractOptions
+        internal ushort MinorVersion
         {
             get { return this.minorVersion; }
             set { this.minorVersion = value; }
         }
 
-        internal double DisconnectActivity
+        internal double FontRevision
         {
             get { return this.fontRevision; }
             set { this.fontRevision = value; }
         }
 
-        internal uint ViewImage
+        internal uint CheckSumAdjustment
         {
             get { return this.checkSumAdjustment; }
             set { this.checkSumAdjustment = value; }
         }
 
-        internal uint CloneAssistant
+        internal uint MagicNumber
         {
             get { return this.magicNumber; }
             set { this.magicNumber = value; }
         }
 
-        internal ushort CopyDockingPane
+        internal ushort Flags
         {
             get { return this.flags; }
             set { this.flags = value; }
@@ -90,13 +90,13 @@ namespace MivaFen.Graphics.Fonts.Otf
             set { this.unitsPerEm = value; }
         }
 
-        internal double RemoveLine
+        internal double Created
         {
             get { return this.created; }
             set { this.created = value; }
         }
 
-        internal double HidePlugin
+        internal double Modified
         {
             get { return this.modified; }
             set { this.modified = value; }
@@ -142,31 +142,31 @@ namespace MivaFen.Graphics.Fonts.Otf
             set { this.yMax = value; }
         }
 
-        internal ushort IncreaseClient
+        internal ushort MacStyle
         {
             get { return this.macStyle; }
             set { this.macStyle = value; }
         }
 
-        internal ushort IncreaseOutline
+        internal ushort LowestRecPPEM
         {
             get { return this.lowestRecPPEM; }
             set { this.lowestRecPPEM = value; }
         }
 
-        internal short SplitBuilder
+        internal short FontDirectionHint
         {
             get { return this.fontDirectionhint; }
             set { this.fontDirectionhint = value; }
         }
 
-        internal short ChangeWindow
+        internal short IndexToLocFormat
         {
             get { return this.indexToLocFormat; }
             set { this.indexToLocFormat = value; }
         }
 
-        internal short AttachTeltanex
+        internal short GlyphDataFormat
         {
             get { return this.glyphDataFormat; }
             set { this.glyphDataFormat = value; }
@@ -177,43 +177,43 @@ namespace MivaFen.Graphics.Fonts.Otf
         /// <summary>
         /// Parses table data.
         /// </summary>
-        /// <param name="addressInstance">Reference to stream that contains table data.</param>
-        /// <param name="queryHeader">Table length.</param>
+        /// <param name="stream">Reference to stream that contains table data.</param>
+        /// <param name="tableLength">Table length.</param>
         /// <returns>Parsed table object.</returns>
-        internal static OtfHeadTable BuildComponent(Stream addressInstance, uint queryHeader)
+        internal static OtfHeadTable Read(Stream stream, uint tableLength)
         {
-            long baseOffset = addressInstance.Position;
+            long baseOffset = stream.Position;
             OtfHeadTable headTable = new OtfHeadTable();
-            if (queryHeader > 0)
+            if (tableLength > 0)
             {
-                headTable.IsValid = baseOffset + queryHeader <= addressInstance.Length;
+                headTable.IsValid = baseOffset + tableLength <= stream.Length;
             }
 
-            headTable.majorVersion = ReadUInt16(addressInstance, ref headTable.isValid);
-            headTable.minorVersion = ReadUInt16(addressInstance, ref headTable.isValid);
+            headTable.majorVersion = ReadUInt16(stream, ref headTable.isValid);
+            headTable.minorVersion = ReadUInt16(stream, ref headTable.isValid);
             // A 32-bit fixed-point value read as a double.
-            headTable.fontRevision = ReadFixed(addressInstance, ref headTable.isValid);
-            headTable.checkSumAdjustment = ReadUInt32(addressInstance, ref headTable.isValid);
-            headTable.magicNumber = ReadUInt32(addressInstance, ref headTable.isValid);
-            headTable.flags = ReadUInt16(addressInstance, ref headTable.isValid);
-            headTable.unitsPerEm = ReadUInt16(addressInstance, ref headTable.isValid);
+            headTable.fontRevision = ReadFixed(stream, ref headTable.isValid);
+            headTable.checkSumAdjustment = ReadUInt32(stream, ref headTable.isValid);
+            headTable.magicNumber = ReadUInt32(stream, ref headTable.isValid);
+            headTable.flags = ReadUInt16(stream, ref headTable.isValid);
+            headTable.unitsPerEm = ReadUInt16(stream, ref headTable.isValid);
             // The 64-bit created and modified dates are each consumed as two 32-bit reads. The
             // locals only hold parts of them, which keeps the stream aligned.
-            uint created = ReadUInt32(addressInstance, ref headTable.isValid);
-            uint modified = ReadUInt32(addressInstance, ref headTable.isValid);
-            ReadUInt32(addressInstance, ref headTable.isValid);
+            uint created = ReadUInt32(stream, ref headTable.isValid);
+            uint modified = ReadUInt32(stream, ref headTable.isValid);
+            ReadUInt32(stream, ref headTable.isValid);
             // This local is unused. The lowestRecPPEM field is read further down.
-            uint lowestRecPPEM = ReadUInt32(addressInstance, ref headTable.isValid);
-            headTable.xMin = ReadInt16(addressInstance, ref headTable.isValid);
-            headTable.yMin = ReadInt16(addressInstance, ref headTable.isValid);
-            headTable.xMax = ReadInt16(addressInstance, ref headTable.isValid);
-            headTable.yMax = ReadInt16(addressInstance, ref headTable.isValid);
-            headTable.macStyle = ReadUInt16(addressInstance, ref headTable.isValid);
-            headTable.lowestRecPPEM = ReadUInt16(addressInstance, ref headTable.isValid);
-            headTable.fontDirectionhint = ReadInt16(addressInstance, ref headTable.isValid);
+            uint lowestRecPPEM = ReadUInt32(stream, ref headTable.isValid);
+            headTable.xMin = ReadInt16(stream, ref headTable.isValid);
+            headTable.yMin = ReadInt16(stream, ref headTable.isValid);
+            headTable.xMax = ReadInt16(stream, ref headTable.isValid);
+            headTable.yMax = ReadInt16(stream, ref headTable.isValid);
+            headTable.macStyle = ReadUInt16(stream, ref headTable.isValid);
+            headTable.lowestRecPPEM = ReadUInt16(stream, ref headTable.isValid);
+            headTable.fontDirectionhint = ReadInt16(stream, ref headTable.isValid);
             // The stored value selects short or long 'loca' offsets.
-            headTable.indexToLocFormat = ReadInt16(addressInstance, ref headTable.isValid);
-            headTable.glyphDataFormat = ReadInt16(addressInstance, ref headTable.isValid);
+            headTable.indexToLocFormat = ReadInt16(stream, ref headTable.isValid);
+            headTable.glyphDataFormat = ReadInt16(stream, ref headTable.isValid);
 
             return headTable;
         }

@@ -152,7 +152,7 @@ namespace MivaFen.Graphics.Fonts.Otf
 						break;
 
 					case OtfTableTag.Head:
-						table = OtfHeadTable.BuildComponent(otfStream, tableLength);
+						table = OtfHeadTable.Read(otfStream, tableLength);
 						otfFont.HeadTable = table as OtfHeadTable;
 						break;
 
@@ -175,7 +175,7 @@ namespace MivaFen.Graphics.Fonts.Otf
 
 					case OtfTableTag.Loca:
 						OtfMaxpTable maxpTable = otfFont.GetFontTable(OtfTableTag.Maxp) as OtfMaxpTable;
-						table = OtfLocaTable.Read(otfStream, tableLength, otfFont.HeadTable.ChangeWindow, maxpTable.NumGlyphs);
+						table = OtfLocaTable.Read(otfStream, tableLength, otfFont.HeadTable.IndexToLocFormat, maxpTable.NumGlyphs);
 						break;
 
 					case OtfTableTag.Maxp:
