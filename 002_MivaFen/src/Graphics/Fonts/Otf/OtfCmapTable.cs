@@ -8,38 +8,38 @@ namespace MivaFen.Graphics.Fonts.Otf
 	[EditorBrowsable(EditorBrowsableState.Never)]
 	public class OtfCmapTable : OtfTable
 	{
-		private ushort nextWindow;
+		private ushort version;
 
-		private ushort variableCount;
+		private ushort numTables;
 
-		private OtfEncodingRecordTable[] timerSet;
+		private OtfEncodingRecordTable[] encodingRecords;
 
 		internal OtfCmapTable()
 		{
 			tag = 0x636D6170; // 'cmap'
 		}
 
-		internal ushort SelectStore
+		internal ushort Version
 		{
 			get
 			{
-				return nextWindow;
+				return version;
 			}
 			set
 			{
-				nextWindow = value;
+				version = value;
 			}
 		}
 
-		internal ushort PrintSelection
+		internal ushort NumTables
 		{
 			get
 			{
-				return variableCount;
+				return numTables;
 			}
 			set
 			{
-				variableCount = value;
+				numTables = value;
 			}
 		}
 
@@ -48,88 +48,88 @@ namespace MivaFen.Graphics.Fonts.Otf
 		{
 			get
 			{
-				return timerSet;
+				return encodingRecords;
 			}
 			set
 			{
-				timerSet = value;
+				encodingRecords = value;
 			}
 		}
 
-		internal OtfEncodingRecordTable LoadDockingPane(ushort addressInstance, ushort queryHeader)
+		internal OtfEncodingRecordTable FindEncodingRecord(ushort platformID, ushort encodingID)
 		{
-			for (int i = 0; i < timerSet.Length; i++)
+			for (int i = 0; i < encodingRecords.Length; i++)
 			{
-				if (timerSet[i].PlatformID == addressInstance && timerSet[i].EncodingID == queryHeader)
+				if (encodingRecords[i].PlatformID == platformID && encodingRecords[i].EncodingID == encodingID)
 				{
-					return timerSet[i];
+					return encodingRecords[i];
 				}
 			}
 			return null;
 		}
 
-		internal OtfEncodingRecordTable CleanStub(ushort[] addressInstance)
+		internal OtfEncodingRecordTable FindOtherEncodingRecord(ushort[] excludedIDs)
 		{
-			for (int i = 0; i < timerSet.Length; i++)
+			for (int i = 0; i < encodingRecords.Length; i++)
 			{
 				bool flag = false;
-				for (int j = 0; j < addressInstance.Length; j += 2)
+				for (int j = 0; j < excludedIDs.Length; j += 2)
 				{
-					if (timerSet[i].PlatformID == addressInstance[j] && timerSet[i].EncodingID == addressInstance[j + 1])
+					if (encodingRecords[i].PlatformID == excludedIDs[j] && encodingRecords[i].EncodingID == excludedIDs[j + 1])
 					{
 						flag = true;
 					}
 				}
 				if (!flag)
 				{
-					return timerSet[i];
+					return encodingRecords[i];
 				}
 			}
 			return null;
 		}
 
-		internal static OtfCmapTable BuildComponent(Stream addressInstance, uint queryHeader)
+		internal static OtfCmapTable Read(Stream stream, uint tableLength)
 		{
-			long tableStart = addressInstance.Position;
+			long tableStart = stream.Position;
 			OtfCmapTable otfCmapTable = new OtfCmapTable();
-			if (queryHeader > 0)
+			if (tableLength > 0)
 			{
-				otfCmapTable.IsValid = tableStart + queryHeader <= addressInstance.Length;
+				otfCmapTable.IsValid = tableStart + tableLength <= stream.Length;
 			}
-			otfCmapTable.nextWindow = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
-			otfCmapTable.variableCount = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
-			otfCmapTable.timerSet = new OtfEncodingRecordTable[otfCmapTable.variableCount];
-			for (int i = 0; i < otfCmapTable.variableCount; i++)
+			otfCmapTable.version = ReadUInt16(stream, ref otfCmapTable.isValid);
+			otfCmapTable.numTables = ReadUInt16(stream, ref otfCmapTable.isValid);
+			otfCmapTable.encodingRecords = new OtfEncodingRecordTable[otfCmapTable.numTables];
+			for (int i = 0; i < otfCmapTable.numTables; i++)
 			{
-				otfCmapTable.timerSet[i] = OtfEncodingRecordTable.BuildComponent(addressInstance, 0);
+				otfCmapTable.encodingRecords[i] = OtfEncodingRecordTable.Read(stream, 0);
 			}
-			for (int i = 0; i < (int)otfCmapTable.PrintSelection; i++)
+			for (int i = 0; i < (int)otfCmapTable.NumTables; i++)
 			{
-				if (otfCmapTable.EncodingRecords[i].ResolveGroup >= 0 && otfCmapTable.EncodingRecords[i].ResolveGroup < addressInstance.Length)
+				if (otfCmapTable.EncodingRecords[i].Offset >= 0 && otfCmapTable.EncodingRecords[i].Offset < stream.Length)
 				{
-					addressInstance.Seek(tableStart + otfCmapTable.EncodingRecords[i].ResolveGroup, SeekOrigin.Begin);
-					otfCmapTable.EncodingRecords[i].AllocateDirectory = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
-					switch (otfCmapTable.EncodingRecords[i].AllocateDirectory)
+					stream.Seek(tableStart + otfCmapTable.EncodingRecords[i].Offset, SeekOrigin.Begin);
+					otfCmapTable.EncodingRecords[i].Format = ReadUInt16(stream, ref otfCmapTable.isValid);
+					switch (otfCmapTable.EncodingRecords[i].Format)
 					{
 					case 0:
 					{
-						_ = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
-						otfCmapTable.EncodingRecords[i].FormatToolbox = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
+						_ = ReadUInt16(stream, ref otfCmapTable.isValid);
+						otfCmapTable.EncodingRecords[i].Language = ReadUInt16(stream, ref otfCmapTable.isValid);
 						for (ushort code = 0; code < 256; code = (ushort)(code + 1))
 						{
-							otfCmapTable.EncodingRecords[i].EncodingMap[code] = ReadByte(addressInstance, ref otfCmapTable.isValid);
+							otfCmapTable.EncodingRecords[i].EncodingMap[code] = ReadByte(stream, ref otfCmapTable.isValid);
 						}
 						break;
 					}
 					case 2:
 					{
-						_ = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
-						otfCmapTable.EncodingRecords[i].FormatToolbox = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
+						_ = ReadUInt16(stream, ref otfCmapTable.isValid);
+						otfCmapTable.EncodingRecords[i].Language = ReadUInt16(stream, ref otfCmapTable.isValid);
 						ushort[] subHeaderKeys = new ushort[256];
 						int maxSubHeader = 0;
 						for (int key = 0; key < subHeaderKeys.Length; key++)
 						{
-							subHeaderKeys[key] = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
+							subHeaderKeys[key] = ReadUInt16(stream, ref otfCmapTable.isValid);
 							maxSubHeader = Math.Max(maxSubHeader, subHeaderKeys[key] / 8);
 						}
 						ushort[] firstCodes = new ushort[maxSubHeader + 1];
@@ -139,11 +139,11 @@ namespace MivaFen.Graphics.Fonts.Otf
 						long[] rangeOffsetPositions = new long[maxSubHeader + 1];
 						for (int subHeader = 0; subHeader <= maxSubHeader; subHeader++)
 						{
-							firstCodes[subHeader] = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
-							entryCounts[subHeader] = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
-							idDeltas[subHeader] = ReadInt16(addressInstance, ref otfCmapTable.isValid);
-							rangeOffsetPositions[subHeader] = addressInstance.Position;
-							idRangeOffsets[subHeader] = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
+							firstCodes[subHeader] = ReadUInt16(stream, ref otfCmapTable.isValid);
+							entryCounts[subHeader] = ReadUInt16(stream, ref otfCmapTable.isValid);
+							idDeltas[subHeader] = ReadInt16(stream, ref otfCmapTable.isValid);
+							rangeOffsetPositions[subHeader] = stream.Position;
+							idRangeOffsets[subHeader] = ReadUInt16(stream, ref otfCmapTable.isValid);
 						}
 						for (int highByte = 0; highByte < subHeaderKeys.Length; highByte++)
 						{
@@ -153,11 +153,11 @@ namespace MivaFen.Graphics.Fonts.Otf
 								continue;
 							}
 							int firstCode = firstCodes[subHeader];
-							addressInstance.Seek(rangeOffsetPositions[subHeader] + idRangeOffsets[subHeader], SeekOrigin.Begin);
+							stream.Seek(rangeOffsetPositions[subHeader] + idRangeOffsets[subHeader], SeekOrigin.Begin);
 							for (int entry = 0; entry < entryCounts[subHeader]; entry++)
 							{
 								int code = (highByte << 8) + firstCode + entry;
-								int glyph = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
+								int glyph = ReadUInt16(stream, ref otfCmapTable.isValid);
 								glyph = glyph == 0 ? 0 : (glyph + idDeltas[subHeader] + 65536) % 65536;
 								otfCmapTable.EncodingRecords[i].EncodingMap[(ushort)code] = glyph;
 							}
@@ -166,32 +166,32 @@ namespace MivaFen.Graphics.Fonts.Otf
 					}
 					case 4:
 					{
-						int subtableLength = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
-						otfCmapTable.EncodingRecords[i].FormatToolbox = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
-						ushort segCount = (ushort)(ReadUInt16(addressInstance, ref otfCmapTable.isValid) / 2);
-						ReadUInt16(addressInstance, ref otfCmapTable.isValid);
-						ReadUInt16(addressInstance, ref otfCmapTable.isValid);
-						ReadUInt16(addressInstance, ref otfCmapTable.isValid);
+						int subtableLength = ReadUInt16(stream, ref otfCmapTable.isValid);
+						otfCmapTable.EncodingRecords[i].Language = ReadUInt16(stream, ref otfCmapTable.isValid);
+						ushort segCount = (ushort)(ReadUInt16(stream, ref otfCmapTable.isValid) / 2);
+						ReadUInt16(stream, ref otfCmapTable.isValid);
+						ReadUInt16(stream, ref otfCmapTable.isValid);
+						ReadUInt16(stream, ref otfCmapTable.isValid);
 						ushort[] startCodes = new ushort[segCount];
 						ushort[] endCodes = new ushort[segCount];
 						int[] segmentDeltas = new int[segCount];
 						ushort[] rangeOffsets = new ushort[segCount];
 						for (int k = 0; k < segCount; k++)
 						{
-							endCodes[k] = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
+							endCodes[k] = ReadUInt16(stream, ref otfCmapTable.isValid);
 						}
-						ReadUInt16(addressInstance, ref otfCmapTable.isValid);
+						ReadUInt16(stream, ref otfCmapTable.isValid);
 						for (int l = 0; l < segCount; l++)
 						{
-							startCodes[l] = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
+							startCodes[l] = ReadUInt16(stream, ref otfCmapTable.isValid);
 						}
 						for (int m = 0; m < segCount; m++)
 						{
-							segmentDeltas[m] = ReadInt16(addressInstance, ref otfCmapTable.isValid);
+							segmentDeltas[m] = ReadInt16(stream, ref otfCmapTable.isValid);
 						}
 						for (int n = 0; n < segCount; n++)
 						{
-							rangeOffsets[n] = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
+							rangeOffsets[n] = ReadUInt16(stream, ref otfCmapTable.isValid);
 						}
 						subtableLength -= segCount * 8 + 16;
 						if (subtableLength <= 0)
@@ -201,7 +201,7 @@ namespace MivaFen.Graphics.Fonts.Otf
 						ushort[] glyphIds = new ushort[subtableLength / 2];
 						for (int index = 0; index < glyphIds.Length; index++)
 						{
-							glyphIds[index] = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
+							glyphIds[index] = ReadUInt16(stream, ref otfCmapTable.isValid);
 						}
 						for (int segment = 0; segment < segCount; segment++)
 						{
@@ -238,29 +238,29 @@ namespace MivaFen.Graphics.Fonts.Otf
 					}
 					case 6:
 					{
-						ReadUInt16(addressInstance, ref otfCmapTable.isValid);
-						otfCmapTable.EncodingRecords[i].FormatToolbox = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
-						ushort firstCode = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
-						ushort entryCount = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
+						ReadUInt16(stream, ref otfCmapTable.isValid);
+						otfCmapTable.EncodingRecords[i].Language = ReadUInt16(stream, ref otfCmapTable.isValid);
+						ushort firstCode = ReadUInt16(stream, ref otfCmapTable.isValid);
+						ushort entryCount = ReadUInt16(stream, ref otfCmapTable.isValid);
 						for (ushort entry = 0; entry < entryCount; entry = (ushort)(entry + 1))
 						{
-							otfCmapTable.EncodingRecords[i].EncodingMap[(ushort)(entry + firstCode)] = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
+							otfCmapTable.EncodingRecords[i].EncodingMap[(ushort)(entry + firstCode)] = ReadUInt16(stream, ref otfCmapTable.isValid);
 						}
 						break;
 					}
 					case 12:
 					{
-						_ = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
-						uint subtableLength = ReadUInt32(addressInstance, ref otfCmapTable.isValid);
+						_ = ReadUInt16(stream, ref otfCmapTable.isValid);
+						uint subtableLength = ReadUInt32(stream, ref otfCmapTable.isValid);
 						if (subtableLength > 0)
 						{
-							_ = ReadUInt32(addressInstance, ref otfCmapTable.isValid);
-							uint groupCount = ReadUInt32(addressInstance, ref otfCmapTable.isValid);
+							_ = ReadUInt32(stream, ref otfCmapTable.isValid);
+							uint groupCount = ReadUInt32(stream, ref otfCmapTable.isValid);
 							for (int group = 0; group < (long)groupCount; group++)
 							{
-								uint startCode = ReadUInt32(addressInstance, ref otfCmapTable.isValid);
-								int endCode = (int)ReadUInt32(addressInstance, ref otfCmapTable.isValid);
-								int glyph = (int)ReadUInt32(addressInstance, ref otfCmapTable.isValid);
+								uint startCode = ReadUInt32(stream, ref otfCmapTable.isValid);
+								int endCode = (int)ReadUInt32(stream, ref otfCmapTable.isValid);
+								int glyph = (int)ReadUInt32(stream, ref otfCmapTable.isValid);
 								for (int code = (int)startCode; code <= endCode; code++)
 								{
 									otfCmapTable.EncodingRecords[i].EncodingMap[code] = glyph;

@@ -8,24 +8,24 @@ namespace MivaFen.Graphics.Fonts.Otf
 	[EditorBrowsable(EditorBrowsableState.Never)]
 	public class OtfEncodingRecordTable : OtfTable
 	{
-		private ushort queryList;
+		private ushort platformID;
 
-		private ushort uriToken;
+		private ushort encodingID;
 
-		private uint pathPosition;
+		private uint offset;
 
-		private ushort variableCollection;
+		private ushort format;
 
-		private ushort namesToken;
+		private ushort language;
 
-		private PdfFontEncoding managerCount;
+		private PdfFontEncoding encoding;
 
-		private Dictionary<int, int> sessionPosition;
+		private Dictionary<int, int> encodingMap;
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public OtfEncodingRecordTable()
 		{
-			sessionPosition = new Dictionary<int, int>();
+			encodingMap = new Dictionary<int, int>();
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
@@ -33,11 +33,11 @@ namespace MivaFen.Graphics.Fonts.Otf
 		{
 			get
 			{
-				return queryList;
+				return platformID;
 			}
 			set
 			{
-				queryList = value;
+				platformID = value;
 			}
 		}
 
@@ -46,47 +46,47 @@ namespace MivaFen.Graphics.Fonts.Otf
 		{
 			get
 			{
-				return uriToken;
+				return encodingID;
 			}
 			set
 			{
-				uriToken = value;
+				encodingID = value;
 			}
 		}
 
-		internal uint ResolveGroup
+		internal uint Offset
 		{
 			get
 			{
-				return pathPosition;
+				return offset;
 			}
 			set
 			{
-				pathPosition = value;
+				offset = value;
 			}
 		}
 
-		internal ushort AllocateDirectory
+		internal ushort Format
 		{
 			get
 			{
-				return variableCollection;
+				return format;
 			}
 			set
 			{
-				variableCollection = value;
+				format = value;
 			}
 		}
 
-		internal ushort FormatToolbox
+		internal ushort Language
 		{
 			get
 			{
-				return namesToken;
+				return language;
 			}
 			set
 			{
-				namesToken = value;
+				language = value;
 			}
 		}
 
@@ -95,11 +95,11 @@ namespace MivaFen.Graphics.Fonts.Otf
 		{
 			get
 			{
-				return managerCount;
+				return encoding;
 			}
 			set
 			{
-				managerCount = value;
+				encoding = value;
 			}
 		}
 
@@ -108,72 +108,72 @@ namespace MivaFen.Graphics.Fonts.Otf
 		{
 			get
 			{
-				return sessionPosition;
+				return encodingMap;
 			}
 			set
 			{
-				sessionPosition = value;
+				encodingMap = value;
 			}
 		}
 
-		internal static OtfEncodingRecordTable BuildComponent(Stream addressInstance, int queryHeader)
+		internal static OtfEncodingRecordTable Read(Stream stream, int length)
 		{
-			long position = addressInstance.Position;
+			long position = stream.Position;
 			OtfEncodingRecordTable otfEncodingRecordTable = new OtfEncodingRecordTable();
-			if (queryHeader > 0)
+			if (length > 0)
 			{
-				otfEncodingRecordTable.IsValid = position + queryHeader <= addressInstance.Length;
+				otfEncodingRecordTable.IsValid = position + length <= stream.Length;
 			}
-			otfEncodingRecordTable.queryList = ReadUInt16(addressInstance, ref otfEncodingRecordTable.isValid);
-			otfEncodingRecordTable.uriToken = ReadUInt16(addressInstance, ref otfEncodingRecordTable.isValid);
-			otfEncodingRecordTable.pathPosition = ReadUInt32(addressInstance, ref otfEncodingRecordTable.isValid);
-			otfEncodingRecordTable.Encoding = RegisterBuilder(otfEncodingRecordTable.queryList, otfEncodingRecordTable.uriToken);
+			otfEncodingRecordTable.platformID = ReadUInt16(stream, ref otfEncodingRecordTable.isValid);
+			otfEncodingRecordTable.encodingID = ReadUInt16(stream, ref otfEncodingRecordTable.isValid);
+			otfEncodingRecordTable.offset = ReadUInt32(stream, ref otfEncodingRecordTable.isValid);
+			otfEncodingRecordTable.Encoding = GetEncoding(otfEncodingRecordTable.platformID, otfEncodingRecordTable.encodingID);
 			return otfEncodingRecordTable;
 		}
 
-		internal static PdfFontEncoding RegisterBuilder(int addressInstance, int queryHeader)
+		internal static PdfFontEncoding GetEncoding(int platformID, int encodingID)
 		{
-			if (addressInstance == 2)
+			if (platformID == 2)
 			{
 				return PdfFontEncoding.Unicode;
 			}
-			if (addressInstance == 0)
+			if (platformID == 0)
 			{
 				return PdfFontEncoding.Unicode;
 			}
-			if (addressInstance == 1 && queryHeader == 0)
+			if (platformID == 1 && encodingID == 0)
 			{
 				return PdfFontEncoding.MacRoman;
 			}
-			if (addressInstance == 3 && queryHeader == 0)
+			if (platformID == 3 && encodingID == 0)
 			{
 				return PdfFontEncoding.MicrosoftSymbol;
 			}
-			if (addressInstance == 3 && queryHeader == 10)
+			if (platformID == 3 && encodingID == 10)
 			{
 				return PdfFontEncoding.Unicode;
 			}
-			if (addressInstance == 3 && queryHeader == 1)
+			if (platformID == 3 && encodingID == 1)
 			{
 				return PdfFontEncoding.Unicode;
 			}
-			if (addressInstance == 3 && queryHeader == 2)
+			if (platformID == 3 && encodingID == 2)
 			{
 				return PdfFontEncoding.ShiftJis;
 			}
-			if (addressInstance == 3 && queryHeader == 3)
+			if (platformID == 3 && encodingID == 3)
 			{
 				return PdfFontEncoding.GB2312;
 			}
-			if (addressInstance == 3 && queryHeader == 4)
+			if (platformID == 3 && encodingID == 4)
 			{
 				return PdfFontEncoding.Big5;
 			}
-			if (addressInstance == 3 && queryHeader == 5)
+			if (platformID == 3 && encodingID == 5)
 			{
 				return PdfFontEncoding.Wansung;
 			}
-			if (addressInstance == 3 && queryHeader == 6)
+			if (platformID == 3 && encodingID == 6)
 			{
 				return PdfFontEncoding.Johab;
 			}

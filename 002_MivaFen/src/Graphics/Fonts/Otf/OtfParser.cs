@@ -115,7 +115,7 @@ namespace MivaFen.Graphics.Fonts.Otf
 						break;
 
 					case OtfTableTag.Cmap:
-						table = OtfCmapTable.BuildComponent(otfStream, tableLength);
+						table = OtfCmapTable.Read(otfStream, tableLength);
 						otfFont.CmapTable = table as OtfCmapTable;
 						break;
 
