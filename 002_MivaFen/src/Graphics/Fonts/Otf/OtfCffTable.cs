@@ -21,20 +21,20 @@ namespace MivaFen.Graphics.Fonts.Otf
         /// <summary>
         /// Reads the whole table as raw bytes from the current position.
         /// </summary>
-        internal static OtfCffTable BuildComponent(Stream addressInstance, uint queryHeader)
+        internal static OtfCffTable Read(Stream stream, uint tableLength)
         {
-            long map_stream_pos = addressInstance.Position;
+            long map_stream_pos = stream.Position;
 
             OtfCffTable map = new OtfCffTable();
 
             // With length zero the check is skipped and the byte array is empty.
-            if (queryHeader > 0)
+            if (tableLength > 0)
             {
-                map.IsValid = ((map_stream_pos + queryHeader) <= addressInstance.Length);
+                map.IsValid = ((map_stream_pos + tableLength) <= stream.Length);
             }//if
 
-            uint map_length = queryHeader;
-            long map_remaining = addressInstance.Length - map_stream_pos;
+            uint map_length = tableLength;
+            long map_remaining = stream.Length - map_stream_pos;
 
             if (map_remaining < 0)
             {
@@ -51,7 +51,7 @@ namespace MivaFen.Graphics.Fonts.Otf
             map.tableData = new byte[map_length];
 
             // The count Read returns is not checked, so a short read leaves trailing zeros.
-            int map_num = addressInstance.Read(map.tableData, 0, (int)map_length);
+            int map_num = stream.Read(map.tableData, 0, (int)map_length);
 
             return map;
         }//method

@@ -35,20 +35,20 @@ namespace MivaFen.Graphics.Fonts.Otf
         /// <summary>
         /// Raw outline table copied as bytes; the two extra properties are not set while reading.
         /// </summary>
-        internal static OtfGlyfTable BuildComponent(Stream addressInstance, uint queryHeader)
+        internal static OtfGlyfTable Read(Stream stream, uint tableLength)
         {
-            long map_stream_pos = addressInstance.Position;
+            long map_stream_pos = stream.Position;
 
             OtfGlyfTable map = new OtfGlyfTable();
 
             // Zero length skips the check and loads no bytes.
-            if (queryHeader > 0)
+            if (tableLength > 0)
             {
-                map.IsValid = ((map_stream_pos + queryHeader) <= addressInstance.Length);
+                map.IsValid = ((map_stream_pos + tableLength) <= stream.Length);
             }//if
 
-            uint map_length = queryHeader;
-            long map_remaining = addressInstance.Length - map_stream_pos;
+            uint map_length = tableLength;
+            long map_remaining = stream.Length - map_stream_pos;
 
             if (map_remaining < 0)
             {
@@ -66,7 +66,7 @@ namespace MivaFen.Graphics.Fonts.Otf
             map.tableData = new byte[map_length];
 
             // Read may return fewer bytes than asked; the unread tail stays zero.
-            int map_num = addressInstance.Read(map.tableData, 0, (int)map_length);
+            int map_num = stream.Read(map.tableData, 0, (int)map_length);
 
             return map;
         }//method

@@ -37,7 +37,7 @@ namespace MivaFen.Graphics.Fonts.Otf
             set { this.hMetricsWidths = value; }
         }
 
-        internal ushort[] IncreaseToolbox
+        internal ushort[] UnscaledWidths
         {
             get { return this.hMetricsLeftSideBearings; }
             set { this.hMetricsLeftSideBearings = value; }
@@ -48,29 +48,29 @@ namespace MivaFen.Graphics.Fonts.Otf
         /// <summary>
         /// Parses table data.
         /// </summary>
-        /// <param name="addressInstance">Reference to stream that contains table data.</param>
-        /// <param name="queryHeader">Table length.</param>
-        /// <param name="currentCategory">Number of horizontal metrics.</param>
-        /// <param name="urlHandle">Design units per EM.</param>
+        /// <param name="stream">Reference to stream that contains table data.</param>
+        /// <param name="tableLength">Table length.</param>
+        /// <param name="numberOfHMetrics">Number of horizontal metrics.</param>
+        /// <param name="unitsPerEm">Design units per EM.</param>
         /// <returns>Parsed table object.</returns>
-        internal static OtfHmtxTable BuildComponent(Stream addressInstance, uint queryHeader, int currentCategory, int urlHandle)
+        internal static OtfHmtxTable Read(Stream stream, uint tableLength, int numberOfHMetrics, int unitsPerEm)
         {
-            long baseOffset = addressInstance.Position;
+            long baseOffset = stream.Position;
             OtfHmtxTable hmtxTable = new OtfHmtxTable();
-            if (queryHeader > 0)
+            if (tableLength > 0)
             {
-                hmtxTable.IsValid = baseOffset + queryHeader <= addressInstance.Length;
+                hmtxTable.IsValid = baseOffset + tableLength <= stream.Length;
             }
 
-            hmtxTable.hMetricsWidths = new ushort[currentCategory];
-            hmtxTable.hMetricsLeftSideBearings = new ushort[currentCategory];
+            hmtxTable.hMetricsWidths = new ushort[numberOfHMetrics];
+            hmtxTable.hMetricsLeftSideBearings = new ushort[numberOfHMetrics];
 
-            for (int iii = 0; iii < currentCategory; iii++)
+            for (int iii = 0; iii < numberOfHMetrics; iii++)
             {
-                hmtxTable.hMetricsLeftSideBearings[iii] = ReadUInt16(addressInstance, ref hmtxTable.isValid);
-                hmtxTable.hMetricsWidths[iii] = (ushort)(((double)hmtxTable.hMetricsLeftSideBearings[iii]) * 1000.0d / ((double)urlHandle) + 0.5d);
+                hmtxTable.hMetricsLeftSideBearings[iii] = ReadUInt16(stream, ref hmtxTable.isValid);
+                hmtxTable.hMetricsWidths[iii] = (ushort)(((double)hmtxTable.hMetricsLeftSideBearings[iii]) * 1000.0d / ((double)unitsPerEm) + 0.5d);
                 // The bearing is read only to advance the stream to the next record.
-                short leftSidebearing = ReadInt16(addressInstance, ref hmtxTable.isValid);
+                short leftSidebearing = ReadInt16(stream, ref hmtxTable.isValid);
             }
 
             return hmtxTable;

@@ -99,7 +99,7 @@ namespace MivaFen.Graphics.Fonts.Otf
 						break;
 
 					case OtfTableTag.Cff:
-						table = OtfCffTable.BuildComponent(otfStream, tableLength);
+						table = OtfCffTable.Read(otfStream, tableLength);
 						break;
 
 					case OtfTableTag.Cvt:
@@ -136,7 +136,7 @@ namespace MivaFen.Graphics.Fonts.Otf
 						break;
 
 					case OtfTableTag.Glyf:
-						table = OtfGlyfTable.BuildComponent(otfStream, tableLength);
+						table = OtfGlyfTable.Read(otfStream, tableLength);
 						break;
 
 					case OtfTableTag.Gdef:
@@ -165,7 +165,7 @@ namespace MivaFen.Graphics.Fonts.Otf
 
 					case OtfTableTag.Hmtx:
 						OtfHheaTable hheaTable = otfFont.GetFontTable(OtfTableTag.Hhea) as OtfHheaTable;
-						table = OtfHmtxTable.BuildComponent(otfStream, tableLength, hheaTable.NumberOfHMetrics, otfFont.HeadTable.UnitsPerEm);
+						table = OtfHmtxTable.Read(otfStream, tableLength, hheaTable.NumberOfHMetrics, otfFont.HeadTable.UnitsPerEm);
 						otfFont.HmtxTable = table as OtfHmtxTable;
 						break;
 
