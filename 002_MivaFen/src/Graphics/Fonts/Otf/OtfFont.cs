@@ -37,7 +37,7 @@ namespace MivaFen.Graphics.Fonts.Otf
 		{
 		}
 
-		internal PdfTrueTypeFontFeatures BuildConnection
+		internal PdfTrueTypeFontFeatures Features
 		{
 			get
 			{
@@ -49,7 +49,7 @@ namespace MivaFen.Graphics.Fonts.Otf
 			}
 		}
 
-		internal Dictionary<int, OtfTable> ReduceMenu
+		internal Dictionary<int, OtfTable> Tables
 		{
 			get
 			{

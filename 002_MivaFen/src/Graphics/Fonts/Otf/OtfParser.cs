@@ -53,7 +53,7 @@ namespace MivaFen.Graphics.Fonts.Otf
 		{
 			InitFontParser(pdfFontFeatures);
 
-			otfFont.BuildConnection = pdfFontFeatures;
+			otfFont.Features = pdfFontFeatures;
 
 
 			return otfFont;
@@ -216,7 +216,7 @@ namespace MivaFen.Graphics.Fonts.Otf
 					Byte[] tableData = new Byte[Math.Min((long)tableLength, available)];
 					otfStream.Read(tableData, 0, tableData.Length);
 					table.TableData = tableData;
-					otfFont.ReduceMenu[tableTags[i]] = table;
+					otfFont.Tables[tableTags[i]] = table;
 				}
 			}
 

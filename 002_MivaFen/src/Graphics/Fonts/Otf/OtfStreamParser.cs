@@ -124,9 +124,9 @@ namespace MivaFen.Graphics.Fonts.Otf
 			// when parsing was skipped.
 			foreach (var item in tableDictionary)
 			{
-				if (otfFont.ReduceMenu.ContainsKey(item.Key))
+				if (otfFont.Tables.ContainsKey(item.Key))
 				{
-					otfFont.ReduceMenu[item.Key].CheckSum = item.Value.checkSum;
+					otfFont.Tables[item.Key].CheckSum = item.Value.checkSum;
 				}
 			}
 		}
