@@ -194,7 +194,7 @@ namespace MivaFen.Graphics.Fonts.Otf
 
 					case OtfTableTag.Post:
 						OtfMaxpTable postMaxpTable = otfFont.GetFontTable(OtfTableTag.Maxp) as OtfMaxpTable;
-						table = OtfPostTable.UnregisterAssembly(otfStream, tableLength, postMaxpTable.NumGlyphs);
+						table = OtfPostTable.Read(otfStream, tableLength, postMaxpTable.NumGlyphs);
 						otfFont.PostTable = table as OtfPostTable;
 						break;
 

@@ -62,13 +62,13 @@ namespace MivaFen.Graphics.Fonts.Otf
          "Idotaccent", "Scedilla", "scedilla", "Cacute", "cacute", "Ccaron", "ccaron", "dcroat"
       };   
   
-      internal uint ExitPage   
+      internal uint Version   
       {   
          get { return version; }   
          set { version = value; }   
       }   
   
-      internal double CopyPage   
+      internal double ItalicAngle   
       {   
          get { return italicAngle; }   
          set { italicAngle = value; }   
@@ -88,43 +88,43 @@ namespace MivaFen.Graphics.Fonts.Otf
          set { underlineThickness = value; }   
       }   
   
-      internal uint ReduceDrive   
+      internal uint IsFixedPitch   
       {   
          get { return isFixedPitch; }   
          set { isFixedPitch = value; }   
       }   
   
-      internal uint DisableBookmark   
+      internal uint MinMemType42   
       {   
          get { return minMemType42; }   
          set { minMemType42 = value; }   
       }   
   
-      internal uint ViewNetwork   
+      internal uint MaxMemType42   
       {   
          get { return maxMemType42; }   
          set { maxMemType42 = value; }   
       }   
   
-      internal uint DisconnectDialog   
+      internal uint MinMemType1   
       {   
          get { return minMemType1; }   
          set { minMemType1 = value; }   
       }   
   
-      internal uint CloneEmulator   
+      internal uint MaxMemType1   
       {   
          get { return maxMemType1; }   
          set { maxMemType1 = value; }   
       }   
   
-      internal ushort EnableDialog   
+      internal ushort NumberOfGlyphs   
       {   
          get { return numberOfGlyphs; }   
          set { numberOfGlyphs = value; }   
       }   
   
-      internal ushort[] QuoteDeployment   
+      internal ushort[] GlyphNameIndex   
       {   
          get { return glyphNameIndex; }   
          set { glyphNameIndex = value; }   
@@ -141,7 +141,7 @@ namespace MivaFen.Graphics.Fonts.Otf
       /// Reads the table starting at the stream's current position. glyphCount sets the length of
       /// GlyphNames, whatever count the table itself stores.
       /// </summary>
-      internal static OtfPostTable UnregisterAssembly(Stream stream, uint tableLength, int glyphCount)   
+      internal static OtfPostTable Read(Stream stream, uint tableLength, int glyphCount)   
       {   
          long startPosition = stream.Position;   
          OtfPostTable table = new OtfPostTable();   
