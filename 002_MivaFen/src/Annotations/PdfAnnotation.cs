@@ -642,15 +642,15 @@ namespace MivaFen.Annotations
                 }
 
                 PdfAnnotationBorder border = new PdfAnnotationBorder(borderDictionary);
-                border.HideRegistry = this;
+                border.Annotation = this;
                 return border;
             }
             set
             {
                 if (value != null)
                 {
-                    this.cosDictionary[PdfNames.BS] = value.CloseConnection;
-                    value.HideRegistry = this;
+                    this.cosDictionary[PdfNames.BS] = value.CosObject;
+                    value.Annotation = this;
                     GenerateAppearance();
                 }
                 else
@@ -661,17 +661,17 @@ namespace MivaFen.Annotations
             }
         }
 
-        internal virtual void ResolveTeltanex(PdfColor iColor)
+        internal virtual void SetBorderColor(PdfColor color)
         {
-            if (iColor != null)
+            if (color != null)
             {
                 // Only Gray, RGB or CMYK colours are allowed. null removes /C.
-                if (iColor.ColorSpace.Type != PdfColorSpaceType.Gray && iColor.ColorSpace.Type != PdfColorSpaceType.Rgb && iColor.ColorSpace.Type != PdfColorSpaceType.Cmyk)
+                if (color.ColorSpace.Type != PdfColorSpaceType.Gray && color.ColorSpace.Type != PdfColorSpaceType.Rgb && color.ColorSpace.Type != PdfColorSpaceType.Cmyk)
                 {
                     throw new ArgumentOutOfRangeException("BorderColor", "BorderColor must be Gray, RGB or CMYK.");
                 }
 
-                this.cosDictionary[PdfNames.C] = new PdfCosArray(iColor.Components);
+                this.cosDictionary[PdfNames.C] = new PdfCosArray(color.Components);
             }
             else
             {
@@ -681,7 +681,7 @@ namespace MivaFen.Annotations
             GenerateAppearance();
         }
 
-        internal virtual PdfColor GenerateClient()
+        internal virtual PdfColor GetBorderColor()
         {
             PdfColor color = null;
             PdfCosArray cArray = this.cosDictionary[PdfNames.C] as PdfCosArray;

@@ -13,54 +13,54 @@ namespace MivaFen.Annotations
         {
                 public PdfAnnotationBorder()
                 {
-                        _config = new PdfCosDictionary();
-                        _config[PdfNames.Type] = PdfNames.Border;
+                        _cosObject = new PdfCosDictionary();
+                        _cosObject[PdfNames.Type] = PdfNames.Border;
                 }
 
                 /// <summary>
                 /// Wraps an existing dictionary without setting its Type, so loaded data is kept as
                 /// it was.
                 /// </summary>
-                internal PdfAnnotationBorder(PdfCosDictionary versionID)
+                internal PdfAnnotationBorder(PdfCosDictionary dictionary)
                 {
-                        this._config = versionID;
+                        this._cosObject = dictionary;
                 }
 
-                internal PdfCosDictionary CloseConnection
+                internal PdfCosDictionary CosObject
                 {
                         get
                         {
-                                return _config;
+                                return _cosObject;
                         }
                         set
                         {
-                                _config = value;
+                                _cosObject = value;
                         }
                 }
 
-                private PdfCosDictionary _config;
-                private PdfAnnotation _lastData;
-                private PdfColor _colorInitialized;
+                private PdfCosDictionary _cosObject;
+                private PdfAnnotation _annotation;
+                private PdfColor _color;
 
                 /// <summary>
                 /// Owning annotation. Assigning it pushes any colour set before attachment onto the
                 /// annotation, so that colour is not lost.
                 /// </summary>
-                internal PdfAnnotation HideRegistry
+                internal PdfAnnotation Annotation
                 {
                         get
                         {
-                                return _lastData;
+                                return _annotation;
                         }
                         set
                         {
-                                _lastData = value;
+                                _annotation = value;
 
                                 // The cached colour is applied only when both sides are non-null;
                                 // clearing the owner leaves the cache as it is.
-                                if (_lastData != null && _colorInitialized != null)
+                                if (_annotation != null && _color != null)
                                 {
-                                        _lastData.ResolveTeltanex(_colorInitialized);
+                                        _annotation.SetBorderColor(_color);
                                 }
                         }
                 }
@@ -72,7 +72,7 @@ namespace MivaFen.Annotations
                                 PdfAnnotationBorderStyle baseLine = PdfAnnotationBorderStyle.Solid;
 
                                 // A missing or unknown style name reads as Solid.
-                                switch (_config.GetKeyValueAsString(PdfNames.S, ""))
+                                switch (_cosObject.GetKeyValueAsString(PdfNames.S, ""))
                                 {
                                         case "/S":
                                                 {
@@ -148,7 +148,7 @@ namespace MivaFen.Annotations
                                                 }
                                 }
 
-                                _config[PdfNames.S] = new PdfCosName(launchTask);
+                                _cosObject[PdfNames.S] = new PdfCosName(launchTask);
                         }
                 }
 
@@ -157,7 +157,7 @@ namespace MivaFen.Annotations
                         get
                         {
                                 double[] width = null;
-                                PdfCosArray isValid = _config[PdfNames.D] as PdfCosArray;
+                                PdfCosArray isValid = _cosObject[PdfNames.D] as PdfCosArray;
 
                                 if (isValid != null)
                                 {
@@ -172,11 +172,11 @@ namespace MivaFen.Annotations
                         {
                                 if (value != null)
                                 {
-                                        _config[PdfNames.D] = new PdfCosArray(value);
+                                        _cosObject[PdfNames.D] = new PdfCosArray(value);
                                 }
                                 else
                                 {
-                                        _config.RemoveKey("/D");
+                                        _cosObject.RemoveKey("/D");
                                 }
                         }
                 }
@@ -186,7 +186,7 @@ namespace MivaFen.Annotations
                         get
                         {
                                 // The width defaults to 1 when absent.
-                                return _config.GetKeyValueAsNumber("/W", 1);
+                                return _cosObject.GetKeyValueAsNumber("/W", 1);
                         }
                         set
                         {
@@ -196,7 +196,7 @@ namespace MivaFen.Annotations
                                         throw new System.ArgumentOutOfRangeException("BorderWidth cannot be less than 0");
                                 }
 
-                                _config[PdfNames.W] = new PdfCosNumber(value);
+                                _cosObject[PdfNames.W] = new PdfCosNumber(value);
                         }
                 }
 
@@ -208,24 +208,24 @@ namespace MivaFen.Annotations
                 {
                         get
                         {
-                                if (_lastData == null)
+                                if (_annotation == null)
                                 {
-                                        return _colorInitialized;
+                                        return _color;
                                 }
                                 else
                                 {
-                                        return _lastData.GenerateClient();
+                                        return _annotation.GetBorderColor();
                                 }
                         }
                         set
                         {
-                                if (_lastData != null)
+                                if (_annotation != null)
                                 {
-                                        _lastData.ResolveTeltanex(value);
+                                        _annotation.SetBorderColor(value);
                                 }
                                 else
                                 {
-                                        _colorInitialized = value;
+                                        _color = value;
                                 }
                         }
                 }
