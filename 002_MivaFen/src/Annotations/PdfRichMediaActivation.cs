@@ -38,7 +38,7 @@ namespace MivaFen.Annotations
 			this.cosDictionary = cosDictionary;
 		}
 
-		internal PdfCosDictionary ListSelection
+		internal PdfCosDictionary CosDictionary
 		{
 			get
 			{
@@ -103,7 +103,7 @@ namespace MivaFen.Annotations
 				configuration = value;
 				// The dictionary holds the configuration's own dictionary, so later edits to the
 				// configuration show up here; null removes the entry.
-				cosDictionary[PdfNames.Configuration] = (configuration == null ? null : configuration.ListSelection);
+				cosDictionary[PdfNames.Configuration] = (configuration == null ? null : configuration.CosDictionary);
 			}
 		}
 	}

@@ -34,7 +34,7 @@ namespace MivaFen.Annotations
         #region Properties
 
         //-------------------------------------------------------------------------------
-        internal PdfCosDictionary ListSelection
+        internal PdfCosDictionary CosDictionary
         {
             get
             {

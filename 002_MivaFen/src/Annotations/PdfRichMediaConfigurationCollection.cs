@@ -61,7 +61,7 @@ namespace MivaFen.Annotations
 				base.InsertItem(index, newItem);
 				// The dictionary is appended at the end of the array whatever index was given, so
 				// array order follows insertion order only for appends.
-				configurations.Add(newItem.ListSelection);
+				configurations.Add(newItem.CosDictionary);
 			}
 		}
 
@@ -83,11 +83,11 @@ namespace MivaFen.Annotations
 			}
 
 			// Locates the replaced dictionary in the array, since array indexes can differ from collection indexes.
-			int arrayIndex = configurations.IndexOf(oldItem.ListSelection);
+			int arrayIndex = configurations.IndexOf(oldItem.CosDictionary);
 			if (arrayIndex >= 0)
-				configurations[arrayIndex] = newItem.ListSelection;
+				configurations[arrayIndex] = newItem.CosDictionary;
 			else
-				configurations.Add(newItem.ListSelection);
+				configurations.Add(newItem.CosDictionary);
 		}
 
 		/// <summary>
@@ -100,7 +100,7 @@ namespace MivaFen.Annotations
 			base.RemoveItem(index);
 
 			PdfCosArray configurations = content.CosDictionary[PdfNames.Configurations] as PdfCosArray;
-			int arrayIndex = configurations.IndexOf(oldItem.ListSelection);
+			int arrayIndex = configurations.IndexOf(oldItem.CosDictionary);
 			if (arrayIndex >= 0)
 				configurations.RemoveAt(arrayIndex);
 		}

@@ -17,11 +17,11 @@ namespace MivaFen.Annotations
 
 			// Creates the Instances array when absent, so the configuration always has one after
 			// the collection is built.
-			PdfCosArray instanceArray = configuration.ListSelection[PdfNames.Instances] as PdfCosArray;
+			PdfCosArray instanceArray = configuration.CosDictionary[PdfNames.Instances] as PdfCosArray;
 			if (instanceArray == null)
 			{
 				instanceArray = new PdfCosArray();
-				configuration.ListSelection[PdfNames.Instances] = instanceArray;
+				configuration.CosDictionary[PdfNames.Instances] = instanceArray;
 			}
 
 			int count = 0;
@@ -51,11 +51,11 @@ namespace MivaFen.Annotations
 			// An instance already in the collection is ignored rather than added twice.
 			if (IndexOf(newItem) == -1)
 			{
-				PdfCosArray instances = configuration.ListSelection[PdfNames.Instances] as PdfCosArray;
+				PdfCosArray instances = configuration.CosDictionary[PdfNames.Instances] as PdfCosArray;
 				if (instances == null)
 				{
 					instances = new PdfCosArray();
-					configuration.ListSelection[PdfNames.Instances] = instances;
+					configuration.CosDictionary[PdfNames.Instances] = instances;
 				}
 
 				base.InsertItem(index, newItem);
@@ -75,11 +75,11 @@ namespace MivaFen.Annotations
 			var oldItem = Items[index];
 			base.SetItem(index, newItem);
 
-			PdfCosArray instances = configuration.ListSelection[PdfNames.Instances] as PdfCosArray;
+			PdfCosArray instances = configuration.CosDictionary[PdfNames.Instances] as PdfCosArray;
 			if (instances == null)
 			{
 				instances = new PdfCosArray();
-				configuration.ListSelection[PdfNames.Instances] = instances;
+				configuration.CosDictionary[PdfNames.Instances] = instances;
 			}
 
 			// Finds the replaced dictionary in the array, since array indexes can differ from collection indexes.
@@ -103,7 +103,7 @@ namespace MivaFen.Annotations
 			var oldItem = Items[index];
 			base.RemoveItem(index);
 
-			PdfCosArray instances = configuration.ListSelection[PdfNames.Instances] as PdfCosArray;
+			PdfCosArray instances = configuration.CosDictionary[PdfNames.Instances] as PdfCosArray;
 			int arrayIndex = instances.IndexOf(oldItem.CosDictionary);
 			if (arrayIndex >= 0)
 			{
@@ -117,7 +117,7 @@ namespace MivaFen.Annotations
 		protected override void ClearItems()
 		{
 			// Drops the whole Instances entry; it is created again on the next insert.
-			configuration.ListSelection[PdfNames.Instances] = null;
+			configuration.CosDictionary[PdfNames.Instances] = null;
 			base.ClearItems();
 		}
 	}

@@ -82,7 +82,7 @@ namespace MivaFen.Annotations
             {
                 activation                                  = value;
 
-                cosDictionary[ PdfNames.Activation ]        = activation != null ? activation.ListSelection : null;
+                cosDictionary[ PdfNames.Activation ]        = activation != null ? activation.CosDictionary : null;
             }
         }
 
