@@ -558,7 +558,7 @@ namespace MivaFen.Annotations
 
             else if (subtype == "/Ink") { annotation = 
                                                new PdfInkAnnotation(annotationDictionary); 
-                                          ((PdfInkAnnotation)annotation).FormatSelection(); }
+                                          ((PdfInkAnnotation)annotation).FixVisualRectangleByShape(); }
 
             else if (subtype == "/Line") { annotation = 
                                                 new PdfLineAnnotation(annotationDictionary); }

@@ -289,7 +289,7 @@ namespace MivaFen.Annotations
         /// Grows Rect with a 25 point margin to cover the points stored in InkList. Stored values
         /// are used as they are, without page conversion.
         /// </summary>
-        internal void FormatSelection()
+        internal void FixVisualRectangleByShape()
         {
 
             double minx = 999999;
