@@ -317,9 +317,9 @@ namespace MivaFen
                                 // The copied array keeps the original view parameters, such as fit
                                 // mode and coordinates, for the new direct destination.
                                 PdfCosArray array = new PdfCosArray();
-                                for (int j = 0; j < dest.CloseNode.Length; j++)
+                                for (int j = 0; j < dest.CosArray.Length; j++)
                                 {
-                                    array.Add(dest.CloseNode[j]);
+                                    array.Add(dest.CosArray[j]);
                                 }
                                 PdfPageDirectDestination nd = null;
                                 // The index is pageIndex plus the page number. When that falls
@@ -352,9 +352,9 @@ namespace MivaFen
                                     {
                                         var dest = goTo.Destination as PdfPageNumberDestination;
                                         PdfCosArray array = new PdfCosArray();
-                                        for (int j = 0; j < dest.CloseNode.Length; j++)
+                                        for (int j = 0; j < dest.CosArray.Length; j++)
                                         {
-                                            array.Add(dest.CloseNode[j]);
+                                            array.Add(dest.CosArray[j]);
                                         }
                                         PdfPageDirectDestination nd = null;
                                         if (pageIndex + dest.PageNumber < Doc.Pages.Count)
@@ -395,9 +395,9 @@ namespace MivaFen
                     {
                         var dest = outlines[i].Destination as PdfPageNumberDestination;
                         PdfCosArray array = new PdfCosArray();
-                        for (int j = 0; j < dest.CloseNode.Length; j++)
+                        for (int j = 0; j < dest.CosArray.Length; j++)
                         {
-                            array.Add(dest.CloseNode[j]);
+                            array.Add(dest.CosArray[j]);
                         }
                         PdfPageDirectDestination nd = new PdfPageDirectDestination(array);
                         nd.Page = Doc.Pages[pageIndex + dest.PageNumber];
@@ -423,9 +423,9 @@ namespace MivaFen
                             {
                                 var dest = goTo.Destination as PdfPageNumberDestination;
                                 PdfCosArray array = new PdfCosArray();
-                                for (int j = 0; j < dest.CloseNode.Length; j++)
+                                for (int j = 0; j < dest.CosArray.Length; j++)
                                 {
-                                    array.Add(dest.CloseNode[j]);
+                                    array.Add(dest.CosArray[j]);
                                 }
                                 PdfPageDirectDestination nd = new PdfPageDirectDestination(array);
                                 nd.Page = Doc.Pages[pageIndex + dest.PageNumber];
@@ -1890,7 +1890,7 @@ namespace MivaFen
 
                         if (goTo != null && goTo.Destination != null && goTo.Destination.Type != PdfDestinationType.NamedDestination)
                         {
-                            PdfCosDictionary pageDic = goTo.Destination.CloseNode[0] as PdfCosDictionary;
+                            PdfCosDictionary pageDic = goTo.Destination.CosArray[0] as PdfCosDictionary;
                             // Destinations that are not page dictionaries, or whose page is not in
                             // this document, are left unresolved.
                             if (pageDic == null) continue;
@@ -1905,7 +1905,7 @@ namespace MivaFen
                         PdfPageDirectDestination pageDestination = link.Destination as PdfPageDirectDestination;
                         if (pageDestination != null)
                         {
-                            PdfCosDictionary pageDic = pageDestination.CloseNode[0] as PdfCosDictionary;
+                            PdfCosDictionary pageDic = pageDestination.CosArray[0] as PdfCosDictionary;
                             if (pageDic != null)
                             {
                                 int indexOfPage = Pages.IndexOfPageDictionary(pageDic);
@@ -1985,7 +1985,7 @@ namespace MivaFen
                 var pDestination = outlineItem.Destination as PdfPageDirectDestination;
                 if (pDestination != null)
                 {
-                    var pageCosDictionary = pDestination.CloseNode[0] as PdfCosDictionary;
+                    var pageCosDictionary = pDestination.CosArray[0] as PdfCosDictionary;
                     if (pageCosDictionary != null)
                     {
                         for (int i = 0; i < pages.Count; i++)
@@ -2006,7 +2006,7 @@ namespace MivaFen
                         pDestination = pGoToAction.Destination as PdfPageDirectDestination;
                         if (pDestination != null)
                         {
-                            var pageCosDictionary = pDestination.CloseNode[0] as PdfCosDictionary;
+                            var pageCosDictionary = pDestination.CosArray[0] as PdfCosDictionary;
                             if (pageCosDictionary != null)
                             {
                                 for (int i = 0; i < pages.Count; i++)
@@ -2138,7 +2138,7 @@ namespace MivaFen
 
                 if (pageDestination != null)
                 {
-                    PdfCosDictionaryContainer pageContainer = pageDestination.CloseNode[0] as PdfCosDictionaryContainer;
+                    PdfCosDictionaryContainer pageContainer = pageDestination.CosArray[0] as PdfCosDictionaryContainer;
                     if (pageContainer != null)
                     {
                         // The page index comes from the page's object number in the loaded file.

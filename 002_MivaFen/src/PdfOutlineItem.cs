@@ -245,7 +245,7 @@ namespace MivaFen
                         }
                         else
                         {
-                            this.cosDictionary[PdfNames.Dest] = this.destination.CloseNode;
+                            this.cosDictionary[PdfNames.Dest] = this.destination.CosArray;
                         }
                         this.cosDictionary[PdfNames.A] = null;
                         this.action = null;

@@ -77,7 +77,7 @@ namespace MivaFen.Actions
                         }
                         else
                         {
-                            CosAction[ PdfNames.D ]   = destination.CloseNode;
+                            CosAction[ PdfNames.D ]   = destination.CosArray;
                         }
                     }
                 }

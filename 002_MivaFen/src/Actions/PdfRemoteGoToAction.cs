@@ -73,7 +73,7 @@ namespace MivaFen.Actions
                         return;
                         }
 
-                    CosAction[PdfNames.D] = destination.CloseNode;
+                    CosAction[PdfNames.D] = destination.CosArray;
                     }
                 }
             }

@@ -142,7 +142,7 @@ namespace MivaFen.Annotations
 					else
 					{
 						// Add destination
-						CosAnnotation[PdfNames.Dest] = destination.CloseNode;
+						CosAnnotation[PdfNames.Dest] = destination.CosArray;
 
 						// Ensure action is removed
 						CosAnnotation[PdfNames.A] = null;

@@ -717,14 +717,14 @@ namespace MivaFen.Core
                     PdfPageDirectDestination directDestination = annotation.Destination as PdfPageDirectDestination;
                     if (directDestination != null)
                     {
-                        PdfCosIndirectReference pageRef = directDestination.CloseNode[0] as PdfCosIndirectReference;
+                        PdfCosIndirectReference pageRef = directDestination.CosArray[0] as PdfCosIndirectReference;
                         if (pageRef != null)
                         {
                             int newPageNumber = this.reader.GetPageIndex(pageRef.ObjectNumber);
                             if (newPageNumber >= 0)
                             {
-                                directDestination.CloseNode[0] = new PdfCosNumber(newPageNumber);
-                                PdfPageNumberDestination pageNumberDestination = new PdfPageNumberDestination(directDestination.CloseNode);
+                                directDestination.CosArray[0] = new PdfCosNumber(newPageNumber);
+                                PdfPageNumberDestination pageNumberDestination = new PdfPageNumberDestination(directDestination.CosArray);
                                 annotation.Destination = pageNumberDestination;
                                 directDestination = null;
                             }
@@ -738,14 +738,14 @@ namespace MivaFen.Core
                             directDestination = goToAction.Destination as PdfPageDirectDestination;
                             if (directDestination != null)
                             {
-                                PdfCosIndirectReference pageRef = directDestination.CloseNode[0] as PdfCosIndirectReference;
+                                PdfCosIndirectReference pageRef = directDestination.CosArray[0] as PdfCosIndirectReference;
                                 if (pageRef != null)
                                 {
                                     int newPageNumber = this.reader.GetPageIndex(pageRef.ObjectNumber);
                                     if (newPageNumber >= 0)
                                     {
-                                        directDestination.CloseNode[0] = new PdfCosNumber(newPageNumber);
-                                        PdfPageNumberDestination pageNumberDestination = new PdfPageNumberDestination(directDestination.CloseNode);
+                                        directDestination.CosArray[0] = new PdfCosNumber(newPageNumber);
+                                        PdfPageNumberDestination pageNumberDestination = new PdfPageNumberDestination(directDestination.CosArray);
                                         goToAction.Destination = pageNumberDestination;
                                         directDestination = null;
                                     }
@@ -784,14 +784,14 @@ namespace MivaFen.Core
                 PdfPageDirectDestination destination = destinations[i].Destination as PdfPageDirectDestination;
                 if (destination != null)
                 {
-                    PdfCosIndirectReference pageRef = destination.CloseNode[0] as PdfCosIndirectReference;
+                    PdfCosIndirectReference pageRef = destination.CosArray[0] as PdfCosIndirectReference;
                     if (pageRef != null)
                     {
                         int newPageNumber = this.reader.GetPageIndex(pageRef.ObjectNumber);
                         if (newPageNumber >= 0)
                         {
-                            destination.CloseNode[0] = new PdfCosNumber(newPageNumber);
-                            PdfPageNumberDestination gotoPageNumberD = new PdfPageNumberDestination(destination.CloseNode);
+                            destination.CosArray[0] = new PdfCosNumber(newPageNumber);
+                            PdfPageNumberDestination gotoPageNumberD = new PdfPageNumberDestination(destination.CosArray);
                             destinations[i].Destination = gotoPageNumberD;
                             destination = null;
                         }
@@ -841,14 +841,14 @@ namespace MivaFen.Core
                 PdfPageDirectDestination destination = item.Destination as PdfPageDirectDestination;
                 if (destination != null)
                 {
-                    PdfCosIndirectReference pageRef = destination.CloseNode[0] as PdfCosIndirectReference;
+                    PdfCosIndirectReference pageRef = destination.CosArray[0] as PdfCosIndirectReference;
                     if (pageRef != null)
                     {
                         int newPageNumber = this.reader.GetPageIndex(pageRef.ObjectNumber);
                         if (newPageNumber >= 0)
                         {
-                            destination.CloseNode[0] = new PdfCosNumber(newPageNumber);
-                            PdfPageNumberDestination pageNumberDestination = new PdfPageNumberDestination(destination.CloseNode);
+                            destination.CosArray[0] = new PdfCosNumber(newPageNumber);
+                            PdfPageNumberDestination pageNumberDestination = new PdfPageNumberDestination(destination.CosArray);
                             item.Destination = pageNumberDestination;
                             destination = null;
                         }
@@ -863,14 +863,14 @@ namespace MivaFen.Core
 
                         if (destination != null)
                         {
-                            PdfCosIndirectReference pageRef = destination.CloseNode[0] as PdfCosIndirectReference;
+                            PdfCosIndirectReference pageRef = destination.CosArray[0] as PdfCosIndirectReference;
                             if (pageRef != null)
                             {
                                 int newPageNumber = this.reader.GetPageIndex(pageRef.ObjectNumber);
                                 if (newPageNumber >= 0)
                                 {
-                                    destination.CloseNode[0] = new PdfCosNumber(newPageNumber);
-                                    PdfPageNumberDestination pageNumberDestination = new PdfPageNumberDestination(destination.CloseNode);
+                                    destination.CosArray[0] = new PdfCosNumber(newPageNumber);
+                                    PdfPageNumberDestination pageNumberDestination = new PdfPageNumberDestination(destination.CosArray);
                                     goToAction.Destination = pageNumberDestination;
                                     destination = null;
                                 }

@@ -17,7 +17,7 @@ namespace MivaFen.Destinations
     public abstract class PdfDestination
     {
 
-        private PdfCosArray _closeNode;
+        private PdfCosArray _cosArray;
         protected PdfDestinationType type;
 
         /// <summary>
@@ -28,28 +28,28 @@ namespace MivaFen.Destinations
             // A fresh destination is a five-element array: null page slot, /XYZ mode, left, top
             // and zoom; the page slot at index 0 stays null until a page or page number is
             // assigned.
-            _closeNode = new PdfCosArray();
-            _closeNode.Add(PdfCosNull.Instance);
-            _closeNode.Add(PdfNames.XYZ);
-            _closeNode.Add(new PdfCosNumber(0));
+            _cosArray = new PdfCosArray();
+            _cosArray.Add(PdfCosNull.Instance);
+            _cosArray.Add(PdfNames.XYZ);
+            _cosArray.Add(new PdfCosNumber(0));
             // The default top of 792 with zoom 1 puts the view at the page's upper edge for a page
             // 792 units high at 100% magnification.
-            _closeNode.Add(new PdfCosNumber(792));
-            _closeNode.Add(new PdfCosNumber(1));
+            _cosArray.Add(new PdfCosNumber(792));
+            _cosArray.Add(new PdfCosNumber(1));
         }
 
         /// <summary>
         /// Gets underlying <see cref="PdfDestination"/> as PDF object.
         /// </summary>
-        internal PdfCosArray CloseNode
+        internal PdfCosArray CosArray
         {
             get
             {
-                return _closeNode;
+                return _cosArray;
             }
             set
             {
-                _closeNode = value;
+                _cosArray = value;
             }
         }
 
@@ -89,7 +89,7 @@ namespace MivaFen.Destinations
         {
             // A named destination carries no array of its own; its target lives in the D entry of
             // its dictionary and is exposed through Destination.
-            this.CloseNode = null;
+            this.CosArray = null;
             // Without a given name, a new unique identifier serves as the name.
             _name = new PdfCosString(Guid.NewGuid().ToString("N"));
             _dictionary = new PdfCosDictionaryContainer();
@@ -105,7 +105,7 @@ namespace MivaFen.Destinations
             // Whitespace-only names are rejected along with null and empty ones, all reported as
             // ArgumentNullException.
             if (name == null || name.Trim() == "") throw new ArgumentNullException("name");
-            this.CloseNode = null;
+            this.CosArray = null;
             _name = new PdfCosString(name);
             _dictionary = new PdfCosDictionaryContainer();
             type = PdfDestinationType.NamedDestination;
@@ -117,7 +117,7 @@ namespace MivaFen.Destinations
         /// </summary>
         internal PdfNamedDestination(PdfCosDictionary dictionary)
         {
-            CloseNode = null;
+            CosArray = null;
             _dictionary = dictionary;
 
             PdfCosArray array = _dictionary[PdfNames.D] as PdfCosArray;
@@ -221,7 +221,7 @@ namespace MivaFen.Destinations
                 _destination = value;
                 // The destination's array is stored in the dictionary itself, so later edits to
                 // the destination change the dictionary too.
-                _dictionary[PdfNames.D] = _destination.CloseNode;
+                _dictionary[PdfNames.D] = _destination.CosArray;
             }
         }
         
@@ -340,11 +340,11 @@ namespace MivaFen.Destinations
         private PdfCosArray ReadTree(PdfCosDictionary dictionary)
         {
             PdfCosArray cosArray = new PdfCosArray();
-            ReadTest(cosArray, dictionary);
+            CollectNames(cosArray, dictionary);
             return cosArray;
         }
 
-        private void ReadTest(PdfCosArray cosArray, PdfCosDictionary dictionary)
+        private void CollectNames(PdfCosArray cosArray, PdfCosDictionary dictionary)
         {
             // Walks the name tree with an explicit stack rather than recursion, so deep trees
             // cannot overflow the call stack.
@@ -579,7 +579,7 @@ namespace MivaFen.Destinations
                 PdfDestinationZoomMode zoomMode = PdfDestinationZoomMode.XYZ;
 
                 // The mode name sits in slot 1; a missing or unrecognized name reads as XYZ.
-                PdfCosName name = CloseNode[1] as PdfCosName;
+                PdfCosName name = CosArray[1] as PdfCosName;
 
                 if (name != null)
                 {
@@ -609,10 +609,10 @@ namespace MivaFen.Destinations
                 // Writing the current mode is a no-op, so the array is not reshaped without need.
                 if (value != ZoomMode)
                 {
-                    CloseNode[1] = new PdfCosName("/" + value.ToString());
+                    CosArray[1] = new PdfCosName("/" + value.ToString());
                     // After a mode change, the array is resized to the length that mode uses,
                     // padding with zeros or dropping trailing values.
-                    ClearConnection();
+                    AdjustArrayLength();
                 }
             }
         }
@@ -631,14 +631,14 @@ namespace MivaFen.Destinations
                 switch (ZoomMode)
                 {
                     case PdfDestinationZoomMode.XYZ:
-                        res = CloseNode.GetElementAsNumber(3);
+                        res = CosArray.GetElementAsNumber(3);
                         break;
                     case PdfDestinationZoomMode.FitH:
                     case PdfDestinationZoomMode.FitBH:
-                        res = CloseNode.GetElementAsNumber(2);
+                        res = CosArray.GetElementAsNumber(2);
                         break;
                     case PdfDestinationZoomMode.FitR:
-                        res = CloseNode.GetElementAsNumber(5);
+                        res = CosArray.GetElementAsNumber(5);
                         break;
                     default:
                         break;
@@ -651,14 +651,14 @@ namespace MivaFen.Destinations
                 switch (ZoomMode)
                 {
                     case PdfDestinationZoomMode.XYZ:
-                        CloseNode[3] = new PdfCosNumber(value);
+                        CosArray[3] = new PdfCosNumber(value);
                         break;
                     case PdfDestinationZoomMode.FitH:
                     case PdfDestinationZoomMode.FitBH:
-                        CloseNode[2] = new PdfCosNumber(value);
+                        CosArray[2] = new PdfCosNumber(value);
                         break;
                     case PdfDestinationZoomMode.FitR:
-                        CloseNode[5] = new PdfCosNumber(value);
+                        CosArray[5] = new PdfCosNumber(value);
                         break;
                     default:
                         break;
@@ -682,7 +682,7 @@ namespace MivaFen.Destinations
                     case PdfDestinationZoomMode.FitV:
                     case PdfDestinationZoomMode.FitR:
                     case PdfDestinationZoomMode.FitBV:
-                        res = CloseNode.GetElementAsNumber(2);
+                        res = CosArray.GetElementAsNumber(2);
                         break;
                     default:
                         break;
@@ -698,7 +698,7 @@ namespace MivaFen.Destinations
                     case PdfDestinationZoomMode.FitV:
                     case PdfDestinationZoomMode.FitR:
                     case PdfDestinationZoomMode.FitBV:
-                        CloseNode[2] = new PdfCosNumber(value);
+                        CosArray[2] = new PdfCosNumber(value);
                         break;
                     default:
                         break;
@@ -718,7 +718,7 @@ namespace MivaFen.Destinations
                 switch (ZoomMode)
                 {
                     case PdfDestinationZoomMode.FitR:
-                        res = CloseNode.GetElementAsNumber(3);
+                        res = CosArray.GetElementAsNumber(3);
                         break;
                     default:
                         break;
@@ -731,7 +731,7 @@ namespace MivaFen.Destinations
                 switch (ZoomMode)
                 {
                     case PdfDestinationZoomMode.FitR:
-                        CloseNode[3] = new PdfCosNumber(value);
+                        CosArray[3] = new PdfCosNumber(value);
                         break;
                     default:
                         break;
@@ -750,7 +750,7 @@ namespace MivaFen.Destinations
                 switch (ZoomMode)
                 {
                     case PdfDestinationZoomMode.FitR:
-                        res = CloseNode.GetElementAsNumber(4);
+                        res = CosArray.GetElementAsNumber(4);
                         break;
                     default:
                         break;
@@ -763,7 +763,7 @@ namespace MivaFen.Destinations
                 switch (ZoomMode)
                 {
                     case PdfDestinationZoomMode.FitR:
-                        CloseNode[4] = new PdfCosNumber(value);
+                        CosArray[4] = new PdfCosNumber(value);
                         break;
                     default:
                         break;
@@ -782,7 +782,7 @@ namespace MivaFen.Destinations
                 switch (ZoomMode)
                 {
                     case PdfDestinationZoomMode.XYZ:
-                        res = CloseNode.GetElementAsNumber(4);
+                        res = CosArray.GetElementAsNumber(4);
                         break;
                     default:
                         break;
@@ -797,7 +797,7 @@ namespace MivaFen.Destinations
                 switch (ZoomMode)
                 {
                     case PdfDestinationZoomMode.XYZ:
-                        CloseNode[4] = new PdfCosNumber(value / 100d);
+                        CosArray[4] = new PdfCosNumber(value / 100d);
                         break;
                     default:
                         break;
@@ -805,47 +805,47 @@ namespace MivaFen.Destinations
             }
         }
 
-        private void ClearConnection()
+        private void AdjustArrayLength()
         {
             switch (ZoomMode)
             {
                 case PdfDestinationZoomMode.XYZ:
                     // XYZ uses exactly five slots: page, mode, left, top, zoom.
-                    while (CloseNode.Length > 5)
+                    while (CosArray.Length > 5)
                     {
-                        CloseNode.RemoveAt(CloseNode.Length - 1);
+                        CosArray.RemoveAt(CosArray.Length - 1);
                     }
-                    while (CloseNode.Length < 5)
+                    while (CosArray.Length < 5)
                     {
-                        CloseNode.Add(new PdfCosNumber(0));
+                        CosArray.Add(new PdfCosNumber(0));
                     }
                     break;
                 case PdfDestinationZoomMode.Fit:
                 case PdfDestinationZoomMode.FitB:
-                    while (CloseNode.Length > 2)
+                    while (CosArray.Length > 2)
                     {
-                        CloseNode.RemoveAt(CloseNode.Length - 1);
+                        CosArray.RemoveAt(CosArray.Length - 1);
                     }
                     break;
                 case PdfDestinationZoomMode.FitH:
                 case PdfDestinationZoomMode.FitV:
                 case PdfDestinationZoomMode.FitBH:
                 case PdfDestinationZoomMode.FitBV:
-                    while (CloseNode.Length > 3)
+                    while (CosArray.Length > 3)
                     {
-                        CloseNode.RemoveAt(CloseNode.Length - 1);
+                        CosArray.RemoveAt(CosArray.Length - 1);
                     }
-                    while (CloseNode.Length < 3)
+                    while (CosArray.Length < 3)
                     {
-                        CloseNode.Add(new PdfCosNumber(0));
+                        CosArray.Add(new PdfCosNumber(0));
                     }
                     break;
                 // FitR needs six slots (page, mode, left, bottom, right, top); a longer array is
                 // left as is.
                 case PdfDestinationZoomMode.FitR:
-                    while (CloseNode.Length < 6)
+                    while (CosArray.Length < 6)
                     {
-                        CloseNode.Add(new PdfCosNumber(0));
+                        CosArray.Add(new PdfCosNumber(0));
                     }
                     break;
             }
@@ -869,7 +869,7 @@ namespace MivaFen.Destinations
 
         internal PdfPageNumberDestination(PdfCosArray cosArray)
         {
-            CloseNode = cosArray;
+            CosArray = cosArray;
             type = PdfDestinationType.PageNumberDestination;
         }
 
@@ -880,7 +880,7 @@ namespace MivaFen.Destinations
         {
             get
             {
-                PdfCosNumber number = CloseNode[0] as PdfCosNumber;
+                PdfCosNumber number = CosArray[0] as PdfCosNumber;
                 // A non-number in slot 0, such as a destination whose page was never set, reads
                 // as the value of a new number.
                 if (number == null)
@@ -892,11 +892,11 @@ namespace MivaFen.Destinations
                 if (value < 0) throw new ArgumentOutOfRangeException("PageNumber", "PageNumber cannot be less than 0.");
                 // A non-number in slot 0, such as the default null, is replaced by a new number
                 // object.
-                PdfCosNumber number = CloseNode[0] as PdfCosNumber;
+                PdfCosNumber number = CosArray[0] as PdfCosNumber;
                 if (number == null)
                 {
                     number = new PdfCosNumber();
-                    CloseNode[0] = number;
+                    CosArray[0] = number;
                 }
                 number.Value = value;
             }
@@ -921,7 +921,7 @@ namespace MivaFen.Destinations
 
         internal PdfPageDirectDestination(PdfCosArray cosArray)
         {
-            CloseNode = cosArray;
+            CosArray = cosArray;
             type = PdfDestinationType.PageDestination;
         }
 
@@ -944,11 +944,11 @@ namespace MivaFen.Destinations
                     {
                         // The page slot is set to the page's container object; clearing the page
                         // writes a null object.
-                        CloseNode[0] = _page.ContentStreamContainer;
+                        CosArray[0] = _page.ContentStreamContainer;
                     }
                     else
                     {
-                        CloseNode[0] = new PdfCosNull();
+                        CosArray[0] = new PdfCosNull();
                     }
                 }
             }
