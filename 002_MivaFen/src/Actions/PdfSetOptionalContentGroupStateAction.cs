@@ -19,9 +19,9 @@ namespace MivaFen.Actions
 			CosAction[MivaFen.Core.PdfNames.State] = new MivaFen.Core.Cos.PdfCosArray();
 		}
 
-		internal PdfSetOptionalContentGroupStateAction(MivaFen.Core.Cos.PdfCosDictionary versionID,
-													   System.Collections.Generic.Dictionary<MivaFen.Core.Cos.PdfCosDictionary, MivaFen.Actions.PdfAction> lastData)
-			: base(versionID)
+		internal PdfSetOptionalContentGroupStateAction(MivaFen.Core.Cos.PdfCosDictionary cosAction,
+													   System.Collections.Generic.Dictionary<MivaFen.Core.Cos.PdfCosDictionary, MivaFen.Actions.PdfAction> loadedActions)
+			: base(cosAction)
 		{
 		}
 
