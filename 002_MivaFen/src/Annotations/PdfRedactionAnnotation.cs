@@ -39,10 +39,10 @@ namespace MivaFen.Annotations
 
             // An /RO entry that is not a stream is ignored, and the overlay stays null, which
             // falls back to the interior-color fill.
-            var roStreamSale = annotationDictionary[PdfNames.RO] as PdfCosStream;
-            if (roStreamSale != null)
+            var roStream = annotationDictionary[PdfNames.RO] as PdfCosStream;
+            if (roStream != null)
             {
-                overlayAppearance = new PdfFormXObject(roStreamSale);
+                overlayAppearance = new PdfFormXObject(roStream);
             }
         }
 
