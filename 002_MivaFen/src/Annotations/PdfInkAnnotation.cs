@@ -428,8 +428,8 @@ namespace MivaFen.Annotations
             {
                 // GetComponents fills doubleBuffer, and the count it returns limits how many
                 // entries of that shared buffer are written.
-                int net = InkColor.GetComponents(doubleBuffer, 0);
-                ContentStreamWriter.WriteColor(stream.InternalStream, doubleBuffer, 0, net, true);
+                int componentCount = InkColor.GetComponents(doubleBuffer, 0);
+                ContentStreamWriter.WriteColor(stream.InternalStream, doubleBuffer, 0, componentCount, true);
 
                 ContentStreamWriter.WriteNumbers(stream.InternalStream, new double[] { width });
                 ContentStreamWriter.WriteText(stream.InternalStream, "w\n");

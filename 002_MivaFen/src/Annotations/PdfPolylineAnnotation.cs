@@ -366,7 +366,7 @@ namespace MivaFen.Annotations
 			resouce[PdfNames.ProcSet] = procSet;
 
 			// Draw Code
-			string strDetailActivateList = "";
+			string content = "";
 
 
 			// Opacity of 1 or more, or negative, adds no graphics state, so the shape draws fully
@@ -387,7 +387,7 @@ namespace MivaFen.Annotations
 					hostDictionary["/Opacity"] = graphicDict;
 					resouce[PdfNames.ExtGState] = hostDictionary;
 					// The gs operator must come before the drawing operators to apply to them.
-					strDetailActivateList += "/Opacity gs\r\n";
+					content += "/Opacity gs\r\n";
 				}
 			}
 
@@ -395,7 +395,7 @@ namespace MivaFen.Annotations
 			cosDictionary.InternalStream = new PdfBlockStream();
 
 			// Render the content.
-			ContentStreamWriter.WriteText(cosDictionary.InternalStream, strDetailActivateList);
+			ContentStreamWriter.WriteText(cosDictionary.InternalStream, content);
 
 			PdfStandardRectangle GetInternalRectangle = StandardRectangle;
 			double newWidth = GetInternalRectangle.Width;
@@ -433,16 +433,16 @@ namespace MivaFen.Annotations
 			// Line colour alone is not enough to stroke; a zero width also disables stroking.
 			if (LineColor != null && lineWidth > 0)
 			{
-				int addToken = LineColor.GetComponents(this.doubleBuffer, 0);
-				ContentStreamWriter.WriteColor(cosDictionary.InternalStream, this.doubleBuffer, 0, addToken, true);
+				int componentCount = LineColor.GetComponents(this.doubleBuffer, 0);
+				ContentStreamWriter.WriteColor(cosDictionary.InternalStream, this.doubleBuffer, 0, componentCount, true);
 				drawPathMode = 2;
 			}
 
 			if (InteriorColor != null)
 			{
-				int addToken = InteriorColor.GetComponents(this.doubleBuffer, 0);
+				int componentCount = InteriorColor.GetComponents(this.doubleBuffer, 0);
 				// The last argument picks stroke (true) or fill (false) colour.
-				ContentStreamWriter.WriteColor(cosDictionary.InternalStream, this.doubleBuffer, 0, addToken, false);
+				ContentStreamWriter.WriteColor(cosDictionary.InternalStream, this.doubleBuffer, 0, componentCount, false);
 				drawPathMode++;
 			}
 
