@@ -232,15 +232,15 @@ namespace MivaFen.Annotations
             // 0..1, leaves the stream without a gs operator.
             if (Opacity < 1 && Opacity >= 0)
             {
-                var store1 = new PdfCosDictionaryContainer();
-                store1[PdfNames.Type] = PdfNames.ExtGState;
-                store1[PdfNames.CA] = new PdfCosNumber(Opacity);
-                store1[PdfNames.ca] = new PdfCosNumber(Opacity);
+                var gsDictionary = new PdfCosDictionaryContainer();
+                gsDictionary[PdfNames.Type] = PdfNames.ExtGState;
+                gsDictionary[PdfNames.CA] = new PdfCosNumber(Opacity);
+                gsDictionary[PdfNames.ca] = new PdfCosNumber(Opacity);
 
-                var store2 = new PdfCosDictionary();
-                store2["/Opacity"] = store1;
+                var gsCollectionDictionary = new PdfCosDictionary();
+                gsCollectionDictionary["/Opacity"] = gsDictionary;
 
-                resources[PdfNames.ExtGState] = store2;
+                resources[PdfNames.ExtGState] = gsCollectionDictionary;
 
                 pageOperations = "/Opacity gs\r\n";
             }
