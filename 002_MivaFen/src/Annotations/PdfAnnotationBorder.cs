@@ -112,43 +112,43 @@ namespace MivaFen.Annotations
                         {
                                 // Unknown enum values are written as Solid, matching the getter's
                                 // fallback.
-                                var launchTask = "/S";
+                                var styleName = "/S";
 
                                 switch (value)
                                 {
                                         case PdfAnnotationBorderStyle.Solid:
                                                 {
-                                                        launchTask = "/S";
+                                                        styleName = "/S";
 
                                                         break;
                                                 }
                                         case PdfAnnotationBorderStyle.Dashed:
                                                 {
-                                                        launchTask = "/D";
+                                                        styleName = "/D";
 
                                                         break;
                                                 }
                                         case PdfAnnotationBorderStyle.Beveled:
                                                 {
-                                                        launchTask = "/B";
+                                                        styleName = "/B";
 
                                                         break;
                                                 }
                                         case PdfAnnotationBorderStyle.Inset:
                                                 {
-                                                        launchTask = "/I";
+                                                        styleName = "/I";
 
                                                         break;
                                                 }
                                         case PdfAnnotationBorderStyle.Underline:
                                                 {
-                                                        launchTask = "/U";
+                                                        styleName = "/U";
 
                                                         break;
                                                 }
                                 }
 
-                                _cosObject[PdfNames.S] = new PdfCosName(launchTask);
+                                _cosObject[PdfNames.S] = new PdfCosName(styleName);
                         }
                 }
 
