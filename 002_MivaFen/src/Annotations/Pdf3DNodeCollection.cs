@@ -24,10 +24,10 @@ namespace MivaFen.Annotations
                 // already in the array.
                 for (int i = 0; i < nodeList.Length; i++)
                 {
-                    PdfCosDictionary domain = nodeList[i] as PdfCosDictionary;
-                    if (domain != null)
+                    PdfCosDictionary nodeDictionary = nodeList[i] as PdfCosDictionary;
+                    if (nodeDictionary != null)
                     {
-                        Pdf3DNode node = new Pdf3DNode(domain);
+                        Pdf3DNode node = new Pdf3DNode(nodeDictionary);
                         this.Items.Add(node);
                     }
                 }

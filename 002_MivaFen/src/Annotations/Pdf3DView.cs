@@ -138,10 +138,10 @@ namespace MivaFen.Annotations
 				// array.
 				Double[] value = null;
 
-				PdfCosArray valueAccessor = this.viewDictionary[PdfNames.C2W] as PdfCosArray;
-				if (valueAccessor != null)
+				PdfCosArray matrixArray = this.viewDictionary[PdfNames.C2W] as PdfCosArray;
+				if (matrixArray != null)
 				{
-					value = valueAccessor.ToDoubleArray();
+					value = matrixArray.ToDoubleArray();
 				}
 
 				return value;
