@@ -38,7 +38,7 @@ namespace MivaFen.Graphics
 				endColor = value;
 			}
 		}
-		internal override PdfCosObject ListSelection()
+		internal override PdfCosObject GetMaskObject()
 		{
 			PdfCosArray result = null;
 			// A null start or end colour yields a null mask object.

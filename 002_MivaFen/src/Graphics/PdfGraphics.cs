@@ -787,7 +787,7 @@ namespace MivaFen.Graphics
 
 			// /Width and /Height default to 0 when they are missing. The aspect arithmetic below
 			// only holds with both present.
-			PdfCosStream stencilMaskContentStream = stencilMask.ListSelection() as PdfCosStream;
+			PdfCosStream stencilMaskContentStream = stencilMask.GetMaskObject() as PdfCosStream;
 			string imageName = graphicsContainer.AddXObjectResource(stencilMaskContentStream);
 			double imageWidth = stencilMaskContentStream.GetKeyValueAsNumber("/Width", 0);
 			double imageHeight = stencilMaskContentStream.GetKeyValueAsNumber("/Height", 0);

@@ -180,7 +180,7 @@ namespace MivaFen.Graphics
                 if (mask != null)
                 {
                     // A soft mask goes under /SMask. Any other mask goes under /Mask.
-                    PdfCosObject osmask = mask.ListSelection();
+                    PdfCosObject osmask = mask.GetMaskObject();
                     if (osmask != null)
                     {
                         if (mask is PdfSoftMask)

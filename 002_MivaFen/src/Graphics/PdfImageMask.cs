@@ -2,12 +2,12 @@ namespace MivaFen.Graphics
 {
 	using Core.Cos;
 	/// <summary>
-	/// Base of all image masks; ListSelection gives the object written as the image's mask.
+	/// Base of all image masks; GetMaskObject gives the object written as the image's mask.
 	/// </summary>
 	public abstract class PdfImageMask
 	{
 		public PdfImageMask()
 		{ }
-		internal abstract PdfCosObject ListSelection();
+		internal abstract PdfCosObject GetMaskObject();
 	}
 }

@@ -30,7 +30,7 @@ namespace MivaFen.Graphics
 			sourceImage.ImageStream[PdfNames.ImageMask] = new PdfCosBoolean(true);
 			maskObject = sourceImage.ImageStream;
 		}
-		internal override PdfCosObject ListSelection()
+		internal override PdfCosObject GetMaskObject()
 		{
 			return maskObject;
 		}
