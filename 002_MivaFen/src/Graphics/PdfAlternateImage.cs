@@ -13,7 +13,7 @@ namespace MivaFen.Graphics
 			dictionary = new PdfCosDictionary();
 			Image = image;	
 		}
-		internal PdfCosDictionary ListSelection
+		internal PdfCosDictionary CosDictionary
 		{
 			get { return dictionary; }
 		}

@@ -19,23 +19,23 @@ namespace MivaFen.Graphics
 		{
 			// A wrapper whose dictionary is already present is silently not added, so list and
 			// array stay the same length.
-			if (array.IndexOf(alternateImage.ListSelection) == -1)
+			if (array.IndexOf(alternateImage.CosDictionary) == -1)
 			{
 				base.InsertItem(index, alternateImage);
-				array.Insert(index, alternateImage.ListSelection);
+				array.Insert(index, alternateImage.CosDictionary);
 			}
 		}
 		protected override void SetItem(int index, PdfAlternateImage alternateImage)
 		{
 			base.SetItem(index, alternateImage);
-			array[index] = alternateImage.ListSelection;
+			array[index] = alternateImage.CosDictionary;
 		}
 		protected override void RemoveItem(int index)
 		{
 			var item = this[index];
 			base.RemoveItem(index);
 			// Removes by reference rather than by position, relying on entries being unique.
-			array.Remove(item.ListSelection);
+			array.Remove(item.CosDictionary);
 		}
 		protected override void ClearItems()
 		{
