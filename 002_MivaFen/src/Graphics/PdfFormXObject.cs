@@ -81,7 +81,7 @@ namespace MivaFen.Graphics
             {
                 // Only an existing /Group entry that is a dictionary is wrapped; anything else
                 // leaves the group null.
-                transparencyGroup = PdfGroupXObject.ListSelection(group);
+                transparencyGroup = PdfGroupXObject.FromCosGroup(group);
             }
         }
 

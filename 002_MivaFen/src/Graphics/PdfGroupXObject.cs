@@ -29,7 +29,7 @@ namespace MivaFen.Graphics
             }
         }
 
-        internal static PdfGroupXObject ListSelection(PdfCosDictionary dictionary)
+        internal static PdfGroupXObject FromCosGroup(PdfCosDictionary dictionary)
         {
             PdfGroupXObject result = null;
 

@@ -382,7 +382,7 @@ namespace MivaFen.NetCore
 
                             if (groupDictionary != null)
                             {
-                                formVO.TransparencyGroup = PdfGroupXObject.ListSelection(groupDictionary);
+                                formVO.TransparencyGroup = PdfGroupXObject.FromCosGroup(groupDictionary);
                             }
 
                             formVO.StructureReferenceIndex = markedContentLimit;
