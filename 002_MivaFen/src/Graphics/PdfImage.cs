@@ -417,7 +417,7 @@ namespace MivaFen.Graphics
             gifDecoder = new Imaging.Gif.GifDecoder();
             gifDecoder.Decode(stream);
 
-            frameCount = gifDecoder.ShowFile.Count;
+            frameCount = gifDecoder.Images.Count;
             // Setting the field to -1 first makes sure the ActiveFrame setter below does not skip
             // its work because of the equality guard, even when frameIndex is 0.
             activeFrame = -1;
@@ -439,9 +439,9 @@ namespace MivaFen.Graphics
                 {
                     activeFrame = value;
 
-                    if (activeFrame > gifDecoder.ShowFile.Count - 1)
+                    if (activeFrame > gifDecoder.Images.Count - 1)
                     {
-                        activeFrame = gifDecoder.ShowFile.Count - 1;
+                        activeFrame = gifDecoder.Images.Count - 1;
                     }
 
                     if (activeFrame < 0)
@@ -449,7 +449,7 @@ namespace MivaFen.Graphics
                         activeFrame = 0;
                     }
 
-                    NetCore.GifImage blockDecoder = gifDecoder.ShowFile[activeFrame];
+                    NetCore.GifImage blockDecoder = gifDecoder.Images[activeFrame];
                     int w = blockDecoder.Width;
                     int h = blockDecoder.Height;
                     // If either dimension is 0 the product is 0, and the frame is rejected before
@@ -504,7 +504,7 @@ namespace MivaFen.Graphics
         internal static bool IsGif(Stream stream)
         {
             long position = stream.Position;
-            bool isGif = Imaging.Gif.GifDecoder.ClearConnection(stream);
+            bool isGif = Imaging.Gif.GifDecoder.IsGifFile(stream);
             stream.Position = position;
             return isGif;
         }

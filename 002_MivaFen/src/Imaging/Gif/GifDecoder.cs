@@ -11,8 +11,8 @@ namespace MivaFen.Imaging.Gif
 	/// </summary>
 	public class GifDecoder
 	{
-		byte[] memory_size;
-		LittleEndianStreamReader connection_info;
+		byte[] buffer;
+		LittleEndianStreamReader reader;
 		int screen_width;
 		int screen_height;
 		byte[] global_color_table;
@@ -24,11 +24,11 @@ namespace MivaFen.Imaging.Gif
 		/// </summary>
 		public GifDecoder()
 		{
-			memory_size = new byte[1024];
+			buffer = new byte[1024];
 			images = new List<GifImage>();
 		}
 
-		internal List<GifImage> ShowFile
+		internal List<GifImage> Images
 		{
 			get
 			{
@@ -42,14 +42,14 @@ namespace MivaFen.Imaging.Gif
 		/// <param name="input"><see cref="Stream"/>Decodes image data stream.</param>
 		public void Decode(Stream input)
 		{
-			connection_info = new LittleEndianStreamReader(input);
+			reader = new LittleEndianStreamReader(input);
 
-			if (!ClearConnection(input))
+			if (!IsGifFile(input))
 			{
 				throw new GifDecodeException("Invalif GIF signature");
 			}
 
-			ReadScreenDescriptor(connection_info);
+			ReadScreenDescriptor(reader);
 
 			if (global_color_table != null)
 			{
@@ -126,19 +126,19 @@ namespace MivaFen.Imaging.Gif
 		/// </summary>
 		/// <param name="input">Stream.</param>
 		/// <returns>Returns true if Stream that specifies the GIF image.</returns>
-		internal static bool ClearConnection(Stream input)
+		internal static bool IsGifFile(Stream input)
 		{
-			byte[] memory_size = new byte[6];
+			byte[] header = new byte[6];
 
-			input.Read(memory_size, 0, 6);
+			input.Read(header, 0, 6);
 
-			return (memory_size[0] == 'G' && memory_size[1] == 'I' && memory_size[2] == 'F' && memory_size[3] == '8' && (memory_size[4] == '7' || (memory_size[4] == '9' && memory_size[5] == 'a')));
+			return (header[0] == 'G' && header[1] == 'I' && header[2] == 'F' && header[3] == '8' && (header[4] == '7' || (header[4] == '9' && header[5] == 'a')));
 		}
 
 		private void SkipSubBlocks(Stream input)
 		{
 			int size = input.ReadByte();
-			while (size > 0 && input.Read(memory_size, 0, size) == size)
+			while (size > 0 && input.Read(buffer, 0, size) == size)
 			{
 				size = input.ReadByte();
 			}
