@@ -502,7 +502,7 @@ namespace MivaFen.Content
 						e.ColorSpaceType = colorSpaceType;
 						if (m_ColorSpace.Type == PdfColorSpaceType.Indexed) {
 							(m_ColorSpace as PdfIndexedColorSpace).Init();
-							e.ClearConnection = (m_ColorSpace as PdfIndexedColorSpace).RgbColorTable;
+							e.Palette = (m_ColorSpace as PdfIndexedColorSpace).RgbColorTable;
 						}
 					}
 					e.Encode(output);

@@ -17,7 +17,7 @@ namespace MivaFen.Imaging.Png
 		private byte[] palette;
 		private PdfColorSpaceType colorSpaceType;
 		private static byte[] signature = new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 };
-		internal byte[] ClearConnection
+		internal byte[] Palette
 		{
 			get
 			{
@@ -123,7 +123,7 @@ namespace MivaFen.Imaging.Png
 
 		private void WriteImageData(Stream output, int numberOfComponents)
 		{
-			byte[] memory_size = new byte[65536];
+			byte[] buffer = new byte[65536];
 			PdfBlockStream input = new PdfBlockStream();
 
 			byte[] scanline = new byte[(width * numberOfComponents * bitsPerComponent + 7) / 8];
@@ -154,9 +154,9 @@ namespace MivaFen.Imaging.Png
 			input.Position = 0;
 
 			int n;
-			for (n = input.Read(memory_size, 0, memory_size.Length); n > 0; n = input.Read(memory_size, 0, memory_size.Length))
+			for (n = input.Read(buffer, 0, buffer.Length); n > 0; n = input.Read(buffer, 0, buffer.Length))
 			{
-				crc_checker.Update(memory_size, 0, n);
+				crc_checker.Update(buffer, 0, n);
 			}
 
 			int crc = crc_checker.Crc32Result;
