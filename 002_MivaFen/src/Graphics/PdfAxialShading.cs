@@ -346,7 +346,7 @@ namespace MivaFen.Graphics
 		/// For an RGB colour space, the function is converted with that space and the shading is
 		/// switched to gray; otherwise nothing changes.
 		/// </summary>
-		internal override void CloseNode()
+		internal override void ConvertToGray()
 		{
 			if (ColorSpace.Type == PdfColorSpaceType.Rgb && function != null)
 			{

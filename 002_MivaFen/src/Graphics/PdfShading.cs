@@ -108,7 +108,7 @@ namespace MivaFen.Graphics
 
             return query;
         }
-        virtual internal void CloseNode()
+        virtual internal void ConvertToGray()
         {
         }
 

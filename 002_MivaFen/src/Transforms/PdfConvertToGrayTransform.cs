@@ -350,7 +350,7 @@ namespace MivaFen.Transforms
 					// Shadings already in Gray or CalGray are not changed.
 					if (shading.ColorSpace.Type != PdfColorSpaceType.CalGray)
 					{
-						shading.CloseNode();
+						shading.ConvertToGray();
 					}
 				}
 			}
