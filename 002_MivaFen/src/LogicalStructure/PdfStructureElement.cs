@@ -57,7 +57,7 @@ namespace MivaFen.LogicalStructure
             }
         }
 
-        internal PdfCosObject DisposeView
+        internal PdfCosObject RawParent
         {
             get
             {

@@ -59,7 +59,7 @@ namespace MivaFen.LogicalStructure
             }
         }
 
-        internal PdfCosObject DisposeView
+        internal PdfCosObject RawParent
         {
             get
             {
@@ -95,9 +95,9 @@ namespace MivaFen.LogicalStructure
 
             if (parentDictionary != null)
             {
-                // Parent is written through DisposeView, which clears each element's typed Parent
+                // Parent is written through RawParent, which clears each element's typed Parent
                 // and keeps only the P object.
-                newItem.DisposeView = parentDictionary;
+                newItem.RawParent = parentDictionary;
             }
 
             // The element's dictionary goes into the array at the same index, keeping the list and
@@ -116,7 +116,7 @@ namespace MivaFen.LogicalStructure
 
             if (parentDictionary != null)
             {
-                newItem.DisposeView = parentDictionary;
+                newItem.RawParent = parentDictionary;
             }
 
             dictionary[index] = newItem.CosDictionary;

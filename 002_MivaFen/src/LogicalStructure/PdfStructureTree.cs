@@ -59,7 +59,7 @@ namespace MivaFen.LogicalStructure
                 {
                     var elements = kids as PdfCosArray;
                     if (elements != null)
-                        structureElements = new PdfStructureElementCollection(elements, document) { DisposeView = cosDictionary };
+                        structureElements = new PdfStructureElementCollection(elements, document) { RawParent = cosDictionary };
                 }
             }
 
@@ -105,7 +105,7 @@ namespace MivaFen.LogicalStructure
                     if (element != null)
                     {
                         cosDictionary[PdfNames.K] = element.CosDictionary;
-                        element.DisposeView = cosDictionary;
+                        element.RawParent = cosDictionary;
                     }
                     else
                     {
@@ -115,9 +115,9 @@ namespace MivaFen.LogicalStructure
                             cosDictionary[PdfNames.K] = collection.ConnectQueue;
 
                             // The collection and each of its children are linked to the root.
-                            collection.DisposeView = cosDictionary;
+                            collection.RawParent = cosDictionary;
                             for (var i = 0; i < collection.Count; i++)
-                                collection[i].DisposeView = cosDictionary;
+                                collection[i].RawParent = cosDictionary;
                         }
                     }
                 }
