@@ -53,7 +53,7 @@ namespace MivaFen.LogicalStructure
         /// <summary>
         /// Returns the single name when no array has been built yet.
         /// </summary>
-        internal PdfCosObject ListSelection
+        internal PdfCosObject CosObject
         {
             get
             {

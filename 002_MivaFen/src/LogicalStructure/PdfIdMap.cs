@@ -30,7 +30,7 @@ namespace MivaFen.LogicalStructure
         #endregion
 
         #region ..properties..
-        internal PdfCosObject ListSelection
+        internal PdfCosObject CosObject
         {
             get
             {

@@ -264,7 +264,7 @@ namespace MivaFen.LogicalStructure
             set
             {
                 classNames = value;
-                cosDictionary[PdfNames.C] = classNames == null ? null : classNames.ListSelection;
+                cosDictionary[PdfNames.C] = classNames == null ? null : classNames.CosObject;
             }
         }
 

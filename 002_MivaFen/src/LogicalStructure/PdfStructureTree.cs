@@ -138,7 +138,7 @@ namespace MivaFen.LogicalStructure
             set
             {
                 identifierMap = value;
-                cosDictionary[PdfNames.IDTree] = identifierMap == null ? null : identifierMap.ListSelection;
+                cosDictionary[PdfNames.IDTree] = identifierMap == null ? null : identifierMap.CosObject;
             }
         }
 
