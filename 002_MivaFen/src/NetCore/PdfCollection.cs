@@ -132,7 +132,7 @@ namespace MivaFen.NetCore
                     attributeDefinitions = value;
                     if (attributeDefinitions != null)
                     {
-                        dictionary[PdfNames.Schema] = attributeDefinitions.ListSelection;
+                        dictionary[PdfNames.Schema] = attributeDefinitions.CosDictionary;
                     }
                     else
                     {

@@ -35,7 +35,7 @@ namespace MivaFen.Portfolios
         /// the order must match that enum.
         /// </summary>
         private static String[] fieldTypeNames = new String[] { "/S", "/D", "/N", "/F", "/Desc", "/ModDate", "/CreationDate", "/Size" };
-        internal PdfCosDictionary ListSelection
+        internal PdfCosDictionary CosDictionary
         {
             get { return this.dictionary; }
         }

@@ -48,7 +48,7 @@ namespace MivaFen.Portfolios
 
 		#endregion
 
-		internal PdfCosDictionary ListSelection
+		internal PdfCosDictionary CosDictionary
 		{
 			get { return dictionary; }
 
@@ -98,7 +98,7 @@ namespace MivaFen.Portfolios
 				// so the two never disagree.
 				if (value != null)
 				{
-					dictionary[key] = value.ListSelection;
+					dictionary[key] = value.CosDictionary;
 					fields[key] = value;
 				}
 				else

@@ -50,7 +50,7 @@ namespace MivaFen.Portfolios
 			get { return parentFolder; }
 		}
 
-		internal PdfPortfolio ListSelection
+		internal PdfPortfolio Portfolio
 		{
 			get { return portfolio; }
 			set
