@@ -230,7 +230,7 @@ namespace MivaFen.LogicalStructure
                 references = value;
                 // References are linked through the collection's own array, so later edits to the
                 // collection show in the PDF.
-                cosDictionary[PdfNames.Ref] = references == null ? null : references.ConnectQueue;
+                cosDictionary[PdfNames.Ref] = references == null ? null : references.CosObject;
             }
         }
 

@@ -51,7 +51,7 @@ namespace MivaFen.LogicalStructure
             }
         }
 
-        internal PdfCosObject ConnectQueue
+        internal PdfCosObject CosObject
         {
             get
             {

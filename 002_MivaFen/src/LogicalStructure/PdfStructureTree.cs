@@ -112,7 +112,7 @@ namespace MivaFen.LogicalStructure
                         var collection = value as PdfStructureElementCollection;
                         if (collection != null)
                         {
-                            cosDictionary[PdfNames.K] = collection.ConnectQueue;
+                            cosDictionary[PdfNames.K] = collection.CosObject;
 
                             // The collection and each of its children are linked to the root.
                             collection.RawParent = cosDictionary;
