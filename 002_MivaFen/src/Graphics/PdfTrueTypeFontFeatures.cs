@@ -88,7 +88,7 @@ namespace MivaFen.Graphics
             set { enableComplexScripts = value; }
 		}
 
-		internal bool ExtractResource
+		internal bool HasOpenTypeFeatures
 		{
 			get { return enableComplexScripts; }
 		}
@@ -97,7 +97,7 @@ namespace MivaFen.Graphics
 		/// This returns the font tables to load for the enabled features. The set removes
 		/// duplicates.
 		/// </summary>
-		internal int[] Allocate()
+		internal int[] GetTablesToLoad()
 		{
 			var result = new HashSet<int>();
 			if (enableColorGlyphs)
