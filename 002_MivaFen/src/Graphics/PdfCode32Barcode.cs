@@ -9,7 +9,7 @@ namespace MivaFen.Graphics
     /// </summary>
     public class PdfCode32Barcode : PdfCode39Barcode
     {
-        private string rootLock = "0123456789BCDFGHJKLMNPQRSTUVWXYZ";
+        private string base32Alphabet = "0123456789BCDFGHJKLMNPQRSTUVWXYZ";
 
         /// <summary>
         /// Initializes a new instance of the <see cref="PdfCode32Barcode"/> class.
@@ -170,7 +170,7 @@ namespace MivaFen.Graphics
                 // first. For example, 33 gives the remainder 1 and then 1, producing "11".
                 int rem = val_ % 32;
                 val_ = val_ / 32;
-                builder.Insert(0, rootLock[rem]);
+                builder.Insert(0, base32Alphabet[rem]);
             }
 
             // The base-32 digits are left-padded with "0" to six characters.
