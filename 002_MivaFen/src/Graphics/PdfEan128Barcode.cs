@@ -12,7 +12,7 @@ namespace MivaFen.Graphics
 		/// Holds the application identifier; it is put both in the encoded data and, in
 		/// parentheses, in the printed text.
 		/// </summary>
-		private string messageAvailable;
+		private string applicationIdentifier;
 
 		#endregion
 
@@ -46,11 +46,11 @@ namespace MivaFen.Graphics
 		{
 			get
 			{
-				return messageAvailable;
+				return applicationIdentifier;
 			}
 			set
 			{
-				messageAvailable = value;
+				applicationIdentifier = value;
 			}
 		}
 
@@ -1031,7 +1031,7 @@ namespace MivaFen.Graphics
 		{
 			// FNC1 comes first, then the identifier, then the data; a null identifier adds
 			// nothing, as string concatenation treats null as empty.
-			return "ð" + messageAvailable + originalData;
+			return "ð" + applicationIdentifier + originalData;
 		}
 
 		/// <summary>
@@ -1053,7 +1053,7 @@ namespace MivaFen.Graphics
 			}
 			// For identifier "01" and data "123", the printed text is "(01)123" plus the checksum
 			// symbol when it is shown.
-			return "(" + messageAvailable + ")" + data + text;
+			return "(" + applicationIdentifier + ")" + data + text;
 		}
 
 		/// <summary>
