@@ -119,7 +119,7 @@ namespace MivaFen.Graphics
     /// The exact black check avoids dividing by 1 − k = 0. k is 1 − max(r,g,b). Example: (1,0.5,0)
     /// gives k=0, c=0, m=0.5, y=1.
     /// </summary>
-    internal static void ReducePage(double r, double g, double b, out double c, out double m, out double y, out double k)
+    internal static void RgbToCmyk(double r, double g, double b, out double c, out double m, out double y, out double k)
     {
       if (r == 0.0 && g == 0.0 && b == 0.0)
       {

@@ -180,7 +180,7 @@ namespace MivaFen.Transforms
 				strokeColorSpaces[strokeColorSpaces.Count - 1].ConvertComponents(pdfSetStrokeColorOperator.ColorComponents, 0, colorBuffer, 0);
 				if (strokeColorSpaces[strokeColorSpaces.Count - 1].InternalType == PdfColorSpaceType.Rgb)
 				{
-					PdfColorUtility.ReducePage(colorBuffer[0], colorBuffer[1], colorBuffer[2], out cmyk[0], out cmyk[1], out cmyk[2], out cmyk[3]);
+					PdfColorUtility.RgbToCmyk(colorBuffer[0], colorBuffer[1], colorBuffer[2], out cmyk[0], out cmyk[1], out cmyk[2], out cmyk[3]);
 				}
 				else if (strokeColorSpaces[strokeColorSpaces.Count - 1].InternalType == PdfColorSpaceType.Cmyk)
 				{
@@ -204,7 +204,7 @@ namespace MivaFen.Transforms
 				fillColorSpaces[fillColorSpaces.Count - 1].ConvertComponents(pdfSetFillColorOperator.ColorComponents, 0, colorBuffer, 0);
 				if (fillColorSpaces[fillColorSpaces.Count - 1].InternalType == PdfColorSpaceType.Rgb)
 				{
-					PdfColorUtility.ReducePage(colorBuffer[0], colorBuffer[1], colorBuffer[2], out cmyk[0], out cmyk[1], out cmyk[2], out cmyk[3]);
+					PdfColorUtility.RgbToCmyk(colorBuffer[0], colorBuffer[1], colorBuffer[2], out cmyk[0], out cmyk[1], out cmyk[2], out cmyk[3]);
 				}
 				else if (fillColorSpaces[fillColorSpaces.Count - 1].InternalType == PdfColorSpaceType.Cmyk)
 				{
@@ -230,7 +230,7 @@ namespace MivaFen.Transforms
 					strokeColorSpaces[strokeColorSpaces.Count - 1].ConvertComponents(pdfSetStrokeColorNOperator.ColorComponents, 0, colorBuffer, 0);
 					if (strokeColorSpaces[strokeColorSpaces.Count - 1].InternalType == PdfColorSpaceType.Rgb)
 					{
-						PdfColorUtility.ReducePage(colorBuffer[0], colorBuffer[1], colorBuffer[2], out cmyk[0], out cmyk[1], out cmyk[2], out cmyk[3]);
+						PdfColorUtility.RgbToCmyk(colorBuffer[0], colorBuffer[1], colorBuffer[2], out cmyk[0], out cmyk[1], out cmyk[2], out cmyk[3]);
 					}
 					else if (strokeColorSpaces[strokeColorSpaces.Count - 1].InternalType == PdfColorSpaceType.Cmyk)
 					{
@@ -255,7 +255,7 @@ namespace MivaFen.Transforms
 					fillColorSpaces[fillColorSpaces.Count - 1].ConvertComponents(pdfSetFillColorNOperator.ColorComponents, 0, colorBuffer, 0);
 					if (fillColorSpaces[fillColorSpaces.Count - 1].InternalType == PdfColorSpaceType.Rgb)
 					{
-						PdfColorUtility.ReducePage(colorBuffer[0], colorBuffer[1], colorBuffer[2], out cmyk[0], out cmyk[1], out cmyk[2], out cmyk[3]);
+						PdfColorUtility.RgbToCmyk(colorBuffer[0], colorBuffer[1], colorBuffer[2], out cmyk[0], out cmyk[1], out cmyk[2], out cmyk[3]);
 					}
 					else if (fillColorSpaces[fillColorSpaces.Count - 1].InternalType == PdfColorSpaceType.Cmyk)
 					{
@@ -296,7 +296,7 @@ namespace MivaFen.Transforms
 					pdfSetRgbStrokeOperator.B
 				};
 				double[] cmyk = new double[4];
-				PdfColorUtility.ReducePage(rgb[0], rgb[1], rgb[2], out cmyk[0], out cmyk[1], out cmyk[2], out cmyk[3]);
+				PdfColorUtility.RgbToCmyk(rgb[0], rgb[1], rgb[2], out cmyk[0], out cmyk[1], out cmyk[2], out cmyk[3]);
 				input = new PdfSetCmykStrokeOperator(cmyk[0], cmyk[1], cmyk[2], cmyk[3]);
 			}
 			else if (input.Type == PdfContentStreamOperatorType.SetRgbFill)
@@ -310,7 +310,7 @@ namespace MivaFen.Transforms
 					pdfSetRgbFillOperator.B
 				};
 				double[] cmyk = new double[4];
-				PdfColorUtility.ReducePage(rgb[0], rgb[1], rgb[2], out cmyk[0], out cmyk[1], out cmyk[2], out cmyk[3]);
+				PdfColorUtility.RgbToCmyk(rgb[0], rgb[1], rgb[2], out cmyk[0], out cmyk[1], out cmyk[2], out cmyk[3]);
 				input = new PdfSetCmykFillOperator(cmyk[0], cmyk[1], cmyk[2], cmyk[3]);
 			}
 			else if (input.Type == PdfContentStreamOperatorType.SetCmykStroke)
@@ -409,7 +409,7 @@ namespace MivaFen.Transforms
 					byte[] colorTable = new byte[colorCount * 4];
 					for (int i = 0; i < colorCount; i++)
 					{
-						PdfColorUtility.ReducePage(baseColors[3 * i], baseColors[3 * i + 1], baseColors[3 * i + 2], out cmyk[0], out cmyk[1], out cmyk[2], out cmyk[3]);
+						PdfColorUtility.RgbToCmyk(baseColors[3 * i], baseColors[3 * i + 1], baseColors[3 * i + 2], out cmyk[0], out cmyk[1], out cmyk[2], out cmyk[3]);
 						// Each component in 0..1 is scaled to a byte with rounding. For example,
 						// 0.5 becomes (byte)(128.0) = 128.
 						colorTable[4 * i] = (byte)(cmyk[0] * 255.0 + 0.5);
@@ -470,7 +470,7 @@ namespace MivaFen.Transforms
 					image.ColorSpace.ConvertComponents(components, 0, colorBuffer, 0);
 					if (image.ColorSpace.InternalType == PdfColorSpaceType.Rgb)
 					{
-						PdfColorUtility.ReducePage(colorBuffer[0], colorBuffer[1], colorBuffer[2], out cmyk[0], out cmyk[1], out cmyk[2], out cmyk[3]);
+						PdfColorUtility.RgbToCmyk(colorBuffer[0], colorBuffer[1], colorBuffer[2], out cmyk[0], out cmyk[1], out cmyk[2], out cmyk[3]);
 					}
 					else if (image.ColorSpace.InternalType == PdfColorSpaceType.Cmyk)
 					{
@@ -524,7 +524,7 @@ namespace MivaFen.Transforms
 			colorSpace.ConvertComponents(components, 0, colorBuffer, 0);
 			if (colorSpace.InternalType == PdfColorSpaceType.Rgb)
 			{
-				PdfColorUtility.ReducePage(colorBuffer[0], colorBuffer[1], colorBuffer[2], out cmyk[0], out cmyk[1], out cmyk[2], out cmyk[3]);
+				PdfColorUtility.RgbToCmyk(colorBuffer[0], colorBuffer[1], colorBuffer[2], out cmyk[0], out cmyk[1], out cmyk[2], out cmyk[3]);
 			}
 			else if (colorSpace.InternalType == PdfColorSpaceType.Cmyk)
 			{
