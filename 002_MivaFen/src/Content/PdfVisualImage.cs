@@ -338,7 +338,7 @@ namespace MivaFen.Content
 				var source = m_Stream;
 
 				if (m_ImageFormat == PdfVisualImageFormat.Jpeg || m_ImageFormat == PdfVisualImageFormat.Jpeg2000) {
-					source = PdfImageDecoder.ReducePage(m_CosStream).ImageStream;
+					source = PdfImageDecoder.DecodeWithoutMask(m_CosStream).ImageStream;
 				}
 
 				switch (imageSaveFormat) {

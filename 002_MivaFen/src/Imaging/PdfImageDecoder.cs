@@ -21,7 +21,7 @@ namespace MivaFen.Imaging {
 		/// <summary>
 		/// Decodes specified PDF image object without its mask.
 		/// </summary>
-		internal static PdfVisualImage ReducePage(PdfCosStream imageObject) {
+		internal static PdfVisualImage DecodeWithoutMask(PdfCosStream imageObject) {
 			return Decode(imageObject, false, false, null);
 
 		}

@@ -368,7 +368,7 @@ namespace MivaFen.NetCore
 						state.CTM.InverseTransformPoints(area);
 						if (image == null)
 						{
-							image = PdfImageDecoder.ReducePage(imageStream);
+							image = PdfImageDecoder.DecodeWithoutMask(imageStream);
 						}
 						int minY = image.Height - 1;
 						int maxY = 0;

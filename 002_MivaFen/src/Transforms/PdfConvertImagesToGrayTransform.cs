@@ -37,7 +37,7 @@ namespace MivaFen.Transforms
 							// DeviceGray is left as is.
 							if (colorSpaceName != "" && colorSpaceName != "/DeviceGray")
 							{
-								PdfVisualImage image = PdfImageDecoder.ReducePage(imageStream);
+								PdfVisualImage image = PdfImageDecoder.DecodeWithoutMask(imageStream);
 								PdfCosStream convertedImageStream = this.ConvertImage(image);
 								// Replaces the entry in the shared XObject dictionary, so every
 								// later use of this image ID on the page draws the gray version.

@@ -423,7 +423,7 @@ namespace MivaFen.Transforms
 			}
 			else
 			{
-				PdfVisualImage image = PdfImageDecoder.ReducePage(imageStream);
+				PdfVisualImage image = PdfImageDecoder.DecodeWithoutMask(imageStream);
 				// Other depths are not converted; the original image is kept.
 				if (image.BitsPerComponent != 8)
 				{

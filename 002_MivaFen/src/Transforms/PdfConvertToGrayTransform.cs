@@ -389,7 +389,7 @@ namespace MivaFen.Transforms
 			{
 				// An 8-bit image in any other color space is decoded to pixels and rebuilt as a
 				// new 8-bit DeviceGray image; other depths keep the original image.
-				PdfVisualImage visualImage = PdfImageDecoder.ReducePage(image);
+				PdfVisualImage visualImage = PdfImageDecoder.DecodeWithoutMask(image);
 				if (visualImage.BitsPerComponent == 8)
 				{
 					image = CreateGrayImage(visualImage, compress);

@@ -426,7 +426,7 @@ namespace MivaFen.Transforms
                 {
                     // All other spaces are decoded to samples and re-encoded as a new 8-bit
                     // DeviceRGB stream.
-                    var image = PdfImageDecoder.ReducePage(imageXObject);
+                    var image = PdfImageDecoder.DecodeWithoutMask(imageXObject);
 
                     imageXObject = TransformColorSpaceToRgb(image, useCompression);
                 }

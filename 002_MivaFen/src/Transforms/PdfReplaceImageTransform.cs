@@ -110,7 +110,7 @@ namespace MivaFen.Transforms
 
                         // The old image is decoded only when DecodeOldImage is set, because
                         // decoding every image would be costly for handlers that ignore it.
-                        PdfVisualImage oldImage = imageStream != null && retainOldImage ? PdfImageDecoder.ReducePage(imageStream) : null;
+                        PdfVisualImage oldImage = imageStream != null && retainOldImage ? PdfImageDecoder.DecodeWithoutMask(imageStream) : null;
 
                         if (ReplaceImage != null)
                         {

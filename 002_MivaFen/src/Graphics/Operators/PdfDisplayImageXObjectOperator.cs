@@ -80,7 +80,7 @@ namespace MivaFen.Graphics.Operators
 				{
 					if (stream != null)
 					{
-						image = PdfImageDecoder.ReducePage(stream);
+						image = PdfImageDecoder.DecodeWithoutMask(stream);
 					}
 				}
 
