@@ -282,7 +282,7 @@ namespace MivaFen.Graphics
             {
                 image = new PdfJpeg2000Image(stream);
             }
-            else if (PdfPngImage.DisposeGroup(stream))
+            else if (PdfPngImage.IsPngStream(stream))
             {
                 image = new PdfPngImage(stream);
             }

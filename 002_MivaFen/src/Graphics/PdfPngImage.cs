@@ -86,7 +86,7 @@ namespace MivaFen.Graphics
         /// Checks the stream without consuming it, so the caller can pass the same stream on to a
         /// decoder.
         /// </summary>
-        internal static bool DisposeGroup(Stream stream)
+        internal static bool IsPngStream(Stream stream)
         {
             long originalStreamPosition= stream.Position;
 
