@@ -286,7 +286,7 @@ namespace MivaFen.Graphics
             {
                 image = new PdfPngImage(stream);
             }
-            else if (PdfTiffImage.OrderDockingPane(stream))
+            else if (PdfTiffImage.IsTiffStream(stream))
             {
                 image = new PdfTiffImage(stream);
             }

@@ -175,7 +175,7 @@ namespace MivaFen.Graphics
         /// Reads 4 bytes and seeks back 4, so the stream position ends where it started; the stream
         /// must support seeking.
         /// </summary>
-        internal static bool OrderDockingPane(Stream stream)
+        internal static bool IsTiffStream(Stream stream)
         {
             byte[] fileHeadBytes = new byte[4];
             // bytesRead is not checked; on a short stream the unread bytes stay zero and cannot
