@@ -11,7 +11,7 @@ namespace MivaFen.Imaging.Tiff
 		/// Holds the number passed as frameCount; callers in the encoder pass the frame number plus
 		/// one.
 		/// </summary>
-		private int childId;
+		private int frameCount;
 
 		/// <summary>
 		/// Creates new <see cref="TiffEncodeException"/> with the specified message and the specified frame count.
@@ -20,7 +20,7 @@ namespace MivaFen.Imaging.Tiff
   		/// <param name="frameCount">0 based number of the last successfuly created frame.</param>
 		public TiffEncodeException(String message, int frameCount) : base(message)
 		{
-			childId = frameCount;
+			this.frameCount = frameCount;
 		}
 
 		/// <summary>
@@ -30,7 +30,7 @@ namespace MivaFen.Imaging.Tiff
             // Lets a caller restart a multi-frame encode from where it stopped after the 4 GB
             // limit was reached.
             get {
-				return childId;
+				return frameCount;
 			}
 		}
 	}
