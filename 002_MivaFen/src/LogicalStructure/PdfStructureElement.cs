@@ -118,7 +118,7 @@ namespace MivaFen.LogicalStructure
                     {
                         // The collection records this element as its owner, then every element
                         // already in it is given this element as parent.
-                        contents.DisposeGroup = this;
+                        contents.Parent = this;
 
                         for (int i = 0; i < contents.Count; i++)
                         {

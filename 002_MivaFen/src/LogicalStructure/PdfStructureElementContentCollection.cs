@@ -44,7 +44,7 @@ namespace MivaFen.LogicalStructure
             }
         }
 
-        internal PdfStructureElement DisposeGroup
+        internal PdfStructureElement Parent
         {
             get => parent;
             set => parent = value;
