@@ -15,7 +15,7 @@ namespace MivaFen.Graphics
         /// <summary>
         /// Set only by the public constructor. Spaces built from an existing array leave it null.
         /// </summary>
-        private PdfPattern activeGenerator;
+        private PdfPattern pattern;
 
         #endregion
 
@@ -27,7 +27,7 @@ namespace MivaFen.Graphics
         public PdfPatternColorSpace(PdfPattern pattern) : base(new PdfCosArray())
         {
             // The pattern is only stored here. It is not added to the component array built below.
-            this.activeGenerator = pattern;
+            this.pattern = pattern;
 
             this.type = PdfColorSpaceType.Pattern;
 
@@ -80,7 +80,7 @@ namespace MivaFen.Graphics
         {
             get
             {
-                return this.activeGenerator;
+                return this.pattern;
             }
         }
 
