@@ -32,7 +32,7 @@ namespace MivaFen.Graphics
         /// <summary>
         /// Storage for color component conversion results.
         /// </summary>
-        private System.Collections.Generic.Dictionary<double, byte[]> colorStore;
+        private System.Collections.Generic.Dictionary<double, byte[]> rgbCache;
 
         /// <summary>
         /// Initializes instance from native COS array object.
@@ -74,7 +74,7 @@ namespace MivaFen.Graphics
             fillOperator = "scn"; 
             // The cache is keyed by a single tint value, so it is only used for one-component
             // colors.
-            colorStore = new System.Collections.Generic.Dictionary<double, byte[]>();
+            rgbCache = new System.Collections.Generic.Dictionary<double, byte[]>();
         }
 
         /// <summary>
@@ -107,7 +107,7 @@ namespace MivaFen.Graphics
             type = PdfColorSpaceType.DeviceN;
             strokeOperator = "SCN";
             fillOperator = "scn";
-            colorStore = new System.Collections.Generic.Dictionary<double, byte[]>();
+            rgbCache = new System.Collections.Generic.Dictionary<double, byte[]>();
         }
 
         /// <summary>
@@ -272,9 +272,9 @@ namespace MivaFen.Graphics
             int i;
             // The cache is keyed by the exact double tint, so 0.5 and 0.5000001 are separate
             // entries. The number of entries grows with the distinct tints seen.
-            if (colorStore.ContainsKey(color[0]))
+            if (rgbCache.ContainsKey(color[0]))
             {
-                 rgbValues= colorStore[color[0]];
+                 rgbValues= rgbCache[color[0]];
                 for (i = 0; i < 3; i++)
                 {
                     rgb[rgbOffset + i] = (byte)rgbValues[i];
@@ -293,7 +293,7 @@ namespace MivaFen.Graphics
                 rgbValues[i] = (byte)rgb[rgbOffset + i];
             }
 
-            colorStore[color[0]] = rgbValues;
+            rgbCache[color[0]] = rgbValues;
         }
 
         /// <summary>
