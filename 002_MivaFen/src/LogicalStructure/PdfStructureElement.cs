@@ -528,12 +528,12 @@ namespace MivaFen.LogicalStructure
             if (childrenArray != null)
             {
                 // An array K becomes a content collection; any other form is handed to
-                // BatchBuildMemory.
+                // CreateChild.
                 children = new PdfStructureElementContentCollection(this, childrenArray, document);
             }
             else
             {
-                children = BatchBuildMemory(this, other[PdfNames.K], document);
+                children = CreateChild(this, other[PdfNames.K], document);
             }
         }
 
@@ -542,7 +542,7 @@ namespace MivaFen.LogicalStructure
         /// reference, an OBJR dictionary an object reference, and any other dictionary a child
         /// element. Any other input, including null, gives null.
         /// </summary>
-        internal static IPdfStructureElementContent BatchBuildMemory(PdfStructureElement parent, PdfCosObject cosObject, PdfFixedDocument document)
+        internal static IPdfStructureElementContent CreateChild(PdfStructureElement parent, PdfCosObject cosObject, PdfFixedDocument document)
         {
             IPdfStructureElementContent contentItem = null;
 

@@ -36,7 +36,7 @@ namespace MivaFen.LogicalStructure
             this.cosArray = cosArray;
             for (var index = 0; index < cosArray.Length; index++)
             {
-                var content = PdfStructureElement.BatchBuildMemory(parent, cosArray[index], document);
+                var content = PdfStructureElement.CreateChild(parent, cosArray[index], document);
                 if (content != null)
                     base.InsertItem(index, content);
                 else
