@@ -14,12 +14,12 @@ namespace MivaFen.FlowDocument
     /// <summary>
     /// Result of the last Measure: 1 means it fits, -1 means it does not.
     /// </summary>
-    private int status;
+    private int layoutResult;
     /// <summary>
     /// Counts Measure calls since the last Reset. Only the first attempt can report -1, so an image
     /// that can never fit is still placed on a later try instead of being deferred forever.
     /// </summary>
-    private int m_id;
+    private int layoutPassCount;
     private bool sizeIsRelativeToAvailableSpace;
     private double width;
     private double height;
@@ -43,7 +43,7 @@ namespace MivaFen.FlowDocument
       width = imageWidth;
       height = imageHeight;
 
-      m_id = 0;
+      layoutPassCount = 0;
       sizeIsRelativeToAvailableSpace = false;
       horizontalAlign = PdfGraphicAlign.Near;
       verticalAlign = PdfGraphicAlign.Near;
@@ -136,7 +136,7 @@ namespace MivaFen.FlowDocument
         LayoutContent(0, 0, width, 999999999, rectangles, ref usedWidth);
 
         //Reset
-        m_id = 0;
+        layoutPassCount = 0;
 
         contentHeight = rectangles[2].Height;
       }
@@ -162,7 +162,7 @@ namespace MivaFen.FlowDocument
       int status = LayoutContent(0, 0, width, height, rectangles, ref usedWidth);
 
       //Reset
-      m_id = 0;
+      layoutPassCount = 0;
 
       // A fitting image goes entirely into the first part; otherwise the second part carries the
       // whole image forward.
@@ -182,7 +182,7 @@ namespace MivaFen.FlowDocument
 
     internal override void ResetLayoutState()
     {
-      m_id = 0;
+      layoutPassCount = 0;
     }
 
     internal override int LayoutContent(double left, double top, double width, double height, PdfVisualRectangle[] rectangles, ref double usedWidth)
@@ -195,7 +195,7 @@ namespace MivaFen.FlowDocument
 
       usedWidth = 0;
 
-      m_id++;
+      layoutPassCount++;
 
       // The aspect ratio drives every derived size. For example, a 400x200 image gives 2.0.
       double imageRatio = (double)image.Width / image.Height;
@@ -240,25 +240,25 @@ namespace MivaFen.FlowDocument
         }
       }
 
-      status = 1;
+      layoutResult = 1;
       // The height check leaves out the bottom margins, so an image can fit even when its bottom
       // margins run past the space.
       if ((imageSize.Width + InnerMargins.Left + InnerMargins.Right + OuterMargins.Left + OuterMargins.Right) > width)
       {
-        if (m_id == 1)
+        if (layoutPassCount == 1)
         {
-          status = -1;
+          layoutResult = -1;
         }
       }
       else if ((imageSize.Height + InnerMargins.Top + OuterMargins.Top) > height)
       {
-        if (m_id == 1)
+        if (layoutPassCount == 1)
         {
-          status = -1;
+          layoutResult = -1;
         }
       }
 
-      if (status == 1)
+      if (layoutResult == 1)
       {
         backgroundSize.Width = imageSize.Width + InnerMargins.Left + InnerMargins.Right;
         backgroundSize.Height = imageSize.Height + InnerMargins.Top + InnerMargins.Bottom;
@@ -326,7 +326,7 @@ namespace MivaFen.FlowDocument
       rectangles[2].Width = backgroundSize.Width + OuterMargins.Left + OuterMargins.Right;
       rectangles[2].Height = backgroundSize.Height + OuterMargins.Top + OuterMargins.Bottom;
 
-      return status;
+      return layoutResult;
     }
 
     internal override void DrawContent(PdfGraphics graphics, double availableX, double availableY, double availableWidth, double availableHeight, PdfVisualRectangle[] rectangles)
