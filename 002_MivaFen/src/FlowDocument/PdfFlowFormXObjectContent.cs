@@ -10,8 +10,8 @@ namespace MivaFen.FlowDocument
     public class PdfFlowFormXObjectContent : PdfFlowContent
     {
         private PdfFormXObject _formXObject;
-        private int _state;
-        private int _lock;
+        private int _layoutResult;
+        private int _layoutPassCount;
         private bool _sizeIsRelativeToAvailableSpace;
         private double _width;
         private double _height;
@@ -32,7 +32,7 @@ namespace MivaFen.FlowDocument
             _formXObject = formXObject;
             _width = width;
             _height = height;
-            _lock = 0;
+            _layoutPassCount = 0;
             _sizeIsRelativeToAvailableSpace = false;
             _horizontalAlign = PdfGraphicAlign.Near;
             _verticalAlign = PdfGraphicAlign.Near;
@@ -119,10 +119,10 @@ namespace MivaFen.FlowDocument
                 PdfVisualRectangle[] bounds = new PdfVisualRectangle[] { new PdfVisualRectangle(), new PdfVisualRectangle(), new PdfVisualRectangle() };
                 // Counting the layout run as a later attempt keeps an oversized graphic at its
                 // full size, so the outer box holds the block's full need.
-                int savedLock = _lock;
-                _lock = 1;
+                int savedLayoutPassCount = _layoutPassCount;
+                _layoutPassCount = 1;
                 int state = LayoutContent(0, 0, width, infinity, bounds, ref overflow);
-                _lock = savedLock;
+                _layoutPassCount = savedLayoutPassCount;
                 contentHeight = bounds[2].Height;
             }
             return contentHeight;
@@ -139,7 +139,7 @@ namespace MivaFen.FlowDocument
             PdfVisualRectangle[] bounds = new PdfVisualRectangle[] { new PdfVisualRectangle(), new PdfVisualRectangle(), new PdfVisualRectangle() };
             ResetLayoutState();
             int state = LayoutContent(0, 0, syncObjectToken, optionsList, bounds, ref overflow);
-            _lock = 0;
+            _layoutPassCount = 0;
             if (state == 1)
             {
                 result[0] = this;
@@ -155,7 +155,7 @@ namespace MivaFen.FlowDocument
 
         internal override void ResetLayoutState()
         {
-            _lock = 0;
+            _layoutPassCount = 0;
         }
 
         /// <summary>
@@ -172,7 +172,7 @@ namespace MivaFen.FlowDocument
             windowToken = 0.0;
             // Counts layout attempts since the last reset; only the first attempt may accept a
             // block that is too large.
-            _lock++;
+            _layoutPassCount++;
             // Width over height of the graphic, e.g. 200 by 100 gives 2. A zero height gives
             // infinity or NaN.
             double ratio = _formXObject.Width * 1.0 / _formXObject.Height;
@@ -206,7 +206,7 @@ namespace MivaFen.FlowDocument
 
             // Despite its name, STATE_OVERFLOW (1) is the value that means the block fits and is
             // placed.
-            _state = PdfFlowContent.STATE_OVERFLOW;
+            _layoutResult = PdfFlowContent.STATE_OVERFLOW;
 
             // Horizontal test counts both margins on both sides, but the vertical test below
             // counts only the top margins, so bottom margins may run past the space.
@@ -214,18 +214,18 @@ namespace MivaFen.FlowDocument
             {
                 // On the first attempt the block is marked full size instead of being pushed on,
                 // so an oversized graphic cannot be deferred forever.
-                if (_lock == 1)
-                    _state = STATE_FULLSIZE;
+                if (_layoutPassCount == 1)
+                    _layoutResult = STATE_FULLSIZE;
             }
             else if (contentSize.Height + InnerMargins.Top + OuterMargins.Top > timerSet)
             {
-                if (_lock == 1)
-                    _state = STATE_FULLSIZE;
+                if (_layoutPassCount == 1)
+                    _layoutResult = STATE_FULLSIZE;
             }
 
             // When the block does not fit, the offsets and inner size stay zero, so the boxes
             // below still hold the graphic size at the origin.
-            if (_state == PdfFlowContent.STATE_OVERFLOW)
+            if (_layoutResult == PdfFlowContent.STATE_OVERFLOW)
             {
                 contentInnerSize.Width = contentSize.Width + InnerMargins.Left + InnerMargins.Right;
                 contentInnerSize.Height = contentSize.Height + InnerMargins.Top + InnerMargins.Bottom;
@@ -290,7 +290,7 @@ namespace MivaFen.FlowDocument
             wrapperToken[2].Width = contentInnerSize.Width + OuterMargins.Left + OuterMargins.Right;
             wrapperToken[2].Height = contentInnerSize.Height + OuterMargins.Top + OuterMargins.Bottom;
 
-            return _state;
+            return _layoutResult;
         }
 
         /// <summary>
