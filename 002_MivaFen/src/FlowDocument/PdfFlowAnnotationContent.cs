@@ -14,8 +14,8 @@ namespace MivaFen.FlowDocument
 		#region Fields
 
 		private PdfAnnotation annotation;
-		private int status;
-		private int partNumber;
+		private int layoutResult;
+		private int layoutPassCount;
 		private bool sizeIsRelativeToAvailableSpace;
 		private double annotationWidth;
 		private double annotationHeight;
@@ -52,7 +52,7 @@ namespace MivaFen.FlowDocument
 			this.annotation = annotation;
 			this.annotationWidth = width;
 			this.annotationHeight = height;
-			this.partNumber = 0;
+			this.layoutPassCount = 0;
 			this.sizeIsRelativeToAvailableSpace = false;
 			this.horizonalAlign = PdfGraphicAlign.Near;
 			this.verticalAlign = PdfGraphicAlign.Near;
@@ -154,7 +154,7 @@ namespace MivaFen.FlowDocument
 				// The height limit is set very large, so the layout is never refused for lack of
 				// vertical space and only the measured height matters.
 				int fit = this.LayoutContent(0, 0, width, 999999999d, bounds, ref vSplit);
-				this.partNumber = 0;
+				this.layoutPassCount = 0;
 				this.contentHeight = bounds[2].Height;
 			}
 
@@ -175,7 +175,7 @@ namespace MivaFen.FlowDocument
 
 			ResetLayoutState();
 			int fit = this.LayoutContent(0, 0, maximumWidth, maximumHeight, bounds, ref vSplit);
-			this.partNumber = 0;
+			this.layoutPassCount = 0;
 			// A status of 1 places the whole annotation in the first slot. Anything else sends it
 			// all to the second slot, so the annotation is never split.
 			if (fit == 1)
@@ -195,7 +195,7 @@ namespace MivaFen.FlowDocument
 
 		internal override void ResetLayoutState()
 		{
-			this.partNumber = 0;
+			this.layoutPassCount = 0;
 		}
 
 
@@ -209,9 +209,9 @@ namespace MivaFen.FlowDocument
 
 			vSplit = 0d;
 
-			// partNumber counts the layout attempts since the last reset. Only the first attempt
+			// layoutPassCount counts the layout attempts since the last reset. Only the first attempt
 			// marks content that does not fit with -1.
-			this.partNumber++;
+			this.layoutPassCount++;
 
 			double availableImageWidth = this.annotation.VisualRectangle.Width;
 			double availableImageHeight = this.annotation.VisualRectangle.Height;
@@ -252,27 +252,27 @@ namespace MivaFen.FlowDocument
 
 			// When the content does not fit on a later attempt, the status stays 1 and the content
 			// is placed anyway.
-			this.status = 1;
+			this.layoutResult = 1;
 			// The width check counts both sides of the inner and outer margins. The height check
 			// counts only the top margins.
 			if ((physicalSize.Width + this.InnerMargins.Left + this.InnerMargins.Right + this.OuterMargins.Left + this.OuterMargins.Right) > maximumWidth)
 			{
-				if (this.partNumber == 1)
+				if (this.layoutPassCount == 1)
 				{
-					this.status = -1;
+					this.layoutResult = -1;
 				}
 			}
 			else if ((physicalSize.Height + this.InnerMargins.Top + this.OuterMargins.Top) > maximumHeight)
 			{
-				if (this.partNumber == 1)
+				if (this.layoutPassCount == 1)
 				{
-					this.status = -1;
+					this.layoutResult = -1;
 				}
 			}
 
 			// The placement is computed only on success. On a failure the bounds come out with
 			// zero size at the origin.
-			if (this.status == 1)
+			if (this.layoutResult == 1)
 			{
 				trueSize.Width = physicalSize.Width + this.InnerMargins.Left + this.InnerMargins.Right;
 				trueSize.Height = physicalSize.Height + this.InnerMargins.Top + this.InnerMargins.Bottom;
@@ -342,7 +342,7 @@ namespace MivaFen.FlowDocument
 			bounds[2].Width = trueSize.Width + this.OuterMargins.Left + this.OuterMargins.Right;
 			bounds[2].Height = trueSize.Height + this.OuterMargins.Top + this.OuterMargins.Bottom;
 
-			return this.status;
+			return this.layoutResult;
 		}
 
 
