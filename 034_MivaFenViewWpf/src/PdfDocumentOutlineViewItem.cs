@@ -79,7 +79,7 @@ namespace MivaFen.View.Wpf
 
             if (pdfDocumentOutlineView.DocumentView != null)
             {
-                pdfDocumentOutlineView.DocumentView.DisableXmlFile(VisualOutlineItem.Action, VisualOutlineItem.Destination);
+                pdfDocumentOutlineView.DocumentView.ExecuteAction(VisualOutlineItem.Action, VisualOutlineItem.Destination);
                 e.Handled = true;
             }
 
@@ -117,7 +117,7 @@ namespace MivaFen.View.Wpf
                 case System.Windows.Input.Key.Return:
                     if (pdfDocumentOutlineView.DocumentView != null)
                     {
-                        pdfDocumentOutlineView.DocumentView.DisableXmlFile(VisualOutlineItem.Action, VisualOutlineItem.Destination);
+                        pdfDocumentOutlineView.DocumentView.ExecuteAction(VisualOutlineItem.Action, VisualOutlineItem.Destination);
                         e.Handled = true;
                     }
 

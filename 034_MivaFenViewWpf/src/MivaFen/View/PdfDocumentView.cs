@@ -978,7 +978,7 @@ namespace MivaFen.View
       if (flag)
         return;
       if (linkAnnotation.Action != null || linkAnnotation.Destination != null)
-        this.DisableXmlFile(linkAnnotation.Action, linkAnnotation.Destination);
+        this.ExecuteAction(linkAnnotation.Action, linkAnnotation.Destination);
       if (this.AfterLinkExecute == null)
         return;
       PdfLinkExecuteEventArgs e1 = new PdfLinkExecuteEventArgs(linkAnnotation);
@@ -990,7 +990,7 @@ namespace MivaFen.View
       this.formFieldEditor.OpenEditor(annotation, PdfFieldType.FreeText, new System.Windows.Rect(annotation.Left, annotation.Top, annotation.Width, (double) annotation.Height));
     }
 
-    internal void DisableXmlFile(PdfAction action, PdfDestination destination)
+    internal void ExecuteAction(PdfAction action, PdfDestination destination)
     {
       // An action takes precedence, and the destination is used only when there is no action.
       // Action types not listed here are ignored.
@@ -1325,12 +1325,12 @@ namespace MivaFen.View
       PageContainer page = new PageContainer(this.documentView.Pages[change.PageIndex], this);
       this.activeActions.Insert(change.PageIndex, page);
       this.activePaths[page.VisualPage] = page;
-      this.RebuildFile();
+      this.RecomputeLayout();
       this.CenterDocument();
       this.UpdateScrollBars();
       this.UpdateVisiblePages();
       this.UpdatePageNumberIndicator();
-      this.RemoveToolbox(false);
+      this.UpdatePageViews(false);
     }
 
     /// <summary>
@@ -1364,11 +1364,11 @@ namespace MivaFen.View
           ++index;
         }
       }
-      this.RebuildFile();
+      this.RecomputeLayout();
       this.CenterDocument();
       this.UpdateScrollBars();
       this.UpdateVisiblePages();
-      this.RemoveToolbox(false);
+      this.UpdatePageViews(false);
     }
 
     private void OnPageRemoved(PageChange change)
@@ -1391,12 +1391,12 @@ namespace MivaFen.View
         --this.activeVisiblePageIndex;
         pageNumberChanged = true;
       }
-      this.RebuildFile();
+      this.RecomputeLayout();
       this.CenterDocument();
       this.UpdateScrollBars();
       this.UpdateVisiblePages();
       this.UpdatePageNumberIndicator();
-      this.RemoveToolbox(false);
+      this.UpdatePageViews(false);
       // PageNumberChanged is raised only when the index stepped back, and only after the layout
       // and the indicator are up to date.
       if (!pageNumberChanged || this.PageNumberChanged == null)
@@ -1411,11 +1411,11 @@ namespace MivaFen.View
       PageView pageView = this.activeActions[change.PageIndex].View as PageView;
       if (pageView != null)
         pageView.ClearTiles();
-      this.RebuildFile();
+      this.RecomputeLayout();
       this.CenterDocument();
       this.UpdateScrollBars();
       this.UpdateVisiblePages();
-      this.RemoveToolbox(false);
+      this.UpdatePageViews(false);
     }
 
     private void RefreshPageContent(PageChange change)
@@ -1425,11 +1425,11 @@ namespace MivaFen.View
       PageView pageView = this.activeActions[change.PageIndex].View as PageView;
       if (pageView != null)
         pageView.ClearTiles();
-      this.RebuildFile();
+      this.RecomputeLayout();
       this.CenterDocument();
       this.UpdateScrollBars();
       this.UpdateVisiblePages();
-      this.RemoveToolbox(false);
+      this.UpdatePageViews(false);
     }
 
     private void RefreshPageLayout(PageChange change)
@@ -1439,11 +1439,11 @@ namespace MivaFen.View
       PageView pageView = this.activeActions[change.PageIndex].View as PageView;
       if (pageView != null)
         pageView.ClearTiles();
-      this.RebuildFile();
+      this.RecomputeLayout();
       this.CenterDocument();
       this.UpdateScrollBars();
       this.UpdateVisiblePages();
-      this.RemoveToolbox(false);
+      this.UpdatePageViews(false);
     }
 
     /// <summary>
@@ -1724,13 +1724,13 @@ namespace MivaFen.View
       if (annotation.VisualAnnotation is PdfVisualLinkAnnotation)
         this.ExecuteLink(annotation.VisualAnnotation as PdfVisualLinkAnnotation);
       if (annotation.VisualAnnotation is PdfVisualFieldWidget)
-        this.PrintDialog(annotation);
+        this.ActivateField(annotation);
       if (!(annotation.VisualAnnotation is PdfVisualFreeTextAnnotation))
         return;
       this.EditFreeTextAnnotation(annotation);
     }
 
-    internal void PrintDialog(AnnotationElement annotation)
+    internal void ActivateField(AnnotationElement annotation)
     {
       // Any open field editor is closed first. Check boxes and radio buttons toggle on click.
       // Unknown, text box, combo box and list box fields open the editor over the widget's
@@ -1777,7 +1777,7 @@ namespace MivaFen.View
     /// detached and pooled. Pages still visible are repositioned. Pages that became visible get a
     /// pooled view or a new one. Children that are not PageView are left in place.
     /// </summary>
-    internal void RemoveToolbox(bool refresh)
+    internal void UpdatePageViews(bool refresh)
     {
       // This starts as a copy of the visible set. Pages that already have a view are removed from
       // it, so only the pages that need one are left.
@@ -2460,7 +2460,7 @@ namespace MivaFen.View
     private static void ZoomAfterChange(DependencyObject d, DependencyPropertyChangedEventArgs e)
     {
       PdfDocumentView pdfDocumentView = (PdfDocumentView) d;
-      if (pdfDocumentView.ShowAssembly(PdfDocumentView.ZoomProperty))
+      if (pdfDocumentView.IsPropertySuppressed(PdfDocumentView.ZoomProperty))
         return;
       // Zoom values below 1 are rejected.
       if (pdfDocumentView.Zoom < 1)
@@ -2654,7 +2654,7 @@ namespace MivaFen.View
     {
       PdfDocumentView pdfDocumentView = (PdfDocumentView) d;
       bool flag = (bool) e.NewValue;
-      pdfDocumentView.PrintClient(flag);
+      pdfDocumentView.SetPageNumberIndicatorVisibility(flag);
     }
 
     /// <summary>
@@ -2856,7 +2856,7 @@ namespace MivaFen.View
     /// without highlighting or scrolling, when the page has no entry in activePaths, but the result
     /// is still recorded.
     /// </summary>
-    internal bool DisposeMenu(PdfVisualTextSearchResult searchResult)
+    internal bool HighlightSearchResult(PdfVisualTextSearchResult searchResult)
     {
       if (this.searchResultContent != null)
         this.searchResultContent.ClearSearchResults();
@@ -2879,7 +2879,7 @@ namespace MivaFen.View
       return true;
     }
 
-    internal void QuoteToolbar(List<PdfVisualTextSearchResult> searchResultsView)
+    internal void HighlightSearchResults(List<PdfVisualTextSearchResult> searchResultsView)
     {
       // Lists are emptied rather than removed. A page that had results and now has none still gets
       // SetSearchResults with an empty list, so its old highlights go.
@@ -3020,11 +3020,11 @@ namespace MivaFen.View
           delta1 = 0.0;
         if (this.documentSize.Y + delta2 + this.documentSize.Height < this.activeLayoutSize.Height)
           delta2 = 0.0;
-        this.SaveMethod(this.documentSize.X + delta1, this.documentSize.Y + delta2);
+        this.SetDocumentOrigin(this.documentSize.X + delta1, this.documentSize.Y + delta2);
         this.UpdateScrollBars();
         this.UpdateVisiblePages();
         this.UpdateActivePage();
-        this.RemoveToolbox(false);
+        this.UpdatePageViews(false);
       }
     }
 
@@ -3056,18 +3056,18 @@ namespace MivaFen.View
     private void HScroll_Scroll(object sender, ScrollEventArgs e)
     {
       // The scroll bar value is a positive offset, and the document origin is its negative.
-      this.SaveMethod(-e.NewValue, this.documentSize.Y);
+      this.SetDocumentOrigin(-e.NewValue, this.documentSize.Y);
       this.UpdateVisiblePages();
       this.UpdateActivePage();
-      this.RemoveToolbox(false);
+      this.UpdatePageViews(false);
     }
 
     private void VScroll_Scroll(object sender, ScrollEventArgs e)
     {
-      this.SaveMethod(this.documentSize.X, -e.NewValue);
+      this.SetDocumentOrigin(this.documentSize.X, -e.NewValue);
       this.UpdateVisiblePages();
       this.UpdateActivePage();
-      this.RemoveToolbox(false);
+      this.UpdatePageViews(false);
     }
 
     /// <summary>
@@ -3087,13 +3087,13 @@ namespace MivaFen.View
       this.activeLayoutSize.Height = this.uPdfPagesView.ActualHeight * this.ScreenDpi / 96.0;
       int dpiAdjustedZoomValue = this.GetDpiAdjustedZoomValue();
       // Only FitWidth can change the zoom on resize. Page tiles are reset and the zoom is set
-      // silently because RebuildFile follows here.
+      // silently because RecomputeLayout follows here.
       if (dpiAdjustedZoomValue != this.Zoom)
       {
         foreach (PageContainer activePage in this.activePages)
           activePage.PendingTiles.RemoveLayer(0);
         this.SetZoomSilently(dpiAdjustedZoomValue);
-        this.RebuildFile();
+        this.RecomputeLayout();
         if (this.ZoomChanged != null)
           this.ZoomChanged((object) this, new EventArgs());
       }
@@ -3101,7 +3101,7 @@ namespace MivaFen.View
       this.UpdateScrollBars();
       this.UpdateVisiblePages();
       this.UpdateActivePage();
-      this.RemoveToolbox(false);
+      this.UpdatePageViews(false);
     }
 
     #endregion
@@ -3142,7 +3142,7 @@ namespace MivaFen.View
     /// Brings a page to the top-left. When the layout's IsPageInLayout returns false for the page, the
     /// layout is recomputed around it first, so documentSize is current.
     /// </summary>
-    internal void SearchMenuItem(int pageIndex)
+    internal void ScrollToPage(int pageIndex)
     {
       if (!this.activePageDisplayLayout.IsPageInLayout(pageIndex))
       {
@@ -3156,7 +3156,7 @@ namespace MivaFen.View
       this.CenterDocument();
       this.UpdateScrollBars();
       this.UpdateVisiblePages();
-      this.RemoveToolbox(false);
+      this.UpdatePageViews(false);
     }
 
     internal void ScrollToStart()
@@ -3199,11 +3199,11 @@ namespace MivaFen.View
       // When the clamped origin equals the current one, nothing is laid out again.
       if (x == this.documentSize.X && y == this.documentSize.Y)
         return;
-      this.SaveMethod(x, y);
+      this.SetDocumentOrigin(x, y);
       this.UpdateScrollBars();
       this.UpdateVisiblePages();
       this.UpdateActivePage();
-      this.RemoveToolbox(false);
+      this.UpdatePageViews(false);
     }
 
     /// <summary>
@@ -3245,7 +3245,7 @@ namespace MivaFen.View
     /// truncated to int, so -10.7 places the pages at -10. formFieldEditor.UpdateEditorBounds runs after
     /// every origin change.
     /// </summary>
-    internal void SaveMethod(double x, double y)
+    internal void SetDocumentOrigin(double x, double y)
     {
       if (this.documentView == null || this.documentView.Pages.Count == 0)
         return;
@@ -3255,7 +3255,7 @@ namespace MivaFen.View
       this.formFieldEditor.UpdateEditorBounds();
     }
 
-    internal void RebuildFile()
+    internal void RecomputeLayout()
     {
       if (this.documentView == null || this.documentView.Pages.Count == 0)
         return;
@@ -3289,7 +3289,7 @@ namespace MivaFen.View
         originY = this.activeLayoutSize.Height - this.documentSize.Height;
       else if (this.documentSize.Y > 0.0)
         originY = 0.0;
-      this.SaveMethod(originX, originY);
+      this.SetDocumentOrigin(originX, originY);
     }
 
     private void UpdateActivePage()
@@ -3365,7 +3365,7 @@ namespace MivaFen.View
       }
     }
 
-    internal void PrintClient(bool showPageNumberIndicator)
+    internal void SetPageNumberIndicatorVisibility(bool showPageNumberIndicator)
     {
       if (showPageNumberIndicator)
       {
@@ -3388,7 +3388,7 @@ namespace MivaFen.View
       PdfVisualPage pdfVisualPage = (PdfVisualPage) null;
       if (this.IsDocumentAvailable)
       {
-        this.SearchMenuItem(this.activeVisiblePageIndex);
+        this.ScrollToPage(this.activeVisiblePageIndex);
         this.UpdatePageNumberIndicator();
         pdfVisualPage = this.activeActions[this.activeVisiblePageIndex].VisualPage;
       }
@@ -3400,7 +3400,7 @@ namespace MivaFen.View
 
     /// <summary>
     /// Rezooms while keeping one document point under the same spot of the viewport. The point's
-    /// share of the document height and width is taken before RebuildFile changes the size, then
+    /// share of the document height and width is taken before RecomputeLayout changes the size, then
     /// mapped back afterwards. Example: scroll value 1000, anchor y 200 and height 4000 give (1000
     /// + 200) / 4000 = 0.3. Doubling the zoom makes the height 8000, 0.3 × 8000 = 2400, and the new
     /// origin is -(2400 - 200) = -2200, so the anchor is still 200 units below the top. With
@@ -3428,7 +3428,7 @@ namespace MivaFen.View
         double num2 = 0.0;
         if (this.horizontalScrollBar.Maximum > 0.0)
           num2 = (this.horizontalScrollBar.Value + x) / this.documentSize.Width;
-        this.RebuildFile();
+        this.RecomputeLayout();
         // Adding 0.5 before the int cast rounds to the nearest unit for the non-negative products
         // here, so 2399.6 becomes 2400.
         this.documentSize.X = -((double) (int) (num2 * this.documentSize.Width + 0.5) - x);
@@ -3438,7 +3438,7 @@ namespace MivaFen.View
         this.UpdateVisiblePages();
         // True makes the page views that stay on screen redraw for the new zoom. The interaction
         // handler learns the new zoom only after the pages are laid out.
-        this.RemoveToolbox(true);
+        this.UpdatePageViews(true);
         this.interactionHandler.OnZoomChanged(this.Zoom);
       }
       // ZoomChanged is raised even when no document is shown.
@@ -3488,7 +3488,7 @@ namespace MivaFen.View
       if (dpiAdjustedZoomValue != this.Zoom)
       {
         this.SetZoomSilently(dpiAdjustedZoomValue);
-        this.RebuildFile();
+        this.RecomputeLayout();
         flag = true;
         if (this.ZoomChanged != null)
           this.ZoomChanged((object) this, new EventArgs());
@@ -3500,7 +3500,7 @@ namespace MivaFen.View
       this.CenterDocument();
       this.UpdateScrollBars();
       this.UpdateVisiblePages();
-      this.RemoveToolbox(flag);
+      this.UpdatePageViews(flag);
     }
 
     /// <summary>
@@ -3529,7 +3529,7 @@ namespace MivaFen.View
       this.AfterPageDelete((object) this, pageEventArgs);
     }
 
-    internal bool ShowAssembly(DependencyProperty property)
+    internal bool IsPropertySuppressed(DependencyProperty property)
     {
       return this.suppressedProperties.Contains(property);
     }
@@ -3581,7 +3581,7 @@ namespace MivaFen.View
         this.activeActions.Add(page);
         this.activePaths[page.VisualPage] = page;
       }
-      // The FitWidth zoom is computed before RebuildFile so the layout uses it. The set is silent,
+      // The FitWidth zoom is computed before RecomputeLayout so the layout uses it. The set is silent,
       // so ZoomChanged is raised here.
       int dpiAdjustedZoomValue = this.GetDpiAdjustedZoomValue();
       if (dpiAdjustedZoomValue != this.Zoom)
@@ -3590,10 +3590,10 @@ namespace MivaFen.View
         if (this.ZoomChanged != null)
           this.ZoomChanged((object) this, new EventArgs());
       }
-      this.RebuildFile();
+      this.RecomputeLayout();
       if (this.activeVisiblePageIndex >= pageCount)
         this.activeVisiblePageIndex = 0;
-      this.SearchMenuItem(this.activeVisiblePageIndex);
+      this.ScrollToPage(this.activeVisiblePageIndex);
       this.UpdatePageNumberIndicator();
     }
 

@@ -241,11 +241,11 @@ namespace MivaFen.View
             // The order matters. Sizes are rebuilt first, the offset is clamped to them, the
             // scroll bars are set from the clamped offset, visibility is computed from the new
             // positions, and only then are viewers created or released for that visible set.
-            RebuildFile();
+            RecomputeLayout();
             AlignContent();
             UpdateScrollBars();
             UpdateVisiblePages();
-            RemoveToolbox(false);
+            UpdatePageViews(false);
         }
 
         /// <summary>
@@ -292,18 +292,18 @@ namespace MivaFen.View
                 }
             }
 
-            RebuildFile();
+            RecomputeLayout();
             AlignContent();
             UpdateScrollBars();
             UpdateVisiblePages();
-            RemoveToolbox(false);
+            UpdatePageViews(false);
             // currentPageNumber is kept as an index, so after the move the adorner is rebuilt for
-            // whichever page now holds that index when it is visible. Otherwise RemoveToolbox
+            // whichever page now holds that index when it is visible. Otherwise UpdatePageViews
             // attaches it once that page gets a viewer.
-            DisableWindow();
+            RemoveCurrentPageAdorner();
             if (visiblePages.Contains(pageAppearances[currentPageNumber]))
             {
-                ChangeAssistant(pageAppearances[currentPageNumber]);
+                AddCurrentPageAdorner(pageAppearances[currentPageNumber]);
             }
         }
 
@@ -315,7 +315,7 @@ namespace MivaFen.View
             if (isCurrentPage)
             {
                 // The adorner is removed while it still refers to the viewer of the removed page.
-                DisableWindow();
+                RemoveCurrentPageAdorner();
             }
 
             PageContainer removedPage = pageAppearances[change.PageIndex];
@@ -340,17 +340,17 @@ namespace MivaFen.View
                 pageNumberChanged = true;
             }
 
-            RebuildFile();
+            RecomputeLayout();
             AlignContent();
             UpdateScrollBars();
             UpdateVisiblePages();
-            RemoveToolbox(false);
+            UpdatePageViews(false);
 
             // The adorner is restored here only when the page at the current index is visible.
-            // Otherwise RemoveToolbox attaches it once that page gets a viewer.
+            // Otherwise UpdatePageViews attaches it once that page gets a viewer.
             if (isCurrentPage && visiblePages.Contains(pageAppearances[currentPageNumber]))
             {
-                ChangeAssistant(pageAppearances[currentPageNumber]);
+                AddCurrentPageAdorner(pageAppearances[currentPageNumber]);
             }
 
             // The event is raised only when the index had to move back, and only after the layout
@@ -373,11 +373,11 @@ namespace MivaFen.View
                 viewer.ClearTiles();
             }
 
-            RebuildFile();
+            RecomputeLayout();
             AlignContent();
             UpdateScrollBars();
             UpdateVisiblePages();
-            RemoveToolbox(false);
+            UpdatePageViews(false);
         }
 
         private void OnAnnotationsAdded(AnnotationChange change)
@@ -732,10 +732,10 @@ namespace MivaFen.View
                 dy = 0;
             }
 
-            SaveMethod(contentBounds.X + dx, contentBounds.Y + dy);
+            SetDocumentOrigin(contentBounds.X + dx, contentBounds.Y + dy);
             UpdateScrollBars();
             UpdateVisiblePages();
-            RemoveToolbox(false);
+            UpdatePageViews(false);
         }
 
         /// <summary>
@@ -762,16 +762,16 @@ namespace MivaFen.View
         {
             // The scroll value is the negated content offset. The bar has already moved itself, so
             // UpdateScrollBars is not called.
-            SaveMethod(-e.NewValue, contentBounds.Y);
+            SetDocumentOrigin(-e.NewValue, contentBounds.Y);
             UpdateVisiblePages();
-            RemoveToolbox(false);
+            UpdatePageViews(false);
         }
 
         private void VScroll_Scroll(object sender, System.Windows.Controls.Primitives.ScrollEventArgs e)
         {
-            SaveMethod(contentBounds.X, -e.NewValue);
+            SetDocumentOrigin(contentBounds.X, -e.NewValue);
             UpdateVisiblePages();
-            RemoveToolbox(false);
+            UpdatePageViews(false);
         }
 
         /// <summary>
@@ -806,7 +806,7 @@ namespace MivaFen.View
             AlignContent();
             UpdateScrollBars();
             UpdateVisiblePages();
-            RemoveToolbox(false);
+            UpdatePageViews(false);
         }
 
         /// <summary>
@@ -856,7 +856,7 @@ namespace MivaFen.View
         /// Ensures that the specified page number is set as the current page. Device independent render.
         /// </summary>
         /// <param name="pageNumber">The page number.</param>
-        internal void SearchMenuItem(int pageNumber)
+        internal void ScrollToPage(int pageNumber)
         {
             if (visiblePages.Contains(pageAppearances[pageNumber]))
             {
@@ -876,7 +876,7 @@ namespace MivaFen.View
             AlignContent();
             UpdateScrollBars();
             UpdateVisiblePages();
-            RemoveToolbox(false);
+            UpdatePageViews(false);
         }
 
         internal void ScrollToStart()
@@ -934,10 +934,10 @@ namespace MivaFen.View
 
             if (x != contentBounds.X || y != contentBounds.Y)
             {
-                SaveMethod(x, y);
+                SetDocumentOrigin(x, y);
                 UpdateScrollBars();
                 UpdateVisiblePages();
-                RemoveToolbox(false);
+                UpdatePageViews(false);
             }
         }
 
@@ -994,7 +994,7 @@ namespace MivaFen.View
         }
 
         // act on gestures
-        internal void SaveMethod(double offsetX, double offsetY)
+        internal void SetDocumentOrigin(double offsetX, double offsetY)
         {
             // save the location offset after scrolling
             if ((null == document) || (document.Pages.Count == 0))
@@ -1010,7 +1010,7 @@ namespace MivaFen.View
         /// Every page, not only the visible ones, gets the new zoom before the layout is recomputed
         /// from the whole list, anchored on currentPageNumber.
         /// </summary>
-        internal void RebuildFile()
+        internal void RecomputeLayout()
         {
             if (null == document || document.Pages.Count == 0)
             {
@@ -1072,7 +1072,7 @@ namespace MivaFen.View
                 }
             }
 
-            SaveMethod(x, y);
+            SetDocumentOrigin(x, y);
         }
 
         /// <summary>
@@ -1106,12 +1106,12 @@ namespace MivaFen.View
                 if (!visiblePages.Contains(pageAppearances[currentPageNumber]))
                 {
                     // on document layout update force virtualization for the current page
-                    SearchMenuItem(currentPageNumber);
+                    ScrollToPage(currentPageNumber);
                 }
 
                 visualPage = pageAppearances[currentPageNumber].VisualPage;
-                DisableWindow();
-                ChangeAssistant(pageAppearances[currentPageNumber]);
+                RemoveCurrentPageAdorner();
+                AddCurrentPageAdorner(pageAppearances[currentPageNumber]);
             }
 
             // Raised even without a document; visualPage is null in that case.
@@ -1125,7 +1125,7 @@ namespace MivaFen.View
         /// Without an adorner layer nothing is added, and currentPageAdorner keeps its previous
         /// value.
         /// </summary>
-        internal void ChangeAssistant(PageContainer visualPageAppearance)
+        internal void AddCurrentPageAdorner(PageContainer visualPageAppearance)
         {
             AdornerLayer layer = AdornerLayer.GetAdornerLayer(this);
             if (layer != null)
@@ -1135,7 +1135,7 @@ namespace MivaFen.View
             }
         }
 
-        internal void DisableWindow()
+        internal void RemoveCurrentPageAdorner()
         {
             // The reference is cleared only when a layer was found and the adorner removed from
             // it.
@@ -1153,7 +1153,7 @@ namespace MivaFen.View
         /// <summary>
         /// Adds or removes a page-number TextBlock after each viewer to match ShowPageNumbers. The
         /// walk goes backwards so that inserting at i + 1 or removing at i never shifts an index
-        /// that has not been visited yet. New labels have no text; RemoveToolbox fills them in at
+        /// that has not been visited yet. New labels have no text; UpdatePageViews fills them in at
         /// the end.
         /// </summary>
         private void UpdatePageNumbers()
@@ -1201,7 +1201,7 @@ namespace MivaFen.View
                     AlignContent();
                     UpdateScrollBars();
                     UpdateVisiblePages();
-                    RemoveToolbox(false);
+                    UpdatePageViews(false);
                 }
             }
         }
@@ -1249,7 +1249,7 @@ namespace MivaFen.View
                 }
 
                 // udpate the images dpi
-                RebuildFile();
+                RecomputeLayout();
 
                 // restore the image position
                 contentBounds.X = -((int)(yRelative * contentBounds.Width + 0.5) - screenPointX);
@@ -1258,7 +1258,7 @@ namespace MivaFen.View
                 AlignContent();
                 UpdateScrollBars();
                 UpdateVisiblePages();
-                RemoveToolbox(true);
+                UpdatePageViews(true);
                 interactionHandler.OnZoomChanged(ScaledZoom);
             }
 
@@ -1283,7 +1283,7 @@ namespace MivaFen.View
                 AlignContent();
                 UpdateScrollBars();
                 UpdateVisiblePages();
-                RemoveToolbox(reloadImages);
+                UpdatePageViews(reloadImages);
             }
         }
 
@@ -1575,7 +1575,7 @@ namespace MivaFen.View
         /// are repositioned. Each visible page without a viewer gets one. reloadImages asks the
         /// repositioned viewers to reload their images.
         /// </summary>
-        internal void RemoveToolbox(bool reloadImages)
+        internal void UpdatePageViews(bool reloadImages)
         {
             // visualise
             HashSet<PageContainer> visiblePagesClone = new HashSet<PageContainer>(visiblePages);
@@ -1606,7 +1606,7 @@ namespace MivaFen.View
                         // together with the viewer.
                         if (pageAppearances[PageNumber] == pageAppearance)
                         {
-                            DisableWindow();
+                            RemoveCurrentPageAdorner();
                         }
                         container.Children.RemoveAt(i);
 
@@ -1690,7 +1690,7 @@ namespace MivaFen.View
                 // The page at the current index gets its adorner once its viewer exists.
                 if (pageAppearances[PageNumber] == pageAppearance)
                 {
-                    ChangeAssistant(pageAppearance);
+                    AddCurrentPageAdorner(pageAppearance);
                 }
 
                 // draw border if needed
@@ -2116,7 +2116,7 @@ namespace MivaFen.View
         private static void ZoomAfterChange(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             PdfThumbnailsView view = (PdfThumbnailsView)d;
-            if (view.ShowAssembly(PdfThumbnailsView.ZoomProperty))
+            if (view.IsPropertySuppressed(PdfThumbnailsView.ZoomProperty))
             {
                 return;
             }
@@ -2281,7 +2281,7 @@ namespace MivaFen.View
                 pageAppearanceMap[pageAppearance.VisualPage] = pageAppearance;
             }
 
-            RebuildFile();
+            RecomputeLayout();
 
             // The current page from the previous document is kept if it is still in range;
             // otherwise it is reset to the first page.
@@ -2290,7 +2290,7 @@ namespace MivaFen.View
                 currentPageNumber = 0;
             }
 
-            SearchMenuItem(currentPageNumber);
+            ScrollToPage(currentPageNumber);
 
             container.CreateInsertionMarker();
         }
@@ -2333,7 +2333,7 @@ namespace MivaFen.View
             UpdateScrollBars();
         }
 
-        internal bool ShowAssembly(DependencyProperty value)
+        internal bool IsPropertySuppressed(DependencyProperty value)
         {
             return this.suppressedProperties.Contains(value);
         }

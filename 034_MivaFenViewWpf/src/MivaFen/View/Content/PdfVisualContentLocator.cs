@@ -111,14 +111,14 @@ namespace MivaFen.View.Content
                     // Incremental mode starts at the first match, and Next then moves on to the
                     // second.
                     m_CurrentTextSearchResultIndex = 0;
-                    bool success = m_DocumentView.DisposeMenu(m_SearchResults[m_CurrentTextSearchResultIndex]);
+                    bool success = m_DocumentView.HighlightSearchResult(m_SearchResults[m_CurrentTextSearchResultIndex]);
                 }
                 else
                 {
                     // In highlight-all mode no result is current, and the whole list is handed to
                     // the view together.
                     m_CurrentTextSearchResultIndex = -1;
-                    m_DocumentView.QuoteToolbar(m_SearchResults);
+                    m_DocumentView.HighlightSearchResults(m_SearchResults);
                 }
             }
             // When nothing matches, the view is left as it is and any earlier highlights stay. The
@@ -133,7 +133,7 @@ namespace MivaFen.View.Content
         /// <returns>The value specifying whether specific text search result was highlighted.</returns>
         public bool HighlightTextSearchResult(PdfVisualTextSearchResult result)
         {
-            return m_DocumentView.DisposeMenu(result);
+            return m_DocumentView.HighlightSearchResult(result);
         }
 
         /// <summary>
@@ -226,7 +226,7 @@ namespace MivaFen.View.Content
             }
             m_SearchResults.Clear();
             // The view gets an empty list, which removes the highlights from every page.
-            m_DocumentView.QuoteToolbar(m_SearchResults);
+            m_DocumentView.HighlightSearchResults(m_SearchResults);
         }
 
         private PdfDocumentView m_DocumentView;
