@@ -139,7 +139,7 @@ namespace MivaFen.View.Wpf
                 RenderingTask task = new RenderingTask(this.context.UISyncContext, source, missingItems, chunkDimensions, scaleX, scaleY, eventargs, list, this.pixelBuffer);
                 task.Layer = layer;
                 task.Id = this.nextTaskId++;
-                this.dispatcher.Enqueue(task, new PdfDocumentView.NetworkList(this.context.DocumentID, this.context.ScaledZoom, this.context.ScreenDpi, this.context.AvailableClientSize));
+                this.dispatcher.Enqueue(task, new PdfDocumentView.ViewState(this.context.DocumentID, this.context.ScaledZoom, this.context.ScreenDpi, this.context.AvailableClientSize));
             }
 
             return result;
@@ -496,7 +496,7 @@ namespace MivaFen.View.Wpf
         private SemaphoreSlim taskSignal;
         private int lastDocumentId;
         private int lastZoom;
-        private PdfDocumentView.NetworkList viewState;
+        private PdfDocumentView.ViewState viewState;
         internal SendOrPostCallback TaskCompleted;
         internal SendOrPostCallback QueueEmptied;
         internal SendOrPostCallback TaskDiscarded;
@@ -532,7 +532,7 @@ namespace MivaFen.View.Wpf
             get { return this.isBusy; }
         }
 
-        internal void Enqueue(RenderingTask task, PdfDocumentView.NetworkList viewState)
+        internal void Enqueue(RenderingTask task, PdfDocumentView.ViewState viewState)
         {
             this.viewState = viewState;
 
@@ -653,13 +653,13 @@ namespace MivaFen.View.Wpf
         /// Returns false, and posts TaskDiscarded, when the task's document or zoom differs from
         /// the current view or no tile needs rendering.
         /// </summary>
-        private bool PrepareTask(RenderingTask task, PdfDocumentView.NetworkList viewState)
+        private bool PrepareTask(RenderingTask task, PdfDocumentView.ViewState viewState)
         {
             bool rerender = false;
 
             if (task.Items.Count > 0)
             {
-                if (task.Items[0].DocumentId != viewState.LoadDisk || task.Items[0].Zoom != viewState.ConnectPath)
+                if (task.Items[0].DocumentId != viewState.DocumentId || task.Items[0].Zoom != viewState.Zoom)
                 {
                     task.SyncContext.Post(this.TaskDiscarded, task);
                     return false;
@@ -667,7 +667,7 @@ namespace MivaFen.View.Wpf
 
                 for (int i = 0; i < task.Items.Count; i++)
                 {
-                    if (task.Source.IsTileVisible(task.Items[i], (int)viewState.CheckBuilder.Width, (int)viewState.CheckBuilder.Height))
+                    if (task.Source.IsTileVisible(task.Items[i], (int)viewState.ClientSize.Width, (int)viewState.ClientSize.Height))
                     {
                         rerender = true;
                         break;
@@ -677,7 +677,7 @@ namespace MivaFen.View.Wpf
 
             if (rerender)
             {
-                double density = viewState.SelectActivator;
+                double density = viewState.Dpi;
 
                 for (int i = 0; i < task.Items.Count; i++)
                 {

@@ -3920,56 +3920,56 @@ namespace MivaFen.View
 
     #endregion
 
-    #region NetworkList class
+    #region ViewState class
 
-    internal class NetworkList
+    internal class ViewState
     {
-      private int page;
-      private int position;
-      private double scaleFactor;
-      private System.Windows.Size size;
+      private int documentId;
+      private int zoom;
+      private double dpi;
+      private System.Windows.Size clientSize;
 
-      internal NetworkList(
-        int page,
-        int position,
-        double scaleFactor,
-        System.Windows.Size size)
+      internal ViewState(
+        int documentId,
+        int zoom,
+        double dpi,
+        System.Windows.Size clientSize)
       {
-        this.page = page;
-        this.position = position;
-        this.scaleFactor = scaleFactor;
-        this.size = size;
+        this.documentId = documentId;
+        this.zoom = zoom;
+        this.dpi = dpi;
+        this.clientSize = clientSize;
       }
 
-      internal int LoadDisk
+      internal int DocumentId
       {
         get
         {
-          return this.page;
+          return this.documentId;
         }
       }
 
-      internal int ConnectPath
+      internal int Zoom
       {
         get
         {
-          return this.position;
+          return this.zoom;
         }
       }
 
-      internal double SelectActivator
+      internal double Dpi
       {
         get
         {
-          return this.scaleFactor;
+          return this.dpi;
         }
       }
 
-      internal System.Windows.Size CheckBuilder
+      internal System.Windows.Size ClientSize
       {
         get
         {
-          return this.size;
+          return this.clientSize;
         }
       }
     }

@@ -2376,49 +2376,49 @@ namespace MivaFen.View
             System.GC.SuppressFinalize(this);
         }
 
-        internal class ServerInvoker
+        internal class ViewState
         {
-            internal ServerInvoker(int aPageNumber, int anEntryNumber, double aTargetSize, Size someOptions)
+            internal ViewState(int documentId, int zoom, double dpi, Size clientSize)
             {
-                this.pageNumber = aPageNumber;
-                this.entryNumber = anEntryNumber;
-                this.targetSize = aTargetSize;
-                this.size = someOptions;
+                this.documentId = documentId;
+                this.zoom = zoom;
+                this.dpi = dpi;
+                this.clientSize = clientSize;
             }
 
-            internal int LoadDisk
+            internal int DocumentId
             {
                 get
                 {
-                    return this.pageNumber;
+                    return this.documentId;
                 }
             }
-            internal int ConnectPath
+            internal int Zoom
             {
                 get
                 {
-                    return this.entryNumber;
+                    return this.zoom;
                 }
             }
-            internal double SelectActivator
+            internal double Dpi
             {
                 get
                 {
-                    return this.targetSize;
+                    return this.dpi;
                 }
             }
-            internal Size CheckBuilder
+            internal Size ClientSize
             {
                 get
                 {
-                    return this.size;
+                    return this.clientSize;
                 }
             }
 
-            private int pageNumber;
-            private int entryNumber;
-            private double targetSize;
-            private Size size;
+            private int documentId;
+            private int zoom;
+            private double dpi;
+            private Size clientSize;
         }
     }
 }
