@@ -575,7 +575,7 @@ namespace MivaFen.View.Wpf
 			MivaFen.View.PdfVisualOutlineItem item = new MivaFen.View.PdfVisualOutlineItem();
 			item.Title = "NewBookmark";
 
-			documentOutline.SelectAssistant(visualOutlineItem, item);
+			documentOutline.AddOutlineItem(visualOutlineItem, item);
 		}
 
 		#endregion
@@ -678,7 +678,7 @@ namespace MivaFen.View.Wpf
 
 		public void Execute(object parameter)
 		{
-			documentOutline.ReplaceFile(visualOutlineItem);
+			documentOutline.DeleteOutlineItem(visualOutlineItem);
 		}
 
 		#endregion

@@ -63,13 +63,13 @@ namespace MivaFen.View.Wpf
         protected override void OnSelected(RoutedEventArgs e)
         {
             base.OnSelected(e);
-            FindParentPdfDocumentOutlineView().SaveQueue(new PdfVisualOutlineItemEventArgs(VisualOutlineItem));
+            FindParentPdfDocumentOutlineView().RaiseOutlineItemSelected(new PdfVisualOutlineItemEventArgs(VisualOutlineItem));
         }
 
         protected override void OnUnselected(RoutedEventArgs e)
         {
             base.OnUnselected(e);
-            FindParentPdfDocumentOutlineView().ToggleAspect(new PdfVisualOutlineItemEventArgs(VisualOutlineItem));
+            FindParentPdfDocumentOutlineView().RaiseOutlineItemUnselected(new PdfVisualOutlineItemEventArgs(VisualOutlineItem));
         }
 
         protected override void OnMouseLeftButtonUp(System.Windows.Input.MouseButtonEventArgs e)
@@ -98,7 +98,7 @@ namespace MivaFen.View.Wpf
                     if (pdfDocumentOutlineView.ShowDefaultContextMenu)
                     {
                         IsSelected = true;
-                        pdfDocumentOutlineView.GenerateMenuItem(VisualOutlineItem);
+                        pdfDocumentOutlineView.ShowOutlineContextMenu(VisualOutlineItem);
                         e.Handled = true;
                     }
                 }
@@ -123,7 +123,7 @@ namespace MivaFen.View.Wpf
 
                     break;
                 case System.Windows.Input.Key.Delete:
-                    pdfDocumentOutlineView.ReplaceFile(VisualOutlineItem);
+                    pdfDocumentOutlineView.DeleteOutlineItem(VisualOutlineItem);
                     e.Handled = true;
                     break;
                 case System.Windows.Input.Key.F2:

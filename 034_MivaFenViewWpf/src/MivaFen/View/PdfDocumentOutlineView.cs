@@ -126,7 +126,7 @@ namespace MivaFen.View
                         _document.OutlineViews.Add(this);
                     }
 
-                    CloseConnection();
+                    BindOutline();
                 }
             }
         }
@@ -134,7 +134,7 @@ namespace MivaFen.View
         /// <summary>
         /// Rebinds the items to the outline of the current document.
         /// </summary>
-        internal void CloseConnection()
+        internal void BindOutline()
         {
             ItemsSource = null;
 
@@ -149,11 +149,11 @@ namespace MivaFen.View
         /// Adds an outline item.
         /// </summary>
         /// <param name="parent">The parent.</param>
-        /// <param name="domain">The item to add.</param>
-        internal void SelectAssistant(PdfVisualOutlineItem parent, PdfVisualOutlineItem domain)
+        /// <param name="item">The item to add.</param>
+        internal void AddOutlineItem(PdfVisualOutlineItem parent, PdfVisualOutlineItem item)
         {
-            PdfVisualOutlineItemAddEventArgs itemAddEventArgs = new PdfVisualOutlineItemAddEventArgs(domain);
-            EditToolbar(itemAddEventArgs);
+            PdfVisualOutlineItemAddEventArgs itemAddEventArgs = new PdfVisualOutlineItemAddEventArgs(item);
+            RaiseBeforeOutlineItemAdd(itemAddEventArgs);
 
             if (itemAddEventArgs.AllowAdd)
             {
@@ -161,64 +161,64 @@ namespace MivaFen.View
                 if (parent != null)
                 {
                     // Add the item to the parent.
-                    parent.Items.Insert(parent.Items.Count, domain);
+                    parent.Items.Insert(parent.Items.Count, item);
                 }
                 else
                 {
                     // Add the item to the outline.
-                    _document.VisualOutline.Insert(_document.VisualOutline.Count, domain);
+                    _document.VisualOutline.Insert(_document.VisualOutline.Count, item);
                 }
 
                 // Raise the after event.
-                PdfVisualOutlineItemEventArgs outlineItemEventArgs = new PdfVisualOutlineItemEventArgs(domain);
-                DeletePath(outlineItemEventArgs);
+                PdfVisualOutlineItemEventArgs outlineItemEventArgs = new PdfVisualOutlineItemEventArgs(item);
+                RaiseAfterOutlineItemAdd(outlineItemEventArgs);
             }
         }
 
         /// <summary>
         /// Deletes an outline item.
         /// </summary>
-        /// <param name="domain">The item to delete.</param>
-        internal void ReplaceFile(PdfVisualOutlineItem domain)
+        /// <param name="item">The item to delete.</param>
+        internal void DeleteOutlineItem(PdfVisualOutlineItem item)
         {
-            PdfVisualOutlineItemDeleteEventArgs itemDeleteEventArgs = new PdfVisualOutlineItemDeleteEventArgs(domain);
-            OpenDevice(itemDeleteEventArgs);
+            PdfVisualOutlineItemDeleteEventArgs itemDeleteEventArgs = new PdfVisualOutlineItemDeleteEventArgs(item);
+            RaiseBeforeOutlineItemDelete(itemDeleteEventArgs);
 
             if (itemDeleteEventArgs.AllowDelete)
             {
                 // Remove the value from the parent.
-                if (domain.Parent != null)
+                if (item.Parent != null)
                 {
                     // Remove the item from the parent.
-                    bool removeItemParent = domain.Parent.Items.Remove(domain);
+                    bool removeItemParent = item.Parent.Items.Remove(item);
                 }
                 else
                 {
                     // Remove the item from the outline.
-                    bool removeItemDodument = _document.VisualOutline.Remove(domain);
+                    bool removeItemDodument = _document.VisualOutline.Remove(item);
                 }
 
                 // Raise the after event.
-                PdfVisualOutlineItemEventArgs outlineItemEventArgs = new PdfVisualOutlineItemEventArgs(domain);
-                OpenToolbar(outlineItemEventArgs);
+                PdfVisualOutlineItemEventArgs outlineItemEventArgs = new PdfVisualOutlineItemEventArgs(item);
+                RaiseAfterOutlineItemDelete(outlineItemEventArgs);
             }
         }
 
-        internal void ShowDockingPane(OutlineChange symbolArray)
+        internal void ExecuteOutlineChange(OutlineChange change)
         {
         }
 
         /// <summary>
         /// Shows the context menu for the specified item.
         /// </summary>
-        /// <param name="domain">The item, or null for the outline itself.</param>
-        internal void GenerateMenuItem(PdfVisualOutlineItem domain)
+        /// <param name="item">The item, or null for the outline itself.</param>
+        internal void ShowOutlineContextMenu(PdfVisualOutlineItem item)
         {
             // Get the context menu.
             ContextMenu contextMenu = this.Resources["ContentMenu"] as ContextMenu;
-            contextMenu.DataContext = new OutlineItemViewModel(this, domain);
+            contextMenu.DataContext = new OutlineItemViewModel(this, item);
 
-            if (domain == null)
+            if (item == null)
             {
                 // Loop through the menu items.
                 for (int checkItem = 0; checkItem < contextMenu.Items.Count; checkItem++)
@@ -268,7 +268,7 @@ namespace MivaFen.View
                 {
                     if (ShowDefaultContextMenu)
                     {
-                        GenerateMenuItem(null);
+                        ShowOutlineContextMenu(null);
                     }
                 }
             }
@@ -466,12 +466,12 @@ namespace MivaFen.View
             }
         }
 
-        internal void EditToolbar(PdfVisualOutlineItemAddEventArgs e)
+        internal void RaiseBeforeOutlineItemAdd(PdfVisualOutlineItemAddEventArgs e)
         {
             BeforeOutlineItemAddEvent?.Invoke(this, e);
         }
 
-        internal void DeletePath(PdfVisualOutlineItemEventArgs e)
+        internal void RaiseAfterOutlineItemAdd(PdfVisualOutlineItemEventArgs e)
         {
             System.EventHandler<PdfVisualOutlineItemEventArgs> eventHandler = AfterOutlineItemAddEvent;
 
@@ -481,7 +481,7 @@ namespace MivaFen.View
             }
         }
 
-        internal void OpenDevice(PdfVisualOutlineItemDeleteEventArgs e)
+        internal void RaiseBeforeOutlineItemDelete(PdfVisualOutlineItemDeleteEventArgs e)
         {
             System.EventHandler<PdfVisualOutlineItemDeleteEventArgs> eventHandler = BeforeOutlineItemDeleteEvent;
 
@@ -491,7 +491,7 @@ namespace MivaFen.View
             }
         }
 
-        internal void OpenToolbar(PdfVisualOutlineItemEventArgs e)
+        internal void RaiseAfterOutlineItemDelete(PdfVisualOutlineItemEventArgs e)
         {
             System.EventHandler<PdfVisualOutlineItemEventArgs> eventHandler = AfterOutlineItemDeleteEvent;
 
@@ -501,12 +501,12 @@ namespace MivaFen.View
             }
         }
 
-        internal void SaveQueue(PdfVisualOutlineItemEventArgs e)
+        internal void RaiseOutlineItemSelected(PdfVisualOutlineItemEventArgs e)
         {
             OutlineItemSelectedEvent?.Invoke(this, e);
         }
 
-        internal void ToggleAspect(PdfVisualOutlineItemEventArgs e)
+        internal void RaiseOutlineItemUnselected(PdfVisualOutlineItemEventArgs e)
         {
             System.EventHandler<PdfVisualOutlineItemEventArgs> eventHandler = OutlineItemUnselectedEvent;
 

@@ -138,7 +138,7 @@ namespace MivaFen.View
 
 			for (int i = 0; i < outlineViews.Count; i++)
 			{
-				outlineViews[i].CloseConnection();
+				outlineViews[i].BindOutline();
 			}
 		}
 
@@ -199,7 +199,7 @@ namespace MivaFen.View
 
 			for (int i = 0; i < outlineViews.Count; i++)
 			{
-				outlineViews[i].CloseConnection();
+				outlineViews[i].BindOutline();
 			}
 
 			this.document = null;
@@ -510,7 +510,7 @@ namespace MivaFen.View
 
 					for (int j = 0; j < outlineViews.Count; j += 1)
 					{
-						outlineViews[j].ShowDockingPane(outlineChange);
+						outlineViews[j].ExecuteOutlineChange(outlineChange);
 					}
 				}
 			}
