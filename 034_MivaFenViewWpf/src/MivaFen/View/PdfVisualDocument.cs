@@ -549,8 +549,8 @@ namespace MivaFen.View
 			if (document.Outline != null)
 			{
 				this.visualOutline = new PdfVisualOutlineItemCollection(null, this);
-				this.visualOutline.SelectActivator(this.document.Outline);
-				this.visualOutline.LoadDisk = this;
+				this.visualOutline.LoadItems(this.document.Outline);
+				this.visualOutline.Document = this;
 			}
 		}
 

@@ -65,7 +65,7 @@ namespace MivaFen.View
             }
         }
 
-        internal PdfVisualDocument LoadDisk
+        internal PdfVisualDocument Document
         {
             get { return document; }
             // Pushes the document down the whole subtree recursively, so every nested collection
@@ -76,12 +76,12 @@ namespace MivaFen.View
 
                 for (int i = 0; i < Count; i++)
                 {
-                    this[i].Items.LoadDisk = value;
+                    this[i].Items.Document = value;
                 }
             }
         }
 
-        internal bool ConnectPath
+        internal bool SuppressTracking
         {
             get
             {
@@ -100,7 +100,7 @@ namespace MivaFen.View
         /// already in the outline are not inserted a second time, and it recurses into each child.
         /// This assumes the collection starts empty, so index i lines up with outlineItems[i].
         /// </summary>
-        internal void SelectActivator(PdfOutlineItemCollection outlineItems)
+        internal void LoadItems(PdfOutlineItemCollection outlineItems)
         {
             for (int i = 0; i < outlineItems.Count; i++)
             {
@@ -108,7 +108,7 @@ namespace MivaFen.View
                 PdfVisualOutlineItem visualItem = new PdfVisualOutlineItem(outlineItem);
                 visualItem.Parent = this.parentItem;
                 base.InsertItem(i, visualItem);
-                visualItem.Items.SelectActivator(outlineItem.Items);
+                visualItem.Items.LoadItems(outlineItem.Items);
             }
         }
 
@@ -127,7 +127,7 @@ namespace MivaFen.View
             item.Parent = parentItem;
             // The item's children must see the document before it is reported, so later edits
             // inside the subtree are reported too.
-            item.Items.LoadDisk = document;
+            item.Items.Document = document;
             if (parentItem != null)
             {
                 parentItem.OutlineItem.Items.Insert(index, item.OutlineItem);
@@ -181,7 +181,7 @@ namespace MivaFen.View
             // outline, and reports it to the document as a remove followed by an insert.
             base.SetItem(index, item);
             item.Parent = parentItem;
-            item.Items.LoadDisk = document;
+            item.Items.Document = document;
             if (parentItem != null)
             {
                 parentItem.OutlineItem.Items[index] = item.OutlineItem;
