@@ -720,7 +720,7 @@ namespace MivaFen.View.Wpf
     internal class RenderingTask
     {
         #region local members
-        private WindowSettings logger;
+        private ViewerLog logger;
         private TiledItem source;
         private SynchronizationContext syncContext;
         private List<Tile> items;
@@ -746,10 +746,10 @@ namespace MivaFen.View.Wpf
             this.renderArgs = renderArgs;
             this.renderList = renderList;
             this.pixels = pixels;
-            this.logger = (WindowSettings)source.Viewer.Logger;
+            this.logger = (ViewerLog)source.Viewer.Logger;
         }
 
-        internal WindowSettings Logger
+        internal ViewerLog Logger
         {
             get { return this.logger; }
         }

@@ -240,7 +240,7 @@ namespace MivaFen.View.Wpf
             }
         }
 
-        internal void AddImage(bool flipHorizontally, double angle, WindowSettings size)
+        internal void AddImage(bool flipHorizontally, double angle, ViewerLog logger)
         {
             m_FlipHorizontally = flipHorizontally;
             m_Angle = angle;

@@ -46,7 +46,7 @@ namespace MivaFen.View
     private int pageMargin;
     private int horizontalPageSpace;
     private double manipulationZoom;
-    private WindowSettings logger;
+    private ViewerLog logger;
     private PagesCanvas uPdfPagesView;
     private bool isRuntime;
     private HashSet<DependencyProperty> suppressedProperties;
@@ -130,7 +130,7 @@ namespace MivaFen.View
       // Runs after interactionHandler and activePages exist, because the ShowAnnotations and
       // ShowFormFields change callbacks read them.
       this.InitializeDefaultAppearances();
-      this.logger = new WindowSettings();
+      this.logger = new ViewerLog();
     }
 
     #endregion

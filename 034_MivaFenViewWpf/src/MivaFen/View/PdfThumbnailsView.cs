@@ -633,7 +633,7 @@ namespace MivaFen.View
 
         private HashSet<int> renderingPages;
         private HashSet<PageContainer> visiblePages;
-        private WindowSettings logger;
+        private ViewerLog logger;
         private ThumbnailsCanvas container;
         private bool isRuntime;
         private InteractionAssistant interactionHandler;

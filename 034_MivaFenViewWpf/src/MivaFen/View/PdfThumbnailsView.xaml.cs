@@ -69,7 +69,7 @@ namespace MivaFen.View
             // Called only after visiblePages exists, which a change callback would use.
             ResetAnnotationsVisibility();
 
-            logger = new WindowSettings();
+            logger = new ViewerLog();
         }
     }
 }

@@ -7,37 +7,37 @@ namespace MivaFen.View.Wpf
 {
 	//Information about exceptions or warnings.
 	//Logs errors.
-	internal class WindowSettings
+	internal class ViewerLog
 	{
-		private System.Collections.Concurrent.ConcurrentQueue<FunctionDictionary> entries;
+		private System.Collections.Concurrent.ConcurrentQueue<ViewerLogEntry> entries;
 
 		//Constructor
-		internal WindowSettings()
+		internal ViewerLog()
 		{
 			// A concurrent queue lets several threads add entries without a lock.
-			entries = new System.Collections.Concurrent.ConcurrentQueue<FunctionDictionary>();
+			entries = new System.Collections.Concurrent.ConcurrentQueue<ViewerLogEntry>();
 		}
 
 		//Clears the log.
 		[Conditional("LOGGER")]
-		internal void BatchBuildMethod()
+		internal void Clear()
 		{
 			// Clearing swaps in a new queue, so an enumeration already running keeps the old one.
-			entries = new System.Collections.Concurrent.ConcurrentQueue<FunctionDictionary>();
+			entries = new System.Collections.Concurrent.ConcurrentQueue<ViewerLogEntry>();
 		}
 
 		//Adds an Exception to the log.
 		[Conditional("LOGGER")]
-		internal void GenerateIcon(FunctionDictionary entry)
+		internal void AddLog(ViewerLogEntry entry)
 		{
 			this.entries.Enqueue(entry);
 		}
 
 		// Adds an exception to the log with info found in most exceptions.
 		[Conditional("LOGGER")]
-		internal void AttachEmulator(int objectId, ToolboxTable entryType, String message)
+		internal void LogMessage(int objectId, ViewerLogEntryType entryType, String message)
 		{
-			AddinService exception = new AddinService(objectId, entryType, message);
+			ExceptionLogEntry exception = new ExceptionLogEntry(objectId, entryType, message);
 			this.entries.Enqueue(exception);
 		}
 
@@ -47,7 +47,7 @@ namespace MivaFen.View.Wpf
 		{
 			writer.WriteLine(DockingPaneScope.BatchBuildMethod(10076));
 			bool delimiter = true;
-			foreach (FunctionDictionary info in this.entries)
+			foreach (ViewerLogEntry info in this.entries)
 			{
 				// The separator goes between entries only, never before the first or after the
 				// last.
@@ -55,7 +55,7 @@ namespace MivaFen.View.Wpf
 				{
 					writer.WriteLine(DockingPaneScope.BatchBuildMethod(10025));
 				}
-				info.SelectActivator(writer);
+				info.WriteHTML(writer);
 				delimiter = false;
 			}
 			writer.WriteLine(DockingPaneScope.BatchBuildMethod(10079));

@@ -4,15 +4,15 @@ using System.IO;
 namespace MivaFen.View.Wpf
 {
 	//Used to record exceptions.
-	internal class AddinService : FunctionDictionary
+	internal class ExceptionLogEntry : ViewerLogEntry
 	{
 		private int objectId;
 
 		//Constructor.
-		internal AddinService() { }
+		internal ExceptionLogEntry() { }
 
 		//Constructor.
-		internal AddinService(int objectId, ToolboxTable entryType, String message)
+		internal ExceptionLogEntry(int objectId, ViewerLogEntryType entryType, String message)
 			: base(entryType, message)
 		{
 			this.ObjectID = objectId;

@@ -4,15 +4,15 @@ using System.IO;
 namespace MivaFen.View.Wpf
 {
 	//Message parent class.
-	internal class FunctionDictionary
+	internal class ViewerLogEntry
 	{
 		private System.Guid id;
-		private ToolboxTable entryType;
+		private ViewerLogEntryType entryType;
 		private DateTime timestamp;
 		private int threadId;
 		private String message;
 
-		public FunctionDictionary()
+		public ViewerLogEntry()
 		{
 			// Every entry gets a new ID, the current UTC time and the id of the thread that
 			// created it.
@@ -21,7 +21,7 @@ namespace MivaFen.View.Wpf
 			ThreadID = System.Threading.Thread.CurrentThread.ManagedThreadId;
 		}
 
-		public FunctionDictionary(ToolboxTable entryType, String message)
+		public ViewerLogEntry(ViewerLogEntryType entryType, String message)
 			: this()
 		{
 			this.EntryType = entryType;
@@ -35,7 +35,7 @@ namespace MivaFen.View.Wpf
 			set { id = value; }
 		}
 
-		internal ToolboxTable EntryType
+		internal ViewerLogEntryType EntryType
 		{
 			get { return entryType; }
 			set { entryType = value; }
@@ -63,7 +63,7 @@ namespace MivaFen.View.Wpf
 		/// The output order is fixed as header, then fields, then footer; subclasses override a
 		/// part rather than this order.
 		/// </summary>
-		internal virtual void SelectActivator(StreamWriter writer)
+		internal virtual void WriteHTML(StreamWriter writer)
 		{
 			CheckBuilder(writer);
 			CloseConnection(writer);

@@ -3,10 +3,10 @@ namespace MivaFen.View.Wpf
     /// <summary>
     /// Internal enumeration with values 0 to 2.
     /// </summary>
-    internal enum ToolboxTable
+    internal enum ViewerLogEntryType
     {
-        handlerHeader = 0,
-        timerID = 1,
-        uriMap = 2
+        Change = 0,
+        Create = 1,
+        Destroy = 2
     }
 }
