@@ -91,7 +91,7 @@ namespace MivaFen.View.Layouts
             if (pageProcessingInfos.Count > 0)
             {
                 // The last row may be partial. For example, 7 pages in 3 columns give 3 rows.
-                this.actualColumns = this.DeletePath(pageProcessingInfos, pageOffsetXMin, maxPageHeight);
+                this.actualColumns = this.GetColumnCount(pageProcessingInfos, pageOffsetXMin, maxPageHeight);
                 this.actualRows = (pageProcessingInfos.Count + this.actualColumns - 1) / this.actualColumns;
                 this.columnWidths = new int[this.actualColumns];
                 this.rowHeights = new int[this.actualRows];
@@ -183,7 +183,7 @@ namespace MivaFen.View.Layouts
         /// In automatic mode, adds columns while the total width still fits the viewport. It stops
         /// before the count exceeds the number of pages, then steps back one.
         /// </summary>
-        private int DeletePath(List<Wpf.PageContainer> pageProcessingInfos, int pageOffsetXMin, int maxPageHeight)
+        private int GetColumnCount(List<Wpf.PageContainer> pageProcessingInfos, int pageOffsetXMin, int maxPageHeight)
         {
             int num = 1;
             if (this.columns >= 1)
@@ -254,12 +254,12 @@ namespace MivaFen.View.Layouts
         #endregion Private methods
 
         #region Helper classes
-        internal class ActivatorScope
+        internal class MappedTile
         {
             private Wpf.PageContainer pageProcessingInfo;
             private int[][] regions;
 
-            internal ActivatorScope(Wpf.PageContainer pageProcessingInfo)
+            internal MappedTile(Wpf.PageContainer pageProcessingInfo)
             {
                 this.pageProcessingInfo = pageProcessingInfo;
                 this.regions = new int[4][];
@@ -269,7 +269,7 @@ namespace MivaFen.View.Layouts
                 this.regions[3] = new int[4];
             }
 
-            internal Wpf.PageContainer GenerateIcon
+            internal Wpf.PageContainer Page
             {
                 get
                 {
@@ -277,7 +277,7 @@ namespace MivaFen.View.Layouts
                 }
             }
 
-            internal int[][] AttachEmulator
+            internal int[][] Regions
             {
                 get
                 {
@@ -289,7 +289,7 @@ namespace MivaFen.View.Layouts
             /// Returns the first region that contains the point, with bounds inclusive on all
             /// edges, or -1 if none does.
             /// </summary>
-            internal int LoadDisk(int location_x, int location_y)
+            internal int FindRegion(int location_x, int location_y)
             {
                 int result = -1;
                 for (int i = 0; i < this.regions.Length; i++)

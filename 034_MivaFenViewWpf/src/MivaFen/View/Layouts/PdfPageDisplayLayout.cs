@@ -75,7 +75,7 @@ namespace MivaFen.View.Layouts
         {
             neighborText = string.Empty;
 
-            PdfColumnBasedPageDisplayLayout.ActivatorScope[,] matrix = BuildTileMatrix(visibleTiles);
+            PdfColumnBasedPageDisplayLayout.MappedTile[,] matrix = BuildTileMatrix(visibleTiles);
 
             int rows = matrix.GetLength(0);
             int columns = matrix.GetLength(1);
@@ -86,7 +86,7 @@ namespace MivaFen.View.Layouts
                     var tile = matrix[i, j];
                     if (tile != null)
                     {
-                        int neighborPosition = tile.LoadDisk((int)horizontalOffset, (int)verticalOffset);
+                        int neighborPosition = tile.FindRegion((int)horizontalOffset, (int)verticalOffset);
                         if (neighborPosition != -1)
                         {
                             // The position code is read as left/right when there are several
@@ -99,7 +99,7 @@ namespace MivaFen.View.Layouts
                             {
                                 neighborText = GetVerticalNavigationText(neighborPosition);
                             }
-                            return tile.GenerateIcon;
+                            return tile.Page;
                         }
                     }
                 }
@@ -162,7 +162,7 @@ namespace MivaFen.View.Layouts
         /// The matrix covers only the bounding box of the visible tiles, so cells with no visible
         /// tile stay null.
         /// </summary>
-        private PdfColumnBasedPageDisplayLayout.ActivatorScope[,] BuildTileMatrix(HashSet<PageContainer> visibleTiles)
+        private PdfColumnBasedPageDisplayLayout.MappedTile[,] BuildTileMatrix(HashSet<PageContainer> visibleTiles)
         {
             // An empty set leaves min at int.MaxValue and max at int.MinValue, so the sizes
             // computed below are not meaningful. Callers pass a non-empty set.
@@ -171,12 +171,12 @@ namespace MivaFen.View.Layouts
             int mappedTileRows = maxRow - minRow + 1;
             int mappedTileColumns = maxColumn - minColumn + 1;
 
-            var matrix = new PdfColumnBasedPageDisplayLayout.ActivatorScope[mappedTileRows, mappedTileColumns];
+            var matrix = new PdfColumnBasedPageDisplayLayout.MappedTile[mappedTileRows, mappedTileColumns];
             foreach (var tile in visibleTiles)
             {
                 // Two tiles with the same row and column would overwrite each other; the last one
                 // enumerated wins.
-                matrix[tile.Row - minRow, tile.Column - minColumn] = new PdfColumnBasedPageDisplayLayout.ActivatorScope(tile);
+                matrix[tile.Row - minRow, tile.Column - minColumn] = new PdfColumnBasedPageDisplayLayout.MappedTile(tile);
             }
 
             // Each row or column uses two slots: the start position, then the extent (bottom or
@@ -235,7 +235,7 @@ namespace MivaFen.View.Layouts
             }
         }
 
-        private void FillPositionThresholds(PdfColumnBasedPageDisplayLayout.ActivatorScope[,] matrix, int[] verticalPositionThresholdBuffer, int[] horizontalPositionThresholdBuffer)
+        private void FillPositionThresholds(PdfColumnBasedPageDisplayLayout.MappedTile[,] matrix, int[] verticalPositionThresholdBuffer, int[] horizontalPositionThresholdBuffer)
         {
             // Only the column start slots are seeded high so that the minimum can be found; extent
             // slots start at 0 and take the maximum.
@@ -255,22 +255,22 @@ namespace MivaFen.View.Layouts
                     var tile = matrix[i, j];
                     if (tile != null)
                     {
-                        if (tile.GenerateIcon.Top < p0)
+                        if (tile.Page.Top < p0)
                         {
-                            p0 = tile.GenerateIcon.Top;
+                            p0 = tile.Page.Top;
                         }
-                        if (tile.GenerateIcon.Height > p1)
+                        if (tile.Page.Height > p1)
                         {
-                            p1 = tile.GenerateIcon.Height;
+                            p1 = tile.Page.Height;
                         }
 
-                        if (tile.GenerateIcon.Left < horizontalPositionThresholdBuffer[2 * j + 0])
+                        if (tile.Page.Left < horizontalPositionThresholdBuffer[2 * j + 0])
                         {
-                            horizontalPositionThresholdBuffer[2 * j + 0] = tile.GenerateIcon.Left;
+                            horizontalPositionThresholdBuffer[2 * j + 0] = tile.Page.Left;
                         }
-                        if (tile.GenerateIcon.Width > horizontalPositionThresholdBuffer[2 * j + 1])
+                        if (tile.Page.Width > horizontalPositionThresholdBuffer[2 * j + 1])
                         {
-                            horizontalPositionThresholdBuffer[2 * j + 1] = tile.GenerateIcon.Width;
+                            horizontalPositionThresholdBuffer[2 * j + 1] = tile.Page.Width;
                         }
                     }
                 }
@@ -284,7 +284,7 @@ namespace MivaFen.View.Layouts
         /// midpoint to halfway into the gap toward its neighbour. The value 999999 stands in for an
         /// open edge.
         /// </summary>
-        private void MapGridTileRegions(PdfColumnBasedPageDisplayLayout.ActivatorScope[,] matrix, int[] verticalPositionThresholdBuffer, int[] horizontalPositionThresholdBuffer)
+        private void MapGridTileRegions(PdfColumnBasedPageDisplayLayout.MappedTile[,] matrix, int[] verticalPositionThresholdBuffer, int[] horizontalPositionThresholdBuffer)
         {
             int rows = matrix.GetLength(0);
             int columns = matrix.GetLength(1);
@@ -305,33 +305,33 @@ namespace MivaFen.View.Layouts
                         // if the extent is a size, not an edge coordinate.
                         if (j < columns - 1)
                         {
-                            tile.AttachEmulator[1][0] = horizontalPositionThresholdBuffer[2 * j + 0] + horizontalPositionThresholdBuffer[2 * j + 1] / 2;
-                            tile.AttachEmulator[1][2] = horizontalPositionThresholdBuffer[2 * j + 0] + horizontalPositionThresholdBuffer[2 * j + 1] + GetHorizontalSpacingAfter(j, horizontalPositionThresholdBuffer);
-                            tile.AttachEmulator[3][0] = horizontalPositionThresholdBuffer[2 * j + 0] + horizontalPositionThresholdBuffer[2 * j + 1] / 2;
-                            tile.AttachEmulator[3][2] = horizontalPositionThresholdBuffer[2 * j + 0] + horizontalPositionThresholdBuffer[2 * j + 1] + GetHorizontalSpacingAfter(j, horizontalPositionThresholdBuffer);
+                            tile.Regions[1][0] = horizontalPositionThresholdBuffer[2 * j + 0] + horizontalPositionThresholdBuffer[2 * j + 1] / 2;
+                            tile.Regions[1][2] = horizontalPositionThresholdBuffer[2 * j + 0] + horizontalPositionThresholdBuffer[2 * j + 1] + GetHorizontalSpacingAfter(j, horizontalPositionThresholdBuffer);
+                            tile.Regions[3][0] = horizontalPositionThresholdBuffer[2 * j + 0] + horizontalPositionThresholdBuffer[2 * j + 1] / 2;
+                            tile.Regions[3][2] = horizontalPositionThresholdBuffer[2 * j + 0] + horizontalPositionThresholdBuffer[2 * j + 1] + GetHorizontalSpacingAfter(j, horizontalPositionThresholdBuffer);
                         }
                         if (i < rows - 1)
                         {
-                            tile.AttachEmulator[2][1] = verticalPositionThresholdBuffer[2 * i + 0] + verticalPositionThresholdBuffer[2 * i + 1] / 2;
-                            tile.AttachEmulator[2][3] = verticalPositionThresholdBuffer[2 * i + 0] + verticalPositionThresholdBuffer[2 * i + 1] + GetVerticalSpacingAfter(i, verticalPositionThresholdBuffer);
-                            tile.AttachEmulator[3][1] = verticalPositionThresholdBuffer[2 * i + 0] + verticalPositionThresholdBuffer[2 * i + 1] / 2;
-                            tile.AttachEmulator[3][3] = verticalPositionThresholdBuffer[2 * i + 0] + verticalPositionThresholdBuffer[2 * i + 1] + GetVerticalSpacingAfter(i, verticalPositionThresholdBuffer);
+                            tile.Regions[2][1] = verticalPositionThresholdBuffer[2 * i + 0] + verticalPositionThresholdBuffer[2 * i + 1] / 2;
+                            tile.Regions[2][3] = verticalPositionThresholdBuffer[2 * i + 0] + verticalPositionThresholdBuffer[2 * i + 1] + GetVerticalSpacingAfter(i, verticalPositionThresholdBuffer);
+                            tile.Regions[3][1] = verticalPositionThresholdBuffer[2 * i + 0] + verticalPositionThresholdBuffer[2 * i + 1] / 2;
+                            tile.Regions[3][3] = verticalPositionThresholdBuffer[2 * i + 0] + verticalPositionThresholdBuffer[2 * i + 1] + GetVerticalSpacingAfter(i, verticalPositionThresholdBuffer);
                         }
 
                         if (tileRight != null)
                         {
-                            tileRight.AttachEmulator[0][0] = horizontalPositionThresholdBuffer[2 * (j + 1)] - GetHorizontalSpacingBefore(j + 1, horizontalPositionThresholdBuffer);
-                            tileRight.AttachEmulator[0][2] = horizontalPositionThresholdBuffer[2 * (j + 1)] + horizontalPositionThresholdBuffer[2 * (j + 1) + 1] / 2;
-                            tileRight.AttachEmulator[2][0] = horizontalPositionThresholdBuffer[2 * (j + 1)] - GetHorizontalSpacingBefore(j + 1, horizontalPositionThresholdBuffer);
-                            tileRight.AttachEmulator[2][2] = horizontalPositionThresholdBuffer[2 * (j + 1)] + horizontalPositionThresholdBuffer[2 * (j + 1) + 1] / 2;
+                            tileRight.Regions[0][0] = horizontalPositionThresholdBuffer[2 * (j + 1)] - GetHorizontalSpacingBefore(j + 1, horizontalPositionThresholdBuffer);
+                            tileRight.Regions[0][2] = horizontalPositionThresholdBuffer[2 * (j + 1)] + horizontalPositionThresholdBuffer[2 * (j + 1) + 1] / 2;
+                            tileRight.Regions[2][0] = horizontalPositionThresholdBuffer[2 * (j + 1)] - GetHorizontalSpacingBefore(j + 1, horizontalPositionThresholdBuffer);
+                            tileRight.Regions[2][2] = horizontalPositionThresholdBuffer[2 * (j + 1)] + horizontalPositionThresholdBuffer[2 * (j + 1) + 1] / 2;
                         }
 
                         if (tileBottom != null)
                         {
-                            tileBottom.AttachEmulator[0][1] = verticalPositionThresholdBuffer[2 * (i + 1)] - GetVerticalSpacingBefore(i + 1, verticalPositionThresholdBuffer);
-                            tileBottom.AttachEmulator[0][3] = verticalPositionThresholdBuffer[2 * (i + 1)] + verticalPositionThresholdBuffer[2 * (i + 1) + 1] / 2;
-                            tileBottom.AttachEmulator[1][1] = verticalPositionThresholdBuffer[2 * (i + 1)] - GetVerticalSpacingBefore(i + 1, verticalPositionThresholdBuffer);
-                            tileBottom.AttachEmulator[1][3] = verticalPositionThresholdBuffer[2 * (i + 1)] + verticalPositionThresholdBuffer[2 * (i + 1) + 1] / 2;
+                            tileBottom.Regions[0][1] = verticalPositionThresholdBuffer[2 * (i + 1)] - GetVerticalSpacingBefore(i + 1, verticalPositionThresholdBuffer);
+                            tileBottom.Regions[0][3] = verticalPositionThresholdBuffer[2 * (i + 1)] + verticalPositionThresholdBuffer[2 * (i + 1) + 1] / 2;
+                            tileBottom.Regions[1][1] = verticalPositionThresholdBuffer[2 * (i + 1)] - GetVerticalSpacingBefore(i + 1, verticalPositionThresholdBuffer);
+                            tileBottom.Regions[1][3] = verticalPositionThresholdBuffer[2 * (i + 1)] + verticalPositionThresholdBuffer[2 * (i + 1) + 1] / 2;
                         }
                     }
                 }
@@ -342,26 +342,26 @@ namespace MivaFen.View.Layouts
                 var tile = matrix[0, j];
                 if (tile != null)
                 {
-                    tile.AttachEmulator[0][1] = -999999;
-                    tile.AttachEmulator[0][3] = verticalPositionThresholdBuffer[0] + verticalPositionThresholdBuffer[1] / 2;
-                    tile.AttachEmulator[1][1] = -999999;
-                    tile.AttachEmulator[1][3] = verticalPositionThresholdBuffer[0] + verticalPositionThresholdBuffer[1] / 2;
+                    tile.Regions[0][1] = -999999;
+                    tile.Regions[0][3] = verticalPositionThresholdBuffer[0] + verticalPositionThresholdBuffer[1] / 2;
+                    tile.Regions[1][1] = -999999;
+                    tile.Regions[1][3] = verticalPositionThresholdBuffer[0] + verticalPositionThresholdBuffer[1] / 2;
                 }
 
                 var tileBottom = matrix[rows - 1, j];
                 if (tileBottom != null)
                 {
-                    tileBottom.AttachEmulator[2][1] = verticalPositionThresholdBuffer[2 * (rows - 1) + 0] + verticalPositionThresholdBuffer[2 * (rows - 1) + 1] / 2;
-                    tileBottom.AttachEmulator[2][3] = 999999;
-                    tileBottom.AttachEmulator[3][1] = verticalPositionThresholdBuffer[2 * (rows - 1) + 0] + verticalPositionThresholdBuffer[2 * (rows - 1) + 1] / 2;
-                    tileBottom.AttachEmulator[3][3] = 999999;
+                    tileBottom.Regions[2][1] = verticalPositionThresholdBuffer[2 * (rows - 1) + 0] + verticalPositionThresholdBuffer[2 * (rows - 1) + 1] / 2;
+                    tileBottom.Regions[2][3] = 999999;
+                    tileBottom.Regions[3][1] = verticalPositionThresholdBuffer[2 * (rows - 1) + 0] + verticalPositionThresholdBuffer[2 * (rows - 1) + 1] / 2;
+                    tileBottom.Regions[3][3] = 999999;
 
                     if (j > 0)
                     {
-                        tileBottom.AttachEmulator[0][0] = horizontalPositionThresholdBuffer[2 * j + 0] - GetHorizontalSpacingBefore(j, horizontalPositionThresholdBuffer);
-                        tileBottom.AttachEmulator[0][2] = horizontalPositionThresholdBuffer[2 * j + 0] + horizontalPositionThresholdBuffer[2 * j + 1] / 2;
-                        tileBottom.AttachEmulator[2][0] = horizontalPositionThresholdBuffer[2 * j + 0] - GetHorizontalSpacingBefore(j, horizontalPositionThresholdBuffer);
-                        tileBottom.AttachEmulator[2][2] = horizontalPositionThresholdBuffer[2 * j + 0] + horizontalPositionThresholdBuffer[2 * j + 1] / 2;
+                        tileBottom.Regions[0][0] = horizontalPositionThresholdBuffer[2 * j + 0] - GetHorizontalSpacingBefore(j, horizontalPositionThresholdBuffer);
+                        tileBottom.Regions[0][2] = horizontalPositionThresholdBuffer[2 * j + 0] + horizontalPositionThresholdBuffer[2 * j + 1] / 2;
+                        tileBottom.Regions[2][0] = horizontalPositionThresholdBuffer[2 * j + 0] - GetHorizontalSpacingBefore(j, horizontalPositionThresholdBuffer);
+                        tileBottom.Regions[2][2] = horizontalPositionThresholdBuffer[2 * j + 0] + horizontalPositionThresholdBuffer[2 * j + 1] / 2;
                     }
                 }
             }
@@ -371,26 +371,26 @@ namespace MivaFen.View.Layouts
                 var tile = matrix[i, 0];
                 if (tile != null)
                 {
-                    tile.AttachEmulator[0][0] = -999999;
-                    tile.AttachEmulator[0][2] = horizontalPositionThresholdBuffer[0] + horizontalPositionThresholdBuffer[1] / 2;
-                    tile.AttachEmulator[2][0] = -999999;
-                    tile.AttachEmulator[2][2] = horizontalPositionThresholdBuffer[0] + horizontalPositionThresholdBuffer[1] / 2;
+                    tile.Regions[0][0] = -999999;
+                    tile.Regions[0][2] = horizontalPositionThresholdBuffer[0] + horizontalPositionThresholdBuffer[1] / 2;
+                    tile.Regions[2][0] = -999999;
+                    tile.Regions[2][2] = horizontalPositionThresholdBuffer[0] + horizontalPositionThresholdBuffer[1] / 2;
                 }
 
                 var tileRight = matrix[i, columns - 1];
                 if (tileRight != null)
                 {
-                    tileRight.AttachEmulator[1][0] = horizontalPositionThresholdBuffer[2 * (columns - 1) + 0] + horizontalPositionThresholdBuffer[2 * (columns - 1) + 1] / 2;
-                    tileRight.AttachEmulator[1][2] = 999999;
-                    tileRight.AttachEmulator[3][0] = horizontalPositionThresholdBuffer[2 * (columns - 1) + 0] + horizontalPositionThresholdBuffer[2 * (columns - 1) + 1] / 2;
-                    tileRight.AttachEmulator[3][2] = 999999;
+                    tileRight.Regions[1][0] = horizontalPositionThresholdBuffer[2 * (columns - 1) + 0] + horizontalPositionThresholdBuffer[2 * (columns - 1) + 1] / 2;
+                    tileRight.Regions[1][2] = 999999;
+                    tileRight.Regions[3][0] = horizontalPositionThresholdBuffer[2 * (columns - 1) + 0] + horizontalPositionThresholdBuffer[2 * (columns - 1) + 1] / 2;
+                    tileRight.Regions[3][2] = 999999;
 
                     if (i > 0)
                     {
-                        tileRight.AttachEmulator[0][1] = verticalPositionThresholdBuffer[2 * i + 0] - GetVerticalSpacingBefore(i, verticalPositionThresholdBuffer);
-                        tileRight.AttachEmulator[0][3] = verticalPositionThresholdBuffer[2 * i + 0] + verticalPositionThresholdBuffer[2 * i + 1] / 2;
-                        tileRight.AttachEmulator[1][1] = verticalPositionThresholdBuffer[2 * i + 0] - GetVerticalSpacingBefore(i, verticalPositionThresholdBuffer);
-                        tileRight.AttachEmulator[1][3] = verticalPositionThresholdBuffer[2 * i + 0] + verticalPositionThresholdBuffer[2 * i + 1] / 2;
+                        tileRight.Regions[0][1] = verticalPositionThresholdBuffer[2 * i + 0] - GetVerticalSpacingBefore(i, verticalPositionThresholdBuffer);
+                        tileRight.Regions[0][3] = verticalPositionThresholdBuffer[2 * i + 0] + verticalPositionThresholdBuffer[2 * i + 1] / 2;
+                        tileRight.Regions[1][1] = verticalPositionThresholdBuffer[2 * i + 0] - GetVerticalSpacingBefore(i, verticalPositionThresholdBuffer);
+                        tileRight.Regions[1][3] = verticalPositionThresholdBuffer[2 * i + 0] + verticalPositionThresholdBuffer[2 * i + 1] / 2;
                     }
                 }
             }
@@ -400,7 +400,7 @@ namespace MivaFen.View.Layouts
             if (matrix[rows - 1, columns - 1] == null)
             {
                 int tileIndex = columns - 1;
-                PdfColumnBasedPageDisplayLayout.ActivatorScope mapTile = null;
+                PdfColumnBasedPageDisplayLayout.MappedTile mapTile = null;
                 for (; tileIndex >= 0; tileIndex--)
                 {
                     if (matrix[rows - 1, tileIndex] != null)
@@ -410,17 +410,17 @@ namespace MivaFen.View.Layouts
                     }
                 }
 
-                mapTile.AttachEmulator[1][0] = horizontalPositionThresholdBuffer[2 * tileIndex] + horizontalPositionThresholdBuffer[2 * tileIndex + 1] / 2;
-                mapTile.AttachEmulator[1][2] = 999999;
-                mapTile.AttachEmulator[3][0] = horizontalPositionThresholdBuffer[2 * tileIndex] + horizontalPositionThresholdBuffer[2 * tileIndex + 1] / 2;
-                mapTile.AttachEmulator[3][2] = 999999;
+                mapTile.Regions[1][0] = horizontalPositionThresholdBuffer[2 * tileIndex] + horizontalPositionThresholdBuffer[2 * tileIndex + 1] / 2;
+                mapTile.Regions[1][2] = 999999;
+                mapTile.Regions[3][0] = horizontalPositionThresholdBuffer[2 * tileIndex] + horizontalPositionThresholdBuffer[2 * tileIndex + 1] / 2;
+                mapTile.Regions[3][2] = 999999;
             }
         }
 
         /// <summary>
         /// Every cell of the single column must be non-null; a null tile would throw here.
         /// </summary>
-        private void MapColumnTileRegions(PdfColumnBasedPageDisplayLayout.ActivatorScope[,] matrix, int[] verticalPositionThresholdBuffer, int[] horizontalPositionThresholdBuffer)
+        private void MapColumnTileRegions(PdfColumnBasedPageDisplayLayout.MappedTile[,] matrix, int[] verticalPositionThresholdBuffer, int[] horizontalPositionThresholdBuffer)
         {
             var rows = matrix.GetLength(0);
 
@@ -429,52 +429,52 @@ namespace MivaFen.View.Layouts
                 var tile = matrix[i + 0, 0];
                 var tileBottom = matrix[i + 1, 0];
 
-                tile.AttachEmulator[0][0] = -999999;
-                tile.AttachEmulator[0][2] = horizontalPositionThresholdBuffer[0] + horizontalPositionThresholdBuffer[1] / 2;
-                tile.AttachEmulator[2][0] = -999999;
-                tile.AttachEmulator[2][2] = horizontalPositionThresholdBuffer[0] + horizontalPositionThresholdBuffer[1] / 2;
-                tile.AttachEmulator[1][0] = horizontalPositionThresholdBuffer[0] + horizontalPositionThresholdBuffer[1] / 2;
-                tile.AttachEmulator[1][2] = 999999;
-                tile.AttachEmulator[3][0] = horizontalPositionThresholdBuffer[0] + horizontalPositionThresholdBuffer[1] / 2;
-                tile.AttachEmulator[3][2] = 999999;
-                tile.AttachEmulator[2][1] = verticalPositionThresholdBuffer[2 * i + 0] + verticalPositionThresholdBuffer[2 * i + 1] / 2;
-                tile.AttachEmulator[2][3] = verticalPositionThresholdBuffer[2 * i + 0] + verticalPositionThresholdBuffer[2 * i + 1] + GetVerticalSpacingAfter(i, verticalPositionThresholdBuffer);
-                tile.AttachEmulator[3][1] = verticalPositionThresholdBuffer[2 * i + 0] + verticalPositionThresholdBuffer[2 * i + 1] / 2;
-                tile.AttachEmulator[3][3] = verticalPositionThresholdBuffer[2 * i + 0] + verticalPositionThresholdBuffer[2 * i + 1] + GetVerticalSpacingAfter(i, verticalPositionThresholdBuffer);
+                tile.Regions[0][0] = -999999;
+                tile.Regions[0][2] = horizontalPositionThresholdBuffer[0] + horizontalPositionThresholdBuffer[1] / 2;
+                tile.Regions[2][0] = -999999;
+                tile.Regions[2][2] = horizontalPositionThresholdBuffer[0] + horizontalPositionThresholdBuffer[1] / 2;
+                tile.Regions[1][0] = horizontalPositionThresholdBuffer[0] + horizontalPositionThresholdBuffer[1] / 2;
+                tile.Regions[1][2] = 999999;
+                tile.Regions[3][0] = horizontalPositionThresholdBuffer[0] + horizontalPositionThresholdBuffer[1] / 2;
+                tile.Regions[3][2] = 999999;
+                tile.Regions[2][1] = verticalPositionThresholdBuffer[2 * i + 0] + verticalPositionThresholdBuffer[2 * i + 1] / 2;
+                tile.Regions[2][3] = verticalPositionThresholdBuffer[2 * i + 0] + verticalPositionThresholdBuffer[2 * i + 1] + GetVerticalSpacingAfter(i, verticalPositionThresholdBuffer);
+                tile.Regions[3][1] = verticalPositionThresholdBuffer[2 * i + 0] + verticalPositionThresholdBuffer[2 * i + 1] / 2;
+                tile.Regions[3][3] = verticalPositionThresholdBuffer[2 * i + 0] + verticalPositionThresholdBuffer[2 * i + 1] + GetVerticalSpacingAfter(i, verticalPositionThresholdBuffer);
 
-                tileBottom.AttachEmulator[0][1] = verticalPositionThresholdBuffer[2 * (i + 1)] - GetVerticalSpacingBefore(i + 1, verticalPositionThresholdBuffer);
-                tileBottom.AttachEmulator[0][3] = verticalPositionThresholdBuffer[2 * (i + 1)] + verticalPositionThresholdBuffer[2 * (i + 1) + 1] / 2;
-                tileBottom.AttachEmulator[1][1] = verticalPositionThresholdBuffer[2 * (i + 1)] - GetVerticalSpacingBefore(i + 1, verticalPositionThresholdBuffer);
-                tileBottom.AttachEmulator[1][3] = verticalPositionThresholdBuffer[2 * (i + 1)] + verticalPositionThresholdBuffer[2 * (i + 1) + 1] / 2;
+                tileBottom.Regions[0][1] = verticalPositionThresholdBuffer[2 * (i + 1)] - GetVerticalSpacingBefore(i + 1, verticalPositionThresholdBuffer);
+                tileBottom.Regions[0][3] = verticalPositionThresholdBuffer[2 * (i + 1)] + verticalPositionThresholdBuffer[2 * (i + 1) + 1] / 2;
+                tileBottom.Regions[1][1] = verticalPositionThresholdBuffer[2 * (i + 1)] - GetVerticalSpacingBefore(i + 1, verticalPositionThresholdBuffer);
+                tileBottom.Regions[1][3] = verticalPositionThresholdBuffer[2 * (i + 1)] + verticalPositionThresholdBuffer[2 * (i + 1) + 1] / 2;
             }
 
             // The first and last tiles are set after the loop, which also covers a single tile,
             // because the loop then does not run.
             var tile0 = matrix[0, 0];
-            tile0.AttachEmulator[0][1] = -999999;
-            tile0.AttachEmulator[0][3] = verticalPositionThresholdBuffer[0] + verticalPositionThresholdBuffer[1] / 2;
-            tile0.AttachEmulator[1][1] = -999999;
-            tile0.AttachEmulator[1][3] = verticalPositionThresholdBuffer[0] + verticalPositionThresholdBuffer[1] / 2;
+            tile0.Regions[0][1] = -999999;
+            tile0.Regions[0][3] = verticalPositionThresholdBuffer[0] + verticalPositionThresholdBuffer[1] / 2;
+            tile0.Regions[1][1] = -999999;
+            tile0.Regions[1][3] = verticalPositionThresholdBuffer[0] + verticalPositionThresholdBuffer[1] / 2;
 
             var tileEnd = matrix[rows - 1, 0];
-            tileEnd.AttachEmulator[2][1] = verticalPositionThresholdBuffer[2 * (rows - 1) + 0] + verticalPositionThresholdBuffer[2 * (rows - 1) + 1] / 2;
-            tileEnd.AttachEmulator[2][3] = 999999;
-            tileEnd.AttachEmulator[3][1] = verticalPositionThresholdBuffer[2 * (rows - 1) + 0] + verticalPositionThresholdBuffer[2 * (rows - 1) + 1] / 2;
-            tileEnd.AttachEmulator[3][3] = 999999;
-            tileEnd.AttachEmulator[0][0] = -999999;
-            tileEnd.AttachEmulator[0][2] = horizontalPositionThresholdBuffer[0] + horizontalPositionThresholdBuffer[1] / 2;
-            tileEnd.AttachEmulator[2][0] = -999999;
-            tileEnd.AttachEmulator[2][2] = horizontalPositionThresholdBuffer[0] + horizontalPositionThresholdBuffer[1] / 2;
-            tileEnd.AttachEmulator[1][0] = horizontalPositionThresholdBuffer[0] + horizontalPositionThresholdBuffer[1] / 2;
-            tileEnd.AttachEmulator[1][2] = 999999;
-            tileEnd.AttachEmulator[3][0] = horizontalPositionThresholdBuffer[0] + horizontalPositionThresholdBuffer[1] / 2;
-            tileEnd.AttachEmulator[3][2] = 999999;
+            tileEnd.Regions[2][1] = verticalPositionThresholdBuffer[2 * (rows - 1) + 0] + verticalPositionThresholdBuffer[2 * (rows - 1) + 1] / 2;
+            tileEnd.Regions[2][3] = 999999;
+            tileEnd.Regions[3][1] = verticalPositionThresholdBuffer[2 * (rows - 1) + 0] + verticalPositionThresholdBuffer[2 * (rows - 1) + 1] / 2;
+            tileEnd.Regions[3][3] = 999999;
+            tileEnd.Regions[0][0] = -999999;
+            tileEnd.Regions[0][2] = horizontalPositionThresholdBuffer[0] + horizontalPositionThresholdBuffer[1] / 2;
+            tileEnd.Regions[2][0] = -999999;
+            tileEnd.Regions[2][2] = horizontalPositionThresholdBuffer[0] + horizontalPositionThresholdBuffer[1] / 2;
+            tileEnd.Regions[1][0] = horizontalPositionThresholdBuffer[0] + horizontalPositionThresholdBuffer[1] / 2;
+            tileEnd.Regions[1][2] = 999999;
+            tileEnd.Regions[3][0] = horizontalPositionThresholdBuffer[0] + horizontalPositionThresholdBuffer[1] / 2;
+            tileEnd.Regions[3][2] = 999999;
         }
 
         /// <summary>
         /// The single row has the same requirement: every cell must hold a tile.
         /// </summary>
-        private void MapRowTileRegions(PdfColumnBasedPageDisplayLayout.ActivatorScope[,] matrix, int[] verticalPositionThresholdBuffer, int[] horizontalPositionThresholdBuffer)
+        private void MapRowTileRegions(PdfColumnBasedPageDisplayLayout.MappedTile[,] matrix, int[] verticalPositionThresholdBuffer, int[] horizontalPositionThresholdBuffer)
         {
             int columns = matrix.GetLength(1);
 
@@ -482,44 +482,44 @@ namespace MivaFen.View.Layouts
             {
                 var tile = matrix[0, j + 0];
                 var tileRight = matrix[0, j + 1];
-                tile.AttachEmulator[1][0] = horizontalPositionThresholdBuffer[2 * j + 0] + horizontalPositionThresholdBuffer[2 * j + 1] / 2;
-                tile.AttachEmulator[1][2] = horizontalPositionThresholdBuffer[2 * j + 0] + horizontalPositionThresholdBuffer[2 * j + 1] + GetHorizontalSpacingAfter(j, horizontalPositionThresholdBuffer);
-                tile.AttachEmulator[3][0] = horizontalPositionThresholdBuffer[2 * j + 0] + horizontalPositionThresholdBuffer[2 * j + 1] / 2;
-                tile.AttachEmulator[3][2] = horizontalPositionThresholdBuffer[2 * j + 0] + horizontalPositionThresholdBuffer[2 * j + 1] + GetHorizontalSpacingAfter(j, horizontalPositionThresholdBuffer);
-                tile.AttachEmulator[0][1] = -999999;
-                tile.AttachEmulator[0][3] = verticalPositionThresholdBuffer[0] + verticalPositionThresholdBuffer[1] / 2;
-                tile.AttachEmulator[1][1] = -999999;
-                tile.AttachEmulator[1][3] = verticalPositionThresholdBuffer[0] + verticalPositionThresholdBuffer[1] / 2;
-                tile.AttachEmulator[2][1] = verticalPositionThresholdBuffer[0] + verticalPositionThresholdBuffer[1] / 2;
-                tile.AttachEmulator[2][3] = 999999;
-                tile.AttachEmulator[3][1] = verticalPositionThresholdBuffer[0] + verticalPositionThresholdBuffer[1] / 2;
-                tile.AttachEmulator[3][3] = 999999;
+                tile.Regions[1][0] = horizontalPositionThresholdBuffer[2 * j + 0] + horizontalPositionThresholdBuffer[2 * j + 1] / 2;
+                tile.Regions[1][2] = horizontalPositionThresholdBuffer[2 * j + 0] + horizontalPositionThresholdBuffer[2 * j + 1] + GetHorizontalSpacingAfter(j, horizontalPositionThresholdBuffer);
+                tile.Regions[3][0] = horizontalPositionThresholdBuffer[2 * j + 0] + horizontalPositionThresholdBuffer[2 * j + 1] / 2;
+                tile.Regions[3][2] = horizontalPositionThresholdBuffer[2 * j + 0] + horizontalPositionThresholdBuffer[2 * j + 1] + GetHorizontalSpacingAfter(j, horizontalPositionThresholdBuffer);
+                tile.Regions[0][1] = -999999;
+                tile.Regions[0][3] = verticalPositionThresholdBuffer[0] + verticalPositionThresholdBuffer[1] / 2;
+                tile.Regions[1][1] = -999999;
+                tile.Regions[1][3] = verticalPositionThresholdBuffer[0] + verticalPositionThresholdBuffer[1] / 2;
+                tile.Regions[2][1] = verticalPositionThresholdBuffer[0] + verticalPositionThresholdBuffer[1] / 2;
+                tile.Regions[2][3] = 999999;
+                tile.Regions[3][1] = verticalPositionThresholdBuffer[0] + verticalPositionThresholdBuffer[1] / 2;
+                tile.Regions[3][3] = 999999;
 
-                tileRight.AttachEmulator[0][0] = horizontalPositionThresholdBuffer[2 * (j + 1)] - GetHorizontalSpacingBefore(j + 1, horizontalPositionThresholdBuffer);
-                tileRight.AttachEmulator[0][2] = horizontalPositionThresholdBuffer[2 * (j + 1)] + horizontalPositionThresholdBuffer[2 * (j + 1) + 1] / 2;
-                tileRight.AttachEmulator[2][0] = horizontalPositionThresholdBuffer[2 * (j + 1)] - GetHorizontalSpacingBefore(j + 1, horizontalPositionThresholdBuffer);
-                tileRight.AttachEmulator[2][2] = horizontalPositionThresholdBuffer[2 * (j + 1)] + horizontalPositionThresholdBuffer[2 * (j + 1) + 1] / 2;
+                tileRight.Regions[0][0] = horizontalPositionThresholdBuffer[2 * (j + 1)] - GetHorizontalSpacingBefore(j + 1, horizontalPositionThresholdBuffer);
+                tileRight.Regions[0][2] = horizontalPositionThresholdBuffer[2 * (j + 1)] + horizontalPositionThresholdBuffer[2 * (j + 1) + 1] / 2;
+                tileRight.Regions[2][0] = horizontalPositionThresholdBuffer[2 * (j + 1)] - GetHorizontalSpacingBefore(j + 1, horizontalPositionThresholdBuffer);
+                tileRight.Regions[2][2] = horizontalPositionThresholdBuffer[2 * (j + 1)] + horizontalPositionThresholdBuffer[2 * (j + 1) + 1] / 2;
             }
 
             var tile0 = matrix[0, 0];
-            tile0.AttachEmulator[0][0] = -999999;
-            tile0.AttachEmulator[0][2] = horizontalPositionThresholdBuffer[0] + horizontalPositionThresholdBuffer[1] / 2;
-            tile0.AttachEmulator[2][0] = -999999;
-            tile0.AttachEmulator[2][2] = horizontalPositionThresholdBuffer[0] + horizontalPositionThresholdBuffer[1] / 2;
+            tile0.Regions[0][0] = -999999;
+            tile0.Regions[0][2] = horizontalPositionThresholdBuffer[0] + horizontalPositionThresholdBuffer[1] / 2;
+            tile0.Regions[2][0] = -999999;
+            tile0.Regions[2][2] = horizontalPositionThresholdBuffer[0] + horizontalPositionThresholdBuffer[1] / 2;
 
             var tileEnd = matrix[0, columns - 1];
-            tileEnd.AttachEmulator[1][0] = horizontalPositionThresholdBuffer[2 * (columns - 1) + 0] + horizontalPositionThresholdBuffer[2 * (columns - 1) + 1] / 2;
-            tileEnd.AttachEmulator[1][2] = 999999;
-            tileEnd.AttachEmulator[3][0] = horizontalPositionThresholdBuffer[2 * (columns - 1) + 0] + horizontalPositionThresholdBuffer[2 * (columns - 1) + 1] / 2;
-            tileEnd.AttachEmulator[3][2] = 999999;
-            tileEnd.AttachEmulator[0][1] = -999999;
-            tileEnd.AttachEmulator[0][3] = verticalPositionThresholdBuffer[0] + verticalPositionThresholdBuffer[1] / 2;
-            tileEnd.AttachEmulator[1][1] = -999999;
-            tileEnd.AttachEmulator[1][3] = verticalPositionThresholdBuffer[0] + verticalPositionThresholdBuffer[1] / 2;
-            tileEnd.AttachEmulator[2][1] = verticalPositionThresholdBuffer[0] + verticalPositionThresholdBuffer[1] / 2;
-            tileEnd.AttachEmulator[2][3] = 999999;
-            tileEnd.AttachEmulator[3][1] = verticalPositionThresholdBuffer[0] + verticalPositionThresholdBuffer[1] / 2;
-            tileEnd.AttachEmulator[3][3] = 999999;
+            tileEnd.Regions[1][0] = horizontalPositionThresholdBuffer[2 * (columns - 1) + 0] + horizontalPositionThresholdBuffer[2 * (columns - 1) + 1] / 2;
+            tileEnd.Regions[1][2] = 999999;
+            tileEnd.Regions[3][0] = horizontalPositionThresholdBuffer[2 * (columns - 1) + 0] + horizontalPositionThresholdBuffer[2 * (columns - 1) + 1] / 2;
+            tileEnd.Regions[3][2] = 999999;
+            tileEnd.Regions[0][1] = -999999;
+            tileEnd.Regions[0][3] = verticalPositionThresholdBuffer[0] + verticalPositionThresholdBuffer[1] / 2;
+            tileEnd.Regions[1][1] = -999999;
+            tileEnd.Regions[1][3] = verticalPositionThresholdBuffer[0] + verticalPositionThresholdBuffer[1] / 2;
+            tileEnd.Regions[2][1] = verticalPositionThresholdBuffer[0] + verticalPositionThresholdBuffer[1] / 2;
+            tileEnd.Regions[2][3] = 999999;
+            tileEnd.Regions[3][1] = verticalPositionThresholdBuffer[0] + verticalPositionThresholdBuffer[1] / 2;
+            tileEnd.Regions[3][3] = 999999;
         }
 
         /// <summary>
