@@ -471,20 +471,20 @@ namespace MivaFen.View.Wpf
 
     }
 
-    internal class SymbolToken
+    internal class DocumentViewModelBase
     {
-        protected PdfDocumentView firstFont;
+        protected PdfDocumentView documentView;
 
-        public SymbolToken(PdfDocumentView firstFont)
+        public DocumentViewModelBase(PdfDocumentView documentView)
         {
-            this.firstFont = firstFont;
+            this.documentView = documentView;
         }
 
-        internal PdfDocumentView EditPath
+        internal PdfDocumentView DocumentView
         {
             get
             {
-                return this.firstFont;
+                return this.documentView;
             }
         }
     }

@@ -183,7 +183,7 @@ namespace MivaFen.View.Wpf
 					{
 						border.Style = MivaFen.Annotations.PdfAnnotationBorderStyle.Dashed;
 					}
-					border.DashPattern = PathVisualAppearance.GenerateIcon(pen);
+					border.DashPattern = PathVisualAppearance.GetDashPattern(pen);
 					// Alpha is scaled to 0..1; for example alpha 128 gives about 0.502.
 					strokeOpacity = (double)brush.Color.A / 255;
 				}

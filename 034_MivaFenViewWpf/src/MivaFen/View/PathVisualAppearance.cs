@@ -55,7 +55,7 @@ namespace MivaFen.View
         /// Converts a pen's dash style to absolute dash lengths scaled by thickness; returns null
         /// for a solid pen or null DashStyle.
         /// </summary>
-        internal static double[] GenerateIcon(Pen pen)
+        internal static double[] GetDashPattern(Pen pen)
         {
             double[] dashArray = null;
             // Compares by reference, so only the shared DashStyles instances match these branches;
