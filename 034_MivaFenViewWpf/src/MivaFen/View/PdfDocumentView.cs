@@ -2490,7 +2490,7 @@ namespace MivaFen.View
     /// </exception>
     [DefaultValue(typeof (PdfPageDisplayLayout), "Single column")]
     [Category("PDF")]
-    [TypeConverter(typeof (OptionsOptions))]
+    [TypeConverter(typeof (PageDisplayLayoutConverter))]
     [Description("The layout of the displayed pages")]
     public PdfPageDisplayLayout PageDisplayLayout
     {

@@ -2075,7 +2075,7 @@ namespace MivaFen.View
         /// </summary>
         [Category("PDF")]
         [Description("The layout of the displayed pages")]
-        [TypeConverter(typeof(OptionsOptions))]
+        [TypeConverter(typeof(PageDisplayLayoutConverter))]
         [DefaultValue(typeof(PdfPageDisplayLayout), "Dynamic columns")]
         public PdfPageDisplayLayout PageDisplayLayout
         {

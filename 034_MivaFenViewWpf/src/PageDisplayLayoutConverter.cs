@@ -10,7 +10,7 @@ namespace MivaFen.View.Wpf
     /// Lets a page layout be set by name, for example from XAML. Only the four instances listed
     /// here can be chosen.
     /// </summary>
-    internal class OptionsOptions : TypeConverter
+    internal class PageDisplayLayoutConverter : TypeConverter
     {
         private PdfPageDisplayLayout[] m_Layouts = new PdfPageDisplayLayout[] { new PdfColumnBasedPageDisplayLayout(0),
                                                                                 new PdfColumnBasedPageDisplayLayout(1),
