@@ -81,7 +81,7 @@ namespace MivaFen.View.Wpf.Commands
 				{
 					case PdfAnnotationType.Circle:
 						PdfVisualCircleAnnotation circleAnnotation = _annotation as PdfVisualCircleAnnotation;
-						circleAnnotation.Border = BatchBuild(circleAnnotation.Border, pdfc);
+						circleAnnotation.Border = UpdateBorderColor(circleAnnotation.Border, pdfc);
 						break;
 					case PdfAnnotationType.FileAttachment:
 						PdfVisualFileAttachmentAnnotation fileAnnotation = _annotation as PdfVisualFileAttachmentAnnotation;
@@ -89,22 +89,22 @@ namespace MivaFen.View.Wpf.Commands
 						break;
 					case PdfAnnotationType.Ink:
 						PdfVisualInkAnnotation inkAnnotation = _annotation as PdfVisualInkAnnotation;
-						inkAnnotation.Ink = BatchBuild(inkAnnotation.Ink, pdfc);
+						inkAnnotation.Ink = UpdateBorderColor(inkAnnotation.Ink, pdfc);
 						break;
 					case PdfAnnotationType.Line:
 						PdfVisualLineAnnotation lineAnnotation = _annotation as PdfVisualLineAnnotation;
-						lineAnnotation.Line = BatchBuild(lineAnnotation.Line, pdfc);
+						lineAnnotation.Line = UpdateBorderColor(lineAnnotation.Line, pdfc);
 						break;
 					case PdfAnnotationType.CloudPolygon:
 					case PdfAnnotationType.Polygon:
 					case PdfAnnotationType.Polyline:
 						PdfVisualPolylineAnnotation polylineAnnotation = _annotation as PdfVisualPolylineAnnotation;
-						polylineAnnotation.Border = BatchBuild(polylineAnnotation.Border, pdfc);
+						polylineAnnotation.Border = UpdateBorderColor(polylineAnnotation.Border, pdfc);
 						break;
 					case PdfAnnotationType.Square:
 					case PdfAnnotationType.CloudSquare:
 						PdfVisualSquareAnnotation squareAnnotation = _annotation as PdfVisualSquareAnnotation;
-						squareAnnotation.Border = BatchBuild(squareAnnotation.Border, pdfc);
+						squareAnnotation.Border = UpdateBorderColor(squareAnnotation.Border, pdfc);
 						break;
 					case PdfAnnotationType.Text:
 						PdfVisualTextAnnotation textAnnotation = _annotation as PdfVisualTextAnnotation;
@@ -132,7 +132,7 @@ namespace MivaFen.View.Wpf.Commands
         /// Sets the colour on the existing border, creating a default border first when there is
         /// none, and returns it so it can be assigned back.
         /// </summary>
-        private PdfAnnotationBorder BatchBuild(PdfAnnotationBorder pdfAnnotationBorder, PdfColor pdfColor)
+        private PdfAnnotationBorder UpdateBorderColor(PdfAnnotationBorder pdfAnnotationBorder, PdfColor pdfColor)
         {
             if (pdfAnnotationBorder == null)
             {
