@@ -931,29 +931,29 @@ namespace MivaFen.View
         // collapsed. Untagged items are left as they are.
         if (menuItem.Tag != null && menuItemTag != null)
           menuItem.Visibility = menuItem.Tag as string == menuItemTag ? Visibility.Visible : Visibility.Collapsed;
-        DatabaseScope databaseScope;
+        DpiIconConverter iconConverter;
         // For file attachment, rubber stamp and text annotations, the first item shows the
         // annotation's own icon. Names that are not standard fall back to a fixed icon name.
         if (annotation.Annotation.Type == PdfAnnotationType.FileAttachment && index == 0)
         {
           string str = ((PdfVisualFileAttachmentAnnotation) annotation).IconName;
           string uriString = "/Pdf.View.Wpf;component/Themes/FileAttachmentAnnotations/" + (PdfFileAttachmentAnnotationName.IsStandardName(str) ? str : "Graph");
-          databaseScope = new DatabaseScope();
-          menuItem.Icon = databaseScope.Convert(resource.DataContext, typeof (object), uriString, CultureInfo.InvariantCulture);
+          iconConverter = new DpiIconConverter();
+          menuItem.Icon = iconConverter.Convert(resource.DataContext, typeof (object), uriString, CultureInfo.InvariantCulture);
         }
         if (annotation.Annotation.Type == PdfAnnotationType.RubberStamp && index == 0)
         {
           string str = ((PdfVisualRubberStampAnnotation) annotation).StampName;
           string uriString = "/Pdf.View.Wpf;component/Themes/RubberStampAnnotations/" + (PdfRubberStampAnnotationName.IsStandardName(str) ? str : "Approved");
-          databaseScope = new DatabaseScope();
-          menuItem.Icon = databaseScope.Convert(resource.DataContext, typeof (object), uriString, CultureInfo.InvariantCulture);
+          iconConverter = new DpiIconConverter();
+          menuItem.Icon = iconConverter.Convert(resource.DataContext, typeof (object), uriString, CultureInfo.InvariantCulture);
         }
         if (annotation.Annotation.Type == PdfAnnotationType.Text && index == 0)
         {
           string str = ((PdfVisualTextAnnotation) annotation).IconName;
           string uriString = "/Pdf.View.Wpf;component/Themes/TextAnnotations/" + (PdfTextAnnotationName.IsStandardName(str) ? str : "Comment");
-          databaseScope = new DatabaseScope();
-          menuItem.Icon = databaseScope.Convert(resource.DataContext, typeof (object), uriString, CultureInfo.InvariantCulture);
+          iconConverter = new DpiIconConverter();
+          menuItem.Icon = iconConverter.Convert(resource.DataContext, typeof (object), uriString, CultureInfo.InvariantCulture);
         }
       }
       // Only markup annotations have Contents to preload into the edit box.

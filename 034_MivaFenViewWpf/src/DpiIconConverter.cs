@@ -12,9 +12,9 @@ using System.Runtime.InteropServices;
 
 namespace MivaFen.View.Wpf
 {
-	class DatabaseScope : System.Windows.Data.IValueConverter
+	class DpiIconConverter : System.Windows.Data.IValueConverter
 	{
-		public DatabaseScope() { }
+		public DpiIconConverter() { }
 		public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
 		{
 			PagesViewModelBase tracker = (PagesViewModelBase)value;
@@ -74,29 +74,29 @@ namespace MivaFen.View.Wpf
 	/// Caches one value per image source, keyed by the source's resolved URI. It also tracks which
 	/// Image controls use each source, and drops the value once the last user is removed.
 	/// </summary>
-	static class TemplateSerializer
+	static class ImageSourceCache
 	{
-		private static readonly Dictionary<ActivatorStack, VectorConverter> AttributesMap = new Dictionary<ActivatorStack, VectorConverter>();
-		private static readonly Dictionary<ActivatorStack, HashSet<Image>> CacheDirectory = new Dictionary<ActivatorStack, HashSet<Image>>();
+		private static readonly Dictionary<ImageSourceKey, VectorConverter> Values = new Dictionary<ImageSourceKey, VectorConverter>();
+		private static readonly Dictionary<ImageSourceKey, HashSet<Image>> Usages = new Dictionary<ImageSourceKey, HashSet<Image>>();
 
-		public static void GenerateIcon(ImageSource source, Image image)
+		public static void AddUsage(ImageSource source, Image image)
 		{
-			var imageKey = new ActivatorStack(source);
+			var imageKey = new ImageSourceKey(source);
 
 			HashSet<Image> images;
-			if (!CacheDirectory.TryGetValue(imageKey, out images))
-				CacheDirectory[imageKey] = images = new HashSet<Image>();
+			if (!Usages.TryGetValue(imageKey, out images))
+				Usages[imageKey] = images = new HashSet<Image>();
 
 			// Adding the same image twice has no effect, because the set holds it once.
 			bool added = images.Add(image);
 		}
 		
-		public static void AttachEmulator(ImageSource source, Image image)
+		public static void RemoveUsage(ImageSource source, Image image)
 		{
-			var imageKey = new ActivatorStack(source);
+			var imageKey = new ImageSourceKey(source);
 
 			HashSet<Image> images;
-			if (CacheDirectory.TryGetValue(imageKey, out images))
+			if (Usages.TryGetValue(imageKey, out images))
 			{
 				if (images.Remove(image))
 				{
@@ -104,45 +104,45 @@ namespace MivaFen.View.Wpf
 					// the user set discarded.
 					if (images.Count == 0)
 					{
-						bool removed = AttributesMap.Remove(imageKey);
-						bool removedCache = CacheDirectory.Remove(imageKey);
+						bool removed = Values.Remove(imageKey);
+						bool removedCache = Usages.Remove(imageKey);
 					}
 				}
 			}
 		}
 
-		public static void LoadDisk(ImageSource source, VectorConverter value)
+		public static void Set(ImageSource source, VectorConverter value)
 		{
-			var imageKey = new ActivatorStack(source);
-			AttributesMap[imageKey] = value;
+			var imageKey = new ImageSourceKey(source);
+			Values[imageKey] = value;
 		}
 		
-		public static void ConnectPath(ImageSource source)
+		public static void Remove(ImageSource source)
 		{
-			var imageKey = new ActivatorStack(source);
-			bool removed = AttributesMap.Remove(imageKey);
+			var imageKey = new ImageSourceKey(source);
+			bool removed = Values.Remove(imageKey);
 		}
 
 		public static VectorConverter Get(ImageSource source)
 		{
-			var key = new ActivatorStack(source);
+			var key = new ImageSourceKey(source);
 			VectorConverter value;
-			bool success = AttributesMap.TryGetValue(key, out value);
+			bool success = Values.TryGetValue(key, out value);
 			return value;
 		}
 
-		private struct ActivatorStack
+		private struct ImageSourceKey
 		{
 			private readonly ImageSource _source;
 
-			public ActivatorStack(ImageSource source)
+			public ImageSourceKey(ImageSource source)
 			{
 				_source = source;
 			}
 
-			private bool BatchBuildMethod(ActivatorStack other)
+			private bool EqualsKey(ImageSourceKey other)
 			{
-				return AttachEmulator(_source, other._source);
+				return SourcesEqual(_source, other._source);
 			}
 
 			public override bool Equals(object obj)
@@ -156,17 +156,17 @@ namespace MivaFen.View.Wpf
 				if (obj.GetType() != GetType())
 					return false;
 
-				return BatchBuildMethod((ActivatorStack)obj);
+				return EqualsKey((ImageSourceKey)obj);
 			}
 
 			public override int GetHashCode()
 			{
 				// Sources without a resolvable URI all hash to 0, and they are equal only when
 				// they are the same object.
-				return GenerateIcon(_source);
+				return GetSourceHashCode(_source);
 			}
 
-			private static int GenerateIcon(ImageSource source)
+			private static int GetSourceHashCode(ImageSource source)
 			{
 				if (source != null)
 				{
@@ -178,7 +178,7 @@ namespace MivaFen.View.Wpf
 				return 0;
 			}
 
-			private static bool AttachEmulator(ImageSource x, ImageSource y)
+			private static bool SourcesEqual(ImageSource x, ImageSource y)
 			{
 				if (Equals(x, y))
 					return true;
