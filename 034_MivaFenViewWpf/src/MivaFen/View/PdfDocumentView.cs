@@ -126,7 +126,7 @@ namespace MivaFen.View
       busyImage.BeginInit();
       busyImage.UriSource = new Uri(DockingPaneScope.BatchBuildMethod(5259));
       busyImage.EndInit();
-      EmulatorEditor.SetAnimatedSource(this.busyIndicator, busyImage);
+      GifAnimation.SetAnimatedSource(this.busyIndicator, busyImage);
       // Runs after interactionHandler and activePages exist, because the ShowAnnotations and
       // ShowFormFields change callbacks read them.
       this.InitializeDefaultAppearances();

@@ -64,7 +64,7 @@ namespace MivaFen.View
             loadingAnimation.BeginInit();
             loadingAnimation.UriSource = new Uri(DockingPaneScope.BatchBuildMethod(5259));
             loadingAnimation.EndInit();
-            EmulatorEditor.SetAnimatedSource(loadingImage, loadingAnimation);
+            GifAnimation.SetAnimatedSource(loadingImage, loadingAnimation);
 
             // Called only after visiblePages exists, which a change callback would use.
             ResetAnnotationsVisibility();

@@ -10,7 +10,7 @@ namespace MivaFen.View.Wpf
     /// Shows an animated GIF in an Image: the frames of the source are played in a loop, each for the
     /// delay its frame metadata gives (100 ms when it gives none). A source with one frame is shown as is.
     /// </summary>
-    internal static class EmulatorEditor
+    internal static class GifAnimation
     {
         internal static void SetAnimatedSource(Image image, BitmapImage source)
         {
