@@ -3,33 +3,33 @@ namespace MivaFen.View.Wpf
     /// <summary>
     /// Animation key frame information.
     /// </summary>
-    internal class ComponentSet
+    internal class AnimationInfo
     {
         /// <summary>
         /// Key frame collection.
         /// </summary>
-        private readonly global::System.Windows.Media.Animation.ObjectKeyFrameCollection activeName;
+        private readonly global::System.Windows.Media.Animation.ObjectKeyFrameCollection keyFrames;
         /// <summary>
         /// Animation duration.
         /// </summary>
-        private readonly global::System.Windows.Duration keywordsDisposed;
+        private readonly global::System.Windows.Duration duration;
         /// <summary>
         /// Repeat count.
         /// </summary>
-        private readonly int cancelCollection;
+        private readonly int repeatCount;
         /// <summary>
-        /// Initializes a new instance of the ComponentSet class.
+        /// Initializes a new instance of the AnimationInfo class.
         /// </summary>
-        /// <param name="activeName">Key frame collection.</param>
-        /// <param name="keywordsDisposed">Animation duration.</param>
-        /// <param name="cancelCollection">Repeat count.</param>
-        public ComponentSet(global::System.Windows.Media.Animation.ObjectKeyFrameCollection activeName, global::System.Windows.Duration keywordsDisposed, int cancelCollection)
+        /// <param name="keyFrames">Key frame collection.</param>
+        /// <param name="duration">Animation duration.</param>
+        /// <param name="repeatCount">Repeat count.</param>
+        public AnimationInfo(global::System.Windows.Media.Animation.ObjectKeyFrameCollection keyFrames, global::System.Windows.Duration duration, int repeatCount)
         {
-            this.activeName = activeName;
-            this.keywordsDisposed = keywordsDisposed;
+            this.keyFrames = keyFrames;
+            this.duration = duration;
             // The repeat count is stored unchecked, and zero or a negative number is passed
             // through as given.
-            this.cancelCollection = cancelCollection;
+            this.repeatCount = repeatCount;
         }
         /// <summary>
         /// Key frame collection.
@@ -38,7 +38,7 @@ namespace MivaFen.View.Wpf
         {
             get
             {
-                return this.activeName;
+                return this.keyFrames;
             }
         }
         /// <summary>
@@ -48,7 +48,7 @@ namespace MivaFen.View.Wpf
         {
             get
             {
-                return this.keywordsDisposed;
+                return this.duration;
             }
         }
         /// <summary>
@@ -58,7 +58,7 @@ namespace MivaFen.View.Wpf
         {
             get
             {
-                return this.cancelCollection;
+                return this.repeatCount;
             }
         }
     }

@@ -7,60 +7,60 @@ using System.Windows.Media.Imaging;
 namespace MivaFen.View.Wpf
 {
     /// <summary>
-    /// Shares one ComponentSet per image source among the images that show it, matched by source
+    /// Shares one AnimationInfo per image source among the images that show it, matched by source
     /// address rather than by object.
     /// </summary>
-    internal static class FormTable
+    internal static class GifAnimationCache
     {
-        private static readonly Dictionary<SourceKey, ComponentSet> contexts = new Dictionary<SourceKey, ComponentSet>();
+        private static readonly Dictionary<SourceKey, AnimationInfo> contexts = new Dictionary<SourceKey, AnimationInfo>();
         private static readonly Dictionary<SourceKey, HashSet<Image>> imageUsers = new Dictionary<SourceKey, HashSet<Image>>();
 
-        public static void FindCondition(ImageSource source, Image image)
+        public static void AddUsage(ImageSource source, Image image)
         {
             SourceKey key = new SourceKey(source);
             HashSet<Image> images;
             // The same image added twice counts once, because the set ignores duplicates.
-            if (!FormTable.imageUsers.TryGetValue(key, out images))
-                FormTable.imageUsers[key] = images = new HashSet<Image>();
+            if (!GifAnimationCache.imageUsers.TryGetValue(key, out images))
+                GifAnimationCache.imageUsers[key] = images = new HashSet<Image>();
             bool flag = images.Add(image);
         }
 
-        public static void SaveQueue(ImageSource source, Image image)
+        public static void RemoveUsage(ImageSource source, Image image)
         {
             SourceKey key = new SourceKey(source);
             HashSet<Image> images;
             // The context is dropped only when the last registered image for the source leaves;
             // removing an unregistered image changes nothing.
-            if (FormTable.imageUsers.TryGetValue(key, out images) && images.Remove(image) && images.Count == 0)
+            if (GifAnimationCache.imageUsers.TryGetValue(key, out images) && images.Remove(image) && images.Count == 0)
             {
-                bool disableFile = FormTable.contexts.Remove(key);
-                bool flag = FormTable.imageUsers.Remove(key);
+                bool disableFile = GifAnimationCache.contexts.Remove(key);
+                bool flag = GifAnimationCache.imageUsers.Remove(key);
             }
         }
 
-        public static void InsertAspect(ImageSource source, ComponentSet context)
+        public static void Set(ImageSource source, AnimationInfo context)
         {
             SourceKey key = new SourceKey(source);
-            FormTable.contexts[key] = context;
+            GifAnimationCache.contexts[key] = context;
         }
 
         /// <summary>
         /// Removes the context but keeps the image registrations.
         /// </summary>
-        public static void EnableFile(ImageSource source)
+        public static void Remove(ImageSource source)
         {
             SourceKey key = new SourceKey(source);
-            bool flag = FormTable.contexts.Remove(key);
+            bool flag = GifAnimationCache.contexts.Remove(key);
         }
 
         /// <summary>
         /// Returns null when no context was stored for the source.
         /// </summary>
-        public static ComponentSet Get(ImageSource source)
+        public static AnimationInfo Get(ImageSource source)
         {
             SourceKey key = new SourceKey(source);
-            ComponentSet outlineContext;
-            FormTable.contexts.TryGetValue(key, out outlineContext);
+            AnimationInfo outlineContext;
+            GifAnimationCache.contexts.TryGetValue(key, out outlineContext);
             return outlineContext;
         }
 
@@ -79,7 +79,7 @@ namespace MivaFen.View.Wpf
 
             private bool EqualsKey(SourceKey other)
             {
-                return FormTable.AreSourcesEqual(this.source, other.source);
+                return GifAnimationCache.AreSourcesEqual(this.source, other.source);
             }
 
             public override bool Equals(object obj)
@@ -98,7 +98,7 @@ namespace MivaFen.View.Wpf
 
             public override int GetHashCode()
             {
-                return FormTable.GetSourceHashCode(this.source);
+                return GifAnimationCache.GetSourceHashCode(this.source);
             }
         }
 
@@ -110,7 +110,7 @@ namespace MivaFen.View.Wpf
         {
             if (source != null)
             {
-                Uri uri = FormTable.GetUri(source);
+                Uri uri = GifAnimationCache.GetUri(source);
                 if (uri != (Uri)null)
                     return ((object)uri).GetHashCode();
             }
@@ -126,8 +126,8 @@ namespace MivaFen.View.Wpf
             // A BitmapImage and a BitmapFrame never match, even with the same address.
             if (first.GetType() != second.GetType())
                 return false;
-            Uri uri1 = FormTable.GetUri(first);
-            Uri uri2 = FormTable.GetUri(second);
+            Uri uri1 = GifAnimationCache.GetUri(first);
+            Uri uri2 = GifAnimationCache.GetUri(second);
             // With no address, sources that are not the same object are never equal.
             if (uri1 != (Uri)null)
                 return uri1 == uri2;
