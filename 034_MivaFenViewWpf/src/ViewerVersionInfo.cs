@@ -3,11 +3,11 @@ namespace MivaFen.View.Wpf
     /// <summary>
     /// Holds the version strings as compile-time constants; the instance carries no state.
     /// </summary>
-    internal class EmulatorSettings
+    internal class ViewerVersionInfo
     {
         #region Constructors (1) 
 
-        public EmulatorSettings()
+        public ViewerVersionInfo()
         {
         }
 
