@@ -7,7 +7,7 @@ namespace MivaFen.View.Wpf
     /// <summary>
     /// An immutable pair with value equality, so it can serve as a dictionary or set key.
     /// </summary>
-    internal sealed class StreamList<TTime, TIndex>
+    internal sealed class TimeIndexPair<TTime, TIndex>
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         readonly TTime time;
@@ -16,7 +16,7 @@ namespace MivaFen.View.Wpf
         readonly TIndex index;
 
         [DebuggerHidden]
-        public StreamList(TTime time, TIndex index)
+        public TimeIndexPair(TTime time, TIndex index)
         {
 
             this.time = time;
@@ -31,7 +31,7 @@ namespace MivaFen.View.Wpf
         [DebuggerHidden]
         public override bool Equals(object value)
         {
-            StreamList<TTime, TIndex> other = value as StreamList<TTime, TIndex>;
+            TimeIndexPair<TTime, TIndex> other = value as TimeIndexPair<TTime, TIndex>;
 
             if (object.ReferenceEquals(this, other))
             {
