@@ -635,11 +635,11 @@ namespace MivaFen.View.Wpf
                 data = value;
             }
         }
-        internal override ViewTable UnregisterTreeNode
+        internal override GifBlockCategory BlockCategory
         {
             get
             {
-                return ViewTable.uriMap;
+                return GifBlockCategory.SpecialPurpose;
             }
         }
         internal static ConnectionToken SelectFunction(Stream stream)
@@ -669,7 +669,7 @@ namespace MivaFen.View.Wpf
     }
     internal abstract class PageStream
     {
-        internal abstract ViewTable UnregisterTreeNode
+        internal abstract GifBlockCategory BlockCategory
         {
             get;
         }
@@ -755,11 +755,11 @@ namespace MivaFen.View.Wpf
                 text = value;
             }
         }
-        internal override ViewTable UnregisterTreeNode
+        internal override GifBlockCategory BlockCategory
         {
             get
             {
-                return ViewTable.uriMap;
+                return GifBlockCategory.SpecialPurpose;
             }
         }
         internal static PageDesigner DisconnectNetwork(Stream stream)

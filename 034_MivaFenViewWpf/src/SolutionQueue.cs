@@ -10,8 +10,8 @@ namespace MivaFen.View.Wpf
     /// ConnectionToken, PageDesigner) call and that this copy of the reader lacks; other copies in
     /// this part hold them under other names (IconDesigner, ImageResolver, DeviceAttribute,
     /// BuilderDesigner). Their error messages are hidden strings in every copy, so the exceptions
-    /// here carry none. Block kinds follow the GIF categories: control blocks handlerHeader,
-    /// graphic-rendering blocks timerID, special-purpose blocks uriMap (as ConnectionToken and
+    /// here carry none. Block kinds follow the GIF categories: control blocks Control,
+    /// graphic-rendering blocks GraphicRendering, special-purpose blocks SpecialPurpose (as ConnectionToken and
     /// PageDesigner report).
     /// </summary>
     internal static class SolutionQueue
@@ -118,11 +118,11 @@ namespace MivaFen.View.Wpf
 
         public IList<AddinSettings> Extensions { get; private set; }
 
-        internal override ViewTable UnregisterTreeNode
+        internal override GifBlockCategory BlockCategory
         {
             get
             {
-                return ViewTable.timerID;
+                return GifBlockCategory.GraphicRendering;
             }
         }
 
@@ -161,11 +161,11 @@ namespace MivaFen.View.Wpf
         {
         }
 
-        internal override ViewTable UnregisterTreeNode
+        internal override GifBlockCategory BlockCategory
         {
             get
             {
-                return ViewTable.handlerHeader;
+                return GifBlockCategory.Control;
             }
         }
 
@@ -199,11 +199,11 @@ namespace MivaFen.View.Wpf
 
         public int TransparencyIndex { get; private set; }
 
-        internal override ViewTable UnregisterTreeNode
+        internal override GifBlockCategory BlockCategory
         {
             get
             {
-                return ViewTable.handlerHeader;
+                return GifBlockCategory.Control;
             }
         }
 
@@ -257,11 +257,11 @@ namespace MivaFen.View.Wpf
 
         public IList<AddinSettings> Extensions { get; private set; }
 
-        internal override ViewTable UnregisterTreeNode
+        internal override GifBlockCategory BlockCategory
         {
             get
             {
-                return ViewTable.timerID;
+                return GifBlockCategory.GraphicRendering;
             }
         }
 

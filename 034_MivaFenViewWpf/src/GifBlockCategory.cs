@@ -3,11 +3,11 @@ namespace MivaFen.View.Wpf
     /// <summary>
     /// Internal enumeration with values 0 to 3.
     /// </summary>
-    internal enum ViewTable
+    internal enum GifBlockCategory
     {
-        handlerHeader = 0,
-        timerID = 1,
-        uriMap = 2,
+        Control = 0,
+        GraphicRendering = 1,
+        SpecialPurpose = 2,
         reasonHeader = 3
     }
 }
