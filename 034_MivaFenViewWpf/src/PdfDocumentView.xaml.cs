@@ -554,7 +554,7 @@ namespace MivaFen.View.Wpf
             }
         }
     }
-    internal class MenuStream : IValueConverter
+    internal class OutlineItemItalicConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
@@ -569,7 +569,7 @@ namespace MivaFen.View.Wpf
             throw new NotSupportedException();
         }
     }
-    internal class TreeNodeSettings : IValueConverter
+    internal class OutlineItemBoldConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
