@@ -651,20 +651,20 @@ namespace MivaFen.View.Wpf
         private void Read(Stream stream)
         {
             byte[] header = new byte[12];
-            SolutionQueue.ShowDockingPane(stream, header, 0, header.Length);
+            GifBlockReader.ReadExactly(stream, header, 0, header.Length);
             // The first byte gives the block size and must be 11, so eight bytes of identifier and
             // three bytes of code fill the rest of the 12-byte header.
             BlockSize = header[0];
             if (BlockSize != 11)
             {
-                throw SolutionQueue.CloseConnection(DockingPaneScope.BatchBuildMethod(8975), 11, BlockSize);
+                throw GifBlockReader.InvalidBlockSize(DockingPaneScope.BatchBuildMethod(8975), 11, BlockSize);
             }
             ApplicationIdentifier = System.Text.Encoding.ASCII.GetString(header, 1, 8);
             byte[] code = new byte[3];
             Array.Copy(header, 9, code, 0, 3);
             AuthenticationCode = code;
             // The data that follows the fixed header is read by a separate call.
-            Data = SolutionQueue.BatchBuildMethod(stream, false);
+            Data = GifBlockReader.ReadSubBlocks(stream, false);
         }
     }
     internal abstract class PageStream
@@ -683,7 +683,7 @@ namespace MivaFen.View.Wpf
             int blockType = stream.ReadByte();
             if (blockType < 0)
             {
-                throw SolutionQueue.ConnectPath();
+                throw GifBlockReader.UnexpectedEndOfStream();
             }
             switch (blockType)
             {
@@ -696,7 +696,7 @@ namespace MivaFen.View.Wpf
                 case ';':
                     return ProjectFactory.ListActivator();
                 default:
-                    throw SolutionQueue.SelectActivator(blockType);
+                    throw GifBlockReader.UnknownBlockType(blockType);
             }
         }
     }
@@ -771,25 +771,25 @@ namespace MivaFen.View.Wpf
         private void Read(Stream stream)
         {
             // A null result leaves Text null.
-            byte[] bytes = SolutionQueue.BatchBuildMethod(stream, false);
+            byte[] bytes = GifBlockReader.ReadSubBlocks(stream, false);
             if (bytes != null)
             {
                 Text = System.Text.Encoding.ASCII.GetString(bytes);
             }
         }
     }
-    internal class ConnectionInvoker : Exception
+    internal class GifFormatException : Exception
     {
-        internal ConnectionInvoker() : base()
+        internal GifFormatException() : base()
         {
         }
-        internal ConnectionInvoker(string message) : base(message)
+        internal GifFormatException(string message) : base(message)
         {
         }
-        internal ConnectionInvoker(string message, Exception innerException) : base(message, innerException)
+        internal GifFormatException(string message, Exception innerException) : base(message, innerException)
         {
         }
-        protected ConnectionInvoker(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
+        protected GifFormatException(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
         {
         }
     }
@@ -806,7 +806,7 @@ namespace MivaFen.View.Wpf
             int label = stream.ReadByte();
             if (label < 0)
             {
-                throw SolutionQueue.ConnectPath();
+                throw GifBlockReader.UnexpectedEndOfStream();
             }
             switch (label)
             {
@@ -819,7 +819,7 @@ namespace MivaFen.View.Wpf
                 case  255:
                     return ConnectionToken.SelectFunction(stream);
                 default:
-                    throw SolutionQueue.CheckBuilder(label);
+                    throw GifBlockReader.UnknownExtensionLabel(label);
             }
         }
     }

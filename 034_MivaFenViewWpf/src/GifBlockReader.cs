@@ -14,12 +14,12 @@ namespace MivaFen.View.Wpf
     /// graphic-rendering blocks GraphicRendering, special-purpose blocks SpecialPurpose (as ConnectionToken and
     /// PageDesigner report).
     /// </summary>
-    internal static class SolutionQueue
+    internal static class GifBlockReader
     {
         /// <summary>
         /// Reads exactly count bytes; Stream.Read may return fewer, and 0 means end of stream.
         /// </summary>
-        internal static void ShowDockingPane(Stream stream, byte[] buffer, int offset, int count)
+        internal static void ReadExactly(Stream stream, byte[] buffer, int offset, int count)
         {
             int total = 0;
             while (total < count)
@@ -27,7 +27,7 @@ namespace MivaFen.View.Wpf
                 int read = stream.Read(buffer, offset + total, count - total);
                 if (read <= 0)
                 {
-                    throw ConnectPath();
+                    throw UnexpectedEndOfStream();
                 }
                 total += read;
             }
@@ -37,14 +37,14 @@ namespace MivaFen.View.Wpf
         /// Reads a chain of sub-blocks, each led by its length byte, up to a zero length byte. With
         /// skipData the bytes are consumed and null is returned.
         /// </summary>
-        internal static byte[] BatchBuildMethod(Stream stream, bool skipData)
+        internal static byte[] ReadSubBlocks(Stream stream, bool skipData)
         {
             MemoryStream store = skipData ? null : new MemoryStream();
             int length;
             while ((length = stream.ReadByte()) > 0)
             {
                 byte[] buffer = new byte[length];
-                ShowDockingPane(stream, buffer, 0, length);
+                ReadExactly(stream, buffer, 0, length);
                 if (store != null)
                 {
                     store.Write(buffer, 0, length);
@@ -53,24 +53,24 @@ namespace MivaFen.View.Wpf
             return store != null ? store.ToArray() : null;
         }
 
-        internal static Exception ConnectPath()
+        internal static Exception UnexpectedEndOfStream()
         {
-            return new ConnectionInvoker();
+            return new GifFormatException();
         }
 
-        internal static Exception SelectActivator(int blockId)
+        internal static Exception UnknownBlockType(int blockId)
         {
-            return new ConnectionInvoker();
+            return new GifFormatException();
         }
 
-        internal static Exception CheckBuilder(int label)
+        internal static Exception UnknownExtensionLabel(int label)
         {
-            return new ConnectionInvoker();
+            return new GifFormatException();
         }
 
-        internal static Exception CloseConnection(string blockName, int expected, int actual)
+        internal static Exception InvalidBlockSize(string blockName, int expected, int actual)
         {
-            return new ConnectionInvoker();
+            return new GifFormatException();
         }
 
         /// <summary>
@@ -79,7 +79,7 @@ namespace MivaFen.View.Wpf
         internal static XmlFileSettings[] ReadColorTable(Stream stream, int count)
         {
             byte[] buffer = new byte[3 * count];
-            ShowDockingPane(stream, buffer, 0, buffer.Length);
+            ReadExactly(stream, buffer, 0, buffer.Length);
             XmlFileSettings[] colors = new XmlFileSettings[count];
             for (int i = 0; i < count; i++)
             {
@@ -130,7 +130,7 @@ namespace MivaFen.View.Wpf
         {
             ToolbarSite image = new ToolbarSite();
             byte[] descriptor = new byte[9];
-            SolutionQueue.ShowDockingPane(stream, descriptor, 0, descriptor.Length);
+            GifBlockReader.ReadExactly(stream, descriptor, 0, descriptor.Length);
             // Little-endian left, top, width and height, then the packed flags: bit 7 a local
             // colour table of 2^(n+1) entries (n in bits 0-2), bit 6 interlaced rows.
             image.Left = BitConverter.ToUInt16(descriptor, 0);
@@ -141,10 +141,10 @@ namespace MivaFen.View.Wpf
             image.Interlace = (flags & 0x40) != 0;
             if ((flags & 0x80) != 0)
             {
-                image.LocalColorTable = SolutionQueue.ReadColorTable(stream, 1 << ((flags & 0x07) + 1));
+                image.LocalColorTable = GifBlockReader.ReadColorTable(stream, 1 << ((flags & 0x07) + 1));
             }
             image.LzwMinimumCodeSize = (byte)stream.ReadByte();
-            image.CompressedData = SolutionQueue.BatchBuildMethod(stream, skipData);
+            image.CompressedData = GifBlockReader.ReadSubBlocks(stream, skipData);
             image.Extensions = extensions.ToList().AsReadOnly();
             return image;
         }
@@ -211,10 +211,10 @@ namespace MivaFen.View.Wpf
         {
             // Block size 4, packed flags, little-endian delay, transparent index, terminator.
             byte[] bytes = new byte[6];
-            SolutionQueue.ShowDockingPane(stream, bytes, 0, bytes.Length);
+            GifBlockReader.ReadExactly(stream, bytes, 0, bytes.Length);
             if (bytes[0] != 4)
             {
-                throw SolutionQueue.CloseConnection(null, 4, bytes[0]);
+                throw GifBlockReader.InvalidBlockSize(null, 4, bytes[0]);
             }
             NodeHelper extension = new NodeHelper();
             extension.DisposalMethod = (bytes[1] & 0x1C) >> 2;
@@ -270,10 +270,10 @@ namespace MivaFen.View.Wpf
             // Block size 12: little-endian grid left, top, width, height, then cell width and
             // height and the two colour indexes; the text follows as sub-blocks.
             byte[] bytes = new byte[13];
-            SolutionQueue.ShowDockingPane(stream, bytes, 0, bytes.Length);
+            GifBlockReader.ReadExactly(stream, bytes, 0, bytes.Length);
             if (bytes[0] != 12)
             {
-                throw SolutionQueue.CloseConnection(null, 12, bytes[0]);
+                throw GifBlockReader.InvalidBlockSize(null, 12, bytes[0]);
             }
             BuilderAttribute extension = new BuilderAttribute();
             extension.Left = BitConverter.ToUInt16(bytes, 1);
@@ -284,7 +284,7 @@ namespace MivaFen.View.Wpf
             extension.CellHeight = bytes[10];
             extension.ForegroundColorIndex = bytes[11];
             extension.BackgroundColorIndex = bytes[12];
-            byte[] text = SolutionQueue.BatchBuildMethod(stream, skipData);
+            byte[] text = GifBlockReader.ReadSubBlocks(stream, skipData);
             if (text != null)
             {
                 extension.Text = System.Text.Encoding.ASCII.GetString(text);
