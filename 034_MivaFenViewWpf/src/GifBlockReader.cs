@@ -6,13 +6,13 @@ using System.Linq;
 namespace MivaFen.View.Wpf
 {
     /// <summary>
-    /// The GIF block readers that PdfDocumentView.xaml.cs's block classes (PageStream, AddinSettings,
-    /// ConnectionToken, PageDesigner) call and that this copy of the reader lacks; other copies in
+    /// The GIF block readers that PdfDocumentView.xaml.cs's block classes (GifBlock, GifExtension,
+    /// GifApplicationExtension, GifCommentExtension) call and that this copy of the reader lacks; other copies in
     /// this part hold them under other names (IconDesigner, ImageResolver, DeviceAttribute,
     /// BuilderDesigner). Their error messages are hidden strings in every copy, so the exceptions
     /// here carry none. Block kinds follow the GIF categories: control blocks Control,
-    /// graphic-rendering blocks GraphicRendering, special-purpose blocks SpecialPurpose (as ConnectionToken and
-    /// PageDesigner report).
+    /// graphic-rendering blocks GraphicRendering, special-purpose blocks SpecialPurpose (as GifApplicationExtension and
+    /// GifCommentExtension report).
     /// </summary>
     internal static class GifBlockReader
     {
@@ -76,14 +76,14 @@ namespace MivaFen.View.Wpf
         /// <summary>
         /// Reads a colour table of count red, green, blue entries.
         /// </summary>
-        internal static XmlFileSettings[] ReadColorTable(Stream stream, int count)
+        internal static GifColor[] ReadColorTable(Stream stream, int count)
         {
             byte[] buffer = new byte[3 * count];
             ReadExactly(stream, buffer, 0, buffer.Length);
-            XmlFileSettings[] colors = new XmlFileSettings[count];
+            GifColor[] colors = new GifColor[count];
             for (int i = 0; i < count; i++)
             {
-                colors[i] = new XmlFileSettings(buffer[3 * i], buffer[3 * i + 1], buffer[3 * i + 2]);
+                colors[i] = new GifColor(buffer[3 * i], buffer[3 * i + 1], buffer[3 * i + 2]);
             }
             return colors;
         }
@@ -92,11 +92,11 @@ namespace MivaFen.View.Wpf
     /// <summary>
     /// GIF image block, introduced by 44: descriptor, optional local colour table, then LZW data.
     /// </summary>
-    internal class ToolbarSite : PageStream
+    internal class GifImageBlock : GifBlock
     {
         internal const int handlerHeader = 44;
 
-        private ToolbarSite()
+        private GifImageBlock()
         {
         }
 
@@ -110,13 +110,13 @@ namespace MivaFen.View.Wpf
 
         public bool Interlace { get; private set; }
 
-        public XmlFileSettings[] LocalColorTable { get; private set; }
+        public GifColor[] LocalColorTable { get; private set; }
 
         public byte LzwMinimumCodeSize { get; private set; }
 
         public byte[] CompressedData { get; private set; }
 
-        public IList<AddinSettings> Extensions { get; private set; }
+        public IList<GifExtension> Extensions { get; private set; }
 
         internal override GifBlockCategory BlockCategory
         {
@@ -126,9 +126,9 @@ namespace MivaFen.View.Wpf
             }
         }
 
-        internal static ToolbarSite AddBookmark(Stream stream, IEnumerable<AddinSettings> extensions, bool skipData)
+        internal static GifImageBlock AddBookmark(Stream stream, IEnumerable<GifExtension> extensions, bool skipData)
         {
-            ToolbarSite image = new ToolbarSite();
+            GifImageBlock image = new GifImageBlock();
             byte[] descriptor = new byte[9];
             GifBlockReader.ReadExactly(stream, descriptor, 0, descriptor.Length);
             // Little-endian left, top, width and height, then the packed flags: bit 7 a local
@@ -153,11 +153,11 @@ namespace MivaFen.View.Wpf
     /// <summary>
     /// GIF trailer, introduced by 59; it carries no data.
     /// </summary>
-    internal class ProjectFactory : PageStream
+    internal class GifTrailer : GifBlock
     {
         internal const int handlerHeader = 59;
 
-        private ProjectFactory()
+        private GifTrailer()
         {
         }
 
@@ -169,20 +169,20 @@ namespace MivaFen.View.Wpf
             }
         }
 
-        internal static ProjectFactory ListActivator()
+        internal static GifTrailer ListActivator()
         {
-            return new ProjectFactory();
+            return new GifTrailer();
         }
     }
 
     /// <summary>
     /// GIF graphic control extension (label 249): frame disposal, delay and transparent colour.
     /// </summary>
-    internal class NodeHelper : AddinSettings
+    internal class GifGraphicControlExtension : GifExtension
     {
         internal const int handlerHeader = 249;
 
-        private NodeHelper()
+        private GifGraphicControlExtension()
         {
         }
 
@@ -207,7 +207,7 @@ namespace MivaFen.View.Wpf
             }
         }
 
-        internal static NodeHelper SortCommand(Stream stream)
+        internal static GifGraphicControlExtension SortCommand(Stream stream)
         {
             // Block size 4, packed flags, little-endian delay, transparent index, terminator.
             byte[] bytes = new byte[6];
@@ -216,7 +216,7 @@ namespace MivaFen.View.Wpf
             {
                 throw GifBlockReader.InvalidBlockSize(null, 4, bytes[0]);
             }
-            NodeHelper extension = new NodeHelper();
+            GifGraphicControlExtension extension = new GifGraphicControlExtension();
             extension.DisposalMethod = (bytes[1] & 0x1C) >> 2;
             extension.UserInput = (bytes[1] & 0x02) != 0;
             extension.HasTransparency = (bytes[1] & 0x01) != 0;
@@ -229,11 +229,11 @@ namespace MivaFen.View.Wpf
     /// <summary>
     /// GIF plain text extension (label 1): a text grid drawn like an image.
     /// </summary>
-    internal class BuilderAttribute : AddinSettings
+    internal class GifPlainTextExtension : GifExtension
     {
         internal const int handlerHeader = 1;
 
-        private BuilderAttribute()
+        private GifPlainTextExtension()
         {
         }
 
@@ -255,7 +255,7 @@ namespace MivaFen.View.Wpf
 
         public string Text { get; private set; }
 
-        public IList<AddinSettings> Extensions { get; private set; }
+        public IList<GifExtension> Extensions { get; private set; }
 
         internal override GifBlockCategory BlockCategory
         {
@@ -265,7 +265,7 @@ namespace MivaFen.View.Wpf
             }
         }
 
-        internal static BuilderAttribute SortConnection(Stream stream, IEnumerable<AddinSettings> extensions, bool skipData)
+        internal static GifPlainTextExtension SortConnection(Stream stream, IEnumerable<GifExtension> extensions, bool skipData)
         {
             // Block size 12: little-endian grid left, top, width, height, then cell width and
             // height and the two colour indexes; the text follows as sub-blocks.
@@ -275,7 +275,7 @@ namespace MivaFen.View.Wpf
             {
                 throw GifBlockReader.InvalidBlockSize(null, 12, bytes[0]);
             }
-            BuilderAttribute extension = new BuilderAttribute();
+            GifPlainTextExtension extension = new GifPlainTextExtension();
             extension.Left = BitConverter.ToUInt16(bytes, 1);
             extension.Top = BitConverter.ToUInt16(bytes, 3);
             extension.Width = BitConverter.ToUInt16(bytes, 5);

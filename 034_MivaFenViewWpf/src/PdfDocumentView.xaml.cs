@@ -581,14 +581,14 @@ namespace MivaFen.View.Wpf
             throw new NotSupportedException();
         }
     }
-    internal class ConnectionToken : AddinSettings
+    internal class GifApplicationExtension : GifExtension
     {
         internal const int handlerHeader = 255;
         private int blockSize;
         private string applicationIdentifier;
         private byte[] authenticationCode;
         private byte[] data;
-        private ConnectionToken()
+        private GifApplicationExtension()
         {
         }
         public int BlockSize
@@ -642,9 +642,9 @@ namespace MivaFen.View.Wpf
                 return GifBlockCategory.SpecialPurpose;
             }
         }
-        internal static ConnectionToken SelectFunction(Stream stream)
+        internal static GifApplicationExtension SelectFunction(Stream stream)
         {
-            ConnectionToken token = new ConnectionToken();
+            GifApplicationExtension token = new GifApplicationExtension();
             token.Read(stream);
             return token;
         }
@@ -667,16 +667,16 @@ namespace MivaFen.View.Wpf
             Data = GifBlockReader.ReadSubBlocks(stream, false);
         }
     }
-    internal abstract class PageStream
+    internal abstract class GifBlock
     {
         internal abstract GifBlockCategory BlockCategory
         {
             get;
         }
-        protected PageStream()
+        protected GifBlock()
         {
         }
-        internal static PageStream UncheckDirectory(Stream stream, IEnumerable<AddinSettings> extensions, bool flag)
+        internal static GifBlock UncheckDirectory(Stream stream, IEnumerable<GifExtension> extensions, bool flag)
         {
             // ReadByte returns -1 at the end of the stream, which is treated as an error, not as
             // an empty result.
@@ -690,42 +690,42 @@ namespace MivaFen.View.Wpf
                 // '!', ',' and ';' are the bytes 33, 44 and 59; 33 matches outputInstance, the
                 // introducer for extension blocks.
                 case '!':
-                    return AddinSettings.EditCommand(stream, extensions, flag);
+                    return GifExtension.EditCommand(stream, extensions, flag);
                 case ',':
-                    return ToolbarSite.AddBookmark(stream, extensions, flag);
+                    return GifImageBlock.AddBookmark(stream, extensions, flag);
                 case ';':
-                    return ProjectFactory.ListActivator();
+                    return GifTrailer.ListActivator();
                 default:
                     throw GifBlockReader.UnknownBlockType(blockType);
             }
         }
     }
-    internal struct XmlFileSettings
+    internal struct GifColor
     {
         private readonly byte red;
         private readonly byte green;
         private readonly byte blue;
-        internal XmlFileSettings(byte red, byte green, byte blue)
+        internal GifColor(byte red, byte green, byte blue)
         {
             this.red = red;
             this.green = green;
             this.blue = blue;
         }
-        public byte AttachEmulator
+        public byte Red
         {
             get
             {
                 return red;
             }
         }
-        public byte LoadDisk
+        public byte Green
         {
             get
             {
                 return green;
             }
         }
-        public byte ConnectPath
+        public byte Blue
         {
             get
             {
@@ -737,11 +737,11 @@ namespace MivaFen.View.Wpf
             return string.Format(DockingPaneScope.BatchBuildMethod(9018), red, green, blue);
         }
     }
-    internal class PageDesigner : AddinSettings
+    internal class GifCommentExtension : GifExtension
     {
         internal const int handlerHeader = 254;
         private string text;
-        private PageDesigner()
+        private GifCommentExtension()
         {
         }
         public string Text
@@ -762,9 +762,9 @@ namespace MivaFen.View.Wpf
                 return GifBlockCategory.SpecialPurpose;
             }
         }
-        internal static PageDesigner DisconnectNetwork(Stream stream)
+        internal static GifCommentExtension DisconnectNetwork(Stream stream)
         {
-            PageDesigner comment = new PageDesigner();
+            GifCommentExtension comment = new GifCommentExtension();
             comment.Read(stream);
             return comment;
         }
@@ -793,13 +793,13 @@ namespace MivaFen.View.Wpf
         {
         }
     }
-    internal abstract class AddinSettings : PageStream
+    internal abstract class GifExtension : GifBlock
     {
         internal const int outputInstance = 33;
-        protected AddinSettings()
+        protected GifExtension()
         {
         }
-        internal static AddinSettings EditCommand(Stream stream, IEnumerable<AddinSettings> extensions, bool flag)
+        internal static GifExtension EditCommand(Stream stream, IEnumerable<GifExtension> extensions, bool flag)
         {
             // The label byte chooses the extension reader; a label that is not listed throws and
             // does not skip the block.
@@ -811,13 +811,13 @@ namespace MivaFen.View.Wpf
             switch (label)
             {
                 case  249:
-                    return NodeHelper.SortCommand(stream);
+                    return GifGraphicControlExtension.SortCommand(stream);
                 case  254:
-                    return PageDesigner.DisconnectNetwork(stream);
+                    return GifCommentExtension.DisconnectNetwork(stream);
                 case  1:
-                    return BuilderAttribute.SortConnection(stream, extensions, flag);
+                    return GifPlainTextExtension.SortConnection(stream, extensions, flag);
                 case  255:
-                    return ConnectionToken.SelectFunction(stream);
+                    return GifApplicationExtension.SelectFunction(stream);
                 default:
                     throw GifBlockReader.UnknownExtensionLabel(label);
             }
