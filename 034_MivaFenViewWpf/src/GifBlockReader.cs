@@ -94,7 +94,7 @@ namespace MivaFen.View.Wpf
     /// </summary>
     internal class GifImageBlock : GifBlock
     {
-        internal const int handlerHeader = 44;
+        internal const int Introducer = 44;
 
         private GifImageBlock()
         {
@@ -155,7 +155,7 @@ namespace MivaFen.View.Wpf
     /// </summary>
     internal class GifTrailer : GifBlock
     {
-        internal const int handlerHeader = 59;
+        internal const int Introducer = 59;
 
         private GifTrailer()
         {
@@ -180,7 +180,7 @@ namespace MivaFen.View.Wpf
     /// </summary>
     internal class GifGraphicControlExtension : GifExtension
     {
-        internal const int handlerHeader = 249;
+        internal const int Label = 249;
 
         private GifGraphicControlExtension()
         {
@@ -231,7 +231,7 @@ namespace MivaFen.View.Wpf
     /// </summary>
     internal class GifPlainTextExtension : GifExtension
     {
-        internal const int handlerHeader = 1;
+        internal const int Label = 1;
 
         private GifPlainTextExtension()
         {

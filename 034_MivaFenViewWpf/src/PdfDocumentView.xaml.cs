@@ -583,7 +583,7 @@ namespace MivaFen.View.Wpf
     }
     internal class GifApplicationExtension : GifExtension
     {
-        internal const int handlerHeader = 255;
+        internal const int Label = 255;
         private int blockSize;
         private string applicationIdentifier;
         private byte[] authenticationCode;
@@ -687,7 +687,7 @@ namespace MivaFen.View.Wpf
             }
             switch (blockType)
             {
-                // '!', ',' and ';' are the bytes 33, 44 and 59; 33 matches outputInstance, the
+                // '!', ',' and ';' are the bytes 33, 44 and 59; 33 matches GifExtension.Introducer, the
                 // introducer for extension blocks.
                 case '!':
                     return GifExtension.EditCommand(stream, extensions, flag);
@@ -739,7 +739,7 @@ namespace MivaFen.View.Wpf
     }
     internal class GifCommentExtension : GifExtension
     {
-        internal const int handlerHeader = 254;
+        internal const int Label = 254;
         private string text;
         private GifCommentExtension()
         {
@@ -795,7 +795,7 @@ namespace MivaFen.View.Wpf
     }
     internal abstract class GifExtension : GifBlock
     {
-        internal const int outputInstance = 33;
+        internal const int Introducer = 33;
         protected GifExtension()
         {
         }
