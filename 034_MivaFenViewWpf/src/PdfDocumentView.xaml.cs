@@ -810,13 +810,13 @@ namespace MivaFen.View.Wpf
             }
             switch (label)
             {
-                case  249:
+                case  GifGraphicControlExtension.Label:
                     return GifGraphicControlExtension.SortCommand(stream);
-                case  254:
+                case  GifCommentExtension.Label:
                     return GifCommentExtension.DisconnectNetwork(stream);
-                case  1:
+                case  GifPlainTextExtension.Label:
                     return GifPlainTextExtension.SortConnection(stream, extensions, flag);
-                case  255:
+                case  GifApplicationExtension.Label:
                     return GifApplicationExtension.SelectFunction(stream);
                 default:
                     throw GifBlockReader.UnknownExtensionLabel(label);
