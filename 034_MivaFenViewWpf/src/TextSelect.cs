@@ -144,7 +144,7 @@ namespace MivaFen.View.Wpf
                 var visualRoot = this.pageContainer.View as PageView;
                 if (this.textFragments != null)
                 {
-                    // The position is passed through DeployQueue before use, so the stored end
+                    // The position is passed through ClampToPage before use, so the stored end
                     // point matches what release will compute.
                     position = this.ClampToPage(position);
                     this.endPoint = position;

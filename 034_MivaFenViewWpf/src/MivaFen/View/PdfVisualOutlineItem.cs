@@ -43,7 +43,7 @@ namespace MivaFen.View
                 throw new ArgumentNullException(global::MivaFen.View.Wpf.DockingPaneScope.BatchBuildMethod(172));
             }
             this.outlineItem = outlineItem;
-            // The child collection has no document at first; it receives one through LoadDisk when
+            // The child collection has no document at first; it receives one through Document when
             // this item is inserted into a collection that has one.
             items = new PdfVisualOutlineItemCollection(this, null);
         }
