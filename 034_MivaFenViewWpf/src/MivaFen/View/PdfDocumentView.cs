@@ -2870,10 +2870,10 @@ namespace MivaFen.View
         this.searchResultsViewList[searchResult.VisualPage] = visualTextSearchResultList;
       }
       this.searchResultsViewList[searchResult.VisualPage].Add(searchResult);
-      PageContainer groupSerializer;
-      if (!this.activePaths.TryGetValue(searchResult.VisualPage, out groupSerializer))
+      PageContainer pageContainer;
+      if (!this.activePaths.TryGetValue(searchResult.VisualPage, out pageContainer))
         return false;
-      this.searchResultContent = groupSerializer;
+      this.searchResultContent = pageContainer;
       this.searchResultContent.SetSearchResult(searchResult);
       this.ScrollToPageLocation(searchResult.VisualPage, searchResult.VisualBounds.Left, searchResult.VisualBounds.Top);
       return true;
@@ -3146,8 +3146,8 @@ namespace MivaFen.View
     {
       if (!this.activePageDisplayLayout.IsPageInLayout(pageIndex))
       {
-        IntegerSize toolboxLoader = this.activePageDisplayLayout.ArrangePages(this.activeActions, pageIndex, this.pageMargin, this.horizontalPageSpace, this.pageBorderWidth, this.shadowSize, ActionLoader.handlerHeader);
-        this.documentSize.Size = new System.Windows.Size(toolboxLoader.Width, (double) toolboxLoader.Height);
+        IntegerSize layoutSize = this.activePageDisplayLayout.ArrangePages(this.activeActions, pageIndex, this.pageMargin, this.horizontalPageSpace, this.pageBorderWidth, this.shadowSize, ActionLoader.handlerHeader);
+        this.documentSize.Size = new System.Windows.Size(layoutSize.Width, (double) layoutSize.Height);
       }
       // The origin places the page's PageX and PageY coordinates one unit inside the
       // viewport. A value of 250 gives -249, and CenterDocument then corrects any overshoot.
@@ -3264,8 +3264,8 @@ namespace MivaFen.View
       double newZoomFactor = this.ActiveDpi * (double) this.Zoom / 100.0;
       for (int index = 0; index < this.activeActions.Count; ++index)
         this.activeActions[index].SetZoom(this.Zoom, newZoomFactor);
-      IntegerSize toolboxLoader = this.activePageDisplayLayout.ArrangePages(this.activeActions, this.activeVisiblePageIndex, this.pageMargin, this.horizontalPageSpace, this.pageBorderWidth, this.shadowSize, ActionLoader.handlerHeader);
-      this.documentSize.Size = new System.Windows.Size(toolboxLoader.Width, (double) toolboxLoader.Height);
+      IntegerSize layoutSize = this.activePageDisplayLayout.ArrangePages(this.activeActions, this.activeVisiblePageIndex, this.pageMargin, this.horizontalPageSpace, this.pageBorderWidth, this.shadowSize, ActionLoader.handlerHeader);
+      this.documentSize.Size = new System.Windows.Size(layoutSize.Width, (double) layoutSize.Height);
     }
 
     /// <summary>
@@ -3316,35 +3316,35 @@ namespace MivaFen.View
     /// </summary>
     private int FindActivePage(int pageIndex)
     {
-      List<PageContainer> groupSerializerList1 = new List<PageContainer>();
-      List<PageContainer> groupSerializerList2 = new List<PageContainer>();
-      double num1 = 0.0;
+      List<PageContainer> pagesBefore = new List<PageContainer>();
+      List<PageContainer> pagesAfter = new List<PageContainer>();
+      double activePageFraction = 0.0;
       foreach (PageContainer activePage in this.activePages)
       {
         int index = this.activeActions.IndexOf(activePage);
         if (index == pageIndex)
         {
-          num1 = activePage.GetVisibleFraction(this.activeLayoutSize);
-          if (num1 > 0.99D)
+          activePageFraction = activePage.GetVisibleFraction(this.activeLayoutSize);
+          if (activePageFraction > 0.99D)
             return pageIndex;
         }
         else if (index < pageIndex)
-          groupSerializerList1.Add(activePage);
+          pagesBefore.Add(activePage);
         else
-          groupSerializerList2.Add(activePage);
+          pagesAfter.Add(activePage);
       }
-      groupSerializerList2.Sort((IComparer<PageContainer>) new PageContainer.PageIndexComparer());
-      foreach (PageContainer groupSerializer in groupSerializerList2)
+      pagesAfter.Sort((IComparer<PageContainer>) new PageContainer.PageIndexComparer());
+      foreach (PageContainer page in pagesAfter)
       {
-        if (groupSerializer.GetVisibleFraction(this.activeLayoutSize) > num1)
-          return this.activeActions.IndexOf(groupSerializer);
+        if (page.GetVisibleFraction(this.activeLayoutSize) > activePageFraction)
+          return this.activeActions.IndexOf(page);
       }
-      groupSerializerList1.Sort((IComparer<PageContainer>) new PageContainer.PageIndexComparer());
-      for (int index = groupSerializerList1.Count - 1; index >= 0; --index)
+      pagesBefore.Sort((IComparer<PageContainer>) new PageContainer.PageIndexComparer());
+      for (int index = pagesBefore.Count - 1; index >= 0; --index)
       {
-        PageContainer groupSerializer = groupSerializerList1[index];
-        if (groupSerializer.GetVisibleFraction(this.activeLayoutSize) > num1)
-          return this.activeActions.IndexOf(groupSerializer);
+        PageContainer page = pagesBefore[index];
+        if (page.GetVisibleFraction(this.activeLayoutSize) > activePageFraction)
+          return this.activeActions.IndexOf(page);
       }
       return pageIndex;
     }
@@ -3493,8 +3493,8 @@ namespace MivaFen.View
         if (this.ZoomChanged != null)
           this.ZoomChanged((object) this, new EventArgs());
       }
-      IntegerSize toolboxLoader = this.activePageDisplayLayout.ArrangePages(this.activeActions, this.activeVisiblePageIndex, this.pageMargin, this.horizontalPageSpace, this.pageBorderWidth, this.shadowSize, ActionLoader.handlerHeader);
-      this.documentSize.Size = new System.Windows.Size(toolboxLoader.Width, (double) toolboxLoader.Height);
+      IntegerSize layoutSize = this.activePageDisplayLayout.ArrangePages(this.activeActions, this.activeVisiblePageIndex, this.pageMargin, this.horizontalPageSpace, this.pageBorderWidth, this.shadowSize, ActionLoader.handlerHeader);
+      this.documentSize.Size = new System.Windows.Size(layoutSize.Width, (double) layoutSize.Height);
       // Only Y is set here, and X is left to CenterDocument. A PageY of 120 gives Y = -119.
       this.documentSize.Y = (double) -(this.activeActions[this.activeVisiblePageIndex].PageY - 1);
       this.CenterDocument();
