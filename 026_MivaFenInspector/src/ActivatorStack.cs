@@ -12,7 +12,7 @@ namespace MivaFen.Inspector
         private ushort generatorSet;
 
         /// <summary>Defines the index subtable of the range.</summary>
-        private ComponentInvoker nextVariable;
+        private IndexSubTable nextVariable;
 
         /// <summary>Initializes a new instance of the ActivatorStack class.</summary>
         internal ActivatorStack()
@@ -26,7 +26,7 @@ namespace MivaFen.Inspector
         internal ushort DisconnectDevice => this.generatorSet;
 
         /// <summary>Gets the index subtable of the range.</summary>
-        internal ComponentInvoker RemoveAction => this.nextVariable;
+        internal IndexSubTable RemoveAction => this.nextVariable;
 
         /// <summary>Reads an index subtable array entry and its index subtable from the stream.</summary>
         /// <param name="lineAvailable">The stream to read from.</param>
@@ -58,7 +58,7 @@ namespace MivaFen.Inspector
 
             // The count is last minus first plus 2, one more than the glyphs in the range; for
             // glyphs 10 to 12 that is 4 entries.
-            b.nextVariable = ComponentInvoker.QuotePackage(lineAvailable, (uint)(b.generatorSet - b.keywordsLength + 2));
+            b.nextVariable = IndexSubTable.Read(lineAvailable, (uint)(b.generatorSet - b.keywordsLength + 2));
 
             return b;
         }

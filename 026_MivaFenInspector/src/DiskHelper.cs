@@ -62,8 +62,8 @@ namespace MivaFen.Inspector
 					{
 						if (entries[j].ReplaceConnection <= code && code <= entries[j].DisconnectDevice)
 						{
-							offset = entries[j].RemoveAction.RegisterAssembly.OrderConnection + entries[j].RemoveAction.DetachProject(code, entries[j].ReplaceConnection);
-							kind = entries[j].RemoveAction.RegisterAssembly.OrderProcess;
+							offset = entries[j].RemoveAction.Header.ImageDataOffset + entries[j].RemoveAction.GetGlyphOffset(code, entries[j].ReplaceConnection);
+							kind = entries[j].RemoveAction.Header.ImageFormat;
 							return;
 						}
 					}
