@@ -157,7 +157,7 @@ namespace MivaFen.Inspector
                     }
                     else if( tag == PaneManagerContextEditor.SaveLine( 1627078 ) )
                     {
-                        table = DiskHelper.QuotePackage( this.messageCollection, length );
+                        table = OtfCblcTable.Read( this.messageCollection, length );
                     }
                     else if( tag == PaneManagerContextEditor.SaveLine( 1627082 ) )
                     {

@@ -9,7 +9,7 @@ namespace MivaFen.Inspector
         private uint imageSize;
 
         /// <summary>Defines the metrics shared by all glyphs.</summary>
-        private ToolboxQueue bigMetrics;
+        private BigGlyphMetrics bigMetrics;
 
         /// <summary>Initializes a new instance of the IndexSubTableFormat2 class.</summary>
         internal IndexSubTableFormat2()
@@ -25,7 +25,7 @@ namespace MivaFen.Inspector
             // The image size comes before the 8 bytes of big metrics shared by every glyph in the
             // range.
             a.imageSize = ViewCollection.ReplaceTreeNode(stream, ref a.uriToken);
-            a.bigMetrics = ToolboxQueue.QuotePackage(stream, 8U);
+            a.bigMetrics = BigGlyphMetrics.Read(stream, 8U);
 
             return a;
         }

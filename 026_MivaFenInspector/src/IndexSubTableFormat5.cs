@@ -10,7 +10,7 @@ namespace MivaFen.Inspector
         private uint imageSize;
 
         /// <summary>Defines the metrics shared by all glyphs.</summary>
-        private ToolboxQueue bigMetrics;
+        private BigGlyphMetrics bigMetrics;
 
         /// <summary>Defines the glyph indices.</summary>
         private ushort[] glyphIds;
@@ -28,7 +28,7 @@ namespace MivaFen.Inspector
 
             // The image size and 8 bytes of big metrics come before the glyph count.
             a.imageSize = ViewCollection.ReplaceTreeNode(stream, ref a.uriToken);
-            a.bigMetrics = ToolboxQueue.QuotePackage(stream, 8U);
+            a.bigMetrics = BigGlyphMetrics.Read(stream, 8U);
 
             uint b = ViewCollection.ReplaceTreeNode(stream, ref a.uriToken);
 

@@ -41,7 +41,7 @@ namespace MivaFen.Inspector
 		/// Seeks to the offset inside the copied data; kinds 1 and 2 read a header record first,
 		/// kind 3 reads none, and any other kind returns null.
 		/// </summary>
-		internal byte[] OpenTemplate(uint offset, ushort kind, out ConnectionDesigner designer, out ToolboxQueue queue)
+		internal byte[] OpenTemplate(uint offset, ushort kind, out ConnectionDesigner designer, out BigGlyphMetrics queue)
 		{
 			designer = null;
 			queue = null;
@@ -60,7 +60,7 @@ namespace MivaFen.Inspector
 				this.dataStream.Read(data, 0, data.Length);
 				break;
 			case 1:
-				queue = ToolboxQueue.QuotePackage(this.dataStream, 2U);
+				queue = BigGlyphMetrics.Read(this.dataStream, 2U);
 				length = ViewCollection.ReplaceTreeNode(this.dataStream, ref flag);
 				data = new byte[this.AvailableLength(length)];
 				this.dataStream.Read(data, 0, data.Length);
