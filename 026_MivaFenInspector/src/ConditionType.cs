@@ -153,7 +153,7 @@ namespace MivaFen.Inspector
 
                     if( tag == PaneManagerContextEditor.SaveLine( 1627074 ) )
                     {
-                        table = ServerLoader.QuotePackage( this.messageCollection, length );
+                        table = BitmapDataTable.Read( this.messageCollection, length );
                     }
                     else if( tag == PaneManagerContextEditor.SaveLine( 1627078 ) )
                     {

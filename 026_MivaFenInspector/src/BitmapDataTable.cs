@@ -3,21 +3,21 @@ using System.IO;
 
 namespace MivaFen.Inspector
 {
-	internal class ServerLoader : ViewCollection
+	internal class BitmapDataTable : ViewCollection
 	{
 		private const int RecordSize = 4;
 
 		private MemoryStream dataStream;
 
-		internal ServerLoader()
+		internal BitmapDataTable()
 		{
 			base.dataLength = 4;
 		}
 
-		internal static ServerLoader QuotePackage(Stream stream, uint length)
+		internal static BitmapDataTable Read(Stream stream, uint length)
 		{
 			long start = stream.Position;
-			ServerLoader result = new ServerLoader();
+			BitmapDataTable result = new BitmapDataTable();
 			if (length > 0U)
 			{
 				result.BatchBuild = start + (long)((ulong)length) > stream.Length;
@@ -41,10 +41,10 @@ namespace MivaFen.Inspector
 		/// Seeks to the offset inside the copied data; kinds 1 and 2 read a header record first,
 		/// kind 3 reads none, and any other kind returns null.
 		/// </summary>
-		internal byte[] OpenTemplate(uint offset, ushort kind, out ConnectionDesigner designer, out BigGlyphMetrics queue)
+		internal byte[] GetImageData(uint offset, ushort kind, out SmallGlyphMetrics smallMetrics, out BigGlyphMetrics bigMetrics)
 		{
-			designer = null;
-			queue = null;
+			smallMetrics = null;
+			bigMetrics = null;
 			byte[] data = null;
 			bool flag = false;
 			this.dataStream.Seek((long)offset, SeekOrigin.Begin);
@@ -52,7 +52,7 @@ namespace MivaFen.Inspector
 			switch (kind - 1)
 			{
 			case 0:
-				designer = ConnectionDesigner.QuotePackage(this.dataStream, 8U);
+				smallMetrics = SmallGlyphMetrics.Read(this.dataStream, 8U);
 				length = ViewCollection.ReplaceTreeNode(this.dataStream, ref flag);
 				// Limiting to the bytes left keeps a too-large length from allocating past the
 				// buffer.
@@ -60,7 +60,7 @@ namespace MivaFen.Inspector
 				this.dataStream.Read(data, 0, data.Length);
 				break;
 			case 1:
-				queue = BigGlyphMetrics.Read(this.dataStream, 2U);
+				bigMetrics = BigGlyphMetrics.Read(this.dataStream, 2U);
 				length = ViewCollection.ReplaceTreeNode(this.dataStream, ref flag);
 				data = new byte[this.AvailableLength(length)];
 				this.dataStream.Read(data, 0, data.Length);
