@@ -14,39 +14,39 @@ namespace MivaFen.Inspector {
 
         /// <summary>
         /// Both images are packed ints, one per pixel. Source pixel i is
-        /// lastPropStore[childVariable + i], destination pixel i is
-        /// lineAvailable[managerInitialized + i] and its mask byte is
-        /// messageCollection[activeManager + i]. All three arrays must hold activeMessage entries
+        /// src[srcOffset + i], destination pixel i is
+        /// dst[dstOffset + i] and its mask byte is
+        /// mask[maskOffset + i]. All three arrays must hold count entries
         /// past their offsets.
         /// </summary>
-        internal override void BlendRgba(int[] lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager) {
-		for (int i = PaneManagerContextEditor.SaveLine(55842); (i < activeMessage); i = (i + PaneManagerContextEditor.SaveLine(55974))) {
+        internal override void BlendRgba(int[] dst, int dstOffset, int count, int[] src, int srcOffset, byte[] mask, int maskOffset) {
+		for (int i = PaneManagerContextEditor.SaveLine(55842); (i < count); i = (i + PaneManagerContextEditor.SaveLine(55974))) {
 			// Mask values at or below this threshold leave the destination pixel untouched.
-			if ((messageCollection[(activeManager + i)] > PaneManagerContextEditor.SaveLine(55846))) {
-				byte a = ((byte)(((lastPropStore[(childVariable + i)] >> PaneManagerContextEditor.SaveLine(55850)) 
+			if ((mask[(maskOffset + i)] > PaneManagerContextEditor.SaveLine(55846))) {
+				byte a = ((byte)(((src[(srcOffset + i)] >> PaneManagerContextEditor.SaveLine(55850)) 
 							& PaneManagerContextEditor.SaveLine(55854))));
-				byte r = ((byte)(((lastPropStore[(childVariable + i)] >> PaneManagerContextEditor.SaveLine(55858)) 
+				byte r = ((byte)(((src[(srcOffset + i)] >> PaneManagerContextEditor.SaveLine(55858)) 
 							& PaneManagerContextEditor.SaveLine(55862))));
-				byte g = ((byte)(((lastPropStore[(childVariable + i)] >> PaneManagerContextEditor.SaveLine(55866)) 
+				byte g = ((byte)(((src[(srcOffset + i)] >> PaneManagerContextEditor.SaveLine(55866)) 
 							& PaneManagerContextEditor.SaveLine(55870))));
-				byte b = ((byte)((lastPropStore[(childVariable + i)] & PaneManagerContextEditor.SaveLine(55874))));
+				byte b = ((byte)((src[(srcOffset + i)] & PaneManagerContextEditor.SaveLine(55874))));
 				// A partial mask scales the source alpha, with rounding. A mask at or above this
 				// threshold keeps the source alpha as read.
-				if ((messageCollection[(activeManager + i)] < PaneManagerContextEditor.SaveLine(55878))) {
-					a = ((byte)((((a * messageCollection[(activeManager + i)]) 
+				if ((mask[(maskOffset + i)] < PaneManagerContextEditor.SaveLine(55878))) {
+					a = ((byte)((((a * mask[(maskOffset + i)]) 
 									+ PaneManagerContextEditor.SaveLine(55882)) 
 								>> PaneManagerContextEditor.SaveLine(55886))));
 				}
 				// Coverage that rounds down to this threshold writes nothing, so the destination
 				// pixel keeps its old value.
 				if ((a > PaneManagerContextEditor.SaveLine(55890))) {
-					byte an = ((byte)(((lineAvailable[(managerInitialized + i)] >> PaneManagerContextEditor.SaveLine(55894)) 
+					byte an = ((byte)(((dst[(dstOffset + i)] >> PaneManagerContextEditor.SaveLine(55894)) 
 								& PaneManagerContextEditor.SaveLine(55898))));
-					byte rn = ((byte)(((lineAvailable[(managerInitialized + i)] >> PaneManagerContextEditor.SaveLine(55902)) 
+					byte rn = ((byte)(((dst[(dstOffset + i)] >> PaneManagerContextEditor.SaveLine(55902)) 
 								& PaneManagerContextEditor.SaveLine(55906))));
-					byte gn = ((byte)(((lineAvailable[(managerInitialized + i)] >> PaneManagerContextEditor.SaveLine(55910)) 
+					byte gn = ((byte)(((dst[(dstOffset + i)] >> PaneManagerContextEditor.SaveLine(55910)) 
 								& PaneManagerContextEditor.SaveLine(55914))));
-					byte bn = ((byte)((lineAvailable[(managerInitialized + i)] & PaneManagerContextEditor.SaveLine(55918))));
+					byte bn = ((byte)((dst[(dstOffset + i)] & PaneManagerContextEditor.SaveLine(55918))));
 					// aN and aO are the complements of the destination and source alpha. They
 					// weight each side's colour by the coverage the other side leaves.
 					byte aN = ((byte)((PaneManagerContextEditor.SaveLine(55922) - an)));
@@ -88,7 +88,7 @@ namespace MivaFen.Inspector {
 										>> PaneManagerContextEditor.SaveLine(55958))))));
 					// The channels are joined with + rather than |. This works because each value
 					// was cast to byte and so cannot spill into a neighbouring field.
-					lineAvailable[(managerInitialized + i)] = ((((an 
+					dst[(dstOffset + i)] = ((((an 
 									<< PaneManagerContextEditor.SaveLine(55962)) 
 									+ (rn 
 									<< PaneManagerContextEditor.SaveLine(55966))) 
@@ -101,38 +101,38 @@ namespace MivaFen.Inspector {
     }
     
     /// <summary>
-    /// Single-colour form: lastPropStore is one packed colour used for every pixel, and only the
+    /// Single-colour form: color is one packed colour used for every pixel, and only the
     /// mask varies. Its colour channels are unpacked once, outside the loop.
     /// </summary>
-    internal override void BlendRgba(int[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection) {
-		byte r = ((byte)(((lastPropStore 
+    internal override void BlendRgba(int[] dst, int dstOffset, int count, int color, byte[] mask, int maskOffset) {
+		byte r = ((byte)(((color 
 						>> PaneManagerContextEditor.SaveLine(55978)) 
 					& PaneManagerContextEditor.SaveLine(55982))));
-		byte g = ((byte)(((lastPropStore 
+		byte g = ((byte)(((color 
 						>> PaneManagerContextEditor.SaveLine(55986)) 
 					& PaneManagerContextEditor.SaveLine(55990))));
-		byte b = ((byte)((lastPropStore 
+		byte b = ((byte)((color 
 					& PaneManagerContextEditor.SaveLine(55994))));
-		for (int i = PaneManagerContextEditor.SaveLine(55998); (i < activeMessage); i = (i + PaneManagerContextEditor.SaveLine(56110))) {
-			if ((childVariable[(messageCollection + i)] > PaneManagerContextEditor.SaveLine(56002))) {
+		for (int i = PaneManagerContextEditor.SaveLine(55998); (i < count); i = (i + PaneManagerContextEditor.SaveLine(56110))) {
+			if ((mask[(maskOffset + i)] > PaneManagerContextEditor.SaveLine(56002))) {
 				// The alpha is re-extracted on every pixel because the mask scaling below
 				// overwrites it. Hoisting it out would compound the scaling across pixels.
-				byte a = ((byte)(((lastPropStore 
+				byte a = ((byte)(((color 
 								>> PaneManagerContextEditor.SaveLine(56006)) 
 							& PaneManagerContextEditor.SaveLine(56010))));
-				if ((childVariable[(messageCollection + i)] < PaneManagerContextEditor.SaveLine(56014))) {
-					a = ((byte)((((a * childVariable[(messageCollection + i)]) 
+				if ((mask[(maskOffset + i)] < PaneManagerContextEditor.SaveLine(56014))) {
+					a = ((byte)((((a * mask[(maskOffset + i)]) 
 									+ PaneManagerContextEditor.SaveLine(56018)) 
 								>> PaneManagerContextEditor.SaveLine(56022))));
 				}
 				if ((a > PaneManagerContextEditor.SaveLine(56026))) {
-					byte an = ((byte)(((lineAvailable[(managerInitialized + i)] >> PaneManagerContextEditor.SaveLine(56030)) 
+					byte an = ((byte)(((dst[(dstOffset + i)] >> PaneManagerContextEditor.SaveLine(56030)) 
 								& PaneManagerContextEditor.SaveLine(56034))));
-					byte rn = ((byte)(((lineAvailable[(managerInitialized + i)] >> PaneManagerContextEditor.SaveLine(56038)) 
+					byte rn = ((byte)(((dst[(dstOffset + i)] >> PaneManagerContextEditor.SaveLine(56038)) 
 								& PaneManagerContextEditor.SaveLine(56042))));
-					byte gn = ((byte)(((lineAvailable[(managerInitialized + i)] >> PaneManagerContextEditor.SaveLine(56046)) 
+					byte gn = ((byte)(((dst[(dstOffset + i)] >> PaneManagerContextEditor.SaveLine(56046)) 
 								& PaneManagerContextEditor.SaveLine(56050))));
-					byte bn = ((byte)((lineAvailable[(managerInitialized + i)] & PaneManagerContextEditor.SaveLine(56054))));
+					byte bn = ((byte)((dst[(dstOffset + i)] & PaneManagerContextEditor.SaveLine(56054))));
 					byte aN = ((byte)((PaneManagerContextEditor.SaveLine(56058) - an)));
 					byte aO = ((byte)((PaneManagerContextEditor.SaveLine(56062) - a)));
 					int ra = (rn * a);
@@ -165,7 +165,7 @@ namespace MivaFen.Inspector {
 					an = ((byte)((a + (an 
 									- (((a * an) + PaneManagerContextEditor.SaveLine(56090)) 
 										>> PaneManagerContextEditor.SaveLine(56094))))));
-					lineAvailable[(managerInitialized + i)] = ((((an 
+					dst[(dstOffset + i)] = ((((an 
 									<< PaneManagerContextEditor.SaveLine(56098)) 
 									+ (rn 
 									<< PaneManagerContextEditor.SaveLine(56102))) 
@@ -182,33 +182,33 @@ namespace MivaFen.Inspector {
     /// source and destination. The variable names are shifted here, so the last source byte read
     /// ("b") serves as the coverage and the first three as colour.
     /// </summary>
-    internal override void BlendRgba(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager) {
-		for (int i = PaneManagerContextEditor.SaveLine(56114); (i < activeMessage); i = (i + PaneManagerContextEditor.SaveLine(56262))) {
-			if ((messageCollection[(activeManager + i)] > PaneManagerContextEditor.SaveLine(56118))) {
-				byte a = lastPropStore[(childVariable + (PaneManagerContextEditor.SaveLine(56122) 
+    internal override void BlendRgba(byte[] dst, int dstOffset, int count, byte[] src, int srcOffset, byte[] mask, int maskOffset) {
+		for (int i = PaneManagerContextEditor.SaveLine(56114); (i < count); i = (i + PaneManagerContextEditor.SaveLine(56262))) {
+			if ((mask[(maskOffset + i)] > PaneManagerContextEditor.SaveLine(56118))) {
+				byte a = src[(srcOffset + (PaneManagerContextEditor.SaveLine(56122) 
 							* i))];
-				byte r = lastPropStore[((childVariable + (PaneManagerContextEditor.SaveLine(56126) * i)) 
+				byte r = src[((srcOffset + (PaneManagerContextEditor.SaveLine(56126) * i)) 
 						+ PaneManagerContextEditor.SaveLine(56130))];
-				byte g = lastPropStore[((childVariable + (PaneManagerContextEditor.SaveLine(56134) * i)) 
+				byte g = src[((srcOffset + (PaneManagerContextEditor.SaveLine(56134) * i)) 
 						+ PaneManagerContextEditor.SaveLine(56138))];
-				byte b = lastPropStore[((childVariable + (PaneManagerContextEditor.SaveLine(56142) * i)) 
+				byte b = src[((srcOffset + (PaneManagerContextEditor.SaveLine(56142) * i)) 
 						+ PaneManagerContextEditor.SaveLine(56146))];
 				// The mask scales the coverage byte, not the colour bytes.
-				if ((messageCollection[(activeManager + i)] < PaneManagerContextEditor.SaveLine(56150))) {
-					b = ((byte)((((b * messageCollection[(activeManager + i)]) 
+				if ((mask[(maskOffset + i)] < PaneManagerContextEditor.SaveLine(56150))) {
+					b = ((byte)((((b * mask[(maskOffset + i)]) 
 									+ PaneManagerContextEditor.SaveLine(56154)) 
 								>> PaneManagerContextEditor.SaveLine(56158))));
 				}
 				if ((b > PaneManagerContextEditor.SaveLine(56162))) {
-					byte an = lineAvailable[(managerInitialized + (PaneManagerContextEditor.SaveLine(56166) 
+					byte an = dst[(dstOffset + (PaneManagerContextEditor.SaveLine(56166) 
 								* i))];
-					byte rn = lineAvailable[((managerInitialized + (PaneManagerContextEditor.SaveLine(56170) 
+					byte rn = dst[((dstOffset + (PaneManagerContextEditor.SaveLine(56170) 
 									* i)) 
 								+ PaneManagerContextEditor.SaveLine(56174))];
-					byte gn = lineAvailable[((managerInitialized + (PaneManagerContextEditor.SaveLine(56178) 
+					byte gn = dst[((dstOffset + (PaneManagerContextEditor.SaveLine(56178) 
 									* i)) 
 								+ PaneManagerContextEditor.SaveLine(56182))];
-					byte bn = lineAvailable[((managerInitialized + (PaneManagerContextEditor.SaveLine(56186) 
+					byte bn = dst[((dstOffset + (PaneManagerContextEditor.SaveLine(56186) 
 									* i)) 
 								+ PaneManagerContextEditor.SaveLine(56190))];
 					// The destination's last byte plays the alpha role, paired with the source's
@@ -247,12 +247,12 @@ namespace MivaFen.Inspector {
 										>> PaneManagerContextEditor.SaveLine(56230))))));
 					// All four bytes are written back in the order they were read, so the layout
 					// is preserved.
-					lineAvailable[(managerInitialized + (PaneManagerContextEditor.SaveLine(56234) * i))] = an;
-					lineAvailable[((managerInitialized + (PaneManagerContextEditor.SaveLine(56238) * i)) 
+					dst[(dstOffset + (PaneManagerContextEditor.SaveLine(56234) * i))] = an;
+					dst[((dstOffset + (PaneManagerContextEditor.SaveLine(56238) * i)) 
 								+ PaneManagerContextEditor.SaveLine(56242))] = rn;
-					lineAvailable[((managerInitialized + (PaneManagerContextEditor.SaveLine(56246) * i)) 
+					dst[((dstOffset + (PaneManagerContextEditor.SaveLine(56246) * i)) 
 								+ PaneManagerContextEditor.SaveLine(56250))] = gn;
-					lineAvailable[((managerInitialized + (PaneManagerContextEditor.SaveLine(56254) * i)) 
+					dst[((dstOffset + (PaneManagerContextEditor.SaveLine(56254) * i)) 
 								+ PaneManagerContextEditor.SaveLine(56258))] = bn;
 				}
 			}
@@ -263,37 +263,37 @@ namespace MivaFen.Inspector {
     /// Byte destination with a single packed source colour. The colour channels are unpacked once,
     /// and the alpha is re-read per pixel because mask scaling overwrites it.
     /// </summary>
-    internal override void BlendRgba(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection) {
-		byte r = ((byte)(((lastPropStore 
+    internal override void BlendRgba(byte[] dst, int dstOffset, int count, int color, byte[] mask, int maskOffset) {
+		byte r = ((byte)(((color 
 						>> PaneManagerContextEditor.SaveLine(56266)) 
 					& PaneManagerContextEditor.SaveLine(56270))));
-		byte g = ((byte)(((lastPropStore 
+		byte g = ((byte)(((color 
 						>> PaneManagerContextEditor.SaveLine(56274)) 
 					& PaneManagerContextEditor.SaveLine(56278))));
-		byte b = ((byte)((lastPropStore 
+		byte b = ((byte)((color 
 					& PaneManagerContextEditor.SaveLine(56282))));
-		for (int i = PaneManagerContextEditor.SaveLine(56286); (i < activeMessage); i = (i + PaneManagerContextEditor.SaveLine(56414))) {
-			if ((childVariable[(messageCollection + i)] > PaneManagerContextEditor.SaveLine(56290))) {
+		for (int i = PaneManagerContextEditor.SaveLine(56286); (i < count); i = (i + PaneManagerContextEditor.SaveLine(56414))) {
+			if ((mask[(maskOffset + i)] > PaneManagerContextEditor.SaveLine(56290))) {
 				// The alpha is reset from the packed colour each iteration so that one pixel's
 				// mask does not carry into the next.
-				byte a = ((byte)(((lastPropStore 
+				byte a = ((byte)(((color 
 								>> PaneManagerContextEditor.SaveLine(56294)) 
 							& PaneManagerContextEditor.SaveLine(56298))));
-				if ((childVariable[(messageCollection + i)] < PaneManagerContextEditor.SaveLine(56302))) {
-					a = ((byte)((((a * childVariable[(messageCollection + i)]) 
+				if ((mask[(maskOffset + i)] < PaneManagerContextEditor.SaveLine(56302))) {
+					a = ((byte)((((a * mask[(maskOffset + i)]) 
 									+ PaneManagerContextEditor.SaveLine(56306)) 
 								>> PaneManagerContextEditor.SaveLine(56310))));
 				}
 				if ((a > PaneManagerContextEditor.SaveLine(56314))) {
-					byte an = lineAvailable[(managerInitialized + (PaneManagerContextEditor.SaveLine(56318) 
+					byte an = dst[(dstOffset + (PaneManagerContextEditor.SaveLine(56318) 
 								* i))];
-					byte rn = lineAvailable[((managerInitialized + (PaneManagerContextEditor.SaveLine(56322) 
+					byte rn = dst[((dstOffset + (PaneManagerContextEditor.SaveLine(56322) 
 									* i)) 
 								+ PaneManagerContextEditor.SaveLine(56326))];
-					byte gn = lineAvailable[((managerInitialized + (PaneManagerContextEditor.SaveLine(56330) 
+					byte gn = dst[((dstOffset + (PaneManagerContextEditor.SaveLine(56330) 
 									* i)) 
 								+ PaneManagerContextEditor.SaveLine(56334))];
-					byte bn = lineAvailable[((managerInitialized + (PaneManagerContextEditor.SaveLine(56338) 
+					byte bn = dst[((dstOffset + (PaneManagerContextEditor.SaveLine(56338) 
 									* i)) 
 								+ PaneManagerContextEditor.SaveLine(56342))];
 					byte aN = ((byte)((PaneManagerContextEditor.SaveLine(56346) - bn)));
@@ -330,12 +330,12 @@ namespace MivaFen.Inspector {
 					bn = ((byte)((a + (bn 
 									- (((a * bn) + PaneManagerContextEditor.SaveLine(56378)) 
 										>> PaneManagerContextEditor.SaveLine(56382))))));
-					lineAvailable[(managerInitialized + (PaneManagerContextEditor.SaveLine(56386) * i))] = an;
-					lineAvailable[((managerInitialized + (PaneManagerContextEditor.SaveLine(56390) * i)) 
+					dst[(dstOffset + (PaneManagerContextEditor.SaveLine(56386) * i))] = an;
+					dst[((dstOffset + (PaneManagerContextEditor.SaveLine(56390) * i)) 
 								+ PaneManagerContextEditor.SaveLine(56394))] = rn;
-					lineAvailable[((managerInitialized + (PaneManagerContextEditor.SaveLine(56398) * i)) 
+					dst[((dstOffset + (PaneManagerContextEditor.SaveLine(56398) * i)) 
 								+ PaneManagerContextEditor.SaveLine(56402))] = gn;
-					lineAvailable[((managerInitialized + (PaneManagerContextEditor.SaveLine(56406) * i)) 
+					dst[((dstOffset + (PaneManagerContextEditor.SaveLine(56406) * i)) 
 								+ PaneManagerContextEditor.SaveLine(56410))] = bn;
 				}
 			}
@@ -346,33 +346,33 @@ namespace MivaFen.Inspector {
     /// Destination holds three colour bytes per pixel with no stored alpha. Its alpha is the fixed
     /// value r, set once, so every pixel is blended as if it had the same destination coverage.
     /// </summary>
-    internal override void BlendRgb(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager) {
+    internal override void BlendRgb(byte[] dst, int dstOffset, int count, byte[] src, int srcOffset, byte[] mask, int maskOffset) {
 		byte r = ((byte)(PaneManagerContextEditor.SaveLine(56418)));
-		for (int i = PaneManagerContextEditor.SaveLine(56422); (i < activeMessage); i = (i + PaneManagerContextEditor.SaveLine(56546))) {
-			if ((messageCollection[(activeManager + i)] > PaneManagerContextEditor.SaveLine(56426))) {
-				byte a = lastPropStore[(childVariable + (PaneManagerContextEditor.SaveLine(56430) 
+		for (int i = PaneManagerContextEditor.SaveLine(56422); (i < count); i = (i + PaneManagerContextEditor.SaveLine(56546))) {
+			if ((mask[(maskOffset + i)] > PaneManagerContextEditor.SaveLine(56426))) {
+				byte a = src[(srcOffset + (PaneManagerContextEditor.SaveLine(56430) 
 							* i))];
-				byte g = lastPropStore[((childVariable + (PaneManagerContextEditor.SaveLine(56434) * i)) 
+				byte g = src[((srcOffset + (PaneManagerContextEditor.SaveLine(56434) * i)) 
 						+ PaneManagerContextEditor.SaveLine(56438))];
-				byte b = lastPropStore[((childVariable + (PaneManagerContextEditor.SaveLine(56442) * i)) 
+				byte b = src[((srcOffset + (PaneManagerContextEditor.SaveLine(56442) * i)) 
 						+ PaneManagerContextEditor.SaveLine(56446))];
 				// The fourth source byte ("o") is the coverage. The first three are colour.
-				byte o = lastPropStore[((childVariable + (PaneManagerContextEditor.SaveLine(56450) * i)) 
+				byte o = src[((srcOffset + (PaneManagerContextEditor.SaveLine(56450) * i)) 
 						+ PaneManagerContextEditor.SaveLine(56454))];
-				if ((messageCollection[(activeManager + i)] < PaneManagerContextEditor.SaveLine(56458))) {
-					o = ((byte)((((o * messageCollection[(activeManager + i)]) 
+				if ((mask[(maskOffset + i)] < PaneManagerContextEditor.SaveLine(56458))) {
+					o = ((byte)((((o * mask[(maskOffset + i)]) 
 									+ PaneManagerContextEditor.SaveLine(56462)) 
 								>> PaneManagerContextEditor.SaveLine(56466))));
 				}
 				// Only the three colour bytes are written back. No destination alpha is updated or
 				// stored.
 				if ((o > PaneManagerContextEditor.SaveLine(56470))) {
-					byte an = lineAvailable[(managerInitialized + (PaneManagerContextEditor.SaveLine(56474) 
+					byte an = dst[(dstOffset + (PaneManagerContextEditor.SaveLine(56474) 
 								* i))];
-					byte rn = lineAvailable[((managerInitialized + (PaneManagerContextEditor.SaveLine(56478) 
+					byte rn = dst[((dstOffset + (PaneManagerContextEditor.SaveLine(56478) 
 									* i)) 
 								+ PaneManagerContextEditor.SaveLine(56482))];
-					byte gn = lineAvailable[((managerInitialized + (PaneManagerContextEditor.SaveLine(56486) 
+					byte gn = dst[((dstOffset + (PaneManagerContextEditor.SaveLine(56486) 
 									* i)) 
 								+ PaneManagerContextEditor.SaveLine(56490))];
 					byte aN = ((byte)((PaneManagerContextEditor.SaveLine(56494) - r)));
@@ -402,10 +402,10 @@ namespace MivaFen.Inspector {
 										: (((o * ((bA + ba) - dA)) / b)
 											+ (((b * aN) + (gn * aO)) + PaneManagerContextEditor.SaveLine(56518)))) 
 									>> PaneManagerContextEditor.SaveLine(56522))));
-					lineAvailable[(managerInitialized + (PaneManagerContextEditor.SaveLine(56526) * i))] = an;
-					lineAvailable[((managerInitialized + (PaneManagerContextEditor.SaveLine(56530) * i)) 
+					dst[(dstOffset + (PaneManagerContextEditor.SaveLine(56526) * i))] = an;
+					dst[((dstOffset + (PaneManagerContextEditor.SaveLine(56530) * i)) 
 								+ PaneManagerContextEditor.SaveLine(56534))] = rn;
-					lineAvailable[((managerInitialized + (PaneManagerContextEditor.SaveLine(56538) * i)) 
+					dst[((dstOffset + (PaneManagerContextEditor.SaveLine(56538) * i)) 
 								+ PaneManagerContextEditor.SaveLine(56542))] = gn;
 				}
 			}
@@ -416,48 +416,48 @@ namespace MivaFen.Inspector {
     /// Three-byte destination with a single packed source colour. Unlike the other single-colour
     /// forms, a partial mask scales every component, colour and alpha alike.
     /// </summary>
-    internal override void BlendRgb(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection) {
+    internal override void BlendRgb(byte[] dst, int dstOffset, int count, int color, byte[] mask, int maskOffset) {
 		byte r = ((byte)(PaneManagerContextEditor.SaveLine(56550)));
-		for (int i = PaneManagerContextEditor.SaveLine(56574); (i < activeMessage); i = (i + PaneManagerContextEditor.SaveLine(56702))) {
-			if ((childVariable[(messageCollection + i)] > PaneManagerContextEditor.SaveLine(56578))) {
+		for (int i = PaneManagerContextEditor.SaveLine(56574); (i < count); i = (i + PaneManagerContextEditor.SaveLine(56702))) {
+			if ((mask[(maskOffset + i)] > PaneManagerContextEditor.SaveLine(56578))) {
 				// All four components are unpacked inside the loop, since the mask scaling below
 				// overwrites them for each pixel.
-				byte g = ((byte)(((lastPropStore 
+				byte g = ((byte)(((color 
 								>> PaneManagerContextEditor.SaveLine(56554)) 
 							& PaneManagerContextEditor.SaveLine(56558))));
-				byte b = ((byte)(((lastPropStore 
+				byte b = ((byte)(((color 
 								>> PaneManagerContextEditor.SaveLine(56562)) 
 							& PaneManagerContextEditor.SaveLine(56566))));
-				byte o = ((byte)((lastPropStore 
+				byte o = ((byte)((color 
 							& PaneManagerContextEditor.SaveLine(56570))));
-				byte a = ((byte)(((lastPropStore 
+				byte a = ((byte)(((color 
 								>> PaneManagerContextEditor.SaveLine(56582)) 
 							& PaneManagerContextEditor.SaveLine(56586))));
 				// Scaling the colour components together with the alpha keeps them consistent with
 				// a premultiplied source.
-				if ((childVariable[(messageCollection + i)] < PaneManagerContextEditor.SaveLine(56590))) {
-					g = ((byte)((((g * childVariable[(messageCollection + i)]) 
+				if ((mask[(maskOffset + i)] < PaneManagerContextEditor.SaveLine(56590))) {
+					g = ((byte)((((g * mask[(maskOffset + i)]) 
 									+ PaneManagerContextEditor.SaveLine(56594)) 
 								>> PaneManagerContextEditor.SaveLine(56598))));
-					b = ((byte)((((b * childVariable[(messageCollection + i)]) 
+					b = ((byte)((((b * mask[(maskOffset + i)]) 
 									+ PaneManagerContextEditor.SaveLine(56602)) 
 								>> PaneManagerContextEditor.SaveLine(56606))));
-					o = ((byte)((((o * childVariable[(messageCollection + i)]) 
+					o = ((byte)((((o * mask[(maskOffset + i)]) 
 									+ PaneManagerContextEditor.SaveLine(56610)) 
 								>> PaneManagerContextEditor.SaveLine(56614))));
-					a = ((byte)((((a * childVariable[(messageCollection + i)]) 
+					a = ((byte)((((a * mask[(maskOffset + i)]) 
 									+ PaneManagerContextEditor.SaveLine(56618)) 
 								>> PaneManagerContextEditor.SaveLine(56622))));
 				}
 				// The fixed destination alpha r stands in for a stored one, as in the per-pixel
 				// three-byte form.
 				if ((a > PaneManagerContextEditor.SaveLine(56626))) {
-					byte an = lineAvailable[(managerInitialized + (PaneManagerContextEditor.SaveLine(56630) 
+					byte an = dst[(dstOffset + (PaneManagerContextEditor.SaveLine(56630) 
 								* i))];
-					byte rn = lineAvailable[((managerInitialized + (PaneManagerContextEditor.SaveLine(56634) 
+					byte rn = dst[((dstOffset + (PaneManagerContextEditor.SaveLine(56634) 
 									* i)) 
 								+ PaneManagerContextEditor.SaveLine(56638))];
-					byte gn = lineAvailable[((managerInitialized + (PaneManagerContextEditor.SaveLine(56642) 
+					byte gn = dst[((dstOffset + (PaneManagerContextEditor.SaveLine(56642) 
 									* i)) 
 								+ PaneManagerContextEditor.SaveLine(56646))];
 					byte aN = ((byte)((PaneManagerContextEditor.SaveLine(56650) - r)));
@@ -487,10 +487,10 @@ namespace MivaFen.Inspector {
 										: (((a * ((bA + ba) - dA)) / o)
 											+ (((o * aN) + (gn * aO)) + PaneManagerContextEditor.SaveLine(56674)))) 
 									>> PaneManagerContextEditor.SaveLine(56678))));
-					lineAvailable[(managerInitialized + (PaneManagerContextEditor.SaveLine(56682) * i))] = an;
-					lineAvailable[((managerInitialized + (PaneManagerContextEditor.SaveLine(56686) * i)) 
+					dst[(dstOffset + (PaneManagerContextEditor.SaveLine(56682) * i))] = an;
+					dst[((dstOffset + (PaneManagerContextEditor.SaveLine(56686) * i)) 
 								+ PaneManagerContextEditor.SaveLine(56690))] = rn;
-					lineAvailable[((managerInitialized + (PaneManagerContextEditor.SaveLine(56694) * i)) 
+					dst[((dstOffset + (PaneManagerContextEditor.SaveLine(56694) * i)) 
 								+ PaneManagerContextEditor.SaveLine(56698))] = gn;
 				}
 			}
@@ -501,23 +501,23 @@ namespace MivaFen.Inspector {
     /// Single-channel destination with one byte per pixel, indexed without a stride. The source
     /// still has a stride, and its second byte ("g") is the coverage.
     /// </summary>
-    internal override void BlendGray(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager) {
+    internal override void BlendGray(byte[] dst, int dstOffset, int count, byte[] src, int srcOffset, byte[] mask, int maskOffset) {
 		byte r = ((byte)(PaneManagerContextEditor.SaveLine(56706)));
-		for (int i = PaneManagerContextEditor.SaveLine(56710); (i < activeMessage); i = (i + PaneManagerContextEditor.SaveLine(56762))) {
-			if ((messageCollection[(activeManager + i)] > PaneManagerContextEditor.SaveLine(56714))) {
-				byte a = lastPropStore[(childVariable + (PaneManagerContextEditor.SaveLine(56718) 
+		for (int i = PaneManagerContextEditor.SaveLine(56710); (i < count); i = (i + PaneManagerContextEditor.SaveLine(56762))) {
+			if ((mask[(maskOffset + i)] > PaneManagerContextEditor.SaveLine(56714))) {
+				byte a = src[(srcOffset + (PaneManagerContextEditor.SaveLine(56718) 
 							* i))];
-				byte g = lastPropStore[((childVariable + (PaneManagerContextEditor.SaveLine(56722) * i)) 
+				byte g = src[((srcOffset + (PaneManagerContextEditor.SaveLine(56722) * i)) 
 						+ PaneManagerContextEditor.SaveLine(56726))];
-				if ((messageCollection[(activeManager + i)] < PaneManagerContextEditor.SaveLine(56730))) {
-					g = ((byte)((((g * messageCollection[(activeManager + i)]) 
+				if ((mask[(maskOffset + i)] < PaneManagerContextEditor.SaveLine(56730))) {
+					g = ((byte)((((g * mask[(maskOffset + i)]) 
 									+ PaneManagerContextEditor.SaveLine(56734)) 
 								>> PaneManagerContextEditor.SaveLine(56738))));
 				}
 				if ((g > PaneManagerContextEditor.SaveLine(56742))) {
 					// The destination has no alpha byte, so the fixed r acts as its alpha in the
 					// blend.
-					byte bn = lineAvailable[(managerInitialized + i)];
+					byte bn = dst[(dstOffset + i)];
 					byte oN = ((byte)((PaneManagerContextEditor.SaveLine(56746) - r)));
 					byte xR = ((byte)((PaneManagerContextEditor.SaveLine(56750) - g)));
 					int yA = (bn * g);
@@ -530,7 +530,7 @@ namespace MivaFen.Inspector {
 											+ (((a * oN) + (bn * xR)) + PaneManagerContextEditor.SaveLine(56754)))) 
 									>> PaneManagerContextEditor.SaveLine(56758))));
 					// Only the one channel is written. There is no alpha to update.
-					lineAvailable[(managerInitialized + i)] = bn;
+					dst[(dstOffset + i)] = bn;
 				}
 			}
 		}
@@ -540,22 +540,22 @@ namespace MivaFen.Inspector {
     /// Single-channel destination with a single packed colour. The value byte is unpacked once,
     /// while the coverage is re-read per pixel because mask scaling overwrites it.
     /// </summary>
-    internal override void BlendGray(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection) {
+    internal override void BlendGray(byte[] dst, int dstOffset, int count, int color, byte[] mask, int maskOffset) {
 		byte r = ((byte)(PaneManagerContextEditor.SaveLine(56766)));
-		byte b = ((byte)((lastPropStore 
+		byte b = ((byte)((color 
 					& PaneManagerContextEditor.SaveLine(56778))));
-		for (int i = PaneManagerContextEditor.SaveLine(56782); (i < activeMessage); i = (i + PaneManagerContextEditor.SaveLine(56822))) {
-			if ((childVariable[(messageCollection + i)] > PaneManagerContextEditor.SaveLine(56786))) {
-				byte g = ((byte)(((lastPropStore 
+		for (int i = PaneManagerContextEditor.SaveLine(56782); (i < count); i = (i + PaneManagerContextEditor.SaveLine(56822))) {
+			if ((mask[(maskOffset + i)] > PaneManagerContextEditor.SaveLine(56786))) {
+				byte g = ((byte)(((color 
 								>> PaneManagerContextEditor.SaveLine(56770)) 
 							& PaneManagerContextEditor.SaveLine(56774))));
-				if ((childVariable[(messageCollection + i)] < PaneManagerContextEditor.SaveLine(56790))) {
-					g = ((byte)((((g * childVariable[(messageCollection + i)]) 
+				if ((mask[(maskOffset + i)] < PaneManagerContextEditor.SaveLine(56790))) {
+					g = ((byte)((((g * mask[(maskOffset + i)]) 
 									+ PaneManagerContextEditor.SaveLine(56794)) 
 								>> PaneManagerContextEditor.SaveLine(56798))));
 				}
 				if ((g > PaneManagerContextEditor.SaveLine(56802))) {
-					byte bn = lineAvailable[(managerInitialized + i)];
+					byte bn = dst[(dstOffset + i)];
 					byte oN = ((byte)((PaneManagerContextEditor.SaveLine(56806) - r)));
 					byte xR = ((byte)((PaneManagerContextEditor.SaveLine(56810) - g)));
 					int yA = (bn * g);
@@ -567,7 +567,7 @@ namespace MivaFen.Inspector {
 										: (((g * ((zA + yA) - AA)) / b)
 											+ (((b * oN) + (bn * xR)) + PaneManagerContextEditor.SaveLine(56814)))) 
 									>> PaneManagerContextEditor.SaveLine(56818))));
-					lineAvailable[(managerInitialized + i)] = bn;
+					dst[(dstOffset + i)] = bn;
 				}
 			}
 		}
@@ -577,22 +577,22 @@ namespace MivaFen.Inspector {
     /// Two bytes per destination pixel, value then alpha. The source's second byte is the coverage,
     /// scaled by the mask.
     /// </summary>
-    internal override void BlendGrayAlpha(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager) {
-		for (int i = PaneManagerContextEditor.SaveLine(56826); (i < activeMessage); i = (i + PaneManagerContextEditor.SaveLine(56910))) {
-			if ((messageCollection[(activeManager + i)] > PaneManagerContextEditor.SaveLine(56830))) {
-				byte a = lastPropStore[(childVariable + (PaneManagerContextEditor.SaveLine(56834) 
+    internal override void BlendGrayAlpha(byte[] dst, int dstOffset, int count, byte[] src, int srcOffset, byte[] mask, int maskOffset) {
+		for (int i = PaneManagerContextEditor.SaveLine(56826); (i < count); i = (i + PaneManagerContextEditor.SaveLine(56910))) {
+			if ((mask[(maskOffset + i)] > PaneManagerContextEditor.SaveLine(56830))) {
+				byte a = src[(srcOffset + (PaneManagerContextEditor.SaveLine(56834) 
 							* i))];
-				byte g = lastPropStore[((childVariable + (PaneManagerContextEditor.SaveLine(56838) * i)) 
+				byte g = src[((srcOffset + (PaneManagerContextEditor.SaveLine(56838) * i)) 
 						+ PaneManagerContextEditor.SaveLine(56842))];
-				if ((messageCollection[(activeManager + i)] < PaneManagerContextEditor.SaveLine(56846))) {
-					g = ((byte)((((g * messageCollection[(activeManager + i)]) 
+				if ((mask[(maskOffset + i)] < PaneManagerContextEditor.SaveLine(56846))) {
+					g = ((byte)((((g * mask[(maskOffset + i)]) 
 									+ PaneManagerContextEditor.SaveLine(56850)) 
 								>> PaneManagerContextEditor.SaveLine(56854))));
 				}
 				if ((g > PaneManagerContextEditor.SaveLine(56858))) {
-					byte bn = lineAvailable[(managerInitialized + (PaneManagerContextEditor.SaveLine(56862) 
+					byte bn = dst[(dstOffset + (PaneManagerContextEditor.SaveLine(56862) 
 								* i))];
-					byte b = lineAvailable[((managerInitialized + (PaneManagerContextEditor.SaveLine(56866) 
+					byte b = dst[((dstOffset + (PaneManagerContextEditor.SaveLine(56866) 
 									* i)) 
 								+ PaneManagerContextEditor.SaveLine(56870))];
 					byte oN = ((byte)((PaneManagerContextEditor.SaveLine(56874) - b)));
@@ -612,8 +612,8 @@ namespace MivaFen.Inspector {
 					// alpha, with rounding.
 					b = ((byte)((g + (b - (((g * b) + PaneManagerContextEditor.SaveLine(56890)) 
 									>> PaneManagerContextEditor.SaveLine(56894))))));
-					lineAvailable[(managerInitialized + (PaneManagerContextEditor.SaveLine(56898) * i))] = bn;
-					lineAvailable[((managerInitialized + (PaneManagerContextEditor.SaveLine(56902) * i)) 
+					dst[(dstOffset + (PaneManagerContextEditor.SaveLine(56898) * i))] = bn;
+					dst[((dstOffset + (PaneManagerContextEditor.SaveLine(56902) * i)) 
 								+ PaneManagerContextEditor.SaveLine(56906))] = b;
 				}
 			}
@@ -624,26 +624,26 @@ namespace MivaFen.Inspector {
     /// Two-byte destination with a single packed colour. The initial value of r is never used for
     /// blending, because each written pixel reloads r from the destination's alpha byte.
     /// </summary>
-    internal override void BlendGrayAlpha(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection) {
+    internal override void BlendGrayAlpha(byte[] dst, int dstOffset, int count, int color, byte[] mask, int maskOffset) {
 		byte r = ((byte)(PaneManagerContextEditor.SaveLine(56914)));
-		byte b = ((byte)((lastPropStore 
+		byte b = ((byte)((color 
 					& PaneManagerContextEditor.SaveLine(56926))));
-		for (int i = PaneManagerContextEditor.SaveLine(56930); (i < activeMessage); i = (i + PaneManagerContextEditor.SaveLine(57002))) {
-			if ((childVariable[(messageCollection + i)] > PaneManagerContextEditor.SaveLine(56934))) {
-				byte g = ((byte)(((lastPropStore 
+		for (int i = PaneManagerContextEditor.SaveLine(56930); (i < count); i = (i + PaneManagerContextEditor.SaveLine(57002))) {
+			if ((mask[(maskOffset + i)] > PaneManagerContextEditor.SaveLine(56934))) {
+				byte g = ((byte)(((color 
 								>> PaneManagerContextEditor.SaveLine(56918)) 
 							& PaneManagerContextEditor.SaveLine(56922))));
-				if ((childVariable[(messageCollection + i)] < PaneManagerContextEditor.SaveLine(56938))) {
-					g = ((byte)((((g * childVariable[(messageCollection + i)]) 
+				if ((mask[(maskOffset + i)] < PaneManagerContextEditor.SaveLine(56938))) {
+					g = ((byte)((((g * mask[(maskOffset + i)]) 
 									+ PaneManagerContextEditor.SaveLine(56942)) 
 								>> PaneManagerContextEditor.SaveLine(56946))));
 				}
 				if ((g > PaneManagerContextEditor.SaveLine(56950))) {
-					byte bn = lineAvailable[(managerInitialized + (PaneManagerContextEditor.SaveLine(56954) 
+					byte bn = dst[(dstOffset + (PaneManagerContextEditor.SaveLine(56954) 
 								* i))];
 					// r is reassigned from the destination alpha byte for each pixel before any
 					// use in the blend.
-					r = lineAvailable[((managerInitialized + (PaneManagerContextEditor.SaveLine(56958) 
+					r = dst[((dstOffset + (PaneManagerContextEditor.SaveLine(56958) 
 									* i)) 
 								+ PaneManagerContextEditor.SaveLine(56962))];
 					byte oN = ((byte)((PaneManagerContextEditor.SaveLine(56966) - r)));
@@ -661,8 +661,8 @@ namespace MivaFen.Inspector {
 					// old alpha.
 					r = ((byte)((g + (r - (((g * r) + PaneManagerContextEditor.SaveLine(56982)) 
 									>> PaneManagerContextEditor.SaveLine(56986))))));
-					lineAvailable[(managerInitialized + (PaneManagerContextEditor.SaveLine(56990) * i))] = bn;
-					lineAvailable[((managerInitialized + (PaneManagerContextEditor.SaveLine(56994) * i)) 
+					dst[(dstOffset + (PaneManagerContextEditor.SaveLine(56990) * i))] = bn;
+					dst[((dstOffset + (PaneManagerContextEditor.SaveLine(56994) * i)) 
 								+ PaneManagerContextEditor.SaveLine(56998))] = r;
 				}
 			}

@@ -1,7 +1,7 @@
 namespace MivaFen.Inspector
 {
 	/// <summary>
-	/// Blend routines that write onto a pixel buffer in place. Each overload walks activeMessage
+	/// Blend routines that write onto a pixel buffer in place. Each overload walks count
 	/// pixels from a start offset. Each pixel is gated by a per-pixel mask byte, and the source
 	/// alpha is scaled by that mask. The colour channels are then mixed with the destination by
 	/// that weight. Nothing here checks bounds, so the caller must size every array to cover the
@@ -17,32 +17,32 @@ namespace MivaFen.Inspector
 
 		/// <summary>
 		/// Source-image blend onto packed 32-bit pixels. Destination pixels start at
-		/// managerInitialized, source pixels at childVariable and mask bytes at activeManager, all
-		/// indexed by the same pixel counter. If activeMessage is zero or negative, no pixel is
+		/// dstOffset, source pixels at srcOffset and mask bytes at maskOffset, all
+		/// indexed by the same pixel counter. If count is zero or negative, no pixel is
 		/// touched.
 		/// </summary>
-		internal override void BlendRgba(int[] lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+		internal override void BlendRgba(int[] dst, int dstOffset, int count, int[] src, int srcOffset, byte[] mask, int maskOffset)
 		{
-			for (int adioStreamState = PaneManagerContextEditor.SaveLine(57006); adioStreamState < activeMessage; adioStreamState += PaneManagerContextEditor.SaveLine(57186))
+			for (int adioStreamState = PaneManagerContextEditor.SaveLine(57006); adioStreamState < count; adioStreamState += PaneManagerContextEditor.SaveLine(57186))
 			{
 				// Pixels whose mask does not pass this threshold are left exactly as they were,
 				// with no read of source or destination.
-				if (messageCollection[activeManager + adioStreamState] > PaneManagerContextEditor.SaveLine(57010))
+				if (mask[maskOffset + adioStreamState] > PaneManagerContextEditor.SaveLine(57010))
 				{
 					// This unpacks the source pixel into four bytes. The first is the channel used
 					// as the blend weight, and the other three are blended one by one below.
-					byte timerLogRecord = (byte)((lastPropStore[childVariable + adioStreamState] >> PaneManagerContextEditor.SaveLine(57014)) & PaneManagerContextEditor.SaveLine(57018));
-					byte layoutTwo = (byte)((lastPropStore[childVariable + adioStreamState] >> PaneManagerContextEditor.SaveLine(57022)) & PaneManagerContextEditor.SaveLine(57026));
-					byte managerProgressDlg = (byte)((lastPropStore[childVariable + adioStreamState] >> PaneManagerContextEditor.SaveLine(57030)) & PaneManagerContextEditor.SaveLine(57034));
-					byte processBuilderParts = (byte)(lastPropStore[childVariable + adioStreamState] & PaneManagerContextEditor.SaveLine(57038));
+					byte timerLogRecord = (byte)((src[srcOffset + adioStreamState] >> PaneManagerContextEditor.SaveLine(57014)) & PaneManagerContextEditor.SaveLine(57018));
+					byte layoutTwo = (byte)((src[srcOffset + adioStreamState] >> PaneManagerContextEditor.SaveLine(57022)) & PaneManagerContextEditor.SaveLine(57026));
+					byte managerProgressDlg = (byte)((src[srcOffset + adioStreamState] >> PaneManagerContextEditor.SaveLine(57030)) & PaneManagerContextEditor.SaveLine(57034));
+					byte processBuilderParts = (byte)(src[srcOffset + adioStreamState] & PaneManagerContextEditor.SaveLine(57038));
 					// The weight is scaled by the mask only when the mask is below this bound. At
 					// or above it, the source weight is used unchanged, so a full mask costs no
 					// multiply.
-					if (messageCollection[activeManager + adioStreamState] < PaneManagerContextEditor.SaveLine(57042))
+					if (mask[maskOffset + adioStreamState] < PaneManagerContextEditor.SaveLine(57042))
 					{
 						// A rounding term is added before the shift so the scaled weight rounds
 						// instead of always truncating down.
-						timerLogRecord = (byte)((timerLogRecord * messageCollection[activeManager + adioStreamState] + PaneManagerContextEditor.SaveLine(57046)) >> PaneManagerContextEditor.SaveLine(57050));
+						timerLogRecord = (byte)((timerLogRecord * mask[maskOffset + adioStreamState] + PaneManagerContextEditor.SaveLine(57046)) >> PaneManagerContextEditor.SaveLine(57050));
 					}
 					// This second gate uses the weight after mask scaling, so faint mask coverage
 					// can drop a pixel even when the source itself passed.
@@ -51,10 +51,10 @@ namespace MivaFen.Inspector
 						// The destination is only unpacked once a write is certain. The weight
 						// channel read here is the destination's own alpha-like byte, and it feeds
 						// every colour formula below.
-						byte asynchondDescriptionView = (byte)((lineAvailable[managerInitialized + adioStreamState] >> PaneManagerContextEditor.SaveLine(57058)) & PaneManagerContextEditor.SaveLine(57062));
-						byte preferencesPass = (byte)((lineAvailable[managerInitialized + adioStreamState] >> PaneManagerContextEditor.SaveLine(57066)) & PaneManagerContextEditor.SaveLine(57070));
-						byte isVisibleDisconnectTextbox = (byte)((lineAvailable[managerInitialized + adioStreamState] >> PaneManagerContextEditor.SaveLine(57074)) & PaneManagerContextEditor.SaveLine(57078));
-						byte reverseTabStore = (byte)(lineAvailable[managerInitialized + adioStreamState] & PaneManagerContextEditor.SaveLine(57082));
+						byte asynchondDescriptionView = (byte)((dst[dstOffset + adioStreamState] >> PaneManagerContextEditor.SaveLine(57058)) & PaneManagerContextEditor.SaveLine(57062));
+						byte preferencesPass = (byte)((dst[dstOffset + adioStreamState] >> PaneManagerContextEditor.SaveLine(57066)) & PaneManagerContextEditor.SaveLine(57070));
+						byte isVisibleDisconnectTextbox = (byte)((dst[dstOffset + adioStreamState] >> PaneManagerContextEditor.SaveLine(57074)) & PaneManagerContextEditor.SaveLine(57078));
+						byte reverseTabStore = (byte)(dst[dstOffset + adioStreamState] & PaneManagerContextEditor.SaveLine(57082));
 						// These are the complements of the destination weight and the source
 						// weight. Each channel formula mixes source and destination through them.
 						byte layoutCapacity = (byte)(PaneManagerContextEditor.SaveLine(57086) - asynchondDescriptionView);
@@ -93,7 +93,7 @@ namespace MivaFen.Inspector
 						asynchondDescriptionView = (byte)((timerLogRecord + asynchondDescriptionView) - ((timerLogRecord * asynchondDescriptionView + PaneManagerContextEditor.SaveLine(57166)) >> PaneManagerContextEditor.SaveLine(57170)));
 						// The four bytes are repacked into one int with + instead of |. This only
 						// matches a bitwise merge if the shifted fields do not overlap.
-						lineAvailable[managerInitialized + adioStreamState] = (asynchondDescriptionView << PaneManagerContextEditor.SaveLine(57174)) + (preferencesPass << PaneManagerContextEditor.SaveLine(57178)) +
+						dst[dstOffset + adioStreamState] = (asynchondDescriptionView << PaneManagerContextEditor.SaveLine(57174)) + (preferencesPass << PaneManagerContextEditor.SaveLine(57178)) +
 											  (isVisibleDisconnectTextbox << PaneManagerContextEditor.SaveLine(57182)) + reverseTabStore;
 					}
 				}
@@ -104,29 +104,29 @@ namespace MivaFen.Inspector
 
 		/// <summary>
 		/// Solid-colour blend onto packed 32-bit pixels. The colour comes as one packed int,
-		/// lastPropStore, and the mask bytes start at messageCollection in childVariable.
+		/// color, and the mask bytes start at maskOffset in mask.
 		/// </summary>
-		internal override void BlendRgba(int[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection)
+		internal override void BlendRgba(int[] dst, int dstOffset, int count, int color, byte[] mask, int maskOffset)
 		{
-			for (int ratioTolerance = PaneManagerContextEditor.SaveLine(57190); ratioTolerance < activeMessage; ratioTolerance += PaneManagerContextEditor.SaveLine(57370))
+			for (int ratioTolerance = PaneManagerContextEditor.SaveLine(57190); ratioTolerance < count; ratioTolerance += PaneManagerContextEditor.SaveLine(57370))
 			{
 				// Pixels whose mask does not pass this threshold are skipped with no write.
-				if (childVariable[messageCollection + ratioTolerance] > PaneManagerContextEditor.SaveLine(57194))
+				if (mask[maskOffset + ratioTolerance] > PaneManagerContextEditor.SaveLine(57194))
 				{
 					// The packed colour is unpacked again for every pixel. This is required
 					// because clampDatum is scaled by the mask in place below. Hoisting the unpack
 					// out of the loop would let one pixel's scaling carry into the next.
-					byte clampDatum = (byte)((lastPropStore >> PaneManagerContextEditor.SaveLine(57198)) & PaneManagerContextEditor.SaveLine(57202));
-					byte ditherStyles = (byte)((lastPropStore >> PaneManagerContextEditor.SaveLine(57206)) & PaneManagerContextEditor.SaveLine(57210));
-					byte robotNearLayout = (byte)((lastPropStore >> PaneManagerContextEditor.SaveLine(57214)) & PaneManagerContextEditor.SaveLine(57218));
-					byte thirdsOptimization = (byte)(lastPropStore & PaneManagerContextEditor.SaveLine(57222));
+					byte clampDatum = (byte)((color >> PaneManagerContextEditor.SaveLine(57198)) & PaneManagerContextEditor.SaveLine(57202));
+					byte ditherStyles = (byte)((color >> PaneManagerContextEditor.SaveLine(57206)) & PaneManagerContextEditor.SaveLine(57210));
+					byte robotNearLayout = (byte)((color >> PaneManagerContextEditor.SaveLine(57214)) & PaneManagerContextEditor.SaveLine(57218));
+					byte thirdsOptimization = (byte)(color & PaneManagerContextEditor.SaveLine(57222));
 					// The colour's weight is scaled by the mask only below this bound, the same
 					// rule as the image overload.
-					if (childVariable[messageCollection + ratioTolerance] < PaneManagerContextEditor.SaveLine(57226))
+					if (mask[maskOffset + ratioTolerance] < PaneManagerContextEditor.SaveLine(57226))
 					{
 						// A rounding term is added before the shift so the product rounds to
 						// nearest.
-						clampDatum = (byte)((clampDatum * childVariable[messageCollection + ratioTolerance] + PaneManagerContextEditor.SaveLine(57230)) >> PaneManagerContextEditor.SaveLine(57234));
+						clampDatum = (byte)((clampDatum * mask[maskOffset + ratioTolerance] + PaneManagerContextEditor.SaveLine(57230)) >> PaneManagerContextEditor.SaveLine(57234));
 					}
 					// Once scaled by the mask, the weight can fall under this gate, and then the
 					// destination stays untouched.
@@ -134,10 +134,10 @@ namespace MivaFen.Inspector
 					{
 						// This unpacks the destination pixel. Its first byte is the destination
 						// weight used in every mix below.
-						byte githubReleasesContentparser = (byte)((lineAvailable[managerInitialized + ratioTolerance] >> PaneManagerContextEditor.SaveLine(57242)) & PaneManagerContextEditor.SaveLine(57246));
-						byte keyValue = (byte)((lineAvailable[managerInitialized + ratioTolerance] >> PaneManagerContextEditor.SaveLine(57250)) & PaneManagerContextEditor.SaveLine(57254));
-						byte drawings = (byte)((lineAvailable[managerInitialized + ratioTolerance] >> PaneManagerContextEditor.SaveLine(57258)) & PaneManagerContextEditor.SaveLine(57262));
-						byte subsetblockblue = (byte)(lineAvailable[managerInitialized + ratioTolerance] & PaneManagerContextEditor.SaveLine(57266));
+						byte githubReleasesContentparser = (byte)((dst[dstOffset + ratioTolerance] >> PaneManagerContextEditor.SaveLine(57242)) & PaneManagerContextEditor.SaveLine(57246));
+						byte keyValue = (byte)((dst[dstOffset + ratioTolerance] >> PaneManagerContextEditor.SaveLine(57250)) & PaneManagerContextEditor.SaveLine(57254));
+						byte drawings = (byte)((dst[dstOffset + ratioTolerance] >> PaneManagerContextEditor.SaveLine(57258)) & PaneManagerContextEditor.SaveLine(57262));
+						byte subsetblockblue = (byte)(dst[dstOffset + ratioTolerance] & PaneManagerContextEditor.SaveLine(57266));
 						// These are the complements of the destination weight and the colour
 						// weight.
 						byte renderingContext = (byte)(PaneManagerContextEditor.SaveLine(57270) - githubReleasesContentparser);
@@ -165,7 +165,7 @@ namespace MivaFen.Inspector
 						githubReleasesContentparser = (byte)((clampDatum + githubReleasesContentparser) - ((clampDatum * githubReleasesContentparser + PaneManagerContextEditor.SaveLine(57350)) >> PaneManagerContextEditor.SaveLine(57354)));
 						// Fields are joined by addition, which matches a bitwise merge only while
 						// the shifted bytes stay disjoint.
-						lineAvailable[managerInitialized + ratioTolerance] = (githubReleasesContentparser << PaneManagerContextEditor.SaveLine(57358)) + (keyValue << PaneManagerContextEditor.SaveLine(57362)) +
+						dst[dstOffset + ratioTolerance] = (githubReleasesContentparser << PaneManagerContextEditor.SaveLine(57358)) + (keyValue << PaneManagerContextEditor.SaveLine(57362)) +
 											  (drawings << PaneManagerContextEditor.SaveLine(57366)) + subsetblockblue;
 					}
 				}
@@ -179,25 +179,25 @@ namespace MivaFen.Inspector
 		/// is the pixel counter times a fixed stride plus a fixed byte offset. It is applied to
 		/// both source and destination, while the mask is indexed one byte per pixel.
 		/// </summary>
-		internal override void BlendRgba(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+		internal override void BlendRgba(byte[] dst, int dstOffset, int count, byte[] src, int srcOffset, byte[] mask, int maskOffset)
 		{
-			for (int ratioTolerance = PaneManagerContextEditor.SaveLine(57374); ratioTolerance < activeMessage; ratioTolerance += PaneManagerContextEditor.SaveLine(57570))
+			for (int ratioTolerance = PaneManagerContextEditor.SaveLine(57374); ratioTolerance < count; ratioTolerance += PaneManagerContextEditor.SaveLine(57570))
 			{
 				// Pixels whose mask does not pass this threshold are skipped without reading
 				// either buffer.
-				if (messageCollection[activeManager + ratioTolerance] > PaneManagerContextEditor.SaveLine(57378))
+				if (mask[maskOffset + ratioTolerance] > PaneManagerContextEditor.SaveLine(57378))
 				{
 					// The source's colour bytes are read first, then the byte that acts as the
 					// blend weight.
-					byte dvwaWindow = lastPropStore[childVariable + PaneManagerContextEditor.SaveLine(57382) * ratioTolerance];
-					byte stringtest = lastPropStore[childVariable + PaneManagerContextEditor.SaveLine(57386) * ratioTolerance + PaneManagerContextEditor.SaveLine(57390)];
-					byte mileSeconds = lastPropStore[childVariable + PaneManagerContextEditor.SaveLine(57394) * ratioTolerance + PaneManagerContextEditor.SaveLine(57398)];
-					byte required = lastPropStore[childVariable + PaneManagerContextEditor.SaveLine(57402) * ratioTolerance + PaneManagerContextEditor.SaveLine(57406)];
+					byte dvwaWindow = src[srcOffset + PaneManagerContextEditor.SaveLine(57382) * ratioTolerance];
+					byte stringtest = src[srcOffset + PaneManagerContextEditor.SaveLine(57386) * ratioTolerance + PaneManagerContextEditor.SaveLine(57390)];
+					byte mileSeconds = src[srcOffset + PaneManagerContextEditor.SaveLine(57394) * ratioTolerance + PaneManagerContextEditor.SaveLine(57398)];
+					byte required = src[srcOffset + PaneManagerContextEditor.SaveLine(57402) * ratioTolerance + PaneManagerContextEditor.SaveLine(57406)];
 					// The source weight is scaled by the mask only below this bound, with rounding
 					// before the shift.
-					if (messageCollection[activeManager + ratioTolerance] < PaneManagerContextEditor.SaveLine(57410))
+					if (mask[maskOffset + ratioTolerance] < PaneManagerContextEditor.SaveLine(57410))
 					{
-						required = (byte)((required * messageCollection[activeManager + ratioTolerance] + PaneManagerContextEditor.SaveLine(57414)) >> PaneManagerContextEditor.SaveLine(57418));
+						required = (byte)((required * mask[maskOffset + ratioTolerance] + PaneManagerContextEditor.SaveLine(57414)) >> PaneManagerContextEditor.SaveLine(57418));
 					}
 					// This gate is applied after mask scaling, so only pixels that still carry
 					// enough weight are written.
@@ -205,10 +205,10 @@ namespace MivaFen.Inspector
 					{
 						// The destination's matching bytes are read with the same stride and
 						// offsets. filesLine is the destination weight.
-						byte requestsJournalTable = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(57426) * ratioTolerance];
-						byte eliminateSpacesRemoveTool = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(57430) * ratioTolerance + PaneManagerContextEditor.SaveLine(57434)];
-						byte fileQuery = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(57438) * ratioTolerance + PaneManagerContextEditor.SaveLine(57442)];
-						byte filesLine = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(57446) * ratioTolerance + PaneManagerContextEditor.SaveLine(57450)];
+						byte requestsJournalTable = dst[dstOffset + PaneManagerContextEditor.SaveLine(57426) * ratioTolerance];
+						byte eliminateSpacesRemoveTool = dst[dstOffset + PaneManagerContextEditor.SaveLine(57430) * ratioTolerance + PaneManagerContextEditor.SaveLine(57434)];
+						byte fileQuery = dst[dstOffset + PaneManagerContextEditor.SaveLine(57438) * ratioTolerance + PaneManagerContextEditor.SaveLine(57442)];
+						byte filesLine = dst[dstOffset + PaneManagerContextEditor.SaveLine(57446) * ratioTolerance + PaneManagerContextEditor.SaveLine(57450)];
 						// These are the complements of the destination weight and the source
 						// weight.
 						byte renderingContext = (byte)(PaneManagerContextEditor.SaveLine(57454) - filesLine);
@@ -237,10 +237,10 @@ namespace MivaFen.Inspector
 						filesLine = (byte)((required + filesLine) - ((required * filesLine + PaneManagerContextEditor.SaveLine(57534)) >> PaneManagerContextEditor.SaveLine(57538)));
 						// All four bytes are written back in place at the offsets they were read
 						// from.
-						lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(57542) * ratioTolerance] = requestsJournalTable;
-						lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(57546) * ratioTolerance + PaneManagerContextEditor.SaveLine(57550)] = eliminateSpacesRemoveTool;
-						lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(57554) * ratioTolerance + PaneManagerContextEditor.SaveLine(57558)] = fileQuery;
-						lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(57562) * ratioTolerance + PaneManagerContextEditor.SaveLine(57566)] = filesLine;
+						dst[dstOffset + PaneManagerContextEditor.SaveLine(57542) * ratioTolerance] = requestsJournalTable;
+						dst[dstOffset + PaneManagerContextEditor.SaveLine(57546) * ratioTolerance + PaneManagerContextEditor.SaveLine(57550)] = eliminateSpacesRemoveTool;
+						dst[dstOffset + PaneManagerContextEditor.SaveLine(57554) * ratioTolerance + PaneManagerContextEditor.SaveLine(57558)] = fileQuery;
+						dst[dstOffset + PaneManagerContextEditor.SaveLine(57562) * ratioTolerance + PaneManagerContextEditor.SaveLine(57566)] = filesLine;
 					}
 				}
 			}
@@ -250,26 +250,26 @@ namespace MivaFen.Inspector
 
 		/// <summary>
 		/// Solid-colour blend onto a multi-byte-per-pixel byte buffer. The colour is one packed
-		/// int, and the mask bytes start at messageCollection in childVariable.
+		/// int, and the mask bytes start at maskOffset in mask.
 		/// </summary>
-		internal override void BlendRgba(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection)
+		internal override void BlendRgba(byte[] dst, int dstOffset, int count, int color, byte[] mask, int maskOffset)
 		{
-			for (int ratioTolerance = PaneManagerContextEditor.SaveLine(57574); ratioTolerance < activeMessage; ratioTolerance += PaneManagerContextEditor.SaveLine(57770))
+			for (int ratioTolerance = PaneManagerContextEditor.SaveLine(57574); ratioTolerance < count; ratioTolerance += PaneManagerContextEditor.SaveLine(57770))
 			{
 				// Pixels whose mask does not pass this threshold keep their bytes unchanged.
-				if (childVariable[messageCollection + ratioTolerance] > PaneManagerContextEditor.SaveLine(57578))
+				if (mask[maskOffset + ratioTolerance] > PaneManagerContextEditor.SaveLine(57578))
 				{
 					// The colour is unpacked fresh for each pixel, because clampDatum is
 					// overwritten by mask scaling below.
-					byte clampDatum = (byte)((lastPropStore >> PaneManagerContextEditor.SaveLine(57582)) & PaneManagerContextEditor.SaveLine(57586));
-					byte ditherStyles = (byte)((lastPropStore >> PaneManagerContextEditor.SaveLine(57590)) & PaneManagerContextEditor.SaveLine(57594));
-					byte robotNearLayout = (byte)((lastPropStore >> PaneManagerContextEditor.SaveLine(57598)) & PaneManagerContextEditor.SaveLine(57602));
-					byte thirdsOptimization = (byte)(lastPropStore & PaneManagerContextEditor.SaveLine(57606));
+					byte clampDatum = (byte)((color >> PaneManagerContextEditor.SaveLine(57582)) & PaneManagerContextEditor.SaveLine(57586));
+					byte ditherStyles = (byte)((color >> PaneManagerContextEditor.SaveLine(57590)) & PaneManagerContextEditor.SaveLine(57594));
+					byte robotNearLayout = (byte)((color >> PaneManagerContextEditor.SaveLine(57598)) & PaneManagerContextEditor.SaveLine(57602));
+					byte thirdsOptimization = (byte)(color & PaneManagerContextEditor.SaveLine(57606));
 					// The colour weight is scaled by the mask only below this bound, with a
 					// rounding term before the shift.
-					if (childVariable[messageCollection + ratioTolerance] < PaneManagerContextEditor.SaveLine(57610))
+					if (mask[maskOffset + ratioTolerance] < PaneManagerContextEditor.SaveLine(57610))
 					{
-						clampDatum = (byte)((clampDatum * childVariable[messageCollection + ratioTolerance] + PaneManagerContextEditor.SaveLine(57614)) >> PaneManagerContextEditor.SaveLine(57618));
+						clampDatum = (byte)((clampDatum * mask[maskOffset + ratioTolerance] + PaneManagerContextEditor.SaveLine(57614)) >> PaneManagerContextEditor.SaveLine(57618));
 					}
 					// A weight that has fallen under this gate after scaling leaves the
 					// destination unchanged.
@@ -278,10 +278,10 @@ namespace MivaFen.Inspector
 						// The destination bytes are read with the fixed stride. Here the weight
 						// byte is subsetblockblue, read from the last offset. The three bytes
 						// before it are the colour channels.
-						byte githubReleasesContentparser = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(57626) * ratioTolerance];
-						byte keyValue = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(57630) * ratioTolerance + PaneManagerContextEditor.SaveLine(57634)];
-						byte drawings = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(57638) * ratioTolerance + PaneManagerContextEditor.SaveLine(57642)];
-						byte subsetblockblue = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(57646) * ratioTolerance + PaneManagerContextEditor.SaveLine(57650)];
+						byte githubReleasesContentparser = dst[dstOffset + PaneManagerContextEditor.SaveLine(57626) * ratioTolerance];
+						byte keyValue = dst[dstOffset + PaneManagerContextEditor.SaveLine(57630) * ratioTolerance + PaneManagerContextEditor.SaveLine(57634)];
+						byte drawings = dst[dstOffset + PaneManagerContextEditor.SaveLine(57638) * ratioTolerance + PaneManagerContextEditor.SaveLine(57642)];
+						byte subsetblockblue = dst[dstOffset + PaneManagerContextEditor.SaveLine(57646) * ratioTolerance + PaneManagerContextEditor.SaveLine(57650)];
 						// These are the complements of the destination weight and the colour
 						// weight.
 						byte renderingContext = (byte)(PaneManagerContextEditor.SaveLine(57654) - subsetblockblue);
@@ -308,10 +308,10 @@ namespace MivaFen.Inspector
 						subsetblockblue = (byte)((clampDatum + subsetblockblue) - ((clampDatum * subsetblockblue + PaneManagerContextEditor.SaveLine(57734)) >> PaneManagerContextEditor.SaveLine(57738)));
 						// The blended bytes are written back at the same stride and offsets that
 						// were read.
-						lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(57742) * ratioTolerance] = githubReleasesContentparser;
-						lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(57746) * ratioTolerance + PaneManagerContextEditor.SaveLine(57750)] = keyValue;
-						lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(57754) * ratioTolerance + PaneManagerContextEditor.SaveLine(57758)] = drawings;
-						lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(57762) * ratioTolerance + PaneManagerContextEditor.SaveLine(57766)] = subsetblockblue;
+						dst[dstOffset + PaneManagerContextEditor.SaveLine(57742) * ratioTolerance] = githubReleasesContentparser;
+						dst[dstOffset + PaneManagerContextEditor.SaveLine(57746) * ratioTolerance + PaneManagerContextEditor.SaveLine(57750)] = keyValue;
+						dst[dstOffset + PaneManagerContextEditor.SaveLine(57754) * ratioTolerance + PaneManagerContextEditor.SaveLine(57758)] = drawings;
+						dst[dstOffset + PaneManagerContextEditor.SaveLine(57762) * ratioTolerance + PaneManagerContextEditor.SaveLine(57766)] = subsetblockblue;
 					}
 				}
 			}
@@ -325,36 +325,36 @@ namespace MivaFen.Inspector
 		/// fixed destination weight for every pixel. Nothing is written besides the three colour
 		/// bytes.
 		/// </summary>
-		internal override void BlendRgb(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+		internal override void BlendRgb(byte[] dst, int dstOffset, int count, byte[] src, int srcOffset, byte[] mask, int maskOffset)
 		{
 			// This fixed destination weight is set once outside the loop. Every product and
 			// complement that would use a per-pixel destination weight uses this value instead.
 			byte purchaseActionsDescription = (byte)PaneManagerContextEditor.SaveLine(57774);
-			for (int ratioTolerance = PaneManagerContextEditor.SaveLine(57778); ratioTolerance < activeMessage; ratioTolerance += PaneManagerContextEditor.SaveLine(57950))
+			for (int ratioTolerance = PaneManagerContextEditor.SaveLine(57778); ratioTolerance < count; ratioTolerance += PaneManagerContextEditor.SaveLine(57950))
 			{
 				// Pixels whose mask does not pass this threshold are skipped.
-				if (messageCollection[activeManager + ratioTolerance] > PaneManagerContextEditor.SaveLine(57782))
+				if (mask[maskOffset + ratioTolerance] > PaneManagerContextEditor.SaveLine(57782))
 				{
 					// This reads three source colour bytes and a fourth byte that acts as the
 					// source weight, all at the source stride.
-					byte ffmpegBinotf = lastPropStore[childVariable + PaneManagerContextEditor.SaveLine(57786) * ratioTolerance];
-					byte moduleDependenciesCounts = lastPropStore[childVariable + PaneManagerContextEditor.SaveLine(57790) * ratioTolerance + PaneManagerContextEditor.SaveLine(57794)];
-					byte venice_miracle = lastPropStore[childVariable + PaneManagerContextEditor.SaveLine(57798) * ratioTolerance + PaneManagerContextEditor.SaveLine(57802)];
-					byte indentStack = lastPropStore[childVariable + PaneManagerContextEditor.SaveLine(57806) * ratioTolerance + PaneManagerContextEditor.SaveLine(57810)];
+					byte ffmpegBinotf = src[srcOffset + PaneManagerContextEditor.SaveLine(57786) * ratioTolerance];
+					byte moduleDependenciesCounts = src[srcOffset + PaneManagerContextEditor.SaveLine(57790) * ratioTolerance + PaneManagerContextEditor.SaveLine(57794)];
+					byte venice_miracle = src[srcOffset + PaneManagerContextEditor.SaveLine(57798) * ratioTolerance + PaneManagerContextEditor.SaveLine(57802)];
+					byte indentStack = src[srcOffset + PaneManagerContextEditor.SaveLine(57806) * ratioTolerance + PaneManagerContextEditor.SaveLine(57810)];
 					// The source weight is scaled by the mask only below this bound, with rounding
 					// before the shift.
-					if (messageCollection[activeManager + ratioTolerance] < PaneManagerContextEditor.SaveLine(57814))
+					if (mask[maskOffset + ratioTolerance] < PaneManagerContextEditor.SaveLine(57814))
 					{
-						indentStack = (byte)((indentStack * messageCollection[activeManager + ratioTolerance] + PaneManagerContextEditor.SaveLine(57818)) >> PaneManagerContextEditor.SaveLine(57822));
+						indentStack = (byte)((indentStack * mask[maskOffset + ratioTolerance] + PaneManagerContextEditor.SaveLine(57818)) >> PaneManagerContextEditor.SaveLine(57822));
 					}
 					// This gate is applied after scaling. Pixels under it keep their three
 					// destination bytes.
 					if (indentStack > PaneManagerContextEditor.SaveLine(57826))
 					{
 						// Only three destination bytes are read, matching the three-byte layout.
-						byte liftingPuzzlesSediment = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(57830) * ratioTolerance];
-						byte hossSquareFlamesId = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(57834) * ratioTolerance + PaneManagerContextEditor.SaveLine(57838)];
-						byte shakebabyshakeTheDigital = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(57842) * ratioTolerance + PaneManagerContextEditor.SaveLine(57846)];
+						byte liftingPuzzlesSediment = dst[dstOffset + PaneManagerContextEditor.SaveLine(57830) * ratioTolerance];
+						byte hossSquareFlamesId = dst[dstOffset + PaneManagerContextEditor.SaveLine(57834) * ratioTolerance + PaneManagerContextEditor.SaveLine(57838)];
+						byte shakebabyshakeTheDigital = dst[dstOffset + PaneManagerContextEditor.SaveLine(57842) * ratioTolerance + PaneManagerContextEditor.SaveLine(57846)];
 						// This complement of the fixed destination weight is the same for every
 						// pixel, even though it is computed inside the loop.
 						byte shippingCategoriesProportions = (byte)(PaneManagerContextEditor.SaveLine(57850) - purchaseActionsDescription);
@@ -380,9 +380,9 @@ namespace MivaFen.Inspector
 							: (streamJson / (PaneManagerContextEditor.SaveLine(57906) - (venice_miracle << PaneManagerContextEditor.SaveLine(57910)) / indentStack) + ((venice_miracle * shippingCategoriesProportions + shakebabyshakeTheDigital * fileBossname + PaneManagerContextEditor.SaveLine(57914)) >> PaneManagerContextEditor.SaveLine(57918))));
 						// Only the three colour bytes are written, and no combined weight is
 						// stored.
-						lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(57930) * ratioTolerance] = liftingPuzzlesSediment;
-						lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(57934) * ratioTolerance + PaneManagerContextEditor.SaveLine(57938)] = hossSquareFlamesId;
-						lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(57942) * ratioTolerance + PaneManagerContextEditor.SaveLine(57946)] = shakebabyshakeTheDigital;
+						dst[dstOffset + PaneManagerContextEditor.SaveLine(57930) * ratioTolerance] = liftingPuzzlesSediment;
+						dst[dstOffset + PaneManagerContextEditor.SaveLine(57934) * ratioTolerance + PaneManagerContextEditor.SaveLine(57938)] = hossSquareFlamesId;
+						dst[dstOffset + PaneManagerContextEditor.SaveLine(57942) * ratioTolerance + PaneManagerContextEditor.SaveLine(57946)] = shakebabyshakeTheDigital;
 					}
 				}
 			}
@@ -394,34 +394,34 @@ namespace MivaFen.Inspector
 		/// Solid-colour blend onto a three-byte-per-pixel buffer. It combines the fixed destination
 		/// weight of the overload above with the packed-colour unpacking of the solid overloads.
 		/// </summary>
-		internal override void BlendRgb(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection)
+		internal override void BlendRgb(byte[] dst, int dstOffset, int count, int color, byte[] mask, int maskOffset)
 		{
 			// This is the fixed destination weight, the same value for every pixel, because the
 			// three-byte layout has no weight byte to read.
 			byte purchaseActionsDescription = (byte)PaneManagerContextEditor.SaveLine(57954);
-			for (int ratioTolerance = PaneManagerContextEditor.SaveLine(57958); ratioTolerance < activeMessage; ratioTolerance += PaneManagerContextEditor.SaveLine(58130))
+			for (int ratioTolerance = PaneManagerContextEditor.SaveLine(57958); ratioTolerance < count; ratioTolerance += PaneManagerContextEditor.SaveLine(58130))
 			{
 				// Pixels whose mask does not pass this threshold are left unchanged.
-				if (childVariable[messageCollection + ratioTolerance] > PaneManagerContextEditor.SaveLine(57962))
+				if (mask[maskOffset + ratioTolerance] > PaneManagerContextEditor.SaveLine(57962))
 				{
 					// The packed colour is unpacked again per pixel, because mask scaling
 					// overwrites clampDatum in place.
-					byte clampDatum = (byte)((lastPropStore >> PaneManagerContextEditor.SaveLine(57966)) & PaneManagerContextEditor.SaveLine(57970));
-					byte ditherStyles = (byte)((lastPropStore >> PaneManagerContextEditor.SaveLine(57974)) & PaneManagerContextEditor.SaveLine(57978));
-					byte robotNearLayout = (byte)((lastPropStore >> PaneManagerContextEditor.SaveLine(57982)) & PaneManagerContextEditor.SaveLine(57986));
-					byte thirdsOptimization = (byte)(lastPropStore & PaneManagerContextEditor.SaveLine(57990));
+					byte clampDatum = (byte)((color >> PaneManagerContextEditor.SaveLine(57966)) & PaneManagerContextEditor.SaveLine(57970));
+					byte ditherStyles = (byte)((color >> PaneManagerContextEditor.SaveLine(57974)) & PaneManagerContextEditor.SaveLine(57978));
+					byte robotNearLayout = (byte)((color >> PaneManagerContextEditor.SaveLine(57982)) & PaneManagerContextEditor.SaveLine(57986));
+					byte thirdsOptimization = (byte)(color & PaneManagerContextEditor.SaveLine(57990));
 					// The colour weight is scaled by the mask only below this bound, with a
 					// rounding term before the shift.
-					if (childVariable[messageCollection + ratioTolerance] < PaneManagerContextEditor.SaveLine(57994))
+					if (mask[maskOffset + ratioTolerance] < PaneManagerContextEditor.SaveLine(57994))
 					{
-						clampDatum = (byte)((clampDatum * childVariable[messageCollection + ratioTolerance] + PaneManagerContextEditor.SaveLine(57998)) >> PaneManagerContextEditor.SaveLine(58002));
+						clampDatum = (byte)((clampDatum * mask[maskOffset + ratioTolerance] + PaneManagerContextEditor.SaveLine(57998)) >> PaneManagerContextEditor.SaveLine(58002));
 					}
 					// This gate is applied after scaling. Pixels under it are not written.
 					if (clampDatum > PaneManagerContextEditor.SaveLine(58006))
 					{
-						byte liftingPuzzlesSediment = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(58010) * ratioTolerance];
-						byte hossSquareFlamesId = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(58014) * ratioTolerance + PaneManagerContextEditor.SaveLine(58018)];
-						byte shakebabyshakeTheDigital = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(58022) * ratioTolerance + PaneManagerContextEditor.SaveLine(58026)];
+						byte liftingPuzzlesSediment = dst[dstOffset + PaneManagerContextEditor.SaveLine(58010) * ratioTolerance];
+						byte hossSquareFlamesId = dst[dstOffset + PaneManagerContextEditor.SaveLine(58014) * ratioTolerance + PaneManagerContextEditor.SaveLine(58018)];
+						byte shakebabyshakeTheDigital = dst[dstOffset + PaneManagerContextEditor.SaveLine(58022) * ratioTolerance + PaneManagerContextEditor.SaveLine(58026)];
 						// This complement of the fixed destination weight is the same for every
 						// pixel.
 						byte shippingCategoriesProportions = (byte)(PaneManagerContextEditor.SaveLine(58030) - purchaseActionsDescription);
@@ -445,9 +445,9 @@ namespace MivaFen.Inspector
 						shakebabyshakeTheDigital = (byte)((newHorArFa + streamJson >= roughLoggingInputs) ? ((roughLoggingInputs + thirdsOptimization * shippingCategoriesProportions + shakebabyshakeTheDigital * fileBossname + PaneManagerContextEditor.SaveLine(58102)) >> PaneManagerContextEditor.SaveLine(58106))
 							: (streamJson / (PaneManagerContextEditor.SaveLine(58086) - (thirdsOptimization << PaneManagerContextEditor.SaveLine(58090)) / clampDatum) + ((thirdsOptimization * shippingCategoriesProportions + shakebabyshakeTheDigital * fileBossname + PaneManagerContextEditor.SaveLine(58094)) >> PaneManagerContextEditor.SaveLine(58098))));
 						// Three bytes are written back, and there is no weight byte to update.
-						lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(58110) * ratioTolerance] = liftingPuzzlesSediment;
-						lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(58114) * ratioTolerance + PaneManagerContextEditor.SaveLine(58118)] = hossSquareFlamesId;
-						lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(58122) * ratioTolerance + PaneManagerContextEditor.SaveLine(58126)] = shakebabyshakeTheDigital;
+						dst[dstOffset + PaneManagerContextEditor.SaveLine(58110) * ratioTolerance] = liftingPuzzlesSediment;
+						dst[dstOffset + PaneManagerContextEditor.SaveLine(58114) * ratioTolerance + PaneManagerContextEditor.SaveLine(58118)] = hossSquareFlamesId;
+						dst[dstOffset + PaneManagerContextEditor.SaveLine(58122) * ratioTolerance + PaneManagerContextEditor.SaveLine(58126)] = shakebabyshakeTheDigital;
 					}
 				}
 			}
@@ -461,24 +461,24 @@ namespace MivaFen.Inspector
 		/// acts as its weight. A fixed destination weight, injectToPartialOffset, stands in for a
 		/// per-pixel one.
 		/// </summary>
-		internal override void BlendGray(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+		internal override void BlendGray(byte[] dst, int dstOffset, int count, byte[] src, int srcOffset, byte[] mask, int maskOffset)
 		{
 			// This fixed destination weight is set once and used for every pixel.
 			byte injectToPartialOffset = (byte)PaneManagerContextEditor.SaveLine(58134);
-			for (int ratioTolerance = PaneManagerContextEditor.SaveLine(58138); ratioTolerance < activeMessage; ratioTolerance += PaneManagerContextEditor.SaveLine(58206))
+			for (int ratioTolerance = PaneManagerContextEditor.SaveLine(58138); ratioTolerance < count; ratioTolerance += PaneManagerContextEditor.SaveLine(58206))
 			{
 				// Pixels whose mask does not pass this threshold are skipped.
-				if (messageCollection[activeManager + ratioTolerance] > PaneManagerContextEditor.SaveLine(58142))
+				if (mask[maskOffset + ratioTolerance] > PaneManagerContextEditor.SaveLine(58142))
 				{
 					// The source value byte and its weight byte are read at the source stride.
 					// Only the weight byte is scaled by the mask.
-					byte ffmpegBinotf = lastPropStore[childVariable + PaneManagerContextEditor.SaveLine(58146) * ratioTolerance];
-					byte moduleDependenciesCounts = lastPropStore[childVariable + PaneManagerContextEditor.SaveLine(58150) * ratioTolerance + PaneManagerContextEditor.SaveLine(58154)];
+					byte ffmpegBinotf = src[srcOffset + PaneManagerContextEditor.SaveLine(58146) * ratioTolerance];
+					byte moduleDependenciesCounts = src[srcOffset + PaneManagerContextEditor.SaveLine(58150) * ratioTolerance + PaneManagerContextEditor.SaveLine(58154)];
 					// The scaling applies only below this bound, with a rounding term before the
 					// shift.
-					if (messageCollection[activeManager + ratioTolerance] < PaneManagerContextEditor.SaveLine(58158))
+					if (mask[maskOffset + ratioTolerance] < PaneManagerContextEditor.SaveLine(58158))
 					{
-						moduleDependenciesCounts = (byte)((moduleDependenciesCounts * messageCollection[activeManager + ratioTolerance] + PaneManagerContextEditor.SaveLine(58162)) >> PaneManagerContextEditor.SaveLine(58166));
+						moduleDependenciesCounts = (byte)((moduleDependenciesCounts * mask[maskOffset + ratioTolerance] + PaneManagerContextEditor.SaveLine(58162)) >> PaneManagerContextEditor.SaveLine(58166));
 					}
 					// This gate is applied after scaling. Pixels under it keep their destination
 					// byte.
@@ -486,7 +486,7 @@ namespace MivaFen.Inspector
 					{
 						// The destination is one byte per pixel, so it is indexed directly by the
 						// pixel counter.
-						byte mediaBytes = lineAvailable[managerInitialized + ratioTolerance];
+						byte mediaBytes = dst[dstOffset + ratioTolerance];
 						byte offsetCap = (byte)(PaneManagerContextEditor.SaveLine(58174) - injectToPartialOffset);
 						byte gitlabApiCre = (byte)(PaneManagerContextEditor.SaveLine(58178) - moduleDependenciesCounts);
 						int truckRocketShips = mediaBytes * moduleDependenciesCounts;
@@ -496,7 +496,7 @@ namespace MivaFen.Inspector
 						// moduleDependenciesCounts in the divisor has already passed the gate.
 						mediaBytes = (byte)((nonogramViewer + truckRocketShips >= moreComponents) ? ((moreComponents + ffmpegBinotf * offsetCap + mediaBytes * gitlabApiCre + PaneManagerContextEditor.SaveLine(58198)) >> PaneManagerContextEditor.SaveLine(58202))
 							: (truckRocketShips / (PaneManagerContextEditor.SaveLine(58182) - (ffmpegBinotf << PaneManagerContextEditor.SaveLine(58186)) / moduleDependenciesCounts) + ((ffmpegBinotf * offsetCap + mediaBytes * gitlabApiCre + PaneManagerContextEditor.SaveLine(58190)) >> PaneManagerContextEditor.SaveLine(58194))));
-						lineAvailable[managerInitialized + ratioTolerance] = mediaBytes;
+						dst[dstOffset + ratioTolerance] = mediaBytes;
 					}
 				}
 			}
@@ -508,29 +508,29 @@ namespace MivaFen.Inspector
 		/// Single-channel solid-colour blend. The value and its weight are unpacked from the packed
 		/// int, and a fixed destination weight is used for every pixel.
 		/// </summary>
-		internal override void BlendGray(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection)
+		internal override void BlendGray(byte[] dst, int dstOffset, int count, int color, byte[] mask, int maskOffset)
 		{
 			// This fixed destination weight is used in place of a per-pixel weight.
 			byte purchaseActionsDescription = (byte)PaneManagerContextEditor.SaveLine(58210);
-			for (int ratioTolerance = PaneManagerContextEditor.SaveLine(58214); ratioTolerance < activeMessage; ratioTolerance += PaneManagerContextEditor.SaveLine(58282))
+			for (int ratioTolerance = PaneManagerContextEditor.SaveLine(58214); ratioTolerance < count; ratioTolerance += PaneManagerContextEditor.SaveLine(58282))
 			{
 				// Pixels whose mask does not pass this threshold are left unchanged.
-				if (childVariable[messageCollection + ratioTolerance] > PaneManagerContextEditor.SaveLine(58218))
+				if (mask[maskOffset + ratioTolerance] > PaneManagerContextEditor.SaveLine(58218))
 				{
 					// The weight is unpacked again per pixel, because mask scaling overwrites
 					// clampDatum below.
-					byte clampDatum = (byte)((lastPropStore >> PaneManagerContextEditor.SaveLine(58222)) & PaneManagerContextEditor.SaveLine(58226));
-					byte ditherStyles = (byte)(lastPropStore & PaneManagerContextEditor.SaveLine(58230));
+					byte clampDatum = (byte)((color >> PaneManagerContextEditor.SaveLine(58222)) & PaneManagerContextEditor.SaveLine(58226));
+					byte ditherStyles = (byte)(color & PaneManagerContextEditor.SaveLine(58230));
 					// The weight is scaled by the mask only below this bound, with rounding before
 					// the shift.
-					if (childVariable[messageCollection + ratioTolerance] < PaneManagerContextEditor.SaveLine(58234))
+					if (mask[maskOffset + ratioTolerance] < PaneManagerContextEditor.SaveLine(58234))
 					{
-						clampDatum = (byte)((clampDatum * childVariable[messageCollection + ratioTolerance] + PaneManagerContextEditor.SaveLine(58238)) >> PaneManagerContextEditor.SaveLine(58242));
+						clampDatum = (byte)((clampDatum * mask[maskOffset + ratioTolerance] + PaneManagerContextEditor.SaveLine(58238)) >> PaneManagerContextEditor.SaveLine(58242));
 					}
 					// This gate is applied after scaling. Pixels under it are not written.
 					if (clampDatum > PaneManagerContextEditor.SaveLine(58246))
 					{
-						byte mediaBytes = lineAvailable[managerInitialized + ratioTolerance];
+						byte mediaBytes = dst[dstOffset + ratioTolerance];
 						byte offsetCap = (byte)(PaneManagerContextEditor.SaveLine(58250) - purchaseActionsDescription);
 						byte gitlabApiCre = (byte)(PaneManagerContextEditor.SaveLine(58254) - clampDatum);
 						int truckRocketShips = mediaBytes * clampDatum;
@@ -540,7 +540,7 @@ namespace MivaFen.Inspector
 						// passed the gate above.
 						mediaBytes = (byte)((nonogramViewer + truckRocketShips >= moreComponents) ? ((moreComponents + ditherStyles * offsetCap + mediaBytes * gitlabApiCre + PaneManagerContextEditor.SaveLine(58274)) >> PaneManagerContextEditor.SaveLine(58278))
 							: (truckRocketShips / (PaneManagerContextEditor.SaveLine(58258) - (ditherStyles << PaneManagerContextEditor.SaveLine(58262)) / clampDatum) + ((ditherStyles * offsetCap + mediaBytes * gitlabApiCre + PaneManagerContextEditor.SaveLine(58266)) >> PaneManagerContextEditor.SaveLine(58270))));
-						lineAvailable[managerInitialized + ratioTolerance] = mediaBytes;
+						dst[dstOffset + ratioTolerance] = mediaBytes;
 					}
 				}
 			}

@@ -12,36 +12,36 @@ namespace MivaFen.Inspector
 
         /// <summary>
         /// Blends a run of packed-integer source pixels onto packed-integer destination pixels.
-        /// Pixel i reads source index childVariable + i, mask index activeManager + i and
-        /// destination index managerInitialized + i. No bounds are checked, so the caller must make
-        /// all three ranges at least activeMessage long. A zero or negative count leaves the
+        /// Pixel i reads source index srcOffset + i, mask index maskOffset + i and
+        /// destination index dstOffset + i. No bounds are checked, so the caller must make
+        /// all three ranges at least count long. A zero or negative count leaves the
         /// destination untouched.
         /// </summary>
-        internal override void BlendRgba(int[] lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+        internal override void BlendRgba(int[] dst, int dstOffset, int count, int[] src, int srcOffset, byte[] mask, int maskOffset)
         {
-            for (int i = PaneManagerContextEditor.SaveLine(60798); i < activeMessage; i += PaneManagerContextEditor.SaveLine(60966))
+            for (int i = PaneManagerContextEditor.SaveLine(60798); i < count; i += PaneManagerContextEditor.SaveLine(60966))
             {
                 // Pixels whose coverage is at or below this threshold are skipped before any
                 // channel is unpacked, so fully uncovered pixels cost only one byte read.
-                if (messageCollection[activeManager + i] > (uint)PaneManagerContextEditor.SaveLine(60802))
+                if (mask[maskOffset + i] > (uint)PaneManagerContextEditor.SaveLine(60802))
                 {
                     // The packed layout puts alpha in the highest field and the three colours
                     // below it. Line 44 must repack in the same order, or channels will swap
                     // between passes.
-                    byte srcAlpha = (byte)(lastPropStore[childVariable + i] >> PaneManagerContextEditor.SaveLine(60806) & PaneManagerContextEditor.SaveLine(60810));
-                    byte srcColor0 = (byte)(lastPropStore[childVariable + i] >> PaneManagerContextEditor.SaveLine(60814) & PaneManagerContextEditor.SaveLine(60818));
-                    byte srcColor1 = (byte)(lastPropStore[childVariable + i] >> PaneManagerContextEditor.SaveLine(60822) & PaneManagerContextEditor.SaveLine(60826));
-                    byte srcColor2 = (byte)(lastPropStore[childVariable + i] & PaneManagerContextEditor.SaveLine(60830));
+                    byte srcAlpha = (byte)(src[srcOffset + i] >> PaneManagerContextEditor.SaveLine(60806) & PaneManagerContextEditor.SaveLine(60810));
+                    byte srcColor0 = (byte)(src[srcOffset + i] >> PaneManagerContextEditor.SaveLine(60814) & PaneManagerContextEditor.SaveLine(60818));
+                    byte srcColor1 = (byte)(src[srcOffset + i] >> PaneManagerContextEditor.SaveLine(60822) & PaneManagerContextEditor.SaveLine(60826));
+                    byte srcColor2 = (byte)(src[srcOffset + i] & PaneManagerContextEditor.SaveLine(60830));
 
                     // Only partial coverage scales alpha. At full coverage the stored alpha is
                     // used as it is, which saves a multiply and avoids rounding drift on opaque
                     // pixels.
-                    if (messageCollection[activeManager + i] < PaneManagerContextEditor.SaveLine(60834))
+                    if (mask[maskOffset + i] < PaneManagerContextEditor.SaveLine(60834))
                     {
                         // A rounded fixed-point product of alpha and coverage. The added constant
                         // rounds before the shift divides, and the byte cast keeps the result in
                         // channel range.
-                        srcAlpha = (byte)(srcAlpha * messageCollection[activeManager + i] + PaneManagerContextEditor.SaveLine(60838) >> PaneManagerContextEditor.SaveLine(60842));
+                        srcAlpha = (byte)(srcAlpha * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(60838) >> PaneManagerContextEditor.SaveLine(60842));
                     }
 
                     // This is checked again after scaling, because low coverage can round a
@@ -49,10 +49,10 @@ namespace MivaFen.Inspector
                     // exactly as it was.
                     if (srcAlpha > (uint)PaneManagerContextEditor.SaveLine(60846))
                     {
-                        byte dstAlpha = (byte)(lineAvailable[managerInitialized + i] >> PaneManagerContextEditor.SaveLine(60850) & PaneManagerContextEditor.SaveLine(60854));
-                        byte dstColor0 = (byte)(lineAvailable[managerInitialized + i] >> PaneManagerContextEditor.SaveLine(60858) & PaneManagerContextEditor.SaveLine(60862));
-                        byte dstColor1 = (byte)(lineAvailable[managerInitialized + i] >> PaneManagerContextEditor.SaveLine(60866) & PaneManagerContextEditor.SaveLine(60870));
-                        byte dstColor2 = (byte)(lineAvailable[managerInitialized + i] & PaneManagerContextEditor.SaveLine(60874));
+                        byte dstAlpha = (byte)(dst[dstOffset + i] >> PaneManagerContextEditor.SaveLine(60850) & PaneManagerContextEditor.SaveLine(60854));
+                        byte dstColor0 = (byte)(dst[dstOffset + i] >> PaneManagerContextEditor.SaveLine(60858) & PaneManagerContextEditor.SaveLine(60862));
+                        byte dstColor1 = (byte)(dst[dstOffset + i] >> PaneManagerContextEditor.SaveLine(60866) & PaneManagerContextEditor.SaveLine(60870));
+                        byte dstColor2 = (byte)(dst[dstOffset + i] & PaneManagerContextEditor.SaveLine(60874));
 
                         // These complements are taken from the destination alpha as it was before
                         // this blend. Line 42 overwrites dstAlpha only after all three colours
@@ -83,7 +83,7 @@ namespace MivaFen.Inspector
                         // Fields are joined with + rather than |. This is only correct because
                         // every channel has already been narrowed to a byte, so no field can carry
                         // into its neighbour.
-                        lineAvailable[managerInitialized + i] = (dstAlpha << PaneManagerContextEditor.SaveLine(60954)) + (dstColor0 << PaneManagerContextEditor.SaveLine(60958)) + (dstColor1 << PaneManagerContextEditor.SaveLine(60962)) + dstColor2;
+                        dst[dstOffset + i] = (dstAlpha << PaneManagerContextEditor.SaveLine(60954)) + (dstColor0 << PaneManagerContextEditor.SaveLine(60958)) + (dstColor1 << PaneManagerContextEditor.SaveLine(60962)) + dstColor2;
                     }
                 }
             }
@@ -92,35 +92,35 @@ namespace MivaFen.Inspector
         /// <summary>
         /// This is the same blend as the array overload above, except that the source is one packed
         /// colour applied to every covered pixel. Only the mask varies along the run, read at
-        /// messageCollection + i.
+        /// maskOffset + i.
         /// </summary>
-        internal override void BlendRgba(int[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection)
+        internal override void BlendRgba(int[] dst, int dstOffset, int count, int color, byte[] mask, int maskOffset)
         {
-            for (int i = PaneManagerContextEditor.SaveLine(60970); i < activeMessage; i += PaneManagerContextEditor.SaveLine(61138))
+            for (int i = PaneManagerContextEditor.SaveLine(60970); i < count; i += PaneManagerContextEditor.SaveLine(61138))
             {
-                if (childVariable[messageCollection + i] > (uint)PaneManagerContextEditor.SaveLine(60974))
+                if (mask[maskOffset + i] > (uint)PaneManagerContextEditor.SaveLine(60974))
                 {
                     // The constant colour is unpacked again for each covered pixel. The alpha has
                     // to be reset each time anyway, because line 63 scales it in place.
-                    byte srcAlpha = (byte)(lastPropStore >> PaneManagerContextEditor.SaveLine(60978) & PaneManagerContextEditor.SaveLine(60982));
-                    byte srcColor0 = (byte)(lastPropStore >> PaneManagerContextEditor.SaveLine(60986) & PaneManagerContextEditor.SaveLine(60990));
-                    byte srcColor1 = (byte)(lastPropStore >> PaneManagerContextEditor.SaveLine(60994) & PaneManagerContextEditor.SaveLine(60998));
-                    byte srcColor2 = (byte)(lastPropStore & PaneManagerContextEditor.SaveLine(61002));
+                    byte srcAlpha = (byte)(color >> PaneManagerContextEditor.SaveLine(60978) & PaneManagerContextEditor.SaveLine(60982));
+                    byte srcColor0 = (byte)(color >> PaneManagerContextEditor.SaveLine(60986) & PaneManagerContextEditor.SaveLine(60990));
+                    byte srcColor1 = (byte)(color >> PaneManagerContextEditor.SaveLine(60994) & PaneManagerContextEditor.SaveLine(60998));
+                    byte srcColor2 = (byte)(color & PaneManagerContextEditor.SaveLine(61002));
 
-                    if (childVariable[messageCollection + i] < PaneManagerContextEditor.SaveLine(61006))
+                    if (mask[maskOffset + i] < PaneManagerContextEditor.SaveLine(61006))
                     {
                         // Because this scales srcAlpha in place, the value must come freshly from
-                        // lastPropStore on every iteration and must not be hoisted out of the
+                        // color on every iteration and must not be hoisted out of the
                         // loop.
-                        srcAlpha = (byte)(srcAlpha * childVariable[messageCollection + i] + PaneManagerContextEditor.SaveLine(61010) >> PaneManagerContextEditor.SaveLine(61014));
+                        srcAlpha = (byte)(srcAlpha * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(61010) >> PaneManagerContextEditor.SaveLine(61014));
                     }
 
                     if (srcAlpha > (uint)PaneManagerContextEditor.SaveLine(61018))
                     {
-                        byte dstAlpha = (byte)(lineAvailable[managerInitialized + i] >> PaneManagerContextEditor.SaveLine(61022) & PaneManagerContextEditor.SaveLine(61026));
-                        byte dstColor0 = (byte)(lineAvailable[managerInitialized + i] >> PaneManagerContextEditor.SaveLine(61030) & PaneManagerContextEditor.SaveLine(61034));
-                        byte dstColor1 = (byte)(lineAvailable[managerInitialized + i] >> PaneManagerContextEditor.SaveLine(61038) & PaneManagerContextEditor.SaveLine(61042));
-                        byte dstColor2 = (byte)(lineAvailable[managerInitialized + i] & PaneManagerContextEditor.SaveLine(61046));
+                        byte dstAlpha = (byte)(dst[dstOffset + i] >> PaneManagerContextEditor.SaveLine(61022) & PaneManagerContextEditor.SaveLine(61026));
+                        byte dstColor0 = (byte)(dst[dstOffset + i] >> PaneManagerContextEditor.SaveLine(61030) & PaneManagerContextEditor.SaveLine(61034));
+                        byte dstColor1 = (byte)(dst[dstOffset + i] >> PaneManagerContextEditor.SaveLine(61038) & PaneManagerContextEditor.SaveLine(61042));
+                        byte dstColor2 = (byte)(dst[dstOffset + i] & PaneManagerContextEditor.SaveLine(61046));
 
                         byte invDstAlpha = (byte)(PaneManagerContextEditor.SaveLine(61050) - dstAlpha);
                         byte invSrcAlpha = (byte)(PaneManagerContextEditor.SaveLine(61054) - srcAlpha);
@@ -132,7 +132,7 @@ namespace MivaFen.Inspector
                         dstColor2 = (byte)((PaneManagerContextEditor.SaveLine(61098) * srcColor2 < srcAlpha ? PaneManagerContextEditor.SaveLine(61110) * srcColor2 * dstColor2 + srcColor2 * invDstAlpha + dstColor2 * invSrcAlpha : alphaProduct - PaneManagerContextEditor.SaveLine(61102) * (dstAlpha - dstColor2) * (srcAlpha - srcColor2) + srcColor2 * invDstAlpha + dstColor2 * invSrcAlpha + PaneManagerContextEditor.SaveLine(61106)) >> PaneManagerContextEditor.SaveLine(61114));
                         dstAlpha = (byte)(srcAlpha + dstAlpha - (srcAlpha * dstAlpha + PaneManagerContextEditor.SaveLine(61118) >> PaneManagerContextEditor.SaveLine(61122)));
 
-                        lineAvailable[managerInitialized + i] = (dstAlpha << PaneManagerContextEditor.SaveLine(61126)) + (dstColor0 << PaneManagerContextEditor.SaveLine(61130)) + (dstColor1 << PaneManagerContextEditor.SaveLine(61134)) + dstColor2;
+                        dst[dstOffset + i] = (dstAlpha << PaneManagerContextEditor.SaveLine(61126)) + (dstColor0 << PaneManagerContextEditor.SaveLine(61130)) + (dstColor1 << PaneManagerContextEditor.SaveLine(61134)) + dstColor2;
                     }
                 }
             }
@@ -143,30 +143,30 @@ namespace MivaFen.Inspector
         /// located by multiplying i by the stride, with colours first and alpha at the last offset.
         /// Source and destination use the same layout, while the mask stays one byte per pixel.
         /// </summary>
-        internal override void BlendRgba(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+        internal override void BlendRgba(byte[] dst, int dstOffset, int count, byte[] src, int srcOffset, byte[] mask, int maskOffset)
         {
-            for (int i = PaneManagerContextEditor.SaveLine(61142); i < activeMessage; i += PaneManagerContextEditor.SaveLine(61326))
+            for (int i = PaneManagerContextEditor.SaveLine(61142); i < count; i += PaneManagerContextEditor.SaveLine(61326))
             {
-                if (messageCollection[activeManager + i] > (uint)PaneManagerContextEditor.SaveLine(61146))
+                if (mask[maskOffset + i] > (uint)PaneManagerContextEditor.SaveLine(61146))
                 {
-                    byte srcColor0 = lastPropStore[childVariable + PaneManagerContextEditor.SaveLine(61150) * i];
-                    byte srcColor1 = lastPropStore[childVariable + PaneManagerContextEditor.SaveLine(61154) * i + PaneManagerContextEditor.SaveLine(61158)];
-                    byte srcColor2 = lastPropStore[childVariable + PaneManagerContextEditor.SaveLine(61162) * i + PaneManagerContextEditor.SaveLine(61166)];
-                    byte srcAlpha = lastPropStore[childVariable + PaneManagerContextEditor.SaveLine(61170) * i + PaneManagerContextEditor.SaveLine(61174)];
+                    byte srcColor0 = src[srcOffset + PaneManagerContextEditor.SaveLine(61150) * i];
+                    byte srcColor1 = src[srcOffset + PaneManagerContextEditor.SaveLine(61154) * i + PaneManagerContextEditor.SaveLine(61158)];
+                    byte srcColor2 = src[srcOffset + PaneManagerContextEditor.SaveLine(61162) * i + PaneManagerContextEditor.SaveLine(61166)];
+                    byte srcAlpha = src[srcOffset + PaneManagerContextEditor.SaveLine(61170) * i + PaneManagerContextEditor.SaveLine(61174)];
 
-                    if (messageCollection[activeManager + i] < PaneManagerContextEditor.SaveLine(61178))
+                    if (mask[maskOffset + i] < PaneManagerContextEditor.SaveLine(61178))
                     {
-                        srcAlpha = (byte)(srcAlpha * messageCollection[activeManager + i] + PaneManagerContextEditor.SaveLine(61182) >> PaneManagerContextEditor.SaveLine(61186));
+                        srcAlpha = (byte)(srcAlpha * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(61182) >> PaneManagerContextEditor.SaveLine(61186));
                     }
 
                     if (srcAlpha > (uint)PaneManagerContextEditor.SaveLine(61190))
                     {
                         // The destination is only read once the pixel is known to contribute, so
                         // skipped pixels never touch the destination array.
-                        byte dstColor0 = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(61194) * i];
-                        byte dstColor1 = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(61198) * i + PaneManagerContextEditor.SaveLine(61202)];
-                        byte dstColor2 = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(61206) * i + PaneManagerContextEditor.SaveLine(61210)];
-                        byte dstAlpha = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(61214) * i + PaneManagerContextEditor.SaveLine(61218)];
+                        byte dstColor0 = dst[dstOffset + PaneManagerContextEditor.SaveLine(61194) * i];
+                        byte dstColor1 = dst[dstOffset + PaneManagerContextEditor.SaveLine(61198) * i + PaneManagerContextEditor.SaveLine(61202)];
+                        byte dstColor2 = dst[dstOffset + PaneManagerContextEditor.SaveLine(61206) * i + PaneManagerContextEditor.SaveLine(61210)];
+                        byte dstAlpha = dst[dstOffset + PaneManagerContextEditor.SaveLine(61214) * i + PaneManagerContextEditor.SaveLine(61218)];
 
                         byte invDstAlpha = (byte)(PaneManagerContextEditor.SaveLine(61222) - dstAlpha);
                         byte invSrcAlpha = (byte)(PaneManagerContextEditor.SaveLine(61226) - srcAlpha);
@@ -180,10 +180,10 @@ namespace MivaFen.Inspector
 
                         // All four bytes are written back, including the updated alpha, in the
                         // order they were read.
-                        lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(61298) * i] = dstColor0;
-                        lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(61302) * i + PaneManagerContextEditor.SaveLine(61306)] = dstColor1;
-                        lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(61310) * i + PaneManagerContextEditor.SaveLine(61314)] = dstColor2;
-                        lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(61318) * i + PaneManagerContextEditor.SaveLine(61322)] = dstAlpha;
+                        dst[dstOffset + PaneManagerContextEditor.SaveLine(61298) * i] = dstColor0;
+                        dst[dstOffset + PaneManagerContextEditor.SaveLine(61302) * i + PaneManagerContextEditor.SaveLine(61306)] = dstColor1;
+                        dst[dstOffset + PaneManagerContextEditor.SaveLine(61310) * i + PaneManagerContextEditor.SaveLine(61314)] = dstColor2;
+                        dst[dstOffset + PaneManagerContextEditor.SaveLine(61318) * i + PaneManagerContextEditor.SaveLine(61322)] = dstAlpha;
                     }
                 }
             }
@@ -193,28 +193,28 @@ namespace MivaFen.Inspector
         /// Byte-interleaved destination with one packed source colour, which is unpacked using the
         /// same field layout as the integer overloads.
         /// </summary>
-        internal override void BlendRgba(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection)
+        internal override void BlendRgba(byte[] dst, int dstOffset, int count, int color, byte[] mask, int maskOffset)
         {
-            for (int i = PaneManagerContextEditor.SaveLine(61330); i < activeMessage; i += PaneManagerContextEditor.SaveLine(61514))
+            for (int i = PaneManagerContextEditor.SaveLine(61330); i < count; i += PaneManagerContextEditor.SaveLine(61514))
             {
-                if (childVariable[messageCollection + i] > (uint)PaneManagerContextEditor.SaveLine(61334))
+                if (mask[maskOffset + i] > (uint)PaneManagerContextEditor.SaveLine(61334))
                 {
-                    byte srcAlpha = (byte)(lastPropStore >> PaneManagerContextEditor.SaveLine(61338) & PaneManagerContextEditor.SaveLine(61342));
-                    byte srcColor0 = (byte)(lastPropStore >> PaneManagerContextEditor.SaveLine(61346) & PaneManagerContextEditor.SaveLine(61350));
-                    byte srcColor1 = (byte)(lastPropStore >> PaneManagerContextEditor.SaveLine(61354) & PaneManagerContextEditor.SaveLine(61358));
-                    byte srcColor2 = (byte)(lastPropStore & PaneManagerContextEditor.SaveLine(61362));
+                    byte srcAlpha = (byte)(color >> PaneManagerContextEditor.SaveLine(61338) & PaneManagerContextEditor.SaveLine(61342));
+                    byte srcColor0 = (byte)(color >> PaneManagerContextEditor.SaveLine(61346) & PaneManagerContextEditor.SaveLine(61350));
+                    byte srcColor1 = (byte)(color >> PaneManagerContextEditor.SaveLine(61354) & PaneManagerContextEditor.SaveLine(61358));
+                    byte srcColor2 = (byte)(color & PaneManagerContextEditor.SaveLine(61362));
 
-                    if (childVariable[messageCollection + i] < PaneManagerContextEditor.SaveLine(61366))
+                    if (mask[maskOffset + i] < PaneManagerContextEditor.SaveLine(61366))
                     {
-                        srcAlpha = (byte)(srcAlpha * childVariable[messageCollection + i] + PaneManagerContextEditor.SaveLine(61370) >> PaneManagerContextEditor.SaveLine(61374));
+                        srcAlpha = (byte)(srcAlpha * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(61370) >> PaneManagerContextEditor.SaveLine(61374));
                     }
 
                     if (srcAlpha > (uint)PaneManagerContextEditor.SaveLine(61378))
                     {
-                        byte dstColor0 = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(61382) * i];
-                        byte dstColor1 = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(61386) * i + PaneManagerContextEditor.SaveLine(61390)];
-                        byte dstColor2 = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(61394) * i + PaneManagerContextEditor.SaveLine(61398)];
-                        byte dstAlpha = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(61402) * i + PaneManagerContextEditor.SaveLine(61406)];
+                        byte dstColor0 = dst[dstOffset + PaneManagerContextEditor.SaveLine(61382) * i];
+                        byte dstColor1 = dst[dstOffset + PaneManagerContextEditor.SaveLine(61386) * i + PaneManagerContextEditor.SaveLine(61390)];
+                        byte dstColor2 = dst[dstOffset + PaneManagerContextEditor.SaveLine(61394) * i + PaneManagerContextEditor.SaveLine(61398)];
+                        byte dstAlpha = dst[dstOffset + PaneManagerContextEditor.SaveLine(61402) * i + PaneManagerContextEditor.SaveLine(61406)];
 
                         byte invDstAlpha = (byte)(PaneManagerContextEditor.SaveLine(61410) - dstAlpha);
                         byte invSrcAlpha = (byte)(PaneManagerContextEditor.SaveLine(61414) - srcAlpha);
@@ -226,10 +226,10 @@ namespace MivaFen.Inspector
                         dstColor2 = (byte)((PaneManagerContextEditor.SaveLine(61458) * srcColor2 < srcAlpha ? PaneManagerContextEditor.SaveLine(61470) * srcColor2 * dstColor2 + srcColor2 * invDstAlpha + dstColor2 * invSrcAlpha : alphaProduct - PaneManagerContextEditor.SaveLine(61462) * (dstAlpha - dstColor2) * (srcAlpha - srcColor2) + srcColor2 * invDstAlpha + dstColor2 * invSrcAlpha + PaneManagerContextEditor.SaveLine(61466)) >> PaneManagerContextEditor.SaveLine(61474));
                         dstAlpha = (byte)(srcAlpha + dstAlpha - (srcAlpha * dstAlpha + PaneManagerContextEditor.SaveLine(61478) >> PaneManagerContextEditor.SaveLine(61482)));
 
-                        lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(61486) * i] = dstColor0;
-                        lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(61490) * i + PaneManagerContextEditor.SaveLine(61494)] = dstColor1;
-                        lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(61498) * i + PaneManagerContextEditor.SaveLine(61502)] = dstColor2;
-                        lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(61506) * i + PaneManagerContextEditor.SaveLine(61510)] = dstAlpha;
+                        dst[dstOffset + PaneManagerContextEditor.SaveLine(61486) * i] = dstColor0;
+                        dst[dstOffset + PaneManagerContextEditor.SaveLine(61490) * i + PaneManagerContextEditor.SaveLine(61494)] = dstColor1;
+                        dst[dstOffset + PaneManagerContextEditor.SaveLine(61498) * i + PaneManagerContextEditor.SaveLine(61502)] = dstColor2;
+                        dst[dstOffset + PaneManagerContextEditor.SaveLine(61506) * i + PaneManagerContextEditor.SaveLine(61510)] = dstAlpha;
                     }
                 }
             }
@@ -240,31 +240,31 @@ namespace MivaFen.Inspector
         /// pixel. Only three colour bytes per pixel are read and written. Any alpha byte inside the
         /// destination stride is neither read nor changed.
         /// </summary>
-        internal override void BlendRgb(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+        internal override void BlendRgb(byte[] dst, int dstOffset, int count, byte[] src, int srcOffset, byte[] mask, int maskOffset)
         {
             // This single backdrop alpha feeds every pixel's complement and product. Because it is
             // never updated, the result does not depend on earlier pixels in the run.
             byte dstAlpha = (byte)PaneManagerContextEditor.SaveLine(61518);
 
-            for (int i = PaneManagerContextEditor.SaveLine(61522); i < activeMessage; i += PaneManagerContextEditor.SaveLine(61682))
+            for (int i = PaneManagerContextEditor.SaveLine(61522); i < count; i += PaneManagerContextEditor.SaveLine(61682))
             {
-                if (messageCollection[activeManager + i] > (uint)PaneManagerContextEditor.SaveLine(61526))
+                if (mask[maskOffset + i] > (uint)PaneManagerContextEditor.SaveLine(61526))
                 {
-                    byte srcColor0 = lastPropStore[childVariable + PaneManagerContextEditor.SaveLine(61530) * i];
-                    byte srcColor1 = lastPropStore[childVariable + PaneManagerContextEditor.SaveLine(61534) * i + PaneManagerContextEditor.SaveLine(61538)];
-                    byte srcColor2 = lastPropStore[childVariable + PaneManagerContextEditor.SaveLine(61542) * i + PaneManagerContextEditor.SaveLine(61546)];
-                    byte srcAlpha = lastPropStore[childVariable + PaneManagerContextEditor.SaveLine(61550) * i + PaneManagerContextEditor.SaveLine(61554)];
+                    byte srcColor0 = src[srcOffset + PaneManagerContextEditor.SaveLine(61530) * i];
+                    byte srcColor1 = src[srcOffset + PaneManagerContextEditor.SaveLine(61534) * i + PaneManagerContextEditor.SaveLine(61538)];
+                    byte srcColor2 = src[srcOffset + PaneManagerContextEditor.SaveLine(61542) * i + PaneManagerContextEditor.SaveLine(61546)];
+                    byte srcAlpha = src[srcOffset + PaneManagerContextEditor.SaveLine(61550) * i + PaneManagerContextEditor.SaveLine(61554)];
 
-                    if (messageCollection[activeManager + i] < PaneManagerContextEditor.SaveLine(61558))
+                    if (mask[maskOffset + i] < PaneManagerContextEditor.SaveLine(61558))
                     {
-                        srcAlpha = (byte)(srcAlpha * messageCollection[activeManager + i] + PaneManagerContextEditor.SaveLine(61562) >> PaneManagerContextEditor.SaveLine(61566));
+                        srcAlpha = (byte)(srcAlpha * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(61562) >> PaneManagerContextEditor.SaveLine(61566));
                     }
 
                     if (srcAlpha > (uint)PaneManagerContextEditor.SaveLine(61570))
                     {
-                        byte dstColor0 = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(61574) * i];
-                        byte dstColor1 = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(61578) * i + PaneManagerContextEditor.SaveLine(61582)];
-                        byte dstColor2 = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(61586) * i + PaneManagerContextEditor.SaveLine(61590)];
+                        byte dstColor0 = dst[dstOffset + PaneManagerContextEditor.SaveLine(61574) * i];
+                        byte dstColor1 = dst[dstOffset + PaneManagerContextEditor.SaveLine(61578) * i + PaneManagerContextEditor.SaveLine(61582)];
+                        byte dstColor2 = dst[dstOffset + PaneManagerContextEditor.SaveLine(61586) * i + PaneManagerContextEditor.SaveLine(61590)];
 
                         byte invDstAlpha = (byte)(PaneManagerContextEditor.SaveLine(61594) - dstAlpha);
                         byte invSrcAlpha = (byte)(PaneManagerContextEditor.SaveLine(61598) - srcAlpha);
@@ -279,9 +279,9 @@ namespace MivaFen.Inspector
 
                         // No alpha is stored, unlike BlendRgba. The backdrop alpha is assumed
                         // again on the next call.
-                        lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(61662) * i] = dstColor0;
-                        lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(61666) * i + PaneManagerContextEditor.SaveLine(61670)] = dstColor1;
-                        lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(61674) * i + PaneManagerContextEditor.SaveLine(61678)] = dstColor2;
+                        dst[dstOffset + PaneManagerContextEditor.SaveLine(61662) * i] = dstColor0;
+                        dst[dstOffset + PaneManagerContextEditor.SaveLine(61666) * i + PaneManagerContextEditor.SaveLine(61670)] = dstColor1;
+                        dst[dstOffset + PaneManagerContextEditor.SaveLine(61674) * i + PaneManagerContextEditor.SaveLine(61678)] = dstColor2;
                     }
                 }
             }
@@ -291,29 +291,29 @@ namespace MivaFen.Inspector
         /// Fixed-backdrop blend with one packed source colour, which is unpacked the same way as in
         /// the other constant-colour overloads.
         /// </summary>
-        internal override void BlendRgb(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection)
+        internal override void BlendRgb(byte[] dst, int dstOffset, int count, int color, byte[] mask, int maskOffset)
         {
             byte dstAlpha = (byte)PaneManagerContextEditor.SaveLine(61686);
 
-            for (int i = PaneManagerContextEditor.SaveLine(61690); i < activeMessage; i += PaneManagerContextEditor.SaveLine(61850))
+            for (int i = PaneManagerContextEditor.SaveLine(61690); i < count; i += PaneManagerContextEditor.SaveLine(61850))
             {
-                if (childVariable[messageCollection + i] > (uint)PaneManagerContextEditor.SaveLine(61694))
+                if (mask[maskOffset + i] > (uint)PaneManagerContextEditor.SaveLine(61694))
                 {
-                    byte srcAlpha = (byte)(lastPropStore >> PaneManagerContextEditor.SaveLine(61698) & PaneManagerContextEditor.SaveLine(61702));
-                    byte srcColor0 = (byte)(lastPropStore >> PaneManagerContextEditor.SaveLine(61706) & PaneManagerContextEditor.SaveLine(61710));
-                    byte srcColor1 = (byte)(lastPropStore >> PaneManagerContextEditor.SaveLine(61714) & PaneManagerContextEditor.SaveLine(61718));
-                    byte srcColor2 = (byte)(lastPropStore & PaneManagerContextEditor.SaveLine(61722));
+                    byte srcAlpha = (byte)(color >> PaneManagerContextEditor.SaveLine(61698) & PaneManagerContextEditor.SaveLine(61702));
+                    byte srcColor0 = (byte)(color >> PaneManagerContextEditor.SaveLine(61706) & PaneManagerContextEditor.SaveLine(61710));
+                    byte srcColor1 = (byte)(color >> PaneManagerContextEditor.SaveLine(61714) & PaneManagerContextEditor.SaveLine(61718));
+                    byte srcColor2 = (byte)(color & PaneManagerContextEditor.SaveLine(61722));
 
-                    if (childVariable[messageCollection + i] < PaneManagerContextEditor.SaveLine(61726))
+                    if (mask[maskOffset + i] < PaneManagerContextEditor.SaveLine(61726))
                     {
-                        srcAlpha = (byte)(srcAlpha * childVariable[messageCollection + i] + PaneManagerContextEditor.SaveLine(61730) >> PaneManagerContextEditor.SaveLine(61734));
+                        srcAlpha = (byte)(srcAlpha * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(61730) >> PaneManagerContextEditor.SaveLine(61734));
                     }
 
                     if (srcAlpha > (uint)PaneManagerContextEditor.SaveLine(61738))
                     {
-                        byte dstColor0 = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(61742) * i];
-                        byte dstColor1 = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(61746) * i + PaneManagerContextEditor.SaveLine(61750)];
-                        byte dstColor2 = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(61754) * i + PaneManagerContextEditor.SaveLine(61758)];
+                        byte dstColor0 = dst[dstOffset + PaneManagerContextEditor.SaveLine(61742) * i];
+                        byte dstColor1 = dst[dstOffset + PaneManagerContextEditor.SaveLine(61746) * i + PaneManagerContextEditor.SaveLine(61750)];
+                        byte dstColor2 = dst[dstOffset + PaneManagerContextEditor.SaveLine(61754) * i + PaneManagerContextEditor.SaveLine(61758)];
 
                         byte invDstAlpha = (byte)(PaneManagerContextEditor.SaveLine(61762) - dstAlpha);
                         byte invSrcAlpha = (byte)(PaneManagerContextEditor.SaveLine(61766) - srcAlpha);
@@ -324,9 +324,9 @@ namespace MivaFen.Inspector
                         dstColor1 = (byte)((PaneManagerContextEditor.SaveLine(61790) * srcColor1 < srcAlpha ? PaneManagerContextEditor.SaveLine(61802) * srcColor1 * dstColor1 + srcColor1 * invDstAlpha + dstColor1 * invSrcAlpha : alphaProduct - PaneManagerContextEditor.SaveLine(61794) * (dstAlpha - dstColor1) * (srcAlpha - srcColor1) + srcColor1 * invDstAlpha + dstColor1 * invSrcAlpha + PaneManagerContextEditor.SaveLine(61798)) >> PaneManagerContextEditor.SaveLine(61806));
                         dstColor2 = (byte)((PaneManagerContextEditor.SaveLine(61810) * srcColor2 < srcAlpha ? PaneManagerContextEditor.SaveLine(61822) * srcColor2 * dstColor2 + srcColor2 * invDstAlpha + dstColor2 * invSrcAlpha : alphaProduct - PaneManagerContextEditor.SaveLine(61814) * (dstAlpha - dstColor2) * (srcAlpha - srcColor2) + srcColor2 * invDstAlpha + dstColor2 * invSrcAlpha + PaneManagerContextEditor.SaveLine(61818)) >> PaneManagerContextEditor.SaveLine(61826));
 
-                        lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(61830) * i] = dstColor0;
-                        lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(61834) * i + PaneManagerContextEditor.SaveLine(61838)] = dstColor1;
-                        lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(61842) * i + PaneManagerContextEditor.SaveLine(61846)] = dstColor2;
+                        dst[dstOffset + PaneManagerContextEditor.SaveLine(61830) * i] = dstColor0;
+                        dst[dstOffset + PaneManagerContextEditor.SaveLine(61834) * i + PaneManagerContextEditor.SaveLine(61838)] = dstColor1;
+                        dst[dstOffset + PaneManagerContextEditor.SaveLine(61842) * i + PaneManagerContextEditor.SaveLine(61846)] = dstColor2;
                     }
                 }
             }
@@ -337,28 +337,28 @@ namespace MivaFen.Inspector
         /// alpha bytes addressed with a stride, while the destination is one gray byte per pixel,
         /// indexed directly by i.
         /// </summary>
-        internal override void BlendGray(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+        internal override void BlendGray(byte[] dst, int dstOffset, int count, byte[] src, int srcOffset, byte[] mask, int maskOffset)
         {
             byte dstAlpha = (byte)PaneManagerContextEditor.SaveLine(61854);
 
-            for (int i = PaneManagerContextEditor.SaveLine(61858); i < activeMessage; i += PaneManagerContextEditor.SaveLine(61922))
+            for (int i = PaneManagerContextEditor.SaveLine(61858); i < count; i += PaneManagerContextEditor.SaveLine(61922))
             {
-                if (messageCollection[activeManager + i] > (uint)PaneManagerContextEditor.SaveLine(61862))
+                if (mask[maskOffset + i] > (uint)PaneManagerContextEditor.SaveLine(61862))
                 {
-                    byte srcGray = lastPropStore[childVariable + PaneManagerContextEditor.SaveLine(61866) * i];
+                    byte srcGray = src[srcOffset + PaneManagerContextEditor.SaveLine(61866) * i];
                     // The source alpha byte follows its gray byte within each source pixel.
-                    byte srcAlpha = lastPropStore[childVariable + PaneManagerContextEditor.SaveLine(61870) * i + PaneManagerContextEditor.SaveLine(61874)];
+                    byte srcAlpha = src[srcOffset + PaneManagerContextEditor.SaveLine(61870) * i + PaneManagerContextEditor.SaveLine(61874)];
 
-                    if (messageCollection[activeManager + i] < PaneManagerContextEditor.SaveLine(61878))
+                    if (mask[maskOffset + i] < PaneManagerContextEditor.SaveLine(61878))
                     {
-                        srcAlpha = (byte)(srcAlpha * messageCollection[activeManager + i] + PaneManagerContextEditor.SaveLine(61882) >> PaneManagerContextEditor.SaveLine(61886));
+                        srcAlpha = (byte)(srcAlpha * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(61882) >> PaneManagerContextEditor.SaveLine(61886));
                     }
 
                     if (srcAlpha > (uint)PaneManagerContextEditor.SaveLine(61890))
                     {
                         // The destination holds gray only, so its index is not scaled by a stride
                         // the way the source index is.
-                        byte dstGray = lineAvailable[managerInitialized + i];
+                        byte dstGray = dst[dstOffset + i];
 
                         byte invDstAlpha = (byte)(PaneManagerContextEditor.SaveLine(61894) - dstAlpha);
                         byte invSrcAlpha = (byte)(PaneManagerContextEditor.SaveLine(61898) - srcAlpha);
@@ -369,7 +369,7 @@ namespace MivaFen.Inspector
                         // applied to the single gray channel.
                         dstGray = (byte)((PaneManagerContextEditor.SaveLine(61902) * srcGray < srcAlpha ? PaneManagerContextEditor.SaveLine(61914) * srcGray * dstGray + srcGray * invDstAlpha + dstGray * invSrcAlpha : alphaProduct - PaneManagerContextEditor.SaveLine(61906) * (dstAlpha - dstGray) * (srcAlpha - srcGray) + srcGray * invDstAlpha + dstGray * invSrcAlpha + PaneManagerContextEditor.SaveLine(61910)) >> PaneManagerContextEditor.SaveLine(61918));
 
-                        lineAvailable[managerInitialized + i] = dstGray;
+                        dst[dstOffset + i] = dstGray;
                     }
                 }
             }
@@ -379,27 +379,27 @@ namespace MivaFen.Inspector
         /// Grayscale blend with one packed source value. Only an alpha field and a gray field are
         /// unpacked from it.
         /// </summary>
-        internal override void BlendGray(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection)
+        internal override void BlendGray(byte[] dst, int dstOffset, int count, int color, byte[] mask, int maskOffset)
         {
             byte dstAlpha = (byte)PaneManagerContextEditor.SaveLine(61926);
 
-            for (int i = PaneManagerContextEditor.SaveLine(61930); i < activeMessage; i += PaneManagerContextEditor.SaveLine(61994))
+            for (int i = PaneManagerContextEditor.SaveLine(61930); i < count; i += PaneManagerContextEditor.SaveLine(61994))
             {
-                if (childVariable[messageCollection + i] > (uint)PaneManagerContextEditor.SaveLine(61934))
+                if (mask[maskOffset + i] > (uint)PaneManagerContextEditor.SaveLine(61934))
                 {
-                    byte srcAlpha = (byte)(lastPropStore >> PaneManagerContextEditor.SaveLine(61938) & PaneManagerContextEditor.SaveLine(61942));
+                    byte srcAlpha = (byte)(color >> PaneManagerContextEditor.SaveLine(61938) & PaneManagerContextEditor.SaveLine(61942));
                     // The gray value sits in the lowest field, the same position as the last
                     // colour channel in the colour overloads.
-                    byte srcGray = (byte)(lastPropStore & PaneManagerContextEditor.SaveLine(61946));
+                    byte srcGray = (byte)(color & PaneManagerContextEditor.SaveLine(61946));
 
-                    if (childVariable[messageCollection + i] < PaneManagerContextEditor.SaveLine(61950))
+                    if (mask[maskOffset + i] < PaneManagerContextEditor.SaveLine(61950))
                     {
-                        srcAlpha = (byte)(srcAlpha * childVariable[messageCollection + i] + PaneManagerContextEditor.SaveLine(61954) >> PaneManagerContextEditor.SaveLine(61958));
+                        srcAlpha = (byte)(srcAlpha * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(61954) >> PaneManagerContextEditor.SaveLine(61958));
                     }
 
                     if (srcAlpha > (uint)PaneManagerContextEditor.SaveLine(61962))
                     {
-                        byte dstGray = lineAvailable[managerInitialized + i];
+                        byte dstGray = dst[dstOffset + i];
 
                         byte invDstAlpha = (byte)(PaneManagerContextEditor.SaveLine(61966) - dstAlpha);
                         byte invSrcAlpha = (byte)(PaneManagerContextEditor.SaveLine(61970) - srcAlpha);
@@ -408,7 +408,7 @@ namespace MivaFen.Inspector
 
                         dstGray = (byte)((PaneManagerContextEditor.SaveLine(61974) * srcGray < srcAlpha ? PaneManagerContextEditor.SaveLine(61986) * srcGray * dstGray + srcGray * invDstAlpha + dstGray * invSrcAlpha : alphaProduct - PaneManagerContextEditor.SaveLine(61978) * (dstAlpha - dstGray) * (srcAlpha - srcGray) + srcGray * invDstAlpha + dstGray * invSrcAlpha + PaneManagerContextEditor.SaveLine(61982)) >> PaneManagerContextEditor.SaveLine(61990));
 
-                        lineAvailable[managerInitialized + i] = dstGray;
+                        dst[dstOffset + i] = dstGray;
                     }
                 }
             }

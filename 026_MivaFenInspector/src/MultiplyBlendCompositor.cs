@@ -12,24 +12,24 @@ namespace MivaFen.Inspector {
         /// <summary>
         /// Blends packed source pixels into packed destination pixels
         /// </summary>
-        internal override void BlendRgba(int[] lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager) {
+        internal override void BlendRgba(int[] dst, int dstOffset, int count, int[] src, int srcOffset, byte[] mask, int maskOffset) {
             // Each pass handles one pixel. The mask, source and destination are each read from
             // their own starting offset, so one call can work on a slice of larger buffers.
-            for (int i = PaneManagerContextEditor.SaveLine(64638); (i < activeMessage); i = (i + PaneManagerContextEditor.SaveLine(64822))) {
+            for (int i = PaneManagerContextEditor.SaveLine(64638); (i < count); i = (i + PaneManagerContextEditor.SaveLine(64822))) {
                 // Mask entries that fail this test leave the destination pixel untouched. No
                 // source channel is read for them.
-                if ((messageCollection[(activeManager + i)] > PaneManagerContextEditor.SaveLine(64642))) {
-                    byte srcA = ((byte)(((lastPropStore[(childVariable + i)] >> PaneManagerContextEditor.SaveLine(64646)) 
+                if ((mask[(maskOffset + i)] > PaneManagerContextEditor.SaveLine(64642))) {
+                    byte srcA = ((byte)(((src[(srcOffset + i)] >> PaneManagerContextEditor.SaveLine(64646)) 
                                     & PaneManagerContextEditor.SaveLine(64650))));
-                    byte srcR = ((byte)(((lastPropStore[(childVariable + i)] >> PaneManagerContextEditor.SaveLine(64654)) 
+                    byte srcR = ((byte)(((src[(srcOffset + i)] >> PaneManagerContextEditor.SaveLine(64654)) 
                                     & PaneManagerContextEditor.SaveLine(64658))));
-                    byte srcG = ((byte)(((lastPropStore[(childVariable + i)] >> PaneManagerContextEditor.SaveLine(64662)) 
+                    byte srcG = ((byte)(((src[(srcOffset + i)] >> PaneManagerContextEditor.SaveLine(64662)) 
                                     & PaneManagerContextEditor.SaveLine(64666))));
-                    byte srcB = ((byte)((lastPropStore[(childVariable + i)] & PaneManagerContextEditor.SaveLine(64670))));
+                    byte srcB = ((byte)((src[(srcOffset + i)] & PaneManagerContextEditor.SaveLine(64670))));
                     // Only mask values below this bound scale the source alpha. Larger values pass
                     // the pixel's own alpha through unchanged.
-                    if ((messageCollection[(activeManager + i)] < PaneManagerContextEditor.SaveLine(64674))) {
-                        srcA = ((byte)((((srcA * messageCollection[(activeManager + i)]) + PaneManagerContextEditor.SaveLine(64678)) 
+                    if ((mask[(maskOffset + i)] < PaneManagerContextEditor.SaveLine(64674))) {
+                        srcA = ((byte)((((srcA * mask[(maskOffset + i)]) + PaneManagerContextEditor.SaveLine(64678)) 
                                         >> PaneManagerContextEditor.SaveLine(64682))));
                     }
                     // A source alpha that becomes too small after the mask is applied skips the
@@ -45,13 +45,13 @@ namespace MivaFen.Inspector {
                                         >> PaneManagerContextEditor.SaveLine(64710))));
                         // The destination alpha is unpacked first, because it decides which of the
                         // two branches below runs.
-                        byte dstA = ((byte)(((lineAvailable[(managerInitialized + i)] >> PaneManagerContextEditor.SaveLine(64714)) 
+                        byte dstA = ((byte)(((dst[(dstOffset + i)] >> PaneManagerContextEditor.SaveLine(64714)) 
                                     & PaneManagerContextEditor.SaveLine(64718))));
-                        byte dstR = ((byte)(((lineAvailable[(managerInitialized + i)] >> PaneManagerContextEditor.SaveLine(64722)) 
+                        byte dstR = ((byte)(((dst[(dstOffset + i)] >> PaneManagerContextEditor.SaveLine(64722)) 
                                     & PaneManagerContextEditor.SaveLine(64726))));
-                        byte dstG = ((byte)(((lineAvailable[(managerInitialized + i)] >> PaneManagerContextEditor.SaveLine(64730)) 
+                        byte dstG = ((byte)(((dst[(dstOffset + i)] >> PaneManagerContextEditor.SaveLine(64730)) 
                                     & PaneManagerContextEditor.SaveLine(64734))));
-                        byte dstB = ((byte)((lineAvailable[(managerInitialized + i)] & PaneManagerContextEditor.SaveLine(64738))));
+                        byte dstB = ((byte)((dst[(dstOffset + i)] & PaneManagerContextEditor.SaveLine(64738))));
                         // A destination with alpha that fails this test takes the source pixel as
                         // it is. That skips the full blend against a pixel that has no coverage.
                         if ((dstA > PaneManagerContextEditor.SaveLine(64742))) {
@@ -98,7 +98,7 @@ namespace MivaFen.Inspector {
                         }
                         // Channels are packed back into one word with the same shifts used to
                         // unpack them. Any change to the layout must be made in both places.
-                        lineAvailable[(managerInitialized + i)] = ((((dstA << PaneManagerContextEditor.SaveLine(64810)) 
+                        dst[(dstOffset + i)] = ((((dstA << PaneManagerContextEditor.SaveLine(64810)) 
                                     + (dstR << PaneManagerContextEditor.SaveLine(64814))) 
                                     + (dstG << PaneManagerContextEditor.SaveLine(64818))) 
                                     + dstB);
@@ -110,21 +110,21 @@ namespace MivaFen.Inspector {
         /// <summary>
         /// Blends a single packed colour into packed destination pixels
         /// </summary>
-        internal override void BlendRgba(int[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection) {
+        internal override void BlendRgba(int[] dst, int dstOffset, int count, int color, byte[] mask, int maskOffset) {
             // The colour is unpacked once outside the loop because it is the same for every pixel.
-            byte colorR = ((byte)(((lastPropStore >> PaneManagerContextEditor.SaveLine(64826)) 
+            byte colorR = ((byte)(((color >> PaneManagerContextEditor.SaveLine(64826)) 
                         & PaneManagerContextEditor.SaveLine(64830))));
-            byte colorG = ((byte)(((lastPropStore >> PaneManagerContextEditor.SaveLine(64834)) 
+            byte colorG = ((byte)(((color >> PaneManagerContextEditor.SaveLine(64834)) 
                         & PaneManagerContextEditor.SaveLine(64838))));
-            byte colorB = ((byte)((lastPropStore & PaneManagerContextEditor.SaveLine(64842))));
-            for (int i = PaneManagerContextEditor.SaveLine(64846); (i < activeMessage); i = (i + PaneManagerContextEditor.SaveLine(65010))) {
-                if ((childVariable[(messageCollection + i)] > PaneManagerContextEditor.SaveLine(64850))) {
+            byte colorB = ((byte)((color & PaneManagerContextEditor.SaveLine(64842))));
+            for (int i = PaneManagerContextEditor.SaveLine(64846); (i < count); i = (i + PaneManagerContextEditor.SaveLine(65010))) {
+                if ((mask[(maskOffset + i)] > PaneManagerContextEditor.SaveLine(64850))) {
                     // The alpha is taken from the packed colour again on every pass, because the
                     // mask step below overwrites srcA for the current pixel only.
-                    byte srcA = ((byte)(((lastPropStore >> PaneManagerContextEditor.SaveLine(64854)) 
+                    byte srcA = ((byte)(((color >> PaneManagerContextEditor.SaveLine(64854)) 
                                     & PaneManagerContextEditor.SaveLine(64858))));
-                    if ((childVariable[(messageCollection + i)] < PaneManagerContextEditor.SaveLine(64862))) {
-                        srcA = ((byte)((((srcA * childVariable[(messageCollection + i)]) + PaneManagerContextEditor.SaveLine(64866)) 
+                    if ((mask[(maskOffset + i)] < PaneManagerContextEditor.SaveLine(64862))) {
+                        srcA = ((byte)((((srcA * mask[(maskOffset + i)]) + PaneManagerContextEditor.SaveLine(64866)) 
                                         >> PaneManagerContextEditor.SaveLine(64870))));
                     }
                     if ((srcA > PaneManagerContextEditor.SaveLine(64874))) {
@@ -134,13 +134,13 @@ namespace MivaFen.Inspector {
                                         >> PaneManagerContextEditor.SaveLine(64890))));
                         byte srcBp = ((byte)((((colorB * srcA) + PaneManagerContextEditor.SaveLine(64894)) 
                                         >> PaneManagerContextEditor.SaveLine(64898))));
-                        byte dstA = ((byte)(((lineAvailable[(managerInitialized + i)] >> PaneManagerContextEditor.SaveLine(64902)) 
+                        byte dstA = ((byte)(((dst[(dstOffset + i)] >> PaneManagerContextEditor.SaveLine(64902)) 
                                     & PaneManagerContextEditor.SaveLine(64906))));
-                        byte dstR = ((byte)(((lineAvailable[(managerInitialized + i)] >> PaneManagerContextEditor.SaveLine(64910)) 
+                        byte dstR = ((byte)(((dst[(dstOffset + i)] >> PaneManagerContextEditor.SaveLine(64910)) 
                                     & PaneManagerContextEditor.SaveLine(64914))));
-                        byte dstG = ((byte)(((lineAvailable[(managerInitialized + i)] >> PaneManagerContextEditor.SaveLine(64918)) 
+                        byte dstG = ((byte)(((dst[(dstOffset + i)] >> PaneManagerContextEditor.SaveLine(64918)) 
                                     & PaneManagerContextEditor.SaveLine(64922))));
-                        byte dstB = ((byte)((lineAvailable[(managerInitialized + i)] & PaneManagerContextEditor.SaveLine(64926))));
+                        byte dstB = ((byte)((dst[(dstOffset + i)] & PaneManagerContextEditor.SaveLine(64926))));
                         if ((dstA > PaneManagerContextEditor.SaveLine(64930))) {
                             byte dstRp = ((byte)((((dstR * dstA) + PaneManagerContextEditor.SaveLine(64934)) 
                                             >> PaneManagerContextEditor.SaveLine(64938))));
@@ -174,7 +174,7 @@ namespace MivaFen.Inspector {
                             dstB = colorB;
                             dstA = srcA;
                         }
-                        lineAvailable[(managerInitialized + i)] = ((((dstA << PaneManagerContextEditor.SaveLine(64998)) 
+                        dst[(dstOffset + i)] = ((((dstA << PaneManagerContextEditor.SaveLine(64998)) 
                                     + (dstR << PaneManagerContextEditor.SaveLine(65002))) 
                                     + (dstG << PaneManagerContextEditor.SaveLine(65006))) 
                                     + dstB);
@@ -186,27 +186,27 @@ namespace MivaFen.Inspector {
         /// <summary>
         /// Blends four-channel source bytes into four-channel destination bytes
         /// </summary>
-        internal override void BlendRgba(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager) {
+        internal override void BlendRgba(byte[] dst, int dstOffset, int count, byte[] src, int srcOffset, byte[] mask, int maskOffset) {
             // Source and destination are interleaved byte buffers. The index of each pixel is
             // scaled by the per-pixel byte count, and the channel offset is added after that.
-            for (int i = PaneManagerContextEditor.SaveLine(65014); (i < activeMessage); i = (i + PaneManagerContextEditor.SaveLine(65214))) {
-                if ((messageCollection[(activeManager + i)] > PaneManagerContextEditor.SaveLine(65018))) {
+            for (int i = PaneManagerContextEditor.SaveLine(65014); (i < count); i = (i + PaneManagerContextEditor.SaveLine(65214))) {
+                if ((mask[(maskOffset + i)] > PaneManagerContextEditor.SaveLine(65018))) {
                     // The three colour bytes are read in storage order. No channel is reordered,
                     // so source and destination must use the same byte order.
-                    byte src0 = lastPropStore[(childVariable 
+                    byte src0 = src[(srcOffset 
                                 + (PaneManagerContextEditor.SaveLine(65022) * i))];
-                    byte src1 = lastPropStore[((childVariable 
+                    byte src1 = src[((srcOffset 
                                 + (PaneManagerContextEditor.SaveLine(65026) * i)) 
                                 + PaneManagerContextEditor.SaveLine(65030))];
-                    byte src2 = lastPropStore[((childVariable 
+                    byte src2 = src[((srcOffset 
                                 + (PaneManagerContextEditor.SaveLine(65034) * i)) 
                                 + PaneManagerContextEditor.SaveLine(65038))];
                     // The alpha byte comes from its own fixed offset within each source pixel.
-                    byte srcA = lastPropStore[((childVariable 
+                    byte srcA = src[((srcOffset 
                                 + (PaneManagerContextEditor.SaveLine(65042) * i)) 
                                 + PaneManagerContextEditor.SaveLine(65046))];
-                    if ((messageCollection[(activeManager + i)] < PaneManagerContextEditor.SaveLine(65050))) {
-                        srcA = ((byte)((((srcA * messageCollection[(activeManager + i)]) + PaneManagerContextEditor.SaveLine(65054)) 
+                    if ((mask[(maskOffset + i)] < PaneManagerContextEditor.SaveLine(65050))) {
+                        srcA = ((byte)((((srcA * mask[(maskOffset + i)]) + PaneManagerContextEditor.SaveLine(65054)) 
                                         >> PaneManagerContextEditor.SaveLine(65058))));
                     }
                     if ((srcA > PaneManagerContextEditor.SaveLine(65062))) {
@@ -216,15 +216,15 @@ namespace MivaFen.Inspector {
                                         >> PaneManagerContextEditor.SaveLine(65078))));
                         byte src2p = ((byte)((((src2 * srcA) + PaneManagerContextEditor.SaveLine(65082)) 
                                         >> PaneManagerContextEditor.SaveLine(65086))));
-                        byte dst0 = lineAvailable[(managerInitialized 
+                        byte dst0 = dst[(dstOffset 
                                     + (PaneManagerContextEditor.SaveLine(65090) * i))];
-                        byte dst1 = lineAvailable[((managerInitialized 
+                        byte dst1 = dst[((dstOffset 
                                     + (PaneManagerContextEditor.SaveLine(65094) * i)) 
                                     + PaneManagerContextEditor.SaveLine(65098))];
-                        byte dst2 = lineAvailable[((managerInitialized 
+                        byte dst2 = dst[((dstOffset 
                                     + (PaneManagerContextEditor.SaveLine(65102) * i)) 
                                     + PaneManagerContextEditor.SaveLine(65106))];
-                        byte dstA = lineAvailable[((managerInitialized 
+                        byte dstA = dst[((dstOffset 
                                     + (PaneManagerContextEditor.SaveLine(65110) * i)) 
                                     + PaneManagerContextEditor.SaveLine(65114))];
                         if ((dstA > PaneManagerContextEditor.SaveLine(65118))) {
@@ -260,15 +260,15 @@ namespace MivaFen.Inspector {
                         }
                         // All four bytes are written back, including alpha, so the destination
                         // stays a full four-channel pixel.
-                        lineAvailable[(managerInitialized 
+                        dst[(dstOffset 
                                     + (PaneManagerContextEditor.SaveLine(65186) * i))] = dst0;
-                        lineAvailable[((managerInitialized 
+                        dst[((dstOffset 
                                     + (PaneManagerContextEditor.SaveLine(65190) * i)) 
                                     + PaneManagerContextEditor.SaveLine(65194))] = dst1;
-                        lineAvailable[((managerInitialized 
+                        dst[((dstOffset 
                                     + (PaneManagerContextEditor.SaveLine(65198) * i)) 
                                     + PaneManagerContextEditor.SaveLine(65202))] = dst2;
-                        lineAvailable[((managerInitialized 
+                        dst[((dstOffset 
                                     + (PaneManagerContextEditor.SaveLine(65206) * i)) 
                                     + PaneManagerContextEditor.SaveLine(65210))] = dstA;
                     }
@@ -279,22 +279,22 @@ namespace MivaFen.Inspector {
         /// <summary>
         /// Blends a single colour into four-channel destination bytes
         /// </summary>
-        internal override void BlendRgba(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection) {
+        internal override void BlendRgba(byte[] dst, int dstOffset, int count, int color, byte[] mask, int maskOffset) {
             // The colour bytes are unpacked once, in the same order as the per-pixel variant reads
             // its source bytes.
-            byte color0 = ((byte)(((lastPropStore >> PaneManagerContextEditor.SaveLine(65218)) 
+            byte color0 = ((byte)(((color >> PaneManagerContextEditor.SaveLine(65218)) 
                         & PaneManagerContextEditor.SaveLine(65222))));
-            byte color1 = ((byte)(((lastPropStore >> PaneManagerContextEditor.SaveLine(65226)) 
+            byte color1 = ((byte)(((color >> PaneManagerContextEditor.SaveLine(65226)) 
                         & PaneManagerContextEditor.SaveLine(65230))));
-            byte color2 = ((byte)((lastPropStore & PaneManagerContextEditor.SaveLine(65234))));
-            for (int i = PaneManagerContextEditor.SaveLine(65238); (i < activeMessage); i = (i + PaneManagerContextEditor.SaveLine(65418))) {
-                if ((childVariable[(messageCollection + i)] > PaneManagerContextEditor.SaveLine(65242))) {
+            byte color2 = ((byte)((color & PaneManagerContextEditor.SaveLine(65234))));
+            for (int i = PaneManagerContextEditor.SaveLine(65238); (i < count); i = (i + PaneManagerContextEditor.SaveLine(65418))) {
+                if ((mask[(maskOffset + i)] > PaneManagerContextEditor.SaveLine(65242))) {
                     // The source alpha is re-derived each pass from the packed colour before the
                     // mask scales it.
-                    byte srcA = ((byte)(((lastPropStore >> PaneManagerContextEditor.SaveLine(65246)) 
+                    byte srcA = ((byte)(((color >> PaneManagerContextEditor.SaveLine(65246)) 
                                     & PaneManagerContextEditor.SaveLine(65250))));
-                    if ((childVariable[(messageCollection + i)] < PaneManagerContextEditor.SaveLine(65254))) {
-                        srcA = ((byte)((((srcA * childVariable[(messageCollection + i)]) + PaneManagerContextEditor.SaveLine(65258)) 
+                    if ((mask[(maskOffset + i)] < PaneManagerContextEditor.SaveLine(65254))) {
+                        srcA = ((byte)((((srcA * mask[(maskOffset + i)]) + PaneManagerContextEditor.SaveLine(65258)) 
                                         >> PaneManagerContextEditor.SaveLine(65262))));
                     }
                     if ((srcA > PaneManagerContextEditor.SaveLine(65266))) {
@@ -304,15 +304,15 @@ namespace MivaFen.Inspector {
                                         >> PaneManagerContextEditor.SaveLine(65282))));
                         byte src2p = ((byte)((((color2 * srcA) + PaneManagerContextEditor.SaveLine(65286)) 
                                         >> PaneManagerContextEditor.SaveLine(65290))));
-                        byte dst0 = lineAvailable[(managerInitialized 
+                        byte dst0 = dst[(dstOffset 
                                     + (PaneManagerContextEditor.SaveLine(65294) * i))];
-                        byte dst1 = lineAvailable[((managerInitialized 
+                        byte dst1 = dst[((dstOffset 
                                     + (PaneManagerContextEditor.SaveLine(65298) * i)) 
                                     + PaneManagerContextEditor.SaveLine(65302))];
-                        byte dst2 = lineAvailable[((managerInitialized 
+                        byte dst2 = dst[((dstOffset 
                                     + (PaneManagerContextEditor.SaveLine(65306) * i)) 
                                     + PaneManagerContextEditor.SaveLine(65310))];
-                        byte dstA = lineAvailable[((managerInitialized 
+                        byte dstA = dst[((dstOffset 
                                     + (PaneManagerContextEditor.SaveLine(65314) * i)) 
                                     + PaneManagerContextEditor.SaveLine(65318))];
                         if ((dstA > PaneManagerContextEditor.SaveLine(65322))) {
@@ -346,15 +346,15 @@ namespace MivaFen.Inspector {
                             dst2 = color2;
                             dstA = srcA;
                         }
-                        lineAvailable[(managerInitialized 
+                        dst[(dstOffset 
                                     + (PaneManagerContextEditor.SaveLine(65390) * i))] = dst0;
-                        lineAvailable[((managerInitialized 
+                        dst[((dstOffset 
                                     + (PaneManagerContextEditor.SaveLine(65394) * i)) 
                                     + PaneManagerContextEditor.SaveLine(65398))] = dst1;
-                        lineAvailable[((managerInitialized 
+                        dst[((dstOffset 
                                     + (PaneManagerContextEditor.SaveLine(65402) * i)) 
                                     + PaneManagerContextEditor.SaveLine(65406))] = dst2;
-                        lineAvailable[((managerInitialized 
+                        dst[((dstOffset 
                                     + (PaneManagerContextEditor.SaveLine(65410) * i)) 
                                     + PaneManagerContextEditor.SaveLine(65414))] = dstA;
                     }
@@ -365,25 +365,25 @@ namespace MivaFen.Inspector {
         /// <summary>
         /// Blends four-channel source bytes into three-channel destination bytes
         /// </summary>
-        internal override void BlendRgb(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager) {
+        internal override void BlendRgb(byte[] dst, int dstOffset, int count, byte[] src, int srcOffset, byte[] mask, int maskOffset) {
             // The destination has no alpha channel, so a fixed alpha stands in for it across the
             // whole row. That fixed value feeds invDstA in the blend.
             byte dstAlpha = ((byte)(PaneManagerContextEditor.SaveLine(65422)));
-            for (int i = PaneManagerContextEditor.SaveLine(65426); (i < activeMessage); i = (i + PaneManagerContextEditor.SaveLine(65574))) {
-                if ((messageCollection[(activeManager + i)] > PaneManagerContextEditor.SaveLine(65430))) {
-                    byte src0 = lastPropStore[(childVariable 
+            for (int i = PaneManagerContextEditor.SaveLine(65426); (i < count); i = (i + PaneManagerContextEditor.SaveLine(65574))) {
+                if ((mask[(maskOffset + i)] > PaneManagerContextEditor.SaveLine(65430))) {
+                    byte src0 = src[(srcOffset 
                                 + (PaneManagerContextEditor.SaveLine(65434) * i))];
-                    byte src1 = lastPropStore[((childVariable 
+                    byte src1 = src[((srcOffset 
                                 + (PaneManagerContextEditor.SaveLine(65438) * i)) 
                                 + PaneManagerContextEditor.SaveLine(65442))];
-                    byte src2 = lastPropStore[((childVariable 
+                    byte src2 = src[((srcOffset 
                                 + (PaneManagerContextEditor.SaveLine(65446) * i)) 
                                 + PaneManagerContextEditor.SaveLine(65450))];
-                    byte srcA = lastPropStore[((childVariable 
+                    byte srcA = src[((srcOffset 
                                 + (PaneManagerContextEditor.SaveLine(65454) * i)) 
                                 + PaneManagerContextEditor.SaveLine(65458))];
-                    if ((messageCollection[(activeManager + i)] < PaneManagerContextEditor.SaveLine(65462))) {
-                        srcA = ((byte)((((srcA * messageCollection[(activeManager + i)]) + PaneManagerContextEditor.SaveLine(65466)) 
+                    if ((mask[(maskOffset + i)] < PaneManagerContextEditor.SaveLine(65462))) {
+                        srcA = ((byte)((((srcA * mask[(maskOffset + i)]) + PaneManagerContextEditor.SaveLine(65466)) 
                                         >> PaneManagerContextEditor.SaveLine(65470))));
                     }
                     if ((srcA > PaneManagerContextEditor.SaveLine(65474))) {
@@ -393,12 +393,12 @@ namespace MivaFen.Inspector {
                                         >> PaneManagerContextEditor.SaveLine(65490))));
                         byte src2p = ((byte)((((src2 * srcA) + PaneManagerContextEditor.SaveLine(65494)) 
                                         >> PaneManagerContextEditor.SaveLine(65498))));
-                        byte dst0 = lineAvailable[(managerInitialized 
+                        byte dst0 = dst[(dstOffset 
                                     + (PaneManagerContextEditor.SaveLine(65502) * i))];
-                        byte dst1 = lineAvailable[((managerInitialized 
+                        byte dst1 = dst[((dstOffset 
                                     + (PaneManagerContextEditor.SaveLine(65506) * i)) 
                                     + PaneManagerContextEditor.SaveLine(65510))];
-                        byte dst2 = lineAvailable[((managerInitialized 
+                        byte dst2 = dst[((dstOffset 
                                     + (PaneManagerContextEditor.SaveLine(65514) * i)) 
                                     + PaneManagerContextEditor.SaveLine(65518))];
                         // The previous values are kept so that every channel blend reads the
@@ -422,12 +422,12 @@ namespace MivaFen.Inspector {
                                         >> PaneManagerContextEditor.SaveLine(65550)))));
                         // Only the three colour bytes are written. There is no alpha byte to
                         // update in this layout.
-                        lineAvailable[(managerInitialized 
+                        dst[(dstOffset 
                                     + (PaneManagerContextEditor.SaveLine(65554) * i))] = dst0;
-                        lineAvailable[((managerInitialized 
+                        dst[((dstOffset 
                                     + (PaneManagerContextEditor.SaveLine(65558) * i)) 
                                     + PaneManagerContextEditor.SaveLine(65562))] = dst1;
-                        lineAvailable[((managerInitialized 
+                        dst[((dstOffset 
                                     + (PaneManagerContextEditor.SaveLine(65566) * i)) 
                                     + PaneManagerContextEditor.SaveLine(65570))] = dst2;
                     }
@@ -438,21 +438,21 @@ namespace MivaFen.Inspector {
         /// <summary>
         /// Blends a single colour into three-channel destination bytes
         /// </summary>
-        internal override void BlendRgb(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection) {
+        internal override void BlendRgb(byte[] dst, int dstOffset, int count, int color, byte[] mask, int maskOffset) {
             // The fixed alpha for a destination without an alpha channel is set up once, together
             // with the unpacked colour.
             byte dstAlpha = ((byte)(PaneManagerContextEditor.SaveLine(65578)));
-            byte color0 = ((byte)(((lastPropStore >> PaneManagerContextEditor.SaveLine(65582)) 
+            byte color0 = ((byte)(((color >> PaneManagerContextEditor.SaveLine(65582)) 
                         & PaneManagerContextEditor.SaveLine(65586))));
-            byte color1 = ((byte)(((lastPropStore >> PaneManagerContextEditor.SaveLine(65590)) 
+            byte color1 = ((byte)(((color >> PaneManagerContextEditor.SaveLine(65590)) 
                         & PaneManagerContextEditor.SaveLine(65594))));
-            byte color2 = ((byte)((lastPropStore & PaneManagerContextEditor.SaveLine(65598))));
-            for (int i = PaneManagerContextEditor.SaveLine(65602); (i < activeMessage); i = (i + PaneManagerContextEditor.SaveLine(65730))) {
-                if ((childVariable[(messageCollection + i)] > PaneManagerContextEditor.SaveLine(65606))) {
-                    byte srcA = ((byte)(((lastPropStore >> PaneManagerContextEditor.SaveLine(65610)) 
+            byte color2 = ((byte)((color & PaneManagerContextEditor.SaveLine(65598))));
+            for (int i = PaneManagerContextEditor.SaveLine(65602); (i < count); i = (i + PaneManagerContextEditor.SaveLine(65730))) {
+                if ((mask[(maskOffset + i)] > PaneManagerContextEditor.SaveLine(65606))) {
+                    byte srcA = ((byte)(((color >> PaneManagerContextEditor.SaveLine(65610)) 
                                     & PaneManagerContextEditor.SaveLine(65614))));
-                    if ((childVariable[(messageCollection + i)] < PaneManagerContextEditor.SaveLine(65618))) {
-                        srcA = ((byte)((((srcA * childVariable[(messageCollection + i)]) + PaneManagerContextEditor.SaveLine(65622)) 
+                    if ((mask[(maskOffset + i)] < PaneManagerContextEditor.SaveLine(65618))) {
+                        srcA = ((byte)((((srcA * mask[(maskOffset + i)]) + PaneManagerContextEditor.SaveLine(65622)) 
                                         >> PaneManagerContextEditor.SaveLine(65626))));
                     }
                     if ((srcA > PaneManagerContextEditor.SaveLine(65630))) {
@@ -462,12 +462,12 @@ namespace MivaFen.Inspector {
                                         >> PaneManagerContextEditor.SaveLine(65646))));
                         byte src2p = ((byte)((((color2 * srcA) + PaneManagerContextEditor.SaveLine(65650)) 
                                         >> PaneManagerContextEditor.SaveLine(65654))));
-                        byte dst0 = lineAvailable[(managerInitialized 
+                        byte dst0 = dst[(dstOffset 
                                     + (PaneManagerContextEditor.SaveLine(65658) * i))];
-                        byte dst1 = lineAvailable[((managerInitialized 
+                        byte dst1 = dst[((dstOffset 
                                     + (PaneManagerContextEditor.SaveLine(65662) * i)) 
                                     + PaneManagerContextEditor.SaveLine(65666))];
-                        byte dst2 = lineAvailable[((managerInitialized 
+                        byte dst2 = dst[((dstOffset 
                                     + (PaneManagerContextEditor.SaveLine(65670) * i)) 
                                     + PaneManagerContextEditor.SaveLine(65674))];
                         byte prev0 = dst0;
@@ -484,12 +484,12 @@ namespace MivaFen.Inspector {
                         dst2 = ((byte)(((((((src2p * prev2) + (src2p * invDstA)) 
                                         + (prev2 * invSrcA)) + PaneManagerContextEditor.SaveLine(65702)) 
                                         >> PaneManagerContextEditor.SaveLine(65706)))));
-                        lineAvailable[(managerInitialized 
+                        dst[(dstOffset 
                                     + (PaneManagerContextEditor.SaveLine(65710) * i))] = dst0;
-                        lineAvailable[((managerInitialized 
+                        dst[((dstOffset 
                                     + (PaneManagerContextEditor.SaveLine(65714) * i)) 
                                     + PaneManagerContextEditor.SaveLine(65718))] = dst1;
-                        lineAvailable[((managerInitialized 
+                        dst[((dstOffset 
                                     + (PaneManagerContextEditor.SaveLine(65722) * i)) 
                                     + PaneManagerContextEditor.SaveLine(65726))] = dst2;
                     }
@@ -570,26 +570,26 @@ namespace MivaFen.Inspector {
         /// <summary>
         /// Blends grey-with-alpha source bytes into grey-with-alpha destination bytes
         /// </summary>
-        internal override void BlendGrayAlpha(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager) {
+        internal override void BlendGrayAlpha(byte[] dst, int dstOffset, int count, byte[] src, int srcOffset, byte[] mask, int maskOffset) {
             // Both buffers hold grey with alpha pixels, so source and destination share one
             // stride.
-            for (int i = PaneManagerContextEditor.SaveLine(65870); (i < activeMessage); i = (i + PaneManagerContextEditor.SaveLine(65962))) {
-                if ((messageCollection[(activeManager + i)] > PaneManagerContextEditor.SaveLine(65874))) {
-                    byte gray = lastPropStore[(childVariable 
+            for (int i = PaneManagerContextEditor.SaveLine(65870); (i < count); i = (i + PaneManagerContextEditor.SaveLine(65962))) {
+                if ((mask[(maskOffset + i)] > PaneManagerContextEditor.SaveLine(65874))) {
+                    byte gray = src[(srcOffset 
                                 + (PaneManagerContextEditor.SaveLine(65878) * i))];
-                    byte srcA = lastPropStore[((childVariable 
+                    byte srcA = src[((srcOffset 
                                 + (PaneManagerContextEditor.SaveLine(65882) * i)) 
                                 + PaneManagerContextEditor.SaveLine(65886))];
-                    if ((messageCollection[(activeManager + i)] < PaneManagerContextEditor.SaveLine(65890))) {
-                        srcA = ((byte)((((srcA * messageCollection[(activeManager + i)]) + PaneManagerContextEditor.SaveLine(65894)) 
+                    if ((mask[(maskOffset + i)] < PaneManagerContextEditor.SaveLine(65890))) {
+                        srcA = ((byte)((((srcA * mask[(maskOffset + i)]) + PaneManagerContextEditor.SaveLine(65894)) 
                                         >> PaneManagerContextEditor.SaveLine(65898))));
                     }
                     if ((srcA > PaneManagerContextEditor.SaveLine(65902))) {
                         byte grayP = ((byte)((((gray * srcA) + PaneManagerContextEditor.SaveLine(65906)) 
                                         >> PaneManagerContextEditor.SaveLine(65910))));
-                        byte dstGray = lineAvailable[(managerInitialized 
+                        byte dstGray = dst[(dstOffset 
                                     + (PaneManagerContextEditor.SaveLine(65914) * i))];
-                        byte dstA = lineAvailable[((managerInitialized 
+                        byte dstA = dst[((dstOffset 
                                     + (PaneManagerContextEditor.SaveLine(65918) * i)) 
                                     + PaneManagerContextEditor.SaveLine(65922))];
                         // The grey blend reads the old grey value. The alpha is updated afterwards
@@ -605,9 +605,9 @@ namespace MivaFen.Inspector {
                         dstA = ((byte)((srcA + (dstA 
                                     - ((((srcA * dstA) + PaneManagerContextEditor.SaveLine(65942)) 
                                     >> PaneManagerContextEditor.SaveLine(65946)))))));
-                        lineAvailable[(managerInitialized 
+                        dst[(dstOffset 
                                     + (PaneManagerContextEditor.SaveLine(65950) * i))] = dstGray;
-                        lineAvailable[((managerInitialized 
+                        dst[((dstOffset 
                                     + (PaneManagerContextEditor.SaveLine(65954) * i)) 
                                     + PaneManagerContextEditor.SaveLine(65958))] = dstA;
                     }
@@ -618,24 +618,24 @@ namespace MivaFen.Inspector {
         /// <summary>
         /// Blends a single grey level into grey-with-alpha destination bytes
         /// </summary>
-        internal override void BlendGrayAlpha(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection) {
+        internal override void BlendGrayAlpha(byte[] dst, int dstOffset, int count, int color, byte[] mask, int maskOffset) {
             // The grey level is unpacked once. The source alpha is re-read inside the loop because
             // the mask step changes it per pixel.
-            byte gray = ((byte)((lastPropStore & PaneManagerContextEditor.SaveLine(65966))));
-            for (int i = PaneManagerContextEditor.SaveLine(65970); (i < activeMessage); i = (i + PaneManagerContextEditor.SaveLine(66058))) {
-                if ((childVariable[(messageCollection + i)] > PaneManagerContextEditor.SaveLine(65974))) {
-                    byte srcA = ((byte)(((lastPropStore >> PaneManagerContextEditor.SaveLine(65978)) 
+            byte gray = ((byte)((color & PaneManagerContextEditor.SaveLine(65966))));
+            for (int i = PaneManagerContextEditor.SaveLine(65970); (i < count); i = (i + PaneManagerContextEditor.SaveLine(66058))) {
+                if ((mask[(maskOffset + i)] > PaneManagerContextEditor.SaveLine(65974))) {
+                    byte srcA = ((byte)(((color >> PaneManagerContextEditor.SaveLine(65978)) 
                                     & PaneManagerContextEditor.SaveLine(65982))));
-                    if ((childVariable[(messageCollection + i)] < PaneManagerContextEditor.SaveLine(65986))) {
-                        srcA = ((byte)((((srcA * childVariable[(messageCollection + i)]) + PaneManagerContextEditor.SaveLine(65990)) 
+                    if ((mask[(maskOffset + i)] < PaneManagerContextEditor.SaveLine(65986))) {
+                        srcA = ((byte)((((srcA * mask[(maskOffset + i)]) + PaneManagerContextEditor.SaveLine(65990)) 
                                         >> PaneManagerContextEditor.SaveLine(65994))));
                     }
                     if ((srcA > PaneManagerContextEditor.SaveLine(65998))) {
                         byte grayP = ((byte)((((gray * srcA) + PaneManagerContextEditor.SaveLine(66002)) 
                                         >> PaneManagerContextEditor.SaveLine(66006))));
-                        byte dstGray = lineAvailable[(managerInitialized 
+                        byte dstGray = dst[(dstOffset 
                                     + (PaneManagerContextEditor.SaveLine(66010) * i))];
-                        byte dstA = lineAvailable[((managerInitialized 
+                        byte dstA = dst[((dstOffset 
                                     + (PaneManagerContextEditor.SaveLine(66014) * i)) 
                                     + PaneManagerContextEditor.SaveLine(66018))];
                         byte prevGray = dstGray;
@@ -647,9 +647,9 @@ namespace MivaFen.Inspector {
                         dstA = ((byte)((srcA + (dstA 
                                     - ((((srcA * dstA) + PaneManagerContextEditor.SaveLine(66038)) 
                                     >> PaneManagerContextEditor.SaveLine(66042)))))));
-                        lineAvailable[(managerInitialized 
+                        dst[(dstOffset 
                                     + (PaneManagerContextEditor.SaveLine(66046) * i))] = dstGray;
-                        lineAvailable[((managerInitialized 
+                        dst[((dstOffset 
                                     + (PaneManagerContextEditor.SaveLine(66050) * i)) 
                                     + PaneManagerContextEditor.SaveLine(66054))] = dstA;
                     }

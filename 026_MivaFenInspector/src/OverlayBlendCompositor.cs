@@ -1,7 +1,7 @@
 namespace MivaFen.Inspector;
 
 /// <summary>
-/// Overlay-style blend kernels for one row. Each overload reads activeMessage pixels from a source
+/// Overlay-style blend kernels for one row. Each overload reads count pixels from a source
 /// row and a coverage mask, and writes the result back into the backdrop row in place.
 /// </summary>
 internal class OverlayBlendCompositor : BlendCompositor
@@ -12,32 +12,32 @@ internal class OverlayBlendCompositor : BlendCompositor
 
 	/// <summary>
 	/// Per-pixel source variant for packed 32-bit colour. Source pixel i is
-	/// lastPropStore[childVariable + i], backdrop pixel i is lineAvailable[managerInitialized + i]
-	/// and its coverage is messageCollection[activeManager + i]. All three arrays must hold
-	/// activeMessage entries past their start index.
+	/// src[srcOffset + i], backdrop pixel i is dst[dstOffset + i]
+	/// and its coverage is mask[maskOffset + i]. All three arrays must hold
+	/// count entries past their start index.
 	/// </summary>
-	internal override void BlendRgba(int[] lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+	internal override void BlendRgba(int[] dst, int dstOffset, int count, int[] src, int srcOffset, byte[] mask, int maskOffset)
 	{
 		// Pixels are independent, so each one is read, blended and written back before the next.
 		// No state carries between iterations.
-		for (int i = PaneManagerContextEditor.SaveLine(66734); i < activeMessage; i += PaneManagerContextEditor.SaveLine(66974))
+		for (int i = PaneManagerContextEditor.SaveLine(66734); i < count; i += PaneManagerContextEditor.SaveLine(66974))
 		{
 			// Pixels whose coverage fails this test are left untouched, so the backdrop is never
 			// read or rewritten where the mask is empty.
-			if (messageCollection[activeManager + i] > PaneManagerContextEditor.SaveLine(66738))
+			if (mask[maskOffset + i] > PaneManagerContextEditor.SaveLine(66738))
 			{
 				// The packed source holds alpha, red, green and blue in separate bit fields. The
 				// shift and mask here must match the layout the backdrop is rebuilt with below, or
 				// channels swap on every blended pixel.
-				byte sourceAlpha = (byte)((lastPropStore[childVariable + i] >> PaneManagerContextEditor.SaveLine(66742)) & PaneManagerContextEditor.SaveLine(66746));
-				byte sourceRed = (byte)((lastPropStore[childVariable + i] >> PaneManagerContextEditor.SaveLine(66750)) & PaneManagerContextEditor.SaveLine(66754));
-				byte sourceGreen = (byte)((lastPropStore[childVariable + i] >> PaneManagerContextEditor.SaveLine(66758)) & PaneManagerContextEditor.SaveLine(66762));
-				byte sourceBlue = (byte)(lastPropStore[childVariable + i] & PaneManagerContextEditor.SaveLine(66766));
+				byte sourceAlpha = (byte)((src[srcOffset + i] >> PaneManagerContextEditor.SaveLine(66742)) & PaneManagerContextEditor.SaveLine(66746));
+				byte sourceRed = (byte)((src[srcOffset + i] >> PaneManagerContextEditor.SaveLine(66750)) & PaneManagerContextEditor.SaveLine(66754));
+				byte sourceGreen = (byte)((src[srcOffset + i] >> PaneManagerContextEditor.SaveLine(66758)) & PaneManagerContextEditor.SaveLine(66762));
+				byte sourceBlue = (byte)(src[srcOffset + i] & PaneManagerContextEditor.SaveLine(66766));
 				// Partial coverage scales only the source alpha. Colour stays straight here and is
 				// premultiplied afterwards, so the mask affects colour through alpha alone.
-				if (messageCollection[activeManager + i] < PaneManagerContextEditor.SaveLine(66770))
+				if (mask[maskOffset + i] < PaneManagerContextEditor.SaveLine(66770))
 				{
-					sourceAlpha = (byte)((sourceAlpha * messageCollection[activeManager + i] + PaneManagerContextEditor.SaveLine(66774)) >> PaneManagerContextEditor.SaveLine(66778));
+					sourceAlpha = (byte)((sourceAlpha * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(66774)) >> PaneManagerContextEditor.SaveLine(66778));
 				}
 				// A pixel whose alpha falls to the threshold after masking contributes nothing, so
 				// the backdrop keeps its old value.
@@ -49,10 +49,10 @@ internal class OverlayBlendCompositor : BlendCompositor
 					byte scaledSourceRed = (byte)((sourceRed * sourceAlpha + PaneManagerContextEditor.SaveLine(66786)) >> PaneManagerContextEditor.SaveLine(66790));
 					byte scaledSourceGreen = (byte)((sourceGreen * sourceAlpha + PaneManagerContextEditor.SaveLine(66794)) >> PaneManagerContextEditor.SaveLine(66798));
 					byte scaledSourceBlue = (byte)((sourceBlue * sourceAlpha + PaneManagerContextEditor.SaveLine(66802)) >> PaneManagerContextEditor.SaveLine(66806));
-					byte backdropAlpha = (byte)((lineAvailable[managerInitialized + i] >> PaneManagerContextEditor.SaveLine(66810)) & PaneManagerContextEditor.SaveLine(66814));
-					byte backdropRed = (byte)((lineAvailable[managerInitialized + i] >> PaneManagerContextEditor.SaveLine(66818)) & PaneManagerContextEditor.SaveLine(66822));
-					byte backdropGreen = (byte)((lineAvailable[managerInitialized + i] >> PaneManagerContextEditor.SaveLine(66826)) & PaneManagerContextEditor.SaveLine(66830));
-					byte backdropBlue = (byte)(lineAvailable[managerInitialized + i] & PaneManagerContextEditor.SaveLine(66834));
+					byte backdropAlpha = (byte)((dst[dstOffset + i] >> PaneManagerContextEditor.SaveLine(66810)) & PaneManagerContextEditor.SaveLine(66814));
+					byte backdropRed = (byte)((dst[dstOffset + i] >> PaneManagerContextEditor.SaveLine(66818)) & PaneManagerContextEditor.SaveLine(66822));
+					byte backdropGreen = (byte)((dst[dstOffset + i] >> PaneManagerContextEditor.SaveLine(66826)) & PaneManagerContextEditor.SaveLine(66830));
+					byte backdropBlue = (byte)(dst[dstOffset + i] & PaneManagerContextEditor.SaveLine(66834));
 					// The backdrop is premultiplied the same way.
 					byte scaledBackdropRed = (byte)((backdropRed * backdropAlpha + PaneManagerContextEditor.SaveLine(66838)) >> PaneManagerContextEditor.SaveLine(66842));
 					byte scaledBackdropGreen = (byte)((backdropGreen * backdropAlpha + PaneManagerContextEditor.SaveLine(66846)) >> PaneManagerContextEditor.SaveLine(66850));
@@ -78,7 +78,7 @@ internal class OverlayBlendCompositor : BlendCompositor
 					// The result is repacked with the same field positions used when unpacking.
 					// Each channel and the alpha come straight from the blend and are not
 					// un-premultiplied before packing.
-					lineAvailable[managerInitialized + i] = (backdropAlpha << PaneManagerContextEditor.SaveLine(66962)) + (backdropRed << PaneManagerContextEditor.SaveLine(66966)) + (backdropGreen << PaneManagerContextEditor.SaveLine(66970)) + backdropBlue;
+					dst[dstOffset + i] = (backdropAlpha << PaneManagerContextEditor.SaveLine(66962)) + (backdropRed << PaneManagerContextEditor.SaveLine(66966)) + (backdropGreen << PaneManagerContextEditor.SaveLine(66970)) + backdropBlue;
 				}
 			}
 		}
@@ -86,37 +86,37 @@ internal class OverlayBlendCompositor : BlendCompositor
 
 	/// <summary>
 	/// Same packed 32-bit kernel, but with one solid source colour for the whole row in
-	/// lastPropStore. Only the mask varies per pixel, and the coverage index is messageCollection +
+	/// color. Only the mask varies per pixel, and the coverage index is maskOffset +
 	/// i.
 	/// </summary>
-	internal override void BlendRgba(int[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection)
+	internal override void BlendRgba(int[] dst, int dstOffset, int count, int color, byte[] mask, int maskOffset)
 	{
-		for (int i = PaneManagerContextEditor.SaveLine(66978); i < activeMessage; i += PaneManagerContextEditor.SaveLine(67218))
+		for (int i = PaneManagerContextEditor.SaveLine(66978); i < count; i += PaneManagerContextEditor.SaveLine(67218))
 		{
-			if (childVariable[messageCollection + i] > PaneManagerContextEditor.SaveLine(66982))
+			if (mask[maskOffset + i] > PaneManagerContextEditor.SaveLine(66982))
 			{
 				// The solid colour is unpacked inside the loop. The fields are the same for every
 				// pixel, but sourceAlpha is overwritten by mask scaling on each iteration, so it
 				// must be reset here.
-				byte sourceAlpha = (byte)((lastPropStore >> PaneManagerContextEditor.SaveLine(66986)) & PaneManagerContextEditor.SaveLine(66990));
-				byte sourceRed = (byte)((lastPropStore >> PaneManagerContextEditor.SaveLine(66994)) & PaneManagerContextEditor.SaveLine(66998));
-				byte sourceGreen = (byte)((lastPropStore >> PaneManagerContextEditor.SaveLine(67002)) & PaneManagerContextEditor.SaveLine(67006));
-				byte sourceBlue = (byte)(lastPropStore & PaneManagerContextEditor.SaveLine(67010));
+				byte sourceAlpha = (byte)((color >> PaneManagerContextEditor.SaveLine(66986)) & PaneManagerContextEditor.SaveLine(66990));
+				byte sourceRed = (byte)((color >> PaneManagerContextEditor.SaveLine(66994)) & PaneManagerContextEditor.SaveLine(66998));
+				byte sourceGreen = (byte)((color >> PaneManagerContextEditor.SaveLine(67002)) & PaneManagerContextEditor.SaveLine(67006));
+				byte sourceBlue = (byte)(color & PaneManagerContextEditor.SaveLine(67010));
 				// As in the per-pixel variant, partial coverage scales alpha only and colour is
 				// premultiplied later.
-				if (childVariable[messageCollection + i] < PaneManagerContextEditor.SaveLine(67014))
+				if (mask[maskOffset + i] < PaneManagerContextEditor.SaveLine(67014))
 				{
-					sourceAlpha = (byte)((sourceAlpha * childVariable[messageCollection + i] + PaneManagerContextEditor.SaveLine(67018)) >> PaneManagerContextEditor.SaveLine(67022));
+					sourceAlpha = (byte)((sourceAlpha * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(67018)) >> PaneManagerContextEditor.SaveLine(67022));
 				}
 				if (sourceAlpha > PaneManagerContextEditor.SaveLine(67026))
 				{
 					byte scaledSourceRed = (byte)((sourceRed * sourceAlpha + PaneManagerContextEditor.SaveLine(67030)) >> PaneManagerContextEditor.SaveLine(67034));
 					byte scaledSourceGreen = (byte)((sourceGreen * sourceAlpha + PaneManagerContextEditor.SaveLine(67038)) >> PaneManagerContextEditor.SaveLine(67042));
 					byte scaledSourceBlue = (byte)((sourceBlue * sourceAlpha + PaneManagerContextEditor.SaveLine(67046)) >> PaneManagerContextEditor.SaveLine(67050));
-					byte backdropAlpha = (byte)((lineAvailable[managerInitialized + i] >> PaneManagerContextEditor.SaveLine(67054)) & PaneManagerContextEditor.SaveLine(67058));
-					byte backdropRed = (byte)((lineAvailable[managerInitialized + i] >> PaneManagerContextEditor.SaveLine(67062)) & PaneManagerContextEditor.SaveLine(67066));
-					byte backdropGreen = (byte)((lineAvailable[managerInitialized + i] >> PaneManagerContextEditor.SaveLine(67070)) & PaneManagerContextEditor.SaveLine(67074));
-					byte backdropBlue = (byte)(lineAvailable[managerInitialized + i] & PaneManagerContextEditor.SaveLine(67078));
+					byte backdropAlpha = (byte)((dst[dstOffset + i] >> PaneManagerContextEditor.SaveLine(67054)) & PaneManagerContextEditor.SaveLine(67058));
+					byte backdropRed = (byte)((dst[dstOffset + i] >> PaneManagerContextEditor.SaveLine(67062)) & PaneManagerContextEditor.SaveLine(67066));
+					byte backdropGreen = (byte)((dst[dstOffset + i] >> PaneManagerContextEditor.SaveLine(67070)) & PaneManagerContextEditor.SaveLine(67074));
+					byte backdropBlue = (byte)(dst[dstOffset + i] & PaneManagerContextEditor.SaveLine(67078));
 					byte scaledBackdropRed = (byte)((backdropRed * backdropAlpha + PaneManagerContextEditor.SaveLine(67082)) >> PaneManagerContextEditor.SaveLine(67086));
 					byte scaledBackdropGreen = (byte)((backdropGreen * backdropAlpha + PaneManagerContextEditor.SaveLine(67090)) >> PaneManagerContextEditor.SaveLine(67094));
 					byte scaledBackdropBlue = (byte)((backdropBlue * backdropAlpha + PaneManagerContextEditor.SaveLine(67098)) >> PaneManagerContextEditor.SaveLine(67102));
@@ -128,7 +128,7 @@ internal class OverlayBlendCompositor : BlendCompositor
 					backdropGreen = (byte)(((PaneManagerContextEditor.SaveLine(67142) * scaledBackdropGreen < backdropAlpha) ? (PaneManagerContextEditor.SaveLine(67162) * scaledSourceGreen * scaledBackdropGreen + scaledSourceGreen * inverseBackdropAlpha + scaledBackdropGreen * inverseSourceAlpha) : (scaledSourceGreen * (PaneManagerContextEditor.SaveLine(67146) + backdropAlpha) + scaledBackdropGreen * (PaneManagerContextEditor.SaveLine(67150) + sourceAlpha) - PaneManagerContextEditor.SaveLine(67154) * scaledBackdropGreen * scaledSourceGreen - backdropAlpha * sourceAlpha + PaneManagerContextEditor.SaveLine(67158))) >> PaneManagerContextEditor.SaveLine(67166));
 					backdropBlue = (byte)(((PaneManagerContextEditor.SaveLine(67170) * scaledBackdropBlue < backdropAlpha) ? (PaneManagerContextEditor.SaveLine(67190) * scaledSourceBlue * scaledBackdropBlue + scaledSourceBlue * inverseBackdropAlpha + scaledBackdropBlue * inverseSourceAlpha) : (scaledSourceBlue * (PaneManagerContextEditor.SaveLine(67174) + backdropAlpha) + scaledBackdropBlue * (PaneManagerContextEditor.SaveLine(67178) + sourceAlpha) - PaneManagerContextEditor.SaveLine(67182) * scaledBackdropBlue * scaledSourceBlue - backdropAlpha * sourceAlpha + PaneManagerContextEditor.SaveLine(67186))) >> PaneManagerContextEditor.SaveLine(67194));
 					backdropAlpha = (byte)(sourceAlpha + backdropAlpha - ((sourceAlpha * backdropAlpha + PaneManagerContextEditor.SaveLine(67198)) >> PaneManagerContextEditor.SaveLine(67202)));
-					lineAvailable[managerInitialized + i] = (backdropAlpha << PaneManagerContextEditor.SaveLine(67206)) + (backdropRed << PaneManagerContextEditor.SaveLine(67210)) + (backdropGreen << PaneManagerContextEditor.SaveLine(67214)) + backdropBlue;
+					dst[dstOffset + i] = (backdropAlpha << PaneManagerContextEditor.SaveLine(67206)) + (backdropRed << PaneManagerContextEditor.SaveLine(67210)) + (backdropGreen << PaneManagerContextEditor.SaveLine(67214)) + backdropBlue;
 				}
 			}
 		}
@@ -139,22 +139,22 @@ internal class OverlayBlendCompositor : BlendCompositor
 	/// green, blue and alpha at fixed offsets from base + stride * i. The mask stays one byte per
 	/// pixel.
 	/// </summary>
-	internal override void BlendRgba(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+	internal override void BlendRgba(byte[] dst, int dstOffset, int count, byte[] src, int srcOffset, byte[] mask, int maskOffset)
 	{
-		for (int i = PaneManagerContextEditor.SaveLine(67222); i < activeMessage; i += PaneManagerContextEditor.SaveLine(67478))
+		for (int i = PaneManagerContextEditor.SaveLine(67222); i < count; i += PaneManagerContextEditor.SaveLine(67478))
 		{
-			if (messageCollection[activeManager + i] > PaneManagerContextEditor.SaveLine(67226))
+			if (mask[maskOffset + i] > PaneManagerContextEditor.SaveLine(67226))
 			{
 				// The byte order here is red, green, blue, alpha, unlike the packed variants. The
 				// writes at the end must use the same offsets.
-				byte sourceRed = lastPropStore[childVariable + PaneManagerContextEditor.SaveLine(67230) * i];
-				byte sourceGreen = lastPropStore[childVariable + PaneManagerContextEditor.SaveLine(67234) * i + PaneManagerContextEditor.SaveLine(67238)];
-				byte sourceBlue = lastPropStore[childVariable + PaneManagerContextEditor.SaveLine(67242) * i + PaneManagerContextEditor.SaveLine(67246)];
-				byte sourceAlpha = lastPropStore[childVariable + PaneManagerContextEditor.SaveLine(67250) * i + PaneManagerContextEditor.SaveLine(67254)];
+				byte sourceRed = src[srcOffset + PaneManagerContextEditor.SaveLine(67230) * i];
+				byte sourceGreen = src[srcOffset + PaneManagerContextEditor.SaveLine(67234) * i + PaneManagerContextEditor.SaveLine(67238)];
+				byte sourceBlue = src[srcOffset + PaneManagerContextEditor.SaveLine(67242) * i + PaneManagerContextEditor.SaveLine(67246)];
+				byte sourceAlpha = src[srcOffset + PaneManagerContextEditor.SaveLine(67250) * i + PaneManagerContextEditor.SaveLine(67254)];
 				// Only alpha is scaled by coverage, matching the packed kernels.
-				if (messageCollection[activeManager + i] < PaneManagerContextEditor.SaveLine(67258))
+				if (mask[maskOffset + i] < PaneManagerContextEditor.SaveLine(67258))
 				{
-					sourceAlpha = (byte)((sourceAlpha * messageCollection[activeManager + i] + PaneManagerContextEditor.SaveLine(67262)) >> PaneManagerContextEditor.SaveLine(67266));
+					sourceAlpha = (byte)((sourceAlpha * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(67262)) >> PaneManagerContextEditor.SaveLine(67266));
 				}
 				if (sourceAlpha > PaneManagerContextEditor.SaveLine(67270))
 				{
@@ -163,10 +163,10 @@ internal class OverlayBlendCompositor : BlendCompositor
 					byte scaledSourceBlue = (byte)((sourceBlue * sourceAlpha + PaneManagerContextEditor.SaveLine(67290)) >> PaneManagerContextEditor.SaveLine(67294));
 					// The backdrop is read only after the alpha test passes, so fully transparent
 					// source pixels cost no backdrop access.
-					byte backdropRed = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(67298) * i];
-					byte backdropGreen = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(67302) * i + PaneManagerContextEditor.SaveLine(67306)];
-					byte backdropBlue = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(67310) * i + PaneManagerContextEditor.SaveLine(67314)];
-					byte backdropAlpha = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(67318) * i + PaneManagerContextEditor.SaveLine(67322)];
+					byte backdropRed = dst[dstOffset + PaneManagerContextEditor.SaveLine(67298) * i];
+					byte backdropGreen = dst[dstOffset + PaneManagerContextEditor.SaveLine(67302) * i + PaneManagerContextEditor.SaveLine(67306)];
+					byte backdropBlue = dst[dstOffset + PaneManagerContextEditor.SaveLine(67310) * i + PaneManagerContextEditor.SaveLine(67314)];
+					byte backdropAlpha = dst[dstOffset + PaneManagerContextEditor.SaveLine(67318) * i + PaneManagerContextEditor.SaveLine(67322)];
 					byte scaledBackdropRed = (byte)((backdropRed * backdropAlpha + PaneManagerContextEditor.SaveLine(67326)) >> PaneManagerContextEditor.SaveLine(67330));
 					byte scaledBackdropGreen = (byte)((backdropGreen * backdropAlpha + PaneManagerContextEditor.SaveLine(67334)) >> PaneManagerContextEditor.SaveLine(67338));
 					byte scaledBackdropBlue = (byte)((backdropBlue * backdropAlpha + PaneManagerContextEditor.SaveLine(67342)) >> PaneManagerContextEditor.SaveLine(67346));
@@ -181,10 +181,10 @@ internal class OverlayBlendCompositor : BlendCompositor
 					// backdrop alpha.
 					backdropAlpha = (byte)(sourceAlpha + backdropAlpha - ((sourceAlpha * backdropAlpha + PaneManagerContextEditor.SaveLine(67442)) >> PaneManagerContextEditor.SaveLine(67446)));
 					// All four bytes are written back in the order they were read.
-					lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(67450) * i] = backdropRed;
-					lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(67454) * i + PaneManagerContextEditor.SaveLine(67458)] = backdropGreen;
-					lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(67462) * i + PaneManagerContextEditor.SaveLine(67466)] = backdropBlue;
-					lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(67470) * i + PaneManagerContextEditor.SaveLine(67474)] = backdropAlpha;
+					dst[dstOffset + PaneManagerContextEditor.SaveLine(67450) * i] = backdropRed;
+					dst[dstOffset + PaneManagerContextEditor.SaveLine(67454) * i + PaneManagerContextEditor.SaveLine(67458)] = backdropGreen;
+					dst[dstOffset + PaneManagerContextEditor.SaveLine(67462) * i + PaneManagerContextEditor.SaveLine(67466)] = backdropBlue;
+					dst[dstOffset + PaneManagerContextEditor.SaveLine(67470) * i + PaneManagerContextEditor.SaveLine(67474)] = backdropAlpha;
 				}
 			}
 		}
@@ -194,31 +194,31 @@ internal class OverlayBlendCompositor : BlendCompositor
 	/// Four-byte backdrop with one solid packed source colour for the row. The source is unpacked
 	/// from int fields while the backdrop is addressed as bytes.
 	/// </summary>
-	internal override void BlendRgba(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection)
+	internal override void BlendRgba(byte[] dst, int dstOffset, int count, int color, byte[] mask, int maskOffset)
 	{
-		for (int i = PaneManagerContextEditor.SaveLine(67482); i < activeMessage; i += PaneManagerContextEditor.SaveLine(67738))
+		for (int i = PaneManagerContextEditor.SaveLine(67482); i < count; i += PaneManagerContextEditor.SaveLine(67738))
 		{
-			if (childVariable[messageCollection + i] > PaneManagerContextEditor.SaveLine(67486))
+			if (mask[maskOffset + i] > PaneManagerContextEditor.SaveLine(67486))
 			{
 				// The solid colour is re-extracted per pixel because the masked alpha overwrites
 				// sourceAlpha on every iteration.
-				byte sourceAlpha = (byte)((lastPropStore >> PaneManagerContextEditor.SaveLine(67490)) & PaneManagerContextEditor.SaveLine(67494));
-				byte sourceRed = (byte)((lastPropStore >> PaneManagerContextEditor.SaveLine(67498)) & PaneManagerContextEditor.SaveLine(67502));
-				byte sourceGreen = (byte)((lastPropStore >> PaneManagerContextEditor.SaveLine(67506)) & PaneManagerContextEditor.SaveLine(67510));
-				byte sourceBlue = (byte)(lastPropStore & PaneManagerContextEditor.SaveLine(67514));
-				if (childVariable[messageCollection + i] < PaneManagerContextEditor.SaveLine(67518))
+				byte sourceAlpha = (byte)((color >> PaneManagerContextEditor.SaveLine(67490)) & PaneManagerContextEditor.SaveLine(67494));
+				byte sourceRed = (byte)((color >> PaneManagerContextEditor.SaveLine(67498)) & PaneManagerContextEditor.SaveLine(67502));
+				byte sourceGreen = (byte)((color >> PaneManagerContextEditor.SaveLine(67506)) & PaneManagerContextEditor.SaveLine(67510));
+				byte sourceBlue = (byte)(color & PaneManagerContextEditor.SaveLine(67514));
+				if (mask[maskOffset + i] < PaneManagerContextEditor.SaveLine(67518))
 				{
-					sourceAlpha = (byte)((sourceAlpha * childVariable[messageCollection + i] + PaneManagerContextEditor.SaveLine(67522)) >> PaneManagerContextEditor.SaveLine(67526));
+					sourceAlpha = (byte)((sourceAlpha * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(67522)) >> PaneManagerContextEditor.SaveLine(67526));
 				}
 				if (sourceAlpha > PaneManagerContextEditor.SaveLine(67530))
 				{
 					byte scaledSourceRed = (byte)((sourceRed * sourceAlpha + PaneManagerContextEditor.SaveLine(67534)) >> PaneManagerContextEditor.SaveLine(67538));
 					byte scaledSourceGreen = (byte)((sourceGreen * sourceAlpha + PaneManagerContextEditor.SaveLine(67542)) >> PaneManagerContextEditor.SaveLine(67546));
 					byte scaledSourceBlue = (byte)((sourceBlue * sourceAlpha + PaneManagerContextEditor.SaveLine(67550)) >> PaneManagerContextEditor.SaveLine(67554));
-					byte backdropRed = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(67558) * i];
-					byte backdropGreen = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(67562) * i + PaneManagerContextEditor.SaveLine(67566)];
-					byte backdropBlue = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(67570) * i + PaneManagerContextEditor.SaveLine(67574)];
-					byte backdropAlpha = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(67578) * i + PaneManagerContextEditor.SaveLine(67582)];
+					byte backdropRed = dst[dstOffset + PaneManagerContextEditor.SaveLine(67558) * i];
+					byte backdropGreen = dst[dstOffset + PaneManagerContextEditor.SaveLine(67562) * i + PaneManagerContextEditor.SaveLine(67566)];
+					byte backdropBlue = dst[dstOffset + PaneManagerContextEditor.SaveLine(67570) * i + PaneManagerContextEditor.SaveLine(67574)];
+					byte backdropAlpha = dst[dstOffset + PaneManagerContextEditor.SaveLine(67578) * i + PaneManagerContextEditor.SaveLine(67582)];
 					byte scaledBackdropRed = (byte)((backdropRed * backdropAlpha + PaneManagerContextEditor.SaveLine(67586)) >> PaneManagerContextEditor.SaveLine(67590));
 					byte scaledBackdropGreen = (byte)((backdropGreen * backdropAlpha + PaneManagerContextEditor.SaveLine(67594)) >> PaneManagerContextEditor.SaveLine(67598));
 					byte scaledBackdropBlue = (byte)((backdropBlue * backdropAlpha + PaneManagerContextEditor.SaveLine(67602)) >> PaneManagerContextEditor.SaveLine(67606));
@@ -229,10 +229,10 @@ internal class OverlayBlendCompositor : BlendCompositor
 					backdropGreen = (byte)(((PaneManagerContextEditor.SaveLine(67646) * scaledBackdropGreen < backdropAlpha) ? (PaneManagerContextEditor.SaveLine(67666) * scaledSourceGreen * scaledBackdropGreen + scaledSourceGreen * inverseBackdropAlpha + scaledBackdropGreen * inverseSourceAlpha) : (scaledSourceGreen * (PaneManagerContextEditor.SaveLine(67650) + backdropAlpha) + scaledBackdropGreen * (PaneManagerContextEditor.SaveLine(67654) + sourceAlpha) - PaneManagerContextEditor.SaveLine(67658) * scaledBackdropGreen * scaledSourceGreen - backdropAlpha * sourceAlpha + PaneManagerContextEditor.SaveLine(67662))) >> PaneManagerContextEditor.SaveLine(67670));
 					backdropBlue = (byte)(((PaneManagerContextEditor.SaveLine(67674) * scaledBackdropBlue < backdropAlpha) ? (PaneManagerContextEditor.SaveLine(67694) * scaledSourceBlue * scaledBackdropBlue + scaledSourceBlue * inverseBackdropAlpha + scaledBackdropBlue * inverseSourceAlpha) : (scaledSourceBlue * (PaneManagerContextEditor.SaveLine(67678) + backdropAlpha) + scaledBackdropBlue * (PaneManagerContextEditor.SaveLine(67682) + sourceAlpha) - PaneManagerContextEditor.SaveLine(67686) * scaledBackdropBlue * scaledSourceBlue - backdropAlpha * sourceAlpha + PaneManagerContextEditor.SaveLine(67690))) >> PaneManagerContextEditor.SaveLine(67698));
 					backdropAlpha = (byte)(sourceAlpha + backdropAlpha - ((sourceAlpha * backdropAlpha + PaneManagerContextEditor.SaveLine(67702)) >> PaneManagerContextEditor.SaveLine(67706)));
-					lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(67710) * i] = backdropRed;
-					lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(67714) * i + PaneManagerContextEditor.SaveLine(67718)] = backdropGreen;
-					lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(67722) * i + PaneManagerContextEditor.SaveLine(67726)] = backdropBlue;
-					lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(67730) * i + PaneManagerContextEditor.SaveLine(67734)] = backdropAlpha;
+					dst[dstOffset + PaneManagerContextEditor.SaveLine(67710) * i] = backdropRed;
+					dst[dstOffset + PaneManagerContextEditor.SaveLine(67714) * i + PaneManagerContextEditor.SaveLine(67718)] = backdropGreen;
+					dst[dstOffset + PaneManagerContextEditor.SaveLine(67722) * i + PaneManagerContextEditor.SaveLine(67726)] = backdropBlue;
+					dst[dstOffset + PaneManagerContextEditor.SaveLine(67730) * i + PaneManagerContextEditor.SaveLine(67734)] = backdropAlpha;
 				}
 			}
 		}
@@ -243,34 +243,34 @@ internal class OverlayBlendCompositor : BlendCompositor
 	/// is fixed for the whole row and only red, green and blue are read and written. The source
 	/// still carries four bytes per pixel.
 	/// </summary>
-	internal override void BlendRgb(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+	internal override void BlendRgb(byte[] dst, int dstOffset, int count, byte[] src, int srcOffset, byte[] mask, int maskOffset)
 	{
 		// This constant stands in for the backdrop alpha every blend step would otherwise read.
 		// The inverse backdrop weight and alphaProduct follow from it.
 		byte backdropAlpha = (byte)PaneManagerContextEditor.SaveLine(67742);
-		for (int i = PaneManagerContextEditor.SaveLine(67746); i < activeMessage; i += PaneManagerContextEditor.SaveLine(67930))
+		for (int i = PaneManagerContextEditor.SaveLine(67746); i < count; i += PaneManagerContextEditor.SaveLine(67930))
 		{
-			if (messageCollection[activeManager + i] > PaneManagerContextEditor.SaveLine(67750))
+			if (mask[maskOffset + i] > PaneManagerContextEditor.SaveLine(67750))
 			{
-				byte sourceRed = lastPropStore[childVariable + PaneManagerContextEditor.SaveLine(67754) * i];
-				byte sourceGreen = lastPropStore[childVariable + PaneManagerContextEditor.SaveLine(67758) * i + PaneManagerContextEditor.SaveLine(67762)];
-				byte sourceBlue = lastPropStore[childVariable + PaneManagerContextEditor.SaveLine(67766) * i + PaneManagerContextEditor.SaveLine(67770)];
-				byte sourceAlpha = lastPropStore[childVariable + PaneManagerContextEditor.SaveLine(67774) * i + PaneManagerContextEditor.SaveLine(67778)];
+				byte sourceRed = src[srcOffset + PaneManagerContextEditor.SaveLine(67754) * i];
+				byte sourceGreen = src[srcOffset + PaneManagerContextEditor.SaveLine(67758) * i + PaneManagerContextEditor.SaveLine(67762)];
+				byte sourceBlue = src[srcOffset + PaneManagerContextEditor.SaveLine(67766) * i + PaneManagerContextEditor.SaveLine(67770)];
+				byte sourceAlpha = src[srcOffset + PaneManagerContextEditor.SaveLine(67774) * i + PaneManagerContextEditor.SaveLine(67778)];
 				// Unlike the alpha-only scaling in BlendRgba, partial coverage here scales
 				// colour and alpha together. The source is then used as is, with no separate
 				// premultiply step, so the formula below treats it as premultiplied.
-				if (messageCollection[activeManager + i] < PaneManagerContextEditor.SaveLine(67782))
+				if (mask[maskOffset + i] < PaneManagerContextEditor.SaveLine(67782))
 				{
-					sourceRed = (byte)((sourceRed * messageCollection[activeManager + i] + PaneManagerContextEditor.SaveLine(67786)) >> PaneManagerContextEditor.SaveLine(67790));
-					sourceGreen = (byte)((sourceGreen * messageCollection[activeManager + i] + PaneManagerContextEditor.SaveLine(67794)) >> PaneManagerContextEditor.SaveLine(67798));
-					sourceBlue = (byte)((sourceBlue * messageCollection[activeManager + i] + PaneManagerContextEditor.SaveLine(67802)) >> PaneManagerContextEditor.SaveLine(67806));
-					sourceAlpha = (byte)((sourceAlpha * messageCollection[activeManager + i] + PaneManagerContextEditor.SaveLine(67810)) >> PaneManagerContextEditor.SaveLine(67814));
+					sourceRed = (byte)((sourceRed * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(67786)) >> PaneManagerContextEditor.SaveLine(67790));
+					sourceGreen = (byte)((sourceGreen * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(67794)) >> PaneManagerContextEditor.SaveLine(67798));
+					sourceBlue = (byte)((sourceBlue * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(67802)) >> PaneManagerContextEditor.SaveLine(67806));
+					sourceAlpha = (byte)((sourceAlpha * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(67810)) >> PaneManagerContextEditor.SaveLine(67814));
 				}
 				if (sourceAlpha > PaneManagerContextEditor.SaveLine(67818))
 				{
-					byte backdropRed = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(67822) * i];
-					byte backdropGreen = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(67826) * i + PaneManagerContextEditor.SaveLine(67830)];
-					byte backdropBlue = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(67834) * i + PaneManagerContextEditor.SaveLine(67838)];
+					byte backdropRed = dst[dstOffset + PaneManagerContextEditor.SaveLine(67822) * i];
+					byte backdropGreen = dst[dstOffset + PaneManagerContextEditor.SaveLine(67826) * i + PaneManagerContextEditor.SaveLine(67830)];
+					byte backdropBlue = dst[dstOffset + PaneManagerContextEditor.SaveLine(67834) * i + PaneManagerContextEditor.SaveLine(67838)];
 					// The backdrop channels enter the formula unscaled because the backdrop alpha
 					// is the fixed value above.
 					byte inverseBackdropAlpha = (byte)(PaneManagerContextEditor.SaveLine(67842) - backdropAlpha);
@@ -287,9 +287,9 @@ internal class OverlayBlendCompositor : BlendCompositor
 					backdropBlue = (byte)(((PaneManagerContextEditor.SaveLine(67890) * backdropBlue < backdropAlpha) ? (PaneManagerContextEditor.SaveLine(67902) * sourceBlue * backdropBlue + sourceBlue * inverseBackdropAlpha + backdropBlue * inverseSourceAlpha) : (alphaProduct - PaneManagerContextEditor.SaveLine(67894) * (backdropAlpha - backdropBlue) * (sourceAlpha - sourceBlue) + sourceBlue * inverseBackdropAlpha + backdropBlue * inverseSourceAlpha + PaneManagerContextEditor.SaveLine(67898))) >> PaneManagerContextEditor.SaveLine(67906));
 					// Only three bytes are written back. The backdrop alpha is never stored, so it
 					// stays whatever the buffer holds.
-					lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(67910) * i] = backdropRed;
-					lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(67914) * i + PaneManagerContextEditor.SaveLine(67918)] = backdropGreen;
-					lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(67922) * i + PaneManagerContextEditor.SaveLine(67926)] = backdropBlue;
+					dst[dstOffset + PaneManagerContextEditor.SaveLine(67910) * i] = backdropRed;
+					dst[dstOffset + PaneManagerContextEditor.SaveLine(67914) * i + PaneManagerContextEditor.SaveLine(67918)] = backdropGreen;
+					dst[dstOffset + PaneManagerContextEditor.SaveLine(67922) * i + PaneManagerContextEditor.SaveLine(67926)] = backdropBlue;
 				}
 			}
 		}
@@ -299,31 +299,31 @@ internal class OverlayBlendCompositor : BlendCompositor
 	/// Three-byte opaque backdrop with one solid packed source colour. Masking scales all four
 	/// source fields, as in the per-pixel three-byte kernel.
 	/// </summary>
-	internal override void BlendRgb(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection)
+	internal override void BlendRgb(byte[] dst, int dstOffset, int count, int color, byte[] mask, int maskOffset)
 	{
 		byte backdropAlpha = (byte)PaneManagerContextEditor.SaveLine(67934);
-		for (int i = PaneManagerContextEditor.SaveLine(67938); i < activeMessage; i += PaneManagerContextEditor.SaveLine(68122))
+		for (int i = PaneManagerContextEditor.SaveLine(67938); i < count; i += PaneManagerContextEditor.SaveLine(68122))
 		{
-			if (childVariable[messageCollection + i] > PaneManagerContextEditor.SaveLine(67942))
+			if (mask[maskOffset + i] > PaneManagerContextEditor.SaveLine(67942))
 			{
 				// Unpacking sits inside the loop because mask scaling overwrites these locals on
 				// partially covered pixels.
-				byte sourceAlpha = (byte)((lastPropStore >> PaneManagerContextEditor.SaveLine(67946)) & PaneManagerContextEditor.SaveLine(67950));
-				byte sourceRed = (byte)((lastPropStore >> PaneManagerContextEditor.SaveLine(67954)) & PaneManagerContextEditor.SaveLine(67958));
-				byte sourceGreen = (byte)((lastPropStore >> PaneManagerContextEditor.SaveLine(67962)) & PaneManagerContextEditor.SaveLine(67966));
-				byte sourceBlue = (byte)(lastPropStore & PaneManagerContextEditor.SaveLine(67970));
-				if (childVariable[messageCollection + i] < PaneManagerContextEditor.SaveLine(67974))
+				byte sourceAlpha = (byte)((color >> PaneManagerContextEditor.SaveLine(67946)) & PaneManagerContextEditor.SaveLine(67950));
+				byte sourceRed = (byte)((color >> PaneManagerContextEditor.SaveLine(67954)) & PaneManagerContextEditor.SaveLine(67958));
+				byte sourceGreen = (byte)((color >> PaneManagerContextEditor.SaveLine(67962)) & PaneManagerContextEditor.SaveLine(67966));
+				byte sourceBlue = (byte)(color & PaneManagerContextEditor.SaveLine(67970));
+				if (mask[maskOffset + i] < PaneManagerContextEditor.SaveLine(67974))
 				{
-					sourceRed = (byte)((sourceRed * childVariable[messageCollection + i] + PaneManagerContextEditor.SaveLine(67978)) >> PaneManagerContextEditor.SaveLine(67982));
-					sourceGreen = (byte)((sourceGreen * childVariable[messageCollection + i] + PaneManagerContextEditor.SaveLine(67986)) >> PaneManagerContextEditor.SaveLine(67990));
-					sourceBlue = (byte)((sourceBlue * childVariable[messageCollection + i] + PaneManagerContextEditor.SaveLine(67994)) >> PaneManagerContextEditor.SaveLine(67998));
-					sourceAlpha = (byte)((sourceAlpha * childVariable[messageCollection + i] + PaneManagerContextEditor.SaveLine(68002)) >> PaneManagerContextEditor.SaveLine(68006));
+					sourceRed = (byte)((sourceRed * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(67978)) >> PaneManagerContextEditor.SaveLine(67982));
+					sourceGreen = (byte)((sourceGreen * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(67986)) >> PaneManagerContextEditor.SaveLine(67990));
+					sourceBlue = (byte)((sourceBlue * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(67994)) >> PaneManagerContextEditor.SaveLine(67998));
+					sourceAlpha = (byte)((sourceAlpha * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(68002)) >> PaneManagerContextEditor.SaveLine(68006));
 				}
 				if (sourceAlpha > PaneManagerContextEditor.SaveLine(68010))
 				{
-					byte backdropRed = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(68014) * i];
-					byte backdropGreen = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(68018) * i + PaneManagerContextEditor.SaveLine(68022)];
-					byte backdropBlue = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(68026) * i + PaneManagerContextEditor.SaveLine(68030)];
+					byte backdropRed = dst[dstOffset + PaneManagerContextEditor.SaveLine(68014) * i];
+					byte backdropGreen = dst[dstOffset + PaneManagerContextEditor.SaveLine(68018) * i + PaneManagerContextEditor.SaveLine(68022)];
+					byte backdropBlue = dst[dstOffset + PaneManagerContextEditor.SaveLine(68026) * i + PaneManagerContextEditor.SaveLine(68030)];
 					byte inverseBackdropAlpha = (byte)(PaneManagerContextEditor.SaveLine(68034) - backdropAlpha);
 					byte inverseSourceAlpha = (byte)(PaneManagerContextEditor.SaveLine(68038) - sourceAlpha);
 					int alphaProduct = sourceAlpha * backdropAlpha;
@@ -332,9 +332,9 @@ internal class OverlayBlendCompositor : BlendCompositor
 					backdropRed = (byte)(((PaneManagerContextEditor.SaveLine(68042) * backdropRed < backdropAlpha) ? (PaneManagerContextEditor.SaveLine(68054) * sourceRed * backdropRed + sourceRed * inverseBackdropAlpha + backdropRed * inverseSourceAlpha) : (alphaProduct - PaneManagerContextEditor.SaveLine(68046) * (backdropAlpha - backdropRed) * (sourceAlpha - sourceRed) + sourceRed * inverseBackdropAlpha + backdropRed * inverseSourceAlpha + PaneManagerContextEditor.SaveLine(68050))) >> PaneManagerContextEditor.SaveLine(68058));
 					backdropGreen = (byte)(((PaneManagerContextEditor.SaveLine(68062) * backdropGreen < backdropAlpha) ? (PaneManagerContextEditor.SaveLine(68074) * sourceGreen * backdropGreen + sourceGreen * inverseBackdropAlpha + backdropGreen * inverseSourceAlpha) : (alphaProduct - PaneManagerContextEditor.SaveLine(68066) * (backdropAlpha - backdropGreen) * (sourceAlpha - sourceGreen) + sourceGreen * inverseBackdropAlpha + backdropGreen * inverseSourceAlpha + PaneManagerContextEditor.SaveLine(68070))) >> PaneManagerContextEditor.SaveLine(68078));
 					backdropBlue = (byte)(((PaneManagerContextEditor.SaveLine(68082) * backdropBlue < backdropAlpha) ? (PaneManagerContextEditor.SaveLine(68094) * sourceBlue * backdropBlue + sourceBlue * inverseBackdropAlpha + backdropBlue * inverseSourceAlpha) : (alphaProduct - PaneManagerContextEditor.SaveLine(68086) * (backdropAlpha - backdropBlue) * (sourceAlpha - sourceBlue) + sourceBlue * inverseBackdropAlpha + backdropBlue * inverseSourceAlpha + PaneManagerContextEditor.SaveLine(68090))) >> PaneManagerContextEditor.SaveLine(68098));
-					lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(68102) * i] = backdropRed;
-					lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(68106) * i + PaneManagerContextEditor.SaveLine(68110)] = backdropGreen;
-					lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(68114) * i + PaneManagerContextEditor.SaveLine(68118)] = backdropBlue;
+					dst[dstOffset + PaneManagerContextEditor.SaveLine(68102) * i] = backdropRed;
+					dst[dstOffset + PaneManagerContextEditor.SaveLine(68106) * i + PaneManagerContextEditor.SaveLine(68110)] = backdropGreen;
+					dst[dstOffset + PaneManagerContextEditor.SaveLine(68114) * i + PaneManagerContextEditor.SaveLine(68118)] = backdropBlue;
 				}
 			}
 		}
@@ -344,33 +344,33 @@ internal class OverlayBlendCompositor : BlendCompositor
 	/// Single-channel grey variant. The source holds grey and alpha at a fixed stride, the backdrop
 	/// is one byte per pixel indexed directly by i, and its alpha is the fixed value set below.
 	/// </summary>
-	internal override void BlendGray(byte[] lineAvailable, int managerInitialized, int activeMessage, byte[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+	internal override void BlendGray(byte[] dst, int dstOffset, int count, byte[] src, int srcOffset, byte[] mask, int maskOffset)
 	{
 		// The grey backdrop has no alpha channel, so every blend step uses this constant.
 		byte backdropAlpha = (byte)PaneManagerContextEditor.SaveLine(68126);
-		for (int i = PaneManagerContextEditor.SaveLine(68130); i < activeMessage; i += PaneManagerContextEditor.SaveLine(68202))
+		for (int i = PaneManagerContextEditor.SaveLine(68130); i < count; i += PaneManagerContextEditor.SaveLine(68202))
 		{
-			if (messageCollection[activeManager + i] > PaneManagerContextEditor.SaveLine(68134))
+			if (mask[maskOffset + i] > PaneManagerContextEditor.SaveLine(68134))
 			{
-				byte sourceGray = lastPropStore[childVariable + PaneManagerContextEditor.SaveLine(68138) * i];
-				byte sourceAlpha = lastPropStore[childVariable + PaneManagerContextEditor.SaveLine(68142) * i + PaneManagerContextEditor.SaveLine(68146)];
+				byte sourceGray = src[srcOffset + PaneManagerContextEditor.SaveLine(68138) * i];
+				byte sourceAlpha = src[srcOffset + PaneManagerContextEditor.SaveLine(68142) * i + PaneManagerContextEditor.SaveLine(68146)];
 				// Coverage scales grey and alpha together, leaving the source premultiplied for
 				// the formula.
-				if (messageCollection[activeManager + i] < PaneManagerContextEditor.SaveLine(68150))
+				if (mask[maskOffset + i] < PaneManagerContextEditor.SaveLine(68150))
 				{
-					sourceGray = (byte)((sourceGray * messageCollection[activeManager + i] + PaneManagerContextEditor.SaveLine(68154)) >> PaneManagerContextEditor.SaveLine(68158));
-					sourceAlpha = (byte)((sourceAlpha * messageCollection[activeManager + i] + PaneManagerContextEditor.SaveLine(68162)) >> PaneManagerContextEditor.SaveLine(68166));
+					sourceGray = (byte)((sourceGray * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(68154)) >> PaneManagerContextEditor.SaveLine(68158));
+					sourceAlpha = (byte)((sourceAlpha * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(68162)) >> PaneManagerContextEditor.SaveLine(68166));
 				}
 				if (sourceAlpha > PaneManagerContextEditor.SaveLine(68170))
 				{
-					byte backdropGray = lineAvailable[managerInitialized + i];
+					byte backdropGray = dst[dstOffset + i];
 					byte inverseBackdropAlpha = (byte)(PaneManagerContextEditor.SaveLine(68174) - backdropAlpha);
 					byte inverseSourceAlpha = (byte)(PaneManagerContextEditor.SaveLine(68178) - sourceAlpha);
 					int alphaProduct = sourceAlpha * backdropAlpha;
 					// This is the same overlay split as the colour kernels, applied to one channel
 					// with the factored screen-style arm.
 					backdropGray = (byte)(((PaneManagerContextEditor.SaveLine(68182) * backdropGray < backdropAlpha) ? (PaneManagerContextEditor.SaveLine(68194) * sourceGray * backdropGray + sourceGray * inverseBackdropAlpha + backdropGray * inverseSourceAlpha) : (alphaProduct - PaneManagerContextEditor.SaveLine(68186) * (backdropAlpha - backdropGray) * (sourceAlpha - sourceGray) + sourceGray * inverseBackdropAlpha + backdropGray * inverseSourceAlpha + PaneManagerContextEditor.SaveLine(68190))) >> PaneManagerContextEditor.SaveLine(68198));
-					lineAvailable[managerInitialized + i] = backdropGray;
+					dst[dstOffset + i] = backdropGray;
 				}
 			}
 		}
@@ -378,34 +378,34 @@ internal class OverlayBlendCompositor : BlendCompositor
 
 	/// <summary>
 	/// Grey backdrop with one solid packed source. Alpha and grey come from separate fields of
-	/// lastPropStore and are re-read per pixel because masking overwrites them.
+	/// color and are re-read per pixel because masking overwrites them.
 	/// </summary>
-	internal override void BlendGray(byte[] lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, byte[] childVariable, int messageCollection)
+	internal override void BlendGray(byte[] dst, int dstOffset, int count, int color, byte[] mask, int maskOffset)
 	{
 		byte backdropAlpha = (byte)PaneManagerContextEditor.SaveLine(68206);
-		for (int i = PaneManagerContextEditor.SaveLine(68210); i < activeMessage; i += PaneManagerContextEditor.SaveLine(68282))
+		for (int i = PaneManagerContextEditor.SaveLine(68210); i < count; i += PaneManagerContextEditor.SaveLine(68282))
 		{
-			if (childVariable[messageCollection + i] > PaneManagerContextEditor.SaveLine(68214))
+			if (mask[maskOffset + i] > PaneManagerContextEditor.SaveLine(68214))
 			{
-				byte sourceAlpha = (byte)((lastPropStore >> PaneManagerContextEditor.SaveLine(68218)) & PaneManagerContextEditor.SaveLine(68222));
+				byte sourceAlpha = (byte)((color >> PaneManagerContextEditor.SaveLine(68218)) & PaneManagerContextEditor.SaveLine(68222));
 				// Only the lowest field is taken as grey. Any other bits in the packed value
 				// besides the alpha field are ignored.
-				byte sourceGray = (byte)(lastPropStore & PaneManagerContextEditor.SaveLine(68226));
-				if (childVariable[messageCollection + i] < PaneManagerContextEditor.SaveLine(68230))
+				byte sourceGray = (byte)(color & PaneManagerContextEditor.SaveLine(68226));
+				if (mask[maskOffset + i] < PaneManagerContextEditor.SaveLine(68230))
 				{
-					sourceGray = (byte)((sourceGray * childVariable[messageCollection + i] + PaneManagerContextEditor.SaveLine(68234)) >> PaneManagerContextEditor.SaveLine(68238));
-					sourceAlpha = (byte)((sourceAlpha * childVariable[messageCollection + i] + PaneManagerContextEditor.SaveLine(68242)) >> PaneManagerContextEditor.SaveLine(68246));
+					sourceGray = (byte)((sourceGray * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(68234)) >> PaneManagerContextEditor.SaveLine(68238));
+					sourceAlpha = (byte)((sourceAlpha * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(68242)) >> PaneManagerContextEditor.SaveLine(68246));
 				}
 				if (sourceAlpha > PaneManagerContextEditor.SaveLine(68250))
 				{
-					byte backdropGray = lineAvailable[managerInitialized + i];
+					byte backdropGray = dst[dstOffset + i];
 					byte inverseBackdropAlpha = (byte)(PaneManagerContextEditor.SaveLine(68254) - backdropAlpha);
 					byte inverseSourceAlpha = (byte)(PaneManagerContextEditor.SaveLine(68258) - sourceAlpha);
 					int alphaProduct = sourceAlpha * backdropAlpha;
 					// Same single-channel overlay as the per-pixel grey kernel. Keep the two
 					// identical.
 					backdropGray = (byte)(((PaneManagerContextEditor.SaveLine(68262) * backdropGray < backdropAlpha) ? (PaneManagerContextEditor.SaveLine(68274) * sourceGray * backdropGray + sourceGray * inverseBackdropAlpha + backdropGray * inverseSourceAlpha) : (alphaProduct - PaneManagerContextEditor.SaveLine(68266) * (backdropAlpha - backdropGray) * (sourceAlpha - sourceGray) + sourceGray * inverseBackdropAlpha + backdropGray * inverseSourceAlpha + PaneManagerContextEditor.SaveLine(68270))) >> PaneManagerContextEditor.SaveLine(68278));
-					lineAvailable[managerInitialized + i] = backdropGray;
+					dst[dstOffset + i] = backdropGray;
 				}
 			}
 		}

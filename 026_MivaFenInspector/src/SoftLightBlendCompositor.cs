@@ -18,49 +18,49 @@ namespace MivaFen.Inspector
 
     /// <summary>
     /// Variant with a packed-int destination and a packed-int source. Destination starts at
-    /// managerInitialized, source at childVariable, mask at activeManager. activeMessage pixels are
+    /// dstOffset, source at srcOffset, mask at maskOffset. count pixels are
     /// processed, and each one is read and written at the same relative index in all three arrays.
     /// </summary>
     internal override void BlendRgba(
-      int[] lineAvailable,
-      int managerInitialized,
-      int activeMessage,
-      int[] lastPropStore,
-      int childVariable,
-      byte[] messageCollection,
-      int activeManager)
+      int[] dst,
+      int dstOffset,
+      int count,
+      int[] src,
+      int srcOffset,
+      byte[] mask,
+      int maskOffset)
     {
       // Pixels are independent: each iteration reads and writes only its own destination element,
       // so no order between pixels matters.
-      for (int index = PaneManagerContextEditor.SaveLine(69662); index < activeMessage; index += PaneManagerContextEditor.SaveLine(70254))
+      for (int index = PaneManagerContextEditor.SaveLine(69662); index < count; index += PaneManagerContextEditor.SaveLine(70254))
       {
         // Mask values at or below the threshold leave the destination pixel untouched. This also
         // skips all the floating-point work for uncovered pixels.
-        if ((uint) messageCollection[activeManager + index] > (uint) PaneManagerContextEditor.SaveLine(69666))
+        if ((uint) mask[maskOffset + index] > (uint) PaneManagerContextEditor.SaveLine(69666))
         {
           // The four channels are unpacked with a shift and mask each, in alpha, red, green, blue
           // order. The repack at the end uses the same shift order, so changing one set of shifts
           // without the other swaps channels.
-          byte sourceAlpha = (byte) ((uint) lastPropStore[childVariable + index] >> PaneManagerContextEditor.SaveLine(69670) & (uint) PaneManagerContextEditor.SaveLine(69674));
-          byte sourceRed = (byte) ((uint) lastPropStore[childVariable + index] >> PaneManagerContextEditor.SaveLine(69678) & (uint) PaneManagerContextEditor.SaveLine(69682));
-          byte sourceGreen = (byte) ((uint) lastPropStore[childVariable + index] >> PaneManagerContextEditor.SaveLine(69686) & (uint) PaneManagerContextEditor.SaveLine(69690));
-          byte sourceBlue = (byte) ((uint) lastPropStore[childVariable + index] & (uint) PaneManagerContextEditor.SaveLine(69694));
+          byte sourceAlpha = (byte) ((uint) src[srcOffset + index] >> PaneManagerContextEditor.SaveLine(69670) & (uint) PaneManagerContextEditor.SaveLine(69674));
+          byte sourceRed = (byte) ((uint) src[srcOffset + index] >> PaneManagerContextEditor.SaveLine(69678) & (uint) PaneManagerContextEditor.SaveLine(69682));
+          byte sourceGreen = (byte) ((uint) src[srcOffset + index] >> PaneManagerContextEditor.SaveLine(69686) & (uint) PaneManagerContextEditor.SaveLine(69690));
+          byte sourceBlue = (byte) ((uint) src[srcOffset + index] & (uint) PaneManagerContextEditor.SaveLine(69694));
           // Each source channel is pre-scaled by the mask coverage. Every branch below works with
           // these coverage-weighted values, not the raw source bytes.
-          double red = (double) sourceRed * (double) messageCollection[activeManager + index] / (double) PaneManagerContextEditor.AttachDrive(69698);
-          double green = (double) sourceGreen * (double) messageCollection[activeManager + index] / (double) PaneManagerContextEditor.AttachDrive(69706);
-          double blue = (double) sourceBlue * (double) messageCollection[activeManager + index] / (double) PaneManagerContextEditor.AttachDrive(69714);
-          double alpha = (double) sourceAlpha * (double) messageCollection[activeManager + index] / (double) PaneManagerContextEditor.AttachDrive(69722);
+          double red = (double) sourceRed * (double) mask[maskOffset + index] / (double) PaneManagerContextEditor.AttachDrive(69698);
+          double green = (double) sourceGreen * (double) mask[maskOffset + index] / (double) PaneManagerContextEditor.AttachDrive(69706);
+          double blue = (double) sourceBlue * (double) mask[maskOffset + index] / (double) PaneManagerContextEditor.AttachDrive(69714);
+          double alpha = (double) sourceAlpha * (double) mask[maskOffset + index] / (double) PaneManagerContextEditor.AttachDrive(69722);
           // A pixel whose coverage-weighted alpha is too small to matter is left as it is, even
           // though its mask passed the first test.
           if (alpha > (double) PaneManagerContextEditor.AttachDrive(69730))
           {
             // Destination channels are read only after both skip tests pass, so skipped pixels
             // cost no unpacking.
-            byte destAlpha = (byte) ((uint) lineAvailable[managerInitialized + index] >> PaneManagerContextEditor.SaveLine(69738) & (uint) PaneManagerContextEditor.SaveLine(69742));
-            byte destRed = (byte) ((uint) lineAvailable[managerInitialized + index] >> PaneManagerContextEditor.SaveLine(69746) & (uint) PaneManagerContextEditor.SaveLine(69750));
-            byte destGreen = (byte) ((uint) lineAvailable[managerInitialized + index] >> PaneManagerContextEditor.SaveLine(69754) & (uint) PaneManagerContextEditor.SaveLine(69758));
-            byte destBlue = (byte) ((uint) lineAvailable[managerInitialized + index] & (uint) PaneManagerContextEditor.SaveLine(69762));
+            byte destAlpha = (byte) ((uint) dst[dstOffset + index] >> PaneManagerContextEditor.SaveLine(69738) & (uint) PaneManagerContextEditor.SaveLine(69742));
+            byte destRed = (byte) ((uint) dst[dstOffset + index] >> PaneManagerContextEditor.SaveLine(69746) & (uint) PaneManagerContextEditor.SaveLine(69750));
+            byte destGreen = (byte) ((uint) dst[dstOffset + index] >> PaneManagerContextEditor.SaveLine(69754) & (uint) PaneManagerContextEditor.SaveLine(69758));
+            byte destBlue = (byte) ((uint) dst[dstOffset + index] & (uint) PaneManagerContextEditor.SaveLine(69762));
             // Destination colour is normalised to doubles so it can be mixed with the weighted
             // source values in the blend formulas.
             double backRed = (double) destRed / (double) PaneManagerContextEditor.AttachDrive(69766);
@@ -74,8 +74,8 @@ namespace MivaFen.Inspector
             // reloads it from the source array. The integer product with the mask is rescaled by a
             // shift, with an added rounding term. When coverage is full, this step is skipped and
             // the alpha is kept unchanged.
-            if ((int) messageCollection[activeManager + index] < PaneManagerContextEditor.SaveLine(69802))
-              sourceAlpha = (byte) ((uint) ((int) sourceAlpha * (int) messageCollection[activeManager + index] + PaneManagerContextEditor.SaveLine(69806)) >> PaneManagerContextEditor.SaveLine(69810));
+            if ((int) mask[maskOffset + index] < PaneManagerContextEditor.SaveLine(69802))
+              sourceAlpha = (byte) ((uint) ((int) sourceAlpha * (int) mask[maskOffset + index] + PaneManagerContextEditor.SaveLine(69806)) >> PaneManagerContextEditor.SaveLine(69810));
             // Each channel takes one of three soft-light branches. The first runs when the doubled
             // weighted source channel is below alpha. The second runs when the destination channel
             // relative to backAlpha is on one side of the split. Otherwise a square-root form is
@@ -112,7 +112,7 @@ namespace MivaFen.Inspector
             byte resultAlpha = (byte) ((int) sourceAlpha + (int) destAlpha - ((int) sourceAlpha * (int) destAlpha + PaneManagerContextEditor.SaveLine(70234) >> PaneManagerContextEditor.SaveLine(70238)));
             // Repacking uses addition rather than bitwise OR. This only gives the same result
             // while each channel stays inside its own field.
-            lineAvailable[managerInitialized + index] = ((int) resultAlpha << PaneManagerContextEditor.SaveLine(70242)) + ((int) resultRed << PaneManagerContextEditor.SaveLine(70246)) + ((int) resultGreen << PaneManagerContextEditor.SaveLine(70250)) + (int) resultBlue;
+            dst[dstOffset + index] = ((int) resultAlpha << PaneManagerContextEditor.SaveLine(70242)) + ((int) resultRed << PaneManagerContextEditor.SaveLine(70246)) + ((int) resultGreen << PaneManagerContextEditor.SaveLine(70250)) + (int) resultBlue;
           }
         }
       }
@@ -120,41 +120,41 @@ namespace MivaFen.Inspector
 
     /// <summary>
     /// Variant with a packed-int destination and one solid source colour for every pixel. The mask
-    /// starts at messageCollection.
+    /// starts at maskOffset.
     /// </summary>
     internal override void
       BlendRgba(
-        int[] lineAvailable,
-        int managerInitialized,
-        int activeMessage,
-        int lastPropStore,
-        byte[] childVariable,
-        int messageCollection)
+        int[] dst,
+        int dstOffset,
+        int count,
+        int color,
+        byte[] mask,
+        int maskOffset)
     {
       // The solid colour is unpacked once, outside the loop, because it is the same for every
       // pixel.
-      byte sourceAlpha = (byte) ((uint) lastPropStore >> PaneManagerContextEditor.SaveLine(70258) & (uint) PaneManagerContextEditor.SaveLine(70262));
-      byte sourceRed = (byte) ((uint) lastPropStore >> PaneManagerContextEditor.SaveLine(70266) & (uint) PaneManagerContextEditor.SaveLine(70270));
-      byte sourceGreen = (byte) ((uint) lastPropStore >> PaneManagerContextEditor.SaveLine(70274) & (uint) PaneManagerContextEditor.SaveLine(70278));
-      byte sourceBlue = (byte) ((uint) lastPropStore & (uint) PaneManagerContextEditor.SaveLine(70282));
+      byte sourceAlpha = (byte) ((uint) color >> PaneManagerContextEditor.SaveLine(70258) & (uint) PaneManagerContextEditor.SaveLine(70262));
+      byte sourceRed = (byte) ((uint) color >> PaneManagerContextEditor.SaveLine(70266) & (uint) PaneManagerContextEditor.SaveLine(70270));
+      byte sourceGreen = (byte) ((uint) color >> PaneManagerContextEditor.SaveLine(70274) & (uint) PaneManagerContextEditor.SaveLine(70278));
+      byte sourceBlue = (byte) ((uint) color & (uint) PaneManagerContextEditor.SaveLine(70282));
       // Each pixel is handled on its own, as in the per-pixel overload.
-      for (int index = PaneManagerContextEditor.SaveLine(70286); index < activeMessage; index += PaneManagerContextEditor.SaveLine(70850))
+      for (int index = PaneManagerContextEditor.SaveLine(70286); index < count; index += PaneManagerContextEditor.SaveLine(70850))
       {
         // Pixels with mask coverage at or below the threshold are skipped.
-        if ((uint) childVariable[messageCollection + index] > (uint) PaneManagerContextEditor.SaveLine(70290))
+        if ((uint) mask[maskOffset + index] > (uint) PaneManagerContextEditor.SaveLine(70290))
         {
           // Coverage weighting is still per pixel, even though the colour is fixed.
-          double red = (double) sourceRed * (double) childVariable[messageCollection + index] / (double) PaneManagerContextEditor.AttachDrive(70294);
-          double green = (double) sourceGreen * (double) childVariable[messageCollection + index] / (double) PaneManagerContextEditor.AttachDrive(70302);
-          double blue = (double) sourceBlue * (double) childVariable[messageCollection + index] / (double) PaneManagerContextEditor.AttachDrive(70310);
-          double alpha = (double) sourceAlpha * (double) childVariable[messageCollection + index] / (double) PaneManagerContextEditor.AttachDrive(70318);
+          double red = (double) sourceRed * (double) mask[maskOffset + index] / (double) PaneManagerContextEditor.AttachDrive(70294);
+          double green = (double) sourceGreen * (double) mask[maskOffset + index] / (double) PaneManagerContextEditor.AttachDrive(70302);
+          double blue = (double) sourceBlue * (double) mask[maskOffset + index] / (double) PaneManagerContextEditor.AttachDrive(70310);
+          double alpha = (double) sourceAlpha * (double) mask[maskOffset + index] / (double) PaneManagerContextEditor.AttachDrive(70318);
           // Pixels whose weighted alpha is too small are left unchanged.
           if (alpha > (double) PaneManagerContextEditor.AttachDrive(70326))
           {
-            byte destAlpha = (byte) ((uint) lineAvailable[managerInitialized + index] >> PaneManagerContextEditor.SaveLine(70334) & (uint) PaneManagerContextEditor.SaveLine(70338));
-            byte destRed = (byte) ((uint) lineAvailable[managerInitialized + index] >> PaneManagerContextEditor.SaveLine(70342) & (uint) PaneManagerContextEditor.SaveLine(70346));
-            byte destGreen = (byte) ((uint) lineAvailable[managerInitialized + index] >> PaneManagerContextEditor.SaveLine(70350) & (uint) PaneManagerContextEditor.SaveLine(70354));
-            byte destBlue = (byte) ((uint) lineAvailable[managerInitialized + index] & (uint) PaneManagerContextEditor.SaveLine(70358));
+            byte destAlpha = (byte) ((uint) dst[dstOffset + index] >> PaneManagerContextEditor.SaveLine(70334) & (uint) PaneManagerContextEditor.SaveLine(70338));
+            byte destRed = (byte) ((uint) dst[dstOffset + index] >> PaneManagerContextEditor.SaveLine(70342) & (uint) PaneManagerContextEditor.SaveLine(70346));
+            byte destGreen = (byte) ((uint) dst[dstOffset + index] >> PaneManagerContextEditor.SaveLine(70350) & (uint) PaneManagerContextEditor.SaveLine(70354));
+            byte destBlue = (byte) ((uint) dst[dstOffset + index] & (uint) PaneManagerContextEditor.SaveLine(70358));
             double backRed = (double) destRed / (double) PaneManagerContextEditor.AttachDrive(70362);
             double backGreen = (double) destGreen / (double) PaneManagerContextEditor.AttachDrive(70370);
             double backBlue = (double) destBlue / (double) PaneManagerContextEditor.AttachDrive(70378);
@@ -164,8 +164,8 @@ namespace MivaFen.Inspector
             // itself would carry the reduction into every later pixel, because the solid colour is
             // never reloaded.
             byte pixelAlpha = sourceAlpha;
-            if ((int) childVariable[messageCollection + index] < PaneManagerContextEditor.SaveLine(70398))
-              pixelAlpha = (byte) ((uint) ((int) pixelAlpha * (int) childVariable[messageCollection + index] + PaneManagerContextEditor.SaveLine(70402)) >> PaneManagerContextEditor.SaveLine(70406));
+            if ((int) mask[maskOffset + index] < PaneManagerContextEditor.SaveLine(70398))
+              pixelAlpha = (byte) ((uint) ((int) pixelAlpha * (int) mask[maskOffset + index] + PaneManagerContextEditor.SaveLine(70402)) >> PaneManagerContextEditor.SaveLine(70406));
             // The same three-branch soft-light formula as the per-pixel overload is applied to
             // each channel.
             if ((double) PaneManagerContextEditor.AttachDrive(70410) * red < alpha)
@@ -193,7 +193,7 @@ namespace MivaFen.Inspector
             // The alpha union uses the per-pixel copy, never the shared sourceAlpha.
             byte resultAlpha = (byte) ((int) pixelAlpha + (int) destAlpha - ((int) pixelAlpha * (int) destAlpha + PaneManagerContextEditor.SaveLine(70830) >> PaneManagerContextEditor.SaveLine(70834)));
             // Channels are repacked with the same shift order used when unpacking.
-            lineAvailable[managerInitialized + index] = ((int) resultAlpha << PaneManagerContextEditor.SaveLine(70838)) + ((int) resultRed << PaneManagerContextEditor.SaveLine(70842)) + ((int) resultGreen << PaneManagerContextEditor.SaveLine(70846)) + (int) resultBlue;
+            dst[dstOffset + index] = ((int) resultAlpha << PaneManagerContextEditor.SaveLine(70838)) + ((int) resultRed << PaneManagerContextEditor.SaveLine(70842)) + ((int) resultGreen << PaneManagerContextEditor.SaveLine(70846)) + (int) resultBlue;
           }
         }
       }
@@ -207,38 +207,38 @@ namespace MivaFen.Inspector
     /// </summary>
     internal override void
       BlendRgba(
-        byte[] lineAvailable,
-        int managerInitialized,
-        int activeMessage,
-        byte[] lastPropStore,
-        int childVariable,
-        byte[] messageCollection,
-        int activeManager)
+        byte[] dst,
+        int dstOffset,
+        int count,
+        byte[] src,
+        int srcOffset,
+        byte[] mask,
+        int maskOffset)
     {
       // Pixels are independent, and each one touches only its own stride-sized slot.
-      for (int index = PaneManagerContextEditor.SaveLine(70854); index < activeMessage; index += PaneManagerContextEditor.SaveLine(71462))
+      for (int index = PaneManagerContextEditor.SaveLine(70854); index < count; index += PaneManagerContextEditor.SaveLine(71462))
       {
         // Mask values at or below the threshold leave the pixel untouched.
-        if ((uint) messageCollection[activeManager + index] >
+        if ((uint) mask[maskOffset + index] >
             (uint) PaneManagerContextEditor.SaveLine(70858))
         {
-          // Source bytes are read from the interleaved slot at offset childVariable.
-          byte sourceRed = lastPropStore[childVariable + PaneManagerContextEditor.SaveLine(70862) * index];
-          byte sourceGreen = lastPropStore[childVariable + PaneManagerContextEditor.SaveLine(70866) * index + PaneManagerContextEditor.SaveLine(70870)];
-          byte sourceBlue = lastPropStore[childVariable + PaneManagerContextEditor.SaveLine(70874) * index + PaneManagerContextEditor.SaveLine(70878)];
-          byte sourceAlpha = lastPropStore[childVariable + PaneManagerContextEditor.SaveLine(70882) * index + PaneManagerContextEditor.SaveLine(70886)];
-          double red = (double) sourceRed * (double) messageCollection[activeManager + index] / (double) PaneManagerContextEditor.AttachDrive(70890);
-          double green = (double) sourceGreen * (double) messageCollection[activeManager + index] / (double) PaneManagerContextEditor.AttachDrive(70898);
-          double blue = (double) sourceBlue * (double) messageCollection[activeManager + index] / (double) PaneManagerContextEditor.AttachDrive(70906);
-          double alpha = (double) sourceAlpha * (double) messageCollection[activeManager + index] / (double) PaneManagerContextEditor.AttachDrive(70914);
+          // Source bytes are read from the interleaved slot at offset srcOffset.
+          byte sourceRed = src[srcOffset + PaneManagerContextEditor.SaveLine(70862) * index];
+          byte sourceGreen = src[srcOffset + PaneManagerContextEditor.SaveLine(70866) * index + PaneManagerContextEditor.SaveLine(70870)];
+          byte sourceBlue = src[srcOffset + PaneManagerContextEditor.SaveLine(70874) * index + PaneManagerContextEditor.SaveLine(70878)];
+          byte sourceAlpha = src[srcOffset + PaneManagerContextEditor.SaveLine(70882) * index + PaneManagerContextEditor.SaveLine(70886)];
+          double red = (double) sourceRed * (double) mask[maskOffset + index] / (double) PaneManagerContextEditor.AttachDrive(70890);
+          double green = (double) sourceGreen * (double) mask[maskOffset + index] / (double) PaneManagerContextEditor.AttachDrive(70898);
+          double blue = (double) sourceBlue * (double) mask[maskOffset + index] / (double) PaneManagerContextEditor.AttachDrive(70906);
+          double alpha = (double) sourceAlpha * (double) mask[maskOffset + index] / (double) PaneManagerContextEditor.AttachDrive(70914);
           // Pixels whose weighted alpha is too small are skipped before the destination is read.
           if (alpha > (double) PaneManagerContextEditor.AttachDrive(70922))
           {
             // Destination bytes are read in the same channel order they are written back in below.
-            byte destRed = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(70930) * index];
-            byte destGreen = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(70934) * index + PaneManagerContextEditor.SaveLine(70938)];
-            byte destBlue = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(70942) * index + PaneManagerContextEditor.SaveLine(70946)];
-            byte destAlpha = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(70950) * index + PaneManagerContextEditor.SaveLine(70954)];
+            byte destRed = dst[dstOffset + PaneManagerContextEditor.SaveLine(70930) * index];
+            byte destGreen = dst[dstOffset + PaneManagerContextEditor.SaveLine(70934) * index + PaneManagerContextEditor.SaveLine(70938)];
+            byte destBlue = dst[dstOffset + PaneManagerContextEditor.SaveLine(70942) * index + PaneManagerContextEditor.SaveLine(70946)];
+            byte destAlpha = dst[dstOffset + PaneManagerContextEditor.SaveLine(70950) * index + PaneManagerContextEditor.SaveLine(70954)];
             double backRed = (double) destRed / (double) PaneManagerContextEditor.AttachDrive(70958);
             double backGreen = (double) destGreen / (double) PaneManagerContextEditor.AttachDrive(70966);
             double backBlue = (double) destBlue / (double) PaneManagerContextEditor.AttachDrive(70974);
@@ -246,8 +246,8 @@ namespace MivaFen.Inspector
             double backAlpha = (double) ((int) destAlpha != 0 ? (int) destAlpha : PaneManagerContextEditor.SaveLine(70982)) / (double) PaneManagerContextEditor.AttachDrive(70986);
             // Overwriting sourceAlpha is safe here because it is re-read from the source buffer on
             // every iteration.
-            if ((int) messageCollection[activeManager + index] < PaneManagerContextEditor.SaveLine(70994))
-              sourceAlpha = (byte) ((uint) ((int) sourceAlpha * (int) messageCollection[activeManager + index] + PaneManagerContextEditor.SaveLine(70998)) >> PaneManagerContextEditor.SaveLine(71002));
+            if ((int) mask[maskOffset + index] < PaneManagerContextEditor.SaveLine(70994))
+              sourceAlpha = (byte) ((uint) ((int) sourceAlpha * (int) mask[maskOffset + index] + PaneManagerContextEditor.SaveLine(70998)) >> PaneManagerContextEditor.SaveLine(71002));
             // This uses the same three-branch soft-light formula per channel as the packed-int
             // overloads.
             if ((double) PaneManagerContextEditor.AttachDrive(71006) * red < alpha)
@@ -277,10 +277,10 @@ namespace MivaFen.Inspector
             // destination alpha on its right-hand side.
             destAlpha = (byte) ((int) sourceAlpha + (int) destAlpha - ((int) sourceAlpha * (int) destAlpha + PaneManagerContextEditor.SaveLine(71426) >> PaneManagerContextEditor.SaveLine(71430)));
             // All four bytes are written back into the same slot they were read from.
-            lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(71434) * index] = destRed;
-            lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(71438) * index + PaneManagerContextEditor.SaveLine(71442)] = destGreen;
-            lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(71446) * index + PaneManagerContextEditor.SaveLine(71450)] = destBlue;
-            lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(71454) * index + PaneManagerContextEditor.SaveLine(71458)] = destAlpha;
+            dst[dstOffset + PaneManagerContextEditor.SaveLine(71434) * index] = destRed;
+            dst[dstOffset + PaneManagerContextEditor.SaveLine(71438) * index + PaneManagerContextEditor.SaveLine(71442)] = destGreen;
+            dst[dstOffset + PaneManagerContextEditor.SaveLine(71446) * index + PaneManagerContextEditor.SaveLine(71450)] = destBlue;
+            dst[dstOffset + PaneManagerContextEditor.SaveLine(71454) * index + PaneManagerContextEditor.SaveLine(71458)] = destAlpha;
           }
         }
       }
@@ -291,35 +291,35 @@ namespace MivaFen.Inspector
     /// </summary>
     internal override void
       BlendRgba(
-        byte[] lineAvailable,
-        int managerInitialized,
-        int activeMessage,
-        int lastPropStore,
-        byte[] childVariable,
-        int messageCollection)
+        byte[] dst,
+        int dstOffset,
+        int count,
+        int color,
+        byte[] mask,
+        int maskOffset)
     {
       // The solid colour is unpacked once from its packed int, outside the loop.
-      byte sourceAlpha = (byte) ((uint) lastPropStore >> PaneManagerContextEditor.SaveLine(71466) & (uint) PaneManagerContextEditor.SaveLine(71470));
-      byte sourceRed = (byte) ((uint) lastPropStore >> PaneManagerContextEditor.SaveLine(71474) & (uint) PaneManagerContextEditor.SaveLine(71478));
-      byte sourceGreen = (byte) ((uint) lastPropStore >> PaneManagerContextEditor.SaveLine(71482) & (uint) PaneManagerContextEditor.SaveLine(71486));
-      byte sourceBlue = (byte) ((uint) lastPropStore & (uint) PaneManagerContextEditor.SaveLine(71490));
+      byte sourceAlpha = (byte) ((uint) color >> PaneManagerContextEditor.SaveLine(71466) & (uint) PaneManagerContextEditor.SaveLine(71470));
+      byte sourceRed = (byte) ((uint) color >> PaneManagerContextEditor.SaveLine(71474) & (uint) PaneManagerContextEditor.SaveLine(71478));
+      byte sourceGreen = (byte) ((uint) color >> PaneManagerContextEditor.SaveLine(71482) & (uint) PaneManagerContextEditor.SaveLine(71486));
+      byte sourceBlue = (byte) ((uint) color & (uint) PaneManagerContextEditor.SaveLine(71490));
       // Pixels are independent, and each one touches only its own stride-sized slot.
-      for (int index = PaneManagerContextEditor.SaveLine(71494); index < activeMessage; index += PaneManagerContextEditor.SaveLine(72074))
+      for (int index = PaneManagerContextEditor.SaveLine(71494); index < count; index += PaneManagerContextEditor.SaveLine(72074))
       {
         // Low-coverage pixels are skipped.
-        if ((uint) childVariable[messageCollection + index] > (uint) PaneManagerContextEditor.SaveLine(71498))
+        if ((uint) mask[maskOffset + index] > (uint) PaneManagerContextEditor.SaveLine(71498))
         {
-          double red = (double) sourceRed * (double) childVariable[messageCollection + index] / (double) PaneManagerContextEditor.AttachDrive(71502);
-          double green = (double) sourceGreen * (double) childVariable[messageCollection + index] / (double) PaneManagerContextEditor.AttachDrive(71510);
-          double blue = (double) sourceBlue * (double) childVariable[messageCollection + index] / (double) PaneManagerContextEditor.AttachDrive(71518);
-          double alpha = (double) sourceAlpha * (double) childVariable[messageCollection + index] / (double) PaneManagerContextEditor.AttachDrive(71526);
+          double red = (double) sourceRed * (double) mask[maskOffset + index] / (double) PaneManagerContextEditor.AttachDrive(71502);
+          double green = (double) sourceGreen * (double) mask[maskOffset + index] / (double) PaneManagerContextEditor.AttachDrive(71510);
+          double blue = (double) sourceBlue * (double) mask[maskOffset + index] / (double) PaneManagerContextEditor.AttachDrive(71518);
+          double alpha = (double) sourceAlpha * (double) mask[maskOffset + index] / (double) PaneManagerContextEditor.AttachDrive(71526);
           // Pixels whose weighted alpha is too small leave the destination unchanged.
           if (alpha > (double) PaneManagerContextEditor.AttachDrive(71534))
           {
-            byte destRed = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(71542) * index];
-            byte destGreen = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(71546) * index + PaneManagerContextEditor.SaveLine(71550)];
-            byte destBlue = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(71554) * index + PaneManagerContextEditor.SaveLine(71558)];
-            byte destAlpha = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(71562) * index + PaneManagerContextEditor.SaveLine(71566)];
+            byte destRed = dst[dstOffset + PaneManagerContextEditor.SaveLine(71542) * index];
+            byte destGreen = dst[dstOffset + PaneManagerContextEditor.SaveLine(71546) * index + PaneManagerContextEditor.SaveLine(71550)];
+            byte destBlue = dst[dstOffset + PaneManagerContextEditor.SaveLine(71554) * index + PaneManagerContextEditor.SaveLine(71558)];
+            byte destAlpha = dst[dstOffset + PaneManagerContextEditor.SaveLine(71562) * index + PaneManagerContextEditor.SaveLine(71566)];
             double backRed = (double) destRed / (double) PaneManagerContextEditor.AttachDrive(71570);
             double backGreen = (double) destGreen / (double) PaneManagerContextEditor.AttachDrive(71578);
             double backBlue = (double) destBlue / (double) PaneManagerContextEditor.AttachDrive(71586);
@@ -328,8 +328,8 @@ namespace MivaFen.Inspector
             // A per-pixel copy keeps the shared solid alpha from being reduced again on every
             // pixel.
             byte pixelAlpha = sourceAlpha;
-            if ((int) childVariable[messageCollection + index] < PaneManagerContextEditor.SaveLine(71606))
-              pixelAlpha = (byte) ((uint) ((int) pixelAlpha * (int) childVariable[messageCollection + index] + PaneManagerContextEditor.SaveLine(71610)) >> PaneManagerContextEditor.SaveLine(71614));
+            if ((int) mask[maskOffset + index] < PaneManagerContextEditor.SaveLine(71606))
+              pixelAlpha = (byte) ((uint) ((int) pixelAlpha * (int) mask[maskOffset + index] + PaneManagerContextEditor.SaveLine(71610)) >> PaneManagerContextEditor.SaveLine(71614));
             // Same three-branch soft-light formula per channel.
             if ((double) PaneManagerContextEditor.AttachDrive(71618) * red < alpha)
               backRed = backRed * (alpha + ((double) PaneManagerContextEditor.AttachDrive(71626) - backRed / backAlpha) * ((double) PaneManagerContextEditor.AttachDrive(71634) * red - alpha)) + red * ((double) PaneManagerContextEditor.AttachDrive(71642) - backAlpha) + backRed * ((double) PaneManagerContextEditor.AttachDrive(71650) - alpha);
@@ -357,10 +357,10 @@ namespace MivaFen.Inspector
             // per-pixel alpha copy.
             destAlpha = (byte) ((int) pixelAlpha + (int) destAlpha - ((int) pixelAlpha * (int) destAlpha + PaneManagerContextEditor.SaveLine(72038) >> PaneManagerContextEditor.SaveLine(72042)));
             // Writes go back to the same interleaved slot, in the same channel order as the reads.
-            lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(72046) * index] = destRed;
-            lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(72050) * index + PaneManagerContextEditor.SaveLine(72054)] = destGreen;
-            lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(72058) * index + PaneManagerContextEditor.SaveLine(72062)] = destBlue;
-            lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(72066) * index + PaneManagerContextEditor.SaveLine(72070)] = destAlpha;
+            dst[dstOffset + PaneManagerContextEditor.SaveLine(72046) * index] = destRed;
+            dst[dstOffset + PaneManagerContextEditor.SaveLine(72050) * index + PaneManagerContextEditor.SaveLine(72054)] = destGreen;
+            dst[dstOffset + PaneManagerContextEditor.SaveLine(72058) * index + PaneManagerContextEditor.SaveLine(72062)] = destBlue;
+            dst[dstOffset + PaneManagerContextEditor.SaveLine(72066) * index + PaneManagerContextEditor.SaveLine(72070)] = destAlpha;
           }
         }
       }
@@ -372,36 +372,36 @@ namespace MivaFen.Inspector
     /// back.
     /// </summary>
     internal override void BlendRgb(
-      byte[] lineAvailable,
-      int managerInitialized,
-      int activeMessage,
-      byte[] lastPropStore,
-      int childVariable,
-      byte[] messageCollection,
-      int activeManager)
+      byte[] dst,
+      int dstOffset,
+      int count,
+      byte[] src,
+      int srcOffset,
+      byte[] mask,
+      int maskOffset)
     {
       // Pixels are independent; each one touches only its own destination slot.
-      for (int index = PaneManagerContextEditor.SaveLine(72078); index < activeMessage; index += PaneManagerContextEditor.SaveLine(72666))
+      for (int index = PaneManagerContextEditor.SaveLine(72078); index < count; index += PaneManagerContextEditor.SaveLine(72666))
       {
         // Low-coverage pixels are skipped.
-        if ((uint) messageCollection[activeManager + index] > (uint) PaneManagerContextEditor.SaveLine(72082))
+        if ((uint) mask[maskOffset + index] > (uint) PaneManagerContextEditor.SaveLine(72082))
         {
           // The source still carries four bytes per pixel, including alpha, even though the
           // destination has only three.
-          byte sourceRed = lastPropStore[childVariable + PaneManagerContextEditor.SaveLine(72086) * index];
-          byte sourceGreen = lastPropStore[childVariable + PaneManagerContextEditor.SaveLine(72090) * index + PaneManagerContextEditor.SaveLine(72094)];
-          byte sourceBlue = lastPropStore[childVariable + PaneManagerContextEditor.SaveLine(72098) * index + PaneManagerContextEditor.SaveLine(72102)];
-          byte sourceAlpha = lastPropStore[childVariable + PaneManagerContextEditor.SaveLine(72106) * index + PaneManagerContextEditor.SaveLine(72110)];
-          double red = (double) sourceRed * (double) messageCollection[activeManager + index] / (double) PaneManagerContextEditor.AttachDrive(72114);
-          double green = (double) sourceGreen * (double) messageCollection[activeManager + index] / (double) PaneManagerContextEditor.AttachDrive(72122);
-          double blue = (double) sourceBlue * (double) messageCollection[activeManager + index] / (double) PaneManagerContextEditor.AttachDrive(72130);
-          double alpha = (double) sourceAlpha * (double) messageCollection[activeManager + index] / (double) PaneManagerContextEditor.AttachDrive(72138);
+          byte sourceRed = src[srcOffset + PaneManagerContextEditor.SaveLine(72086) * index];
+          byte sourceGreen = src[srcOffset + PaneManagerContextEditor.SaveLine(72090) * index + PaneManagerContextEditor.SaveLine(72094)];
+          byte sourceBlue = src[srcOffset + PaneManagerContextEditor.SaveLine(72098) * index + PaneManagerContextEditor.SaveLine(72102)];
+          byte sourceAlpha = src[srcOffset + PaneManagerContextEditor.SaveLine(72106) * index + PaneManagerContextEditor.SaveLine(72110)];
+          double red = (double) sourceRed * (double) mask[maskOffset + index] / (double) PaneManagerContextEditor.AttachDrive(72114);
+          double green = (double) sourceGreen * (double) mask[maskOffset + index] / (double) PaneManagerContextEditor.AttachDrive(72122);
+          double blue = (double) sourceBlue * (double) mask[maskOffset + index] / (double) PaneManagerContextEditor.AttachDrive(72130);
+          double alpha = (double) sourceAlpha * (double) mask[maskOffset + index] / (double) PaneManagerContextEditor.AttachDrive(72138);
           // Pixels whose weighted alpha is too small are skipped.
           if (alpha > (double) PaneManagerContextEditor.AttachDrive(72146))
           {
-            byte destRed = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(72154) * index];
-            byte destGreen = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(72158) * index + PaneManagerContextEditor.SaveLine(72162)];
-            byte destBlue = lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(72166) * index + PaneManagerContextEditor.SaveLine(72170)];
+            byte destRed = dst[dstOffset + PaneManagerContextEditor.SaveLine(72154) * index];
+            byte destGreen = dst[dstOffset + PaneManagerContextEditor.SaveLine(72158) * index + PaneManagerContextEditor.SaveLine(72162)];
+            byte destBlue = dst[dstOffset + PaneManagerContextEditor.SaveLine(72166) * index + PaneManagerContextEditor.SaveLine(72170)];
             // The destination alpha comes from a constant, because this layout stores none.
             byte destAlpha = (byte) PaneManagerContextEditor.SaveLine(72174);
             double backRed = (double) destRed / (double) PaneManagerContextEditor.AttachDrive(72178);
@@ -411,8 +411,8 @@ namespace MivaFen.Inspector
             double backAlpha = (double) ((int) destAlpha != 0 ? (int) destAlpha : PaneManagerContextEditor.SaveLine(72202)) / (double) PaneManagerContextEditor.AttachDrive(72206);
             // The reduced sourceAlpha is not used later in this overload, because no alpha is
             // written.
-            if ((int) messageCollection[activeManager + index] < PaneManagerContextEditor.SaveLine(72214))
-              sourceAlpha = (byte) ((uint) ((int) sourceAlpha * (int) messageCollection[activeManager + index] + PaneManagerContextEditor.SaveLine(72218)) >> PaneManagerContextEditor.SaveLine(72222));
+            if ((int) mask[maskOffset + index] < PaneManagerContextEditor.SaveLine(72214))
+              sourceAlpha = (byte) ((uint) ((int) sourceAlpha * (int) mask[maskOffset + index] + PaneManagerContextEditor.SaveLine(72218)) >> PaneManagerContextEditor.SaveLine(72222));
             // Same three-branch soft-light formula per channel.
             if ((double) PaneManagerContextEditor.AttachDrive(72226) * red < alpha)
               backRed = backRed * (alpha + ((double) PaneManagerContextEditor.AttachDrive(72234) - backRed / backAlpha) * ((double) PaneManagerContextEditor.AttachDrive(72242) * red - alpha)) + red * ((double) PaneManagerContextEditor.AttachDrive(72250) - backAlpha) + backRed * ((double) PaneManagerContextEditor.AttachDrive(72258) - alpha);
@@ -437,9 +437,9 @@ namespace MivaFen.Inspector
             byte resultGreen = (byte) (backGreen * (double) PaneManagerContextEditor.AttachDrive(72614) + (double) PaneManagerContextEditor.AttachDrive(72622));
             byte resultBlue = (byte) (backBlue * (double) PaneManagerContextEditor.AttachDrive(72630) + (double) PaneManagerContextEditor.AttachDrive(72638));
             // Only the three colour bytes are stored; no alpha byte is written.
-            lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(72646) * index] = resultRed;
-            lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(72650) * index + PaneManagerContextEditor.SaveLine(72654)] = resultGreen;
-            lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(72658) * index + PaneManagerContextEditor.SaveLine(72662)] = resultBlue;
+            dst[dstOffset + PaneManagerContextEditor.SaveLine(72646) * index] = resultRed;
+            dst[dstOffset + PaneManagerContextEditor.SaveLine(72650) * index + PaneManagerContextEditor.SaveLine(72654)] = resultGreen;
+            dst[dstOffset + PaneManagerContextEditor.SaveLine(72658) * index + PaneManagerContextEditor.SaveLine(72662)] = resultBlue;
           }
         }
       }
