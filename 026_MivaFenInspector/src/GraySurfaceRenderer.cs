@@ -10,21 +10,21 @@ namespace MivaFen.Inspector
         private ControlHelper lineAvailable;
         private byte[] managerInitialized = new byte[PaneManagerContextEditor.SaveLine(45981)];
         private const int activeMessage = 16384;
-        internal GraySurfaceRenderer(ControlHelper lineAvailable)
+        internal GraySurfaceRenderer(ControlHelper target)
         {
-            this.lineAvailable = lineAvailable;
+            this.lineAvailable = target;
         }
  
         /// <summary>
         /// Grey and alpha reduction identical to the other grey targets: a truncating average of
         /// three bytes, with alpha shifted back up.
         /// </summary>
-        internal override int SetShape(int lineAvailable)
+        internal override int SetShape(int value)
         {
-            byte byteA = (byte)((lineAvailable >> PaneManagerContextEditor.SaveLine(45841)) & PaneManagerContextEditor.SaveLine(45845));
-            byte byteR = (byte)((lineAvailable >> PaneManagerContextEditor.SaveLine(45849)) & PaneManagerContextEditor.SaveLine(45853));
-            byte byteG = (byte)((lineAvailable >> PaneManagerContextEditor.SaveLine(45857)) & PaneManagerContextEditor.SaveLine(45861));
-            byte byteB = (byte)((lineAvailable) & PaneManagerContextEditor.SaveLine(45865));
+            byte byteA = (byte)((value >> PaneManagerContextEditor.SaveLine(45841)) & PaneManagerContextEditor.SaveLine(45845));
+            byte byteR = (byte)((value >> PaneManagerContextEditor.SaveLine(45849)) & PaneManagerContextEditor.SaveLine(45853));
+            byte byteG = (byte)((value >> PaneManagerContextEditor.SaveLine(45857)) & PaneManagerContextEditor.SaveLine(45861));
+            byte byteB = (byte)((value) & PaneManagerContextEditor.SaveLine(45865));
             byte byteL = (byte)((byteR + byteG + byteB) / PaneManagerContextEditor.SaveLine(45869));
             return ((int)(byteA << PaneManagerContextEditor.SaveLine(45873))) | byteL;
         }
@@ -32,14 +32,14 @@ namespace MivaFen.Inspector
         /// Span fill for one scan line. The flat offset is row times stride plus column, both
         /// relative to lockMap, with no per-pixel scaling.
         /// </summary>
-        internal override void RenderScanline(ScanLine lineAvailable)
+        internal override void RenderScanline(ScanLine scan)
         {
-            int int10 = lineAvailable.Y;
-            int int16 = lineAvailable.SpanCount();
+            int int10 = scan.Y;
+            int int16 = scan.SpanCount();
 
             for (int int17 = PaneManagerContextEditor.SaveLine(45877); (int17 > int16 ? 1 : 0) == PaneManagerContextEditor.SaveLine(45885); int17 += PaneManagerContextEditor.SaveLine(45881))
             {
-                ScanlineSpan localMenuItem3 = (ScanlineSpan)lineAvailable.Spans[int17];
+                ScanlineSpan localMenuItem3 = (ScanlineSpan)scan.Spans[int17];
                 ControlHelper tIntegerMatrix5 = this.lineAvailable;
                 byte[]tByteMatrix7 = tIntegerMatrix5.TestOutline;
                 int tInt10 = int10 - tIntegerMatrix5.lockMap.managerInitialized;
@@ -49,8 +49,8 @@ namespace MivaFen.Inspector
                 // = 204 as the direct index.
                 int tOffset3 = tRows4 + tinyOffset5;
                 int tByteArray8 = localMenuItem3.length;
-                int par4 = lineAvailable.Color;
-                byte[] tByteArray7 = lineAvailable.Covers;
+                int par4 = scan.Color;
+                byte[] tByteArray7 = scan.Covers;
                 int tActiveMessage3 = (int)localMenuItem3.coverOffset;
                 blender.BlendGray(tByteMatrix7, tOffset3, tByteArray8, par4, tByteArray7, tActiveMessage3);
             }
@@ -61,15 +61,15 @@ namespace MivaFen.Inspector
         /// Converts packed pixels to grey and alpha pairs, then copies them to the flat buffer at
         /// an unscaled offset.
         /// </summary>
-        internal override void BlendRow(int lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+        internal override void BlendRow(int x, int y, int count, int[] values, int valueOffset, byte[] alpha, int alphaOffset)
         {
             int int7;
-            for (int7 = PaneManagerContextEditor.SaveLine(45889); int7 < activeMessage; int7 += PaneManagerContextEditor.SaveLine(45937))
+            for (int7 = PaneManagerContextEditor.SaveLine(45889); int7 < count; int7 += PaneManagerContextEditor.SaveLine(45937))
             {
-                byte byteA = (byte)(((uint)(lastPropStore[childVariable + int7]) >> PaneManagerContextEditor.SaveLine(45893))&PaneManagerContextEditor.SaveLine(45897));
-                byte byteB = (byte)(((uint)(lastPropStore[childVariable + int7])>>PaneManagerContextEditor.SaveLine(45901))&PaneManagerContextEditor.SaveLine(45905));
-                byte byteC = (byte)(((uint)(lastPropStore[childVariable + int7]) >>PaneManagerContextEditor.SaveLine(45909))&PaneManagerContextEditor.SaveLine(45913));
-                byte byteD = (byte)((lastPropStore[childVariable + int7]) &PaneManagerContextEditor.SaveLine(45917));
+                byte byteA = (byte)(((uint)(values[valueOffset + int7]) >> PaneManagerContextEditor.SaveLine(45893))&PaneManagerContextEditor.SaveLine(45897));
+                byte byteB = (byte)(((uint)(values[valueOffset + int7])>>PaneManagerContextEditor.SaveLine(45901))&PaneManagerContextEditor.SaveLine(45905));
+                byte byteC = (byte)(((uint)(values[valueOffset + int7]) >>PaneManagerContextEditor.SaveLine(45909))&PaneManagerContextEditor.SaveLine(45913));
+                byte byteD = (byte)((values[valueOffset + int7]) &PaneManagerContextEditor.SaveLine(45917));
                 // The sum of three bytes is at most 765 in int. Dividing before the byte cast
                 // keeps the intended grey value.
                 this.managerInitialized[PaneManagerContextEditor.SaveLine(45921) * int7] = (byte)((byteB + byteC + byteD) / PaneManagerContextEditor.SaveLine(45925));
@@ -77,17 +77,17 @@ namespace MivaFen.Inspector
             }
 
             byte[] tByteMatrix2 = this.lineAvailable.TestOutline;
-            int tInt5 = managerInitialized - this.lineAvailable.lockMap.managerInitialized;
+            int tInt5 = y - this.lineAvailable.lockMap.managerInitialized;
             int tRows2 = tInt5 * this.lineAvailable.SelectIcon;
-            int tinyOffset3 = lineAvailable - this.lineAvailable.lockMap.lineAvailable;
+            int tinyOffset3 = x - this.lineAvailable.lockMap.lineAvailable;
             // The destination offset is unscaled, and the scratch index below is zero, because the
             // scratch buffer is filled from its start.
             int tOffset2 = tRows2 + tinyOffset3;
             byte[] tByteArray2 = this.managerInitialized;
             int tOffset3 = 0;
-            byte[] tMessageBox = messageCollection;
-            int tByteArray4 = activeMessage;
-            int tActiveMessage9 = activeManager;
+            byte[] tMessageBox = alpha;
+            int tByteArray4 = count;
+            int tActiveMessage9 = alphaOffset;
             this.blender.BlendGray(tByteMatrix2, tOffset2, tByteArray4, tByteArray2, tOffset3, tMessageBox, tActiveMessage9);
         }
  
@@ -96,35 +96,35 @@ namespace MivaFen.Inspector
         /// <summary>
         /// Row copy from another flat buffer, with an optional mask.
         /// </summary>
-        internal override void DrawSurface(FormAttribute lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, int childVariable, int messageCollection, int activeManager, MenuItemTable addressAvailable, int lockMap)
+        internal override void DrawSurface(FormAttribute source, int sourceX, int sourceY, int width, int height, int targetX, int targetY, MenuItemTable mask, int maskOffset)
         {
-            byte[] managerInitializedG = ((ControlHelper)lineAvailable).TestOutline;
-            int managerInitializedI = managerInitialized;
+            byte[] managerInitializedG = ((ControlHelper)source).TestOutline;
+            int managerInitializedI = sourceX;
             int managerInitializedJ;
-            int managerInitializedKG = lineAvailable.SelectIcon;
+            int managerInitializedKG = source.SelectIcon;
             byte[] managerInitializedK;
-            if (addressAvailable == null)
+            if (mask == null)
             {
-                lockMap = PaneManagerContextEditor.SaveLine(45945);
+                maskOffset = PaneManagerContextEditor.SaveLine(45945);
                 managerInitializedI = PaneManagerContextEditor.SaveLine(45949);
                 managerInitializedKG = PaneManagerContextEditor.SaveLine(45953);
-                managerInitializedK =new byte[lineAvailable.SelectIcon];
+                managerInitializedK =new byte[source.SelectIcon];
                 // Here the fill loop is bounded by SelectIcon instead of the row length. It is the
                 // same value, because the row was allocated with that size.
-                for (managerInitializedJ = PaneManagerContextEditor.SaveLine(45957); managerInitializedJ < lineAvailable.SelectIcon; managerInitializedJ += PaneManagerContextEditor.SaveLine(45965))
+                for (managerInitializedJ = PaneManagerContextEditor.SaveLine(45957); managerInitializedJ < source.SelectIcon; managerInitializedJ += PaneManagerContextEditor.SaveLine(45965))
                 {
                     managerInitializedK[managerInitializedJ] = (byte)PaneManagerContextEditor.SaveLine(45961);
                 }
             }
             else
             {
-                managerInitializedK = ((ImageSet)addressAvailable).TestOutline;
+                managerInitializedK = ((ImageSet)mask).TestOutline;
             }
-            for (managerInitializedJ = PaneManagerContextEditor.SaveLine(45969); managerInitializedJ < childVariable; managerInitializedJ += PaneManagerContextEditor.SaveLine(45977))
+            for (managerInitializedJ = PaneManagerContextEditor.SaveLine(45969); managerInitializedJ < height; managerInitializedJ += PaneManagerContextEditor.SaveLine(45977))
             {
                 // The destination offset is unscaled, but the source offset is scaled. The source
                 // buffer keeps its colour layout while the target holds one byte per pixel.
-                this.blender.BlendGray(this.lineAvailable.TestOutline, (managerInitializedJ + activeManager - this.lineAvailable.lockMap.managerInitialized) * this.lineAvailable.SelectIcon + (messageCollection - this.lineAvailable.lockMap.lineAvailable), lastPropStore, managerInitializedG, PaneManagerContextEditor.SaveLine(45973) * ((managerInitializedJ + activeMessage - lineAvailable.lockMap.managerInitialized) * lineAvailable.SelectIcon + (managerInitialized - lineAvailable.lockMap.lineAvailable)), managerInitializedK, managerInitializedJ * managerInitializedKG + managerInitializedI);
+                this.blender.BlendGray(this.lineAvailable.TestOutline, (managerInitializedJ + targetY - this.lineAvailable.lockMap.managerInitialized) * this.lineAvailable.SelectIcon + (targetX - this.lineAvailable.lockMap.lineAvailable), width, managerInitializedG, PaneManagerContextEditor.SaveLine(45973) * ((managerInitializedJ + sourceY - source.lockMap.managerInitialized) * source.SelectIcon + (sourceX - source.lockMap.lineAvailable)), managerInitializedK, managerInitializedJ * managerInitializedKG + managerInitializedI);
             }
         }
     }

@@ -15,9 +15,9 @@ namespace MivaFen.Inspector
         /// </summary>
         private byte[] managerInitialized = new byte[PaneManagerContextEditor.SaveLine(45341)];
         private const int activeMessage = 32768;
-        internal RgbaSurfaceRenderer(ControlHelper lineAvailable)
+        internal RgbaSurfaceRenderer(ControlHelper target)
         {
-            this.lineAvailable = lineAvailable;
+            this.lineAvailable = target;
         }
          
         /// <summary>
@@ -25,17 +25,17 @@ namespace MivaFen.Inspector
         /// start column, coverage bytes and length. The colour data comes from the shared
         /// Color and Covers of the scan line.
         /// </summary>
-        internal override void RenderScanline(ScanLine lineAvailable)
+        internal override void RenderScanline(ScanLine scan)
         {
-            int int19 = lineAvailable.Y;
-            int int20 = lineAvailable.SpanCount();
+            int int19 = scan.Y;
+            int int20 = scan.SpanCount();
 
             // The loop runs from the first span index up to the count from SpanCount(). It stops
             // as soon as the comparison result no longer matches the value from SaveLine, so no
             // span past the count is read.
             for (int int21 = PaneManagerContextEditor.SaveLine(45213); (int21 > int20 ? 1 : 0) == PaneManagerContextEditor.SaveLine(45225); int21 += PaneManagerContextEditor.SaveLine(45221))
             {
-                ScanlineSpan localMenuItem3 = (ScanlineSpan)lineAvailable.Spans[int21];
+                ScanlineSpan localMenuItem3 = (ScanlineSpan)scan.Spans[int21];
                 ControlHelper tIntegerMatrix5 = this.lineAvailable;
                 byte[]tByteArray6 = tIntegerMatrix5.TestOutline;
                 // Coordinates are absolute, and the buffer starts at lockMap. The origin is
@@ -48,60 +48,59 @@ namespace MivaFen.Inspector
                 // 100 + 4 = 204, which is then scaled by the per-pixel step.
                 int tOffset3 = ( tRows4 + tinyOffset5) * PaneManagerContextEditor.SaveLine(45217);
                 int tByteArray8 = localMenuItem3.length;
-                int par4 = lineAvailable.Color;
-                byte[] tByteArray7 = lineAvailable.Covers;
+                int par4 = scan.Color;
+                byte[] tByteArray7 = scan.Covers;
                 int tActiveMessage3 = (int)localMenuItem3.coverOffset;
                 blender.BlendRgba(tByteArray6, tOffset3, tByteArray8, par4, tByteArray7, tActiveMessage3);
             }
         }
  
         /// <summary>
-        /// Copies activeMessage packed int pixels, starting at lastPropStore[childVariable], into
-        /// the target at (lineAvailable, managerInitialized). They are first split into separate
-        /// bytes in the scratch buffer. The activeMessage parameter hides the constant of the same
-        /// name.
+        /// Copies count packed int pixels, starting at values[valueOffset], into
+        /// the target at (x, y). They are first split into separate
+        /// bytes in the scratch buffer.
         /// </summary>
-        internal override void BlendRow(int lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+        internal override void BlendRow(int x, int y, int count, int[] values, int valueOffset, byte[] alpha, int alphaOffset)
         {
             
             int int14;
             // Each packed int becomes a group of bytes in the scratch buffer. The shift and mask
             // pairs pick which part of the int lands in which byte slot. The byte order written
             // here must match the order BlendRgba expects.
-            for (int14 = PaneManagerContextEditor.SaveLine(45229); int14 < activeMessage; int14 += PaneManagerContextEditor.SaveLine(45289))
+            for (int14 = PaneManagerContextEditor.SaveLine(45229); int14 < count; int14 += PaneManagerContextEditor.SaveLine(45289))
             {
-                this.managerInitialized[PaneManagerContextEditor.SaveLine(45233) * int14 + PaneManagerContextEditor.SaveLine(45237)] = (byte)(((uint)lastPropStore[childVariable + int14] >> PaneManagerContextEditor.SaveLine(45241)) & PaneManagerContextEditor.SaveLine(45245));
-                this.managerInitialized[PaneManagerContextEditor.SaveLine(45249) * int14 ] = (byte)(((uint)lastPropStore[childVariable + int14] >> PaneManagerContextEditor.SaveLine(45253)) & PaneManagerContextEditor.SaveLine(45257));
-                this.managerInitialized[PaneManagerContextEditor.SaveLine(45261) * int14 + PaneManagerContextEditor.SaveLine(45265)] = (byte)(((uint)lastPropStore[childVariable + int14] >> PaneManagerContextEditor.SaveLine(45269)) & PaneManagerContextEditor.SaveLine(45273));
+                this.managerInitialized[PaneManagerContextEditor.SaveLine(45233) * int14 + PaneManagerContextEditor.SaveLine(45237)] = (byte)(((uint)values[valueOffset + int14] >> PaneManagerContextEditor.SaveLine(45241)) & PaneManagerContextEditor.SaveLine(45245));
+                this.managerInitialized[PaneManagerContextEditor.SaveLine(45249) * int14 ] = (byte)(((uint)values[valueOffset + int14] >> PaneManagerContextEditor.SaveLine(45253)) & PaneManagerContextEditor.SaveLine(45257));
+                this.managerInitialized[PaneManagerContextEditor.SaveLine(45261) * int14 + PaneManagerContextEditor.SaveLine(45265)] = (byte)(((uint)values[valueOffset + int14] >> PaneManagerContextEditor.SaveLine(45269)) & PaneManagerContextEditor.SaveLine(45273));
                 // The last channel needs no shift, only a mask. Unlike the lines above, it is not
                 // cast to uint, which makes no difference once masked.
-                this.managerInitialized[PaneManagerContextEditor.SaveLine(45277) * int14 + PaneManagerContextEditor.SaveLine(45281)] = (byte)((lastPropStore[childVariable + int14] ) & PaneManagerContextEditor.SaveLine(45285));
+                this.managerInitialized[PaneManagerContextEditor.SaveLine(45277) * int14 + PaneManagerContextEditor.SaveLine(45281)] = (byte)((values[valueOffset + int14] ) & PaneManagerContextEditor.SaveLine(45285));
             }
             // The scratch buffer is read from the start of the copied span, because the source
             // index was already applied while unpacking.
-            this.blender.BlendRgba(this.lineAvailable.TestOutline, PaneManagerContextEditor.SaveLine(45293) * ((managerInitialized - this.lineAvailable.lockMap.managerInitialized) * this.lineAvailable.SelectIcon + (lineAvailable - this.lineAvailable.lockMap.lineAvailable)), activeMessage, this.managerInitialized, 0, messageCollection, activeManager);
+            this.blender.BlendRgba(this.lineAvailable.TestOutline, PaneManagerContextEditor.SaveLine(45293) * ((y - this.lineAvailable.lockMap.managerInitialized) * this.lineAvailable.SelectIcon + (x - this.lineAvailable.lockMap.lineAvailable)), count, this.managerInitialized, 0, alpha, alphaOffset);
         }      
         /// <summary>
-        /// Copies a block of childVariable rows from another buffer of the same kind. When
-        /// addressAvailable is supplied, each row is combined with a mask row from it.
+        /// Copies a block of height rows from another buffer of the same kind. When
+        /// mask is supplied, each row is combined with a mask row from it.
         /// </summary>
-        internal override void DrawSurface(FormAttribute lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, int childVariable, int messageCollection, int activeManager, MenuItemTable addressAvailable, int lockMap)
+        internal override void DrawSurface(FormAttribute source, int sourceX, int sourceY, int width, int height, int targetX, int targetY, MenuItemTable mask, int maskOffset)
         {
-            byte[] managerInitializedG = ((ControlHelper)lineAvailable).TestOutline;
-            int managerInitializedI = managerInitialized;
+            byte[] managerInitializedG = ((ControlHelper)source).TestOutline;
+            int managerInitializedI = sourceX;
             int managerInitializedJ;
-            int managerInitializedKG = lineAvailable.SelectIcon;
+            int managerInitializedKG = source.SelectIcon;
             byte[] managerInitializedK;
             // With no mask, a single row filled with one value is built. The step and start are
             // replaced so that every source row reads this same row.
-            if (addressAvailable == null)
+            if (mask == null)
             {
-                lockMap = PaneManagerContextEditor.SaveLine(45301);
+                maskOffset = PaneManagerContextEditor.SaveLine(45301);
                 managerInitializedI = PaneManagerContextEditor.SaveLine(45305);
                 managerInitializedKG = PaneManagerContextEditor.SaveLine(45309);
                 // The row is as wide as the source stride. Any column the copy can reach therefore
                 // exists in it.
-                managerInitializedK =new byte[lineAvailable.SelectIcon];
+                managerInitializedK =new byte[source.SelectIcon];
                 for (managerInitializedJ = PaneManagerContextEditor.SaveLine(45313); managerInitializedJ < managerInitializedK.Length; managerInitializedJ += PaneManagerContextEditor.SaveLine(45321))
                 {
                     managerInitializedK[managerInitializedJ] = (byte)PaneManagerContextEditor.SaveLine(45317);
@@ -110,14 +109,14 @@ namespace MivaFen.Inspector
 
             else
             {
-                managerInitializedK = ((ImageSet)addressAvailable).TestOutline;
+                managerInitializedK = ((ImageSet)mask).TestOutline;
             }
-            // Each row takes its destination offset from activeManager plus the row index, and its
-            // source offset from activeMessage plus the row index. Both are relative to their own
+            // Each row takes its destination offset from targetY plus the row index, and its
+            // source offset from sourceY plus the row index. Both are relative to their own
             // buffer's lockMap origin and stride.
-            for (managerInitializedJ = PaneManagerContextEditor.SaveLine(45325); managerInitializedJ < childVariable; managerInitializedJ += PaneManagerContextEditor.SaveLine(45337))
+            for (managerInitializedJ = PaneManagerContextEditor.SaveLine(45325); managerInitializedJ < height; managerInitializedJ += PaneManagerContextEditor.SaveLine(45337))
             {
-                this.blender.BlendRgba(this.lineAvailable.TestOutline, PaneManagerContextEditor.SaveLine(45329) * ((managerInitializedJ + activeManager - this.lineAvailable.lockMap.managerInitialized) * this.lineAvailable.SelectIcon + (messageCollection - this.lineAvailable.lockMap.lineAvailable)), lastPropStore, managerInitializedG, PaneManagerContextEditor.SaveLine(45333) * ((managerInitializedJ + activeMessage - lineAvailable.lockMap.managerInitialized) * lineAvailable.SelectIcon + (managerInitialized - lineAvailable.lockMap.lineAvailable)), managerInitializedK, managerInitializedJ * managerInitializedKG + managerInitializedI);
+                this.blender.BlendRgba(this.lineAvailable.TestOutline, PaneManagerContextEditor.SaveLine(45329) * ((managerInitializedJ + targetY - this.lineAvailable.lockMap.managerInitialized) * this.lineAvailable.SelectIcon + (targetX - this.lineAvailable.lockMap.lineAvailable)), width, managerInitializedG, PaneManagerContextEditor.SaveLine(45333) * ((managerInitializedJ + sourceY - source.lockMap.managerInitialized) * source.SelectIcon + (sourceX - source.lockMap.lineAvailable)), managerInitializedK, managerInitializedJ * managerInitializedKG + managerInitializedI);
             }
         }
     }}

@@ -10,9 +10,9 @@ namespace MivaFen.Inspector
         private SymbolFactory lineAvailable;
         private byte[] managerInitialized = new byte[PaneManagerContextEditor.SaveLine(45517)];
         private const int activeMessage = 65536;
-        internal StripGrayAlphaSurfaceRenderer(SymbolFactory lineAvailable)
+        internal StripGrayAlphaSurfaceRenderer(SymbolFactory target)
         {
-            this.lineAvailable = lineAvailable;
+            this.lineAvailable = target;
         }
  
         /// <summary>
@@ -20,12 +20,12 @@ namespace MivaFen.Inspector
         /// with integer division, so fractions are dropped. The alpha byte is shifted back into its
         /// high position and ORed with the grey value.
         /// </summary>
-        internal override int SetShape(int lineAvailable)
+        internal override int SetShape(int value)
         {
-            byte byteA = (byte)((lineAvailable >> PaneManagerContextEditor.SaveLine(45345)) & PaneManagerContextEditor.SaveLine(45349));
-            byte byteR = (byte)((lineAvailable >> PaneManagerContextEditor.SaveLine(45353)) & PaneManagerContextEditor.SaveLine(45357));
-            byte byteG = (byte)((lineAvailable >> PaneManagerContextEditor.SaveLine(45361)) & PaneManagerContextEditor.SaveLine(45365));
-            byte byteB = (byte)((lineAvailable ) & PaneManagerContextEditor.SaveLine(45369));
+            byte byteA = (byte)((value >> PaneManagerContextEditor.SaveLine(45345)) & PaneManagerContextEditor.SaveLine(45349));
+            byte byteR = (byte)((value >> PaneManagerContextEditor.SaveLine(45353)) & PaneManagerContextEditor.SaveLine(45357));
+            byte byteG = (byte)((value >> PaneManagerContextEditor.SaveLine(45361)) & PaneManagerContextEditor.SaveLine(45365));
+            byte byteB = (byte)((value ) & PaneManagerContextEditor.SaveLine(45369));
             // The three bytes are summed as int before the division, so the sum cannot wrap at
             // byte range. The result is cast back to byte only after dividing.
             byte byteL = (byte)((byteR + byteG + byteB) / PaneManagerContextEditor.SaveLine(45373));
@@ -35,14 +35,14 @@ namespace MivaFen.Inspector
         /// Same span walk as the flat-buffer targets. The current scan line picks one row array,
         /// and only the column offset is scaled.
         /// </summary>
-        internal override void RenderScanline(ScanLine lineAvailable)
+        internal override void RenderScanline(ScanLine scan)
         {
-            int int20 = lineAvailable.Y;
-            int int26 = lineAvailable.SpanCount();
+            int int20 = scan.Y;
+            int int26 = scan.SpanCount();
  
             for (int int27 = PaneManagerContextEditor.SaveLine(45381); (int27 > int26 ? 1 : 0) == PaneManagerContextEditor.SaveLine(45393); int27 += PaneManagerContextEditor.SaveLine(45389))
             {
-                ScanlineSpan localMenuItem3 = (ScanlineSpan)lineAvailable.Spans[int27];
+                ScanlineSpan localMenuItem3 = (ScanlineSpan)scan.Spans[int27];
                 int int12 = int20 - this.lineAvailable.lockMap.managerInitialized;
 
                 byte[][] string18 = this.lineAvailable.TestOutline;
@@ -53,9 +53,9 @@ namespace MivaFen.Inspector
                 int int17 = localMenuItem3.x - this.lineAvailable.lockMap.lineAvailable;
                 int int18 = int17 * int16;
                 int string21 = localMenuItem3.length;
-                int string22 = lineAvailable.Color;
+                int string22 = scan.Color;
 
-                byte[]  string15 = lineAvailable.Covers;
+                byte[]  string15 = scan.Covers;
                 int int19 = localMenuItem3.coverOffset;
                 blender.BlendGrayAlpha(string16, int18, string21, string22, string15, int19);
 
@@ -68,15 +68,15 @@ namespace MivaFen.Inspector
         /// three colour channels, then the alpha byte. The result is written into one destination
         /// row.
         /// </summary>
-        internal override void BlendRow(int lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+        internal override void BlendRow(int x, int y, int count, int[] values, int valueOffset, byte[] alpha, int alphaOffset)
         {
             int int8;
-            for (int8 = PaneManagerContextEditor.SaveLine(45397); int8 < activeMessage; int8 += PaneManagerContextEditor.SaveLine(45445))
+            for (int8 = PaneManagerContextEditor.SaveLine(45397); int8 < count; int8 += PaneManagerContextEditor.SaveLine(45445))
             {
-                byte byteA = (byte)(((uint)(lastPropStore[childVariable + int8])>> PaneManagerContextEditor.SaveLine(45401)) & PaneManagerContextEditor.SaveLine(45405));
-                byte byteB = (byte)(((uint)(lastPropStore[childVariable + int8])>>PaneManagerContextEditor.SaveLine(45409)) & PaneManagerContextEditor.SaveLine(45413));
-                byte byteC = (byte)(((uint)(lastPropStore[childVariable + int8])>>PaneManagerContextEditor.SaveLine(45417)) & PaneManagerContextEditor.SaveLine(45421));
-                byte byteD = (byte)((lastPropStore[childVariable + int8]) & PaneManagerContextEditor.SaveLine(45425));
+                byte byteA = (byte)(((uint)(values[valueOffset + int8])>> PaneManagerContextEditor.SaveLine(45401)) & PaneManagerContextEditor.SaveLine(45405));
+                byte byteB = (byte)(((uint)(values[valueOffset + int8])>>PaneManagerContextEditor.SaveLine(45409)) & PaneManagerContextEditor.SaveLine(45413));
+                byte byteC = (byte)(((uint)(values[valueOffset + int8])>>PaneManagerContextEditor.SaveLine(45417)) & PaneManagerContextEditor.SaveLine(45421));
+                byte byteD = (byte)((values[valueOffset + int8]) & PaneManagerContextEditor.SaveLine(45425));
                 // The grey value sits in the first slot of each pair and alpha in the second. The
                 // copy call reads the scratch buffer in this layout.
                 this.managerInitialized[PaneManagerContextEditor.SaveLine(45429) * int8] = (byte)((byteB+byteC+byteD) / PaneManagerContextEditor.SaveLine(45433));
@@ -84,41 +84,41 @@ namespace MivaFen.Inspector
             }
 
             byte[][] allDella2 = this.lineAvailable.TestOutline;
-            int cInt4 = managerInitialized - this.lineAvailable.lockMap.managerInitialized;
+            int cInt4 = y - this.lineAvailable.lockMap.managerInitialized;
             byte[] all3 = allDella2[cInt4];
-            int int3 = PaneManagerContextEditor.SaveLine(45449) * (lineAvailable - this.lineAvailable.lockMap.lineAvailable);
+            int int3 = PaneManagerContextEditor.SaveLine(45449) * (x - this.lineAvailable.lockMap.lineAvailable);
             byte[] byteArray2 = this.managerInitialized;
             // The source index is zero, because the scratch buffer is filled from its start.
             int int5 = 0;
-            byte[] tMessageBox = messageCollection;
-            int dirMenuItem7 = activeMessage;
-            int tActiveMessage9 = activeManager;
+            byte[] tMessageBox = alpha;
+            int dirMenuItem7 = count;
+            int tActiveMessage9 = alphaOffset;
             this.blender.BlendGrayAlpha(all3, int3, dirMenuItem7, byteArray2, int5, tMessageBox, tActiveMessage9);
         }
  
  
  
         /// <summary>
-        /// Copies childVariable rows from another row-array buffer. When addressAvailable is
+        /// Copies height rows from another row-array buffer. When mask is
         /// supplied, each row uses the mask row at the same index.
         /// </summary>
-        internal override void DrawSurface(FormAttribute lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, int childVariable, int messageCollection, int activeManager, MenuItemTable addressAvailable, int lockMap)
+        internal override void DrawSurface(FormAttribute source, int sourceX, int sourceY, int width, int height, int targetX, int targetY, MenuItemTable mask, int maskOffset)
         {
-            byte[][] allU0ED2 = ((SymbolFactory)lineAvailable).TestOutline;
-            int activ2K = managerInitialized;
+            byte[][] allU0ED2 = ((SymbolFactory)source).TestOutline;
+            int activ2K = sourceX;
             int int11 = PaneManagerContextEditor.SaveLine(45457);
             byte[][] allU666O;
             int iakte;
             // With no mask, a one-row array filled with a fixed value is built. The row step int11
             // keeps its starting value, so every copied row reads this one row.
-            if (addressAvailable == null)
+            if (mask == null)
             {
-                lockMap = PaneManagerContextEditor.SaveLine(45461);
+                maskOffset = PaneManagerContextEditor.SaveLine(45461);
                 activ2K = PaneManagerContextEditor.SaveLine(45465);
                 allU666O = new byte[PaneManagerContextEditor.SaveLine(45469)][];
                 // The mask row is as wide as the source stride. A copy of up to that many columns
                 // stays in bounds.
-                allU666O[PaneManagerContextEditor.SaveLine(45473)] = new byte[lineAvailable.SelectIcon];
+                allU666O[PaneManagerContextEditor.SaveLine(45473)] = new byte[source.SelectIcon];
                 iakte = PaneManagerContextEditor.SaveLine(45477);
                 for (; iakte < allU666O[PaneManagerContextEditor.SaveLine(45493)].Length; iakte += PaneManagerContextEditor.SaveLine(45489))
 
@@ -131,16 +131,16 @@ namespace MivaFen.Inspector
                 // With a real mask, the step is reassigned so that row iakte2 reads mask row
                 // iakte2 * int11.
                 int11 = PaneManagerContextEditor.SaveLine(45497);
-                allU666O = ((PaneDesigner)addressAvailable).TestOutline;
+                allU666O = ((PaneDesigner)mask).TestOutline;
             }
 
             byte[][] allU666 = this.lineAvailable.TestOutline;
-            for (int iakte2 = PaneManagerContextEditor.SaveLine(45501); iakte2 < childVariable; iakte2 = iakte2 + PaneManagerContextEditor.SaveLine(45513))
+            for (int iakte2 = PaneManagerContextEditor.SaveLine(45501); iakte2 < height; iakte2 = iakte2 + PaneManagerContextEditor.SaveLine(45513))
             {
-                // The destination row comes from activeManager and the source row from
-                // activeMessage, each made relative to its own lockMap. Mask columns start at
+                // The destination row comes from targetY and the source row from
+                // sourceY, each made relative to its own lockMap. Mask columns start at
                 // activ2K, which is the source column unless the fill row replaced it.
-                this.blender.BlendGrayAlpha(allU666[iakte2 + activeManager - this.lineAvailable.lockMap.managerInitialized], PaneManagerContextEditor.SaveLine(45505) * (messageCollection - this.lineAvailable.lockMap.lineAvailable), lastPropStore, allU0ED2[iakte2 + activeMessage - lineAvailable.lockMap.managerInitialized], PaneManagerContextEditor.SaveLine(45509) * (managerInitialized - lineAvailable.lockMap.lineAvailable), allU666O[iakte2 * int11], activ2K);
+                this.blender.BlendGrayAlpha(allU666[iakte2 + targetY - this.lineAvailable.lockMap.managerInitialized], PaneManagerContextEditor.SaveLine(45505) * (targetX - this.lineAvailable.lockMap.lineAvailable), width, allU0ED2[iakte2 + sourceY - source.lockMap.managerInitialized], PaneManagerContextEditor.SaveLine(45509) * (sourceX - source.lockMap.lineAvailable), allU666O[iakte2 * int11], activ2K);
 
 
             }

@@ -11,21 +11,21 @@ namespace MivaFen.Inspector
         private PaneDesigner lineAvailable;
         private byte[] managerInitialized = new byte[PaneManagerContextEditor.SaveLine(45681)];
         private const int activeMessage = 65536;
-        internal StripGraySurfaceRenderer(PaneDesigner lineAvailable)
+        internal StripGraySurfaceRenderer(PaneDesigner target)
         {
-            this.lineAvailable = lineAvailable;
+            this.lineAvailable = target;
         }
  
         /// <summary>
         /// Same grey and alpha reduction as the other grey targets. The three colour bytes are
         /// averaged with integer division, and alpha returns to the high position.
         /// </summary>
-        internal override int SetShape(int lineAvailable)
+        internal override int SetShape(int value)
         {
-            byte byteA = (byte)((lineAvailable >> PaneManagerContextEditor.SaveLine(45521)) & PaneManagerContextEditor.SaveLine(45525));
-            byte byteR = (byte)((lineAvailable >> PaneManagerContextEditor.SaveLine(45529)) & PaneManagerContextEditor.SaveLine(45533));
-            byte byteG = (byte)((lineAvailable >> PaneManagerContextEditor.SaveLine(45537)) & PaneManagerContextEditor.SaveLine(45541));
-            byte byteB = (byte)((lineAvailable) & PaneManagerContextEditor.SaveLine(45545));
+            byte byteA = (byte)((value >> PaneManagerContextEditor.SaveLine(45521)) & PaneManagerContextEditor.SaveLine(45525));
+            byte byteR = (byte)((value >> PaneManagerContextEditor.SaveLine(45529)) & PaneManagerContextEditor.SaveLine(45533));
+            byte byteG = (byte)((value >> PaneManagerContextEditor.SaveLine(45537)) & PaneManagerContextEditor.SaveLine(45541));
+            byte byteB = (byte)((value) & PaneManagerContextEditor.SaveLine(45545));
             byte byteL = (byte)((byteR + byteG + byteB) / PaneManagerContextEditor.SaveLine(45549));
             return ((int)(byteA << PaneManagerContextEditor.SaveLine(45553))) | byteL;
         }
@@ -33,21 +33,21 @@ namespace MivaFen.Inspector
         /// Span fill for one scan line. The row array is chosen from Y relative to
         /// lockMap. Each span's start column is made relative to the origin column without scaling.
         /// </summary>
-        internal override void RenderScanline(ScanLine lineAvailable)
+        internal override void RenderScanline(ScanLine scan)
         {
-            int int11 = lineAvailable.Y;
-            int int17 = lineAvailable.SpanCount();
+            int int11 = scan.Y;
+            int int17 = scan.SpanCount();
  
             for (int int18 = PaneManagerContextEditor.SaveLine(45557); (int18 > int17 ? 1 : 0) == PaneManagerContextEditor.SaveLine(45565); int18 += PaneManagerContextEditor.SaveLine(45561))
             {
-                ScanlineSpan localMenuItem3 = (ScanlineSpan)lineAvailable.Spans[int18];
+                ScanlineSpan localMenuItem3 = (ScanlineSpan)scan.Spans[int18];
                 byte[][] allU666 = this.lineAvailable.TestOutline;
                 // A scan line outside the row range throws here. No earlier check guards it.
                 byte[] allU2 = allU666[int11 - this.lineAvailable.lockMap.managerInitialized];
                 int int3 = localMenuItem3.x - this.lineAvailable.lockMap.lineAvailable;
                 int byteArray2 = localMenuItem3.length;
-                int byteArray3 = lineAvailable.Color;
-                byte[] double2 = lineAvailable.Covers;
+                int byteArray3 = scan.Color;
+                byte[] double2 = scan.Covers;
                 int int4 = localMenuItem3.coverOffset;
                  blender.BlendGray(allU2, int3, byteArray2, byteArray3, double2, int4);
             }
@@ -55,18 +55,18 @@ namespace MivaFen.Inspector
         }
  
         /// <summary>
-        /// Unpacks activeMessage packed pixels into grey and alpha pairs. It then copies them into
-        /// one destination row at the unscaled column lineAvailable - lockMap.lineAvailable.
+        /// Unpacks count packed pixels into grey and alpha pairs. It then copies them into
+        /// one destination row at the unscaled column x - lockMap.lineAvailable.
         /// </summary>
-        internal override void BlendRow(int lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+        internal override void BlendRow(int x, int y, int count, int[] values, int valueOffset, byte[] alpha, int alphaOffset)
         {
             int int5;
-            for (int5 = PaneManagerContextEditor.SaveLine(45569); int5 < activeMessage; int5 += PaneManagerContextEditor.SaveLine(45617))
+            for (int5 = PaneManagerContextEditor.SaveLine(45569); int5 < count; int5 += PaneManagerContextEditor.SaveLine(45617))
             {
-                byte byteA = (byte)(((uint)(lastPropStore[childVariable + int5]) >>PaneManagerContextEditor.SaveLine(45573)) & PaneManagerContextEditor.SaveLine(45577));
-                byte byteB = (byte )(((uint)(lastPropStore[childVariable + int5]) >> PaneManagerContextEditor.SaveLine(45581)) & PaneManagerContextEditor.SaveLine(45585));
-                byte byteC = (byte)(((uint)(lastPropStore[childVariable + int5]) >> PaneManagerContextEditor.SaveLine(45589)) & PaneManagerContextEditor.SaveLine(45593));
-                byte byteD = (byte )((lastPropStore[childVariable + int5]) & PaneManagerContextEditor.SaveLine(45597));
+                byte byteA = (byte)(((uint)(values[valueOffset + int5]) >>PaneManagerContextEditor.SaveLine(45573)) & PaneManagerContextEditor.SaveLine(45577));
+                byte byteB = (byte )(((uint)(values[valueOffset + int5]) >> PaneManagerContextEditor.SaveLine(45581)) & PaneManagerContextEditor.SaveLine(45585));
+                byte byteC = (byte)(((uint)(values[valueOffset + int5]) >> PaneManagerContextEditor.SaveLine(45589)) & PaneManagerContextEditor.SaveLine(45593));
+                byte byteD = (byte )((values[valueOffset + int5]) & PaneManagerContextEditor.SaveLine(45597));
                 // Channel bytes are summed as int before dividing, so 255 + 255 + 255 cannot wrap.
                 // The first of each pair is grey and the second is alpha.
                 this.managerInitialized[PaneManagerContextEditor.SaveLine(45601) * int5] = (byte)((byteB+byteC+byteD) / PaneManagerContextEditor.SaveLine(45605));
@@ -74,16 +74,16 @@ namespace MivaFen.Inspector
             }
 
             byte[][] allDella2 = this.lineAvailable.TestOutline;
-            int cInt4 = managerInitialized - this.lineAvailable.lockMap.managerInitialized;
+            int cInt4 = y - this.lineAvailable.lockMap.managerInitialized;
             byte[] all3 = allDella2[cInt4];
-            int int3 = lineAvailable - this.lineAvailable.lockMap.lineAvailable;
+            int int3 = x - this.lineAvailable.lockMap.lineAvailable;
             byte[] byteArray2 = this.managerInitialized;
             // The scratch-buffer index is zero, because the buffer is filled from its start. The
             // destination column is not scaled, which differs from StripGrayAlphaSurfaceRenderer.
             int int6 = 0;
-            byte[] tMessageBox = messageCollection;
-            int dirMenuItem7 = activeMessage;
-            int tActiveMessage9 = activeManager;
+            byte[] tMessageBox = alpha;
+            int dirMenuItem7 = count;
+            int tActiveMessage9 = alphaOffset;
             this.blender.BlendGray(all3, int3, dirMenuItem7, byteArray2, int6, tMessageBox, tActiveMessage9);
         }
  
@@ -93,21 +93,21 @@ namespace MivaFen.Inspector
         /// Row copy with an optional mask. The source is cast to SymbolFactory, so a source of
         /// another kind throws InvalidCastException.
         /// </summary>
-        internal override void DrawSurface(FormAttribute lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, int childVariable, int messageCollection, int activeManager, MenuItemTable addressAvailable, int lockMap)
+        internal override void DrawSurface(FormAttribute source, int sourceX, int sourceY, int width, int height, int targetX, int targetY, MenuItemTable mask, int maskOffset)
         {
-            byte[][] allU0ED2 = ((SymbolFactory)lineAvailable).TestOutline;
-            int activ2K = managerInitialized;
+            byte[][] allU0ED2 = ((SymbolFactory)source).TestOutline;
+            int activ2K = sourceX;
             int int11 = PaneManagerContextEditor.SaveLine(45625);
             byte[][] allU666O;
             int iakte;
             // With no mask, a single fixed-value row is built. The unchanged step int11 makes
             // every iteration reuse row zero of it.
-            if (addressAvailable == null)
+            if (mask == null)
             {
-                lockMap = PaneManagerContextEditor.SaveLine(45629);
+                maskOffset = PaneManagerContextEditor.SaveLine(45629);
                 activ2K = PaneManagerContextEditor.SaveLine(45633);
                 allU666O = new byte[PaneManagerContextEditor.SaveLine(45637)][];
-                allU666O[PaneManagerContextEditor.SaveLine(45641)] = new byte[lineAvailable.SelectIcon];
+                allU666O[PaneManagerContextEditor.SaveLine(45641)] = new byte[source.SelectIcon];
                 iakte = PaneManagerContextEditor.SaveLine(45645);
                 for (; iakte < allU666O[PaneManagerContextEditor.SaveLine(45661)].Length; iakte += PaneManagerContextEditor.SaveLine(45657))
 
@@ -119,15 +119,15 @@ namespace MivaFen.Inspector
             {
                 int11 = PaneManagerContextEditor.SaveLine(45665);
                 // A real mask takes over the step, so that mask rows advance with the copied rows.
-                allU666O = ((PaneDesigner)addressAvailable).TestOutline;
+                allU666O = ((PaneDesigner)mask).TestOutline;
             }
 
             byte[][] allU666 = this.lineAvailable.TestOutline;
-            for (int iakte2 = PaneManagerContextEditor.SaveLine(45669); iakte2 < childVariable; iakte2 = iakte2 + PaneManagerContextEditor.SaveLine(45677))
+            for (int iakte2 = PaneManagerContextEditor.SaveLine(45669); iakte2 < height; iakte2 = iakte2 + PaneManagerContextEditor.SaveLine(45677))
             {
                 // The destination column is passed unscaled, while the source column is scaled.
                 // The two buffers use different per-pixel steps.
-                this.blender.BlendGray(allU666[iakte2 + activeManager - this.lineAvailable.lockMap.managerInitialized], messageCollection - this.lineAvailable.lockMap.lineAvailable, lastPropStore, allU0ED2[iakte2 + activeMessage - lineAvailable.lockMap.managerInitialized], PaneManagerContextEditor.SaveLine(45673) * (managerInitialized - lineAvailable.lockMap.lineAvailable), allU666O[iakte2 * int11], activ2K);
+                this.blender.BlendGray(allU666[iakte2 + targetY - this.lineAvailable.lockMap.managerInitialized], targetX - this.lineAvailable.lockMap.lineAvailable, width, allU0ED2[iakte2 + sourceY - source.lockMap.managerInitialized], PaneManagerContextEditor.SaveLine(45673) * (sourceX - source.lockMap.lineAvailable), allU666O[iakte2 * int11], activ2K);
 
 
             }

@@ -12,35 +12,35 @@ namespace MivaFen.Inspector
 		/// Maximum pixel count per row for the scratch buffer sized in the constructor.
 		/// </summary>
 		private const int activeMessage = 1 << 16;
-		internal StripRgbaSurfaceRenderer(DiskSet<byte> lineAvailable)
+		internal StripRgbaSurfaceRenderer(DiskSet<byte> target)
 		{
-			this.lineAvailable = lineAvailable;
+			this.lineAvailable = target;
 			managerInitialized = new byte[PaneManagerContextEditor.SaveLine(45209)];
 		}
-		internal override void RenderScanline(ScanLine lineAvailable)
+		internal override void RenderScanline(ScanLine scan)
 		{
-			int row = lineAvailable.Y;
-			int count = lineAvailable.SpanCount();
+			int row = scan.Y;
+			int count = scan.SpanCount();
 			for (int index = PaneManagerContextEditor.SaveLine(45061); (index > count ? 1 : 0) == PaneManagerContextEditor.SaveLine(45073); index += (PaneManagerContextEditor.SaveLine(45069)))
 			{
-				ScanlineSpan span = lineAvailable.Spans[index]; 
-				blender.BlendRgba(this.lineAvailable.TestOutline[row - this.lineAvailable.lockMap.managerInitialized], (span.x - this.lineAvailable.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(45065), span.length, lineAvailable.Color, lineAvailable.Covers, span.coverOffset);
+				ScanlineSpan span = scan.Spans[index]; 
+				blender.BlendRgba(this.lineAvailable.TestOutline[row - this.lineAvailable.lockMap.managerInitialized], (span.x - this.lineAvailable.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(45065), span.length, scan.Color, scan.Covers, span.coverOffset);
 			}
 		}
 		/// <summary>
-		/// Unpacks activeMessage packed ints into four bytes each in the scratch buffer, then
-		/// writes that row; activeMessage must not exceed the buffer's pixel capacity.
+		/// Unpacks count packed ints into four bytes each in the scratch buffer, then
+		/// writes that row; count must not exceed the buffer's pixel capacity.
 		/// </summary>
-		internal override void BlendRow(int lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+		internal override void BlendRow(int x, int y, int count, int[] values, int valueOffset, byte[] alpha, int alphaOffset)
 		{
-			for (int index = (PaneManagerContextEditor.SaveLine(45077)); index < activeMessage; index += (PaneManagerContextEditor.SaveLine(45137)))
+			for (int index = (PaneManagerContextEditor.SaveLine(45077)); index < count; index += (PaneManagerContextEditor.SaveLine(45137)))
 			{
-				this.managerInitialized[(PaneManagerContextEditor.SaveLine(45081)) * index + (PaneManagerContextEditor.SaveLine(45085))] = (byte)(lastPropStore[childVariable + index] >> (PaneManagerContextEditor.SaveLine(45089)) & (PaneManagerContextEditor.SaveLine(45093)));
-				this.managerInitialized[(PaneManagerContextEditor.SaveLine(45097)) * index] = (byte)(lastPropStore[childVariable + index] >> (PaneManagerContextEditor.SaveLine(45101)) & (PaneManagerContextEditor.SaveLine(45105)));
-				this.managerInitialized[(PaneManagerContextEditor.SaveLine(45109)) * index + (PaneManagerContextEditor.SaveLine(45113))] = (byte)(lastPropStore[childVariable + index] >> (PaneManagerContextEditor.SaveLine(45117)) & (PaneManagerContextEditor.SaveLine(45121)));
-				this.managerInitialized[(PaneManagerContextEditor.SaveLine(45125)) * index + (PaneManagerContextEditor.SaveLine(45129))] = (byte)(lastPropStore[childVariable + index] & (PaneManagerContextEditor.SaveLine(45133)));
+				this.managerInitialized[(PaneManagerContextEditor.SaveLine(45081)) * index + (PaneManagerContextEditor.SaveLine(45085))] = (byte)(values[valueOffset + index] >> (PaneManagerContextEditor.SaveLine(45089)) & (PaneManagerContextEditor.SaveLine(45093)));
+				this.managerInitialized[(PaneManagerContextEditor.SaveLine(45097)) * index] = (byte)(values[valueOffset + index] >> (PaneManagerContextEditor.SaveLine(45101)) & (PaneManagerContextEditor.SaveLine(45105)));
+				this.managerInitialized[(PaneManagerContextEditor.SaveLine(45109)) * index + (PaneManagerContextEditor.SaveLine(45113))] = (byte)(values[valueOffset + index] >> (PaneManagerContextEditor.SaveLine(45117)) & (PaneManagerContextEditor.SaveLine(45121)));
+				this.managerInitialized[(PaneManagerContextEditor.SaveLine(45125)) * index + (PaneManagerContextEditor.SaveLine(45129))] = (byte)(values[valueOffset + index] & (PaneManagerContextEditor.SaveLine(45133)));
 			}
-			this.blender.BlendRgba(this.lineAvailable.TestOutline[managerInitialized - this.lineAvailable.lockMap.managerInitialized], (lineAvailable - this.lineAvailable.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(45141), activeMessage, this.managerInitialized, 0, messageCollection, activeManager);
+			this.blender.BlendRgba(this.lineAvailable.TestOutline[y - this.lineAvailable.lockMap.managerInitialized], (x - this.lineAvailable.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(45141), count, this.managerInitialized, 0, alpha, alphaOffset);
 		}
 		/// <summary>
 		/// With no mask, one row of a fixed value stands in for every row and its step is set so
