@@ -8,12 +8,12 @@ namespace MivaFen.Inspector
     /// </summary>
     internal class GrayAlphaSurfaceRenderer : SurfaceRenderer
     {
-        private ControlHelper lineAvailable;
-        private byte[] managerInitialized = new byte[PaneManagerContextEditor.SaveLine(45837)];
-        private const int activeMessage = 16384;
+        private ControlHelper image;
+        private byte[] buffer = new byte[PaneManagerContextEditor.SaveLine(45837)];
+        private const int BufferLength = 16384;
         internal GrayAlphaSurfaceRenderer(ControlHelper target)
         {
-            this.lineAvailable = target;
+            this.image = target;
         }
  
         /// <summary>
@@ -41,11 +41,11 @@ namespace MivaFen.Inspector
             for (int int18 =  PaneManagerContextEditor.SaveLine(45721); (int18 > int17 ? 1 : 0) == PaneManagerContextEditor.SaveLine(45733); int18 += PaneManagerContextEditor.SaveLine(45729))
             {
                 ScanlineSpan localMenuItem3 = (ScanlineSpan)scan.Spans[int18];
-                ControlHelper tIntegerMatrix5 = this.lineAvailable;
+                ControlHelper tIntegerMatrix5 = this.image;
                 byte[]tByteArray6 = tIntegerMatrix5.TestOutline;
                 // Example: row 5, origin row 2, stride 40, column 9, origin column 1 gives 3 * 40
                 // + 8 = 128, which is then scaled by the step.
-                int tRows4 = PaneManagerContextEditor.SaveLine(45725) * ((int11 - tIntegerMatrix5.lockMap.managerInitialized) * this.lineAvailable.SelectIcon + (localMenuItem3.x - tIntegerMatrix5.lockMap.lineAvailable));
+                int tRows4 = PaneManagerContextEditor.SaveLine(45725) * ((int11 - tIntegerMatrix5.lockMap.managerInitialized) * this.image.SelectIcon + (localMenuItem3.x - tIntegerMatrix5.lockMap.lineAvailable));
 
                 int tByteArray8 = localMenuItem3.length;
                 int par4 = scan.Color;
@@ -72,15 +72,15 @@ namespace MivaFen.Inspector
                 byte byteD = (byte)((values[valueOffset + int10]) & PaneManagerContextEditor.SaveLine(45765));
                 // Grey goes in the first slot of each pair and alpha in the second. The
                 // three-channel sum is computed in int, so it does not overflow a byte.
-                this.managerInitialized[PaneManagerContextEditor.SaveLine(45769) * int10] = (byte)((byteB+byteC+byteD) / PaneManagerContextEditor.SaveLine(45773));
-                this.managerInitialized[PaneManagerContextEditor.SaveLine(45777) * int10 + PaneManagerContextEditor.SaveLine(45781)] = (byte)(byteA);
+                this.buffer[PaneManagerContextEditor.SaveLine(45769) * int10] = (byte)((byteB+byteC+byteD) / PaneManagerContextEditor.SaveLine(45773));
+                this.buffer[PaneManagerContextEditor.SaveLine(45777) * int10 + PaneManagerContextEditor.SaveLine(45781)] = (byte)(byteA);
             }
 
-            byte[] tByteMatrix3 = this.lineAvailable.TestOutline;
+            byte[] tByteMatrix3 = this.image.TestOutline;
             // The destination offset includes the stride term, because this target is one flat
             // array rather than an array per row.
-            int tRows3 = PaneManagerContextEditor.SaveLine(45789) * ((y - this.lineAvailable.lockMap.managerInitialized) * this.lineAvailable.SelectIcon + (x - this.lineAvailable.lockMap.lineAvailable));
-            byte[] tByteArray3 = this.managerInitialized;
+            int tRows3 = PaneManagerContextEditor.SaveLine(45789) * ((y - this.image.lockMap.managerInitialized) * this.image.SelectIcon + (x - this.image.lockMap.lineAvailable));
+            byte[] tByteArray3 = this.buffer;
             int tOffset4 = 0;
             byte[] tMessageBox = alpha;
             int dirMenuItem7 = count;
@@ -125,7 +125,7 @@ namespace MivaFen.Inspector
                 // The mask index is row * managerInitializedKG + managerInitializedI. That is the
                 // row stride plus the source column, or the fill-row values when no mask was
                 // given.
-                this.blender.BlendGrayAlpha(this.lineAvailable.TestOutline, PaneManagerContextEditor.SaveLine(45825) * ((managerInitializedJ + targetY - this.lineAvailable.lockMap.managerInitialized) * this.lineAvailable.SelectIcon + (targetX - this.lineAvailable.lockMap.lineAvailable)), width, managerInitializedG, PaneManagerContextEditor.SaveLine(45829) * ((managerInitializedJ + sourceY - source.lockMap.managerInitialized) * source.SelectIcon + (sourceX - source.lockMap.lineAvailable)), managerInitializedK, managerInitializedJ * managerInitializedKG + managerInitializedI);
+                this.blender.BlendGrayAlpha(this.image.TestOutline, PaneManagerContextEditor.SaveLine(45825) * ((managerInitializedJ + targetY - this.image.lockMap.managerInitialized) * this.image.SelectIcon + (targetX - this.image.lockMap.lineAvailable)), width, managerInitializedG, PaneManagerContextEditor.SaveLine(45829) * ((managerInitializedJ + sourceY - source.lockMap.managerInitialized) * source.SelectIcon + (sourceX - source.lockMap.lineAvailable)), managerInitializedK, managerInitializedJ * managerInitializedKG + managerInitializedI);
             }
         }
     }

@@ -7,12 +7,12 @@ namespace MivaFen.Inspector
     /// </summary>
     internal class GraySurfaceRenderer : SurfaceRenderer
     {
-        private ControlHelper lineAvailable;
-        private byte[] managerInitialized = new byte[PaneManagerContextEditor.SaveLine(45981)];
-        private const int activeMessage = 16384;
+        private ControlHelper image;
+        private byte[] buffer = new byte[PaneManagerContextEditor.SaveLine(45981)];
+        private const int BufferLength = 16384;
         internal GraySurfaceRenderer(ControlHelper target)
         {
-            this.lineAvailable = target;
+            this.image = target;
         }
  
         /// <summary>
@@ -40,10 +40,10 @@ namespace MivaFen.Inspector
             for (int int17 = PaneManagerContextEditor.SaveLine(45877); (int17 > int16 ? 1 : 0) == PaneManagerContextEditor.SaveLine(45885); int17 += PaneManagerContextEditor.SaveLine(45881))
             {
                 ScanlineSpan localMenuItem3 = (ScanlineSpan)scan.Spans[int17];
-                ControlHelper tIntegerMatrix5 = this.lineAvailable;
+                ControlHelper tIntegerMatrix5 = this.image;
                 byte[]tByteMatrix7 = tIntegerMatrix5.TestOutline;
                 int tInt10 = int10 - tIntegerMatrix5.lockMap.managerInitialized;
-                int tRows4 = tInt10 * this.lineAvailable.SelectIcon;
+                int tRows4 = tInt10 * this.image.SelectIcon;
                 int tinyOffset5 = localMenuItem3.x - tIntegerMatrix5.lockMap.lineAvailable;
                 // Example: row 4, origin row 0, stride 50, column 6, origin column 2 gives 200 + 4
                 // = 204 as the direct index.
@@ -72,18 +72,18 @@ namespace MivaFen.Inspector
                 byte byteD = (byte)((values[valueOffset + int7]) &PaneManagerContextEditor.SaveLine(45917));
                 // The sum of three bytes is at most 765 in int. Dividing before the byte cast
                 // keeps the intended grey value.
-                this.managerInitialized[PaneManagerContextEditor.SaveLine(45921) * int7] = (byte)((byteB + byteC + byteD) / PaneManagerContextEditor.SaveLine(45925));
-                this.managerInitialized[PaneManagerContextEditor.SaveLine(45929) * int7 + PaneManagerContextEditor.SaveLine(45933)] = (byte)(byteA);
+                this.buffer[PaneManagerContextEditor.SaveLine(45921) * int7] = (byte)((byteB + byteC + byteD) / PaneManagerContextEditor.SaveLine(45925));
+                this.buffer[PaneManagerContextEditor.SaveLine(45929) * int7 + PaneManagerContextEditor.SaveLine(45933)] = (byte)(byteA);
             }
 
-            byte[] tByteMatrix2 = this.lineAvailable.TestOutline;
-            int tInt5 = y - this.lineAvailable.lockMap.managerInitialized;
-            int tRows2 = tInt5 * this.lineAvailable.SelectIcon;
-            int tinyOffset3 = x - this.lineAvailable.lockMap.lineAvailable;
+            byte[] tByteMatrix2 = this.image.TestOutline;
+            int tInt5 = y - this.image.lockMap.managerInitialized;
+            int tRows2 = tInt5 * this.image.SelectIcon;
+            int tinyOffset3 = x - this.image.lockMap.lineAvailable;
             // The destination offset is unscaled, and the scratch index below is zero, because the
             // scratch buffer is filled from its start.
             int tOffset2 = tRows2 + tinyOffset3;
-            byte[] tByteArray2 = this.managerInitialized;
+            byte[] tByteArray2 = this.buffer;
             int tOffset3 = 0;
             byte[] tMessageBox = alpha;
             int tByteArray4 = count;
@@ -124,7 +124,7 @@ namespace MivaFen.Inspector
             {
                 // The destination offset is unscaled, but the source offset is scaled. The source
                 // buffer keeps its colour layout while the target holds one byte per pixel.
-                this.blender.BlendGray(this.lineAvailable.TestOutline, (managerInitializedJ + targetY - this.lineAvailable.lockMap.managerInitialized) * this.lineAvailable.SelectIcon + (targetX - this.lineAvailable.lockMap.lineAvailable), width, managerInitializedG, PaneManagerContextEditor.SaveLine(45973) * ((managerInitializedJ + sourceY - source.lockMap.managerInitialized) * source.SelectIcon + (sourceX - source.lockMap.lineAvailable)), managerInitializedK, managerInitializedJ * managerInitializedKG + managerInitializedI);
+                this.blender.BlendGray(this.image.TestOutline, (managerInitializedJ + targetY - this.image.lockMap.managerInitialized) * this.image.SelectIcon + (targetX - this.image.lockMap.lineAvailable), width, managerInitializedG, PaneManagerContextEditor.SaveLine(45973) * ((managerInitializedJ + sourceY - source.lockMap.managerInitialized) * source.SelectIcon + (sourceX - source.lockMap.lineAvailable)), managerInitializedK, managerInitializedJ * managerInitializedKG + managerInitializedI);
             }
         }
     }

@@ -8,16 +8,16 @@ namespace MivaFen.Inspector
     /// </summary>
     internal class RgbaSurfaceRenderer : SurfaceRenderer
     {
-        private ControlHelper lineAvailable;
+        private ControlHelper image;
         /// <summary>
         /// Scratch buffer for one unpacked span in EditConfig. A span longer than this buffer can
         /// hold throws IndexOutOfRangeException on the write.
         /// </summary>
-        private byte[] managerInitialized = new byte[PaneManagerContextEditor.SaveLine(45341)];
-        private const int activeMessage = 32768;
+        private byte[] buffer = new byte[PaneManagerContextEditor.SaveLine(45341)];
+        private const int BufferLength = 32768;
         internal RgbaSurfaceRenderer(ControlHelper target)
         {
-            this.lineAvailable = target;
+            this.image = target;
         }
          
         /// <summary>
@@ -36,13 +36,13 @@ namespace MivaFen.Inspector
             for (int int21 = PaneManagerContextEditor.SaveLine(45213); (int21 > int20 ? 1 : 0) == PaneManagerContextEditor.SaveLine(45225); int21 += PaneManagerContextEditor.SaveLine(45221))
             {
                 ScanlineSpan localMenuItem3 = (ScanlineSpan)scan.Spans[int21];
-                ControlHelper tIntegerMatrix5 = this.lineAvailable;
+                ControlHelper tIntegerMatrix5 = this.image;
                 byte[]tByteArray6 = tIntegerMatrix5.TestOutline;
                 // Coordinates are absolute, and the buffer starts at lockMap. The origin is
                 // subtracted first, so a row or column before the origin gives a negative offset
                 // and throws.
                 int tInt10 = int19 - tIntegerMatrix5.lockMap.managerInitialized;
-                int tRows4 = tInt10 * this.lineAvailable.SelectIcon;
+                int tRows4 = tInt10 * this.image.SelectIcon;
                 int tinyOffset5 = localMenuItem3.x - tIntegerMatrix5.lockMap.lineAvailable;
                 // Example: row 12, origin row 10, stride 100, column 7, origin column 3 gives 2 *
                 // 100 + 4 = 204, which is then scaled by the per-pixel step.
@@ -69,16 +69,16 @@ namespace MivaFen.Inspector
             // here must match the order BlendRgba expects.
             for (int14 = PaneManagerContextEditor.SaveLine(45229); int14 < count; int14 += PaneManagerContextEditor.SaveLine(45289))
             {
-                this.managerInitialized[PaneManagerContextEditor.SaveLine(45233) * int14 + PaneManagerContextEditor.SaveLine(45237)] = (byte)(((uint)values[valueOffset + int14] >> PaneManagerContextEditor.SaveLine(45241)) & PaneManagerContextEditor.SaveLine(45245));
-                this.managerInitialized[PaneManagerContextEditor.SaveLine(45249) * int14 ] = (byte)(((uint)values[valueOffset + int14] >> PaneManagerContextEditor.SaveLine(45253)) & PaneManagerContextEditor.SaveLine(45257));
-                this.managerInitialized[PaneManagerContextEditor.SaveLine(45261) * int14 + PaneManagerContextEditor.SaveLine(45265)] = (byte)(((uint)values[valueOffset + int14] >> PaneManagerContextEditor.SaveLine(45269)) & PaneManagerContextEditor.SaveLine(45273));
+                this.buffer[PaneManagerContextEditor.SaveLine(45233) * int14 + PaneManagerContextEditor.SaveLine(45237)] = (byte)(((uint)values[valueOffset + int14] >> PaneManagerContextEditor.SaveLine(45241)) & PaneManagerContextEditor.SaveLine(45245));
+                this.buffer[PaneManagerContextEditor.SaveLine(45249) * int14 ] = (byte)(((uint)values[valueOffset + int14] >> PaneManagerContextEditor.SaveLine(45253)) & PaneManagerContextEditor.SaveLine(45257));
+                this.buffer[PaneManagerContextEditor.SaveLine(45261) * int14 + PaneManagerContextEditor.SaveLine(45265)] = (byte)(((uint)values[valueOffset + int14] >> PaneManagerContextEditor.SaveLine(45269)) & PaneManagerContextEditor.SaveLine(45273));
                 // The last channel needs no shift, only a mask. Unlike the lines above, it is not
                 // cast to uint, which makes no difference once masked.
-                this.managerInitialized[PaneManagerContextEditor.SaveLine(45277) * int14 + PaneManagerContextEditor.SaveLine(45281)] = (byte)((values[valueOffset + int14] ) & PaneManagerContextEditor.SaveLine(45285));
+                this.buffer[PaneManagerContextEditor.SaveLine(45277) * int14 + PaneManagerContextEditor.SaveLine(45281)] = (byte)((values[valueOffset + int14] ) & PaneManagerContextEditor.SaveLine(45285));
             }
             // The scratch buffer is read from the start of the copied span, because the source
             // index was already applied while unpacking.
-            this.blender.BlendRgba(this.lineAvailable.TestOutline, PaneManagerContextEditor.SaveLine(45293) * ((y - this.lineAvailable.lockMap.managerInitialized) * this.lineAvailable.SelectIcon + (x - this.lineAvailable.lockMap.lineAvailable)), count, this.managerInitialized, 0, alpha, alphaOffset);
+            this.blender.BlendRgba(this.image.TestOutline, PaneManagerContextEditor.SaveLine(45293) * ((y - this.image.lockMap.managerInitialized) * this.image.SelectIcon + (x - this.image.lockMap.lineAvailable)), count, this.buffer, 0, alpha, alphaOffset);
         }      
         /// <summary>
         /// Copies a block of height rows from another buffer of the same kind. When
@@ -116,7 +116,7 @@ namespace MivaFen.Inspector
             // buffer's lockMap origin and stride.
             for (managerInitializedJ = PaneManagerContextEditor.SaveLine(45325); managerInitializedJ < height; managerInitializedJ += PaneManagerContextEditor.SaveLine(45337))
             {
-                this.blender.BlendRgba(this.lineAvailable.TestOutline, PaneManagerContextEditor.SaveLine(45329) * ((managerInitializedJ + targetY - this.lineAvailable.lockMap.managerInitialized) * this.lineAvailable.SelectIcon + (targetX - this.lineAvailable.lockMap.lineAvailable)), width, managerInitializedG, PaneManagerContextEditor.SaveLine(45333) * ((managerInitializedJ + sourceY - source.lockMap.managerInitialized) * source.SelectIcon + (sourceX - source.lockMap.lineAvailable)), managerInitializedK, managerInitializedJ * managerInitializedKG + managerInitializedI);
+                this.blender.BlendRgba(this.image.TestOutline, PaneManagerContextEditor.SaveLine(45329) * ((managerInitializedJ + targetY - this.image.lockMap.managerInitialized) * this.image.SelectIcon + (targetX - this.image.lockMap.lineAvailable)), width, managerInitializedG, PaneManagerContextEditor.SaveLine(45333) * ((managerInitializedJ + sourceY - source.lockMap.managerInitialized) * source.SelectIcon + (sourceX - source.lockMap.lineAvailable)), managerInitializedK, managerInitializedJ * managerInitializedKG + managerInitializedI);
             }
         }
     }}

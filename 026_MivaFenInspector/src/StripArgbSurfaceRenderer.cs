@@ -7,10 +7,10 @@ namespace MivaFen.Inspector
     /// </summary>
     internal class StripArgbSurfaceRenderer : SurfaceRenderer
     {
-        private DiskSet<int> lastPropStore;
+        private DiskSet<int> image;
         internal StripArgbSurfaceRenderer(DiskSet<int> target)
         {
-            this.lastPropStore = target;
+            this.image = target;
         }
         /// <summary>
         /// Span fill for one scan line. It picks the int row relative to lockMap and passes the
@@ -24,10 +24,10 @@ namespace MivaFen.Inspector
             for (int int21 = PaneManagerContextEditor.SaveLine(45985); (int21 > int20 ? 1 : 0) == PaneManagerContextEditor.SaveLine(45993); int21 += PaneManagerContextEditor.SaveLine(45989))
             {
                 ScanlineSpan localMenuItem3 = (ScanlineSpan)scan.Spans[int21];
-                int[][] allU2ED2 = this.lastPropStore.TestOutline;
-                int int8 = int14 - this.lastPropStore.lockMap.managerInitialized;
+                int[][] allU2ED2 = this.image.TestOutline;
+                int int8 = int14 - this.image.lockMap.managerInitialized;
                 int[] int16U = allU2ED2[int8];
-                int int12 = localMenuItem3.x - this.lastPropStore.lockMap.lineAvailable;
+                int int12 = localMenuItem3.x - this.image.lockMap.lineAvailable;
                 int string21 = localMenuItem3.length;
                 int lastPropStore3 = scan.Color;
                 byte[] int16T = scan.Covers;
@@ -43,10 +43,10 @@ namespace MivaFen.Inspector
         internal override void BlendRow(int x, int y, int count, int[] values, int valueOffset, byte[] alpha, int alphaOffset)
         {
  
-            int[][] allU2ED2 = this.lastPropStore.TestOutline;
-            int int3 = y - this.lastPropStore.lockMap.managerInitialized;
+            int[][] allU2ED2 = this.image.TestOutline;
+            int int3 = y - this.image.lockMap.managerInitialized;
             int[] int16U = allU2ED2[int3];
-            int int7 = x - this.lastPropStore.lockMap.lineAvailable;
+            int int7 = x - this.image.lockMap.lineAvailable;
             int byteA = count;
             int[] tObject1 = values;
             int tObject6 = valueOffset;
@@ -94,7 +94,7 @@ namespace MivaFen.Inspector
             {
                 // The source column sourceX is passed as is, because int rows need no
                 // per-pixel scaling.
-                this.blender.BlendRgba(this.lastPropStore.TestOutline[iakte2 + targetY - this.lastPropStore.lockMap.managerInitialized], targetX - this.lastPropStore.lockMap.lineAvailable, width, allU0ED2[iakte2 + sourceY - source.lockMap.managerInitialized], sourceX - source.lockMap.lineAvailable, allU666O[iakte2 * int11], activ2K);
+                this.blender.BlendRgba(this.image.TestOutline[iakte2 + targetY - this.image.lockMap.managerInitialized], targetX - this.image.lockMap.lineAvailable, width, allU0ED2[iakte2 + sourceY - source.lockMap.managerInitialized], sourceX - source.lockMap.lineAvailable, allU666O[iakte2 * int11], activ2K);
 
 
             }

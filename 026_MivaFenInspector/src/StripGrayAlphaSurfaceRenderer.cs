@@ -7,12 +7,12 @@ namespace MivaFen.Inspector
     /// </summary>
     internal class StripGrayAlphaSurfaceRenderer : SurfaceRenderer
     {
-        private SymbolFactory lineAvailable;
-        private byte[] managerInitialized = new byte[PaneManagerContextEditor.SaveLine(45517)];
-        private const int activeMessage = 65536;
+        private SymbolFactory image;
+        private byte[] buffer = new byte[PaneManagerContextEditor.SaveLine(45517)];
+        private const int BufferLength = 65536;
         internal StripGrayAlphaSurfaceRenderer(SymbolFactory target)
         {
-            this.lineAvailable = target;
+            this.image = target;
         }
  
         /// <summary>
@@ -43,14 +43,14 @@ namespace MivaFen.Inspector
             for (int int27 = PaneManagerContextEditor.SaveLine(45381); (int27 > int26 ? 1 : 0) == PaneManagerContextEditor.SaveLine(45393); int27 += PaneManagerContextEditor.SaveLine(45389))
             {
                 ScanlineSpan localMenuItem3 = (ScanlineSpan)scan.Spans[int27];
-                int int12 = int20 - this.lineAvailable.lockMap.managerInitialized;
+                int int12 = int20 - this.image.lockMap.managerInitialized;
 
-                byte[][] string18 = this.lineAvailable.TestOutline;
+                byte[][] string18 = this.image.TestOutline;
                 // The row index is taken relative to lockMap. A scan line outside the buffer's
                 // rows throws here, before any pixel is written.
                 byte[] string16 = string18[int12];
                 int int16 = PaneManagerContextEditor.SaveLine(45385);
-                int int17 = localMenuItem3.x - this.lineAvailable.lockMap.lineAvailable;
+                int int17 = localMenuItem3.x - this.image.lockMap.lineAvailable;
                 int int18 = int17 * int16;
                 int string21 = localMenuItem3.length;
                 int string22 = scan.Color;
@@ -79,15 +79,15 @@ namespace MivaFen.Inspector
                 byte byteD = (byte)((values[valueOffset + int8]) & PaneManagerContextEditor.SaveLine(45425));
                 // The grey value sits in the first slot of each pair and alpha in the second. The
                 // copy call reads the scratch buffer in this layout.
-                this.managerInitialized[PaneManagerContextEditor.SaveLine(45429) * int8] = (byte)((byteB+byteC+byteD) / PaneManagerContextEditor.SaveLine(45433));
-                this.managerInitialized[PaneManagerContextEditor.SaveLine(45437) * int8 + PaneManagerContextEditor.SaveLine(45441)] = (byte)(byteA);
+                this.buffer[PaneManagerContextEditor.SaveLine(45429) * int8] = (byte)((byteB+byteC+byteD) / PaneManagerContextEditor.SaveLine(45433));
+                this.buffer[PaneManagerContextEditor.SaveLine(45437) * int8 + PaneManagerContextEditor.SaveLine(45441)] = (byte)(byteA);
             }
 
-            byte[][] allDella2 = this.lineAvailable.TestOutline;
-            int cInt4 = y - this.lineAvailable.lockMap.managerInitialized;
+            byte[][] allDella2 = this.image.TestOutline;
+            int cInt4 = y - this.image.lockMap.managerInitialized;
             byte[] all3 = allDella2[cInt4];
-            int int3 = PaneManagerContextEditor.SaveLine(45449) * (x - this.lineAvailable.lockMap.lineAvailable);
-            byte[] byteArray2 = this.managerInitialized;
+            int int3 = PaneManagerContextEditor.SaveLine(45449) * (x - this.image.lockMap.lineAvailable);
+            byte[] byteArray2 = this.buffer;
             // The source index is zero, because the scratch buffer is filled from its start.
             int int5 = 0;
             byte[] tMessageBox = alpha;
@@ -134,13 +134,13 @@ namespace MivaFen.Inspector
                 allU666O = ((PaneDesigner)mask).TestOutline;
             }
 
-            byte[][] allU666 = this.lineAvailable.TestOutline;
+            byte[][] allU666 = this.image.TestOutline;
             for (int iakte2 = PaneManagerContextEditor.SaveLine(45501); iakte2 < height; iakte2 = iakte2 + PaneManagerContextEditor.SaveLine(45513))
             {
                 // The destination row comes from targetY and the source row from
                 // sourceY, each made relative to its own lockMap. Mask columns start at
                 // activ2K, which is the source column unless the fill row replaced it.
-                this.blender.BlendGrayAlpha(allU666[iakte2 + targetY - this.lineAvailable.lockMap.managerInitialized], PaneManagerContextEditor.SaveLine(45505) * (targetX - this.lineAvailable.lockMap.lineAvailable), width, allU0ED2[iakte2 + sourceY - source.lockMap.managerInitialized], PaneManagerContextEditor.SaveLine(45509) * (sourceX - source.lockMap.lineAvailable), allU666O[iakte2 * int11], activ2K);
+                this.blender.BlendGrayAlpha(allU666[iakte2 + targetY - this.image.lockMap.managerInitialized], PaneManagerContextEditor.SaveLine(45505) * (targetX - this.image.lockMap.lineAvailable), width, allU0ED2[iakte2 + sourceY - source.lockMap.managerInitialized], PaneManagerContextEditor.SaveLine(45509) * (sourceX - source.lockMap.lineAvailable), allU666O[iakte2 * int11], activ2K);
 
 
             }

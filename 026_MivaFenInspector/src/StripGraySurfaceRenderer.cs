@@ -8,12 +8,12 @@ namespace MivaFen.Inspector
     /// </summary>
     internal class StripGraySurfaceRenderer : SurfaceRenderer
     {
-        private PaneDesigner lineAvailable;
-        private byte[] managerInitialized = new byte[PaneManagerContextEditor.SaveLine(45681)];
-        private const int activeMessage = 65536;
+        private PaneDesigner image;
+        private byte[] buffer = new byte[PaneManagerContextEditor.SaveLine(45681)];
+        private const int BufferLength = 65536;
         internal StripGraySurfaceRenderer(PaneDesigner target)
         {
-            this.lineAvailable = target;
+            this.image = target;
         }
  
         /// <summary>
@@ -41,10 +41,10 @@ namespace MivaFen.Inspector
             for (int int18 = PaneManagerContextEditor.SaveLine(45557); (int18 > int17 ? 1 : 0) == PaneManagerContextEditor.SaveLine(45565); int18 += PaneManagerContextEditor.SaveLine(45561))
             {
                 ScanlineSpan localMenuItem3 = (ScanlineSpan)scan.Spans[int18];
-                byte[][] allU666 = this.lineAvailable.TestOutline;
+                byte[][] allU666 = this.image.TestOutline;
                 // A scan line outside the row range throws here. No earlier check guards it.
-                byte[] allU2 = allU666[int11 - this.lineAvailable.lockMap.managerInitialized];
-                int int3 = localMenuItem3.x - this.lineAvailable.lockMap.lineAvailable;
+                byte[] allU2 = allU666[int11 - this.image.lockMap.managerInitialized];
+                int int3 = localMenuItem3.x - this.image.lockMap.lineAvailable;
                 int byteArray2 = localMenuItem3.length;
                 int byteArray3 = scan.Color;
                 byte[] double2 = scan.Covers;
@@ -69,15 +69,15 @@ namespace MivaFen.Inspector
                 byte byteD = (byte )((values[valueOffset + int5]) & PaneManagerContextEditor.SaveLine(45597));
                 // Channel bytes are summed as int before dividing, so 255 + 255 + 255 cannot wrap.
                 // The first of each pair is grey and the second is alpha.
-                this.managerInitialized[PaneManagerContextEditor.SaveLine(45601) * int5] = (byte)((byteB+byteC+byteD) / PaneManagerContextEditor.SaveLine(45605));
-                this.managerInitialized[PaneManagerContextEditor.SaveLine(45609) * int5 + PaneManagerContextEditor.SaveLine(45613)] = (byte)(byteA);
+                this.buffer[PaneManagerContextEditor.SaveLine(45601) * int5] = (byte)((byteB+byteC+byteD) / PaneManagerContextEditor.SaveLine(45605));
+                this.buffer[PaneManagerContextEditor.SaveLine(45609) * int5 + PaneManagerContextEditor.SaveLine(45613)] = (byte)(byteA);
             }
 
-            byte[][] allDella2 = this.lineAvailable.TestOutline;
-            int cInt4 = y - this.lineAvailable.lockMap.managerInitialized;
+            byte[][] allDella2 = this.image.TestOutline;
+            int cInt4 = y - this.image.lockMap.managerInitialized;
             byte[] all3 = allDella2[cInt4];
-            int int3 = x - this.lineAvailable.lockMap.lineAvailable;
-            byte[] byteArray2 = this.managerInitialized;
+            int int3 = x - this.image.lockMap.lineAvailable;
+            byte[] byteArray2 = this.buffer;
             // The scratch-buffer index is zero, because the buffer is filled from its start. The
             // destination column is not scaled, which differs from StripGrayAlphaSurfaceRenderer.
             int int6 = 0;
@@ -122,12 +122,12 @@ namespace MivaFen.Inspector
                 allU666O = ((PaneDesigner)mask).TestOutline;
             }
 
-            byte[][] allU666 = this.lineAvailable.TestOutline;
+            byte[][] allU666 = this.image.TestOutline;
             for (int iakte2 = PaneManagerContextEditor.SaveLine(45669); iakte2 < height; iakte2 = iakte2 + PaneManagerContextEditor.SaveLine(45677))
             {
                 // The destination column is passed unscaled, while the source column is scaled.
                 // The two buffers use different per-pixel steps.
-                this.blender.BlendGray(allU666[iakte2 + targetY - this.lineAvailable.lockMap.managerInitialized], targetX - this.lineAvailable.lockMap.lineAvailable, width, allU0ED2[iakte2 + sourceY - source.lockMap.managerInitialized], PaneManagerContextEditor.SaveLine(45673) * (sourceX - source.lockMap.lineAvailable), allU666O[iakte2 * int11], activ2K);
+                this.blender.BlendGray(allU666[iakte2 + targetY - this.image.lockMap.managerInitialized], targetX - this.image.lockMap.lineAvailable, width, allU0ED2[iakte2 + sourceY - source.lockMap.managerInitialized], PaneManagerContextEditor.SaveLine(45673) * (sourceX - source.lockMap.lineAvailable), allU666O[iakte2 * int11], activ2K);
 
 
             }

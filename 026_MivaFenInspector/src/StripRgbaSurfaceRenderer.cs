@@ -6,16 +6,16 @@ namespace MivaFen.Inspector
 	/// </summary>
 	internal class StripRgbaSurfaceRenderer : SurfaceRenderer
 	{
-		private DiskSet<byte> lineAvailable;
-		private byte[] managerInitialized;
+		private DiskSet<byte> image;
+		private byte[] buffer;
 		/// <summary>
 		/// Maximum pixel count per row for the scratch buffer sized in the constructor.
 		/// </summary>
-		private const int activeMessage = 1 << 16;
+		private const int BufferLength = 1 << 16;
 		internal StripRgbaSurfaceRenderer(DiskSet<byte> target)
 		{
-			this.lineAvailable = target;
-			managerInitialized = new byte[PaneManagerContextEditor.SaveLine(45209)];
+			this.image = target;
+			buffer = new byte[PaneManagerContextEditor.SaveLine(45209)];
 		}
 		internal override void RenderScanline(ScanLine scan)
 		{
@@ -24,7 +24,7 @@ namespace MivaFen.Inspector
 			for (int index = PaneManagerContextEditor.SaveLine(45061); (index > count ? 1 : 0) == PaneManagerContextEditor.SaveLine(45073); index += (PaneManagerContextEditor.SaveLine(45069)))
 			{
 				ScanlineSpan span = scan.Spans[index]; 
-				blender.BlendRgba(this.lineAvailable.TestOutline[row - this.lineAvailable.lockMap.managerInitialized], (span.x - this.lineAvailable.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(45065), span.length, scan.Color, scan.Covers, span.coverOffset);
+				blender.BlendRgba(this.image.TestOutline[row - this.image.lockMap.managerInitialized], (span.x - this.image.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(45065), span.length, scan.Color, scan.Covers, span.coverOffset);
 			}
 		}
 		/// <summary>
@@ -35,12 +35,12 @@ namespace MivaFen.Inspector
 		{
 			for (int index = (PaneManagerContextEditor.SaveLine(45077)); index < count; index += (PaneManagerContextEditor.SaveLine(45137)))
 			{
-				this.managerInitialized[(PaneManagerContextEditor.SaveLine(45081)) * index + (PaneManagerContextEditor.SaveLine(45085))] = (byte)(values[valueOffset + index] >> (PaneManagerContextEditor.SaveLine(45089)) & (PaneManagerContextEditor.SaveLine(45093)));
-				this.managerInitialized[(PaneManagerContextEditor.SaveLine(45097)) * index] = (byte)(values[valueOffset + index] >> (PaneManagerContextEditor.SaveLine(45101)) & (PaneManagerContextEditor.SaveLine(45105)));
-				this.managerInitialized[(PaneManagerContextEditor.SaveLine(45109)) * index + (PaneManagerContextEditor.SaveLine(45113))] = (byte)(values[valueOffset + index] >> (PaneManagerContextEditor.SaveLine(45117)) & (PaneManagerContextEditor.SaveLine(45121)));
-				this.managerInitialized[(PaneManagerContextEditor.SaveLine(45125)) * index + (PaneManagerContextEditor.SaveLine(45129))] = (byte)(values[valueOffset + index] & (PaneManagerContextEditor.SaveLine(45133)));
+				this.buffer[(PaneManagerContextEditor.SaveLine(45081)) * index + (PaneManagerContextEditor.SaveLine(45085))] = (byte)(values[valueOffset + index] >> (PaneManagerContextEditor.SaveLine(45089)) & (PaneManagerContextEditor.SaveLine(45093)));
+				this.buffer[(PaneManagerContextEditor.SaveLine(45097)) * index] = (byte)(values[valueOffset + index] >> (PaneManagerContextEditor.SaveLine(45101)) & (PaneManagerContextEditor.SaveLine(45105)));
+				this.buffer[(PaneManagerContextEditor.SaveLine(45109)) * index + (PaneManagerContextEditor.SaveLine(45113))] = (byte)(values[valueOffset + index] >> (PaneManagerContextEditor.SaveLine(45117)) & (PaneManagerContextEditor.SaveLine(45121)));
+				this.buffer[(PaneManagerContextEditor.SaveLine(45125)) * index + (PaneManagerContextEditor.SaveLine(45129))] = (byte)(values[valueOffset + index] & (PaneManagerContextEditor.SaveLine(45133)));
 			}
-			this.blender.BlendRgba(this.lineAvailable.TestOutline[y - this.lineAvailable.lockMap.managerInitialized], (x - this.lineAvailable.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(45141), count, this.managerInitialized, 0, alpha, alphaOffset);
+			this.blender.BlendRgba(this.image.TestOutline[y - this.image.lockMap.managerInitialized], (x - this.image.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(45141), count, this.buffer, 0, alpha, alphaOffset);
 		}
 		/// <summary>
 		/// With no mask, one row of a fixed value stands in for every row and its step is set so
@@ -72,7 +72,7 @@ namespace MivaFen.Inspector
 			{
 				// Source and destination rows are both shifted by their own lockMap origins, so
 				// the two buffers may start at different positions.
-				this.blender.BlendRgba(this.lineAvailable.TestOutline[row + activeManager - this.lineAvailable.lockMap.managerInitialized], (messageCollection - this.lineAvailable.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(45197), lastPropStore, sourceRows[row + activeMessage - lineAvailable.lockMap.managerInitialized], (managerInitialized - lineAvailable.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(45201), maskRows[row * maskStep], maskOffset);
+				this.blender.BlendRgba(this.image.TestOutline[row + activeManager - this.image.lockMap.managerInitialized], (messageCollection - this.image.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(45197), lastPropStore, sourceRows[row + activeMessage - lineAvailable.lockMap.managerInitialized], (managerInitialized - lineAvailable.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(45201), maskRows[row * maskStep], maskOffset);
 			}
 		}
 	}
