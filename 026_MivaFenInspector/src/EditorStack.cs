@@ -76,18 +76,18 @@ namespace MivaFen.Inspector
             // entry i starts by pointing at i.
             for (int i = PaneManagerContextEditor.SaveLine(1855201); i < PaneManagerContextEditor.SaveLine(1855217); i += PaneManagerContextEditor.SaveLine(1855213))
             {
-                this.encoderStruct.ReplaceTextFile[i].ToggleDatabase = (byte)i;
-                this.encoderStruct.ReplaceTextFile[i].EditConfig = (byte)i;
-                this.encoderStruct.ReplaceTextFile[i].AttachDrive = (ushort)PaneManagerContextEditor.SaveLine(1855205);
-                this.encoderStruct.ReplaceTextFile[i].ReplaceComponent = PaneManagerContextEditor.SaveLine(1855209);
+                this.encoderStruct.StringTable[i].LastByte = (byte)i;
+                this.encoderStruct.StringTable[i].FirstByte = (byte)i;
+                this.encoderStruct.StringTable[i].Length = (ushort)PaneManagerContextEditor.SaveLine(1855205);
+                this.encoderStruct.StringTable[i].Prefix = PaneManagerContextEditor.SaveLine(1855209);
             }
             // Every entry after the first range gets the same fixed starting state.
-            for (int i = PaneManagerContextEditor.SaveLine(1855221); i < this.encoderStruct.ReplaceTextFile.Length; i += PaneManagerContextEditor.SaveLine(1855241))
+            for (int i = PaneManagerContextEditor.SaveLine(1855221); i < this.encoderStruct.StringTable.Length; i += PaneManagerContextEditor.SaveLine(1855241))
             {
-                this.encoderStruct.ReplaceTextFile[i].ToggleDatabase = (byte)PaneManagerContextEditor.SaveLine(1855225);
-                this.encoderStruct.ReplaceTextFile[i].EditConfig = (byte)PaneManagerContextEditor.SaveLine(1855229);
-                this.encoderStruct.ReplaceTextFile[i].AttachDrive = (ushort)PaneManagerContextEditor.SaveLine(1855233);
-                this.encoderStruct.ReplaceTextFile[i].ReplaceComponent = PaneManagerContextEditor.SaveLine(1855237);
+                this.encoderStruct.StringTable[i].LastByte = (byte)PaneManagerContextEditor.SaveLine(1855225);
+                this.encoderStruct.StringTable[i].FirstByte = (byte)PaneManagerContextEditor.SaveLine(1855229);
+                this.encoderStruct.StringTable[i].Length = (ushort)PaneManagerContextEditor.SaveLine(1855233);
+                this.encoderStruct.StringTable[i].Prefix = PaneManagerContextEditor.SaveLine(1855237);
             }
 
             // Copy the current base value so a reset after RemoveProcess was changed still matches
@@ -116,7 +116,7 @@ namespace MivaFen.Inspector
         internal void AttachNetwork(Stream stream, Stream output)
         {
             this.buffer.ReplaceComponent(stream);
-            ServerProvider[] table = this.encoderStruct.ReplaceTextFile;
+            LzwTableEntry[] table = this.encoderStruct.StringTable;
             byte[] queue = this.encoderStruct.HidePartition;
 
             while (!this.encoderStruct.ExitAssistant)
@@ -159,10 +159,10 @@ namespace MivaFen.Inspector
 
                     // The new entry is the previous string plus the first byte of the current
                     // one (of the previous one when the code is the entry being made).
-                    table[this.digitFinal].ReplaceComponent = this.capacityFinal;
-                    table[this.digitFinal].EditConfig = table[this.capacityFinal].EditConfig;
-                    table[this.digitFinal].AttachDrive = (ushort)(table[this.capacityFinal].AttachDrive + 1);
-                    table[this.digitFinal].ToggleDatabase = this.highFinal < this.digitFinal ? table[this.highFinal].EditConfig : table[this.digitFinal].EditConfig;
+                    table[this.digitFinal].Prefix = this.capacityFinal;
+                    table[this.digitFinal].FirstByte = table[this.capacityFinal].FirstByte;
+                    table[this.digitFinal].Length = (ushort)(table[this.capacityFinal].Length + 1);
+                    table[this.digitFinal].LastByte = this.highFinal < this.digitFinal ? table[this.highFinal].FirstByte : table[this.digitFinal].FirstByte;
                     this.digitFinal++;
 
                     if (this.digitFinal > (1 << this.lowFinal) - this.encoderStruct.EditSymbol - 1 && this.lowFinal < 12)
@@ -174,13 +174,13 @@ namespace MivaFen.Inspector
                 this.capacityFinal = this.highFinal;
 
                 // The string is collected backwards from its last byte along the prefix links.
-                this.lastCount = this.highFinal > 255 ? table[this.highFinal].AttachDrive : 1;
+                this.lastCount = this.highFinal > 255 ? table[this.highFinal].Length : 1;
                 int index = this.lastCount;
                 int code = this.highFinal;
                 do
                 {
-                    queue[--index] = code > 255 ? table[code].ToggleDatabase : (byte)code;
-                    code = code > 255 ? table[code].ReplaceComponent : -1;
+                    queue[--index] = code > 255 ? table[code].LastByte : (byte)code;
+                    code = code > 255 ? table[code].Prefix : -1;
                 }
                 while (code >= 0 && index > 0);
 

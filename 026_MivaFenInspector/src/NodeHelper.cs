@@ -13,7 +13,7 @@ namespace MivaFen.Inspector
         int childVariable;
         int messageCollection;
 
-        ServerProvider[] activeManager;
+        LzwTableEntry[] stringTable;
         byte[] addressAvailable;
 
         int lockMap;
@@ -23,10 +23,10 @@ namespace MivaFen.Inspector
         {
             // The context table's size is fixed here, and every slot is filled so later code can
             // index it without null checks.
-            this.activeManager = new ServerProvider[PaneManagerContextEditor.SaveLine(1855413)];
-            for (int i = PaneManagerContextEditor.SaveLine(1855417); i < this.activeManager.Length; i += PaneManagerContextEditor.SaveLine(1855421))
+            this.stringTable = new LzwTableEntry[PaneManagerContextEditor.SaveLine(1855413)];
+            for (int i = PaneManagerContextEditor.SaveLine(1855417); i < this.stringTable.Length; i += PaneManagerContextEditor.SaveLine(1855421))
             {
-                this.activeManager[i] = new ServerProvider();
+                this.stringTable[i] = new LzwTableEntry();
             }
 
             // Scratch byte buffer of fixed size, exposed through HidePartition.
@@ -73,9 +73,9 @@ namespace MivaFen.Inspector
         /// Returns the live array rather than a copy, so changes made through it alter the model in
         /// place.
         /// </summary>
-        internal ServerProvider[] ReplaceTextFile
+        internal LzwTableEntry[] StringTable
         {
-            get { return this.activeManager; }
+            get { return this.stringTable; }
         }
 
         internal byte[] HidePartition

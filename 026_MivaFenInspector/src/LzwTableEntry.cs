@@ -4,14 +4,14 @@ namespace MivaFen.Inspector
     /// One entry of the LZW decoder's string table (NodeHelper, EditorStack.AttachNetwork): the code of
     /// the string it extends, its last byte, its first byte and its length.
     /// </summary>
-    internal class ServerProvider
+    internal class LzwTableEntry
     {
-        internal int ReplaceComponent { get; set; }
+        internal int Prefix { get; set; }
 
-        internal byte ToggleDatabase { get; set; }
+        internal byte LastByte { get; set; }
 
-        internal byte EditConfig { get; set; }
+        internal byte FirstByte { get; set; }
 
-        internal ushort AttachDrive { get; set; }
+        internal ushort Length { get; set; }
     }
 }
