@@ -510,7 +510,7 @@ namespace MivaFen.Inspector
                     for (var i = PaneManagerContextEditor.SaveLine(1232734); i < stripOffsets.Length; i += PaneManagerContextEditor.SaveLine(1232810))
                     {
                         input.Seek((long) stripOffsets[i], (SeekOrigin) PaneManagerContextEditor.SaveLine(1232738));
-                        var strip = new FileFactory(input, stripByteCounts[i]);
+                        var strip = new TiffStripStream(input, stripByteCounts[i]);
                         bytesRead = strip.Read(readBuffer, PaneManagerContextEditor.SaveLine(1232742), readBuffer.Length);
                         while (bytesRead > PaneManagerContextEditor.SaveLine(1232806))
                         {
@@ -629,7 +629,7 @@ namespace MivaFen.Inspector
                         for (var i = PaneManagerContextEditor.SaveLine(1233346); i < stripList.Count; i += PaneManagerContextEditor.SaveLine(1233354))
                         {
                             input.Seek((long) stripOffsets[i], (SeekOrigin) PaneManagerContextEditor.SaveLine(1233350));
-                            var strip = new FileFactory(input, stripByteCounts[i]);
+                            var strip = new TiffStripStream(input, stripByteCounts[i]);
                             var decodedStrip = new DirectoryContext();
                             filter.Decode(strip, decodedStrip);
                             decodedStrip.WriteTo(encoded);
@@ -681,7 +681,7 @@ namespace MivaFen.Inspector
                         lzwDecoder.DisposeMethod(null, PaneManagerContextEditor.SaveLine(1233098) != 0);
                         lzwDecoder.EditSymbol();
                         input.Seek((long) stripOffsets[i], (SeekOrigin) PaneManagerContextEditor.SaveLine(1233102));
-                        var strip = new FileFactory(input, stripByteCounts[i]);
+                        var strip = new TiffStripStream(input, stripByteCounts[i]);
                         bytesRead = strip.Read(readBuffer, PaneManagerContextEditor.SaveLine(1233106), readBuffer.Length);
                         while (bytesRead > PaneManagerContextEditor.SaveLine(1233238))
                         {
@@ -780,7 +780,7 @@ namespace MivaFen.Inspector
             for (var i = PaneManagerContextEditor.SaveLine(1232842); i < stripOffsets.Length; i += PaneManagerContextEditor.SaveLine(1233006))
             {
                 input.Seek((long) stripOffsets[i], (SeekOrigin) PaneManagerContextEditor.SaveLine(1232846));
-                var strip = new FileFactory(input, stripByteCounts[i]);
+                var strip = new TiffStripStream(input, stripByteCounts[i]);
                 bytesRead = strip.Read(readBuffer, PaneManagerContextEditor.SaveLine(1232850), readBuffer.Length);
                 while (bytesRead > PaneManagerContextEditor.SaveLine(1232930))
                 {
@@ -903,7 +903,7 @@ namespace MivaFen.Inspector
                     for (var i = PaneManagerContextEditor.SaveLine(1233410); i < stripOffsets.Length; i += PaneManagerContextEditor.SaveLine(1233462))
                     {
                         input.Seek((long) stripOffsets[i], (SeekOrigin) PaneManagerContextEditor.SaveLine(1233414));
-                        var strip = new FileFactory(input, stripByteCounts[i]);
+                        var strip = new TiffStripStream(input, stripByteCounts[i]);
                         bytesRead = strip.Read(readBuffer, PaneManagerContextEditor.SaveLine(1233418), readBuffer.Length);
                         while (bytesRead > PaneManagerContextEditor.SaveLine(1233458))
                         {
@@ -960,7 +960,7 @@ namespace MivaFen.Inspector
                         lzwDecoder.DisposeMethod(null, PaneManagerContextEditor.SaveLine(1233678) != 0);
                         lzwDecoder.EditSymbol();
                         input.Seek((long) stripOffsets[i], (SeekOrigin) PaneManagerContextEditor.SaveLine(1233682));
-                        var strip = new FileFactory(input, stripByteCounts[i]);
+                        var strip = new TiffStripStream(input, stripByteCounts[i]);
                         bytesRead = strip.Read(readBuffer, PaneManagerContextEditor.SaveLine(1233686), readBuffer.Length);
                         while (bytesRead > PaneManagerContextEditor.SaveLine(1233790))
                         {
@@ -1039,7 +1039,7 @@ namespace MivaFen.Inspector
             for (var i = PaneManagerContextEditor.SaveLine(1233494); i < stripOffsets.Length; i += PaneManagerContextEditor.SaveLine(1233602))
             {
                 input.Seek((long) stripOffsets[i], (SeekOrigin) PaneManagerContextEditor.SaveLine(1233498));
-                var strip = new FileFactory(input, stripByteCounts[i]);
+                var strip = new TiffStripStream(input, stripByteCounts[i]);
                 bytesRead = strip.Read(readBuffer, PaneManagerContextEditor.SaveLine(1233502), readBuffer.Length);
                 while (bytesRead > PaneManagerContextEditor.SaveLine(1233554))
                 {

@@ -7,13 +7,13 @@ namespace MivaFen.Inspector
     /// Read-only view of one TIFF strip: reads go to the wrapped stream from its current
     /// position and stop after the strip's byte count.
     /// </summary>
-    internal class FileFactory : Stream
+    internal class TiffStripStream : Stream
     {
         private Stream input;
         private long length;
         private long position;
 
-        internal FileFactory(Stream input, long length)
+        internal TiffStripStream(Stream input, long length)
         {
             this.input = input;
             this.length = length;
