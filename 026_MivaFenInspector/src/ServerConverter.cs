@@ -9,23 +9,23 @@ namespace MivaFen.Inspector {
     /// </summary>
     internal class ServerConverter {
         
-        internal const int lineAvailable = 44032;
+        internal const int SBase = 44032;
         
-        internal const int managerInitialized = 4352;
+        internal const int LBase = 4352;
         
-        internal const int activeMessage = 4449;
+        internal const int VBase = 4449;
         
-        internal const int lastPropStore = 4519;
+        internal const int TBase = 4519;
         
-        internal const int childVariable = 11172;
+        internal const int SCount = 11172;
         
-        internal const int messageCollection = 19;
+        internal const int LCount = 19;
         
-        internal const int activeManager = 21;
+        internal const int VCount = 21;
         
-        internal const int addressAvailable = 28;
+        internal const int TCount = 28;
         
-        internal const int lockMap = 588;
+        internal const int NCount = 588;
         
         /// <summary>
         /// Five-level table walk over codePoint. Inputs at or above the limit return the fixed
