@@ -22,7 +22,7 @@ namespace MivaFen.Inspector
         private byte[] iconView;
         private byte[] connectionSearch;
         private byte[] manageManager;
-        private ImageScope allowDialog;
+        private AesCbcStreamCipher allowDialog;
         /// <summary>
         /// Initializes a new instance of the <see cref="ContextSet"/> class.
         /// </summary>
@@ -342,8 +342,8 @@ namespace MivaFen.Inspector
             // with addressVariable, so each object gets its own key. In every other mode the one
             // file key in typeBitmap is used.
             byte[] passphraseBytes = base.EditBuilder == PaneManagerContextEditor.SaveLine(1685775) ? this.AttachBitmap(cryptoPosition, cryptoCount, this.addressVariable) : this.typeBitmap;
-            ImageScope transform = new ImageScope(PaneManagerContextEditor.SaveLine(1685779) != 0, passphraseBytes, input);
-            byte[] outputBuffer = transform.RebuildAddin(pathSkin);
+            AesCbcStreamCipher transform = new AesCbcStreamCipher(PaneManagerContextEditor.SaveLine(1685779) != 0, passphraseBytes, input);
+            byte[] outputBuffer = transform.Transform(pathSkin);
             return outputBuffer;
         }
 
@@ -363,12 +363,12 @@ namespace MivaFen.Inspector
                 System.Array.Copy(pathSkin, ivBytes.Length, inputBuffer, PaneManagerContextEditor.SaveLine(1685799), inputBuffer.Length);
 
                 byte[] passphraseBytes = base.EditBuilder == PaneManagerContextEditor.SaveLine(1685803) ? this.AttachBitmap(cryptoPosition, cryptoCount, this.addressVariable) : this.typeBitmap;
-                ImageScope transform = new ImageScope(PaneManagerContextEditor.SaveLine(1685807) != 0, passphraseBytes, ivBytes);
+                AesCbcStreamCipher transform = new AesCbcStreamCipher(PaneManagerContextEditor.SaveLine(1685807) != 0, passphraseBytes, ivBytes);
                 // Any exception from the transform is swallowed, so a wrong key or damaged data
                 // also returns null.
                 try
                 {
-                    outputBuffer = transform.RebuildAddin(inputBuffer);
+                    outputBuffer = transform.Transform(inputBuffer);
                 }
                 catch
                 {
@@ -411,13 +411,13 @@ namespace MivaFen.Inspector
             // In this method pathSkin and cryptoPosition take the place of the position and count
             // used by the other methods.
             byte[] passphraseBytes = base.EditBuilder == PaneManagerContextEditor.SaveLine(1686003) ? this.AttachBitmap(pathSkin, cryptoPosition, this.addressVariable) : this.typeBitmap;
-            this.allowDialog = new ImageScope(PaneManagerContextEditor.SaveLine(1686007) != 0, passphraseBytes, input);
+            this.allowDialog = new AesCbcStreamCipher(PaneManagerContextEditor.SaveLine(1686007) != 0, passphraseBytes, input);
         }
 
         internal override void DetachVector(byte[] pathSkin, int cryptoPosition, int cryptoCount, Stream fileImageCodec)
         {
             // Output can be null for a partial input, and in that case nothing is written.
-            byte[] webStore = this.allowDialog.NavigateXmlFile(pathSkin, cryptoPosition, cryptoCount);
+            byte[] webStore = this.allowDialog.Update(pathSkin, cryptoPosition, cryptoCount);
             if (webStore != null)
             {
                 fileImageCodec.Write(webStore, PaneManagerContextEditor.SaveLine(1686011), webStore.Length);
@@ -430,7 +430,7 @@ namespace MivaFen.Inspector
         /// </summary>
         internal override void BuildBitmap(Stream pathSkin)
         {
-            byte[] webStore = this.allowDialog.SaveLine();
+            byte[] webStore = this.allowDialog.DoFinal();
             if (webStore != null)
             {
                 pathSkin.Write(webStore, PaneManagerContextEditor.SaveLine(1686015), webStore.Length);
@@ -467,7 +467,7 @@ namespace MivaFen.Inspector
 
             input = this.md5.ComputeHash(input);
             byte[] passphraseBytes = base.EditBuilder == PaneManagerContextEditor.SaveLine(1686211) ? this.AttachBitmap(cryptoPosition, cryptoCount, this.addressVariable) : this.typeBitmap;
-            ImageScope transform = new ImageScope(PaneManagerContextEditor.SaveLine(1686215) != 0, passphraseBytes, input);
+            AesCbcStreamCipher transform = new AesCbcStreamCipher(PaneManagerContextEditor.SaveLine(1686215) != 0, passphraseBytes, input);
 
             byte[] inputBuffer = new byte[PaneManagerContextEditor.SaveLine(1686219)];
             for (; ;)
@@ -475,7 +475,7 @@ namespace MivaFen.Inspector
                 int readSize = pathSkin.Read(inputBuffer, PaneManagerContextEditor.SaveLine(1686223), inputBuffer.Length);
                 if (readSize > PaneManagerContextEditor.SaveLine(1686227))
                 {
-                    byte[] webStore = transform.NavigateXmlFile(inputBuffer, PaneManagerContextEditor.SaveLine(1686231), readSize);
+                    byte[] webStore = transform.Update(inputBuffer, PaneManagerContextEditor.SaveLine(1686231), readSize);
                     if (webStore != null)
                     {
                         cryptoStream.Write(webStore, PaneManagerContextEditor.SaveLine(1686235), webStore.Length);
@@ -491,7 +491,7 @@ namespace MivaFen.Inspector
             }
 
             // The final block is written only after all chunks, so the ending is complete.
-            byte[] lastBlock = transform.SaveLine();
+            byte[] lastBlock = transform.DoFinal();
             if (lastBlock != null)
             {
                 cryptoStream.Write(lastBlock, PaneManagerContextEditor.SaveLine(1686243), lastBlock.Length);
@@ -524,7 +524,7 @@ namespace MivaFen.Inspector
                 int ivRead = pathSkin.Read(ivBytes, PaneManagerContextEditor.SaveLine(1686259), ivBytes.Length);
 
                 byte[] passphraseBytes = base.EditBuilder == PaneManagerContextEditor.SaveLine(1686263) ? this.AttachBitmap(cryptoPosition, cryptoCount, this.addressVariable) : this.typeBitmap;
-                ImageScope transform = new ImageScope(PaneManagerContextEditor.SaveLine(1686267) != 0, passphraseBytes, ivBytes);
+                AesCbcStreamCipher transform = new AesCbcStreamCipher(PaneManagerContextEditor.SaveLine(1686267) != 0, passphraseBytes, ivBytes);
 
                 byte[] inputBuffer = new byte[PaneManagerContextEditor.SaveLine(1686271)];
                 for (; ;)
@@ -532,7 +532,7 @@ namespace MivaFen.Inspector
                     int readSize = pathSkin.Read(inputBuffer, PaneManagerContextEditor.SaveLine(1686275), inputBuffer.Length);
                     if (readSize > PaneManagerContextEditor.SaveLine(1686279))
                     {
-                        byte[] webStore = transform.NavigateXmlFile(inputBuffer, PaneManagerContextEditor.SaveLine(1686283), readSize);
+                        byte[] webStore = transform.Update(inputBuffer, PaneManagerContextEditor.SaveLine(1686283), readSize);
                         if (webStore != null)
                         {
                             bufferStream.Write(webStore, PaneManagerContextEditor.SaveLine(1686287), webStore.Length);
@@ -545,7 +545,7 @@ namespace MivaFen.Inspector
                     }
                 }
 
-                byte[] lastBlock = transform.SaveLine();
+                byte[] lastBlock = transform.DoFinal();
                 if (lastBlock != null)
                 {
                     bufferStream.Write(lastBlock, PaneManagerContextEditor.SaveLine(1686295), lastBlock.Length);

@@ -384,34 +384,34 @@ namespace MivaFen.Inspector
 			set { _strip = value; }
 		}
 	}
-	internal class ImageScope
+	internal class AesCbcStreamCipher
 	{
-		StreamQueue engine;
+		AesCbcEngine engine;
 		/// <summary>
 		/// The engine is set up before any processing call. With flag set, second is run through
 		/// once at construction and the result is discarded, which leaves only the engine state
 		/// changed.
 		/// </summary>
-		public ImageScope(bool flag, byte[] first, byte[] second)
+		public AesCbcStreamCipher(bool flag, byte[] first, byte[] second)
 		{
-			this.engine = new StreamQueue();
-			this.engine.AttachDrive(flag, second, first);
+			this.engine = new AesCbcEngine();
+			this.engine.Init(flag, second, first);
 			if (flag)
 			{
-				byte[] initial = NavigateXmlFile(second, PaneManagerContextEditor.SaveLine(1673082), second.Length);
+				byte[] initial = Update(second, PaneManagerContextEditor.SaveLine(1673082), second.Length);
 			}
 		}
-		internal byte[] NavigateXmlFile(byte[] data)
+		internal byte[] Update(byte[] data)
 		{
-			return NavigateXmlFile(data, PaneManagerContextEditor.SaveLine(1673022), data.Length);
+			return Update(data, PaneManagerContextEditor.SaveLine(1673022), data.Length);
 		}
 		/// <summary>
 		/// The output array is allocated only when the engine reports a positive size. Otherwise
-		/// DisposeMethod receives null as its destination.
+		/// ProcessBytes receives null as its destination.
 		/// </summary>
-		internal byte[] NavigateXmlFile(byte[] data, int offset, int count)
+		internal byte[] Update(byte[] data, int offset, int count)
 		{
-			int length = this.engine.EditConfig(count);
+			int length = this.engine.GetUpdateOutputSize(count);
 			byte[] result = null;
 			if (length > PaneManagerContextEditor.SaveLine(1673026))
 			{
@@ -420,19 +420,19 @@ namespace MivaFen.Inspector
 			else {
 				length = PaneManagerContextEditor.SaveLine(1673030);
 			}
-			this.engine.DisposeMethod(data, offset, count, result, PaneManagerContextEditor.SaveLine(1673034));
+			this.engine.ProcessBytes(data, offset, count, result, PaneManagerContextEditor.SaveLine(1673034));
 			return result;
 		}
 		/// <summary>
 		/// Reads the engine's final output into a buffer of the reported size. When fewer bytes are
 		/// produced, the result is trimmed to an exact-length copy, so callers can rely on Length.
 		/// </summary>
-		internal byte[] SaveLine()
+		internal byte[] DoFinal()
 		{
-			int count = engine.ToggleDatabase(PaneManagerContextEditor.SaveLine(1673038));
+			int count = engine.GetOutputSize(PaneManagerContextEditor.SaveLine(1673038));
 			byte[] bytes = new byte[count];
 			int bytesRead = PaneManagerContextEditor.SaveLine(1673042);
-			bytesRead = engine.ExitAssistant(bytes, PaneManagerContextEditor.SaveLine(1673046));
+			bytesRead = engine.DoFinal(bytes, PaneManagerContextEditor.SaveLine(1673046));
 			if ((bytesRead == bytes.Length ? 1 : 0) == PaneManagerContextEditor.SaveLine(1673050))
 			{
 				byte[] result = new byte[bytesRead];
@@ -448,11 +448,11 @@ namespace MivaFen.Inspector
 		/// Processes all of data and then appends the engine's final block. An exception from the
 		/// final step is swallowed, so the output can hold only the head part.
 		/// </summary>
-		internal byte[] RebuildAddin(byte[] data)
+		internal byte[] Transform(byte[] data)
 		{
 			using(System.IO.MemoryStream output = new System.IO.MemoryStream())
 			{
-				byte[] head = NavigateXmlFile(data, PaneManagerContextEditor.SaveLine(1673062), data.Length);
+				byte[] head = Update(data, PaneManagerContextEditor.SaveLine(1673062), data.Length);
 				// A null or empty head is skipped, so Write never receives null.
 				int writeHead = head != null ? (((uint)head.Length) > ((uint)PaneManagerContextEditor.SaveLine(1673066)) ? 1 : 0) : PaneManagerContextEditor.SaveLine(1673070);
 				if ((byte)writeHead != 0)
@@ -460,7 +460,7 @@ namespace MivaFen.Inspector
 					output.Write(head, PaneManagerContextEditor.SaveLine(1673074), head.Length);
 				}
 				try {
-					byte[] tail = SaveLine();
+					byte[] tail = DoFinal();
 					output.Write(tail, PaneManagerContextEditor.SaveLine(1673078), tail.Length);
 				}
 				catch {

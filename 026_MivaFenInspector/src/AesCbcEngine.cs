@@ -4,12 +4,12 @@ using System.Security.Cryptography;
 namespace MivaFen.Inspector
 {
 	/// <summary>
-	/// The block cipher engine behind ImageScope (the AES security handler's transform): AES in CBC
+	/// The block cipher engine behind AesCbcStreamCipher (the AES security handler's transform): AES in CBC
 	/// mode with PKCS#7 padding, fed in pieces. Each step first reports how many bytes it will give,
 	/// so the caller can size the output. When decrypting, the last whole block is held back until
 	/// the final step, because it carries the padding.
 	/// </summary>
-	internal class StreamQueue
+	internal class AesCbcEngine
 	{
 		private const int BlockSize = 16;
 
@@ -21,7 +21,7 @@ namespace MivaFen.Inspector
 		/// <summary>
 		/// Sets the direction, the initialization vector and the key.
 		/// </summary>
-		internal void AttachDrive(bool encrypt, byte[] iv, byte[] key)
+		internal void Init(bool encrypt, byte[] iv, byte[] key)
 		{
 			this.encrypt = encrypt;
 			using (Aes aes = Aes.Create())
@@ -34,9 +34,9 @@ namespace MivaFen.Inspector
 		}
 
 		/// <summary>
-		/// The number of bytes the next DisposeMethod gives for count more input bytes.
+		/// The number of bytes the next ProcessBytes gives for count more input bytes.
 		/// </summary>
-		internal int EditConfig(int count)
+		internal int GetUpdateOutputSize(int count)
 		{
 			int total = pendingCount + count;
 			int whole = total - total % BlockSize;
@@ -51,9 +51,9 @@ namespace MivaFen.Inspector
 		/// Transforms the input that completes whole blocks, keeps the rest for later, and returns the
 		/// number of bytes written to output.
 		/// </summary>
-		internal int DisposeMethod(byte[] input, int inputOffset, int count, byte[] output, int outputOffset)
+		internal int ProcessBytes(byte[] input, int inputOffset, int count, byte[] output, int outputOffset)
 		{
-			int produce = EditConfig(count);
+			int produce = GetUpdateOutputSize(count);
 			byte[] all = new byte[pendingCount + count];
 			Array.Copy(pending, 0, all, 0, pendingCount);
 			Array.Copy(input, inputOffset, all, pendingCount, count);
@@ -69,7 +69,7 @@ namespace MivaFen.Inspector
 		/// <summary>
 		/// The most bytes the final step can give after count more input bytes.
 		/// </summary>
-		internal int ToggleDatabase(int count)
+		internal int GetOutputSize(int count)
 		{
 			int total = pendingCount + count;
 			return encrypt ? total - total % BlockSize + BlockSize : total;
@@ -79,7 +79,7 @@ namespace MivaFen.Inspector
 		/// Pads and transforms what is left (encrypting), or transforms it and strips the padding
 		/// (decrypting); returns the number of bytes written to output.
 		/// </summary>
-		internal int ExitAssistant(byte[] output, int outputOffset)
+		internal int DoFinal(byte[] output, int outputOffset)
 		{
 			byte[] last;
 			if (encrypt)
