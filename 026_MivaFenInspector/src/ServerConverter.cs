@@ -133,7 +133,7 @@ namespace MivaFen.Inspector {
         /// Splits a precomposed Korean syllable without tables. Out-of-range input leaves first and
         /// second at their reset values.
         /// </summary>
-        internal static bool JoinEmulator(int codePoint, out int first, out int second) {
+        internal static bool DecomposeHangul(int codePoint, out int first, out int second) {
             first = (second = PaneManagerContextEditor.SaveLine(1407088));
             // Subtracting first and then masking makes inputs below the base wrap to large values,
             // so a single upper-bound check rejects both sides.
@@ -156,10 +156,10 @@ namespace MivaFen.Inspector {
         }
 
         /// <summary>
-        /// Inverse of JoinEmulator. It either appends a trailing consonant to a two-part syllable,
+        /// Inverse of DecomposeHangul. It either appends a trailing consonant to a two-part syllable,
         /// or joins a leading consonant and a vowel into a syllable.
         /// </summary>
-        internal static bool CopyLine(int first, int second, out int composite) {
+        internal static bool ComposeHangul(int first, int second, out int composite) {
             composite = PaneManagerContextEditor.SaveLine(1407168);
             if (((byte)((!(first >= PaneManagerContextEditor.SaveLine(1407172)
                             && first < PaneManagerContextEditor.SaveLine(1407176)
@@ -196,7 +196,7 @@ namespace MivaFen.Inspector {
         internal static bool ReplaceTextFile(MethodSettings settings, int codePoint, out int first, out int second) {
             first = PaneManagerContextEditor.SaveLine(1407260);
             second = PaneManagerContextEditor.SaveLine(1407264);
-            if (JoinEmulator(codePoint, out first, out second)) {
+            if (DecomposeHangul(codePoint, out first, out second)) {
                 return PaneManagerContextEditor.SaveLine(1407268) != 0;
             }
             int index = ExitToolbar(codePoint);
@@ -238,7 +238,7 @@ namespace MivaFen.Inspector {
         /// sorted tables by a packed key; a missing pair or a zero-like result means no join.
         /// </summary>
         internal static bool HidePartition(MethodSettings settings, int first, int second, out int composite) {
-            if (CopyLine(first, second, out composite)) {
+            if (ComposeHangul(first, second, out composite)) {
                 return PaneManagerContextEditor.SaveLine(1407308) != 0;
             }
             int result = PaneManagerContextEditor.SaveLine(1407312);
