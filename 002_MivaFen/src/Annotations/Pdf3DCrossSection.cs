@@ -56,7 +56,7 @@ namespace MivaFen.Annotations
 
                 if (cArray != null)
                 {
-                    // Returns the copy produced by CloneOptions; null when /C is absent or not an
+                    // Returns the copy produced by ToDoubleArray; null when /C is absent or not an
                     // array.
                     ret = cArray.ToDoubleArray();
                 }

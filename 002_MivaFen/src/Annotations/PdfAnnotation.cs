@@ -185,7 +185,7 @@ namespace MivaFen.Annotations
         public PdfPopupAnnotation Popup
         {
             get { return this.popup; }
-            // The previous popup runs BatchBuildAddin before the new popup is linked, so the two
+            // The previous popup runs ClearParent before the new popup is linked, so the two
             // are never linked at once.
             set
             {
@@ -202,7 +202,7 @@ namespace MivaFen.Annotations
                 }
                 else
                 {
-                    // The Popup entry points at the popup's own dictionary, and CleanIcon then
+                    // The Popup entry points at the popup's own dictionary, and SetParent then
                     // links the popup back to this annotation.
                     this.CosAnnotation[PdfNames.Popup] = this.popup.CosAnnotation;
                     this.popup.SetParent(this);

@@ -546,7 +546,7 @@ namespace MivaFen.Annotations
                 string value = this.Contents;
 
                 // If no appearance font is set, a TrueType Font is swapped for the CreateSubset
-                // result when the text has a character above 255 or the font's ExitTreeNode check
+                // result when the text has a character above 255 or the font's CanEncode check
                 // fails. CollectText is called only on this TrueType path or for an explicit
                 // appearance font.
                 PdfFont drawFont = this.appearanceFont;

@@ -704,7 +704,7 @@ namespace MivaFen.Core
 
         /// <summary>
         /// Replaces direct page references in link destinations with page indexes, so the links
-        /// still resolve after the page is detached from this file. References that InsertPage
+        /// still resolve after the page is detached from this file. References that GetPageIndex
         /// cannot map (negative result) are left unchanged.
         /// </summary>
         private void ConvertLinkDestinations(PdfPage page)

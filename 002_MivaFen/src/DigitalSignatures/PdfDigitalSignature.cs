@@ -34,7 +34,7 @@ namespace MivaFen.DigitalSignatures
         public CrlInformationNeeded OnCrlInformationNeeded;
 
         /// <summary>
-        /// Wraps an existing signature dictionary read from a document; FindStore is cleared so it
+        /// Wraps an existing signature dictionary read from a document; MayContainReferences is cleared so it
         /// is not set up as a new signature.
         /// </summary>
         internal PdfDigitalSignature(PdfCosDictionary signatureDictionary)

@@ -554,7 +554,7 @@ namespace MivaFen.Forms
                             if (uncheckedAppearanceStream != null)
                             {
                                 this.uncheckedNormalAppearance = new PdfAnnotationAppearance(uncheckedAppearanceStream);
-                                // FindStore is cleared on every stream loaded from the file, in
+                                // MayContainReferences is cleared on every stream loaded from the file, in
                                 // the same way for each state.
                                 this.uncheckedNormalAppearance.ContentStreamContainer.MayContainReferences = false;
                             }
@@ -651,7 +651,7 @@ namespace MivaFen.Forms
 
             // For quarter-turn rotations the stream is built in rotated space, so width and height
             // swap. For example, a 20 x 10 rectangle at 90 degrees gives a 10 x 20 appearance. The
-            // matrix from RebuildConfig maps the stream back onto the rectangle.
+            // matrix from GetRotationMatrix maps the stream back onto the rectangle.
             if (rotation == 90 || rotation == 270 || rotation == -90 || rotation == -270)
             {
                 double temp = width;

@@ -50,7 +50,7 @@ namespace MivaFen.Forms
             var rotation = Rotation;
 
             // At a rotation of 90 or 270 degrees the stream is drawn in unrotated space, so width
-            // and height are swapped; the matrix from RebuildConfig turns it back.
+            // and height are swapped; the matrix from GetRotationMatrix turns it back.
             switch (rotation)
             {
                 case 90:

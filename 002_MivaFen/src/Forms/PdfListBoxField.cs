@@ -133,7 +133,7 @@ namespace MivaFen.Forms
 
 			base.ApplyFieldFlags(context);
 
-			// long.MaxValue marks DetachCommand as unset; in that case the other context values
+			// long.MaxValue marks FieldFlags as unset; in that case the other context values
 			// decide which branch updates Sort and CommitOnSelectionChange.
 			if (context.FieldFlags != long.MaxValue)
 			{
@@ -210,7 +210,7 @@ namespace MivaFen.Forms
             NormalAppearance = new PdfAnnotationAppearance(width, height);
             NormalAppearance.Graphics.ClearContent();
 
-            // The matrix from RebuildConfig is stored on the appearance stream so the rotation is
+            // The matrix from GetRotationMatrix is stored on the appearance stream so the rotation is
             // applied when the appearance is shown.
             PdfCosArray matrixArray = GetRotationMatrix();
             appearance.ContentStreamContainer[PdfNames.Matrix] = matrixArray;

@@ -389,7 +389,7 @@ namespace MivaFen.Forms
             var height = r.Height;
 
             // For quarter-turn rotations the appearance box swaps width and height, so a 100 x 20
-            // field rotated 90 gets a 20 x 100 appearance. The matrix from RebuildConfig is then
+            // field rotated 90 gets a 20 x 100 appearance. The matrix from GetRotationMatrix is then
             // stored on the stream.
             switch (rotation)
             {
@@ -429,7 +429,7 @@ namespace MivaFen.Forms
 
             CreateBackgroundAppearance(target);
 
-            // The down state gets its own offsets from PrintVector.
+            // The down state gets its own offsets from AddBorder.
             var vec = AddBorder(target, appearanceState == "/D");
 
             NetCore.ContentOperatorWriter.Rectangle(target.Graphics.ContentStream.InternalStream, vec[0], vec[1], width - vec[0] - vec[2], height - vec[1] - vec[3], 0);

@@ -96,7 +96,7 @@ namespace MivaFen.Forms
 			this.NormalAppearance = new Annotations.PdfAnnotationAppearance(w, h);
 			this.NormalAppearance.Graphics.ClearContent();
 
-			// The array from RebuildConfig is stored under the appearance stream's Matrix key, so
+			// The array from GetRotationMatrix is stored under the appearance stream's Matrix key, so
 			// the drawn content follows the widget's rotation.
 			PdfCosArray bboxArray = this.GetRotationMatrix();
 			this.appearance.ContentStreamContainer[PdfNames.Matrix] = bboxArray;

@@ -249,7 +249,7 @@ namespace MivaFen.Graphics
 			get
 			{
 				bool extendBack = false;
-				// Reads through IncreaseDomain with "/Extend", not the indexer that ExtendEnd
+				// Reads through GetKeyValueAsArray with "/Extend", not the indexer that ExtendEnd
 				// uses.
 				PdfCosArray extendArray = this.CosDictionary.GetKeyValueAsArray("/Extend", null);
 

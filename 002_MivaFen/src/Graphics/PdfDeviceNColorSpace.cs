@@ -45,7 +45,7 @@ namespace MivaFen.Graphics
             PdfCosArray colorantNameArray = this.CosArray[1] as PdfCosArray;
             colorantNames = new PdfDeviceNColorantNameCollection(colorantNameArray);
 
-            // Element 2 is read through BatchBuildProcess rather than the indexer, so the
+            // Element 2 is read through GetElement rather than the indexer, so the
             // alternate color space is built from whatever object that call returns for that slot.
             PdfCosObject alternateCS = this.CosArray.GetElement(2);
             alternateColorSpace = CreateFromCosColorSpace(alternateCS);

@@ -1407,7 +1407,7 @@ namespace MivaFen.Graphics
 				{
 					textBlock = blocks[z] as PdfFormattedTextBlock;
 					// Justified lines that are neither ContainsParagraphEnd nor ContainsLineBreak use the
-					// stretched width DetachCommand. All other lines use ConnectTemplate. This
+					// stretched width LayoutWidth. All other lines use Width. This
 					// same choice is repeated in DrawTextLines, DrawTextDecorations and
 					// AddLinkAnnotations.
 					double tmpWidth = lines[i].ParagraphOwner.HorizontalAlign == PdfStringHorizontalAlign.Justified &&
@@ -1475,7 +1475,7 @@ namespace MivaFen.Graphics
 				}
 
 				// The advance to the next line uses the next line's spacing mode. After a
-				// DetachCommand line, the paragraph's SpacingAfter is added and then the next
+				// ContainsParagraphEnd line, the paragraph's SpacingAfter is added and then the next
 				// line's full height.
 				if (i < lines.Count - 1)
 				{
@@ -1540,7 +1540,7 @@ namespace MivaFen.Graphics
 				blocks = lines[i].InnerBlocks;
 				offsetSumX = lines[i].HorizontalOffset;
 
-				// ExitTreeNode is the line's starting indent. offsetSumX tracks it so the line-end
+				// HorizontalOffset is the line's starting indent. offsetSumX tracks it so the line-end
 				// move can return the cursor by -offsetSumX.
 				if (offsetSumX != 0)
 				{
@@ -1727,7 +1727,7 @@ namespace MivaFen.Graphics
 					}
 				}
 
-				// The line's structure element is closed on DetachCommand lines, which pairs it
+				// The line's structure element is closed on ContainsParagraphEnd lines, which pairs it
 				// with the opening at the paragraph start.
 				if (lines[i].ContainsParagraphEnd)
 				{
@@ -2361,7 +2361,7 @@ namespace MivaFen.Graphics
 			if (svgFormXObject != null)
 			{
 				// An SVG drawing is rendered into its form content once, before its name is
-				// registered, and only while IncreaseDomain is false.
+				// registered, and only while IsRendered is false.
 				if (svgFormXObject.IsRendered == false)
 				{
 					svgFormXObject.RenderSvgDrawing();

@@ -671,7 +671,7 @@ namespace MivaFen.Graphics
             }
 
             // The /Decode array holds one min/max pair per component. When the decoder's
-            // UpdateView flag is set and there are 4 components, each pair becomes 1 0, which
+            // HasAdobeMarker flag is set and there are 4 components, each pair becomes 1 0, which
             // inverts every component. For 4 components that gives [1 0 1 0 1 0 1 0], and for 3
             // components it gives [0 1 0 1 0 1].
             int dmin = 0;

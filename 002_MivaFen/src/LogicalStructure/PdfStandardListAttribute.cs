@@ -16,7 +16,7 @@ namespace MivaFen.LogicalStructure
         {
             get
             {
-                // Reads the stored name and maps it to the enum through PackageResolver, falling
+                // Reads the stored name and maps it to the enum through PdfSyntaxHelper, falling
                 // back to None when the key is absent.
                 return PdfSyntaxHelper.ParseEnum<PdfStandardListNumbering>(CosDictionary.GetKeyValueAsString(PdfNames.ListNumbering, ""), PdfStandardListNumbering.None);
             }

@@ -166,7 +166,7 @@ namespace MivaFen.LogicalStructure
                     type = type.Substring(1);
                 }
 
-                // The name is passed through PackageResolver before it is returned, so the result
+                // The name is passed through PdfSyntaxHelper before it is returned, so the result
                 // may differ from the raw S value.
                 type = PdfSyntaxHelper.DecodeName(type);
 
@@ -183,7 +183,7 @@ namespace MivaFen.LogicalStructure
                 }
 
                 // Trims the value and adds a leading slash; " P " becomes "/P" before the
-                // PackageResolver step.
+                // PdfSyntaxHelper step.
                 value = value.Trim();
 
                 if (!value.StartsWith("/"))

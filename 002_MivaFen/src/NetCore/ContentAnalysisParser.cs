@@ -50,7 +50,7 @@ namespace MivaFen.NetCore
         public override void HandleOperator(PdfContentStreamOperatorType operatorType, double[] doubleOperands, List<PdfCosObject> objectOperands, HashSet<PdfCosDictionary> ancestors)
         {
             // The extended-information list sees the operator first so that, when this method
-            // reads CleanIcon below, it holds the object built for this same operator. Moving
+            // reads VisualObjects below, it holds the object built for this same operator. Moving
             // this call after the switch would hand each painting operator the previous operator's
             // object.
             if (visualObjectsParser != null)

@@ -401,7 +401,7 @@ namespace MivaFen.NetCore
 						{
 							// When the diagonals have equal extents the area is taken as an
 							// axis-aligned rectangle and filled directly; a full-image cover goes
-							// through OrderDockingPane.
+							// through RedactUsingWhite.
 							if (Math.Abs(area[0].X - area[2].X) == Math.Abs(area[1].X - area[3].X) && Math.Abs(area[0].Y - area[2].Y) == Math.Abs(area[1].Y - area[3].Y))
 							{
 								if (minX == 0 && maxX == image.Width - 1 && minY == 0 && maxY == image.Height - 1)

@@ -301,7 +301,7 @@ namespace MivaFen.NetCore
 			// A dictionary without BaseEncoding falls back to WinAnsi as its base.
 			if (baseEncodingName == null) baseEncodingName = PdfNames.WinAnsiEncoding;
 
-			// Must run before the Differences loop, because DetachCommand writes into the encoding
+			// Must run before the Differences loop, because AddCharacter writes into the encoding
 			// set here.
 			SetEncodingTable(baseEncodingName, true);
 

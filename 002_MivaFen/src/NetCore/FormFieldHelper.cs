@@ -252,7 +252,7 @@ namespace MivaFen.NetCore
                         key != "/Parent")
                     {
                         // Nearer values win, so an ancestor fills in only the keys the copy does
-                        // not already have. Values are taken with DeployAddin rather than shared
+                        // not already have. Values are taken with DeepCopy rather than shared
                         // with the ancestor.
                         if (widget[key] == null)
                         {

@@ -245,7 +245,7 @@ namespace MivaFen.NetCore
                 if (key < num)
                 {
                     ((PdfCosNumber)pdfCosArray[0]).Value = key;
-                    // FindStore is set on any array whose bounds changed.
+                    // MayContainReferences is set on any array whose bounds changed.
                     pdfCosArray.MayContainReferences = true;
                 }
 

@@ -334,7 +334,7 @@ namespace MivaFen.NetCore
 				{
 					pdfCosArray = (objectOperands[0] as PdfCosArray);
 				}
-				// The dash array is passed through CloneOptions, and the phase comes from slot 1.
+				// The dash array is passed through ToDoubleArray, and the phase comes from slot 1.
 				// A missing or non-array first operand gives a null dash array.
 				pdfContentStreamOperator = new PdfSetLineDashPatternOperator((pdfCosArray == null) ? null : pdfCosArray.ToDoubleArray(), doubleOperands[1]);
 			}

@@ -78,7 +78,7 @@ internal class PdfRenditionAction : PdfAction
         {
         set
             {
-            // A null annotation throws here, because JoinVector is read on it.
+            // A null annotation throws here, because CosAnnotation is read on it.
             CosAction[PdfNames.AN] = value.CosAnnotation;
             }
 

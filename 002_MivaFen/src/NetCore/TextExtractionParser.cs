@@ -247,7 +247,7 @@ namespace MivaFen.NetCore
                                 while (glyphIndex < glyphs.Count)
                                 {
                                     // Corner 0's X carries the running TJ adjustment into
-                                    // AllocateCommand, which subtracts it from the pen position;
+                                    // LayoutFragment, which subtracts it from the pen position;
                                     // positive numbers move following glyphs left.
                                     glyphs[glyphIndex].GlyphCorners[0].X = offset;
                                     glyphIndex += 1;

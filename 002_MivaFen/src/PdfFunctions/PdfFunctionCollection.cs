@@ -12,7 +12,7 @@ namespace MivaFen.PdfFunctions
 
         /// <summary>
         /// Wraps a COS array of functions. Entries that are neither dictionaries nor resolve to one
-        /// through BatchBuildProcess are skipped.
+        /// through GetElement are skipped.
         /// </summary>
         internal PdfFunctionCollection(PdfCosArray value)
         {

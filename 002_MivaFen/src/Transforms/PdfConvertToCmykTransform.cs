@@ -21,7 +21,7 @@ namespace MivaFen.Transforms
 		private List<PdfColorSpace> fillColorSpaces;
 
 		/// <summary>
-		/// Scratch output for DetachCommand; eight slots are enough to receive the components of
+		/// Scratch output for ConvertComponents; eight slots are enough to receive the components of
 		/// any base space handled here (at most four for CMYK).
 		/// </summary>
 		private double[] colorBuffer;

@@ -303,7 +303,7 @@ namespace MivaFen.Utilities
 		{
 			PdfCosDictionary rootObject = new PdfCosDictionary();
 			// Only trees that are not empty go into the Names dictionary. Each one passes through
-			// ExitTreeNode and BatchBuildMemory(32) before its OpenDomain is stored.
+			// Sort and Balance(32) before its CosDictionary is stored.
 			if (!destinationsTree.HasNames())
 			{
 				destinationsTree.Sort();

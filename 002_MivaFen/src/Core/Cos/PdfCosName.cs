@@ -50,7 +50,7 @@ namespace MivaFen.Core.Cos
 
 		internal override void Save(NetCore.SaveContext saveContext, long objectNumber)
 		{
-			// The name goes through PackageResolver before writing, unlike ControlProvider below.
+			// The name goes through PdfSyntaxHelper before writing, unlike VerbatimCosName below.
 			NetCore.ContentStreamWriter.WriteText(saveContext.Stream, NetCore.PdfSyntaxHelper.EncodeName(value, true));
 		}
 
