@@ -27,7 +27,7 @@ namespace MivaFen.View.Wpf
             : base(formHandler)
         {
             // When true, the shape stays on the surface after release and is removed only at the
-            // next press or in LoadGroup.
+            // next press or in Deactivate.
             m_Static = isStatic;
            
             m_Shape = new Rectangle();

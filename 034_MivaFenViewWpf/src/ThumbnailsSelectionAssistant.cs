@@ -110,7 +110,7 @@ namespace MivaFen.View.Wpf
 
 
 				// The rectangle is added only for the length of one drag and is removed on release
-				// or in LoadGroup.
+				// or in Deactivate.
 				AddShape(selectionShape);
 
 				// This starts with a zero-size selection, so a click without movement still

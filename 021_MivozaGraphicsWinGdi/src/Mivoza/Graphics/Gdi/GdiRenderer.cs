@@ -38,7 +38,7 @@ namespace Mivoza.Graphics.Gdi
 		public GdiRenderer()
 		{
 			capabilities = new Dictionary<string, string>();
-			// The page parser reads these option names (DeviceInvoker): the next-gen engine path and
+			// The page parser reads these option names (PageContentRenderer): the next-gen engine path and
 			// images decoded to 32-bit BGRA or to palette indices, the layouts RenderImage takes.
 			capabilities["Quadrifoglio"] = "On";
 			capabilities["DecodeToBgra"] = "On";

@@ -32,7 +32,7 @@ namespace Mivoza.Graphics.Skia
 		public SkiaRenderer()
 		{
 			capabilities = new Dictionary<string, string>();
-			// The page parser reads these option names (DeviceInvoker): the next-gen engine path
+			// The page parser reads these option names (PageContentRenderer): the next-gen engine path
 			// and images decoded to 32-bit BGRA, the only layout RenderImage takes.
 			capabilities["Quadrifoglio"] = "pictureContainerFilterKey";
 			capabilities["DecodeToBgra"] = "cancelStyle";
