@@ -84,12 +84,20 @@ namespace MivaFen.Inspector
                 else if ((int)actionKind == PaneManagerContextEditor.SaveLine(17193))
                 {
                     AspectTable launchAction = nextWrapper.RegisterToolbar as AspectTable;
+                    Uri uri;
+                    // Only absolute http, https, mailto and ftp URIs are passed to the shell, which would
+                    // start any program or file it is given; a failure to open one is shown.
+                    if (!Uri.TryCreate(launchAction.ClearResource, UriKind.Absolute, out uri) || (uri.Scheme != Uri.UriSchemeHttp && uri.Scheme != Uri.UriSchemeHttps && uri.Scheme != Uri.UriSchemeMailto && uri.Scheme != Uri.UriSchemeFtp))
+                    {
+                        return;
+                    }
                     try
                     {
                         System.Diagnostics.Process.Start(launchAction.ClearResource);
                     }
-                    catch
+                    catch (Exception e)
                     {
+                        DevExpress.XtraEditors.XtraMessageBox.Show(e.Message, InspectorProgram.MainForm.Text);
                     }
                 }
             }
