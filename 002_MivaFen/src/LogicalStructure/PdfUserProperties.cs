@@ -25,6 +25,11 @@ namespace MivaFen.LogicalStructure
         internal PdfUserProperties(PdfCosDictionary cosDictionary)
             : base(cosDictionary)
         {
+            PdfCosArray propertiesArray = cosDictionary[PdfNames.P] as PdfCosArray;
+            if (propertiesArray != null)
+            {
+                properties = new PdfUserPropertyCollection(propertiesArray);
+            }
         }
 
         /// <summary>

@@ -21,11 +21,19 @@ namespace MivaFen.LogicalStructure
         }
 
         /// <summary>
-        /// Wraps an array that already exists. Items are not filled in from its entries here.
+        /// Wraps an array that already exists and fills the items from its entries.
         /// </summary>
         internal PdfUserPropertyCollection(PdfCosArray cosArray)
         {
             this.cosArray = cosArray;
+
+            for (int i = 0; i < cosArray.Length; i++)
+            {
+                // Calls the base insert, because the array already holds the entries; an entry that
+                // is not a dictionary becomes a null item so indexes stay aligned with the array.
+                PdfCosDictionary property = cosArray[i] as PdfCosDictionary;
+                base.InsertItem(i, property != null ? new PdfUserProperty(property) : null);
+            }
         }
 
         internal PdfCosObject CosObject => cosArray;
