@@ -453,10 +453,11 @@ namespace MivaFen.NetCore {
 
 							// Each enclosing state is written and then q is emitted, making the
 							// output's nesting depth equal the source's. The EMC branch later
-							// emits the matching Q run.
+							// emits the matching Q run. Each state's CTM is written relative to
+							// the one below it, which is already in effect.
 							for (int i = 0; i < states - 1; i++) {
 								
-								this.WriteGraphicsState(this.outputStream, statestate[i]);
+								this.WriteGraphicsState(this.outputStream, statestate[i], i > 0 ? statestate[i - 1].CTM : null);
 								ContentStreamWriter.WriteText(this.outputStream, "q\n");
 							}
 
@@ -466,7 +467,7 @@ namespace MivaFen.NetCore {
 
 							// The current state is the top of the stack. It is written last with
 							// no q, because it is active when the layer begins.
-							this.WriteGraphicsState(this.outputStream, currentState);
+							this.WriteGraphicsState(this.outputStream, currentState, states > 1 ? statestate[states - 2].CTM : null);
 
 							// WriteGraphicsState closes its text block with ET, so an open text
 							// object has to be restarted with its font, render mode and matrix.
@@ -569,11 +570,20 @@ namespace MivaFen.NetCore {
 		/// <summary>
 		/// Writes a full graphics state as operators: CTM, line style, colours and dash. Inside a
 		/// BT/ET pair it sets the font, render mode and text matrix, which take effect only within
-		/// text objects.
+		/// text objects. The CTM is concatenated onto outer, the CTM already in effect (none when
+		/// null), so only what the state adds to outer is written.
 		/// </summary>
-		private void WriteGraphicsState(Stream stream, PdfGraphicsState state) {
+		private void WriteGraphicsState(Stream stream, PdfGraphicsState state, PdfMatrix outer) {
 
-			ContentOperatorWriter.ConcatMatrix(stream, state.CTM.M11, state.CTM.M12, state.CTM.M21, state.CTM.M22, state.CTM.TX, state.CTM.TY);
+			PdfMatrix ctm = new PdfMatrix(state.CTM);
+
+			if (outer != null) {
+				PdfMatrix inverse = new PdfMatrix(outer);
+				inverse.Invert();
+				ctm.Multiply(inverse, true);
+			}
+
+			ContentOperatorWriter.ConcatMatrix(stream, ctm.M11, ctm.M12, ctm.M21, ctm.M22, ctm.TX, ctm.TY);
 
 			ContentOperatorWriter.SetLineCap(stream, (int)state.LineCap);
 
