@@ -28,13 +28,25 @@ namespace MivaFen.Spatial
 
         /// <summary>
         /// The wrapped dictionary replaces the one from the base constructor. The six format fields
-        /// stay null here, so X, Y, Distance, Area, Angle and Slope return null even when the
-        /// dictionary holds those entries.
+        /// wrap the dictionary's X, Y, D, A, T and S arrays; a missing entry leaves its field null.
         /// </summary>
         internal PdfRectilinearMeasure(PdfCosDictionary dictionary)
             : base()
         {
             this.cosMeasure = dictionary;
+
+            PdfCosArray formats = dictionary[PdfNames.X] as PdfCosArray;
+            this.x = formats != null ? new PdfNumberFormatCollection(formats) : null;
+            formats = dictionary[PdfNames.Y] as PdfCosArray;
+            this.y = formats != null ? new PdfNumberFormatCollection(formats) : null;
+            formats = dictionary[PdfNames.D] as PdfCosArray;
+            this.distance = formats != null ? new PdfNumberFormatCollection(formats) : null;
+            formats = dictionary[PdfNames.A] as PdfCosArray;
+            this.area = formats != null ? new PdfNumberFormatCollection(formats) : null;
+            formats = dictionary[PdfNames.T] as PdfCosArray;
+            this.angle = formats != null ? new PdfNumberFormatCollection(formats) : null;
+            formats = dictionary[PdfNames.S] as PdfCosArray;
+            this.slope = formats != null ? new PdfNumberFormatCollection(formats) : null;
         }
 
         /// <summary>
