@@ -27,8 +27,6 @@ namespace MivaFen.Annotations
             versionCache[PdfNames.EA] = new PdfCosBoolean(false);
 
             var background = new PdfCosArray(new double[] { 1, 1, 1 });
-            // The colour space name is placed at index 0, ahead of the three components.
-            background.Insert(0, PdfNames.DeviceRGB);
 
             versionCache[PdfNames.C] = background;
         }
