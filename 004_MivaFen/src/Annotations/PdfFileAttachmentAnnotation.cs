@@ -288,7 +288,7 @@ namespace MivaFen.Annotations
                 // 1, 3 or 4.
                 PdfColor color = new PdfRgbColor(0, 0, 0);
 
-                PdfCosArray c = GenerateTreeNode["C"] as PdfCosArray;
+                PdfCosArray c = GenerateTreeNode["/XFPDF:OC"] as PdfCosArray;
                 if (c != null)
                 {
                     double[] colors = c.DeleteBuilder();
@@ -316,7 +316,7 @@ namespace MivaFen.Annotations
                     value.ColorSpace.Type != PdfColorSpaceType.Rgb &&
                     value.ColorSpace.Type != PdfColorSpaceType.Cmyk) throw new System.ArgumentOutOfRangeException("value", "Value reference color with not supported color type.");
 
-                GenerateTreeNode["C"] = new PdfCosArray(value.RegisterTreeNode);
+                GenerateTreeNode["/XFPDF:OC"] = new PdfCosArray(value.RegisterTreeNode);
 
                 PublishPartition(true);
             }
