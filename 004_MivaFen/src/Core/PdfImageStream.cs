@@ -300,8 +300,8 @@ namespace MivaFen.Core
             {
                 case SeekOrigin.Begin: m_position = offset; break;
                 case SeekOrigin.Current: m_position += offset; break;
-                // SeekOrigin.End subtracts offset. The result is clamped to 0 through Length.
-                case SeekOrigin.End: m_position = m_length - offset; break;
+                // SeekOrigin.End adds offset to Length. The result is clamped to 0 through Length.
+                case SeekOrigin.End: m_position = m_length + offset; break;
             }
 
             if (m_position < 0)
