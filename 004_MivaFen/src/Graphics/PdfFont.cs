@@ -696,7 +696,7 @@ namespace MivaFen.Graphics {
                         }
                     }
                     break;
-                case PdfNames.MMType1FontSubType:
+                case "/Type0":
                     if(Array.IndexOf<string>(TextFileLoader.versionCache, fontName) > 0) {
                         font = new DeviceInfo(cosFont);
                     }
