@@ -697,7 +697,7 @@ namespace MivaFen.Graphics {
                     }
                     break;
                 case "/Type0":
-                    if(Array.IndexOf<string>(TextFileLoader.versionCache, fontName) > 0) {
+                    if(Array.IndexOf<string>(TextFileLoader.versionCache, fontName) >= 0) {
                         font = new DeviceInfo(cosFont);
                     }
                     else {
