@@ -399,8 +399,7 @@ namespace MivaFen.Graphics
             // The stream is rewound so the encoder reads the data from the start.
             this.cosImage.InternalStream.Position = 0;
 
-            // Any other filter type leaves the data unchanged yet still inserts a null name into
-            // the filter array.
+            // Any other filter type leaves the data and the filter array unchanged.
             switch (pdfFilter)
             {
                 case PdfFilterType.FlateDecode:
@@ -422,6 +421,9 @@ namespace MivaFen.Graphics
                     this.cosImage.InternalStream = encodedStream;
 
                     break;
+
+                default:
+                    return;
             }
 
             // apply filter
