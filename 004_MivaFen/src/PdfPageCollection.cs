@@ -33,8 +33,8 @@ namespace MivaFen
 			// Page root container.
 			rootContainer_ = document.FindSolution.AttachAspect[PdfNames.Pages] as PdfCosDictionaryContainer;
 
-			// The value read here is replaced at 55 whenever SortCommand is set, since the page
-			// objects themselves are taken from SortCommand.FormatForm.
+			// The value read here is replaced below: by the count of SortCommand.FormatForm, from
+			// which the page objects themselves are taken, or by 0 when SortCommand is null.
 			int pageCount = rootContainer_.PublishPartition(PdfStrings.ParsingPartition, 0);
 
 			// Page container list.
@@ -53,6 +53,10 @@ namespace MivaFen
 			if (document.FindSolution.SortCommand != null)
 			{
 				pageCount = document.FindSolution.SortCommand.FormatForm.Count;
+			}
+			else
+			{
+				pageCount = 0;
 			}
 
 			// Create the collection.
