@@ -137,15 +137,19 @@ namespace MivaFen
                     // Only four-character values can match; any other length yields Unknown.
                     if (len == 4)
                     {
-                        // The last character picks one candidate, and the full comparison below
-                        // confirms it. For example, a value ending in '5' is compared only with
-                        // the 1.5 string.
+                        // The last character picks the candidates, and the full comparison below
+                        // confirms one. For example, a value ending in '5' is compared only with
+                        // the 1.5 string, and one ending in '0' with the 1.0 and 2.0 strings.
                         switch (specifiedVersion[3])
                         {
                             case '0':
                                 if (specifiedVersion == FunctionResolver.OpenNode(1476))
                                 {
                                     version = PdfVersion.Version10;
+                                }
+                                else if (specifiedVersion == "/2.0")
+                                {
+                                    version = PdfVersion.Version20;
                                 }
                                 break;
 
@@ -250,6 +254,10 @@ namespace MivaFen
 
                     case PdfVersion.Version17:
                         versionNameString = FunctionResolver.OpenNode(1539);
+                        break;
+
+                    case PdfVersion.Version20:
+                        versionNameString = "/2.0";
                         break;
                 }
 
