@@ -153,6 +153,10 @@ namespace MivaFen
                         pdfVersion = PdfVersion.Version17;
                         break;
 
+                    case "/2.0":
+                        pdfVersion = PdfVersion.Version20;
+                        break;
+
                 }
 
                 return pdfVersion;
@@ -199,6 +203,10 @@ namespace MivaFen
 
                     case PdfVersion.Version17:
                         abbreviatedName = "/1.7";
+                        break;
+
+                    case PdfVersion.Version20:
+                        abbreviatedName = "/2.0";
                         break;
                 }
 
