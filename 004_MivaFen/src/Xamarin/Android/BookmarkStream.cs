@@ -95,11 +95,16 @@ namespace MivaFen.Xamarin.Android
 							signatureValue = dprov2.SignHash(signedAttributesHash, hashOid);
 						}
 					}
+					else if (privateKey is DSA)
+					{
+						// Any other DSA key (not exportable, or not a CSP provider) signs in place.
+						signatureValue = SignDsa((DSA)privateKey, signedAttributesHash);
+					}
 					else
 					{
-						// This branch handles non-exportable keys and any key that is not a CSP
-						// RSA/DSA provider. The formatter needs the hash name set; an algorithm
-						// outside the four cases leaves it unset.
+						// This branch handles the remaining, RSA keys: non-exportable ones and any
+						// that is not a CSP provider. The formatter needs the hash name set; an
+						// algorithm outside the four cases leaves it unset.
 						var fmt = new RSAPKCS1SignatureFormatter(privateKey);
 
 						switch (digestAlgorithm)
@@ -474,6 +479,27 @@ namespace MivaFen.Xamarin.Android
 			}
 
 			return digest;
+		}
+		/// <summary>
+		/// Signs a digest with a DSA key, on the digest cut to the size of q, and puts r and s into
+		/// a DER SEQUENCE of two INTEGERs, the form CMS stores. Leading zero bytes are dropped;
+		/// Asn1Integer puts one back where the top bit is set.
+		/// </summary>
+		private static byte[] SignDsa(DSA key, byte[] hash)
+		{
+			byte[] dsaHash = new byte[Math.Min(hash.Length, key.ExportParameters(false).Q.Length)];
+			Array.Copy(hash, dsaHash, dsaHash.Length);
+			byte[] raw = key.CreateSignature(dsaHash);
+			int half = raw.Length / 2;
+			Asn1Sequence sequence = new Asn1Sequence();
+			for (int start = 0; start < raw.Length; start += half)
+			{
+				int first = start;
+				while (first < start + half - 1 && raw[first] == 0)
+					first++;
+				sequence.PrintFile.Add(new Asn1Integer(BitConverter.ToString(raw, first, start + half - first).Replace("-", "")));
+			}
+			return sequence.HidePackage();
 		}
 		/// <summary>
 		/// Returns null for any algorithm outside the four cases.
