@@ -76,7 +76,7 @@ namespace MivaFen.Xamarin.Android
 					// An exportable RSA or DSA key is copied into a temporary provider with
 					// PersistKeyInCsp set to false. Signing then happens on this throwaway copy
 					// and no key container is left behind. The copy is disposed right after
-					// SignHash.
+					// signing.
 					if ((prov != null) && prov.CspKeyContainerInfo.Exportable)
 					{
 						using (var prov2 = new RSACryptoServiceProvider())
@@ -92,7 +92,7 @@ namespace MivaFen.Xamarin.Android
 						{
 							dprov2.PersistKeyInCsp = false;
 							dprov2.ImportParameters(dprov.ExportParameters(true));
-							signatureValue = dprov2.SignHash(signedAttributesHash, hashOid);
+							signatureValue = SignDsa(dprov2, signedAttributesHash);
 						}
 					}
 					else if (privateKey is DSA)
