@@ -79,6 +79,15 @@ namespace MivaFen.NetCore
 							signatureValue = EncodeDsaSignature(dsaSigner.CreateSignature(dsaHash));
 						}
 					}
+					else if (privateKey is System.Security.Cryptography.DSA)
+					{
+						// Any other DSA key (not exportable, or not a CSP key) signs in place, on the
+						// digest cut to the size of q as above.
+						System.Security.Cryptography.DSA dsaKey = (System.Security.Cryptography.DSA)privateKey;
+						byte[] dsaHash = new byte[System.Math.Min(hash.Length, dsaKey.ExportParameters(false).Q.Length)];
+						System.Array.Copy(hash, dsaHash, dsaHash.Length);
+						signatureValue = EncodeDsaSignature(dsaKey.CreateSignature(dsaHash));
+					}
 					else
 					{
 						// Other keys fall back to PKCS#1 signing. The formatter's hash name must
