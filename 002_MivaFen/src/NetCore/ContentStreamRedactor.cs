@@ -444,7 +444,9 @@ namespace MivaFen.NetCore
 				string filter = imageStream.GetKeyValueAsString("/Filter", "");
 				if (filter.IndexOf("CCITT") != -1 || filter.IndexOf("CCF") != -1)
 				{
-					CcittEncoder ccittEncoder = new CcittEncoder(image.Width, image.Height, image.ImageStream, true);
+					// Decoding inverted a mask's samples (PdfImageDecoder), so for a mask the
+					// clear bits are coded black, which BlackIs1 below reads back as the stored 1.
+					CcittEncoder ccittEncoder = new CcittEncoder(image.Width, image.Height, image.ImageStream, !image.IsImageMask);
 					imageStream.InternalStream = ccittEncoder.Encode();
 					imageStream[PdfNames.Filter] = PdfNames.CCITTFaxDecode;
 					PdfCosDictionary decodeParms = imageStream[PdfNames.DecodeParms] as PdfCosDictionary;
@@ -465,8 +467,8 @@ namespace MivaFen.NetCore
 						byte[] strip = (image.ImageStream as PdfImageStream).Strips[0];
 						for (int l = 0; l < strip.Length; l++)
 						{
-							// Image mask bits are inverted before Flate encoding; the CCITT branch
-							// sets BlackIs1 instead.
+							// Image mask bits are inverted back before Flate encoding; the CCITT
+							// branch encodes a mask's clear bits as black instead.
 							strip[l] = (byte)(~strip[l]);
 						}
 					}
