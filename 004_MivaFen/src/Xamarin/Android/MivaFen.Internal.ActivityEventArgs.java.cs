@@ -17,7 +17,7 @@ namespace MivaFen.Xamarin.Android
         {
             cancelEnabled = ViewList.EnableImage(rootContainer, containerCache);
             this.containerCache = ViewList.EnableImage(rootContainer, containerCache + 4);
-            outputList = ViewList.EnableImage(rootContainer, containerCache + 4);
+            outputList = ViewList.EnableImage(rootContainer, containerCache + 8);
         }
         #endregion
     }
