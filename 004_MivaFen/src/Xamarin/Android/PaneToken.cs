@@ -105,15 +105,15 @@ namespace MivaFen.Xamarin.Android
             {
                 destinationData = new double[sourceData.Length];
                 destination.DeleteEditor = destinationData;
-
-                // Here the shape fields are copied only when a new buffer is allocated.
-                destination.childUrl = source.childUrl;
-                destination.filterSet = source.filterSet;
-                destination.colorToken = source.colorToken;
-                destination.categoryID = source.categoryID;
-                destination.logDisposed = source.logDisposed;
-                destination.idPosition = source.idPosition;
             }
+
+            // The shape fields are copied whether or not the buffer is reused.
+            destination.childUrl = source.childUrl;
+            destination.filterSet = source.filterSet;
+            destination.colorToken = source.colorToken;
+            destination.categoryID = source.categoryID;
+            destination.logDisposed = source.logDisposed;
+            destination.idPosition = source.idPosition;
 
             for (index = 0; index < source.colorToken * source.categoryID; index++)
             {
