@@ -82,7 +82,12 @@ namespace MivaFen.Xamarin.Android
 
 			if (op == PdfContentStreamOperatorType.RestoreGraphicsState)
 			{
-				var unused = graphicsState.Pop();
+				// The bottom state is never popped, so a Q without its q cannot empty the stack
+				// that later operators Peek.
+				if (graphicsState.Count > 1)
+				{
+					var unused = graphicsState.Pop();
+				}
 				return;
 			}
 
