@@ -91,69 +91,69 @@ namespace MivaFen.Content
 
 					bool bold = false;
 					bool italic = false;
-					bool oblique = false;
+					bool semiBold = false;
 
-					if (fontName.IndexOf("MT") != -1)
+					if (fontName.IndexOf("-BoldOblique") != -1)
 					{
-						fontName = fontName.Replace("MT", "MT");
+						fontName = fontName.Replace("-BoldOblique", "-BoldItalic");
 					}
 
-					if (fontName.IndexOf("PS") != -1)
+					if (fontName.IndexOf("-Oblique") != -1)
 					{
-						fontName = fontName.Replace("PS", "PS ");
+						fontName = fontName.Replace("-Oblique", "-Italic");
 					}
 
-					if (fontName.EndsWith("MT"))
+					if (fontName.EndsWith("-BoldItalic"))
 					{
 						bold = true;
 						italic = true;
 						fontName = fontName.Remove(fontName.Length - 11, 11);
 					}
 
-					if (fontName.EndsWith("BdCnObl"))
+					if (fontName.EndsWith("-Bold"))
 					{
 						bold = true;
 						fontName = fontName.Remove(fontName.Length - 5, 5);
 					}
 
-					if (fontName.EndsWith("LtCn"))
+					if (fontName.EndsWith("-SemiBold"))
 					{
-						oblique = true;
+						semiBold = true;
 						fontName = fontName.Remove(fontName.Length - 9, 9);
 					}
 
-					if (fontName.EndsWith("PS "))
+					if (fontName.EndsWith("-Italic"))
 					{
 						italic = true;
 						fontName = fontName.Remove(fontName.Length - 7, 7);
 					}
 
-					if (fontName.EndsWith("Md"))
+					if (fontName.EndsWith("MT"))
 					{
 						fontName = fontName.Remove(fontName.Length - 2, 2);
 					}
 
-					if (fontName.EndsWith("It"))
+					if (fontName.EndsWith("PS"))
 					{
 						fontName = fontName.Remove(fontName.Length - 2, 2);
 					}
 
-					int underline = fontName.IndexOf("Cn");
+					int underline = fontName.IndexOf("MT-");
 					if (underline != -1)
 					{
 						fontName = fontName.Remove(underline, 3);
 					}
 
-					// The suffixes are appended in a fixed order (Bold, Oblique, Italic), so a
+					// The suffixes are appended in a fixed order (Bold, SemiBold, Italic), so a
 					// name flagged bold and italic ends in " Bold Italic".
 					if (bold)
 					{
 						fontName = fontName + " Bold";
 					}
 
-					if (oblique)
+					if (semiBold)
 					{
-						fontName = fontName + " Oblique";
+						fontName = fontName + " SemiBold";
 					}
 
 					if (italic)
