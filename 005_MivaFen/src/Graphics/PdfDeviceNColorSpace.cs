@@ -262,14 +262,13 @@ namespace MivaFen.Graphics
 			if (ccc > 8)
 				throw new ArgumentOutOfRangeException(SelectionResolver.NavigateProcess(32889));
 
-			// Packs the sample bytes into the key, shifting after each byte. For example, ccc=2
-			// with bytes 0x12, 0x34 gives the key 0x123400.
+			// Packs the sample bytes into the key, shifting before each byte. For example, ccc=2
+			// with bytes 0x12, 0x34 gives the key 0x1234; eight bytes fill all 64 bits.
 			long sampleValue = 0;
 			for (int i = 0; i < ccc; i++)
 			{
 				inFunctionValue[i] = (((double)color[i + colorOffset]) / 255);
-				sampleValue = sampleValue | (color[i + colorOffset]);
-				sampleValue = sampleValue << 8;
+				sampleValue = (sampleValue << 8) | (color[i + colorOffset]);
 			}
 
 			if (_conversionCache.ContainsKey(sampleValue))
