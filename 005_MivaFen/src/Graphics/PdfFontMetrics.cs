@@ -389,9 +389,9 @@ namespace MivaFen.Graphics
                         if (standardIndex != -1)
                         {
                             DockingPaneFactory standardMetrics = new DockingPaneFactory(fontName, ToolbarAttribute.lineHandle[standardIndex], ToolbarAttribute.userDataInstance[standardIndex], 0d, ToolbarAttribute.currentCancel[standardIndex], ToolbarAttribute.generatorID[standardIndex], 0d, 0d, ToolbarAttribute.nodeID[standardIndex], 0d, ToolbarAttribute.reason[standardIndex]);
-                            // The shared table itself is assigned, not a copy, so the writes below
-                            // change that shared row for every later caller.
-                            standardMetrics.DisposeServer = ToolbarAttribute.rootNames[standardIndex];
+                            // A copy of the shared row is assigned, so the writes below change only
+                            // this font's widths.
+                            standardMetrics.DisposeServer = (int[])ToolbarAttribute.rootNames[standardIndex].Clone();
                             // Only rows 0 to 7 have a per-character width map. Rows 8 and 9 keep
                             // their code-indexed table as it stands.
                             if (standardIndex >= 0 && standardIndex < 8)
