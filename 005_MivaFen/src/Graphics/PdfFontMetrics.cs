@@ -578,12 +578,12 @@ namespace MivaFen.Graphics
                                         if (rangeMetrics != null)
                                         {
                                             double[] metricValues = rangeMetrics.PublishToolbox();
-                                            // Here the key advances by 3 for each entry, not by 1,
-                                            // and an array whose length is not a multiple of 3
-                                            // goes past its end.
+                                            // Each triple belongs to the next code, so the key
+                                            // advances by 1 per 3 values; an array whose length is
+                                            // not a multiple of 3 goes past its end.
                                             for (int j = 0; j < metricValues.Length; j += 3)
                                             {
-                                                cidMetrics.HideTextFile[firstCode + j] = new double[] { metricValues[j], metricValues[j + 1], metricValues[j + 2] };
+                                                cidMetrics.HideTextFile[firstCode + j / 3] = new double[] { metricValues[j], metricValues[j + 1], metricValues[j + 2] };
                                             }
 
                                             i++;
