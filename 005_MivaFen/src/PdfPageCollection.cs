@@ -175,13 +175,19 @@ namespace MivaFen
 			{
 				throw new InvalidOperationException(SelectionResolver.NavigateProcess(13762));
 			}
+			PdfPage oldItem = this[index];
 			base.SetItem(index, newItem);
-			PdfCosArray kids = this.pageTree[PdfNames.Kids] as PdfCosArray;
-			// Only the root Kids entry is replaced, so this assumes the page at index sits
-			// directly under the root at the same position.
-			kids[index] = newItem.ContentStreamContainer;
-			newItem.ContentStreamContainer[PdfNames.Parent] = this.pageTree;
-			this.pageTree[PdfNames.Count] = new PdfCosNumber(kids.Length);
+			// The new page takes the old page's place in the Kids of the old page's parent, which
+			// may be a nested node; a page without a Parent is looked for under the root.
+			PdfCosDictionary parent = oldItem.ContentStreamContainer[PdfNames.Parent] as PdfCosDictionary;
+			if (parent == null)
+			{
+				parent = this.pageTree;
+			}
+			PdfCosArray kids = parent[PdfNames.Kids] as PdfCosArray;
+			kids[kids.IndexOf(oldItem.ContentStreamContainer)] = newItem.ContentStreamContainer;
+			newItem.ContentStreamContainer[PdfNames.Parent] = parent;
+			this.pageTree[PdfNames.Count] = new PdfCosNumber(this.Count);
 			newItem.Document = this.document;
 		}
 
