@@ -500,5 +500,15 @@ namespace MivaFen.Tests
                 "5\nstream\nabc\nendstream");
             Assert.Single(doc.Pages);
         }
+
+        [Fact]
+        public void VersionExtensionOnVersion20IsSavedAndLoadedAsVersion20()
+        {
+            var doc = new PdfFixedDocument();
+            doc.Pages.Add();
+            doc.VersionExtension = new PdfVersionExtension { PdfVersion = PdfVersion.Version20 };
+            Assert.Equal(PdfVersion.Version20, doc.VersionExtension.PdfVersion);
+            Assert.Equal(PdfVersion.Version20, ExtractionTests.Reload(doc).VersionExtension.PdfVersion);
+        }
     }
 }

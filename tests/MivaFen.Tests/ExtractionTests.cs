@@ -169,6 +169,31 @@ namespace MivaFen.Tests
             Assert.True(text.LastIndexOf("EMC") < text.LastIndexOf("ET"), text);
         }
 
+        // A one-page document whose content array holds the one stream content.
+        static PdfFixedDocument PageOf(string content)
+        {
+            return DocumentTests.FromObjects(
+                "<< /Type /Catalog /Pages 2 0 R >>",
+                "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
+                "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 400 400] /Contents [4 0 R] /Resources << /Properties << /L << /Type /OCG /Name (Box) >> >> >> >>",
+                "<< /Length " + content.Length + " >>\nstream\n" + content + "\nendstream");
+        }
+
+        // A layer opened under two saved states that each concatenate a transform is extracted with
+        // its path where the page draws it: drawn on a page of its own, the extracted content gives
+        // the path the CTM the page gives it.
+        [Fact]
+        public void LayerUnderTransformedSavedStatesKeepsItsPlace()
+        {
+            PdfFixedDocument doc = PageOf("1 0 0 1 100 100 cm q 2 0 0 2 10 0 cm q /OC /L BDC 0 0 10 10 re f EMC Q Q");
+            PdfFixedDocument layer = PageOf(LayerText(doc, "Box"));
+
+            PdfMatrix onPage = Assert.Single(new PdfContentExtractor(doc.Pages[0]).ExtractVisualObjects(false).OfType<PdfPathVisualObject>()).CTM;
+            PdfMatrix inLayer = Assert.Single(new PdfContentExtractor(layer.Pages[0]).ExtractVisualObjects(false).OfType<PdfPathVisualObject>()).CTM;
+            Assert.Equal(new[] { 2.0, 0, 0, 2, 110, 100 }, new[] { onPage.M11, onPage.M12, onPage.M21, onPage.M22, onPage.TX, onPage.TY });
+            Assert.Equal(new[] { onPage.M11, onPage.M12, onPage.M21, onPage.M22, onPage.TX, onPage.TY }, new[] { inLayer.M11, inLayer.M12, inLayer.M21, inLayer.M22, inLayer.TX, inLayer.TY });
+        }
+
         // Records the operators a content analysis is handed, with the visual objects of extended information.
         private class OperatorLog : PdfPageContentAnalysis
         {

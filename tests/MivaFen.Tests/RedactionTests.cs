@@ -114,6 +114,41 @@ namespace MivaFen.Tests
             Assert.Equal(new[] { "First line", "Second", "Third", "Fourth line" }, new PdfContentExtractor(Reload(page)).ExtractTextLines().Select(l => l.Text.Trim()).ToArray());
         }
 
+        // A 16 x 8 image mask stored with CCITT, every sample 0 (painted), drawn over (100, 500)-(260, 580)
+        // is redacted over its columns 0-7: those stop painting and columns 8-15 still paint.
+        [Fact]
+        public void RedactedCcittImageMaskKeepsItsOtherPixels()
+        {
+            PdfFixedDocument doc = new PdfFixedDocument();
+            PdfPage page = doc.Pages.Add();
+            Core.Cos.PdfCosStream mask = new Core.Cos.PdfCosStream { InternalStream = new Imaging.Tiff.CcittEncoder(16, 8, new MemoryStream(new byte[16]), true).Encode() };
+            mask[Core.PdfNames.Subtype] = Core.PdfNames.Image;
+            mask[Core.PdfNames.Width] = new Core.Cos.PdfCosNumber(16);
+            mask[Core.PdfNames.Height] = new Core.Cos.PdfCosNumber(8);
+            mask[Core.PdfNames.ImageMask] = new Core.Cos.PdfCosBoolean(true);
+            mask[Core.PdfNames.Filter] = Core.PdfNames.CCITTFaxDecode;
+            Core.Cos.PdfCosDictionary parms = new Core.Cos.PdfCosDictionary();
+            parms[Core.PdfNames.K] = new Core.Cos.PdfCosNumber(-1);
+            parms[Core.PdfNames.Columns] = new Core.Cos.PdfCosNumber(16);
+            parms[Core.PdfNames.BlackIs1] = new Core.Cos.PdfCosBoolean(true);
+            mask[Core.PdfNames.DecodeParms] = parms;
+            Core.Cos.PdfCosDictionary xobjects = new Core.Cos.PdfCosDictionary();
+            xobjects["/Im0"] = mask;
+            Core.Cos.PdfCosDictionary resources = new Core.Cos.PdfCosDictionary();
+            resources[Core.PdfNames.XObject] = xobjects;
+            page.CosDictionary[Core.PdfNames.Resources] = resources;
+            page.CosDictionary[Core.PdfNames.Contents] = new Core.Cos.PdfCosStream { InternalStream = new Core.PdfBlockStream(new MemoryStream(System.Text.Encoding.ASCII.GetBytes("q 160 0 0 80 100 500 cm /Im0 Do Q\n"))) };
+            page = ExtractionTests.Reload(doc).Pages[0];
+            // Decoded, a painted pixel of a mask is a set bit.
+            Assert.Equal(Enumerable.Repeat((byte)0xFF, 16), ImagesTests.Bytes(Assert.Single(new PdfContentExtractor(page).ExtractImages(true))));
+
+            // Visual y 200-300 is PDF y 492-592; x 90-175 reaches into pixel 7.
+            new PdfContentRedactor(page).RedactArea(new PdfVisualRectangle(90, 200, 85, 100), new PdfContentRedactionOptions { ContentRedactType = PdfContentRedactType.Image });
+
+            byte[] painted = ImagesTests.Bytes(Assert.Single(new PdfContentExtractor(Reload(page)).ExtractImages(true)));
+            Assert.Equal(Enumerable.Range(0, 16).Select(i => (byte)(i % 2 == 0 ? 0x00 : 0xFF)), painted);
+        }
+
         [Fact]
         public void TextDrawnOnALoadedPageIsRedactedToo()
         {

@@ -309,6 +309,35 @@ namespace MivaFen.Tests
             VerifiedCms(output.ToArray());
         }
 
+        // A DSA key of the platform (no CSP key) signs with DSA, not through the RSA formatter. The
+        // signer info names the key's algorithm (id-dsa), which SignedCms does not pair with SHA-256,
+        // so the signature is checked with the key: over the signed attributes as a SET, whose
+        // message digest is that of the byte range.
+        [Fact]
+        public void DsaCertificateSignsWithItsDsaKey()
+        {
+            using DSA key = DSA.Create(2048);
+            CertificateRequest request = new CertificateRequest(new X500DistinguishedName("CN=MivaFen DSA Signer"), new PublicKey(key), HashAlgorithmName.SHA256);
+            using RSA authorityKey = Authority.GetRSAPrivateKey();
+            using X509Certificate2 issued = request.Create(Authority.SubjectName, X509SignatureGenerator.CreateForRSA(authorityKey, RSASignaturePadding.Pkcs1),
+                DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddYears(1), RandomNumberGenerator.GetBytes(8));
+
+            (byte[] signed, byte[] contents) = SignedParts(Sign(new PdfCmsDigitalSignature(), certificate: issued.CopyWithPrivateKey(key)));
+            SignedCms cms = new SignedCms(new ContentInfo(signed), detached: true);
+            cms.Decode(contents);
+            SignerInfo signer = cms.SignerInfos[0];
+            Assert.Equal(SHA256.HashData(signed), signer.SignedAttributes.Cast<CryptographicAttributeObject>().Select(a => a.Values[0]).OfType<Pkcs9MessageDigest>().Single().MessageDigest);
+            AsnReader contentInfo = new AsnReader(contents, AsnEncodingRules.BER).ReadSequence();
+            contentInfo.ReadObjectIdentifier();
+            AsnReader signedData = contentInfo.ReadSequence(new Asn1Tag(TagClass.ContextSpecific, 0)).ReadSequence();
+            signedData.ReadInteger(); signedData.ReadSetOf(); signedData.ReadSequence(); signedData.ReadEncodedValue();
+            AsnReader signerInfo = signedData.ReadSetOf().ReadSequence();
+            signerInfo.ReadInteger(); signerInfo.ReadSequence(); signerInfo.ReadSequence();
+            byte[] attributes = signerInfo.ReadEncodedValue().ToArray();
+            attributes[0] = 0x31;
+            Assert.True(key.VerifyData(attributes, signer.GetSignature(), HashAlgorithmName.SHA256, DSASignatureFormat.Rfc3279DerSequence));
+        }
+
         [Fact]
         public void Sha256SignatureWithoutAlgorithmParametersReportsItsDigest()
         {
