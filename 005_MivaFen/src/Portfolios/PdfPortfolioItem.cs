@@ -47,11 +47,17 @@ namespace MivaFen.Portfolios
                 this.itemAttributes = new PdfPortfolioItemAttributes(cosAttributes);
             }
             
-            // Loading from a file sets both dates to now, replacing any stored in the embedded
-            // stream.
+            // Loading from a file keeps the dates stored in the embedded stream; only a missing
+            // date is set to now.
             DateTime now = DateTime.Now;
-            this.CreationDate = now;
-            this.ModifyDate = now;
+            if (this.CreationDate == DateTime.MinValue)
+            {
+                this.CreationDate = now;
+            }
+            if (this.ModifyDate == DateTime.MinValue)
+            {
+                this.ModifyDate = now;
+            }
         }
 
         internal PdfPortfolioItem(byte[] content)
