@@ -12,8 +12,8 @@ namespace MivaFen.Spatial
 	public class PdfRectilinearMeasure : PdfMeasure
 	{
 		/// <summary>
-		/// These cached wrappers are filled only by the setters. A measure built from an existing
-		/// dictionary returns null here until a setter runs.
+		/// These cached wrappers are filled by the setters, and by the loading constructor from the
+		/// dictionary's X, Y, D, A, T and S arrays; a missing entry leaves its field null.
 		/// </summary>
 		private PdfNumberFormatCollection x;
 		private PdfNumberFormatCollection y;
@@ -34,6 +34,19 @@ namespace MivaFen.Spatial
 		internal PdfRectilinearMeasure(PdfCosDictionary cosDictionary)
 		{
 			this.cosMeasure = cosDictionary;
+
+			PdfCosArray formats = cosDictionary[PdfNames.X] as PdfCosArray;
+			this.x = formats != null ? new PdfNumberFormatCollection(formats) : null;
+			formats = cosDictionary[PdfNames.Y] as PdfCosArray;
+			this.y = formats != null ? new PdfNumberFormatCollection(formats) : null;
+			formats = cosDictionary[PdfNames.D] as PdfCosArray;
+			this.d = formats != null ? new PdfNumberFormatCollection(formats) : null;
+			formats = cosDictionary[PdfNames.A] as PdfCosArray;
+			this.a = formats != null ? new PdfNumberFormatCollection(formats) : null;
+			formats = cosDictionary[PdfNames.T] as PdfCosArray;
+			this.t = formats != null ? new PdfNumberFormatCollection(formats) : null;
+			formats = cosDictionary[PdfNames.S] as PdfCosArray;
+			this.s = formats != null ? new PdfNumberFormatCollection(formats) : null;
 		}
 
 		/// <summary>
