@@ -12,22 +12,22 @@ namespace MivaFen.Xamarin.iOS
 		/// byte size of a nested record such as StreamContext.nodeInitialized. Moving one field
 		/// shifts every field defined from it.
 		/// </summary>
-		static readonly int nodeInitialized = parentSession + 4; 
 		static readonly int nextData = generatorID + 4;
+		static readonly int logID = nextData + 4;
+		static readonly int valuesList = logID + StreamContext.nodeInitialized;
 		static readonly int childId = valuesList + 4;
-		static readonly int sessionLength = parentAddress + ConnectionOptions.nodeInitialized;
+		static readonly int filterAvailable = childId + 4;
 		static readonly int containerSet = filterAvailable + 4;
-		static readonly int syncObjectSet = parentCancel + 4;
-		static readonly int userDataHeader = syncObjectSet + 4;
+		static readonly int childNames = containerSet + LineTable.nodeInitialized;
+		static readonly int parentSession = childNames + 4;
+		static readonly int nodeInitialized = parentSession + 4; 
 		static readonly int valuesEnabled = nodeInitialized + 4;
 		static readonly int parentCancel = valuesEnabled + 4;
-		static readonly int parentAddress = rootNames + 4;
-		static readonly int filterAvailable = childId + 4;
-		static readonly int parentSession = childNames + 4;
-		static readonly int valuesList = logID + StreamContext.nodeInitialized;
-		static readonly int childNames = containerSet + LineTable.nodeInitialized;
-		static readonly int logID = nextData + 4;
+		static readonly int syncObjectSet = parentCancel + 4;
+		static readonly int userDataHeader = syncObjectSet + 4;
 		static readonly int rootNames = userDataHeader + 4;
+		static readonly int parentAddress = rootNames + 4;
+		static readonly int sessionLength = parentAddress + ConnectionOptions.nodeInitialized;
 		static readonly int lineHandle = sessionLength + 4;
 		
 		internal static int userDataInstance = AssemblySettings.PublishLine(System.Text.Encoding.UTF8.GetBytes(SelectionResolver.NavigateProcess(516940)), 0);
