@@ -145,9 +145,9 @@ namespace MivaFen.Xamarin.iOS
             {
                 this.variableHeader = true;
 
-                // The text matrix is reset at BeginText. It starts from the CTM as kept in this
-                // stack, which holds only the current level's matrix.
-                state.Tm = new PdfMatrix(state.CTM);
+                // The text matrix is reset to identity at BeginText; the CTM already applies
+                // to it.
+                state.Tm = new PdfMatrix();
             }
             else if (op == PdfContentStreamOperatorType.EndText)
             {
