@@ -178,8 +178,8 @@ namespace MivaFen.Xamarin.iOS
 			{
 				_inText = true;
 
-				// The text matrix starts from the current CTM, not from identity.
-				gs.Tm = new PdfMatrix(gs.CTM);
+				// A new text object starts with the text matrix set to identity.
+				gs.Tm = new PdfMatrix();
 			}
 			else if (op == PdfContentStreamOperatorType.EndText)
 			{
