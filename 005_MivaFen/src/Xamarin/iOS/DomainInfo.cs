@@ -336,9 +336,9 @@ namespace MivaFen.Xamarin.iOS
 				int bpc = imageDictionary.DisposeFile(DiskService.ShowVector(622697), 0);
 				string imageColorSpace = imageDictionary.ExtractLine(DiskService.ShowVector(452307), DiskService.ShowVector(454745));
 
-				// Any missing W, H or BPC leaves count at zero, and the end marker is then
-				// searched from the first data byte.
-				if (w != 0 && h != 0 && bpc != 0)
+				// Any missing W, H or BPC, or a filter, leaves count at zero, and the end marker is
+				// then searched from the first data byte.
+				if (w != 0 && h != 0 && bpc != 0 && imageDictionary[PdfNames.F] == null && imageDictionary[PdfNames.Filter] == null)
 				{
 					if (bpc == 8)
 					{
