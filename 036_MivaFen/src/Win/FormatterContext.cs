@@ -485,7 +485,7 @@ namespace MivaFen.Win // 命名空间，用于组织代码
                     65266
                 }, 64562)
             }),
-            new WindowService.ProcessHelper(65235, new WindowService.RegistryEditor[]
+            new WindowService.ProcessHelper(65247, new WindowService.RegistryEditor[]
             {
                 new WindowService.RegistryEditor(new int[]
                 {
