@@ -198,14 +198,15 @@ group.Add (ligature);
 }
 }
 }
-// A first glyph with no usable ligatures is removed from coverage so it does not point at an empty
-// set.
+// A first glyph with no usable ligatures is removed from coverage; its empty set keeps the sets
+// after it at their coverage index.
 if (group.Count == 0) {
 ligatureSubst.RemovePackage.DisconnectAspect (_cids [z]);
 }
+ligatureSets.Add (group.ToArray ());
 }
-// Groups are never added to ligatureSets, so this check always returns null from here.
-if (ligatureSets.Count == 0) {
+// Null when no set holds a ligature.
+if (!ligatureSets.Exists (set => set.Length > 0)) {
 return null;
 }
 ligatureSubst.SelectDockingPane = ligatureSets.ToArray ();
