@@ -116,7 +116,7 @@ namespace MivaFen.Uwp
             {
                 new SelectionProvider(new int[]{ 0xFEF2 }, 0xFC32),
             }),
-            new DatabaseDictionary(0xFED3, new[]
+            new DatabaseDictionary(0xFEDF, new[]
             {
                 new SelectionProvider(new int[]{ 0xFE9E }, 0xFC3F),
                 new SelectionProvider(new int[]{ 0xFEA0 }, 0xFCC9),
