@@ -661,8 +661,6 @@ namespace MivaFen.View.Win
             else
             {
                 // Each command and value pair is sent to the handler for the annotation's type.
-                // Types with no case here, such as FreeText, have menus built for them, but
-                // clicking those items changes nothing.
                 switch (annotation.Annotation.Type)
                 {
                     case MivaFen.Annotations.PdfAnnotationType.Circle:
@@ -671,6 +669,10 @@ namespace MivaFen.View.Win
 
                     case MivaFen.Annotations.PdfAnnotationType.FileAttachment:
                         this.ApplyFileAttachmentCommand(annotation as MivaFen.View.Annotations.PdfVisualFileAttachmentAnnotation, command, value);
+                        break;
+
+                    case MivaFen.Annotations.PdfAnnotationType.FreeText:
+                        this.ApplyFreeTextCommand(annotation as MivaFen.View.Annotations.PdfVisualFreeTextAnnotation, command, value);
                         break;
 
                     case MivaFen.Annotations.PdfAnnotationType.Ink:
@@ -927,6 +929,36 @@ namespace MivaFen.View.Win
                     }
                 }
 
+                return;
+            }
+        }
+
+        private void ApplyFreeTextCommand(MivaFen.View.Annotations.PdfVisualFreeTextAnnotation annotation, string command, object value)
+        {
+            if (command == ProjectToken.UpdateGroup(4746))
+            {
+                annotation.BorderWidth = (int)value;
+                return;
+            }
+
+            if (command == ProjectToken.UpdateGroup(4044))
+            {
+                System.Drawing.Color lineColor = (System.Drawing.Color)value;
+                annotation.BorderColor = new MivaFen.Graphics.PdfRgbColor(lineColor.R, lineColor.G, lineColor.B);
+                return;
+            }
+
+            if (command == ProjectToken.UpdateGroup(4069))
+            {
+                System.Drawing.Color fillColor = (System.Drawing.Color)value;
+                annotation.InteriorColor = new MivaFen.Graphics.PdfRgbColor(fillColor.R, fillColor.G, fillColor.B);
+                return;
+            }
+
+            if (command == ProjectToken.UpdateGroup(4088))
+            {
+                System.Drawing.Color textColor = (System.Drawing.Color)value;
+                annotation.TextColor = new MivaFen.Graphics.PdfRgbColor(textColor.R, textColor.G, textColor.B);
                 return;
             }
         }
