@@ -691,6 +691,10 @@ namespace MivaFen.View.Win
                     ApplyToFileAttachment(activeVisualAnnotation as PdfVisualFileAttachmentAnnotation, cm, reference);
                     break;
 
+                case PdfAnnotationType.FreeText:
+                    ApplyToFreeText(activeVisualAnnotation as PdfVisualFreeTextAnnotation, cm, reference);
+                    break;
+
                 case PdfAnnotationType.Ink:
                     ApplyToInk(activeVisualAnnotation as PdfVisualInkAnnotation, cm, reference);
                     break;
@@ -900,6 +904,31 @@ namespace MivaFen.View.Win
 
                     break;
 
+            }
+        }
+
+        private void ApplyToFreeText(PdfVisualFreeTextAnnotation pdfVisAnnot, string cm, object value)
+        {
+            switch (cm)
+            {
+                case cmBorderWidth:
+                    pdfVisAnnot.BorderWidth = (int)value;
+                    break;
+
+                case cmOutlineColor:
+                    Color lineColor = (Color)value;
+                    pdfVisAnnot.BorderColor = new PdfRgbColor(lineColor.R, lineColor.G, lineColor.B);
+                    break;
+
+                case cmFillColor:
+                    Color fillColor = (Color)value;
+                    pdfVisAnnot.InteriorColor = new PdfRgbColor(fillColor.R, fillColor.G, fillColor.B);
+                    break;
+
+                case cmTextColor:
+                    Color textColor = (Color)value;
+                    pdfVisAnnot.TextColor = new PdfRgbColor(textColor.R, textColor.G, textColor.B);
+                    break;
             }
         }
 
