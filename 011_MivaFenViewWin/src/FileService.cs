@@ -656,6 +656,9 @@ namespace MivaFen.View.Win
 				case PdfAnnotationType.FileAttachment:
 					onValueChangeFileAttachment(annotation as PdfVisualFileAttachmentAnnotation, propertyName, propertyValue);
 					break;
+				case PdfAnnotationType.FreeText:
+					onValueChangeFreeText(annotation as PdfVisualFreeTextAnnotation, propertyName, propertyValue);
+					break;
 				case PdfAnnotationType.Ink:
 					onValueChangeInk(annotation as PdfVisualInkAnnotation, propertyName, propertyValue);
 					break;
@@ -859,6 +862,29 @@ namespace MivaFen.View.Win
 							Console.WriteLine("Error reading the file. " + ex.ToString());
 						}
 					}
+					break;
+			}
+		}
+
+		private void onValueChangeFreeText(PdfVisualFreeTextAnnotation freeTextAnnotation, string propertyName, object propertyValue)
+		{
+			switch (propertyName)
+			{
+				case "BorderWidth":
+					int borderWidth = (int)propertyValue;
+					freeTextAnnotation.BorderWidth = borderWidth;
+					break;
+				case "OutlineColor":
+					Color color = (Color)propertyValue;
+					freeTextAnnotation.BorderColor = new PdfRgbColor(color.R, color.G, color.B);
+					break;
+				case "FillColor":
+					color = (Color)propertyValue;
+					freeTextAnnotation.InteriorColor = new PdfRgbColor(color.R, color.G, color.B);
+					break;
+				case "TextColor":
+					color = (Color)propertyValue;
+					freeTextAnnotation.TextColor = new PdfRgbColor(color.R, color.G, color.B);
 					break;
 			}
 		}
