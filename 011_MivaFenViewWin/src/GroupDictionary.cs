@@ -647,6 +647,10 @@ namespace MivaFen.View.Win
 				case PdfAnnotationType.FileAttachment:
 					ApplyFileAttachment( visualAnnotation as PdfVisualFileAttachmentAnnotation, itemText, menuValue );
 					break;
+
+				case PdfAnnotationType.FreeText:
+					ApplyFreeText( visualAnnotation as PdfVisualFreeTextAnnotation, itemText, menuValue );
+					break;
                 
 				case PdfAnnotationType.Ink:
 					ApplyInk( visualAnnotation as PdfVisualInkAnnotation, itemText, menuValue );
@@ -882,6 +886,29 @@ namespace MivaFen.View.Win
 						Console.WriteLine(QueueProvider.DeployAspect( 5588 ) + ex.ToString() );
 					}
 				}
+			}
+		}
+
+		private void ApplyFreeText( PdfVisualFreeTextAnnotation annotation, string key, object value )
+		{
+			if( key == QueueProvider.DeployAspect( 5193 ) )
+			{
+				annotation.BorderWidth = ( int ) value;
+			}
+			else if( key == QueueProvider.DeployAspect( 4491 ) )
+			{
+				System.Drawing.Color borderColor = ( System.Drawing.Color ) value;
+				annotation.BorderColor = new Pdf.Graphics.PdfRgbColor( borderColor.R, borderColor.G, borderColor.B );
+			}
+			else if( key == QueueProvider.DeployAspect( 4516 ) )
+			{
+				System.Drawing.Color fillColor = ( System.Drawing.Color ) value;
+				annotation.InteriorColor = new Pdf.Graphics.PdfRgbColor( fillColor.R, fillColor.G, fillColor.B );
+			}
+			else if( key == QueueProvider.DeployAspect( 4535 ) )
+			{
+				System.Drawing.Color textColor = ( System.Drawing.Color ) value;
+				annotation.TextColor = new Pdf.Graphics.PdfRgbColor( textColor.R, textColor.G, textColor.B );
 			}
 		}
 
