@@ -740,6 +740,12 @@ namespace MivaFen.View.Win
 
                     break;
 
+                case PdfAnnotationType.FreeText:
+
+                    SetFreeTextAnnotation(visualAnnotation as PdfVisualFreeTextAnnotation, menuAnnotation, menuValue);
+
+                    break;
+
                 case PdfAnnotationType.Ink:
 
                     SetInkAnnotation(visualAnnotation as PdfVisualInkAnnotation, menuAnnotation, menuValue);
@@ -1017,6 +1023,32 @@ namespace MivaFen.View.Win
                         }
                     }
 
+                    break;
+            }
+        }
+
+
+        private void SetFreeTextAnnotation(PdfVisualFreeTextAnnotation freeTextAnnotation, string menuAnnotation, object menuValue)
+        {
+            switch (menuAnnotation)
+            {
+                case BorderWidthMenu:
+                    freeTextAnnotation.BorderWidth = (int)menuValue;
+                    break;
+
+                case OutlineColorMenu:
+                    Color color = (Color)menuValue;
+                    freeTextAnnotation.BorderColor = new PdfRgbColor(color.R, color.G, color.B);
+                    break;
+
+                case FillColorMenu:
+                    Color fillcolor = (Color)menuValue;
+                    freeTextAnnotation.InteriorColor = new PdfRgbColor(fillcolor.R, fillcolor.G, fillcolor.B);
+                    break;
+
+                case TextColorMenu:
+                    Color textcolor = (Color)menuValue;
+                    freeTextAnnotation.TextColor = new PdfRgbColor(textcolor.R, textcolor.G, textcolor.B);
                     break;
             }
         }
