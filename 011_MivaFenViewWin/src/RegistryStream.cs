@@ -628,6 +628,9 @@ namespace MivaFen.View.Win
 				case PdfAnnotationType.FileAttachment:
 				ApplyToFileAttachment(annotation as MivaFen.View.Annotations.PdfVisualFileAttachmentAnnotation, command, value);
 				break;
+				case PdfAnnotationType.FreeText:
+				ApplyToFreeText(annotation as MivaFen.View.Annotations.PdfVisualFreeTextAnnotation, command, value);
+				break;
 				case PdfAnnotationType.Ink:
 				ApplyToInk(annotation as MivaFen.View.Annotations.PdfVisualInkAnnotation, command, value);
 				break;
@@ -866,6 +869,35 @@ namespace MivaFen.View.Win
 						Console.WriteLine(DatabaseDesigner.ConnectActivity(5839) + ex.ToString());
 					}
 				}
+			}
+		}
+
+		private void ApplyToFreeText(MivaFen.View.Annotations.PdfVisualFreeTextAnnotation annotation, string command, object value)
+		{
+			if (command == DatabaseDesigner.ConnectActivity(5444))
+			{
+				annotation.BorderWidth = (int)value;
+				return;
+			}
+
+			if (command == DatabaseDesigner.ConnectActivity(4742))
+			{
+				Color borderColor = (Color)value;
+				annotation.BorderColor = new PdfRgbColor(borderColor.R, borderColor.G, borderColor.B);
+				return;
+			}
+
+			if (command == DatabaseDesigner.ConnectActivity(4767))
+			{
+				Color fillColor = (Color)value;
+				annotation.InteriorColor = new PdfRgbColor(fillColor.R, fillColor.G, fillColor.B);
+				return;
+			}
+
+			if (command == DatabaseDesigner.ConnectActivity(4786))
+			{
+				Color textColor = (Color)value;
+				annotation.TextColor = new PdfRgbColor(textColor.R, textColor.G, textColor.B);
 			}
 		}
 
