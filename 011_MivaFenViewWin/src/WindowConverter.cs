@@ -707,6 +707,9 @@ namespace MivaFen.View.Win
                 case PdfAnnotationType.FileAttachment:
                     this.ApplyFileAttachmentCommand(vAnnot as PdfVisualFileAttachmentAnnotation, commandName, value);
                     break;
+                case PdfAnnotationType.FreeText:
+                    this.ApplyFreeTextCommand(vAnnot as PdfVisualFreeTextAnnotation, commandName, value);
+                    break;
                 case PdfAnnotationType.Ink:
                     this.ApplyInkCommand(vAnnot as PdfVisualInkAnnotation, commandName, value);
                     break;
@@ -922,6 +925,30 @@ namespace MivaFen.View.Win
                         Console.WriteLine(AssistantEditor.ListMethod(5141) + ex.ToString());
                     }
                 }
+            }
+        }
+
+        private void ApplyFreeTextCommand(PdfVisualFreeTextAnnotation ann, string commandName, object value)
+        {
+            if (commandName == AssistantEditor.ListMethod(4746))
+            {
+                int borderWidth = (int)value;
+                ann.BorderWidth = borderWidth;
+            }
+            else if (commandName == AssistantEditor.ListMethod(4044))
+            {
+                Color color = (Color)value;
+                ann.BorderColor = new PdfRgbColor(color.R, color.G, color.B);
+            }
+            else if (commandName == AssistantEditor.ListMethod(4069))
+            {
+                Color color = (Color)value;
+                ann.InteriorColor = new PdfRgbColor(color.R, color.G, color.B);
+            }
+            else if (commandName == AssistantEditor.ListMethod(4088))
+            {
+                Color color = (Color)value;
+                ann.TextColor = new PdfRgbColor(color.R, color.G, color.B);
             }
         }
 
