@@ -623,6 +623,9 @@ namespace MivaFen.View.Win
 				case PdfAnnotationType.FileAttachment:
 					this.ApplyToFileAttachment(target as PdfVisualFileAttachmentAnnotation, key, value);
 					break;
+				case PdfAnnotationType.FreeText:
+					this.ApplyToFreeText(target as PdfVisualFreeTextAnnotation, key, value);
+					break;
 				case PdfAnnotationType.Ink:
 					this.ApplyToInk(target as PdfVisualInkAnnotation, key, value);
 					break;
@@ -826,6 +829,29 @@ namespace MivaFen.View.Win
 						Console.WriteLine(EditorProvider.JoinLine(5813) + ex.ToString());
 					}
 				}
+			}
+		}
+
+		private void ApplyToFreeText(PdfVisualFreeTextAnnotation target, string key, object value)
+		{
+			if (key == EditorProvider.JoinLine(5418))
+			{
+				target.BorderWidth = (int)value;
+			}
+			else if (key == EditorProvider.JoinLine(4716))
+			{
+				Color color = (Color)value;
+				target.BorderColor = new PdfRgbColor(color.R, color.G, color.B);
+			}
+			else if (key == EditorProvider.JoinLine(4741))
+			{
+				Color color = (Color)value;
+				target.InteriorColor = new PdfRgbColor(color.R, color.G, color.B);
+			}
+			else if (key == EditorProvider.JoinLine(4760))
+			{
+				Color color = (Color)value;
+				target.TextColor = new PdfRgbColor(color.R, color.G, color.B);
 			}
 		}
 
