@@ -602,6 +602,7 @@ namespace MivaFen.View.Win
 			{
 				case PdfAnnotationType.Circle: this.ApplyCircle(visualAnnotation as PdfVisualCircleAnnotation, action, value); break;
 				case PdfAnnotationType.FileAttachment: this.ApplyFileAttachment(visualAnnotation as PdfVisualFileAttachmentAnnotation, action, value); break;
+				case PdfAnnotationType.FreeText: this.ApplyFreeText(visualAnnotation as PdfVisualFreeTextAnnotation, action, value); break;
 				case PdfAnnotationType.Ink: this.ApplyInk(visualAnnotation as PdfVisualInkAnnotation, action, value); break;
 				case PdfAnnotationType.Line: this.ApplyLine(visualAnnotation as PdfVisualLineAnnotation, action, value); break;
 				case PdfAnnotationType.Link: this.ApplyLink(visualAnnotation as PdfVisualLinkAnnotation, action, value); break;
@@ -793,6 +794,29 @@ namespace MivaFen.View.Win
 						Console.WriteLine("Error while loading file: " + ex.ToString());
 					}
 				}
+			}
+		}
+
+		private void ApplyFreeText(PdfVisualFreeTextAnnotation visual, string action, object value)
+		{
+			if (action == "BorderWidth.Set.")
+			{
+				visual.BorderWidth = (int)value;
+			}
+			else if (action == "OutlineColor")
+			{
+				Color color = (Color)value;
+				visual.BorderColor = new PdfRgbColor(color.R, color.G, color.B);
+			}
+			else if (action == "FillColor")
+			{
+				Color color = (Color)value;
+				visual.InteriorColor = new PdfRgbColor(color.R, color.G, color.B);
+			}
+			else if (action == "TextColor")
+			{
+				Color color = (Color)value;
+				visual.TextColor = new PdfRgbColor(color.R, color.G, color.B);
 			}
 		}
 
