@@ -599,8 +599,8 @@ namespace MivaFen.View.Win
 
 
         /// <summary>
-        /// This picks a handler by annotation type. Square and Highlight share one class, and so do
-        /// Polyline, Polygon and Squiggly. Widgets split into check box or radio button versus
+        /// This picks a handler by annotation type. Square and CloudSquare share one class, and so do
+        /// Polyline, Polygon and CloudPolygon. Widgets split into check box or radio button versus
         /// other fields. Any other type gets this base class.
         /// </summary>
         internal static EmulatorInvoker ProcessEmulator(PdfVisualAnnotation activeManager, PluginSerializer dataPosition)
@@ -625,7 +625,7 @@ namespace MivaFen.View.Win
 
                     break;
                 case PdfAnnotationType.Square:
-                case PdfAnnotationType.Highlight:
+                case PdfAnnotationType.CloudSquare:
 
                     emulatorOverride = new OptionsEventArgs(activeManager as PdfVisualSquareAnnotation, dataPosition);
 
@@ -652,7 +652,7 @@ namespace MivaFen.View.Win
                     break;
                 case PdfAnnotationType.Polyline:
                 case PdfAnnotationType.Polygon:
-                case PdfAnnotationType.Squiggly:
+                case PdfAnnotationType.CloudPolygon:
 
                     emulatorOverride = new WindowContext(activeManager as PdfVisualPolylineAnnotation, dataPosition);
 
