@@ -543,7 +543,7 @@ namespace MivaFen.View.Win
 					break;
 
 				case MivaFen.Annotations.PdfAnnotationType.Square:
-				case MivaFen.Annotations.PdfAnnotationType.Highlight:
+				case MivaFen.Annotations.PdfAnnotationType.CloudSquare:
 					pdfVisual = new ToolbarList(dataSet as MivaFen.View.Annotations.PdfVisualSquareAnnotation, keywordsList);
 					break;
 
@@ -565,7 +565,7 @@ namespace MivaFen.View.Win
 
 				case MivaFen.Annotations.PdfAnnotationType.Polygon:
 				case MivaFen.Annotations.PdfAnnotationType.PolyLine:
-				case MivaFen.Annotations.PdfAnnotationType.Squiggly:
+				case MivaFen.Annotations.PdfAnnotationType.CloudPolygon:
 					pdfVisual = new ProcessTable(dataSet as MivaFen.View.Annotations.PdfVisualPolylineAnnotation, keywordsList);
 					break;
 
