@@ -454,7 +454,7 @@ namespace MivaFen.View.Wpf
 		internal static AnnotationElement Create(PdfVisualAnnotation visualAnnotation, PageContainer page)
 		{
 			AnnotationElement modifyComparer = null;
-			// Square and Redaction share one presenter, as do Polygon, Polyline and CloudPolygon.
+			// Square and CloudSquare share one presenter, as do Polygon, Polyline and CloudPolygon.
 			// Check boxes and radio buttons share another. Every other field type uses the general
 			// widget presenter, and unknown annotation types use this base class.
 			switch (visualAnnotation.Annotation.Type)
@@ -469,7 +469,7 @@ namespace MivaFen.View.Wpf
 					modifyComparer = new CircleAnnotationElement(visualAnnotation as PdfVisualCircleAnnotation, page);
 					break;
 				case PdfAnnotationType.Square:
-				case PdfAnnotationType.Redaction:
+				case PdfAnnotationType.CloudSquare:
 					modifyComparer = new SquareAnnotationElement(visualAnnotation as PdfVisualSquareAnnotation, page);
 					break;
 				case PdfAnnotationType.Link:
