@@ -31,7 +31,7 @@ namespace MivaFen.View.Forms
         }
 
         /// <summary>
-        /// Inserts new visual annotation at specified position.
+        /// Inserts new visual annotation at specified position and also inserts its widget in underlying field widget collection.
         /// </summary>
         /// <param name="index">Insert position index.</param>
         /// <param name="item">Visual annotation to insert.</param>
@@ -39,6 +39,8 @@ namespace MivaFen.View.Forms
         protected override void InsertItem(int index, PdfVisualFieldWidget item)
         {
             if (item == null) throw new ArgumentNullException(DatabaseDesigner.ConnectActivity(86));           
+            // The underlying collection goes first, so a widget it refuses is left out of both.
+            visualField.Field.Widgets.Insert(index, item.Widget);
             base.InsertItem(index, item);
         }
 
