@@ -36,7 +36,9 @@ namespace MivaFen.View.Forms
                 throw new System.ArgumentNullException("item");
             }
 
-            // Unlike removal, insertion does not change the underlying widget list.
+            // As removal, insertion changes the underlying widget list at the same index; it goes
+            // first, so a widget it refuses is left out of both.
+            this.m_visualField.Field.Widgets.Insert(index, item.Widget);
             base.InsertItem(index, item);
         }
 
