@@ -52,9 +52,10 @@ namespace MivaFen.View.Win
                 // Presses outside any page are ignored.
                 if (dataSet != null)
                 {
-                    this.childUri = dataSet;
-                    // The previous inner handler is closed out and disposed before it is replaced.
+                    // The previous inner handler is closed out on its own page and disposed before
+                    // it is replaced.
                     this.QuoteSymbol();
+                    this.childUri = dataSet;
                     PdfTextFragmentCollection eventArgs = this.lastOptions.Document.ExitDevice(this.lastOptions, dataSet.RegisterImage.Page).LoadRegistry;
                     int tmpPos;
                     // A press on a text fragment starts text selection. A press anywhere else
