@@ -132,54 +132,40 @@ namespace MivaFen.Xamarin.Android
 		internal virtual void AttachPartition(TextFileService size)
 		{
 			// Rotates the grid a quarter turn: old row i, column j2 moves to row j2, column
-			// rowCount - 1 - i. Row values become column values and column values become row
-			// values, so levels 1 and 2 trade places.
-			byte[][] nodeIDTransposed = new byte[messageCount][];
+			// rowCount - 1 - i. The flat index arithmetic treats nodeID as one list of
+			// size.rootContainer * size.versionCache entries.
+			byte[][] nodeIDTransposed = new byte[lastGenerator][];
 			int j, k;
 			TextFileService sizeSwapped = new TextFileService(size.rootContainer, size.versionCache);
 
-			for (int i = 0; i < messageCount; i++)
+			for (int i = 0; i < sizeSwapped.rootContainer; i++)
 			{
-				nodeIDTransposed[i] = new byte[lastGenerator];
-			}
-
-			for (int i = 0; i < lastGenerator; i++)
-			{
-				for (int j2 = 0; j2 < messageCount; j2++)
+				for (int j2 = 0; j2 < sizeSwapped.versionCache; j2++)
 				{
 					k = j2;
 					// With 3 rows, old row 0 lands in new column 2 and old row 2 lands in new
 					// column 0.
-					j = lastGenerator - i - 1;
+					j = sizeSwapped.rootContainer - i - 1;
 
-					nodeIDTransposed[k][j] = this.nodeID[i][j2];
-					if (nodeIDTransposed[k][j] == outputList || nodeIDTransposed[k][j] == reasonHeader)
-					{
-						nodeIDTransposed[k][j] = (byte)(outputList + reasonHeader - nodeIDTransposed[k][j]);
-					}
+					nodeIDTransposed[k * size.versionCache + j] = this.nodeID[i * sizeSwapped.versionCache + j2];
 				}
 			}
 
 			this.nodeID = nodeIDTransposed;
-			object[] columnValues = this.nextOptions;
-			this.nextOptions = null;
 			if (this.generatorEnabled != null)
 			{
 				object[] valueTransposed = new object[lastGenerator];
-				for (int i = 0; i < lastGenerator; i++)
+				for (int i = 0; i < sizeSwapped.rootContainer; i++)
 				{
-					valueTransposed[lastGenerator - i - 1] = this.generatorEnabled[i];
+					for (int j2 = 0; j2 < sizeSwapped.versionCache; j2++)
+					{
+						k = j2;
+						j = sizeSwapped.rootContainer - i - 1;
+
+						valueTransposed[k * size.versionCache + j] = this.generatorEnabled[i * sizeSwapped.versionCache + j2];
+					}
 				}
-				this.nextOptions = valueTransposed;
-			}
-			this.generatorEnabled = columnValues;
-			if (address == outputList)
-			{
-				address = activeCancel;
-			}
-			else if (address == activeCancel)
-			{
-				address = outputList;
+				this.generatorEnabled = valueTransposed;
 			}
 
 			if (this.colorAvailable != null)
@@ -200,26 +186,24 @@ namespace MivaFen.Xamarin.Android
 						// get the test number (e.g. from t1c2 to get 1)
 						cindex = key.IndexOf('c');
 						tindex = key.IndexOf('t');
-						// The number between 't' and 'c' is the row and the number after 'c' is
-						// the column.
+						// The number between 't' and 'c' is read as a flat index and split into
+						// row and column by the column count: with 4 columns, 9 gives row 2,
+						// column 1.
 						testIndex = int.Parse(key.Substring(tindex + 1, cindex - (tindex + 1)));
-						oldcolumn = int.Parse(key.Substring(cindex + 1));
-						oldtestrow = testIndex;
+						oldcolumn = testIndex % sizeSwapped.versionCache;
+						oldtestrow = testIndex / sizeSwapped.versionCache;
 
 						k = oldcolumn;
-						j = lastGenerator - oldtestrow - 1;
-						// Rebuilds the key with the new row and column.
-						testNum = k;
+						j = sizeSwapped.rootContainer - oldtestrow - 1;
+						// Rebuilds the key with the new flat index and keeps the text from 'c'
+						// onward unchanged.
+						testNum = j + k * size.versionCache;
 
-						valueHashtableTransposed[FunctionResolver.OpenNode(127737) + testNum + FunctionResolver.OpenNode(511906) + j] = value;
+						valueHashtableTransposed[FunctionResolver.OpenNode(127737) + testNum + key.Substring(cindex)] = value;
 					}
 					this.colorAvailable = valueHashtableTransposed;
 				}
 			}
-
-			int oldRowCount = lastGenerator;
-			lastGenerator = messageCount;
-			messageCount = oldRowCount;
 		}
 
 		// Summary:
