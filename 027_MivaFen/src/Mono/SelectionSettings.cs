@@ -112,10 +112,7 @@ namespace MivaFen.Mono {
         /// cell (0, 2) becomes (2, 2).
         /// </summary>
         internal virtual void ReplaceTextFile(ActivatorCollection activeUserData) {
-            byte[ ][ ] tempDataFile = new byte[pathID][ ];
-            for(int i = 0;i < pathID;i++) {
-                tempDataFile[i] = new byte[nextFont];
-            }
+            byte[ ][ ] tempDataFile = new byte[nextFont][ ];
             int nextOffset;
             int nextRow;
             ActivatorCollection alpha = new ActivatorCollection(activeUserData.generatorHandle, 
@@ -126,7 +123,8 @@ namespace MivaFen.Mono {
                     // Counting from the end leaves the old row 0 in the last position after the
                     // turn.
                     nextOffset = alpha.generatorHandle - i - 1;
-                    tempDataFile[nextRow][nextOffset] = dataInitialized[i][j];
+                    tempDataFile[(nextRow * activeUserData.activeUserData) + (nextOffset)] = dataInitialized[(i * alpha.
+                    activeUserData) + j];
                 }
             }
             dataInitialized = tempDataFile;
@@ -147,6 +145,7 @@ namespace MivaFen.Mono {
                 Dictionary<object,object> newLastPart = new Dictionary<object,object>( );
                 string inputLine;
                 object value;
+                int offset;
                 int nextBuild;
                 int nextUser;
                 int nextAddin;
@@ -158,18 +157,21 @@ namespace MivaFen.Mono {
                     value = lastFont[inputLine];
                     nextBuild = inputLine.IndexOf('t');
                     nextUser = inputLine.IndexOf('c');
-                    // Reads the number between the first 't' and the first 'c' of the key as the
-                    // row. A key lacking either letter makes Substring or int.Parse
+                    // Reads the number between the first 't' and the first 'c' of the key as a
+                    // flattened index. A key lacking either letter makes Substring or int.Parse
                     // throw.
                     int nextJoint = int.Parse(inputLine.Substring(nextBuild + 1,nextUser - (nextBuild + 1)));
-                    // The column is the number after the 'c'.
-                    nextAddin = int.Parse(inputLine.Substring(nextUser + 1));
-                    nextIndex = nextJoint;
+                    // Splits the flattened index by the column count, so index 6 with 4 columns
+                    // gives remainder 2 and quotient 1.
+                    nextAddin = nextJoint % alpha.activeUserData;
+                    nextIndex = nextJoint / alpha.activeUserData;
                     nextRow = nextAddin;
                     nextOffset = alpha.generatorHandle - nextIndex - 1;
-                    // The key is rebuilt from the turned row and column.
-                    newLastPart[(EmulatorEventArgs.EditComponent(127667) + nextRow.ToString( ) + 
-                    EmulatorEventArgs.EditComponent(511599) + nextOffset.ToString( ))] = value;
+                    offset = nextOffset + nextRow * activeUserData.activeUserData;
+                    // Only the part of the key from its 'c' onward is carried over unchanged.
+                    newLastPart[(EmulatorEventArgs.EditComponent(127667) + offset.ToString(
+
+                    ) + inputLine.Substring(nextUser))] = value;
                 }
                 lastFont = newLastPart;
             }
