@@ -170,7 +170,7 @@ namespace MivaFen.Xamarin.iOS
             else if (op == PdfContentStreamOperatorType.BeginText)
             {
                 insideTextObject = true;
-                state.Tm = new PdfMatrix(state.CTM);
+                state.Tm = new PdfMatrix();
             }
             else if (op == PdfContentStreamOperatorType.EndText)
             {
