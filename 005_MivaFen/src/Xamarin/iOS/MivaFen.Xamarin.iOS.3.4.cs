@@ -216,8 +216,8 @@ namespace MivaFen.Xamarin.iOS
             {
                 position = true;
 
-                // A text object's matrix starts from the current transform.
-                state.Tm = new PdfMatrix(state.CTM);
+                // A text object's matrix starts as identity; the current transform applies under it.
+                state.Tm = new PdfMatrix();
             }
             else if (op == PdfContentStreamOperatorType.EndText)
             {
