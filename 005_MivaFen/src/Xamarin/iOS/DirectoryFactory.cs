@@ -109,7 +109,7 @@ namespace MivaFen.Xamarin.iOS
 				else if (op == PdfContentStreamOperatorType.BeginText) // Begin Text Flow
 				{
 					this.inText = true;
-					state.Tm = new PdfMatrix (state.CTM);
+					state.Tm = new PdfMatrix ();
 				}
 				else if (op == PdfContentStreamOperatorType.EndText) // End Text Flow
 				{
