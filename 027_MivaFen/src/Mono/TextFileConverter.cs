@@ -127,7 +127,7 @@ namespace MivaFen.Mono {
 				}
 			} else if (op == PdfContentStreamOperatorType.BeginText) {
 				keywordsCollection = true;
-				state.Tm = new PdfMatrix(state.CTM);
+				state.Tm = new PdfMatrix();
 			} else if (op == PdfContentStreamOperatorType.EndText) {
 				keywordsCollection = false;
 			} else if (op == PdfContentStreamOperatorType.SetTextRendering) {
