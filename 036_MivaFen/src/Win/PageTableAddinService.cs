@@ -165,9 +165,9 @@ namespace MivaFen.Win
             {
                 this.firstFilter = true;
 
-                // Each text object starts with its text matrix taken from the current
-                // transformation matrix.
-                state.Tm = new PdfMatrix(state.CTM);
+                // Each text object starts with its text matrix set to identity; the current
+                // transformation matrix already applies to it.
+                state.Tm = new PdfMatrix();
             }
             else if (op == PdfContentStreamOperatorType.EndText)
             {
