@@ -50,37 +50,11 @@ namespace MivaFen.Mono
 		/// <summary>
 		/// Static initializers run in declaration order, so a field that uses one declared further
 		/// down sees zero there. Moving any of these lines changes the offsets.
-		/// </summary>
-		private static readonly int syncObjectHandle = filterHeader + 4;
-
-		/// <summary>
 		/// activeNode is still zero during type initialization, so this is 4.
 		/// </summary>
 		private static readonly int firstNode = activeNode + 4;
 
-		private static readonly int nodeInstance = rootTimer + 4;
-
-		/// <summary>
-		/// DialogManager.syncObjectHandle (12) reserves room for the three-int value triple at
-		/// nodeAvailable.
-		/// </summary>
-		private static readonly int handlerID = nodeAvailable + DialogManager.syncObjectHandle;
-
-		private static readonly int nodeID = colorCount + 4;
-
-		private static readonly int lastCaption = nodePosition + 4;
-
-		private static readonly int optionsLength = lastCaption + 4;
-
-		private static readonly int outputList = syncObjectHandle + 4;
-
-		private static readonly int nodePosition = outputList + 4;
-
-		private static readonly int nodeAvailable = urlInstance + 4;
-
-		private static readonly int colorCount = nodeInstance + 4;
-
-		private static readonly int filterHeader = variableCollection + 4;
+		private static readonly int childWrapper = firstNode + 4;
 
 		/// <summary>
 		/// DirectorySerializer.syncObjectHandle (4) reserves room for the four single-byte fields
@@ -88,11 +62,35 @@ namespace MivaFen.Mono
 		/// </summary>
 		private static readonly int rootTimer = childWrapper + DirectorySerializer.syncObjectHandle;
 
+		private static readonly int nodeInstance = rootTimer + 4;
+
+		private static readonly int colorCount = nodeInstance + 4;
+
+		private static readonly int nodeID = colorCount + 4;
+
 		private static readonly int variableCollection = nodeID + MemoryDictionary.syncObjectHandle;
 
-		private static readonly int childWrapper = firstNode + 4;
+		private static readonly int filterHeader = variableCollection + 4;
+
+		private static readonly int syncObjectHandle = filterHeader + 4;
+
+		private static readonly int outputList = syncObjectHandle + 4;
+
+		private static readonly int nodePosition = outputList + 4;
+
+		private static readonly int lastCaption = nodePosition + 4;
+
+		private static readonly int optionsLength = lastCaption + 4;
 
 		private static readonly int urlInstance = optionsLength + 4;
+
+		private static readonly int nodeAvailable = urlInstance + 4;
+
+		/// <summary>
+		/// DialogManager.syncObjectHandle (12) reserves room for the three-int value triple at
+		/// nodeAvailable.
+		/// </summary>
+		private static readonly int handlerID = nodeAvailable + DialogManager.syncObjectHandle;
 
 		private static readonly int activeColor = handlerID + 4;
 
