@@ -845,7 +845,7 @@ namespace MivaFen.View
     }
 
     /// <summary>
-    /// Deletes the annotation unless a BeforeAnnotationDelete handler clears AllowDelete.
+    /// Deletes the annotation only when a BeforeAnnotationDelete handler sets AllowDelete.
     /// </summary>
     internal void DeleteAnnotation(PdfVisualAnnotation annotation)
     {
@@ -3558,7 +3558,7 @@ namespace MivaFen.View
       int val1 = this.documentView.Pages.IndexOf(visualPage);
       PdfVisualPageDeleteEventArgs pageEventArgs = new PdfVisualPageDeleteEventArgs(visualPage, val1);
       this.RaiseBeforePageDelete(pageEventArgs);
-      // A BeforePageDelete handler cancels the deletion by clearing AllowDelete. AfterPageDelete
+      // The page is removed only when a BeforePageDelete handler sets AllowDelete. AfterPageDelete
       // gets a fresh args object.
       if (!pageEventArgs.AllowDelete)
         return;
