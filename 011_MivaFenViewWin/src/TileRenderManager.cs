@@ -120,7 +120,7 @@ internal class TileRenderManager
             Zoom = zoom
         };
         tileBitmap.CreateBitmap(parameters);
-        // The scale passed is zoom times Dpi over 72; at zoom 1 and 96 dpi that is about 1.333.
+        // The scale passed is zoom times Dpi over 72; zoom is a percentage, so at 100 and 96 dpi that is about 133.3.
         TileRenderJob newJob = new TileRenderJob(tileBitmap, zoom * (double)view.Dpi / 72.0, view.ReplaceAction, view.ClearReference);
         if (graphicRendererFactory != null)
         {
