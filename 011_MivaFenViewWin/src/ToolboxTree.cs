@@ -562,8 +562,8 @@ namespace MivaFen.View.Win
 					toolboxTree = new PartitionDesigner(reasonSet as PdfVisualCircleAnnotation, wrapperSet);
 					break;
 				case PdfAnnotationType.Square:
-				// Highlight annotations reuse the square handler.
-				case PdfAnnotationType.Highlight:
+				// Cloud square annotations reuse the square handler.
+				case PdfAnnotationType.CloudSquare:
 					toolboxTree = new Addin(reasonSet as PdfVisualSquareAnnotation, wrapperSet);
 					break;
 				case PdfAnnotationType.Link:
@@ -580,8 +580,8 @@ namespace MivaFen.View.Win
 					break;
 				case PdfAnnotationType.Polygon:
 				case PdfAnnotationType.PolyLine:
-				// Squiggly annotations reuse the polyline handler.
-				case PdfAnnotationType.Squiggly:
+				// Cloud polygon annotations reuse the polyline handler.
+				case PdfAnnotationType.CloudPolygon:
 					toolboxTree = new StoreDesigner(reasonSet as PdfVisualPolylineAnnotation, wrapperSet);
 					break;
 				case PdfAnnotationType.TextMarkup:
