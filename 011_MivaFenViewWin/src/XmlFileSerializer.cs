@@ -51,7 +51,7 @@ namespace MivaFen.View.Win
 					editMode = new ControlList(annotation as PdfVisualCircleAnnotation, viewSettings);
 					break;
 				case PdfAnnotationType.Square:
-				case PdfAnnotationType.Highlight:
+				case PdfAnnotationType.CloudSquare:
 					editMode = new AspectList(annotation as PdfVisualSquareAnnotation, viewSettings);
 					break;
 				case PdfAnnotationType.Link:
@@ -68,7 +68,7 @@ namespace MivaFen.View.Win
 					break;
 				case PdfAnnotationType.Polygon:
 				case PdfAnnotationType.Polyline:
-				case PdfAnnotationType.Squiggly:
+				case PdfAnnotationType.CloudPolygon:
 					editMode = new ToolboxSite(annotation as PdfVisualPolylineAnnotation, viewSettings);
 					break;
 				case PdfAnnotationType.Underline:
