@@ -546,7 +546,7 @@ namespace MivaFen.View.Win
         }
 
         /// <summary>
-        /// Square and Redaction share one visual, and Polygon, Polyline and Watermark share
+        /// Square and CloudSquare share one visual, and Polygon, Polyline and CloudPolygon share
         /// another. Widgets that are not PdfVisualFieldWidget, and any type not listed here, fall
         /// back to this base class.
         /// </summary>
@@ -565,7 +565,7 @@ namespace MivaFen.View.Win
                     visualAnnotation = new AddinContext(objVisualAnnotation as PdfVisualCircleAnnotation, hostView);
                     break;
                 case MivaFen.Annotations.PdfAnnotationType.Square:
-                case MivaFen.Annotations.PdfAnnotationType.Redaction:
+                case MivaFen.Annotations.PdfAnnotationType.CloudSquare:
                     visualAnnotation = new TreeNodeProvider(objVisualAnnotation as PdfVisualSquareAnnotation, hostView);
                     break;
                 case MivaFen.Annotations.PdfAnnotationType.Link:
@@ -582,7 +582,7 @@ namespace MivaFen.View.Win
                     break;
                 case MivaFen.Annotations.PdfAnnotationType.Polygon:
                 case MivaFen.Annotations.PdfAnnotationType.Polyline:
-                case MivaFen.Annotations.PdfAnnotationType.Watermark:
+                case MivaFen.Annotations.PdfAnnotationType.CloudPolygon:
                     visualAnnotation = new ConfigService(objVisualAnnotation as PdfVisualPolylineAnnotation, hostView);
                     break;
                 case MivaFen.Annotations.PdfAnnotationType.TextMarkup:
