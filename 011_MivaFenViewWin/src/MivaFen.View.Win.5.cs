@@ -598,8 +598,8 @@ namespace MivaFen.View.Win
 		}
 
 		/// <summary>
-		/// Picks a handler by annotation type. Square and Rectangle share one handler, as do
-		/// Polyline, Polygon and Squiggly.
+		/// Picks a handler by annotation type. Square and CloudSquare share one handler, as do
+		/// Polyline, Polygon and CloudPolygon.
 		/// </summary>
 		internal static ContextScope ReduceAction(MivaFen.View.Annotations.PdfVisualAnnotation visualAnnotation, ProcessService viewer)
 		{
@@ -612,7 +612,7 @@ namespace MivaFen.View.Win
 			case PdfAnnotationType.Circle:
 				return new PageOptions(visualAnnotation as PdfVisualCircleAnnotation, viewer);
 			case PdfAnnotationType.Square:
-			case PdfAnnotationType.Rectangle:
+			case PdfAnnotationType.CloudSquare:
 				return new AspectQueue(visualAnnotation as PdfVisualSquareAnnotation, viewer);
 			case PdfAnnotationType.Link:
 				return new ControlOptions(visualAnnotation as PdfVisualLinkAnnotation, viewer);
@@ -624,7 +624,7 @@ namespace MivaFen.View.Win
 				return new MenuItemType(visualAnnotation as PdfVisualInkAnnotation, viewer);
 			case PdfAnnotationType.Polyline:
 			case PdfAnnotationType.Polygon:
-			case PdfAnnotationType.Squiggly:
+			case PdfAnnotationType.CloudPolygon:
 				return new GroupScope(visualAnnotation as PdfVisualPolylineAnnotation, viewer);
 			case PdfAnnotationType.TextMarkup:
 				return new ConfigQueue(visualAnnotation as PdfVisualTextMarkupAnnotation, viewer);
