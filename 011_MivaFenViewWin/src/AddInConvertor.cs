@@ -732,8 +732,8 @@ namespace MivaFen.View.Win
 		internal static ComponentLayout RemoveXmlFile(PdfVisualAnnotation activeMessage, PartitionSerializer nextReason)
 		{
 			ComponentLayout annotationControl = null;
-			// This factory picks the control class by annotation type. Square and Rectangle share
-			// one class, and so do Polygon, Polyline and PenLine.
+			// This factory picks the control class by annotation type. Square and CloudSquare share
+			// one class, and so do Polygon, Polyline and CloudPolygon.
 			switch (activeMessage.Annotation.Type)
 			{
 				case MivaFen.Annotations.PdfAnnotationType.FreeText:
@@ -749,7 +749,7 @@ namespace MivaFen.View.Win
 					annotationControl = new BuilderStream((PdfVisualFileAttachmentAnnotation)(activeMessage as PdfVisualFileAttachmentAnnotation), nextReason);
 					break;
 				case MivaFen.Annotations.PdfAnnotationType.Square:
-				case MivaFen.Annotations.PdfAnnotationType.Rectangle:
+				case MivaFen.Annotations.PdfAnnotationType.CloudSquare:
 					annotationControl = new MemoryEditor((PdfVisualSquareAnnotation)(activeMessage as PdfVisualSquareAnnotation), nextReason);
 					break;
 				case MivaFen.Annotations.PdfAnnotationType.Circle:
@@ -766,7 +766,7 @@ namespace MivaFen.View.Win
 					break;
 				case MivaFen.Annotations.PdfAnnotationType.Polygon:
 				case MivaFen.Annotations.PdfAnnotationType.Polyline:
-				case MivaFen.Annotations.PdfAnnotationType.PenLine:
+				case MivaFen.Annotations.PdfAnnotationType.CloudPolygon:
 					annotationControl = new FormResolver((PdfVisualPolylineAnnotation)(activeMessage as PdfVisualPolylineAnnotation), nextReason);
 					break;
 				case MivaFen.Annotations.PdfAnnotationType.TextMarkup:
