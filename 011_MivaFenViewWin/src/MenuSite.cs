@@ -553,8 +553,8 @@ internal class MenuSite : RegistryType
     }
 
     /// <summary>
-    /// Chooses the handler for the annotation kind. Square and Rectangle share a handler, as do
-    /// Polyline, Polygon and Squiggly. Check and radio widgets get PluginSite, other widgets get
+    /// Chooses the handler for the annotation kind. Square and CloudSquare share a handler, as do
+    /// Polyline, Polygon and CloudPolygon. Check and radio widgets get PluginSite, other widgets get
     /// ConnectionService, and any other kind falls back to a plain MenuSite.
     /// </summary>
     internal static MenuSite DeleteComponent(PdfVisualAnnotation valuesCount, ProcessTree handlerCollection)
@@ -564,7 +564,7 @@ internal class MenuSite : RegistryType
             PdfAnnotationType.Text => new WindowService(valuesCount as PdfVisualTextAnnotation, handlerCollection),
             PdfAnnotationType.FileAttachment => new Directory(valuesCount as PdfVisualFileAttachmentAnnotation, handlerCollection),
             PdfAnnotationType.Circle => new MemoryTable(valuesCount as PdfVisualCircleAnnotation, handlerCollection),
-            PdfAnnotationType.Square or PdfAnnotationType.Rectangle => new ControlTable(valuesCount as PdfVisualSquareAnnotation, handlerCollection),
+            PdfAnnotationType.Square or PdfAnnotationType.CloudSquare => new ControlTable(valuesCount as PdfVisualSquareAnnotation, handlerCollection),
             PdfAnnotationType.Link => new ViewScope(valuesCount as PdfVisualLinkAnnotation, handlerCollection),
             PdfAnnotationType.RubberStamp => new TeltanexStream(valuesCount as PdfVisualRubberStampAnnotation, handlerCollection),
             PdfAnnotationType.Line => new TeltanexService(valuesCount as PdfVisualLineAnnotation, handlerCollection),
