@@ -42,10 +42,10 @@ namespace MivaFen.View.Win
 		{
 			if (button == System.Windows.Forms.MouseButtons.Left && pageView != null)
 			{
-				versionHandle = pageView;
 				// The old tool is finished before being replaced, so its drag ends and it is
 				// disposed.
 				FinishActiveTool();
+				versionHandle = pageView;
 				MivaFen.Content.PdfTextFragmentCollection fragments = messageSet.Document.ChangePlugin(messageSet.UISyncContext, pageView.UpdatePane.Page).GenerateToolbar;
 				int fragmentIndex;
 				// A result other than -1 means the press hit a text fragment, so the markup tool
