@@ -38,9 +38,9 @@ internal class DirectorySet : RegistryTable
     {
         if (buttons == MouseButtons.Left && sender != null)
         {
-            // Set before RemoveOutline, because RemoveOutline reads it.
-            lastCancel = sender;
             RemoveOutline();
+            // Set after RemoveOutline, which finishes the old tool on the page it worked on.
+            lastCancel = sender;
             MivaFen.Content.PdfTextFragmentCollection textFragments = captionID.Document.ProcessDisk(captionID, sender.DisableDevice.Page).BuildPage;
             int index;
             // A result other than -1 means text lies under the pointer, so text selection is
