@@ -41,9 +41,9 @@ namespace MivaFen.View.Win
 			{
 				if (color != null)
 				{
-					this.change = color;
 					// Finishes the previous sub-handler before replacing it.
 					this.SearchFunction();
+					this.change = color;
 
 					PdfTextFragmentCollection selectable_text_fragments =
 						this.process.Document.CheckContext(this.process, color.UncheckTeltanex.Page).HideTreeNode;
