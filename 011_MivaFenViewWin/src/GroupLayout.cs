@@ -49,12 +49,12 @@ namespace MivaFen.View.Win
             {
                 if (segments != null)
                 {
-                    // The page is stored before the old handler is finished, because finishing it
-                    // reads the page offsets from this field.
-                    colorInstance = segments;
                     // The previous handler gets a synthetic press and release before it is
                     // replaced, so it completes its state and repaints.
                     DisconnectPartition();
+                    // The page is stored after the old handler is finished, because finishing it
+                    // reads the offsets of the old handler's page from this field.
+                    colorInstance = segments;
 
                     PdfTextFragmentCollection fragments = wrapperMap.Document.RebuildPackage(wrapperMap, segments.TestSolution.Page).JoinSelection;
                     int index;
