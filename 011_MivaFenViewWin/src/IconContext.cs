@@ -37,10 +37,10 @@ namespace MivaFen.View.Win
 
                 if (reasonSet != null)
                 {
-                    userDataCache = reasonSet;
                     // Finishes and disposes the child from the last gesture before a new one
                     // replaces it.
                     PrintControl();
+                    userDataCache = reasonSet;
                     PdfTextFragmentCollection lineCollection = handlerHeader.Document.OrderOptions(handlerHeader.UISyncContext, reasonSet.CloseDatabase.Page).IncreaseStream;
                     int count2 = 0;
                     // A result of -1 means the press point is not over any text fragment on this
