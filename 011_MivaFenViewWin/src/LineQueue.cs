@@ -307,9 +307,9 @@ namespace MivaFen.View.Win
             // Other buttons, and presses with no page, leave the current sub-mode in place.
             if (fontCollection == MouseButtons.Left && previousMessage != null)
             {
-                firstValues = previousMessage;
                 // Any earlier sub-mode is finished and disposed before a new one is chosen.
                 ExtractAspect();
+                firstValues = previousMessage;
                 Int32 retrieveField;
                 // When ListComponent returns anything but -1 for the press point, a text markup
                 // sub-mode handles the gesture; otherwise a rectangle selection does.
