@@ -49,10 +49,9 @@ namespace MivaFen.View.Win
       {
         if (page != null)
         {
-          this.uriCount = page;
-
           // The previous sub-handler is finished and disposed before a new one is chosen.
           this.ReleaseActiveContext();
+          this.uriCount = page;
 
           Pdf.Content.PdfTextFragmentCollection tmp_fragments = this.idCache.Document.UpdateBitmap(this.idCache.UISyncContext, page.FormatWindow.Page).FindFunction;
 
