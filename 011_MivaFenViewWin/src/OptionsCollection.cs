@@ -42,11 +42,10 @@ namespace MivaFen.View.Win
         {
             if (buttons == MouseButtons.Left && handler != null)
             {
-                valuesInstance = handler;
-                // BuildStore reads valuesInstance for its synthetic click, so the new handler is
-                // stored first; the previous inner tool is then finished and disposed before it is
-                // replaced.
+                // BuildStore reads valuesInstance for its synthetic click, so the previous inner
+                // tool is finished and disposed on its own page before the new page is stored.
                 BuildStore();
+                valuesInstance = handler;
                 var elements = optionsEnabled.Document.AttachBuilder(optionsEnabled, handler.UncheckSolution.Page).AttachStream;
                 int num;
                 // -1 means the press is not over page text. A text press gets a text-selection
