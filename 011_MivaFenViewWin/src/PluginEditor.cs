@@ -43,11 +43,10 @@ namespace MivaFen.View.Win
 
 			if (page != null)
 			{
-				this.windowSet = page;
-
 				// The previous tool is finished before the next one is created, so only one drag
 				// is active at a time.
 				this.CompleteActiveHandler();
+				this.windowSet = page;
 
 
 				PdfTextFragmentCollection textFragments = this.lineList.Document.JoinSelection(this.lineList.UISyncContext, page.SortStub.Page).OrderStub;
