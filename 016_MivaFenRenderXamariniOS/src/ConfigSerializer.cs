@@ -1590,10 +1590,9 @@ namespace MivaFen.Render.Xamarin.iOS
 
         /// <summary>
         /// Like the table above, this one uses TestAction(30907) as filler for unmapped codes: 0 to
-        /// 32, 127, and others through the upper range. The result therefore holds no nulls.
+        /// 31, 127, and others through the upper range. The result therefore holds no nulls.
         /// </summary>
         internal static string[] queryHeader = new string[]{
-            FileResolver.TestAction (30907),
             FileResolver.TestAction (30907),
             FileResolver.TestAction (30907),
             FileResolver.TestAction (30907),
@@ -1736,7 +1735,6 @@ namespace MivaFen.Render.Xamarin.iOS
             FileResolver.TestAction (40997),
             FileResolver.TestAction (41004),
             FileResolver.TestAction (41011),
-            FileResolver.TestAction (30907),
             FileResolver.TestAction (30907),
             FileResolver.TestAction (30907),
             FileResolver.TestAction (30907),
