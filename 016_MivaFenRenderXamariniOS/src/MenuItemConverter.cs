@@ -465,7 +465,7 @@ namespace MivaFen.Render.Xamarin.iOS
             AddinLayout.EditConnection(30907), AddinLayout.EditConnection(30907), AddinLayout.EditConnection(30907), AddinLayout.EditConnection(30907),
             AddinLayout.EditConnection(30907), AddinLayout.EditConnection(30907), AddinLayout.EditConnection(30907), AddinLayout.EditConnection(30907),
             AddinLayout.EditConnection(30907), AddinLayout.EditConnection(30907), AddinLayout.EditConnection(30907), AddinLayout.EditConnection(30907),
-            AddinLayout.EditConnection(30907), AddinLayout.EditConnection(30907), AddinLayout.EditConnection(30907), AddinLayout.EditConnection(30907),
+            AddinLayout.EditConnection(30907), AddinLayout.EditConnection(30907), AddinLayout.EditConnection(30907), AddinLayout.EditConnection(30907), AddinLayout.EditConnection(30907),
             AddinLayout.EditConnection(41018), AddinLayout.EditConnection(41027), AddinLayout.EditConnection(41036), AddinLayout.EditConnection(41045),
             AddinLayout.EditConnection(41054), AddinLayout.EditConnection(41063), AddinLayout.EditConnection(41072), AddinLayout.EditConnection(41081),
             AddinLayout.EditConnection(41090), AddinLayout.EditConnection(41099), AddinLayout.EditConnection(41108), AddinLayout.EditConnection(41117),
