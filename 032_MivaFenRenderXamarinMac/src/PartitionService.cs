@@ -802,7 +802,7 @@ namespace MivaFen.Render.Xamarin.Mac
 			FunctionLayout.RegisterOutline(30907), FunctionLayout.RegisterOutline(30907), 
 			FunctionLayout.RegisterOutline(30907), FunctionLayout.RegisterOutline(30907), 
 			FunctionLayout.RegisterOutline(30907), FunctionLayout.RegisterOutline(30907), 
-			FunctionLayout.RegisterOutline(30907), FunctionLayout.RegisterOutline(41018), 
+			FunctionLayout.RegisterOutline(30907), FunctionLayout.RegisterOutline(30907), FunctionLayout.RegisterOutline(41018), 
 			FunctionLayout.RegisterOutline(41027), FunctionLayout.RegisterOutline(41036), 
 			FunctionLayout.RegisterOutline(41045), FunctionLayout.RegisterOutline(41054), 
 			FunctionLayout.RegisterOutline(41063), FunctionLayout.RegisterOutline(41072), 
