@@ -104,8 +104,8 @@ namespace MivaFen.Render.Xamarin.Android
 					valuesToken += offset;
 					break;
 				case SeekOrigin.End:
-					// Offsets from the end are subtracted, so a positive offset moves backwards.
-					valuesToken = valuesMap - offset;
+					// Offsets from the end are added, so a negative offset moves backwards.
+					valuesToken = valuesMap + offset;
 					break;
 			}
 
