@@ -91,9 +91,9 @@ namespace MivaFen.Render.Xamarin.Android
                     this.position += offset;
                     break;
                 case SeekOrigin.End:
-                    // With End, a positive offset moves backwards from the end, the reverse of
+                    // With End, a negative offset moves backwards from the end, as in
                     // Stream.Seek.
-                    this.position = count - offset;
+                    this.position = count + offset;
                     break;
             }
             // The result is always clamped to the range 0 to count.
