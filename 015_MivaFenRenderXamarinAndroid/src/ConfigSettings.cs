@@ -96,9 +96,9 @@ namespace MivaFen.Render.Xamarin.Android
                     currentSession += offset;
                     break;
                 case SeekOrigin.End:
-                    // From the end, a positive offset moves back toward the start, which is the
-                    // opposite of the usual SeekOrigin.End meaning.
-                    currentSession = firstWindow - offset;
+                    // From the end, a negative offset moves back toward the start, which is the
+                    // usual SeekOrigin.End meaning.
+                    currentSession = firstWindow + offset;
                     break;
             }
             // The result is always clamped to the range from 0 to the length.
