@@ -95,9 +95,9 @@ namespace MivaFen.Render.Xamarin.Android
 					position += offset;
 					break;
 				case SeekOrigin.End :
-					// For End, a positive offset moves back from the end, unlike the usual sign
+					// For End, a negative offset moves back from the end, as in the usual sign
 					// convention.
-					position = buffSize - offset;
+					position = buffSize + offset;
 					break;
 			}
 
