@@ -91,7 +91,7 @@ namespace MivaFen.Render.Xamarin.Android
 		}
 
 		/// <summary>
-		/// Positions from End count backwards, so offset 10 on length 100 gives 90; results are
+		/// Positions from End add the offset, so offset -10 on length 100 gives 90; results are
 		/// clamped to 0..Length.
 		/// </summary>
 		public override long Seek(long offset, SeekOrigin origin)
@@ -105,7 +105,7 @@ namespace MivaFen.Render.Xamarin.Android
 					dataEnabled += offset;
 					break;
 				case SeekOrigin.End:
-					dataEnabled = nameInitialized - offset;
+					dataEnabled = nameInitialized + offset;
 					break;
 			}
 			if (dataEnabled < 0)
