@@ -121,9 +121,9 @@ namespace MivaFen.Render.Xamarin.Android
                     break;
 
                 case SeekOrigin.End:
-                    // For SeekOrigin.End the offset is counted backwards from the end, so an
-                    // offset of 2 puts the position at Length - 2.
-                    logInitialized = userDataHandle - offset;
+                    // For SeekOrigin.End the offset is added to the end, so an
+                    // offset of -2 puts the position at Length - 2.
+                    logInitialized = userDataHandle + offset;
                     break;
             }
 
