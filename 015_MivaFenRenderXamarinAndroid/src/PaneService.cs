@@ -129,9 +129,9 @@ namespace MivaFen.Render.Xamarin.Android
 					
 				case SeekOrigin.End:
 					
-					// From End the offset counts backwards, so offset 2 on a 10-byte stream lands
+					// From End the offset is added, so offset -2 on a 10-byte stream lands
 					// at 8.
-					firstKeywords = lockHeader - offset;
+					firstKeywords = lockHeader + offset;
 					break;
 			}
 			
