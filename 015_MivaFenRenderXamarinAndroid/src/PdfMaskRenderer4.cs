@@ -82,7 +82,7 @@ namespace MivaFen.Render.Xamarin.Android
         public override void Flush() { }
 
         /// <summary>
-        /// With End as the origin the offset is subtracted, so a positive offset moves back from
+        /// With End as the origin the offset is added, so a negative offset moves back from
         /// the end. The result is clamped to the range 0 to Length.
         /// </summary>
         public override long Seek(long offset, System.IO.SeekOrigin origin)
@@ -94,7 +94,7 @@ namespace MivaFen.Render.Xamarin.Android
                 case System.IO.SeekOrigin.Current:
                     position += offset; break;
                 case System.IO.SeekOrigin.End:
-                    position = settings - offset; break;
+                    position = settings + offset; break;
             }
 
             if (position < 0)
