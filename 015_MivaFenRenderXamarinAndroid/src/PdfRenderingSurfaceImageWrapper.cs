@@ -233,7 +233,7 @@ namespace MivaFen.Render.Xamarin.Android
 
 		/// <summary>
 		/// After the move the position is always clamped to the range 0 to streamLength; with
-		/// SeekOrigin.End a positive offset moves back from the end.
+		/// SeekOrigin.End a negative offset moves back from the end.
 		/// </summary>
 		public override long Seek(long offset, SeekOrigin origin)
 		{
@@ -246,7 +246,7 @@ namespace MivaFen.Render.Xamarin.Android
 					streamPosition += offset;
 					break;
 				case SeekOrigin.End:
-					streamPosition = streamLength - offset;
+					streamPosition = streamLength + offset;
 					break;
 			}
 
