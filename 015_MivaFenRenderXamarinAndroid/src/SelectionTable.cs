@@ -80,7 +80,7 @@ namespace MivaFen.Render.Xamarin.Android
 		}
 
 		/// <summary>
-		/// For End, the offset is subtracted from the length. The result is always clamped to the
+		/// For End, the offset is added to the length. The result is always clamped to the
 		/// range 0 to Length.
 		/// </summary>
 		public override long Seek (long offset, SeekOrigin origin)
@@ -93,7 +93,7 @@ namespace MivaFen.Render.Xamarin.Android
 				this.childWrapper += offset;
 				break;
 			case SeekOrigin.End:
-				this.childWrapper = this.managerLength - offset;
+				this.childWrapper = this.managerLength + offset;
 				break;
 			}
 
