@@ -72,7 +72,7 @@ namespace MivaFen.Render.Mono
         }
 
         /// <summary>
-        /// SeekOrigin.End counts backwards, so a positive offset moves toward the start.
+        /// SeekOrigin.End adds the offset, so a negative offset moves toward the start.
         /// </summary>
         public override long Seek(long offset, SeekOrigin origin)
         {
@@ -85,7 +85,7 @@ namespace MivaFen.Render.Mono
                     addressHeader += offset;
                     break;
                 case SeekOrigin.End:
-                    addressHeader = filterAvailable - offset;
+                    addressHeader = filterAvailable + offset;
                     break;
             }
             // The result is clamped into 0..Length whatever the origin and offset.
