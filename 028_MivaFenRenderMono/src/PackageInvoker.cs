@@ -155,9 +155,9 @@ namespace MivaFen.Render.Mono
           sessionSet += offset;
           break;
         case SeekOrigin.End:
-          // From the end the offset counts backwards, so a positive offset moves toward the start,
-          // unlike Stream's usual sign.
-          sessionSet = lineCollection - offset;
+          // From the end the offset is added, so a negative offset moves toward the start,
+          // as with Stream's usual sign.
+          sessionSet = lineCollection + offset;
           break;
       }
 
