@@ -91,7 +91,7 @@ namespace MivaFen.Render.Mono
                     lastLog += offset;
                     break;
                 case SeekOrigin.End:
-                    lastLog = valuesInitialized - offset;
+                    lastLog = valuesInitialized + offset;
                     break;
             }
 
