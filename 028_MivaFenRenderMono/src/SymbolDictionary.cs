@@ -88,7 +88,7 @@ namespace MivaFen.Render.Mono
 		{
 		}
 		/// <summary>
-		/// SeekOrigin.End subtracts the offset, so a positive offset moves back from the end. The
+		/// SeekOrigin.End adds the offset, so a negative offset moves back from the end. The
 		/// result is clamped to the range 0..Length.
 		/// </summary>
 		public override long Seek(long offset, SeekOrigin origin)
@@ -102,7 +102,7 @@ namespace MivaFen.Render.Mono
 				this.logDisposed += offset;
 				break;
 			case SeekOrigin.End:
-				this.logDisposed = this.firstNode - offset;
+				this.logDisposed = this.firstNode + offset;
 				break;
 			}
 			if (this.logDisposed < 0L)
