@@ -110,7 +110,7 @@ namespace MivaFen.Render.Mono
 		public override long Seek(long offset, SeekOrigin origin)
 		{
 			// The result is always clamped to the range 0 to length. With SeekOrigin.End the
-			// offset is subtracted, so a positive offset moves back from the end.
+			// offset is added, so a negative offset moves back from the end.
 			switch (origin)
 			{
 				case SeekOrigin.Begin:
@@ -125,7 +125,7 @@ namespace MivaFen.Render.Mono
 				}
 				case SeekOrigin.End:
 				{
-					addressCollection = nameHeader - offset;
+					addressCollection = nameHeader + offset;
 					break;
 				}
 			}
