@@ -97,9 +97,9 @@ internal abstract class ClientDesigner : MivaFen.Core.PdfStream {
 			}
 
 			case System.IO.SeekOrigin.End: {
-				// Here offset counts back from the end: offset 10 on a length of 100 gives
+				// Here offset is added to the end: offset -10 on a length of 100 gives
 				// position 90.
-				lineHeader = nameInstance - offset;
+				lineHeader = nameInstance + offset;
 				break;
 			}
 		}
