@@ -102,7 +102,7 @@ namespace MivaFen.Render.Win
 
         
         /// <summary>
-        /// End treats offset as a distance back from the end: offset 2 with length 6 gives 4. The
+        /// End adds offset to the end: offset -2 with length 6 gives 4. The
         /// result is clamped to 0 through Length.
         /// </summary>
         public override long Seek(long offset, SeekOrigin origin)
@@ -116,7 +116,7 @@ namespace MivaFen.Render.Win
                     containerHeader += offset;
                     break;
                 case SeekOrigin.End:
-                    containerHeader = queryID - offset;
+                    containerHeader = queryID + offset;
                     break;
             }
             if (containerHeader < 0)
