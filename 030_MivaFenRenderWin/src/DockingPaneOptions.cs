@@ -75,7 +75,7 @@ namespace MivaFen.Render.Win
 		}
 
 		/// <summary>
-		/// For SeekOrigin.End a positive offset moves back from the end; the result is always
+		/// For SeekOrigin.End a negative offset moves back from the end; the result is always
 		/// clamped to between 0 and the length.
 		/// </summary>
 		public override long Seek(long offset, SeekOrigin origin)
@@ -89,7 +89,7 @@ namespace MivaFen.Render.Win
 					keywordsID += offset;
 					break;
 				case SeekOrigin.End:
-					keywordsID = userDataLength - offset;
+					keywordsID = userDataLength + offset;
 					break;
 			}
 			if (keywordsID < 0) keywordsID = 0;
