@@ -93,9 +93,9 @@ namespace MivaFen.Render.Win
 					position += offset;
 					break;
 				case SeekOrigin.End:
-					// With End, a positive offset moves back from the end, which differs from the
+					// With End, a negative offset moves back from the end, which is the
 					// usual Stream meaning of a negative offset.
-					position = length - offset;
+					position = length + offset;
 					break;
 			}
 
