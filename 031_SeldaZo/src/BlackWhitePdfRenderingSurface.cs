@@ -153,9 +153,9 @@ namespace SeldaZo
 					this.streamPosition += offset;
 					break;
 				case System.IO.SeekOrigin.End:
-					// A positive offset from End moves backward, unlike the usual Stream
+					// A negative offset from End moves backward, as in the usual Stream
 					// convention.
-					this.streamPosition = this.streamLength - offset;
+					this.streamPosition = this.streamLength + offset;
 					break;
 			}
 
