@@ -100,7 +100,7 @@ namespace SeldaZo
 
 
 		/// <summary>
-		/// The End origin subtracts the offset, so a positive offset moves back from the end. The
+		/// The End origin adds the offset, so a negative offset moves back from the end. The
 		/// result is always clamped to 0..Length.
 		/// </summary>
 		public override long Seek(long offset, SeekOrigin origin)
@@ -116,7 +116,7 @@ namespace SeldaZo
 					this.versionID += offset;
 					break;
 				case SeekOrigin.End:
-					this.versionID = rootReason - offset;
+					this.versionID = rootReason + offset;
 					break;
 			}
 			if (this.versionID < 0)
