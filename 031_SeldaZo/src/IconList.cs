@@ -117,9 +117,9 @@ namespace SeldaZo
 				this.nodeCount += offset;
 				break;
 			case SeekOrigin.End:
-				// For End, the offset counts back from the end, so a positive offset moves before
+				// For End, the offset is added to the end, so a negative offset moves before
 				// the end.
-				this.nodeCount = this.propStoreAvailable - offset;
+				this.nodeCount = this.propStoreAvailable + offset;
 				break;
 			}
 			// The result is clamped to the range 0 to Length.
