@@ -99,9 +99,9 @@ namespace SeldaZo
                     this.position += offset;
                     break;
                 case System.IO.SeekOrigin.End:
-                    // Offset counts back from the end here, so a positive offset moves before the
+                    // Offset is added to the end here, so a negative offset moves before the
                     // end.
-                    this.position = this.length - offset;
+                    this.position = this.length + offset;
                     break;
             }
 
