@@ -85,7 +85,7 @@ namespace SeldaZo
         }
 
         /// <summary>
-        /// The End origin subtracts the offset from the length, so a positive offset moves
+        /// The End origin adds the offset to the length, so a negative offset moves
         /// backwards. The result is always clamped into the range 0 to the length.
         /// </summary>
         public override long Seek(long offset, System.IO.SeekOrigin origin)
@@ -99,7 +99,7 @@ namespace SeldaZo
                     this.parentId += offset;
                     break;
                 case System.IO.SeekOrigin.End:
-                    this.parentId = this.currentData - offset;
+                    this.parentId = this.currentData + offset;
                     break;
             }
 
