@@ -218,7 +218,7 @@ namespace SeldaZo
                     position += offset;
                     break;
                 case SeekOrigin.End:
-                    position = totalLength - offset;
+                    position = totalLength + offset;
                     break;
             }
 
