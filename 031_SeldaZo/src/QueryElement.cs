@@ -201,9 +201,9 @@ namespace SeldaZo
 				this.currentLog += offset;
 				break;
 			case global::System.IO.SeekOrigin.End:
-				// SeekOrigin.End counts back from the end with a positive offset, unlike
+				// SeekOrigin.End counts back from the end with a negative offset, as with
 				// Stream.Seek's usual sign; the result is clamped to 0..Length.
-				this.currentLog = this.currentMessage - offset;
+				this.currentLog = this.currentMessage + offset;
 				break;
 			}
 			if (this.currentLog < 0L)
