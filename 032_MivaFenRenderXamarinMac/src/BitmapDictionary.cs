@@ -123,9 +123,9 @@ namespace MivaFen.Render.Xamarin.Mac
 
 				case SeekOrigin.End:
 					{
-						// With SeekOrigin.End, a positive offset moves back from the end, so an
-						// offset of 10 on a length of 100 gives position 90.
-						this.m_currentAddress = this.m_length - offset;
+						// With SeekOrigin.End, a negative offset moves back from the end, so an
+						// offset of -10 on a length of 100 gives position 90.
+						this.m_currentAddress = this.m_length + offset;
 						break;
 					}
 			}
