@@ -128,9 +128,9 @@ namespace MivaFen.Render.Xamarin.Mac
 					streamPosition += offset;
 					break;
 				case SeekOrigin.End:
-					// End-relative offsets are subtracted, so a positive offset moves backwards
+					// End-relative offsets are added, so a negative offset moves backwards
 					// from the end.
-					streamPosition = streamLength - offset;
+					streamPosition = streamLength + offset;
 					break;
 			}
 
