@@ -99,9 +99,9 @@ namespace MivaFen.Render.Xamarin.Mac
 				}
 			case SeekOrigin.End:
 				{
-					// End-relative seeks subtract the offset, so a positive offset moves backward
+					// End-relative seeks add the offset, so a negative offset moves backward
 					// from the end.
-					this.position = this.length - offset;
+					this.position = this.length + offset;
 					break;
 				}
 			}
