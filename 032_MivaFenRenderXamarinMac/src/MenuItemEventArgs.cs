@@ -106,9 +106,9 @@ namespace MivaFen.Render.Xamarin.Mac
                     }
                 case System.IO.SeekOrigin.End:
                     {
-                        // With End as the origin, the offset is subtracted, so a positive offset
+                        // With End as the origin, the offset is added, so a negative offset
                         // moves back from the end.
-                        m_Position = m_Length - offset;
+                        m_Position = m_Length + offset;
                         break;
                     }
             }
