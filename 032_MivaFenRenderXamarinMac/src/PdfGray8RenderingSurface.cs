@@ -171,7 +171,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
 		/// <summary>
 		/// Whatever the origin, the result is clamped to the range 0 through Length; End treats
-		/// offset as a distance back from the end.
+		/// offset as a distance from the end, negative before it.
 		/// </summary>
 		public override long Seek(long offset, System.IO.SeekOrigin origin)
 		{
@@ -184,7 +184,7 @@ namespace MivaFen.Render.Xamarin.Mac
 					outputHeader += offset;
 					break;
 				case System.IO.SeekOrigin.End:
-					outputHeader = messageToken - offset;
+					outputHeader = messageToken + offset;
 					break;
 			}
 
