@@ -99,8 +99,8 @@ namespace MivaFen.Render.Xamarin.Mac
 		}
 
 		/// <summary>
-		/// Unlike the Position setter, this clamps to 0 and length. SeekOrigin.End subtracts the
-		/// offset, so a positive offset moves back from the end.
+		/// Unlike the Position setter, this clamps to 0 and length. SeekOrigin.End adds the
+		/// offset, so a negative offset moves back from the end.
 		/// </summary>
 		public override long Seek(long offset, SeekOrigin origin)
 		{
@@ -113,7 +113,7 @@ namespace MivaFen.Render.Xamarin.Mac
 				this.position += offset;
 				break;
 			case SeekOrigin.End:
-				this.position = this.length - offset;
+				this.position = this.length + offset;
 				break;
 			}
 			if (this.position < 0L)
