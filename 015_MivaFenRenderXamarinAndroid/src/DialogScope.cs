@@ -698,10 +698,6 @@ namespace MivaFen.Render.Xamarin.Android
 					break;
 				case MivaFen.Rendering.PdfRendererImageScalingMode.Bilinear:
 					image2 = new ActivatorResolver(image, null, (byte)((alpha * 255.0) + 0.5), softMask);
-					// This replaces the masked sampler built on the line above, so in bilinear
-					// mode the soft mask does not reach the image sampler. It is still passed to
-					// SearchPlugin below.
-					image2 = new StoreTree(image, null, (byte)((alpha * 255.0) + 0.5));
 					break;
 				case MivaFen.Rendering.PdfRendererImageScalingMode.Bicubic:
 					TemplateHelper colorSpaceParameters = new TemplateHelper();
