@@ -655,8 +655,6 @@ namespace MivaFen.Render.Mono
                 case PdfRendererImageScalingMode.Bilinear:
                     rasterContext = new EditorService(image, null,
                                                  (byte)(opacity * 255d + .5), mrc);
-                    rasterContext = new XmlFileType(image, null,
-                                                 (byte)(opacity * 255d + .5));
                     break;
                 case PdfRendererImageScalingMode.Bicubic:
                     GraphicPath path = new PathStream();
