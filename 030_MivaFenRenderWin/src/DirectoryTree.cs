@@ -698,10 +698,7 @@ namespace MivaFen.Render.Win
                     imageCache = new MenuOptions(image, null, (byte)((opacity * 255.0) + 0.5));
                     break;
                 case PdfRendererImageScalingMode.Bilinear:
-                    // This ConfigTable instance is replaced on the next line, so the bilinear mode
-                    // draws with the same sampler as nearest neighbour.
                     imageCache = new ConfigTable(image, null, (byte)((opacity * 255.0) + 0.5), mask);
-                    imageCache = new MenuOptions(image, null, (byte)((opacity * 255.0) + 0.5));
                     break;
                 case PdfRendererImageScalingMode.Bicubic:
                     ContextToken ctx = new ContextToken();
