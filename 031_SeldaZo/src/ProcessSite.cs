@@ -624,9 +624,6 @@ namespace SeldaZo
 					break;
 				case PdfRendererImageScalingMode.Bilinear:
 					imageRenderer = new PackageList(image, null, (byte)(alpha01 * 255 + 0.5), imageMaskRenderer);
-					// Only the last assignment is passed on, so imageRenderer ends as a
-					// ProcessAttribute here.
-					imageRenderer = new ProcessAttribute(image, null, (byte)(alpha01 * 255 + 0.5));
 					break;
 				case PdfRendererImageScalingMode.Bicubic:
 					MenuStack colorMap = new MenuStack();
