@@ -718,7 +718,6 @@ namespace MivaFen.Render.Xamarin.Mac
                     break;
                 case PdfRendererImageScalingMode.Bilinear:
                     bitmap = new ControlSettings(image, null, (byte)(alpha * 255 + 0.5), alphaBitmap);
-                    bitmap = new PackageFactory(image, null, (byte)(alpha * 255 + 0.5));
                     break;
                 case PdfRendererImageScalingMode.Bicubic:
 
