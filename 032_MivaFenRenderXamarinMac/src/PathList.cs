@@ -702,7 +702,6 @@ namespace MivaFen.Render.Xamarin.Mac
                     break;
                 case PdfRendererImageScalingMode.Bilinear:
                     pixelSampler = new DeviceContext(image, null, (byte)(alpha * 255 + 0.5), blender);
-                    pixelSampler = new OutlineQueue(image, null, (byte)(alpha * 255 + 0.5));
                     break;
                 case PdfRendererImageScalingMode.Bicubic:
                     WindowEditor bicubicRingBuffer = new WindowEditor();
