@@ -588,7 +588,7 @@ namespace MivaFen.Render.Xamarin.Android
 					imageSource = new MethodSet(image, null, alpha);
 					break;
 				case PdfRendererImageScalingMode.Bilinear:
-					imageSource = new MethodSet(image, null, alpha);
+					imageSource = new PluginTable(image, null, alpha, maskSource);
 					break;
 				case PdfRendererImageScalingMode.Bicubic:
 					ToolbarScope filter = new ToolbarScope();
