@@ -653,13 +653,13 @@ namespace MivaFen.Render.Xamarin.iOS
 					site = new MenuItemService(image, null, (byte)(alpha * 255 + 0.5));
 					break;
 				case PdfRendererImageScalingMode.Bilinear:
-					site = new MenuItemService(image, null, (byte)(alpha * 255 + 0.5));
+					site = new ReferenceToken(image, null, (byte)(alpha * 255 + 0.5), maskSite);
 					break;
 				case PdfRendererImageScalingMode.Bicubic:
 					AssemblyTree filter = new AssemblyTree();
 					filter.ExitGroup(new TeltanexSerializer(), true);
-					// Only the bicubic path passes the mask to the image site itself; every mode
-					// still passes it to JoinProject.
+					// The bilinear and bicubic paths pass the mask to the image site itself; every
+					// mode still passes it to JoinProject.
 					site = new TextFileStream(image, null, filter, (byte)(alpha * 255 + 0.5), maskSite);
 					break;
 			}
