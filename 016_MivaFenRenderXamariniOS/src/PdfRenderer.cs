@@ -601,7 +601,7 @@ namespace MivaFen.Render.Xamarin.iOS
 					source = new ServerStack(image, null, (byte)(alpha * 255.0 + 0.5));
 					break;
 				case PdfRendererImageScalingMode.Bilinear:
-					source = new ServerStack(image, null, (byte)(alpha * 255.0 + 0.5));
+					source = new MenuManager(image, null, (byte)(alpha * 255.0 + 0.5), mask);
 					break;
 				case PdfRendererImageScalingMode.Bicubic:
 					ProcessLoader filter = new ProcessLoader();
