@@ -993,14 +993,13 @@ namespace MivaFen.Render.Xamarin.Android
                 else if (op == PdfContentStreamOperatorType.BI)
                 {
                     // Inline Image Operator
+                    // The inline image is parsed even though it may not be drawn, which keeps the
+                    // reader past the image data.
+                    PdfVisualImage image = this.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, imageDecoderData);
                     if (!renderContent)
                     {
                         return;
                     }
-
-                    // The inline image is parsed even though it may not be drawn, which keeps the
-                    // reader past the image data.
-                    PdfVisualImage image = this.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, imageDecoderData);
 
                     if (image != null)
                     {
