@@ -1103,11 +1103,10 @@ namespace MivaFen.Render.Xamarin.Android
 			{
 				#region Paint inline image...
 
-				if (!this.idPosition) return;
-				// Inline image data is read even when hidden content would have skipped it,
-				// because it must be consumed to keep the parser in position; here the early
-				// return above comes before that.
+				// Inline image data is read even when the content is hidden, because it must be
+				// consumed to keep the parser in position; the hidden check follows the read.
 				PdfVisualImage win_image = this.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, this.versionInstance);
+				if (!this.idPosition) return;
 				if (win_image != null && win_image.ImageStream != null)
 				{
 					if (win_image.IsImageMask)
