@@ -919,9 +919,9 @@ namespace MivaFen.Render.Xamarin.Android
 				}
 				case PdfContentStreamOperatorType.BI:
 				{
+					PdfVisualImage image = HandleInlineImage(context as PdfContentStreamContainer, null, true, lineAvailable);
 					if (idLength)
 					{
-						PdfVisualImage image = HandleInlineImage(context as PdfContentStreamContainer, null, true, lineAvailable);
 						if (image != null && image.ImageStream != null)
 						{
 							if (image.IsImageMask)
