@@ -874,8 +874,8 @@ namespace MivaFen.Render.Xamarin.Android
                 else if (op == PdfContentStreamOperatorType.BI)
                 // Inline image.
                 {
-                    if (!isContentVisible) return;
                     PdfVisualImage image = this.HandleInlineImage((this.context as PdfContentStreamContainer), null, true, imageDecoderContext);
+                    if (!isContentVisible) return;
                     if (image != null)
                     {
                         if (image.ImageStream != null)
