@@ -994,13 +994,12 @@ namespace MivaFen.Render.Xamarin.Android
                 }
                 else if (op == PdfContentStreamOperatorType.InlineImage)
                 {
-                    // Unlike the other painting operators, a hidden inline image is never decoded.
+                    // A hidden inline image is still read, so the parser moves past its data.
+                    // The inline image is parsed from the content stream itself. The null
+                    // argument means no separate image dictionary is supplied.
+                    PdfVisualImage image = HandleInlineImage(context as PdfContentStreamContainer, null, true, m_DecodedImageCache);
                     if (m_OptionalContentState)
                     {
-                        // The inline image is parsed from the content stream itself. The null
-                        // argument means no separate image dictionary is supplied.
-                        PdfVisualImage image = HandleInlineImage(context as PdfContentStreamContainer, null, true, m_DecodedImageCache);
-
                         if ((image != null) && (image.ImageStream != null))
                         {
                             if (image.IsImageMask == true)
