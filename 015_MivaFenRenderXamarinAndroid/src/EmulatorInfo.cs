@@ -960,13 +960,12 @@ namespace MivaFen.Render.Xamarin.Android
                 }
                 else if (op == PdfContentStreamOperatorType.InlineImage)
                 {
+                    // The inline image is read from the content stream here, even when hidden, so
+                    // the parser moves past its data. When hidden, the return below skips the
+                    // drawing.
+                    PdfVisualImage image = this.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, this.nodeID);
                     if (this.pathEnabled == false)
                         return;
-
-                    // The inline image is read from the content stream here, so it is decoded only
-                    // while visible. When hidden, the return above takes place before any
-                    // decoding.
-                    PdfVisualImage image = this.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, this.nodeID);
 
                     if ((image != null) && (image.ImageStream != null))
                     {
