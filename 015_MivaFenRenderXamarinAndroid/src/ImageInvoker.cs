@@ -879,8 +879,8 @@ namespace MivaFen.Render.Xamarin.Android
 			}
 			else if (op == PdfContentStreamOperatorType.BI)
 			{
-				if (this.contentVisibility == false) return;
 				PdfVisualImage image = HandleInlineImage(this.context as PdfContentStreamContainer, null, true, decoderContext);
+				if (this.contentVisibility == false) return;
 
 				if (image != null)
 				{
