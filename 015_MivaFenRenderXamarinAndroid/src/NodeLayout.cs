@@ -780,8 +780,8 @@ namespace MivaFen.Render.Xamarin.Android
 			{
 				// Inline images in a hidden layer are skipped. An image that decodes to nothing is
 				// reported according to the policy.
-				if ( !_renderingEnabled) { return; }
 				PdfVisualImage img = HandleInlineImage(context as PdfContentStreamContainer, null, true, _imageDecoderContext);
+				if ( !_renderingEnabled) { return; }
 				if (img != null)
 				{
 					if (img.ImageStream != null)
