@@ -753,8 +753,7 @@ namespace MivaFen.Render.Xamarin.Android
 			//11 - XObject operators
 			else if (op == PdfContentStreamOperatorType.XObject)
 			{
-				// XObjects and inline images on hidden layers are skipped entirely and report no
-				// errors.
+				// XObjects and inline images on hidden layers are not drawn and report no errors.
 				if (isContentVisible == false) return;
 
 				PdfCosName name = objectOperands[0] as PdfCosName;
@@ -886,10 +885,10 @@ namespace MivaFen.Render.Xamarin.Android
 			}
 			else if (op == PdfContentStreamOperatorType.InlineImage)
 			{
-				if (isContentVisible == false) return;
 				// The inline image is read from the current position in the content stream, with
 				// no extra dictionary.
 				PdfVisualImage img = HandleInlineImage(context as PdfContentStreamContainer, (PdfCosDictionary)null, true, valuesHeader);
+				if (isContentVisible == false) return;
 
 				if (img != null && img.ImageStream != null)
 				{
