@@ -979,9 +979,9 @@ namespace MivaFen.Render.Xamarin.Android
             // Inline Image
             else if (op == PdfContentStreamOperatorType.InlineImageDataBeginning)
             {
-                if (!cancelMap) return;
                 // Inline image data is read by the base parser from the current container.
                 PdfVisualImage image = base.HandleInlineImage(context as PdfContentStreamContainer, null, true, handlerList);
+                if (!cancelMap) return;
                 if (image != null)
                 {
                     if (image.ImageStream != null)
