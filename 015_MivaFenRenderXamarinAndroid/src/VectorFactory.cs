@@ -999,14 +999,13 @@ namespace MivaFen.Render.Xamarin.Android
 			}
 			else if (op == PdfContentStreamOperatorType.InlineImageBegin)
 			{
+				// Inline images use the same mask and image callbacks and the same error rules as
+				// image XObjects.
+				PdfVisualImage visualImage = HandleInlineImage(context as PdfContentStreamContainer, null, true, lastManager);
 				if (!isContentVisible)
 				{
 					return;
 				}
-
-				// Inline images use the same mask and image callbacks and the same error rules as
-				// image XObjects.
-				PdfVisualImage visualImage = HandleInlineImage(context as PdfContentStreamContainer, null, true, lastManager);
 
 				if (visualImage != null && visualImage.ImageStream != null)
 				{
