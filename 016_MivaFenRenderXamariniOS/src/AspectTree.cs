@@ -1019,15 +1019,14 @@ namespace MivaFen.Render.Xamarin.iOS
 				}
 				else if (op == PdfContentStreamOperatorType.BI)
 				{
-					if (isContentVisible == false)
-					{
-						return;
-					}
-					
 					// Inline images follow the same rules as image XObjects: masks and normal
 					// images use separate callbacks, and a failed decode is reported through the
 					// policy.
 					PdfVisualImage image = HandleInlineImage(context as PdfContentStreamContainer, null, true, childReason);
+					if (isContentVisible == false)
+					{
+						return;
+					}
 					
 					if (image != null)
 					{
