@@ -1224,14 +1224,13 @@ namespace MivaFen.Render.Xamarin.iOS
 
             if (op == PdfContentStreamOperatorType.BI)
             {
+                // Inline images are decoded from the stream itself and reported under the same
+                // policy split as XObject images.
+                PdfVisualImage image = HandleInlineImage(context as PdfContentStreamContainer, null, true, nextValues);
                 if (!isContentVisible)
                 {
                     return;
                 }
-
-                // Inline images are decoded from the stream itself and reported under the same
-                // policy split as XObject images.
-                PdfVisualImage image = HandleInlineImage(context as PdfContentStreamContainer, null, true, nextValues);
                 if (image != null && image.ImageStream != null)
                 {
                     if (image.IsImageMask)
