@@ -880,12 +880,16 @@ namespace MivaFen.Render.Xamarin.iOS
                         }
                     }
                 }
-                else if ((op == PdfContentStreamOperatorType.StartInlineImage) && enableOcOject) //InlineImageBegin
+                else if (op == PdfContentStreamOperatorType.StartInlineImage) //InlineImageBegin
                 {
                     // The inline image is read straight from the content stream, so the parser
-                    // position moves past the image data. This branch runs only while content is
+                    // position moves past the image data. It is drawn only while content is
                     // visible.
                     PdfVisualImage img = HandleInlineImage(context as PdfContentStreamContainer, null, true, imageDecoderContext);
+                    if (!enableOcOject)
+                    {
+                        return;
+                    }
                     if ((img != null) && (img.ImageStream != null))
                     {
                         if (img.IsImageMask)
