@@ -925,10 +925,9 @@ namespace MivaFen.Render.Xamarin.iOS
 			}
 			else if ( op == PdfContentStreamOperatorType.DrawImageInline )
 			{
+				PdfVisualImage image = HandleInlineImage( context as PdfContentStreamContainer, null, true, imageDecoder );
 				if ( renderContents )
 				{
-					PdfVisualImage image = HandleInlineImage( context as PdfContentStreamContainer, null, true, imageDecoder );
-
 					if ( image != null )
 					{
 						if ( image.ImageStream != null )
