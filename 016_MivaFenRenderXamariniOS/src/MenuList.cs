@@ -969,11 +969,11 @@ namespace MivaFen.Render.Xamarin.iOS
 				}
 				else if (op == (PdfContentStreamOperatorType)16969)
 				{
+					PdfVisualImage image = base.HandleInlineImage(context as PdfContentStreamContainer, (PdfCosDictionary)null, true, nextLog);
 					if (!isVisible)
 					{
 						return;
 					}
-					PdfVisualImage image = base.HandleInlineImage(context as PdfContentStreamContainer, (PdfCosDictionary)null, true, nextLog);
 					if (image != null && image.ImageStream != null)
 					{
 						if (image.IsImageMask)
