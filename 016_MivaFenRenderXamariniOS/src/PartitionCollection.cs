@@ -937,14 +937,13 @@ namespace MivaFen.Render.Xamarin.iOS
                 }
                 else if (op == PdfContentStreamOperatorType.BI)
                 {
+                    // The inline image is decoded even when its data is unusable. The error branch
+                    // below handles both a null image and a null stream.
+                    PdfVisualImage image = base.HandleInlineImage((context as PdfContentStreamContainer), (PdfCosDictionary)null, true, this.nameAvailable);
                     if (this.isVisible == false)
                     {
                         return;
                     }
-
-                    // The inline image is decoded even when its data is unusable. The error branch
-                    // below handles both a null image and a null stream.
-                    PdfVisualImage image = base.HandleInlineImage((context as PdfContentStreamContainer), (PdfCosDictionary)null, true, this.nameAvailable);
 
                     if (image != null)
                     {
