@@ -757,10 +757,9 @@ namespace MivaFen.Render.Xamarin.iOS
 			}
 			else if (op == PdfContentStreamOperatorType.BeginInlineImageObject)
 			{
+				PdfVisualImage image = this.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, this.imageDecoderContext);
 				if (this.contentVisible)
 				{
-					PdfVisualImage image = this.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, this.imageDecoderContext);
-
 					if (image != null && image.ImageStream != null)
 					{
 						if (image.IsImageMask)
