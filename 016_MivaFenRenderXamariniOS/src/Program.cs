@@ -885,12 +885,12 @@ namespace MivaFen.Render.Xamarin.iOS
 
                 else if (op == PdfContentStreamOperatorType.InlineImage)
                 {
+                    PdfVisualImage image = HandleInlineImage(context as PdfContentStreamContainer, null,
+                        true, ImageDecoderContext);
                     if (!_IsOptionalContentSequenceActive)
                     {
                         return;
                     }
-                    PdfVisualImage image = HandleInlineImage(context as PdfContentStreamContainer, null,
-                        true, ImageDecoderContext);
                     if (image != null && image.ImageStream != null)
                     {
                         if (image.IsImageMask)
