@@ -1002,11 +1002,9 @@ namespace MivaFen.Render.Xamarin.iOS
 
 				if (op == PdfContentStreamOperatorType.BeginInlineImage)
 				{
+					var image = base.HandleInlineImage(context as PdfContentStreamContainer, null, true, _imageDecoderContext);
 					if (m_isOptionalContentVisible)
 					{
-
-						var image = base.HandleInlineImage(context as PdfContentStreamContainer, null, true, _imageDecoderContext);
-
 						if (image != null)
 						{
 							if (image.ImageStream != null)
