@@ -868,14 +868,13 @@ namespace MivaFen.Render.Xamarin.iOS
             }
             else if (op == PdfContentStreamOperatorType.InlineImageBeginData)
             {
+                // Inline image data is read from the content stream itself. The decoder context is
+                // shared with XObject images.
+                PdfVisualImage aw = (this.HandleInlineImage(context as PdfContentStreamContainer, null, true, lineCount));
                 if (!sessionEnabled)
                 {
                     return;
                 }
-
-                // Inline image data is read from the content stream itself. The decoder context is
-                // shared with XObject images.
-                PdfVisualImage aw = (this.HandleInlineImage(context as PdfContentStreamContainer, null, true, lineCount));
                 if (aw != null)
                 {
                     if (aw.ImageStream != null)
