@@ -943,14 +943,13 @@ namespace MivaFen.Render.Xamarin.iOS
 	                    break;
 
                     case (int)PdfContentStreamOperatorType.BI:
+	                    // The inline image data is read from the stream at this point, so for
+	                    // hidden content the BI operator is skipped only after this call.
+	                    PdfVisualImage pimg = HandleInlineImage(this.context as PdfContentStreamContainer, null, true, this.imageContext);
 	                    if (!this.contentVisible)
 	                    {
 		                    break;
 	                    }
-
-	                    // The inline image data is read from the stream at this point, so for
-	                    // hidden content the BI operator is skipped before this call.
-	                    PdfVisualImage pimg = HandleInlineImage(this.context as PdfContentStreamContainer, null, true, this.imageContext);
 
 	                    if (pimg != null && pimg.ImageStream != null)
 	                    {
