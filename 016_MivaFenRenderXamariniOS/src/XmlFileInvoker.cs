@@ -889,11 +889,11 @@ namespace MivaFen.Render.Xamarin.iOS
                 }
                 else if ((int)op == 16969)
                 { // BI
-                    if (m_VisibleByOptionalContentGroup == false)
-                        return;
                     // An inline image is rendered through the same two callbacks as an image
                     // XObject. It has no resource dictionary, so null is passed.
                     PdfVisualImage pdfImage = base.HandleInlineImage(context as PdfContentStreamContainer, (PdfCosDictionary)null, true, this.m_PdfImageDecoderContext);
+                    if (m_VisibleByOptionalContentGroup == false)
+                        return;
                     if (pdfImage != null && pdfImage.ImageStream != null)
                     {
                         if (pdfImage.IsImageMask)
