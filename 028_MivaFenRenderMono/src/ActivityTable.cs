@@ -746,8 +746,8 @@ namespace MivaFen.Render.Mono {
 
                 } else if (op == PdfContentStreamOperatorType.DrawXObject) {
 
-                    // Hidden XObjects and inline images return early. An inline image that is
-                    // skipped this way has no image data to report.
+                    // Hidden XObjects and inline images return early, so nothing is drawn or
+                    // reported for them.
                     if (parentValues == false) { return; }
 
                     PdfCosName resourceName = objectOperands[0] as PdfCosName;
@@ -877,9 +877,8 @@ namespace MivaFen.Render.Mono {
                     
                 } else if (op == PdfContentStreamOperatorType.BI) {
 
-                    if (parentValues == false) { return; }
-
                     PdfVisualImage image = base.HandleInlineImage(context as PdfContentStreamContainer, null, true, fontHeader);
+                    if (parentValues == false) { return; }
                     if (image != null) {
 
                         if (image.ImageStream != null)
