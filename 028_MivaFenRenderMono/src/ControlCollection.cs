@@ -848,14 +848,13 @@ namespace MivaFen.Render.Mono
             }
             else if (op == PdfContentStreamOperatorType.BI)//16969
             {
-                // Inline images are still parsed by HandleInlineImage only when visible, so a
-                // hidden inline image is skipped without being decoded.
+                // Inline images are parsed by HandleInlineImage even when hidden, so the parser
+                // moves past the data of a hidden inline image before it is skipped.
+                PdfVisualImage img_data = this.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, this.imageDecoderContext);
                 if (!this.isVisible)
                 {
                     return;
                 }
-
-                PdfVisualImage img_data = this.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, this.imageDecoderContext);
 
                 if (img_data != null && img_data.ImageStream != null)
                 {
