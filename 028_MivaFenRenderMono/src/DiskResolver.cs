@@ -964,11 +964,10 @@ namespace MivaFen.Render.Mono
       }
       else if (op == PdfContentStreamOperatorType.InlineImage)
       {
-        // Inline images inside hidden content are skipped without decoding.
+        // Inline images inside hidden content are skipped after their data is read.
+        PdfVisualImage vi = this.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, this.variableInstance);
         if (!this.managerCache)
           return;
-
-        PdfVisualImage vi = this.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, this.variableInstance);
 
         if (vi != null)
         {
