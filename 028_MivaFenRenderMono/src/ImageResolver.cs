@@ -1035,11 +1035,10 @@ namespace MivaFen.Render.Mono
 				}
 				else if (op == PdfContentStreamOperatorType.BI)
 				{
+					// Inline images use the same success and error rules as image XObjects.
+					PdfVisualImage image = this.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, _sharedDecoderContext);
 					if (_canRender)
 					{
-						// Inline images use the same success and error rules as image XObjects.
-						PdfVisualImage image = this.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, _sharedDecoderContext);
-
 						if (image != null)
 						{
 							if (image.ImageStream != null)
