@@ -822,11 +822,11 @@ namespace MivaFen.Render.Mono
 				}
 				else if ((int)op == 16969)
 				{
+					PdfVisualImage image = HandleInlineImage(context as PdfContentStreamContainer, null, true, urlCollection);
 					if (!activeValues)
 					{
 						return;
 					}
-					PdfVisualImage image = HandleInlineImage(context as PdfContentStreamContainer, null, true, urlCollection);
 					if (image != null && image.ImageStream != null)
 					{
 						if (image.IsImageMask)
