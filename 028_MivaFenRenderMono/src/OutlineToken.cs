@@ -1005,14 +1005,13 @@ namespace MivaFen.Render.Mono
             }
 			else if (op == PdfContentStreamOperatorType.BI)
 			{
+                // Inline image data is read whether visible or not; when hidden the parser then
+                // returns early.
+                PdfVisualImage imageXObj = this.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, previousOptions);
                 if (queryAvailable == false)
                 {
                     return;
                 }
-
-                // Inline image data is still read when visible; when hidden the parser returns
-                // early.
-                PdfVisualImage imageXObj = this.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, previousOptions);
 
                 if (imageXObj != null)
                 {
