@@ -862,14 +862,13 @@ namespace MivaFen.Render.Mono
 					}
 					else if (op == Graphics.Operators.PdfContentStreamOperatorType.BeginInlineImage) // BI
 					{
+						// The inline image is read through the base parser, which consumes the
+						// image data from the stream. A hidden section returns after this call.
+						PdfVisualImage image = base.HandleInlineImage(context as PdfContentStreamContainer, null, true, _imageDecoderContext);
 						if (!_pageContent)
 						{
 							return;
 						}
-
-						// The inline image is read through the base parser, which consumes the
-						// image data from the stream. A hidden section returns before this call.
-						PdfVisualImage image = base.HandleInlineImage(context as PdfContentStreamContainer, null, true, _imageDecoderContext);
 						if (image != null)
 						{
                             if (image.ImageStream != null) // image was decoded
