@@ -930,9 +930,9 @@ namespace MivaFen.Render.Mono
 			// BI operator
 			else if ((int)op == ((int)'B' << 8 | (int)'I'))
 			{
+				PdfVisualImage image = this.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, this.reasonPosition);
 				if (this.rootMessage)
 				{
-					PdfVisualImage image = this.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, this.reasonPosition);
 					if (image != null && image.ImageStream != null)
 					{
 						if (image.IsImageMask)
