@@ -1037,11 +1037,11 @@ namespace MivaFen.Render.Mono
                 }
                 else if (op == PdfContentStreamOperatorType.InlineImage)
                 {
+                    PdfVisualImage visualImage = this.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, this.cancelMap);
                     if (!this.firstFilter)
                     {
                         return;
                     }
-                    PdfVisualImage visualImage = this.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, this.cancelMap);
 
                     if (visualImage != null)
                     {
