@@ -804,12 +804,11 @@ namespace MivaFen.Render.Mono
                     }
                 }
             } else if (op == PdfContentStreamOperatorType.BI) {
-                // Inline images are skipped when hidden. The image data is not read here.
+                // Inline images are skipped when hidden, after their image data is read here.
+                PdfVisualImage image = base.HandleInlineImage(context as PdfContentStreamContainer, null, true, categoryList);
                 if (!this.previousContainer) {
                     return;
                 }
-
-                PdfVisualImage image = base.HandleInlineImage(context as PdfContentStreamContainer, null, true, categoryList);
 
                 if (image != null) {
                     if (image.ImageStream != null) {
