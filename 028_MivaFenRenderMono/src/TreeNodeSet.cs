@@ -895,11 +895,11 @@ namespace MivaFen.Render.Mono
 					}
 				}
 				else if ((int)op == 16969) { // BI
+					// An inline image follows the same success and error path as an image
+					// XObject. Its error message does not include a resource name.
+					PdfVisualImage img = base.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, this.uriLength);
 					if (handlerPosition)
 					{
-						// An inline image follows the same success and error path as an image
-						// XObject. Its error message does not include a resource name.
-						PdfVisualImage img = base.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, this.uriLength);
 						if (img != null)
 						{
 							if (img.ImageStream != null)
