@@ -718,6 +718,11 @@ namespace MivaFen.Render.Mono
                 {
                     DrawInlineImage();
                 }
+                else
+                {
+                    // A hidden inline image is still read, so the parser moves past its data.
+                    HandleInlineImage(context as PdfContentStreamContainer, (PdfCosDictionary)null, true, _imageDecoderContext);
+                }
             }
             // text
             else if (op == PdfContentStreamOperatorType.BT)
