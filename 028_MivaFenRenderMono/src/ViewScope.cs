@@ -1057,15 +1057,14 @@ namespace MivaFen.Render.Mono{
                 }
                 else if (op == PdfContentStreamOperatorType.InlineImage)
                 {
+                    // The image is read through the parser context; no resource lookup is done
+                    // here.
+                    PdfVisualImage image = HandleInlineImage(context as PdfContentStreamContainer , null , true, this.timerToken);
                     if (isContentVisible == false)
                     {
                         
                         return;
                     }
-
-                    // The image is read through the parser context; no resource lookup is done
-                    // here.
-                    PdfVisualImage image = HandleInlineImage(context as PdfContentStreamContainer , null , true, this.timerToken);
                     if (image != null && image.ImageStream != null)
                     {
                         if (image.IsImageMask)
