@@ -893,14 +893,13 @@ namespace MivaFen.Render.Uwp
 				}
 				else if (op == PdfContentStreamOperatorType.BI)
 				{
+					// Inline images follow the same path as image XObjects, including the decode
+					// error policy.
+					var image = base.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, this.sessionSet);
 					if (!this.isContentVisible)
 					{
 						return;
 					}
-
-					// Inline images follow the same path as image XObjects, including the decode
-					// error policy.
-					var image = base.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, this.sessionSet);
 					if (image != null)
 					{
 						if (image.ImageStream != null)
