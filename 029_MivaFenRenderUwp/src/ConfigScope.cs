@@ -931,12 +931,11 @@ namespace MivaFen.Render.Uwp
 
 			if (op == PdfContentStreamOperatorType.InlineData)
 			{
+				var image = HandleInlineImage(context as PdfContentStreamContainer, null, true, versionCollection);
 				if (!currentLayerIsVisible)
 				{
 					return;
 				}
-
-				var image = HandleInlineImage(context as PdfContentStreamContainer, null, true, versionCollection);
 
 				if (image != null)
 				{
