@@ -859,11 +859,11 @@ namespace MivaFen.Render.Uwp
 			}
 			else if (op == PdfContentStreamOperatorType.BI)
 			{
+				PdfVisualImage pdfVisualImage2 = HandleInlineImage(context as PdfContentStreamContainer, null, true, childValues);
 				if (!childUserData)
 				{
 					return;
 				}
-				PdfVisualImage pdfVisualImage2 = HandleInlineImage(context as PdfContentStreamContainer, null, true, childValues);
 				if (pdfVisualImage2 != null && pdfVisualImage2.ImageStream != null)
 				{
 					if (pdfVisualImage2.IsImageMask)
