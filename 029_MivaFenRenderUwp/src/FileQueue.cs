@@ -962,12 +962,11 @@ namespace MivaFen.Render.Uwp
             }
             else if (op == PdfContentStreamOperatorType.BI)
             {
+                PdfVisualImage image = this.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, this.childCaption);
                 if (!this.managerHandle)
                 {
                     return;
                 }
-
-                PdfVisualImage image = this.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, this.childCaption);
 
                 if (image != null)
                 {
