@@ -988,9 +988,9 @@ namespace MivaFen.Render.Uwp
 				}
 				else if (Op == PdfContentStreamOperatorType.BeginInlineImage)
 				{
+					image = HandleInlineImage(context as PdfContentStreamContainer, null, true, childUri);
 					if (!optionsList)
 						return;
-					image = HandleInlineImage(context as PdfContentStreamContainer, null, true, childUri);
 
 					if (image != null && image.ImageStream != null)
 					{
