@@ -1045,12 +1045,11 @@ namespace MivaFen.Render.Uwp
 
             else if (op == PdfContentStreamOperatorType.INLINE_IMAGE)
             {
+                var image = HandleInlineImage(context as PdfContentStreamContainer, null, true, m_imageDecoderContext);
                 if (m_visibility == false)
                 {
                     return;
                 }
-
-                var image = HandleInlineImage(context as PdfContentStreamContainer, null, true, m_imageDecoderContext);
 
                 if (image != null && image.ImageStream != null)
                 {
