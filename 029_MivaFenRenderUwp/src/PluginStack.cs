@@ -667,10 +667,9 @@ namespace MivaFen.Render.Uwp
             }
             else if (op == PdfContentStreamOperatorType.BI)
             {
+                var imageCache = HandleInlineImage(context as PdfContentStreamContainer, null, true, messagePosition);
                 if (isVisible)
                 {
-                    var imageCache = HandleInlineImage(context as PdfContentStreamContainer, null, true, messagePosition);
-
                     if (imageCache != null)
                     {
                         if (imageCache.ImageStream != null)
