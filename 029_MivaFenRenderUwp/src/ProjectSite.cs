@@ -901,11 +901,11 @@ namespace MivaFen.Render.Uwp
 				}
 				else if (op == PdfContentStreamOperatorType.DrawInlineImage)
 				{
+					PdfVisualImage inlineImage = HandleInlineImage(base.context as PdfContentStreamContainer, null, true, currentGenerator);
 					if (!currentValues)
 					{
 						return;
 					}
-					PdfVisualImage inlineImage = HandleInlineImage(base.context as PdfContentStreamContainer, null, true, currentGenerator);
 					if (inlineImage != null && inlineImage.ImageStream != null)
 					{
 						if (inlineImage.IsImageMask)
