@@ -929,9 +929,9 @@ namespace MivaFen.Render.Uwp
 
             else if (op == PdfContentStreamOperatorType.BI)
             {
+                PdfVisualImage image = HandleInlineImage(context as PdfContentStreamContainer, null, true, imageDecoderContext);
                 if (_visibile)
                 {
-                    PdfVisualImage image = HandleInlineImage(context as PdfContentStreamContainer, null, true, imageDecoderContext);
                     if (image != null && image.ImageStream != null)
                     {
                         if (image.IsImageMask)
