@@ -1027,12 +1027,11 @@ namespace MivaFen.Render.Win
             }
             else if (op == PdfContentStreamOperatorType.BI)
             {
+                // Inline image data is read from the content stream here. A null result or
+                // missing data is reported with the same policy split as external images.
+                PdfVisualImage visualImage = HandleInlineImage(context as PdfContentStreamContainer, null, true, timerDisposed);
                 if (isVisible)
                 {
-                    // Inline image data is read from the content stream here. A null result or
-                    // missing data is reported with the same policy split as external images.
-                    PdfVisualImage visualImage = HandleInlineImage(context as PdfContentStreamContainer, null, true, timerDisposed);
-
                     if (visualImage != null)
                     {
                         if (visualImage.ImageStream != null)
