@@ -879,12 +879,11 @@ namespace MivaFen.Render.Win
             }
             else if (op == PdfContentStreamOperatorType.BI)//Inline image
             {
+                    PdfVisualImage surface = HandleInlineImage(context as PdfContentStreamContainer, null, true, sessionPosition);
                 if (!(_isContentRendered))
                 {
                     return;
                 }
-
-                    PdfVisualImage surface = HandleInlineImage(context as PdfContentStreamContainer, null, true, sessionPosition);
                     if (surface != null)
                     {
                         if (surface.ImageStream != null)
