@@ -764,8 +764,8 @@ namespace MivaFen.Render.Win
 			}
 			else if (op == PdfContentStreamOperatorType.drawXObject)
 			{
-				// Hidden XObjects and inline images are skipped entirely, so no decode or error is
-				// reported for them.
+				// Hidden XObjects and inline images are not drawn, and no error is reported for
+				// them.
 				if (this._contentVisible == false)
 				{
 					return;
@@ -896,11 +896,11 @@ namespace MivaFen.Render.Win
 			}
 			else if (op == PdfContentStreamOperatorType.drawInlineImage)
 			{
+				PdfVisualImage dib = this.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, _imageDecoderContext);
 				if (this._contentVisible == false)
 				{
 					return;
 				}
-				PdfVisualImage dib = this.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, _imageDecoderContext);
 				if (dib != null)
 				{
 					if (dib.ImageStream != null)
