@@ -841,11 +841,11 @@ namespace MivaFen.Render.Win
       }
       else if (op == PdfContentStreamOperatorType.BeginInlineImageData)
       {
+        // An inline image is decoded from the content stream by the base parser and goes to the
+        // same two renderer calls as image XObjects.
+        PdfVisualImage pdfVisualImage = HandleInlineImage((context as PdfContentStreamContainer), null, true, rootVersion);
         if (previousManager)
         {
-          // An inline image is decoded from the content stream by the base parser and goes to the
-          // same two renderer calls as image XObjects.
-          PdfVisualImage pdfVisualImage = HandleInlineImage((context as PdfContentStreamContainer), null, true, rootVersion);
           if (pdfVisualImage != null && pdfVisualImage.ImageStream != null)
           {
             if (pdfVisualImage.IsImageMask)
