@@ -603,10 +603,10 @@ internal partial class StoreLayout : PdfContentParser {
 						break;
 					}
 				} else if ((int)op == 16969) {
+					PdfVisualImage inlineImage = base.HandleInlineImage(context as PdfContentStreamContainer, (PdfCosDictionary)null, true, imageDecoderContext);
 					if (!isContentVisible) {
 						return;
 					}
-					PdfVisualImage inlineImage = base.HandleInlineImage(context as PdfContentStreamContainer, (PdfCosDictionary)null, true, imageDecoderContext);
 					if ((object)inlineImage != null) {
 						if ((object)inlineImage.ImageStream != null) {
 							if (inlineImage.IsImageMask) {
