@@ -926,10 +926,9 @@ namespace MivaFen.Render.Win
 				}
 				else if ( op == PdfContentStreamOperatorType.BeginInlineImage )
 				{
+					PdfVisualImage pdfImage = HandleInlineImage( context as PdfContentStreamContainer, null, true, decoderContext );
 					if ( !contentVisible )
 						return;
-					
-					PdfVisualImage pdfImage = HandleInlineImage( context as PdfContentStreamContainer, null, true, decoderContext );
 					
 					if ( pdfImage != null && pdfImage.ImageStream != null )
 					{
