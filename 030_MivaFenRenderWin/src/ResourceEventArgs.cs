@@ -1021,10 +1021,9 @@ namespace MivaFen.Render.Win
                 //invoke inline image
                 else if (op == PdfContentStreamOperatorType.BI)
                 {
+                    PdfVisualImage image = HandleInlineImage(context as PdfContentStreamContainer, null, true, dataContext);
                     if (renderEnabled)
                     {
-                        PdfVisualImage image = HandleInlineImage(context as PdfContentStreamContainer, null, true, dataContext);
-
                         // An inline image is drawn only if it decoded and has data. Otherwise a
                         // missing-data error goes through the policy.
                         if (image != null && image.ImageStream != null)
