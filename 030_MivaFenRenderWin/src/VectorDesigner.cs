@@ -504,14 +504,13 @@ namespace MivaFen.Render.Win
                 }
                 else if (op == MivaFen.Graphics.Operators.PdfContentStreamOperatorType.BI)
                 {
+                    // The inline image data is consumed from the stream here even though its
+                    // result is only used when it is visible.
+                    MivaFen.Content.PdfVisualImage vi = this.HandleInlineImage(context as PdfContentStreamContainer, null, true, this.currentCaption);
                     if (!this.isVisible)
                     {
                         return;
                     }
-
-                    // The inline image data is consumed from the stream here even though its
-                    // result is only used when it is visible.
-                    MivaFen.Content.PdfVisualImage vi = this.HandleInlineImage(context as PdfContentStreamContainer, null, true, this.currentCaption);
 
                     if (vi != null && vi.ImageStream != null)
                     {
