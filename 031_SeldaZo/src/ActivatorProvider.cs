@@ -967,12 +967,11 @@ namespace SeldaZo
       // inline image operator
       else if (op == PdfContentStreamOperatorType.BI)
       {
+        var image = base.HandleInlineImage(context as PdfContentStreamContainer, (PdfCosDictionary)null, true, colorAvailable);
         if (!m_IsContentGroupVisible)
         {
           return;
         }
-
-        var image = base.HandleInlineImage(context as PdfContentStreamContainer, (PdfCosDictionary)null, true, colorAvailable);
         if (image != null && image.ImageStream != null)
         {
           if (image.IsImageMask)
