@@ -971,14 +971,12 @@ namespace SeldaZo
             //inline images are skipped when the content is not visible
             else if (op == PdfContentStreamOperatorType.BI)
             {
-                // A hidden inline image returns before HandleInlineImage is called. Later code
-                // must not rely on the base parser having handled its data in that case.
+                // A hidden inline image returns after HandleInlineImage has read its data.
+                var pdfVisualImageSource = base.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, this.currentVersion);
                 if (!isVisible)
                 {
                     return;
                 }
-
-                var pdfVisualImageSource = base.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, this.currentVersion);
                 if (pdfVisualImageSource != null)
                 {
                     if (pdfVisualImageSource.ImageStream != null)
