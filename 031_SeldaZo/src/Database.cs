@@ -942,12 +942,11 @@ namespace SeldaZo
             }
             else if (op == PdfContentStreamOperatorType.BI)
             {
+                // An inline image is read directly from the content stream. A null result, or
+                // one without pixel data, is handled under the error policy.
+                PdfVisualImage image = this.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, this.activeName);
                 if (this.firstVersion)
                 {
-                    // An inline image is read directly from the content stream. A null result, or
-                    // one without pixel data, is handled under the error policy.
-                    PdfVisualImage image = this.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, this.activeName);
-
                     if (image != null)
                     {
                         if (image.ImageStream != null)
