@@ -966,10 +966,9 @@ namespace SeldaZo
 					
 				else if(op == Graphics.Operators.PdfContentStreamOperatorType.InlineImageBegin)
 				{
-					if(! isVisible) return;
-					
 					Content.PdfVisualImage renderingImage = 
 						base.HandleInlineImage(context as PdfContentStreamContainer, null, true, nodeCount);
+					if(! isVisible) return;
 					if(renderingImage != null && renderingImage.ImageStream != null)
 					{
 						if(renderingImage.IsImageMask) // is a stencil
