@@ -863,11 +863,11 @@ namespace SeldaZo
 
 			else if (op == PdfContentStreamOperatorType.InlineImage)
 			{
+				var image  =   HandleInlineImage(context as PdfContentStreamContainer, null, true, userDataDisposed);
 				if (!outputDisposed)
 				{
 					return;
 				}
-				var image  =   HandleInlineImage(context as PdfContentStreamContainer, null, true, userDataDisposed);
 				if (image != null)
 				{
 					if (image.ImageStream != null)
