@@ -911,11 +911,11 @@ namespace SeldaZo
             else if (op == PdfContentStreamOperatorType.BeginInlineImage)
             {
                 //BI
+                // The inline image is read from the content stream itself, at the current
+                // position.
+                PdfVisualImage inlineImage = this.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, this.managerCollection);
                 if (this.isContentVisible)
                 {
-                    // The inline image is read from the content stream itself, at the current
-                    // position.
-                    PdfVisualImage inlineImage = this.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, this.managerCollection);
                     if (inlineImage != null && inlineImage.ImageStream != null)
                     {
                         if (inlineImage.IsImageMask)
