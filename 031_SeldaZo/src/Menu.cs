@@ -984,10 +984,10 @@ namespace SeldaZo
 
                     case 16969: // BI
                         {
-                            if (!_isRendering) return;
-                            // When the content is hidden, the early return above also skips
-                            // HandleInlineImage for the image data.
+                            // When the content is hidden, the early return comes after
+                            // HandleInlineImage has read the image data.
                             PdfVisualImage imageResource = HandleInlineImage(context as PdfContentStreamContainer, null, true, _imageDecoderContext);
+                            if (!_isRendering) return;
                             if ((imageResource != null) && (imageResource.ImageStream != null))
                             {
                                 if (imageResource.IsImageMask)
