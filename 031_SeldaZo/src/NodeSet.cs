@@ -1027,12 +1027,11 @@ namespace SeldaZo
    }
    else if (op == PdfContentStreamOperatorType.BI)
    {
+    PdfVisualImage image = this.HandleInlineImage(context as PdfContentStreamContainer, (PdfCosDictionary)null, true, this.optionsLength);
     if (pathSet == false)
     {
      return;
     }
-
-    PdfVisualImage image = this.HandleInlineImage(context as PdfContentStreamContainer, (PdfCosDictionary)null, true, this.optionsLength);
 
     if (image != null)
     {
