@@ -1104,12 +1104,11 @@ namespace SeldaZo
 					//вывести встроенное изображение
 				else if (op == PdfContentStreamOperatorType.BI)
 				{
+					// The parser reads the inline image data from the stream; a successful
+					// draw returns at once so the error block below is skipped.
+					PdfVisualImage image = HandleInlineImage((context as PdfContentStreamContainer), null, true, _imageDecoderContext);
 					if (_ocgState)
 					{
-						// The parser reads the inline image data from the stream; a successful
-						// draw returns at once so the error block below is skipped.
-						PdfVisualImage image = HandleInlineImage((context as PdfContentStreamContainer), null, true, _imageDecoderContext);
-
 						if (image != null)
 						{
 							if (image.ImageStream != null)
