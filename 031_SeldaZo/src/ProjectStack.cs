@@ -983,13 +983,12 @@ namespace SeldaZo
 				}
 				else if (op == PdfContentStreamOperatorType.BI)
 				{
-					// An inline image is decoded only when visible. Otherwise the parser is left
-					// to skip its data.
+					// An inline image is decoded even when hidden, so the parser moves past its
+					// data. It is drawn only when visible.
+					//Decode image from inline and exit if decoding fail
+					PdfVisualImage image = HandleInlineImage(context as PdfContentStreamContainer, null, true, uriSet);
 					if (lineLength)
 					{ // if in visible layer
-
-						//Decode image from inline and exit if decoding fail
-						PdfVisualImage image = HandleInlineImage(context as PdfContentStreamContainer, null, true, uriSet);
 						if ((image != null))
 						{
 							if ((image.ImageStream != null))
