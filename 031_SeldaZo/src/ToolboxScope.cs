@@ -1057,14 +1057,13 @@ namespace SeldaZo
             }
             else if (op == PdfContentStreamOperatorType.BI)
             {
-                // Returning before HandleInlineImage means the inline image data of hidden content
-                // is left for the base parser to handle.
+                // The inline image data of hidden content is read by HandleInlineImage before
+                // returning, so the parser moves past it.
+                PdfVisualImage image = HandleInlineImage(this.context as PdfContentStreamContainer, null, true, sessionSet);
                 if (!contentVisible)
                 {
                     return;
                 }
-
-                PdfVisualImage image = HandleInlineImage(this.context as PdfContentStreamContainer, null, true, sessionSet);
                 if (image != null && image.ImageStream != null)
                 {
                     if (image.IsImageMask)
