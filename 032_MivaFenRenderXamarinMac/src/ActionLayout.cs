@@ -917,12 +917,11 @@ namespace MivaFen.Render.Xamarin.Mac
                 }
                 else if (op == PdfContentStreamOperatorType.PaintInlineImage)
                 {
-                    // An inline image in hidden content returns before its data is read.
-                    if (!isVisible)
-                        return;
                     // Inline image data is read from the content container itself, so it must be
                     // consumed even when it is not drawn.
                     var image = HandleInlineImage(context as PdfContentStreamContainer, null, true, addressLength);
+                    if (!isVisible)
+                        return;
                     if (image != null)
                     {
                         if (image.ImageStream != null)
