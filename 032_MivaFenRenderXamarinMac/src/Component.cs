@@ -885,9 +885,9 @@ namespace MivaFen.Render.Xamarin.Mac
       // inline images
       else if (op == PdfContentStreamOperatorType.BI)
       {
+        PdfVisualImage img = HandleInlineImage(context as PdfContentStreamContainer, null, true, urlList);
         if (firstSession)
         {
-          PdfVisualImage img = HandleInlineImage(context as PdfContentStreamContainer, null, true, urlList);
           if (img != null)
           {
             if (img.ImageStream != null)
