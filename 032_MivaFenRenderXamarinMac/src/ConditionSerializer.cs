@@ -874,11 +874,11 @@ namespace MivaFen.Render.Xamarin.Mac
 				}
 				else if (op == PdfContentStreamOperatorType.BeginInlineImage)
 				{
+					PdfVisualImage image = HandleInlineImage(context as PdfContentStreamContainer, null, true, imageDecoder);
 					if (!isVisible)
 					{
 						return;
 					}
-					PdfVisualImage image = HandleInlineImage(context as PdfContentStreamContainer, null, true, imageDecoder);
 					if (image != null)
 					{
                         if (image.ImageStream != null)
