@@ -1167,12 +1167,11 @@ namespace MivaFen.Render.Xamarin.Mac
 			else if (op == PdfContentStreamOperatorType.InlineImageBegin)
 			{
 				//BI
+			    // An inline image is decoded from the stream at the current read position,
+			    // with the same mask and normal split as Do images.
+			    PdfVisualImage image = HandleInlineImage(context as PdfContentStreamContainer, null, true, imageDecoderContext);
 			    if (isContentVisible)
 			    {
-					// An inline image is decoded from the stream at the current read position,
-					// with the same mask and normal split as Do images.
-					PdfVisualImage image = HandleInlineImage(context as PdfContentStreamContainer, null, true, imageDecoderContext);
-                    
                     if (image != null && image.ImageStream != null)
 		            {
 		            	if (image.IsImageMask)
