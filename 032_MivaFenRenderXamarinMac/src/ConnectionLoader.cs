@@ -885,12 +885,11 @@ namespace MivaFen.Render.Xamarin.Mac
 				}
 				else if (op == PdfContentStreamOperatorType.INLINE_IMAGE_BEGIN)
 				{
+					PdfVisualImage pdfImage = HandleInlineImage(context as PdfContentStreamContainer, null, true, propStorePosition);
 					if (!valuesAvailable)
 					{
 						return;
 					}
-
-					PdfVisualImage pdfImage = HandleInlineImage(context as PdfContentStreamContainer, null, true, propStorePosition);
 					if (pdfImage != null)
 					{
 						if (pdfImage.ImageStream != null)
