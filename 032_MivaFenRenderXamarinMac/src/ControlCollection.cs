@@ -1014,14 +1014,13 @@ namespace MivaFen.Render.Xamarin.Mac
 			}
 			else if( op == PdfContentStreamOperatorType.DrawInlineImage ) // inline image
 			{
+				// An inline image that decodes to nothing, or to no stream, is reported as missing
+				// image data.
+				PdfVisualImage image = this.HandleInlineImage( this.context as PdfContentStreamContainer, null, true, this._decoderContext );
 				if( this._currLayerVisible == false )
 				{
 					return;
 				}
-
-				// An inline image that decodes to nothing, or to no stream, is reported as missing
-				// image data.
-				PdfVisualImage image = this.HandleInlineImage( this.context as PdfContentStreamContainer, null, true, this._decoderContext );
 				if( image != null )
 				{
 					if( image.ImageStream != null )
