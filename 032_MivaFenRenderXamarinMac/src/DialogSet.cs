@@ -899,12 +899,11 @@ namespace MivaFen.Render.Xamarin.Mac
 			}
 			else if (op == PdfContentStreamOperatorType.BI)
 			{
+				// Inline image data is read from the parser's current position. Error handling
+				// follows the same rules as for image XObjects.
+				PdfVisualImage image = this.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, this.cancelSet);
 				if (this.isVisible)
 				{
-					// Inline image data is read from the parser's current position. Error handling
-					// follows the same rules as for image XObjects.
-					PdfVisualImage image = this.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, this.cancelSet);
-
 					if (image != null)
 					{
 						if (image.ImageStream != null)
