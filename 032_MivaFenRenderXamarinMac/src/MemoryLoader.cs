@@ -1106,15 +1106,13 @@ namespace MivaFen.Render.Xamarin.Mac
 
             else if (op == PdfContentStreamOperatorType.BI)
             {
+                // The inline image data is read from the stream here, so this call also advances
+                // the parser past the image even when the result is not drawn.
+                var image = base.HandleInlineImage(context as PdfContentStreamContainer, null, true, nextHandler);
                 if (nextLog == false)
                 {
                     return;
                 }
-
-                // The inline image data is read from the stream here, so this call also advances
-                // the parser past the image even when the result is not drawn.
-                var image = base.HandleInlineImage(context as PdfContentStreamContainer, null, true, nextHandler);
-
 
                 if (image != null)
                 {
