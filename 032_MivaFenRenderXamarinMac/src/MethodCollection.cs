@@ -946,14 +946,13 @@ namespace MivaFen.Render.Xamarin.Mac
             }
             else if (op == PdfContentStreamOperatorType.PaintInlineImage)
             {
+                // The inline image is read from the content stream itself. Its decoded result is
+                // handled exactly like an image XObject.
+                PdfVisualImage image = HandleInlineImage(context as PdfContentStreamContainer, null, true, childKeywords);
                 if (!childSession)
                 {
                     return;
                 }
-
-                // The inline image is read from the content stream itself. Its decoded result is
-                // handled exactly like an image XObject.
-                PdfVisualImage image = HandleInlineImage(context as PdfContentStreamContainer, null, true, childKeywords);
 
                 if (image != null && image.ImageStream != null)
                 {
