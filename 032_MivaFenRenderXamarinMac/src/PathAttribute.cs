@@ -1035,11 +1035,10 @@ namespace MivaFen.Render.Xamarin.Mac
             }
             else if (op == PdfContentStreamOperatorType.BI)
             {
-                // Inline images are decoded only when visible, so the data of a hidden inline
-                // image is read through its own handler path and not decoded here.
-                if (this.linePosition == false) return;
-
+                // Inline images are decoded even when hidden, so the parser moves past their data;
+                // a hidden inline image is then skipped.
                 PdfVisualImage image = this.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, this.timerMap);
+                if (this.linePosition == false) return;
 
                 if (image != null && image.ImageStream != null)
                 {
