@@ -874,9 +874,9 @@ namespace MivaFen.Render.Xamarin.Mac
 				}
 				else if (op == PdfContentStreamOperatorType.BI)
 				{
+					PdfVisualImage pdfVisualImage2 = base.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, this.dataCollection);
 					if (this.containerLength)
 					{
-						PdfVisualImage pdfVisualImage2 = base.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, this.dataCollection);
 						if (pdfVisualImage2 != null && pdfVisualImage2.ImageStream != null)
 						{
 							if (pdfVisualImage2.IsImageMask)
