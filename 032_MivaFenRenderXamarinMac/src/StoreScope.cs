@@ -886,7 +886,8 @@ namespace MivaFen.Render.Xamarin.Mac
             }
             else if (op == PdfContentStreamOperatorType.Do)
             {
-                // Hidden external objects and inline images are skipped without loading them.
+                // Hidden external objects are skipped without loading them; hidden inline images
+                // are read but not drawn.
                 if (!this.firstLine)
                 {
                     return;
@@ -1031,12 +1032,11 @@ namespace MivaFen.Render.Xamarin.Mac
             }
             else if (op == PdfContentStreamOperatorType.BI)
             {
+                PdfVisualImage img = this.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, this.lockEnabled);
                 if (!this.firstLine)
                 {
                     return;
                 }
-
-                PdfVisualImage img = this.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, this.lockEnabled);
                 if (img != null)
                 {
                     if (img.ImageStream != null)
