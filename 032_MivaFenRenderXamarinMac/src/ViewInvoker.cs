@@ -1079,12 +1079,11 @@ namespace MivaFen.Render.Xamarin.Mac
                 }
                 else if (op == PdfContentStreamOperatorType.BI)
                 {
+                    // The inline image data is read from the stream even when hidden, and the
+                    // hidden check below then returns.
+                    PdfVisualImage image = HandleInlineImage(context as PdfContentStreamContainer, null, true, ImageDecoderContext);
                     if (!m_ocEnabled)
                         return;
-
-                    // The inline image data is read from the stream even when hidden? No: the
-                    // hidden check above returns before reading, so the parser does the skipping.
-                    PdfVisualImage image = HandleInlineImage(context as PdfContentStreamContainer, null, true, ImageDecoderContext);
 
                     if (image != null)
                     {
