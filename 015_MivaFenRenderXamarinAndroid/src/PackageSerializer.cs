@@ -178,6 +178,7 @@ namespace MivaFen.Render.Xamarin.Android
 		private void ResetPath()
 		{
 
+			this.pendingClipPath = null;
 			contentPath.OpenPackage();
 		}
 
