@@ -261,6 +261,7 @@ namespace MivaFen.Render.Xamarin.Android
 
 		private void ConnectOutline()
 		{
+			this.lockToken = null;
 			this.windowMap.ReduceTreeNode();
 		}
 
