@@ -225,6 +225,7 @@ namespace MivaFen.Render.Xamarin.Android
 		/// </summary>
 		void UncheckMemory()
 		{
+			currentData = null;
 			activeGenerator.FindControl();
 		}
 
