@@ -173,6 +173,7 @@ namespace MivaFen.Render.Xamarin.Android
 
         private void ResetPath()
         {
+            clipPath = null;
             //reset path
             currentPath.InsertDatabase();
         }
