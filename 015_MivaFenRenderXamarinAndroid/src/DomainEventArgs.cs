@@ -193,6 +193,7 @@ namespace MivaFen.Render.Xamarin.Android
         }
         private void ClearPath()
         {
+            m_ClippingPath = null;
             m_GraphicPath.EditForm();
         }
         public override void HandleOperator(PdfContentStreamOperatorType op, double[] doubleOperands, List<PdfCosObject> objectOperands, HashSet<PdfCosDictionary> ancestors)
