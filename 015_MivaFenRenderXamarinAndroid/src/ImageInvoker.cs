@@ -209,6 +209,7 @@ namespace MivaFen.Render.Xamarin.Android
 
 		private void ResetPath()
 		{
+			this.useTextClippingPath = null;
 			this.clippingPathCache.BuildPlugin();
 		}
 
