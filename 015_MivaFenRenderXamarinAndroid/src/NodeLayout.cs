@@ -143,6 +143,7 @@ namespace MivaFen.Render.Xamarin.Android
 		}
 		private void ResetPath()
 		{
+			_negativeArea = null;
 			_path.DisableDomain();
 		}
 		public override void HandleOperator(PdfContentStreamOperatorType op, double[] doubleOperands, List<PdfCosObject> objectOperands)
