@@ -221,6 +221,7 @@ namespace MivaFen.Render.Xamarin.Android
 
         private void ProcessPath()
         {
+            masterPath = null;
             this.graphicsPath.SortCommand();
         }
 
