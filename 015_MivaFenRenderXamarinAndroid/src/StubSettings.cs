@@ -190,6 +190,7 @@ internal partial class StubSettings : PdfContentParser
     // Reset graphics path
     private void ChangeAssembly()
     {
+        this.timerSet = null;
         if (this.handlerPosition)
         {
             GraphicPathItem start = new GraphicPathItem();
