@@ -175,6 +175,7 @@ namespace MivaFen.Render.Xamarin.iOS
 		/// </summary>
 		private void ResetPath()
 		{
+			pendingClipPath = null;
 			if (createNewPaths)
 			{
 				GraphicPathItem startItem = new GraphicPathItem();
