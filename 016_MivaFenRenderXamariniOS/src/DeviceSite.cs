@@ -179,6 +179,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
         void ResetPath()
         {
+            clipPath = null;
             path.AttachMenuItem();
         }
 
@@ -603,8 +604,8 @@ namespace MivaFen.Render.Xamarin.iOS
                     if (enableOcOject)
                     {
                         strokePathHandler.Invoke(path, graphicsState.Peek() as PdfRenderingGraphicsState, false);
-                        // While content is hidden, a pending clip is neither applied nor cleared.
-                        // It waits for the next visible painting operator or n.
+                        // While content is hidden, a pending clip is not applied. ResetPath below
+                        // drops it with the path.
                         if (clipPath != null)
                         {
                             clipPathHandler.Invoke(clipPath, graphicsState.Peek() as PdfRenderingGraphicsState, clipFillMode, false);
