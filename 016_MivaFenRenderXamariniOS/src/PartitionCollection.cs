@@ -201,6 +201,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
 		private void ResetPath()
 		{
+			clipPath = null;
 			currentPath.ResolveReference();
 		}
 
