@@ -178,6 +178,7 @@ namespace MivaFen.Render.Xamarin.iOS
 		}
 		void FinishPath()
 		{
+			this.clipPath = null;
 			this.pathRenderingContextCurrentForm.AddDatabase();
 		}
 		public override void HandleOperator(PdfContentStreamOperatorType op, double[] doubleOperands, List<PdfCosObject> objectOperands, HashSet<PdfCosDictionary> ancestors)
