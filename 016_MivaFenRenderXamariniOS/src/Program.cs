@@ -188,6 +188,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
         private void ClearPath()
         {
+            _RenderPath = null;
             _CurrentRenderPath.TestTreeNode();
         }
 
