@@ -225,6 +225,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
 		private void ExtractXmlFile()
 		{
+			m_lastTopMostPath = null;
 			m_currentPath.JoinToolbar();
 		}
 
@@ -678,8 +679,8 @@ namespace MivaFen.Render.Xamarin.iOS
 				//Drawing
 				if (op == PdfContentStreamOperatorType.StrokePath_S)
 				{
-					// Hidden content still resets the path and still clears nothing from the
-					// pending clip; only the drawing is skipped.
+					// Hidden content still resets the path, which also drops the pending clip;
+					// only the drawing is skipped.
 					if (m_isOptionalContentVisible)
 					{
 						m_strokePath.Invoke(m_currentPath, graphicsState.Peek() as PdfRenderingGraphicsState, false);
