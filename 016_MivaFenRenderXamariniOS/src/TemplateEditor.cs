@@ -185,6 +185,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
         private void DetachActivity()
         {
+            nameToken = null;
             userDataInitialized.BatchBuildSymbol();
         }
 
@@ -568,8 +569,8 @@ namespace MivaFen.Render.Xamarin.iOS
             }
             else if (op == PdfContentStreamOperatorType.CloseFillStrokePath)
             {
-                // In a hidden layer nothing is painted and any pending clip stays pending, but the
-                // path is still reset.
+                // In a hidden layer nothing is painted and any pending clip is not applied, but the
+                // path is still reset, which drops the pending clip.
                 if (sessionEnabled)
                 {
                     logSet(userDataInitialized, (PdfRenderingGraphicsState)graphicsState.Peek(), false);
