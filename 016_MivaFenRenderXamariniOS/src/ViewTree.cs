@@ -197,6 +197,7 @@ namespace MivaFen.Render.Xamarin.iOS
         /// </summary>
         private void AddCommand()
 		{
+			this.clipPath = null;
 			this.currentPath.ConnectDevice();
 		}
 
