@@ -236,6 +236,7 @@ namespace MivaFen.Render.Mono {
 
         private void ExitResource()
         {
+            filterLength = null;
             urlID.ShowBuilder();
         }
 
