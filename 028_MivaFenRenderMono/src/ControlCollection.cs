@@ -202,6 +202,7 @@ namespace MivaFen.Render.Mono
 
         private void AttachStream()
         {
+            this.clipPath = null;
             this.currentPath.ReplaceGroup();
         }
 
