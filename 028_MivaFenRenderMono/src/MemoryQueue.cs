@@ -199,6 +199,7 @@ namespace MivaFen.Render.Mono
 
 		private void ReduceForm()
 		{
+			wrapperID = null;
 			messageList.CopyPartition();
 		}
 
@@ -551,9 +552,8 @@ namespace MivaFen.Render.Mono
 			}
 			else if (op == PdfContentStreamOperatorType.S)
 			{
-				// Hidden content skips drawing, but the path is still cleared and a pending clip
-				// is still dropped only when drawing happens. The clip stays pending if the
-				// content is hidden.
+				// Hidden content skips drawing, but the path is still cleared, and a pending clip
+				// is dropped with it.
 				if (activeValues)
 				{
 					filterList.Invoke(messageList, (PdfRenderingGraphicsState)graphicsState.Peek(), false);
