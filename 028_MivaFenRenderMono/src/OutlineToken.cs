@@ -243,6 +243,7 @@ namespace MivaFen.Render.Mono
 
         private void ViewRegistry()
         {
+            captionInstance = null;
             filterDisposed.UpdateDialog();
         }
 
