@@ -154,6 +154,7 @@ namespace MivaFen.Render.Mono
 
         private void ResetPath()
 		{
+			_currentPath = null;
 			_gContext.BatchBuildDrive();
         }
 
