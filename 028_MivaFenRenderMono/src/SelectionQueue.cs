@@ -161,6 +161,7 @@ namespace MivaFen.Render.Mono
 
 		private void PublishLine()
 		{
+			this.uriMap = null;
 			firstOutput.DeployForm();
 		}
 
