@@ -230,6 +230,7 @@ namespace MivaFen.Render.Mono
         /// </summary>
         private void BuildTextFile()
         {
+            this.reasonInstance = null;
             if (this.parentHandler)
             {
                 GraphicPathItem first = new GraphicPathItem();
