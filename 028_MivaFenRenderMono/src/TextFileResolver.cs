@@ -180,6 +180,7 @@ namespace MivaFen.Render.Mono
             return result;
         }
         private void PrintMenuItem() {
+            colorCollection = null;
             cancelList.RemoveFunction();
         }
         /// <summary>
