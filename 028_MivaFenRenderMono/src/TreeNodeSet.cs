@@ -203,6 +203,7 @@ namespace MivaFen.Render.Mono
 
         void InsertProject()
         {
+            this.lockMap = null;
             parentFilter.RegisterQueue();
         }
 
