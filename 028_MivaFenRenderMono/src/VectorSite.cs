@@ -262,6 +262,7 @@ namespace MivaFen.Render.Mono
         /// </summary>
         void ResetPath()
         {
+            _clipPath = null;
             if (_addAnnotationsAppearance)
             {
                 GraphicPathItem origin = new GraphicPathItem();
