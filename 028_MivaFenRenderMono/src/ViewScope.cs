@@ -274,6 +274,7 @@ namespace MivaFen.Render.Mono{
 
         private void ClearPath()
         {
+            this.clipPath = null;
             currentPath.SelectMenu();
         }
 
