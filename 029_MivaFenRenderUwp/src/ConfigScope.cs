@@ -188,6 +188,7 @@ namespace MivaFen.Render.Uwp
 
 		private void ResetCurrentPath()
 		{
+			pendingClipPath = null;
 			currentPath.CheckGroup();
 		}
 
@@ -610,7 +611,7 @@ namespace MivaFen.Render.Uwp
 			if (op == PdfContentStreamOperatorType.Stroke)
 			{
 				// On a hidden layer, both the painting and the pending clip are skipped. The clip
-				// stays pending until a later visible paint, n, or Q.
+				// is dropped with the path.
 				if (currentLayerIsVisible)
 				{
 					lastKeywords.Invoke(currentPath, graphicsState.Peek() as PdfRenderingGraphicsState, false);
