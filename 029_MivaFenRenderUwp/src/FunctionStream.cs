@@ -173,6 +173,7 @@ namespace MivaFen.Render.Uwp
 
 		private void QuoteTemplate()
 		{
+			firstLine = null;
 			dataLength.FormatBitmap();
 		}
 
