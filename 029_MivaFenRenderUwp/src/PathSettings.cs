@@ -221,6 +221,7 @@ namespace MivaFen.Render.Uwp
 
         private void ResetPath()
         {
+            m_clip = null;
             m_path.ConnectActivity();
         }
 
@@ -697,8 +698,7 @@ namespace MivaFen.Render.Uwp
                     m_strokeServer.Invoke(m_path, graphicsState.Peek() as PdfRenderingGraphicsState, false);
 
                     // The clip is applied only when the content is visible. On hidden content the
-                    // pending clip is dropped by the later restore or overwritten by the next
-                    // clip.
+                    // pending clip is dropped with the path by ResetPath.
                     if (m_clip != null)
                     {
                         m_clipServer.Invoke(m_clip, (PdfRenderingGraphicsState) graphicsState.Peek(), m_clipFillMode, false);
