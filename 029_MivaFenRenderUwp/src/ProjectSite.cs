@@ -247,6 +247,7 @@ namespace MivaFen.Render.Uwp
 
 		private void ResetPath()
 		{
+			parentHandler = null;
 			propStoreInstance.UnregisterActivity();
 		}
 
