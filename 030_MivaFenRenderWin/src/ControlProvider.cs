@@ -217,6 +217,7 @@ namespace MivaFen.Render.Win
 
         private void NavigateConfig()
         {
+            _lastGraphicsPath = null;
             _currentPath.OpenRegistry();
         }
 
