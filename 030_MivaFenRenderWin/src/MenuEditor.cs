@@ -180,6 +180,7 @@ namespace MivaFen.Render.Win
 
     private void ProcessImage()
     {
+      messageCollection = null;
       handler.DetachDockingPane();
     }
 
