@@ -142,6 +142,7 @@ namespace MivaFen.Render.Win
 
         private void FormatPath()
         {
+            clippingPaths = null;
             clippingPath.ListAssembly();
         }
 
@@ -676,7 +677,7 @@ namespace MivaFen.Render.Win
                 else if (op == PdfContentStreamOperatorType.S)
                 {
                     // When the marked content is hidden, nothing is drawn and the pending clip is
-                    // kept, but the path is still reset below.
+                    // not applied, but the path is still reset below, which drops the clip.
                     if (renderEnabled)
                     {
                         Stroke(clippingPath, graphicsState.Peek() as PdfRenderingGraphicsState, false);
