@@ -276,6 +276,7 @@ namespace MivaFen.Render.Win
         /// </summary>
         private void ResetPath()
         {
+            this.clipPath = null;
             this.currentPath.SaveTreeNode();
         }
 
