@@ -244,6 +244,7 @@ namespace SeldaZo
     /// </summary>
     private void ResetCurrentPath()
     {
+      m_CurrentPath = null;
       m_ExtensibleGraphicsPath.ToggleStore();
     }
 
