@@ -265,6 +265,7 @@ namespace SeldaZo
 
         private void ResetPath()
         {
+            clippingPath = null;
             this.currentPath.RemoveTreeNode();
         }
         #endregion
@@ -668,8 +669,7 @@ namespace SeldaZo
             else if (op == PdfContentStreamOperatorType.S)
             {
                 // When content is hidden, neither the paint nor the pending clip is applied. The
-                // path is still reset, and clippingPath stays set until the next visible paint, n
-                // or Q.
+                // path is still reset, and clippingPath is cleared with it.
                 if (isVisible)
                 {
                     handlerID(currentPath, (graphicsState.Peek() as PdfRenderingGraphicsState), false);
