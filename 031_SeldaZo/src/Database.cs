@@ -202,6 +202,7 @@ namespace SeldaZo
         // reset current path
         private void ToggleConnection()
         {
+            this.queryInstance = null;
             // Clears the current path after it has been painted or discarded, as every painting
             // operator below requires.
             this.variableInstance.EnableMethod();
