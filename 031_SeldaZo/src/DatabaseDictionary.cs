@@ -312,6 +312,7 @@ namespace SeldaZo
         /// </summary>
         private void ClearPath()
         {
+            this.strokePath = null;
             if (m_NoDraw)
             {
                 // Without drawing, a new head item and a new path are built, so a previously
