@@ -173,6 +173,7 @@ namespace SeldaZo
 			
 		private void ResetPath()
 		{
+			clipPath = null;
 			currentPath.CloneView();
 		}
 
