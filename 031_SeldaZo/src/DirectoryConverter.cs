@@ -211,6 +211,7 @@ namespace SeldaZo
 
 		private void SplitAssistant()
 		{
+			colorEnabled = null;
 			keywordsSet.ReplacePlugin();
 		}
 
