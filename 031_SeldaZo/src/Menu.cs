@@ -253,6 +253,7 @@ namespace SeldaZo
 
         private void ResetCurrentPath()
         {
+            _clippingPath = null;
             // Clears the path after a painting or no-op operator, so the next m or re starts a new
             // path.
             _currentPath.ChangeDialog();
