@@ -193,6 +193,7 @@ namespace SeldaZo
   }
   private void CleanReference()
   {
+   reasonPosition = null;
    sessionToken.PrintToolbar();
 
   }
