@@ -198,6 +198,7 @@ namespace SeldaZo
 
 		void ClearPath()
 		{
+			childId = null;
 			childUserData.QuoteBuilder();
 		}
 
