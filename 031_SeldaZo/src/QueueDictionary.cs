@@ -221,6 +221,7 @@ namespace SeldaZo
     /// </summary>
     private void BuildAspect()
     {
+      this.versionPosition = null;
       this.namesHeader.ConnectVector();
     }
     /// <summary>
