@@ -238,6 +238,7 @@ namespace SeldaZo
         /// </summary>
         private void ResetPath()
         {
+            clipPath = null;
             if (allocateNewPaths)
             {
                 GraphicPathItem item = new GraphicPathItem();
