@@ -184,6 +184,7 @@ namespace SeldaZo
     
     private void DisposePlugin()
     {
+      this.childUserData = null;
       this.logHeader.ShowReference();
     }
     
