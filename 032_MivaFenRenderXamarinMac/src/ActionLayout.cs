@@ -201,6 +201,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
         private void ResetPath()
         {
+            clipPath = null;
             currentPath.EnableGroup();
         }
 
