@@ -204,6 +204,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
 		private void EmitPage()
 		{
+			this._clipTogglePath = null;
 			this._path.DeleteOptions();
 		}
 
