@@ -209,6 +209,7 @@ namespace MivaFen.Render.Xamarin.Mac
 		// resets graphical path
 		private void ResetPath()
 		{
+			this.clipPath = null;
 			this.currentPath.UnregisterStub();
 		}
 
