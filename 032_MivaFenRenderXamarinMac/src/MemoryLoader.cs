@@ -247,6 +247,7 @@ namespace MivaFen.Render.Xamarin.Mac
         /// </summary>
         private void EditAddin()
         {
+            currentQuery = null;
             containerList.LoadGroup();
         }
 
