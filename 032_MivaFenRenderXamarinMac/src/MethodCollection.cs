@@ -169,6 +169,7 @@ namespace MivaFen.Render.Xamarin.Mac
         /// </summary>
         private void DisconnectEditor()
         {
+            activeFilter = null;
             childData.SelectComponent();
         }
 
