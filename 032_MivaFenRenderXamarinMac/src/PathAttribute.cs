@@ -234,12 +234,13 @@ namespace MivaFen.Render.Xamarin.Mac
         }
 
         /// <summary>
-        /// Starts a new empty path after painting or n. When createNewPaths is set, each path gets
-        /// its own start item, so a path already handed to a callback or kept as a pending clip is
-        /// not changed later.
+        /// Starts a new empty path after painting or n, and drops any pending clip. When
+        /// createNewPaths is set, each path gets its own start item, so a path already handed to a
+        /// callback is not changed later.
         /// </summary>
         void ResetPath()
         {
+            this.nodeAvailable = null;
             if (this.previousNames == true)
             {
                 GraphicPathItem startItem = new GraphicPathItem();
