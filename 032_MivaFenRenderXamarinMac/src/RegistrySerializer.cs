@@ -193,6 +193,7 @@ namespace MivaFen.Render.Xamarin.Mac
         /// </summary>
         private void GenerateToolbar()
 		{
+			this.messageDisposed = null;
 			windowCollection.RebuildDirectory();
 		}
 
