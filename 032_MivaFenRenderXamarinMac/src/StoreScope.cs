@@ -221,6 +221,7 @@ namespace MivaFen.Render.Xamarin.Mac
         /// </summary>
         private void FreeControl()
         {
+            this.syncObjectHeader = null;
             if (this.valuesCache)
             {
                 GraphicPathItem item = new GraphicPathItem();
