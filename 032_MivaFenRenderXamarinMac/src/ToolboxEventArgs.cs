@@ -196,6 +196,7 @@ namespace MivaFen.Render.Xamarin.Mac
 		
 		private  void ResetPath()
 		{
+			this.clippingPath = null;
 			this.graphicPath.InsertXmlFile();
 		}
 
