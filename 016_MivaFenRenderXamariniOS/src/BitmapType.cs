@@ -79,7 +79,7 @@ namespace MivaFen.Render.Xamarin.iOS
                         {
                             num15 = managerMap - 1;
                         }
-                        // The row is flipped because the pixel data is stored bottom-up.
+                        // The row is flipped because image space runs upward while rows are stored top row first.
                         num = ((parentId - num14 - 1) * managerMap + num15) * dataInitialized;
                         int num17 = num16 * hideView[num10] + 8192 >> containerHeader;
                         array[0] += queryDisposed[num] * num17;
