@@ -61,8 +61,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
 			try
 			{
-				// Page width is in points; multiplying by dpi / 72 gives pixels, e.g. 612 points
-				// at 144 dpi is 1224.
+				// The page's user unit times dpi / 72 gives the pixels per point on each axis.
 				parentRenderer.DisconnectDialog(childRenderer.RegisterToolbar, childRenderer, parentImageWidth * settings.DpiX / 72, parentImageWidth * settings.DpiY / 72, settings, callbackHandle);
 			}
 			catch (MivaFen.Core.Exceptions.PdfException exception)
