@@ -203,9 +203,9 @@ namespace MivaFen.Core
             {
                 case SeekOrigin.Begin: m_position = offset; break;
                 case SeekOrigin.Current: m_position += offset; break;
-                // SeekOrigin.End subtracts offset. For example, Seek(10, End) on 100 bytes gives
+                // SeekOrigin.End adds offset. For example, Seek(-10, End) on 100 bytes gives
                 // 90.
-                case SeekOrigin.End: m_position = m_buffer.Length - offset; break;
+                case SeekOrigin.End: m_position = m_buffer.Length + offset; break;
             }
 
             // Results outside 0 to Length are clamped instead of throwing.
