@@ -341,7 +341,7 @@ namespace MivaFen.Core
         /// <param name="origin">A value of type SeekOrigin indicating the reference point used to obtain the new position.</param>
         public override long Seek(long offset, SeekOrigin origin)
         {
-            // For End, a positive offset moves back from length. The result is clamped to the
+            // For End, a negative offset moves back from length. The result is clamped to the
             // range 0 through length.
             switch (origin)
             {
@@ -352,7 +352,7 @@ namespace MivaFen.Core
                     position += offset;
                     break;
                 case SeekOrigin.End:
-                    position = length - offset;
+                    position = length + offset;
                     break;
             }
             if (position < 0)
