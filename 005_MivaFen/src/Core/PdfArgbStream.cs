@@ -177,8 +177,8 @@ namespace MivaFen.Core
                     break;
 
                 case SeekOrigin.End:
-                    // For End, a positive offset moves back from the end.
-                    _position = _buffer.Length * Width - offset;
+                    // For End, a negative offset moves back from the end.
+                    _position = _buffer.Length * Width + offset;
                     break;
             }
 
