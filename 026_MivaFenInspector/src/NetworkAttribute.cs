@@ -210,9 +210,9 @@ namespace MivaFen.Inspector
                     this.position += offset;
                     break;
                 case SeekOrigin.End:
-                    // With End as the origin the offset is subtracted, so a positive offset moves
+                    // With End as the origin the offset is added, so a negative offset moves
                     // back from the end.
-                    this.position = (this.data.Length * addressSet) - offset;
+                    this.position = (this.data.Length * addressSet) + offset;
                     break;
             }
 
