@@ -182,9 +182,8 @@ namespace MivaFen.Inspector
                     position += offset;
                     break;
                 case SeekOrigin.End:
-                    // From the end, a positive offset moves backward, unlike Stream.Seek where it
-                    // moves forward.
-                    position = data.Length - offset;
+                    // From the end, a negative offset moves backward, as in Stream.Seek.
+                    position = data.Length + offset;
                     break;
             }
 
