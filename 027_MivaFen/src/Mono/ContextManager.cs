@@ -181,9 +181,9 @@ namespace MivaFen.Mono
                     break;
                 
                 case SeekOrigin.End:
-                    // End-relative seeks subtract the offset, so a positive offset counts back
+                    // End-relative seeks add the offset, so a negative offset counts back
                     // from the end.
-                    this.Position = childSyncObject.Length - offset;
+                    this.Position = childSyncObject.Length + offset;
                     break;
             }
             return Position;
