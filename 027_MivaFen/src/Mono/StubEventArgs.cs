@@ -111,9 +111,9 @@ namespace MivaFen.Mono
                     this.Position += offset;
                     break;
                 case SeekOrigin.End:
-                    // For SeekOrigin.End, offset is subtracted from length, so a positive offset
+                    // For SeekOrigin.End, offset is added to length, so a negative offset
                     // moves back from the end.
-                    this.Position = this.length - offset;
+                    this.Position = this.length + offset;
                     break;
             }
             return this.Position;
