@@ -108,7 +108,7 @@ public class PdfArgbStream : PdfStream
 	}
 
 	/// <summary>
-	/// Offsets from the end are subtracted, so a positive offset moves back from the end.
+	/// Offsets from the end are added, so a negative offset moves back from the end.
 	/// </summary>
 	public override long Seek(long offset, SeekOrigin origin)
 	{
@@ -121,7 +121,7 @@ public class PdfArgbStream : PdfStream
 			position += offset;
 			break;
 		case SeekOrigin.End:
-			position = data.Length * 4 - offset;
+			position = data.Length * 4 + offset;
 			break;
 		}
 		// The result is clamped to the range from zero to the byte length.
