@@ -175,9 +175,9 @@ namespace MivaFen.Uwp
                     Position = Position + offset;
                     break;
                 case SeekOrigin.End:
-                    // The offset is subtracted from the length, so a positive offset moves back
+                    // The offset is added to the length, so a negative offset moves back
                     // from the end.
-                    Position = baseStream.Length - offset;
+                    Position = baseStream.Length + offset;
                     break;
             }
             return Position;
