@@ -313,9 +313,9 @@ namespace MivaFen.Core
                     dataPosition = dataPosition + offset;
                     break;
                 case SeekOrigin.End:
-                    // An End origin takes a positive offset backwards from the end, and the result
+                    // An End origin takes a negative offset backwards from the end, and the result
                     // is then clamped between 0 and Length.
-                    dataPosition = dataLength - offset;
+                    dataPosition = dataLength + offset;
                     break;
             }
 
