@@ -202,8 +202,8 @@ namespace MivaFen.Win
                     this.Position = this.Position + offset;
                     break;
                 case SeekOrigin.End:
-                    // The offset is counted back from the end: Length - offset.
-                    this.Position = this.urlPosition.Length - offset;
+                    // The offset is added to the end: Length + offset.
+                    this.Position = this.urlPosition.Length + offset;
                     break;
             }
             return this.Position;
