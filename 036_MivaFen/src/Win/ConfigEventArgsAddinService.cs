@@ -225,8 +225,8 @@ namespace MivaFen.Win
                     break;
                 case SeekOrigin.End:
 
-                    // As in the chunked stream, a positive offset from End moves backward.
-                    Position = variableEnabled.Length - offset;
+                    // A negative offset from End moves backward.
+                    Position = variableEnabled.Length + offset;
 
                     break;
             }
