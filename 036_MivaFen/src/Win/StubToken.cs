@@ -121,9 +121,9 @@ namespace MivaFen.Win
 					break;
 
 				case SeekOrigin.End:
-					// SeekOrigin.End subtracts offset from length, so a positive offset moves
+					// SeekOrigin.End adds offset to length, so a negative offset moves
 					// backwards.
-					Position = length - offset;
+					Position = length + offset;
 					break;
 			}
 			return Position;
