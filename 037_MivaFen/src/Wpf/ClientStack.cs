@@ -233,9 +233,9 @@ namespace MivaFen.Wpf
 					this.Position = this.Position + offset;
 					break;
 				case SeekOrigin.End:
-					// The offset is subtracted from Length, so a positive value seeks back from
-					// the end, unlike the usual Stream meaning.
-					this.Position = baseStream.Length - offset;
+					// The offset is added to Length, so a negative value seeks back from
+					// the end, as in the usual Stream meaning.
+					this.Position = baseStream.Length + offset;
 					break;
 			}
 
