@@ -254,9 +254,9 @@ namespace MivaFen.Wpf
                     this.Position = this.Position + offset;
                     break;
                 case SeekOrigin.End:
-                    // SeekOrigin.End subtracts offset from Length here, so a positive offset moves
+                    // SeekOrigin.End adds offset to Length here, so a negative offset moves
                     // back from the end.
-                    this.Position = this.stream.Length - offset;
+                    this.Position = this.stream.Length + offset;
                     break;
             }
 
