@@ -137,9 +137,9 @@ namespace MivaFen.Wpf
                     this.Position = this.Position + offset;
                     break;
                 case SeekOrigin.End:
-                    // From End, the offset counts back from Length. With Length 100, Seek(3, End)
+                    // From End, the offset is added to Length. With Length 100, Seek(-3, End)
                     // lands at 97.
-                    this.Position = this.valuesAvailable - offset;
+                    this.Position = this.valuesAvailable + offset;
                     break;
                 default:
                     break;
