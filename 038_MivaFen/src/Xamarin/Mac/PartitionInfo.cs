@@ -105,8 +105,8 @@ namespace MivaFen.Xamarin.Mac
 				Position += offset;
 				break;
 			case SeekOrigin.End:
-				// For End, offset counts back from the end, so positive values move before it.
-				Position = length - offset;
+				// For End, offset is added to the end, so negative values move before it.
+				Position = length + offset;
 				break;
 			}
 			return Position;
