@@ -127,9 +127,9 @@ namespace MivaFen.Xamarin.Mac
 					Position = Position + offset;
 					break;
 				case SeekOrigin.End:
-					// For End, a positive offset moves backward from the end, unlike the usual
+					// For End, a negative offset moves backward from the end, as in the usual
 					// Stream sign convention.
-					Position = lockHandle - offset;
+					Position = lockHandle + offset;
 					break;
 			}
 
