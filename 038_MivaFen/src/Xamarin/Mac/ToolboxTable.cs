@@ -125,9 +125,9 @@ namespace MivaFen.Xamarin.Mac
                     Position = Position + offset;
                     break;
                 case SeekOrigin.End:
-                    // Here offset counts back from the end. Example: length 100, offset 10 gives
+                    // Here offset is added to the end. Example: length 100, offset -10 gives
                     // position 90.
-                    Position = this.streamLength - offset;
+                    Position = this.streamLength + offset;
                     break;
             }
 
