@@ -227,8 +227,8 @@ namespace MivaFen.Render.Xamarin.Android
     }
 
     /// <summary>
-    /// Hard light blend mode through a coverage mask. Unlike OptionsTree, coverage scales only the
-    /// source alpha here, and the colour channels are passed to HardLight as read.
+    /// Hard light blend mode through a coverage mask. As in OptionsTree, colour channels are treated
+    /// as premultiplied by alpha, so coverage scales all source channels, not alpha alone.
     /// </summary>
     internal class BitmapType : TeltanexTree
     {
@@ -252,7 +252,10 @@ namespace MivaFen.Render.Xamarin.Android
                     if (coverage < 255)
                     {
                         // Same rounding as ApplyCoverage. Coverage 255 is skipped because it would
-                        // leave sa unchanged.
+                        // leave the channels unchanged.
+                        sr = (byte)(sr * coverage + 255 >> 8);
+                        sg = (byte)(sg * coverage + 255 >> 8);
+                        sb = (byte)(sb * coverage + 255 >> 8);
                         sa = (byte)(sa * coverage + 255 >> 8);
                     }
 
@@ -294,6 +297,9 @@ namespace MivaFen.Render.Xamarin.Android
 
                     if (coverage < 255)
                     {
+                        sr = (byte)(sr * coverage + 255 >> 8);
+                        sg = (byte)(sg * coverage + 255 >> 8);
+                        sb = (byte)(sb * coverage + 255 >> 8);
                         sa = (byte)(sa * coverage + 255 >> 8);
                     }
 
@@ -333,6 +339,9 @@ namespace MivaFen.Render.Xamarin.Android
 
                     if (coverage < 255)
                     {
+                        sr = (byte)(sr * coverage + 255 >> 8);
+                        sg = (byte)(sg * coverage + 255 >> 8);
+                        sb = (byte)(sb * coverage + 255 >> 8);
                         sa = (byte)(sa * coverage + 255 >> 8);
                     }
 
@@ -375,6 +384,9 @@ namespace MivaFen.Render.Xamarin.Android
 
                     if (coverage < 255)
                     {
+                        sr = (byte)(sr * coverage + 255 >> 8);
+                        sg = (byte)(sg * coverage + 255 >> 8);
+                        sb = (byte)(sb * coverage + 255 >> 8);
                         sa = (byte)(sa * coverage + 255 >> 8);
                     }
 
@@ -419,6 +431,9 @@ namespace MivaFen.Render.Xamarin.Android
 
                     if (coverage < 255)
                     {
+                        sr = (byte)(sr * coverage + 255 >> 8);
+                        sg = (byte)(sg * coverage + 255 >> 8);
+                        sb = (byte)(sb * coverage + 255 >> 8);
                         sa = (byte)(sa * coverage + 255 >> 8);
                     }
 
@@ -453,6 +468,9 @@ namespace MivaFen.Render.Xamarin.Android
 
                     if (coverage < 255)
                     {
+                        sr = (byte)(sr * coverage + 255 >> 8);
+                        sg = (byte)(sg * coverage + 255 >> 8);
+                        sb = (byte)(sb * coverage + 255 >> 8);
                         sa = (byte)(sa * coverage + 255 >> 8);
                     }
 
@@ -485,6 +503,7 @@ namespace MivaFen.Render.Xamarin.Android
 
                     if (coverage < 255)
                     {
+                        sGray = (byte)(sGray * coverage + 255 >> 8);
                         sa = (byte)(sa * coverage + 255 >> 8);
                     }
 
@@ -514,6 +533,7 @@ namespace MivaFen.Render.Xamarin.Android
 
                     if (coverage < 255)
                     {
+                        sGray = (byte)(sGray * coverage + 255 >> 8);
                         sa = (byte)(sa * coverage + 255 >> 8);
                     }
 
