@@ -269,9 +269,9 @@ namespace MivaFen.Render.Xamarin.Android
         }
 
         /// <summary>
-        /// Overlay into an opaque 3-byte RGB destination. Here the mask scales every source channel
-        /// as well as the alpha, which is how the source is premultiplied by coverage. The source
-        /// colour itself is used unpremultiplied by its own alpha.
+        /// Overlay into an opaque 3-byte RGB destination. The source colour is premultiplied by its
+        /// own alpha, as in the ARGB overloads, and the mask then scales every source channel as
+        /// well as the alpha, which is how the source is premultiplied by coverage.
         /// </summary>
         internal override void ExitTreeNode(
             byte[] destination,
@@ -294,6 +294,9 @@ namespace MivaFen.Render.Xamarin.Android
                     byte src_g = source[sourceOffset + 4 * position + 1];
                     byte src_b = source[sourceOffset + 4 * position + 2];
                     byte src_a = source[sourceOffset + 4 * position + 3];
+                    src_r = (byte)((src_r * src_a + 0xFF) >> 8);
+                    src_g = (byte)((src_g * src_a + 0xFF) >> 8);
+                    src_b = (byte)((src_b * src_a + 0xFF) >> 8);
 
                     if (mask[maskOffset + position] < 0xFF)
                     {
@@ -341,8 +344,8 @@ namespace MivaFen.Render.Xamarin.Android
         }
 
         /// <summary>
-        /// Overlay of a constant ARGB colour into an opaque RGB destination. The mask scales the
-        /// colour channels as well as the alpha.
+        /// Overlay of a constant ARGB colour into an opaque RGB destination. The colour is
+        /// premultiplied by its alpha, and the mask scales the colour channels as well as the alpha.
         /// </summary>
         internal override void ExitTreeNode(
             byte[] destination,
@@ -362,6 +365,9 @@ namespace MivaFen.Render.Xamarin.Android
                     byte src_r = (byte)((color >> 16) & 0xFF);
                     byte src_g = (byte)((color >> 8) & 0xFF);
                     byte src_b = (byte)(color & 0xFF);
+                    src_r = (byte)((src_r * src_a + 0xFF) >> 8);
+                    src_g = (byte)((src_g * src_a + 0xFF) >> 8);
+                    src_b = (byte)((src_b * src_a + 0xFF) >> 8);
 
                     if (mask[maskOffset + position] < 0xFF)
                     {
@@ -401,8 +407,8 @@ namespace MivaFen.Render.Xamarin.Android
         }
 
         /// <summary>
-        /// Overlay into a 1-byte opaque gray destination from a 2-byte gray-alpha source. A partial
-        /// mask scales both the gray and the alpha.
+        /// Overlay into a 1-byte opaque gray destination from a 2-byte gray-alpha source. The gray
+        /// is premultiplied by its alpha, and a partial mask scales both the gray and the alpha.
         /// </summary>
         internal override void EditDockingPane(
             byte[] destination,
@@ -421,6 +427,7 @@ namespace MivaFen.Render.Xamarin.Android
                 {
                     byte src_gray = source[sourceOffset + 2 * position];
                     byte src_a = source[sourceOffset + 2 * position + 1];
+                    src_gray = (byte)((src_gray * src_a + 0xFF) >> 8);
 
                     if (mask[maskOffset + position] < 0xFF)
                     {
@@ -467,6 +474,7 @@ namespace MivaFen.Render.Xamarin.Android
                 {
                     byte src_a = (byte)((color >> 8) & 0xFF);
                     byte src_gray = (byte)(color & 0xFF);
+                    src_gray = (byte)((src_gray * src_a + 0xFF) >> 8);
 
                     if (mask[maskOffset + position] < 0xFF)
                     {
