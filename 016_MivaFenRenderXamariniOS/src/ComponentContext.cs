@@ -1,8 +1,8 @@
 namespace MivaFen.Render.Xamarin.iOS
 {
     /// <summary>
-    /// Normal-mode compositing: each pixel is a screen-style union of source and destination after
-    /// both are multiplied by their own alpha.
+    /// Screen-mode compositing (slot 2 of the blend table): each pixel is the screen union of source
+    /// and destination after both are multiplied by their own alpha.
     /// </summary>
     internal class ComponentContext : ContextResolver
     {
