@@ -205,8 +205,9 @@ namespace MivaFen.Render.Xamarin.iOS
         }
 
         /// <summary>
-        /// Destination bytes are read as B,G,R,A here, unlike the R,G,B,A order in the shape
-        /// overload. The packed colour still gives alpha, blue, green, red from high to low byte.
+        /// Destination bytes are read into tb, tg, tr, ta here, so byte 0 is blended with the packed
+        /// colour's bits 16-23, the channel the shape overload's source byte 0 holds (the packed
+        /// colour's locals are named alpha, blue, green, red from high to low byte).
         /// </summary>
         internal override void EnableStore(byte[] rgb, int y0, int w, int opaque, byte[] alpha, int a0)
         {
