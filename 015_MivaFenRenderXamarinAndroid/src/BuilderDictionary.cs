@@ -34,6 +34,9 @@ namespace MivaFen.Render.Xamarin.Android
 						    // rounds up. For example, alpha 200 with mask 128 gives (25600+255)>>8
 						    // = 100.
 						    saCa = (byte)((saCa * uriToken [currentWindow + i] + 255) >> 8);
+						    saCr = (byte)((saCr * uriToken [currentWindow + i] + 255) >> 8);
+						    saCg = (byte)((saCg * uriToken [currentWindow + i] + 255) >> 8);
+						    saCb = (byte)((saCb * uriToken [currentWindow + i] + 255) >> 8);
 					    }
 					    // Once coverage has scaled the alpha to zero, the blend would leave the
 					    // destination unchanged, so the pixel is not written.
@@ -91,6 +94,9 @@ namespace MivaFen.Render.Xamarin.Android
 										
 						if (previousWrapper [uriToken + i] < 255) {
 							saCa = (byte)((saCa * previousWrapper [uriToken + i] + 255) >> 8);
+							saCr = (byte)((saCr * previousWrapper [uriToken + i] + 255) >> 8);
+							saCg = (byte)((saCg * previousWrapper [uriToken + i] + 255) >> 8);
+							saCb = (byte)((saCb * previousWrapper [uriToken + i] + 255) >> 8);
 						}
 						if (saCa != 0) {
 							var saSa = (byte)((userDataList [currentNode + i] >> 24) & 0xff);
@@ -129,6 +135,9 @@ namespace MivaFen.Render.Xamarin.Android
 
 						if (uriToken [currentWindow + i] < 255) {
 							saCa = (byte)((saCa * uriToken [currentWindow + i] + 255) >> 8);
+							saCr = (byte)((saCr * uriToken [currentWindow + i] + 255) >> 8);
+							saCg = (byte)((saCg * uriToken [currentWindow + i] + 255) >> 8);
+							saCb = (byte)((saCb * uriToken [currentWindow + i] + 255) >> 8);
 						}
 						if (saCa != 0) {
 							var saSr = userDataList [currentNode + 4 * i];
@@ -169,6 +178,9 @@ namespace MivaFen.Render.Xamarin.Android
 
 						if (previousWrapper [uriToken + i] < 255) {
 							saCa = (byte)((saCa * previousWrapper [uriToken + i] + 255) >> 8);
+							saCr = (byte)((saCr * previousWrapper [uriToken + i] + 255) >> 8);
+							saCg = (byte)((saCg * previousWrapper [uriToken + i] + 255) >> 8);
+							saCb = (byte)((saCb * previousWrapper [uriToken + i] + 255) >> 8);
 						}
 						if (saCa != 0) {
 							var saSr = userDataList [currentNode + 4 * i];
@@ -211,6 +223,9 @@ namespace MivaFen.Render.Xamarin.Android
 						var saCa = captionEnabled [previousWrapper + 4 * i + 3];
 						if (uriToken [currentWindow + i] < 255) {
 							saCa = (byte)((saCa * uriToken [currentWindow + i] + 255) >> 8);
+							saCr = (byte)((saCr * uriToken [currentWindow + i] + 255) >> 8);
+							saCg = (byte)((saCg * uriToken [currentWindow + i] + 255) >> 8);
+							saCb = (byte)((saCb * uriToken [currentWindow + i] + 255) >> 8);
 						}
 						if (saCa != 0) {
 							var saSr = userDataList [currentNode + 3 * i];
@@ -249,6 +264,9 @@ namespace MivaFen.Render.Xamarin.Android
 						var saCb = (byte)((captionEnabled) & 0xff);
 						if (previousWrapper [uriToken + i] < 255) {
 							saCa = (byte)((saCa * previousWrapper [uriToken + i] + 255) >> 8);
+							saCr = (byte)((saCr * previousWrapper [uriToken + i] + 255) >> 8);
+							saCg = (byte)((saCg * previousWrapper [uriToken + i] + 255) >> 8);
+							saCb = (byte)((saCb * previousWrapper [uriToken + i] + 255) >> 8);
 						}
 						if (saCa != 0) {
 							var saSr = userDataList [currentNode + 3 * i];
@@ -286,6 +304,7 @@ namespace MivaFen.Render.Xamarin.Android
 						var saCg = captionEnabled [previousWrapper + 2 * i + 1];
 						if (uriToken [currentWindow + i] < 255) {
 							saCg = (byte)((saCg * uriToken [currentWindow + i] + 255) >> 8);
+							saCa = (byte)((saCa * uriToken [currentWindow + i] + 255) >> 8);
 						}
 						if (saCg != 0) {
 							var saSg = userDataList [currentNode + i];
@@ -318,6 +337,7 @@ namespace MivaFen.Render.Xamarin.Android
 						var saCa = (byte)((captionEnabled) & 0xff);
 						if (previousWrapper [uriToken + i] < 255) {
 							saCg = (byte)((saCg * previousWrapper [uriToken + i] + 255) >> 8);
+							saCa = (byte)((saCa * previousWrapper [uriToken + i] + 255) >> 8);
 						}
 						if (saCg != 0) {
 							var saSg = userDataList [currentNode + i];
