@@ -72,7 +72,12 @@ namespace MivaFen.Render.Xamarin.Android
                     // multiply. Partial coverage scales alpha by mask/256 with an added 255, e.g.
                     // srcA 200 and mask 128 give (25600 + 255) >> 8 = 100.
                     if (nextColor[parentGenerator + i] < 255)
+                    {
                         srcA = (byte)((srcA * nextColor[parentGenerator + i] + 255) >> 8);
+                        srcR = (byte)((srcR * nextColor[parentGenerator + i] + 255) >> 8);
+                        srcG = (byte)((srcG * nextColor[parentGenerator + i] + 255) >> 8);
+                        srcB = (byte)((srcB * nextColor[parentGenerator + i] + 255) >> 8);
+                    }
 
                     // The mask scaling can round alpha down to zero, e.g. srcA 1 and mask 1 give
                     // (1 + 255) >> 8 = 1, but srcA 0 stays 0. A zero alpha contributes nothing, so
@@ -156,10 +161,15 @@ namespace MivaFen.Render.Xamarin.Android
                     srcG = (byte)(firstKeywords >> 8 & 255);
                     srcB = (byte)(firstKeywords & 255);
 
-                    // Only partial coverage rescales alpha, e.g. colour alpha 255 and mask 64 give
-                    // (16320 + 255) >> 8 = 64.
+                    // Only partial coverage rescales the channels, e.g. colour alpha 255 and mask
+                    // 64 give (16320 + 255) >> 8 = 64.
                     if (previousQuery[nextColor + i] < 255)
+                    {
                         srcA = (byte)((srcA * previousQuery[nextColor + i] + 255) >> 8);
+                        srcR = (byte)((srcR * previousQuery[nextColor + i] + 255) >> 8);
+                        srcG = (byte)((srcG * previousQuery[nextColor + i] + 255) >> 8);
+                        srcB = (byte)((srcB * previousQuery[nextColor + i] + 255) >> 8);
+                    }
 
                     if (srcA > 0)
                     {
@@ -231,7 +241,12 @@ namespace MivaFen.Render.Xamarin.Android
                     // The coverage is folded into the source alpha before blending, using the same
                     // rounding as the packed overloads.
                     if (nextColor[parentGenerator + i] < 255)
+                    {
                         srcA = (byte)((srcA * nextColor[parentGenerator + i] + 255) >> 8);
+                        srcR = (byte)((srcR * nextColor[parentGenerator + i] + 255) >> 8);
+                        srcG = (byte)((srcG * nextColor[parentGenerator + i] + 255) >> 8);
+                        srcB = (byte)((srcB * nextColor[parentGenerator + i] + 255) >> 8);
+                    }
 
                     if (srcA > 0)
                     {
@@ -281,29 +296,30 @@ namespace MivaFen.Render.Xamarin.Android
             byte[] previousQuery,
             int nextColor)
         {
-            // Only alpha varies per pixel, because each pixel's coverage rescales it.
             byte dstA,
                 dstR,
                 dstG,
                 dstB,
                 srcA;
 
-            // The colour channels do not depend on the mask, so they are unpacked once, outside
-            // the loop.
-            byte srcR = (byte)(firstKeywords >> 16 & 255);
-            byte srcG = (byte)(firstKeywords >> 8 & 255);
-            byte srcB = (byte)(firstKeywords & 255);
-
             for (int i = 0; i < lockHeader; i++)
             {
                 if (previousQuery[nextColor + i] > 0)
                 {
-                    // Alpha is reloaded from the colour on every pixel because the previous
-                    // pixel's mask scaling overwrote srcA.
+                    // The colour is reloaded on every pixel because the previous pixel's mask
+                    // scaling overwrote it.
                     srcA = (byte)(firstKeywords >> 24 & 255);
+                    byte srcR = (byte)(firstKeywords >> 16 & 255);
+                    byte srcG = (byte)(firstKeywords >> 8 & 255);
+                    byte srcB = (byte)(firstKeywords & 255);
 
                     if (previousQuery[nextColor + i] < 255)
+                    {
                         srcA = (byte)((srcA * previousQuery[nextColor + i] + 255) >> 8);
+                        srcR = (byte)((srcR * previousQuery[nextColor + i] + 255) >> 8);
+                        srcG = (byte)((srcG * previousQuery[nextColor + i] + 255) >> 8);
+                        srcB = (byte)((srcB * previousQuery[nextColor + i] + 255) >> 8);
+                    }
 
                     if (srcA > 0)
                     {
@@ -376,7 +392,12 @@ namespace MivaFen.Render.Xamarin.Android
 
                     // Coverage scales source alpha exactly as in the RGBA overloads.
                     if (nextColor[parentGenerator + i] < 255)
+                    {
                         srcA = (byte)((srcA * nextColor[parentGenerator + i] + 255) >> 8);
+                        srcR = (byte)((srcR * nextColor[parentGenerator + i] + 255) >> 8);
+                        srcG = (byte)((srcG * nextColor[parentGenerator + i] + 255) >> 8);
+                        srcB = (byte)((srcB * nextColor[parentGenerator + i] + 255) >> 8);
+                    }
 
                     if (srcA > 0)
                     {
@@ -448,7 +469,12 @@ namespace MivaFen.Render.Xamarin.Android
 
                     // A mask of 255 keeps the colour's alpha as is.
                     if (previousQuery[nextColor + i] < 255)
+                    {
                         srcA = (byte)((srcA * previousQuery[nextColor + i] + 255) >> 8);
+                        srcR = (byte)((srcR * previousQuery[nextColor + i] + 255) >> 8);
+                        srcG = (byte)((srcG * previousQuery[nextColor + i] + 255) >> 8);
+                        srcB = (byte)((srcB * previousQuery[nextColor + i] + 255) >> 8);
+                    }
 
                     if (srcA > 0)
                     {
@@ -515,7 +541,10 @@ namespace MivaFen.Render.Xamarin.Android
 
                     // Coverage scales the source alpha before blending.
                     if (nextColor[parentGenerator + i] < 255)
+                    {
                         srcA = (byte)((srcA * nextColor[parentGenerator + i] + 255) >> 8);
+                        srcGray = (byte)((srcGray * nextColor[parentGenerator + i] + 255) >> 8);
+                    }
 
                     if (srcA > 0)
                     {
@@ -571,7 +600,10 @@ namespace MivaFen.Render.Xamarin.Android
                     // Alpha is taken from the colour on every pixel, then scaled by that pixel's
                     // coverage.
                     if (previousQuery[nextColor + i] < 255)
+                    {
                         srcA = (byte)((srcA * previousQuery[nextColor + i] + 255) >> 8);
+                        srcGray = (byte)((srcGray * previousQuery[nextColor + i] + 255) >> 8);
+                    }
 
                     if (srcA > 0)
                     {
