@@ -46,6 +46,9 @@ namespace MivaFen.Render.Xamarin.Android
             // Scales alpha by coverage with the shift by 8 as a cheap divide. For example, srcA
             // 200 and coverage 128 give (25600 + 255) >> 8 = 100.
             srcA = (byte)((srcA * lastSession[generatorID + i] + 0xff) >> 8);
+            srcR = (byte)((srcR * lastSession[generatorID + i] + 0xff) >> 8);
+            srcG = (byte)((srcG * lastSession[generatorID + i] + 0xff) >> 8);
+            srcB = (byte)((srcB * lastSession[generatorID + i] + 0xff) >> 8);
           }
 
           // A source that ends up fully transparent cannot change the pixel, so the blend is
@@ -108,6 +111,9 @@ namespace MivaFen.Render.Xamarin.Android
           if (lineID[lastSession + i] < 255)
           {
             srcA = (byte)((srcA * lineID[lastSession + i] + 0xff) >> 8);
+            srcR = (byte)((srcR * lineID[lastSession + i] + 0xff) >> 8);
+            srcG = (byte)((srcG * lineID[lastSession + i] + 0xff) >> 8);
+            srcB = (byte)((srcB * lineID[lastSession + i] + 0xff) >> 8);
           }
 
           if (srcA != 0)
@@ -158,6 +164,9 @@ namespace MivaFen.Render.Xamarin.Android
           if (lastSession[generatorID + i] < 255)
           {
             srcA = (byte)((srcA * lastSession[generatorID + i] + 0xff) >> 8);
+            srcR = (byte)((srcR * lastSession[generatorID + i] + 0xff) >> 8);
+            srcG = (byte)((srcG * lastSession[generatorID + i] + 0xff) >> 8);
+            srcB = (byte)((srcB * lastSession[generatorID + i] + 0xff) >> 8);
           }
 
           if (srcA != 0)
@@ -209,6 +218,9 @@ namespace MivaFen.Render.Xamarin.Android
           if (lineID[lastSession + i] < 255)
           {
             srcA = (byte)((srcA * lineID[lastSession + i] + 0xff) >> 8);
+            srcR = (byte)((srcR * lineID[lastSession + i] + 0xff) >> 8);
+            srcG = (byte)((srcG * lineID[lastSession + i] + 0xff) >> 8);
+            srcB = (byte)((srcB * lineID[lastSession + i] + 0xff) >> 8);
           }
 
           if (srcA != 0)
@@ -265,6 +277,9 @@ namespace MivaFen.Render.Xamarin.Android
           if (lastSession[generatorID + i] < 255)
           {
             srcA = (byte)((srcA * lastSession[generatorID + i] + 0xff) >> 8);
+            srcR = (byte)((srcR * lastSession[generatorID + i] + 0xff) >> 8);
+            srcG = (byte)((srcG * lastSession[generatorID + i] + 0xff) >> 8);
+            srcB = (byte)((srcB * lastSession[generatorID + i] + 0xff) >> 8);
           }
 
           if (srcA != 0)
@@ -312,6 +327,9 @@ namespace MivaFen.Render.Xamarin.Android
           if (lineID[lastSession + i] < 255)
           {
             srcA = (byte)((srcA * lineID[lastSession + i] + 0xff) >> 8);
+            srcR = (byte)((srcR * lineID[lastSession + i] + 0xff) >> 8);
+            srcG = (byte)((srcG * lineID[lastSession + i] + 0xff) >> 8);
+            srcB = (byte)((srcB * lineID[lastSession + i] + 0xff) >> 8);
           }
 
           if (srcA != 0)
@@ -360,6 +378,7 @@ namespace MivaFen.Render.Xamarin.Android
           if (lastSession[generatorID + i] < 255)
           {
             srcA = (byte)((srcA * lastSession[generatorID + i] + 0xff) >> 8);
+            srcR = (byte)((srcR * lastSession[generatorID + i] + 0xff) >> 8);
           }
 
           if (srcA != 0)
@@ -396,6 +415,7 @@ namespace MivaFen.Render.Xamarin.Android
           if (lineID[lastSession + i] < 255)
           {
             srcR = (byte)((srcR * lineID[lastSession + i] + 0xff) >> 8);
+            srcA = (byte)((srcA * lineID[lastSession + i] + 0xff) >> 8);
           }
 
           if (srcR != 0)
