@@ -40,6 +40,9 @@ namespace MivaFen.Render.Xamarin.Android
 						// Coverage below 255 scales the source alpha; adding 0xFF before the shift
 						// rounds up, so alpha 255 at coverage 128 gives (32640+255)>>8 = 128.
 						na2 = (byte)((na2 * antiAlias[antiAliasOffset + i] + 0xFF) >> 8);
+						r2 = (byte)((r2 * antiAlias[antiAliasOffset + i] + 0xFF) >> 8);
+						g2 = (byte)((g2 * antiAlias[antiAliasOffset + i] + 0xFF) >> 8);
+						b2 = (byte)((b2 * antiAlias[antiAliasOffset + i] + 0xFF) >> 8);
 					}
 
 					if (na2 == 0)
@@ -87,27 +90,30 @@ namespace MivaFen.Render.Xamarin.Android
 		}
 
 		/// <summary>
-		/// Same overlay blend with one packed colour for every pixel. Only the alpha is re-read on
-		/// each pass, because coverage scales it per pixel.
+		/// Same overlay blend with one packed colour for every pixel. The colour is re-read on each
+		/// pass, because coverage scales it per pixel.
 		/// </summary>
 		internal override void EnableMenu(int[] destPixels, int destOffset, int count, int rgba, byte[] antiAlias, int antiAliasOffset)
 		{
 			int destColor;
 			byte a1, r1, g1, b1;
 			byte na2;
-			byte r2 = (byte)((rgba >> 16) & 0xFF);
-			byte g2 = (byte)((rgba >> 8) & 0xFF);
-			byte b2 = (byte)(rgba & 0xFF);
 
 			for (int i = 0; i < count; i++)
 			{
 				if (antiAlias[antiAliasOffset + i] != 0)
 				{
 					na2 = (byte)((rgba >> 24) & 0xFF);
+					byte r2 = (byte)((rgba >> 16) & 0xFF);
+					byte g2 = (byte)((rgba >> 8) & 0xFF);
+					byte b2 = (byte)(rgba & 0xFF);
 
 					if (antiAlias[antiAliasOffset + i] < 255)
 					{
 						na2 = (byte)((na2 * antiAlias[antiAliasOffset + i] + 0xFF) >> 8);
+						r2 = (byte)((r2 * antiAlias[antiAliasOffset + i] + 0xFF) >> 8);
+						g2 = (byte)((g2 * antiAlias[antiAliasOffset + i] + 0xFF) >> 8);
+						b2 = (byte)((b2 * antiAlias[antiAliasOffset + i] + 0xFF) >> 8);
 					}
 
 					if (na2 == 0)
@@ -169,6 +175,9 @@ namespace MivaFen.Render.Xamarin.Android
 					if (antiAlias[antiAliasOffset + i] < 255)
 					{
 						na2 = (byte)((na2 * antiAlias[antiAliasOffset + i] + 0xFF) >> 8);
+						r2 = (byte)((r2 * antiAlias[antiAliasOffset + i] + 0xFF) >> 8);
+						g2 = (byte)((g2 * antiAlias[antiAliasOffset + i] + 0xFF) >> 8);
+						b2 = (byte)((b2 * antiAlias[antiAliasOffset + i] + 0xFF) >> 8);
 					}
 
 					if (na2 == 0)
@@ -216,9 +225,6 @@ namespace MivaFen.Render.Xamarin.Android
 		internal override void EnableMenu(byte[] destPixels, int destOffset, int count, int rgba, byte[] antiAlias, int antiAliasOffset)
 		{
 			byte na2;
-			byte r2 = (byte)((rgba >> 16) & 0xFF);
-			byte g2 = (byte)((rgba >> 8) & 0xFF);
-			byte b2 = (byte)(rgba & 0xFF);
 
 			byte r1, g1, b1;
 			byte na1;
@@ -228,10 +234,16 @@ namespace MivaFen.Render.Xamarin.Android
 				if (antiAlias[antiAliasOffset + i] != 0)
 				{
 					na2 = (byte)((rgba >> 24) & 0xFF);
+					byte r2 = (byte)((rgba >> 16) & 0xFF);
+					byte g2 = (byte)((rgba >> 8) & 0xFF);
+					byte b2 = (byte)(rgba & 0xFF);
 
 					if (antiAlias[antiAliasOffset + i] < 255)
 					{
 						na2 = (byte)((na2 * antiAlias[antiAliasOffset + i] + 0xFF) >> 8);
+						r2 = (byte)((r2 * antiAlias[antiAliasOffset + i] + 0xFF) >> 8);
+						g2 = (byte)((g2 * antiAlias[antiAliasOffset + i] + 0xFF) >> 8);
+						b2 = (byte)((b2 * antiAlias[antiAliasOffset + i] + 0xFF) >> 8);
 					}
 
 					if (na2 == 0)
@@ -297,6 +309,9 @@ namespace MivaFen.Render.Xamarin.Android
 					if (antiAlias[antiAliasOffset + i] < 255)
 					{
 						na2 = (byte)((na2 * antiAlias[antiAliasOffset + i] + 0xFF) >> 8);
+						r2 = (byte)((r2 * antiAlias[antiAliasOffset + i] + 0xFF) >> 8);
+						g2 = (byte)((g2 * antiAlias[antiAliasOffset + i] + 0xFF) >> 8);
+						b2 = (byte)((b2 * antiAlias[antiAliasOffset + i] + 0xFF) >> 8);
 					}
 
 					if (na2 == 0)
@@ -339,9 +354,6 @@ namespace MivaFen.Render.Xamarin.Android
 		{
 			byte na1 = 255;
 			byte na2;
-			byte r2 = (byte)((rgba >> 16) & 0xFF);
-			byte g2 = (byte)((rgba >> 8) & 0xFF);
-			byte b2 = (byte)(rgba & 0xFF);
 
 			byte r1, g1, b1;
 
@@ -350,10 +362,16 @@ namespace MivaFen.Render.Xamarin.Android
 				if (antiAlias[antiAliasOffset + i] != 0)
 				{
 					na2 = (byte)((rgba >> 24) & 0xFF);
+					byte r2 = (byte)((rgba >> 16) & 0xFF);
+					byte g2 = (byte)((rgba >> 8) & 0xFF);
+					byte b2 = (byte)(rgba & 0xFF);
 
 					if (antiAlias[antiAliasOffset + i] < 255)
 					{
 						na2 = (byte)((na2 * antiAlias[antiAliasOffset + i] + 0xFF) >> 8);
+						r2 = (byte)((r2 * antiAlias[antiAliasOffset + i] + 0xFF) >> 8);
+						g2 = (byte)((g2 * antiAlias[antiAliasOffset + i] + 0xFF) >> 8);
+						b2 = (byte)((b2 * antiAlias[antiAliasOffset + i] + 0xFF) >> 8);
 					}
 
 					if (na2 == 0)
@@ -409,6 +427,7 @@ namespace MivaFen.Render.Xamarin.Android
 					if (antiAlias[antiAliasOffset + i] < 255)
 					{
 						na2 = (byte)((na2 * antiAlias[antiAliasOffset + i] + 0xFF) >> 8);
+						v2 = (byte)((v2 * antiAlias[antiAliasOffset + i] + 0xFF) >> 8);
 					}
 
 					if (na2 == 0)
@@ -439,17 +458,18 @@ namespace MivaFen.Render.Xamarin.Android
 		{
 			byte na1 = 255;
 			byte na2, v1;
-			byte v2 = (byte)(grayAlpha & 0xFF);
 
 			for (int i = 0; i < count; i++)
 			{
 				if (antiAlias[antiAliasOffset + i] != 0)
 				{
 					na2 = (byte)((grayAlpha >> 8) & 0xFF);
+					byte v2 = (byte)(grayAlpha & 0xFF);
 
 					if (antiAlias[antiAliasOffset + i] < 255)
 					{
 						na2 = (byte)((na2 * antiAlias[antiAliasOffset + i] + 0xFF) >> 8);
+						v2 = (byte)((v2 * antiAlias[antiAliasOffset + i] + 0xFF) >> 8);
 					}
 
 					if (na2 == 0)
