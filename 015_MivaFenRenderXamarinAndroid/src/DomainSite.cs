@@ -48,6 +48,9 @@ namespace MivaFen.Render.Xamarin.Android
                     if (propStoreHeader[childWrapper + i] < 255)
                     {
                         yA = (Byte)(yA * propStoreHeader[childWrapper + i] + 255 >> 8);
+                        yB = (Byte)(yB * propStoreHeader[childWrapper + i] + 255 >> 8);
+                        yG = (Byte)(yG * propStoreHeader[childWrapper + i] + 255 >> 8);
+                        yR = (Byte)(yR * propStoreHeader[childWrapper + i] + 255 >> 8);
                     }
 
                     // A pixel whose scaled source alpha rounds to zero is skipped, so a faint mask
@@ -115,6 +118,9 @@ namespace MivaFen.Render.Xamarin.Android
                     if (queryInitialized[propStoreHeader + i] < 255)
                     {
                         yA = (Byte)(yA * queryInitialized[propStoreHeader + i] + 255 >> 8);
+                        yB = (Byte)(yB * queryInitialized[propStoreHeader + i] + 255 >> 8);
+                        yG = (Byte)(yG * queryInitialized[propStoreHeader + i] + 255 >> 8);
+                        yR = (Byte)(yR * queryInitialized[propStoreHeader + i] + 255 >> 8);
                     }
 
                     if (yA != 0)
@@ -172,6 +178,9 @@ namespace MivaFen.Render.Xamarin.Android
                     if (propStoreHeader[childWrapper + i] < 255)
                     {
                         yA = (Byte)(yA * propStoreHeader[childWrapper + i] + 255 >> 8);
+                        yB = (Byte)(yB * propStoreHeader[childWrapper + i] + 255 >> 8);
+                        yG = (Byte)(yG * propStoreHeader[childWrapper + i] + 255 >> 8);
+                        yR = (Byte)(yR * propStoreHeader[childWrapper + i] + 255 >> 8);
                     }
 
                     if (yA != 0)
@@ -230,6 +239,9 @@ namespace MivaFen.Render.Xamarin.Android
                     if (queryInitialized[propStoreHeader + i] < 255)
                     {
                         yA = (Byte)(yA * queryInitialized[propStoreHeader + i] + 255 >> 8);
+                        yB = (Byte)(yB * queryInitialized[propStoreHeader + i] + 255 >> 8);
+                        yG = (Byte)(yG * queryInitialized[propStoreHeader + i] + 255 >> 8);
+                        yR = (Byte)(yR * queryInitialized[propStoreHeader + i] + 255 >> 8);
                     }
 
                     if (yA != 0)
@@ -290,6 +302,9 @@ namespace MivaFen.Render.Xamarin.Android
 					if (propStoreHeader[childWrapper + i] < 255)
 					{
 						yA = (Byte)(yA * propStoreHeader[childWrapper + i] + 255 >> 8);
+						yB = (Byte)(yB * propStoreHeader[childWrapper + i] + 255 >> 8);
+						yG = (Byte)(yG * propStoreHeader[childWrapper + i] + 255 >> 8);
+						yR = (Byte)(yR * propStoreHeader[childWrapper + i] + 255 >> 8);
 					}
 
 					if (yA != 0)
@@ -346,6 +361,9 @@ namespace MivaFen.Render.Xamarin.Android
 					if (queryInitialized[propStoreHeader + i] < 255)
 					{
 						yA = (Byte)(yA * queryInitialized[propStoreHeader + i] + 255 >> 8);
+						yB = (Byte)(yB * queryInitialized[propStoreHeader + i] + 255 >> 8);
+						yG = (Byte)(yG * queryInitialized[propStoreHeader + i] + 255 >> 8);
+						yR = (Byte)(yR * queryInitialized[propStoreHeader + i] + 255 >> 8);
 					}
 
 					if (yA != 0)
@@ -395,6 +413,7 @@ namespace MivaFen.Render.Xamarin.Android
 					if (propStoreHeader[childWrapper + i] < 255)
 					{
 						yA = (Byte)(yA * propStoreHeader[childWrapper + i] + 255 >> 8);
+						yB = (Byte)(yB * propStoreHeader[childWrapper + i] + 255 >> 8);
 					}
 
 					if (yA != 0)
@@ -438,6 +457,7 @@ namespace MivaFen.Render.Xamarin.Android
                     if (queryInitialized[propStoreHeader + i] < 255)
                     {
                         yA = (Byte)(yA * queryInitialized[propStoreHeader + i] + 255 >> 8);
+                        yB = (Byte)(yB * queryInitialized[propStoreHeader + i] + 255 >> 8);
                     }
 
                     if (yA != 0)
