@@ -34,7 +34,12 @@ namespace MivaFen.Render.Xamarin.Android
                 // 128 gives (25600 + 255) >> 8 = 100. A full mask of 255 leaves alpha unchanged,
                 // so the multiply is skipped.
                 if (variableCollection[nodePosition + i] < 255)
+                {
                     a1 = (byte)((a1 * variableCollection[nodePosition + i] + 255) >> 8);
+                    r1 = (byte)((r1 * variableCollection[nodePosition + i] + 255) >> 8);
+                    g1 = (byte)((g1 * variableCollection[nodePosition + i] + 255) >> 8);
+                    b1 = (byte)((b1 * variableCollection[nodePosition + i] + 255) >> 8);
+                }
                 // Coverage can round the alpha down to zero, for example alpha 1 at mask 1. A zero
                 // alpha contributes nothing, so the pixel is left untouched.
                 if (a1 == 0)
@@ -67,7 +72,7 @@ namespace MivaFen.Render.Xamarin.Android
         }
         /// <summary>
         /// Solid-colour variant. pathToken is one packed ARGB colour and the mask supplies
-        /// per-pixel coverage. The colour channels are unpacked once, outside the loop.
+        /// per-pixel coverage.
         /// </summary>
         internal override void RebuildResource(int[] timerPosition, int parentContainer, int uriCount, int pathToken, byte[] messagePosition, int variableCollection)
         {
@@ -75,19 +80,24 @@ namespace MivaFen.Render.Xamarin.Android
             byte r1, g1, b1, a1;
             byte r, g, b, a;
 
-            r1 = (byte)((pathToken >> 16) & 255);
-            g1 = (byte)((pathToken >> 8) & 255);
-            b1 = (byte)(pathToken & 255);
 
             for (var i = 0; i < uriCount; i++)
             {
                 if (messagePosition[variableCollection + i] == 0)
                     continue;
-                // Alpha is reloaded from the packed colour on every pixel because the coverage
-                // scaling below overwrites a1.
+                // The colour is reloaded from the packed value on every pixel because the coverage
+                // scaling below overwrites it.
                 a1 = (byte)((pathToken >> 24) & 255);
+                r1 = (byte)((pathToken >> 16) & 255);
+                g1 = (byte)((pathToken >> 8) & 255);
+                b1 = (byte)(pathToken & 255);
                 if (messagePosition[variableCollection + i] < 255)
+                {
                     a1 = (byte)((a1 * messagePosition[variableCollection + i] + 255) >> 8);
+                    r1 = (byte)((r1 * messagePosition[variableCollection + i] + 255) >> 8);
+                    g1 = (byte)((g1 * messagePosition[variableCollection + i] + 255) >> 8);
+                    b1 = (byte)((b1 * messagePosition[variableCollection + i] + 255) >> 8);
+                }
                 if (a1 == 0)
                     continue;
                 a0 = (byte)((timerPosition[parentContainer + i] >> 24) & 255);
@@ -125,7 +135,12 @@ namespace MivaFen.Render.Xamarin.Android
                 a1 = pathToken[messagePosition + 4 * i + 3];
 
                 if (variableCollection[nodePosition + i] < 255)
+                {
                     a1 = (byte)((a1 * variableCollection[nodePosition + i] + 255) >> 8);
+                    r1 = (byte)((r1 * variableCollection[nodePosition + i] + 255) >> 8);
+                    g1 = (byte)((g1 * variableCollection[nodePosition + i] + 255) >> 8);
+                    b1 = (byte)((b1 * variableCollection[nodePosition + i] + 255) >> 8);
+                }
                 if (a1 == 0)
                     continue;
                 r0 = timerPosition[parentContainer + 4 * i];
@@ -155,17 +170,22 @@ namespace MivaFen.Render.Xamarin.Android
             byte r1, g1, b1, a1;
             byte r, g, b, a;
 
-            r1 = (byte)((pathToken >> 16) & 255);
-            g1 = (byte)((pathToken >> 8) & 255);
-            b1 = (byte)(pathToken & 255);
 
             for (var i = 0; i < uriCount; i++)
             {
                 if (messagePosition[variableCollection + i] == 0)
                     continue;
                 a1 = (byte)((pathToken >> 24) & 255);
+                r1 = (byte)((pathToken >> 16) & 255);
+                g1 = (byte)((pathToken >> 8) & 255);
+                b1 = (byte)(pathToken & 255);
                 if (messagePosition[variableCollection + i] < 255)
+                {
                     a1 = (byte)((a1 * messagePosition[variableCollection + i] + 255) >> 8);
+                    r1 = (byte)((r1 * messagePosition[variableCollection + i] + 255) >> 8);
+                    g1 = (byte)((g1 * messagePosition[variableCollection + i] + 255) >> 8);
+                    b1 = (byte)((b1 * messagePosition[variableCollection + i] + 255) >> 8);
+                }
                 if (a1 == 0)
                     continue;
                 r0 = timerPosition[parentContainer + 4 * i];
@@ -209,7 +229,12 @@ namespace MivaFen.Render.Xamarin.Android
                 a1 = pathToken[messagePosition + 4 * i + 3];
 
                 if (variableCollection[nodePosition + i] < 255)
+                {
                     a1 = (byte)((a1 * variableCollection[nodePosition + i] + 255) >> 8);
+                    r1 = (byte)((r1 * variableCollection[nodePosition + i] + 255) >> 8);
+                    g1 = (byte)((g1 * variableCollection[nodePosition + i] + 255) >> 8);
+                    b1 = (byte)((b1 * variableCollection[nodePosition + i] + 255) >> 8);
+                }
                 if (a1 == 0)
                     continue;
                 r0 = timerPosition[parentContainer + 3 * i];
@@ -238,17 +263,22 @@ namespace MivaFen.Render.Xamarin.Android
             byte r1, g1, b1, a1;
             byte r, g, b;
 
-            r1 = (byte)((pathToken >> 16) & 255);
-            g1 = (byte)((pathToken >> 8) & 255);
-            b1 = (byte)(pathToken & 255);
 
             for (var i = 0; i < uriCount; i++)
             {
                 if (messagePosition[variableCollection + i] == 0)
                     continue;
                 a1 = (byte)((pathToken >> 24) & 255);
+                r1 = (byte)((pathToken >> 16) & 255);
+                g1 = (byte)((pathToken >> 8) & 255);
+                b1 = (byte)(pathToken & 255);
                 if (messagePosition[variableCollection + i] < 255)
+                {
                     a1 = (byte)((a1 * messagePosition[variableCollection + i] + 255) >> 8);
+                    r1 = (byte)((r1 * messagePosition[variableCollection + i] + 255) >> 8);
+                    g1 = (byte)((g1 * messagePosition[variableCollection + i] + 255) >> 8);
+                    b1 = (byte)((b1 * messagePosition[variableCollection + i] + 255) >> 8);
+                }
                 if (a1 == 0)
                     continue;
                 r0 = timerPosition[parentContainer + 3 * i];
@@ -287,7 +317,10 @@ namespace MivaFen.Render.Xamarin.Android
                 // There is no separate zero-mask check here. A mask of 0 gives (a1 * 0 + 255) >> 8
                 // = 0, so the a1 == 0 test below skips the pixel anyway.
                 if (variableCollection[nodePosition + i] < 255)
+                {
                     a1 = (byte)((a1 * variableCollection[nodePosition + i] + 255) >> 8);
+                    r1 = (byte)((r1 * variableCollection[nodePosition + i] + 255) >> 8);
+                }
                 if (a1 == 0)
                     continue;
                 r0 = timerPosition[parentContainer + i];
@@ -310,13 +343,16 @@ namespace MivaFen.Render.Xamarin.Android
             byte r1, a1;
             byte r;
 
-            r1 = (byte)(pathToken & 255);
 
             for (var i = 0; i < uriCount; i++)
             {
                 a1 = (byte)((pathToken >> 8) & 255);
+                r1 = (byte)(pathToken & 255);
                 if (messagePosition[variableCollection + i] < 255)
+                {
                     a1 = (byte)((a1 * messagePosition[variableCollection + i] + 255) >> 8);
+                    r1 = (byte)((r1 * messagePosition[variableCollection + i] + 255) >> 8);
+                }
                 if (a1 == 0)
                     continue;
                 r0 = timerPosition[parentContainer + i];
