@@ -35,6 +35,9 @@ namespace MivaFen.Render.Xamarin.Android
                             // Example: source alpha 255 at coverage 64 gives (16320 + 255) >> 8 =
                             // 64.
                             srcAlpha = (byte)((srcAlpha * activeCancel[optionsMap + i] + 255) >> 8);
+                            srcRed = (byte)((srcRed * activeCancel[optionsMap + i] + 255) >> 8);
+                            srcGreen = (byte)((srcGreen * activeCancel[optionsMap + i] + 255) >> 8);
+                            srcBlue = (byte)((srcBlue * activeCancel[optionsMap + i] + 255) >> 8);
                         }
                         // Nothing is written while the scaled source alpha is zero.
                         if (srcAlpha != 0)
@@ -83,6 +86,9 @@ namespace MivaFen.Render.Xamarin.Android
                         if (outputList[activeCancel + i] < 255)
                         {
                             srcAlpha = (byte)((srcAlpha * outputList[activeCancel + i] + 255) >> 8);
+                            srcRed = (byte)((srcRed * outputList[activeCancel + i] + 255) >> 8);
+                            srcGreen = (byte)((srcGreen * outputList[activeCancel + i] + 255) >> 8);
+                            srcBlue = (byte)((srcBlue * outputList[activeCancel + i] + 255) >> 8);
                         }
                         if (srcAlpha != 0)
                         {
@@ -123,6 +129,9 @@ namespace MivaFen.Render.Xamarin.Android
                         if (activeCancel[optionsMap + i] < 255)
                         {
                             srcAlpha = (byte)((srcAlpha * activeCancel[optionsMap + i] + 255) >> 8);
+                            srcRed = (byte)((srcRed * activeCancel[optionsMap + i] + 255) >> 8);
+                            srcGreen = (byte)((srcGreen * activeCancel[optionsMap + i] + 255) >> 8);
+                            srcBlue = (byte)((srcBlue * activeCancel[optionsMap + i] + 255) >> 8);
                         }
                         if (srcAlpha != 0)
                         {
@@ -166,6 +175,9 @@ namespace MivaFen.Render.Xamarin.Android
                         if (outputList[activeCancel + i] < 255)
                         {
                             srcAlpha = (byte)((srcAlpha * outputList[activeCancel + i] + 255) >> 8);
+                            srcRed = (byte)((srcRed * outputList[activeCancel + i] + 255) >> 8);
+                            srcGreen = (byte)((srcGreen * outputList[activeCancel + i] + 255) >> 8);
+                            srcBlue = (byte)((srcBlue * outputList[activeCancel + i] + 255) >> 8);
                         }
                         if (srcAlpha != 0)
                         {
@@ -212,6 +224,9 @@ namespace MivaFen.Render.Xamarin.Android
                         if (activeCancel[optionsMap + i] < 255)
                         {
                             srcAlpha = (byte)((srcAlpha * activeCancel[optionsMap + i] + 255) >> 8);
+                            srcRed = (byte)((srcRed * activeCancel[optionsMap + i] + 255) >> 8);
+                            srcGreen = (byte)((srcGreen * activeCancel[optionsMap + i] + 255) >> 8);
+                            srcBlue = (byte)((srcBlue * activeCancel[optionsMap + i] + 255) >> 8);
                         }
                         if (srcAlpha != 0)
                         {
@@ -257,6 +272,9 @@ namespace MivaFen.Render.Xamarin.Android
                         if (outputList[activeCancel + i] < 255)
                         {
                             srcAlpha = (byte)((srcAlpha * outputList[activeCancel + i] + 255) >> 8);
+                            srcRed = (byte)((srcRed * outputList[activeCancel + i] + 255) >> 8);
+                            srcGreen = (byte)((srcGreen * outputList[activeCancel + i] + 255) >> 8);
+                            srcBlue = (byte)((srcBlue * outputList[activeCancel + i] + 255) >> 8);
                         }
                         if (srcAlpha != 0)
                         {
@@ -297,6 +315,7 @@ namespace MivaFen.Render.Xamarin.Android
                         if (activeCancel[optionsMap + i] < 255)
                         {
                             srcAlpha = (byte)((srcAlpha * activeCancel[optionsMap + i] + 255) >> 8);
+                            srcGray = (byte)((srcGray * activeCancel[optionsMap + i] + 255) >> 8);
                         }
                         if (srcAlpha != 0)
                         {
@@ -335,6 +354,7 @@ namespace MivaFen.Render.Xamarin.Android
                         if (outputList[activeCancel + i] < 255)
                         {
                             srcAlpha = (byte)((srcAlpha * outputList[activeCancel + i] + 255) >> 8);
+                            srcGray = (byte)((srcGray * outputList[activeCancel + i] + 255) >> 8);
                         }
                         if (srcAlpha != 0)
                         {
