@@ -38,6 +38,9 @@ namespace MivaFen.Render.Xamarin.Android
 						// example, alpha 200 with mask 128 gives (25600 + 255) >> 8 = 100. Alpha 0
 						// stays 0.
 						sourceAlpha = (Byte)(sourceAlpha * mask[maskOffset + index] + 255 >> 8);
+						sourceRed = (Byte)(sourceRed * mask[maskOffset + index] + 255 >> 8);
+						sourceGreen = (Byte)(sourceGreen * mask[maskOffset + index] + 255 >> 8);
+						sourceBlue = (Byte)(sourceBlue * mask[maskOffset + index] + 255 >> 8);
 					}
 					// After masking, alpha can reach zero. The pixel is then skipped, so the
 					// target keeps its exact value rather than a rounded one.
@@ -93,6 +96,9 @@ namespace MivaFen.Render.Xamarin.Android
 					if (mask[maskOffset + index] < 255)
 					{
 						sourceAlpha = (Byte)(sourceAlpha * mask[maskOffset + index] + 255 >> 8);
+						sourceRed = (Byte)(sourceRed * mask[maskOffset + index] + 255 >> 8);
+						sourceGreen = (Byte)(sourceGreen * mask[maskOffset + index] + 255 >> 8);
+						sourceBlue = (Byte)(sourceBlue * mask[maskOffset + index] + 255 >> 8);
 					}
 					if (sourceAlpha != 0)
 					{
@@ -130,6 +136,9 @@ namespace MivaFen.Render.Xamarin.Android
 					if (mask[maskOffset + index] < 255)
 					{
 						sourceAlpha = (Byte)(sourceAlpha * mask[maskOffset + index] + 255 >> 8);
+						sourceRed = (Byte)(sourceRed * mask[maskOffset + index] + 255 >> 8);
+						sourceGreen = (Byte)(sourceGreen * mask[maskOffset + index] + 255 >> 8);
+						sourceBlue = (Byte)(sourceBlue * mask[maskOffset + index] + 255 >> 8);
 					}
 					if (sourceAlpha != 0)
 					{
@@ -172,6 +181,9 @@ namespace MivaFen.Render.Xamarin.Android
 					if (mask[maskOffset + index] < 255)
 					{
 						sourceAlpha = (Byte)(sourceAlpha * mask[maskOffset + index] + 255 >> 8);
+						sourceRed = (Byte)(sourceRed * mask[maskOffset + index] + 255 >> 8);
+						sourceGreen = (Byte)(sourceGreen * mask[maskOffset + index] + 255 >> 8);
+						sourceBlue = (Byte)(sourceBlue * mask[maskOffset + index] + 255 >> 8);
 					}
 					if (sourceAlpha != 0)
 					{
@@ -215,6 +227,9 @@ namespace MivaFen.Render.Xamarin.Android
 					if (mask[maskOffset + index] < 255)
 					{
 						sourceAlpha = (Byte)(sourceAlpha * mask[maskOffset + index] + 255 >> 8);
+						sourceRed = (Byte)(sourceRed * mask[maskOffset + index] + 255 >> 8);
+						sourceGreen = (Byte)(sourceGreen * mask[maskOffset + index] + 255 >> 8);
+						sourceBlue = (Byte)(sourceBlue * mask[maskOffset + index] + 255 >> 8);
 					}
 					if (sourceAlpha != 0)
 					{
@@ -254,6 +269,9 @@ namespace MivaFen.Render.Xamarin.Android
 					if (mask[maskOffset + index] < 255)
 					{
 						sourceAlpha = (Byte)(sourceAlpha * mask[maskOffset + index] + 255 >> 8);
+						sourceRed = (Byte)(sourceRed * mask[maskOffset + index] + 255 >> 8);
+						sourceGreen = (Byte)(sourceGreen * mask[maskOffset + index] + 255 >> 8);
+						sourceBlue = (Byte)(sourceBlue * mask[maskOffset + index] + 255 >> 8);
 					}
 					if (sourceAlpha != 0)
 					{
@@ -291,6 +309,7 @@ namespace MivaFen.Render.Xamarin.Android
 					if (mask[maskOffset + index] < 255)
 					{
 						sourceAlpha = (Byte)(sourceAlpha * mask[maskOffset + index] + 255 >> 8);
+						sourceGray = (Byte)(sourceGray * mask[maskOffset + index] + 255 >> 8);
 					}
 					if (sourceAlpha != 0)
 					{
@@ -321,6 +340,7 @@ namespace MivaFen.Render.Xamarin.Android
 					if (mask[maskOffset + index] < 255)
 					{
 						sourceAlpha = (Byte)(sourceAlpha * mask[maskOffset + index] + 255 >> 8);
+						sourceGray = (Byte)(sourceGray * mask[maskOffset + index] + 255 >> 8);
 					}
 					if (sourceAlpha != 0)
 					{
