@@ -29,7 +29,12 @@ namespace MivaFen.Render.Xamarin.Android
 					// Mask 255 is treated as full coverage and skips the scaling; the +0xff
 					// rounding means sa 255 with mask 128 gives (32640+255)>>8 = 128.
 					if ( previousReason [ childReason + i ] < 255 )
+					{
 						sa = (byte)((sa * previousReason [ childReason + i ] + 0xff) >> 8);
+						sr = (byte)((sr * previousReason [ childReason + i ] + 0xff) >> 8);
+						sg = (byte)((sg * previousReason [ childReason + i ] + 0xff) >> 8);
+						sb = (byte)((sb * previousReason [ childReason + i ] + 0xff) >> 8);
+					}
 
 					// After masking, zero source alpha would leave the pixel unchanged, so the
 					// write is skipped.
@@ -78,7 +83,12 @@ namespace MivaFen.Render.Xamarin.Android
 					byte sb = (byte)(lineInstance & 0xff);
 
 					if ( variableCollection [ previousReason + i ] < 255 )
+					{
 						sa = (byte)((sa * variableCollection [ previousReason + i ] + 0xff) >> 8);
+						sr = (byte)((sr * variableCollection [ previousReason + i ] + 0xff) >> 8);
+						sg = (byte)((sg * variableCollection [ previousReason + i ] + 0xff) >> 8);
+						sb = (byte)((sb * variableCollection [ previousReason + i ] + 0xff) >> 8);
+					}
 
 					if ( sa != 0 )
 					{
@@ -117,7 +127,12 @@ namespace MivaFen.Render.Xamarin.Android
 					byte sa = lineInstance [ variableCollection + 4 * i + 3 ];
 
 					if ( previousReason [ childReason + i ] < 255 )
+					{
 						sa = (byte)((sa * previousReason [ childReason + i ] + 0xff) >> 8);
+						sr = (byte)((sr * previousReason [ childReason + i ] + 0xff) >> 8);
+						sg = (byte)((sg * previousReason [ childReason + i ] + 0xff) >> 8);
+						sb = (byte)((sb * previousReason [ childReason + i ] + 0xff) >> 8);
+					}
 
 					if ( sa != 0 )
 					{
@@ -159,7 +174,12 @@ namespace MivaFen.Render.Xamarin.Android
 					byte sb = (byte)(lineInstance & 0xff);
 
 					if ( variableCollection [ previousReason + i ] < 255 )
+					{
 						sa = (byte)((sa * variableCollection [ previousReason + i ] + 0xff) >> 8);
+						sr = (byte)((sr * variableCollection [ previousReason + i ] + 0xff) >> 8);
+						sg = (byte)((sg * variableCollection [ previousReason + i ] + 0xff) >> 8);
+						sb = (byte)((sb * variableCollection [ previousReason + i ] + 0xff) >> 8);
+					}
 
 					if ( sa != 0 )
 					{
@@ -204,7 +224,12 @@ namespace MivaFen.Render.Xamarin.Android
 					byte sa = lineInstance [ variableCollection + 4 * i + 3 ];
 
 					if ( previousReason [ childReason + i ] < 255 )
+					{
 						sa = (byte)((sa * previousReason [ childReason + i ] + 0xff) >> 8);
+						sr = (byte)((sr * previousReason [ childReason + i ] + 0xff) >> 8);
+						sg = (byte)((sg * previousReason [ childReason + i ] + 0xff) >> 8);
+						sb = (byte)((sb * previousReason [ childReason + i ] + 0xff) >> 8);
+					}
 
 					if ( sa != 0 )
 					{
@@ -245,7 +270,12 @@ namespace MivaFen.Render.Xamarin.Android
 					byte sb = (byte)(lineInstance & 0xff);
 
 					if ( variableCollection [ previousReason + i ] < 255 )
+					{
 						sa = (byte)((sa * variableCollection [ previousReason + i ] + 0xff) >> 8);
+						sr = (byte)((sr * variableCollection [ previousReason + i ] + 0xff) >> 8);
+						sg = (byte)((sg * variableCollection [ previousReason + i ] + 0xff) >> 8);
+						sb = (byte)((sb * variableCollection [ previousReason + i ] + 0xff) >> 8);
+					}
 
 					if ( sa != 0 )
 					{
@@ -283,7 +313,10 @@ namespace MivaFen.Render.Xamarin.Android
 					byte sa = lineInstance [ variableCollection + 2 * i + 1 ];
 
 					if ( previousReason [ childReason + i ] < 255 )
+					{
 						sa = (byte)((sa * previousReason [ childReason + i ] + 0xff) >> 8);
+						sv = (byte)((sv * previousReason [ childReason + i ] + 0xff) >> 8);
+					}
 
 					if ( sa != 0 )
 					{
@@ -315,7 +348,10 @@ namespace MivaFen.Render.Xamarin.Android
 					byte sv = (byte)(lineInstance & 0xff);
 
 					if ( variableCollection [ previousReason + i ] < 255 )
+					{
 						sa = (byte)((sa * variableCollection [ previousReason + i ] + 0xff) >> 8);
+						sv = (byte)((sv * variableCollection [ previousReason + i ] + 0xff) >> 8);
+					}
 
 					if ( sa != 0 )
 					{
