@@ -11,8 +11,8 @@ namespace MivaFen.Render.Xamarin.Android
         }
 
         /// <summary>
-        /// Per-pixel packed ARGB source. Unlike the other two modes, coverage scales only the alpha
-        /// here; the colour channels are not scaled.
+        /// Per-pixel packed ARGB source. As in the other two modes, coverage scales the colour
+        /// channels as well as the alpha.
         /// </summary>
         internal override void RemoveDevice (int [] currentWindow, int managerLength, int currentMessage, int [] caption, int colorSet, byte [] generatorCount, int keywords)
         {
@@ -29,9 +29,12 @@ namespace MivaFen.Render.Xamarin.Android
 
 			if (generatorCount [keywords + i] < 0xFF)
                     {
-			      // Only alpha takes coverage here, so the 2*f < e test compares the unscaled
+			      // Colour takes coverage with alpha, so the 2*f < e test compares the scaled
 			      // colour against the coverage-scaled alpha.
 			      e = (byte) (((e * generatorCount [keywords + i] + 0xFF) >> 8));
+			      f = (byte) (((f * generatorCount [keywords + i] + 0xFF) >> 8));
+			      g = (byte) (((g * generatorCount [keywords + i] + 0xFF) >> 8));
+			      h = (byte) (((h * generatorCount [keywords + i] + 0xFF) >> 8));
                     }
 
                 if (e != 0)
@@ -67,8 +70,8 @@ namespace MivaFen.Render.Xamarin.Android
         }
 
         /// <summary>
-        /// Solid colour overload of hard light into packed ARGB ints; only the alpha is scaled by
-        /// coverage.
+        /// Solid colour overload of hard light into packed ARGB ints; the colour and its alpha are
+        /// scaled by coverage.
         /// </summary>
         internal override void RemoveDevice (int [] currentWindow, int managerLength, int currentMessage, int caption, byte [] colorSet, int generatorCount)
         {
@@ -87,6 +90,9 @@ namespace MivaFen.Render.Xamarin.Android
                    {
 
 				   e = (byte) (((e * colorSet [generatorCount + i] + 0xFF) >> 8));
+				   f = (byte) (((f * colorSet [generatorCount + i] + 0xFF) >> 8));
+				   g = (byte) (((g * colorSet [generatorCount + i] + 0xFF) >> 8));
+				   h = (byte) (((h * colorSet [generatorCount + i] + 0xFF) >> 8));
 			      }
 
                     if (e != 0)
@@ -133,6 +139,9 @@ namespace MivaFen.Render.Xamarin.Android
                     if (generatorCount [keywords + i] < 0xFF)
                     {
                         e = (byte) (((e * generatorCount [keywords + i] + 0xFF) >> 8));
+                        f = (byte) (((f * generatorCount [keywords + i] + 0xFF) >> 8));
+                        g = (byte) (((g * generatorCount [keywords + i] + 0xFF) >> 8));
+                        h = (byte) (((h * generatorCount [keywords + i] + 0xFF) >> 8));
                     }
 
                     if (e != 0)
@@ -181,6 +190,9 @@ namespace MivaFen.Render.Xamarin.Android
 		            if (colorSet [generatorCount + i] < 0xFF)
                     {
                         e = (byte) (((e * colorSet [generatorCount + i] + 0xFF) >> 8));
+                        f = (byte) (((f * colorSet [generatorCount + i] + 0xFF) >> 8));
+                        g = (byte) (((g * colorSet [generatorCount + i] + 0xFF) >> 8));
+                        h = (byte) (((h * colorSet [generatorCount + i] + 0xFF) >> 8));
 			        }
 
                     if (e != 0)
@@ -232,6 +244,9 @@ namespace MivaFen.Render.Xamarin.Android
                     if (generatorCount [keywords + i] < 0xFF)
                     {
                         e = (byte) (((e * generatorCount [keywords + i] + 0xFF) >> 8));
+                        f = (byte) (((f * generatorCount [keywords + i] + 0xFF) >> 8));
+                        g = (byte) (((g * generatorCount [keywords + i] + 0xFF) >> 8));
+                        h = (byte) (((h * generatorCount [keywords + i] + 0xFF) >> 8));
                     }
 
                     if (e != 0)
@@ -279,6 +294,9 @@ namespace MivaFen.Render.Xamarin.Android
                     if (colorSet [generatorCount + i] < 0xFF)
                     {
                         e = (byte) (((e * colorSet [generatorCount + i] + 0xFF) >> 8));
+                        f = (byte) (((f * colorSet [generatorCount + i] + 0xFF) >> 8));
+                        g = (byte) (((g * colorSet [generatorCount + i] + 0xFF) >> 8));
+                        h = (byte) (((h * colorSet [generatorCount + i] + 0xFF) >> 8));
                     }
 
                     if (e != 0)
@@ -323,6 +341,7 @@ namespace MivaFen.Render.Xamarin.Android
                     if (generatorCount [keywords + i] < 0xFF)
                     {
                         c = (byte) (((c * generatorCount [keywords + i] + 0xFF) >> 8));
+                        d = (byte) (((d * generatorCount [keywords + i] + 0xFF) >> 8));
                     }
 
                     if (c != 0)
@@ -362,6 +381,7 @@ namespace MivaFen.Render.Xamarin.Android
                     if (colorSet [generatorCount + i] < 0xFF)
                     {
                         c = (byte) (((c * colorSet [generatorCount + i] + 0xFF) >> 8));
+                        d = (byte) (((d * colorSet [generatorCount + i] + 0xFF) >> 8));
                     }
 
                     if (c != 0)
