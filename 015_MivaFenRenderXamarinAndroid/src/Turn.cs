@@ -26,8 +26,7 @@ namespace MivaFen.Render.Xamarin.Android
                 if (idPosition[activeOptions + i] != 0)
                 {
                     // All four source channels are unpacked before the coverage test below,
-                    // because alpha is scaled by coverage while the colour channels are used as
-                    // stored.
+                    // because coverage scales the colour channels as well as alpha.
                     sourceAlpha = (byte)((fontHeader[pathCount + i] >> 0x18) & 0xff);
                     sourceRed = (byte)((fontHeader[pathCount + i] >> 0x10) & 0xff);
                     sourceGreen = (byte)((fontHeader[pathCount + i] >> 0x8) & 0xff);
@@ -37,6 +36,9 @@ namespace MivaFen.Render.Xamarin.Android
                     if (idPosition[activeOptions + i] < 255)
                     {
                         sourceAlpha = (byte)((sourceAlpha * idPosition[activeOptions + i] + 255) >> 8);
+                        sourceRed = (byte)((sourceRed * idPosition[activeOptions + i] + 255) >> 8);
+                        sourceGreen = (byte)((sourceGreen * idPosition[activeOptions + i] + 255) >> 8);
+                        sourceBlue = (byte)((sourceBlue * idPosition[activeOptions + i] + 255) >> 8);
                     }
                     // Scaling can round alpha to zero, and a zero source must leave the
                     // destination bit for bit unchanged. The check therefore comes after the
@@ -84,20 +86,22 @@ namespace MivaFen.Render.Xamarin.Android
             byte resultAlpha, resultRed, resultGreen, resultBlue;
             byte sourceAlpha, sourceRed, sourceGreen, sourceBlue;
             byte normAlpha, deltaAlpha;
-            // Colour channels do not change per pixel, so they are unpacked once outside the loop.
-            sourceRed = (byte)((fontHeader >> 0x10) & 0xff);
-            sourceGreen = (byte)((fontHeader >> 0x8) & 0xff);
-            sourceBlue = (byte)(fontHeader & 0xff);
             for (int i = 0; i < previousReason; i++)
             {
                 if (pathCount[idPosition + i] != 0)
                 {
-                    // Alpha is re-read from the colour on every pixel because the coverage scaling
-                    // below overwrites it.
+                    // The colour is re-read on every pixel because the coverage scaling below
+                    // overwrites it.
                     sourceAlpha = (byte)((fontHeader >> 0x18) & 0xff);
+                    sourceRed = (byte)((fontHeader >> 0x10) & 0xff);
+                    sourceGreen = (byte)((fontHeader >> 0x8) & 0xff);
+                    sourceBlue = (byte)(fontHeader & 0xff);
                     if (pathCount[idPosition + i] < 255)
                     {
                         sourceAlpha = (byte)((sourceAlpha * pathCount[idPosition + i] + 255) >> 8);
+                        sourceRed = (byte)((sourceRed * pathCount[idPosition + i] + 255) >> 8);
+                        sourceGreen = (byte)((sourceGreen * pathCount[idPosition + i] + 255) >> 8);
+                        sourceBlue = (byte)((sourceBlue * pathCount[idPosition + i] + 255) >> 8);
                     }
                     if (sourceAlpha != 0)
                     {
@@ -140,6 +144,9 @@ namespace MivaFen.Render.Xamarin.Android
                     if (idPosition[activeOptions + i] < 255)
                     {
                         sourceAlpha = (byte)((sourceAlpha * idPosition[activeOptions + i] + 255) >> 8);
+                        sourceRed = (byte)((sourceRed * idPosition[activeOptions + i] + 255) >> 8);
+                        sourceGreen = (byte)((sourceGreen * idPosition[activeOptions + i] + 255) >> 8);
+                        sourceBlue = (byte)((sourceBlue * idPosition[activeOptions + i] + 255) >> 8);
                     }
                     if (sourceAlpha != 0)
                     {
@@ -173,17 +180,20 @@ namespace MivaFen.Render.Xamarin.Android
             byte resultAlpha, resultRed, resultGreen, resultBlue;
             byte sourceAlpha, sourceRed, sourceGreen, sourceBlue;
             byte normAlpha, deltaAlpha;
-            sourceRed = (byte)((fontHeader >> 0x10) & 0xff);
-            sourceGreen = (byte)((fontHeader >> 0x8) & 0xff);
-            sourceBlue = (byte)(fontHeader & 0xff);
             for (int i = 0; i < previousReason; i++)
             {
                 if (pathCount[idPosition + i] != 0)
                 {
                     sourceAlpha = (byte)((fontHeader >> 0x18) & 0xff);
+                    sourceRed = (byte)((fontHeader >> 0x10) & 0xff);
+                    sourceGreen = (byte)((fontHeader >> 0x8) & 0xff);
+                    sourceBlue = (byte)(fontHeader & 0xff);
                     if (pathCount[idPosition + i] < 255)
                     {
                         sourceAlpha = (byte)((sourceAlpha * pathCount[idPosition + i] + 255) >> 8);
+                        sourceRed = (byte)((sourceRed * pathCount[idPosition + i] + 255) >> 8);
+                        sourceGreen = (byte)((sourceGreen * pathCount[idPosition + i] + 255) >> 8);
+                        sourceBlue = (byte)((sourceBlue * pathCount[idPosition + i] + 255) >> 8);
                     }
                     if (sourceAlpha != 0)
                     {
@@ -232,6 +242,9 @@ namespace MivaFen.Render.Xamarin.Android
                     if (idPosition[activeOptions + i] < 255)
                     {
                         sourceAlpha = (byte)((sourceAlpha * idPosition[activeOptions + i] + 255) >> 8);
+                        sourceRed = (byte)((sourceRed * idPosition[activeOptions + i] + 255) >> 8);
+                        sourceGreen = (byte)((sourceGreen * idPosition[activeOptions + i] + 255) >> 8);
+                        sourceBlue = (byte)((sourceBlue * idPosition[activeOptions + i] + 255) >> 8);
                     }
                     if (sourceAlpha != 0)
                     {
@@ -266,17 +279,20 @@ namespace MivaFen.Render.Xamarin.Android
             byte sourceAlpha, sourceRed, sourceGreen, sourceBlue;
             byte normAlpha = 255;
             byte invAlpha, deltaAlpha;
-            sourceRed = (byte)((fontHeader >> 0x10) & 0xff);
-            sourceGreen = (byte)((fontHeader >> 0x8) & 0xff);
-            sourceBlue = (byte)(fontHeader & 0xff);
             for (int i = 0; i < previousReason; i++)
             {
                 if (pathCount[idPosition + i] != 0)
                 {
                     sourceAlpha = (byte)((fontHeader >> 0x18) & 0xff);
+                    sourceRed = (byte)((fontHeader >> 0x10) & 0xff);
+                    sourceGreen = (byte)((fontHeader >> 0x8) & 0xff);
+                    sourceBlue = (byte)(fontHeader & 0xff);
                     if (pathCount[idPosition + i] < 255)
                     {
                         sourceAlpha = (byte)((sourceAlpha * pathCount[idPosition + i] + 255) >> 8);
+                        sourceRed = (byte)((sourceRed * pathCount[idPosition + i] + 255) >> 8);
+                        sourceGreen = (byte)((sourceGreen * pathCount[idPosition + i] + 255) >> 8);
+                        sourceBlue = (byte)((sourceBlue * pathCount[idPosition + i] + 255) >> 8);
                     }
                     if (sourceAlpha != 0)
                     {
@@ -319,6 +335,7 @@ namespace MivaFen.Render.Xamarin.Android
                     if (idPosition[activeOptions + i] < 255)
                     {
                         sourceAlpha = (byte)((sourceAlpha * idPosition[activeOptions + i] + 255) >> 8);
+                        sourceRed = (byte)((sourceRed * idPosition[activeOptions + i] + 255) >> 8);
                     }
                     if (sourceAlpha != 0)
                     {
@@ -345,15 +362,16 @@ namespace MivaFen.Render.Xamarin.Android
             byte sourceAlpha, sourceRed;
             byte normAlpha = 255;
             byte invAlpha, deltaAlpha;
-            sourceRed = (byte)(fontHeader & 0xff);
             for (int i = 0; i < previousReason; i++)
             {
                 if (pathCount[idPosition + i] != 0)
                 {
                     sourceAlpha = (byte)((fontHeader >> 0x8) & 0xff);
+                    sourceRed = (byte)(fontHeader & 0xff);
                     if (pathCount[idPosition + i] < 255)
                     {
                         sourceAlpha = (byte)((sourceAlpha * pathCount[idPosition + i] + 255) >> 8);
+                        sourceRed = (byte)((sourceRed * pathCount[idPosition + i] + 255) >> 8);
                     }
                     if (sourceAlpha != 0)
                     {
