@@ -33,15 +33,18 @@ namespace MivaFen.Inspector
                     byte srcColor1 = (byte)(src[srcOffset + i] >> PaneManagerContextEditor.SaveLine(60822) & PaneManagerContextEditor.SaveLine(60826));
                     byte srcColor2 = (byte)(src[srcOffset + i] & PaneManagerContextEditor.SaveLine(60830));
 
-                    // Only partial coverage scales alpha. At full coverage the stored alpha is
-                    // used as it is, which saves a multiply and avoids rounding drift on opaque
-                    // pixels.
+                    // Only partial coverage scales the channels. At full coverage the stored
+                    // values are used as they are, which saves a multiply and avoids rounding
+                    // drift on opaque pixels.
                     if (mask[maskOffset + i] < PaneManagerContextEditor.SaveLine(60834))
                     {
                         // A rounded fixed-point product of alpha and coverage. The added constant
                         // rounds before the shift divides, and the byte cast keeps the result in
                         // channel range.
                         srcAlpha = (byte)(srcAlpha * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(60838) >> PaneManagerContextEditor.SaveLine(60842));
+                        srcColor0 = (byte)(srcColor0 * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(60838) >> PaneManagerContextEditor.SaveLine(60842));
+                        srcColor1 = (byte)(srcColor1 * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(60838) >> PaneManagerContextEditor.SaveLine(60842));
+                        srcColor2 = (byte)(srcColor2 * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(60838) >> PaneManagerContextEditor.SaveLine(60842));
                     }
 
                     // This is checked again after scaling, because low coverage can round a
@@ -113,6 +116,9 @@ namespace MivaFen.Inspector
                         // color on every iteration and must not be hoisted out of the
                         // loop.
                         srcAlpha = (byte)(srcAlpha * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(61010) >> PaneManagerContextEditor.SaveLine(61014));
+                        srcColor0 = (byte)(srcColor0 * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(61010) >> PaneManagerContextEditor.SaveLine(61014));
+                        srcColor1 = (byte)(srcColor1 * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(61010) >> PaneManagerContextEditor.SaveLine(61014));
+                        srcColor2 = (byte)(srcColor2 * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(61010) >> PaneManagerContextEditor.SaveLine(61014));
                     }
 
                     if (srcAlpha > (uint)PaneManagerContextEditor.SaveLine(61018))
@@ -157,6 +163,9 @@ namespace MivaFen.Inspector
                     if (mask[maskOffset + i] < PaneManagerContextEditor.SaveLine(61178))
                     {
                         srcAlpha = (byte)(srcAlpha * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(61182) >> PaneManagerContextEditor.SaveLine(61186));
+                        srcColor0 = (byte)(srcColor0 * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(61182) >> PaneManagerContextEditor.SaveLine(61186));
+                        srcColor1 = (byte)(srcColor1 * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(61182) >> PaneManagerContextEditor.SaveLine(61186));
+                        srcColor2 = (byte)(srcColor2 * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(61182) >> PaneManagerContextEditor.SaveLine(61186));
                     }
 
                     if (srcAlpha > (uint)PaneManagerContextEditor.SaveLine(61190))
@@ -207,6 +216,9 @@ namespace MivaFen.Inspector
                     if (mask[maskOffset + i] < PaneManagerContextEditor.SaveLine(61366))
                     {
                         srcAlpha = (byte)(srcAlpha * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(61370) >> PaneManagerContextEditor.SaveLine(61374));
+                        srcColor0 = (byte)(srcColor0 * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(61370) >> PaneManagerContextEditor.SaveLine(61374));
+                        srcColor1 = (byte)(srcColor1 * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(61370) >> PaneManagerContextEditor.SaveLine(61374));
+                        srcColor2 = (byte)(srcColor2 * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(61370) >> PaneManagerContextEditor.SaveLine(61374));
                     }
 
                     if (srcAlpha > (uint)PaneManagerContextEditor.SaveLine(61378))
@@ -258,6 +270,9 @@ namespace MivaFen.Inspector
                     if (mask[maskOffset + i] < PaneManagerContextEditor.SaveLine(61558))
                     {
                         srcAlpha = (byte)(srcAlpha * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(61562) >> PaneManagerContextEditor.SaveLine(61566));
+                        srcColor0 = (byte)(srcColor0 * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(61562) >> PaneManagerContextEditor.SaveLine(61566));
+                        srcColor1 = (byte)(srcColor1 * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(61562) >> PaneManagerContextEditor.SaveLine(61566));
+                        srcColor2 = (byte)(srcColor2 * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(61562) >> PaneManagerContextEditor.SaveLine(61566));
                     }
 
                     if (srcAlpha > (uint)PaneManagerContextEditor.SaveLine(61570))
@@ -307,6 +322,9 @@ namespace MivaFen.Inspector
                     if (mask[maskOffset + i] < PaneManagerContextEditor.SaveLine(61726))
                     {
                         srcAlpha = (byte)(srcAlpha * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(61730) >> PaneManagerContextEditor.SaveLine(61734));
+                        srcColor0 = (byte)(srcColor0 * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(61730) >> PaneManagerContextEditor.SaveLine(61734));
+                        srcColor1 = (byte)(srcColor1 * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(61730) >> PaneManagerContextEditor.SaveLine(61734));
+                        srcColor2 = (byte)(srcColor2 * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(61730) >> PaneManagerContextEditor.SaveLine(61734));
                     }
 
                     if (srcAlpha > (uint)PaneManagerContextEditor.SaveLine(61738))
@@ -352,6 +370,7 @@ namespace MivaFen.Inspector
                     if (mask[maskOffset + i] < PaneManagerContextEditor.SaveLine(61878))
                     {
                         srcAlpha = (byte)(srcAlpha * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(61882) >> PaneManagerContextEditor.SaveLine(61886));
+                        srcGray = (byte)(srcGray * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(61882) >> PaneManagerContextEditor.SaveLine(61886));
                     }
 
                     if (srcAlpha > (uint)PaneManagerContextEditor.SaveLine(61890))
@@ -395,6 +414,7 @@ namespace MivaFen.Inspector
                     if (mask[maskOffset + i] < PaneManagerContextEditor.SaveLine(61950))
                     {
                         srcAlpha = (byte)(srcAlpha * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(61954) >> PaneManagerContextEditor.SaveLine(61958));
+                        srcGray = (byte)(srcGray * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(61954) >> PaneManagerContextEditor.SaveLine(61958));
                     }
 
                     if (srcAlpha > (uint)PaneManagerContextEditor.SaveLine(61962))
