@@ -81,7 +81,7 @@ namespace MivaFen.Render.Mono
 
 		/// <summary>
 		/// Solid packed colour source over a packed-int target, with the mask taken from nodeID at
-		/// lastCaption. Only alpha is masked, so the colour is unpacked again for each pixel.
+		/// lastCaption. The colour is masked, so it is unpacked again for each pixel.
 		/// </summary>
 		internal override void BatchBuildTeltanex(int[] syncObjectHandle, int firstNode, int nodeInstance, int handlerID, byte[] nodeID, int lastCaption)
 		{
@@ -100,6 +100,9 @@ namespace MivaFen.Render.Mono
 					if (nodeID[lastCaption + ta] < 255)
 					{
 						a1 = (byte)(((a1 * nodeID[lastCaption + ta] + 255) >> 8));
+						r1 = (byte)(((r1 * nodeID[lastCaption + ta] + 255) >> 8));
+						g1 = (byte)(((g1 * nodeID[lastCaption + ta] + 255) >> 8));
+						b1 = (byte)(((b1 * nodeID[lastCaption + ta] + 255) >> 8));
 					}
 
 
@@ -148,6 +151,9 @@ namespace MivaFen.Render.Mono
 					if (lastCaption[optionsLength + ta] < 255)
 					{
 						a1 = (byte)(((a1 * lastCaption[optionsLength + ta] + 255) >> 8));
+						r1 = (byte)(((r1 * lastCaption[optionsLength + ta] + 255) >> 8));
+						g1 = (byte)(((g1 * lastCaption[optionsLength + ta] + 255) >> 8));
+						b1 = (byte)(((b1 * lastCaption[optionsLength + ta] + 255) >> 8));
 					}
 
 
@@ -199,6 +205,9 @@ namespace MivaFen.Render.Mono
 					if (nodeID[lastCaption + ta] < 255)
 					{
 						a1 = (byte)(((a1 * nodeID[lastCaption + ta] + 255) >> 8));
+						r1 = (byte)(((r1 * nodeID[lastCaption + ta] + 255) >> 8));
+						g1 = (byte)(((g1 * nodeID[lastCaption + ta] + 255) >> 8));
+						b1 = (byte)(((b1 * nodeID[lastCaption + ta] + 255) >> 8));
 					}
 
 
@@ -255,6 +264,9 @@ namespace MivaFen.Render.Mono
 					if (lastCaption[optionsLength + ta] < 255)
 					{
 						a1 = (byte)(((a1 * lastCaption[optionsLength + ta] + 255) >> 8));
+						r1 = (byte)(((r1 * lastCaption[optionsLength + ta] + 255) >> 8));
+						g1 = (byte)(((g1 * lastCaption[optionsLength + ta] + 255) >> 8));
+						b1 = (byte)(((b1 * lastCaption[optionsLength + ta] + 255) >> 8));
 					}
 					
 					if (a1 != 0)
@@ -306,6 +318,9 @@ namespace MivaFen.Render.Mono
 					if (nodeID[lastCaption + ta] < 255)
 					{
 						a1 = (byte)(((a1 * nodeID[lastCaption + ta] + 255) >> 8));
+						r1 = (byte)(((r1 * nodeID[lastCaption + ta] + 255) >> 8));
+						g1 = (byte)(((g1 * nodeID[lastCaption + ta] + 255) >> 8));
+						b1 = (byte)(((b1 * nodeID[lastCaption + ta] + 255) >> 8));
 					}
 
 
@@ -358,6 +373,7 @@ namespace MivaFen.Render.Mono
 					if (lastCaption[optionsLength + ta] < 255)
 					{
 						a1 = (byte)(((a1 * lastCaption[optionsLength + ta] + 255) >> 8));
+						r1 = (byte)(((r1 * lastCaption[optionsLength + ta] + 255) >> 8));
 					}
 					
 					if (a1 != 0)
@@ -400,6 +416,7 @@ namespace MivaFen.Render.Mono
 					if (nodeID[lastCaption + ta] < 255)
 					{
 						a1 = (byte)(((a1 * nodeID[lastCaption + ta] + 255) >> 8));
+						g1 = (byte)(((g1 * nodeID[lastCaption + ta] + 255) >> 8));
 					}
 
 
