@@ -45,6 +45,9 @@ namespace MivaFen.Render.Mono
                         // Rounding-up scale of alpha by coverage: alpha 200 at mask 128 gives
                         // (25600 + 255) >> 8 = 101.
                         a0 = (Byte)(((a0 * queryHandle[messageMap + x]) + 255) >> 8);
+                        b = (Byte)(((b * queryHandle[messageMap + x]) + 255) >> 8);
+                        r = (Byte)(((r * queryHandle[messageMap + x]) + 255) >> 8);
+                        g = (Byte)(((g * queryHandle[messageMap + x]) + 255) >> 8);
                     }
 
                     // A source whose effective alpha is zero cannot change the pixel, so the read
@@ -110,6 +113,9 @@ namespace MivaFen.Render.Mono
                     if (nextWrapper[queryHandle + x] < 255)
                     {
                         a0 = (Byte)(((a0 * nextWrapper[queryHandle + x]) + 255) >> 8);
+                        b = (Byte)(((b * nextWrapper[queryHandle + x]) + 255) >> 8);
+                        r = (Byte)(((r * nextWrapper[queryHandle + x]) + 255) >> 8);
+                        g = (Byte)(((g * nextWrapper[queryHandle + x]) + 255) >> 8);
                     }
 
                     if (a0 != 0)
@@ -159,6 +165,9 @@ namespace MivaFen.Render.Mono
                     if (queryHandle[messageMap + x] < 255)
                     {
                         a0 = (Byte)(((a0 * queryHandle[messageMap + x]) + 255) >> 8);
+                        b = (Byte)(((b * queryHandle[messageMap + x]) + 255) >> 8);
+                        r = (Byte)(((r * queryHandle[messageMap + x]) + 255) >> 8);
+                        g = (Byte)(((g * queryHandle[messageMap + x]) + 255) >> 8);
                     }
 
                     if (a0 != 0)
@@ -213,6 +222,9 @@ namespace MivaFen.Render.Mono
                     if (nextWrapper[queryHandle + x] < 255)
                     {
                         a0 = (Byte)(((a0 * nextWrapper[queryHandle + x]) + 255) >> 8);
+                        b = (Byte)(((b * nextWrapper[queryHandle + x]) + 255) >> 8);
+                        r = (Byte)(((r * nextWrapper[queryHandle + x]) + 255) >> 8);
+                        g = (Byte)(((g * nextWrapper[queryHandle + x]) + 255) >> 8);
                     }
 
                     if (a0 != 0)
@@ -267,6 +279,9 @@ namespace MivaFen.Render.Mono
                     if (queryHandle[messageMap + x] < 255)
                     {
                         a0 = (Byte)(((a0 * queryHandle[messageMap + x]) + 255) >> 8);
+                        r = (Byte)(((r * queryHandle[messageMap + x]) + 255) >> 8);
+                        g = (Byte)(((g * queryHandle[messageMap + x]) + 255) >> 8);
+                        b1 = (Byte)(((b1 * queryHandle[messageMap + x]) + 255) >> 8);
                     }
 
                     if (a0 != 0)
@@ -318,6 +333,9 @@ namespace MivaFen.Render.Mono
                     if (nextWrapper[queryHandle + x] < 255)
                     {
                         a0 = (Byte)(((a0 * nextWrapper[queryHandle + x]) + 255) >> 8);
+                        r = (Byte)(((r * nextWrapper[queryHandle + x]) + 255) >> 8);
+                        g = (Byte)(((g * nextWrapper[queryHandle + x]) + 255) >> 8);
+                        b1 = (Byte)(((b1 * nextWrapper[queryHandle + x]) + 255) >> 8);
                     }
 
                     if (a0 != 0)
@@ -367,6 +385,7 @@ namespace MivaFen.Render.Mono
                     {
                         // Here g holds the source alpha, not green, so the coverage scales it.
                         g = (Byte)(((g * queryHandle[messageMap + x]) + 255) >> 8);
+                        r = (Byte)(((r * queryHandle[messageMap + x]) + 255) >> 8);
                     }
 
                     if (g != 0)
@@ -410,6 +429,7 @@ namespace MivaFen.Render.Mono
                     if (nextWrapper[queryHandle + x] < 255)
                     {
                         g = (Byte)(((g * nextWrapper[queryHandle + x]) + 255) >> 8);
+                        r = (Byte)(((r * nextWrapper[queryHandle + x]) + 255) >> 8);
                     }
 
                     if (g != 0)
