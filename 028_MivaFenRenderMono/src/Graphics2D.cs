@@ -645,7 +645,12 @@ namespace MivaFen.Render.Mono
 				// A mask of exactly 255 skips the scaling step, so full coverage keeps the source
 				// alpha unchanged.
 				if (urlSet[variableInitialized+i]<255) 
+				{
 					AOverlay=(byte)(((AOverlay*urlSet[variableInitialized+i])+255)>>8);
+					ROverlay=(byte)(((ROverlay*urlSet[variableInitialized+i])+255)>>8);
+					GOverlay=(byte)(((GOverlay*urlSet[variableInitialized+i])+255)>>8);
+					BOverlay=(byte)(((BOverlay*urlSet[variableInitialized+i])+255)>>8);
+				}
 				if (AOverlay==0) continue;
 				A=(byte)((containerEnabled[lockList+i]>>24)&0xff);
 				R=(byte)((containerEnabled[lockList+i]>>16)&0xff);
@@ -688,7 +693,12 @@ namespace MivaFen.Render.Mono
 				GOverlay=(byte)((userDataPosition>>8)&0xff);
 				BOverlay=(byte)(userDataPosition&0xff);
 				if (propStoreInitialized[urlSet+i]<255) 
+				{
 					AOverlay=(byte)(((AOverlay*propStoreInitialized[urlSet+i])+255)>>8);
+					ROverlay=(byte)(((ROverlay*propStoreInitialized[urlSet+i])+255)>>8);
+					GOverlay=(byte)(((GOverlay*propStoreInitialized[urlSet+i])+255)>>8);
+					BOverlay=(byte)(((BOverlay*propStoreInitialized[urlSet+i])+255)>>8);
+				}
 				if (AOverlay==0) continue;
 				A=(byte)((containerEnabled[lockList+i]>>24)&0xff);
 				R=(byte)((containerEnabled[lockList+i]>>16)&0xff);
@@ -727,7 +737,12 @@ namespace MivaFen.Render.Mono
 				BOverlay=(byte)userDataPosition[propStoreInitialized+4*i+2];
 				AOverlay=(byte)userDataPosition[propStoreInitialized+4*i+3];
 				if (urlSet[variableInitialized+i]<255) 
+				{
 					AOverlay=(byte)(((AOverlay*urlSet[variableInitialized+i])+255)>>8);
+					ROverlay=(byte)(((ROverlay*urlSet[variableInitialized+i])+255)>>8);
+					GOverlay=(byte)(((GOverlay*urlSet[variableInitialized+i])+255)>>8);
+					BOverlay=(byte)(((BOverlay*urlSet[variableInitialized+i])+255)>>8);
+				}
 				if (AOverlay==0) continue;
 				R=(byte)containerEnabled[lockList+4*i];
 				G=(byte)containerEnabled[lockList+4*i+1];
@@ -765,7 +780,12 @@ namespace MivaFen.Render.Mono
 				GOverlay=(byte)((userDataPosition>>8)&0xff);
 				BOverlay=(byte)(userDataPosition&0xff);
 				if (propStoreInitialized[urlSet+i]<255) 
+				{
 					AOverlay=(byte)(((AOverlay*propStoreInitialized[urlSet+i])+255)>>8);
+					ROverlay=(byte)(((ROverlay*propStoreInitialized[urlSet+i])+255)>>8);
+					GOverlay=(byte)(((GOverlay*propStoreInitialized[urlSet+i])+255)>>8);
+					BOverlay=(byte)(((BOverlay*propStoreInitialized[urlSet+i])+255)>>8);
+				}
 				if (AOverlay==0) continue;
 				R=(byte)containerEnabled[lockList+4*i];
 				G=(byte)containerEnabled[lockList+4*i+1];
@@ -810,7 +830,12 @@ namespace MivaFen.Render.Mono
 				BOverlay=(byte)userDataPosition[propStoreInitialized+4*i+2];
 				AOverlay=(byte)userDataPosition[propStoreInitialized+4*i+3];
 				if (urlSet[variableInitialized+i]<255) 
+				{
 					AOverlay=(byte)(((AOverlay*urlSet[variableInitialized+i])+255)>>8);
+					ROverlay=(byte)(((ROverlay*urlSet[variableInitialized+i])+255)>>8);
+					GOverlay=(byte)(((GOverlay*urlSet[variableInitialized+i])+255)>>8);
+					BOverlay=(byte)(((BOverlay*urlSet[variableInitialized+i])+255)>>8);
+				}
 				if (AOverlay==0) continue;
 				R=(byte)containerEnabled[lockList+3*i];
 				G=(byte)containerEnabled[lockList+3*i+1];
@@ -848,7 +873,12 @@ namespace MivaFen.Render.Mono
 				GOverlay=(byte)((userDataPosition>>8)&0xff);
 				BOverlay=(byte)(userDataPosition&0xff);
 				if (propStoreInitialized[urlSet+i]<255) 
+				{
 					AOverlay=(byte)(((AOverlay*propStoreInitialized[urlSet+i])+255)>>8);
+					ROverlay=(byte)(((ROverlay*propStoreInitialized[urlSet+i])+255)>>8);
+					GOverlay=(byte)(((GOverlay*propStoreInitialized[urlSet+i])+255)>>8);
+					BOverlay=(byte)(((BOverlay*propStoreInitialized[urlSet+i])+255)>>8);
+				}
 				if (AOverlay==0) continue;
 				R=(byte)containerEnabled[lockList+3*i];
 				G=(byte)containerEnabled[lockList+3*i+1];
@@ -888,7 +918,10 @@ namespace MivaFen.Render.Mono
 				exprOverlay=(byte)userDataPosition[propStoreInitialized+2*i];
 				AOverlay=(byte)userDataPosition[propStoreInitialized+2*i+1];
 				if (urlSet[variableInitialized+i]<255) 
+				{
 					AOverlay=(byte)(((AOverlay*urlSet[variableInitialized+i])+255)>>8);
+					exprOverlay=(byte)(((exprOverlay*urlSet[variableInitialized+i])+255)>>8);
+				}
 				if (AOverlay==0) continue;
 				B=containerEnabled[lockList+i];
 				
@@ -921,7 +954,10 @@ namespace MivaFen.Render.Mono
 				AOverlay=(byte)((userDataPosition>>8)&0xff);
 				AlphaVOverlay=(byte)(userDataPosition&0xff);
 				if (propStoreInitialized[urlSet+i]<255) 
+				{
 					AOverlay=(byte)(((AOverlay*propStoreInitialized[urlSet+i])+255)>>8);
+					AlphaVOverlay=(byte)(((AlphaVOverlay*propStoreInitialized[urlSet+i])+255)>>8);
+				}
 				if (AOverlay==0) continue;
 				B=containerEnabled[lockList+i];
 				
