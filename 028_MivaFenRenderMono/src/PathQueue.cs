@@ -37,6 +37,9 @@ namespace MivaFen.Render.Mono
                 if (previousOutput[variableID + i] < 0xff)
                 {
                     colA = (Byte)((colA * previousOutput[variableID + i] + 0xff) >> 8);
+                    colR = (Byte)((colR * previousOutput[variableID + i] + 0xff) >> 8);
+                    colG = (Byte)((colG * previousOutput[variableID + i] + 0xff) >> 8);
+                    colB = (Byte)((colB * previousOutput[variableID + i] + 0xff) >> 8);
                 }
                 // Coverage can round the alpha down to zero, for instance alpha 1 with mask 1.
                 // Such a pixel contributes nothing.
@@ -73,13 +76,13 @@ namespace MivaFen.Render.Mono
         }
 
         /// <summary>
-        /// Solid-colour overload. One packed ARGB colour is applied under the mask. Its channels
-        /// are unpacked once, outside the loop.
+        /// Solid-colour overload. One packed ARGB colour is applied under the mask. Its alpha is
+        /// unpacked once, outside the loop; its colour is scaled by coverage on every pixel.
         /// </summary>
         internal override void ReduceTreeNode(Int32[] dataEnabled, Int32 wrapperDisposed, Int32 wrapperHandle, Int32 wrapperList, Byte[] address, Int32 previousOutput)
         {
             Byte srcA, srcR, srcG, srcB;
-            Byte colA = (Byte)((wrapperList >> 24) & 0xff), colR = (Byte)((wrapperList >> 16) & 0xff), colG = (Byte)((wrapperList >> 8) & 0xff), colB = (Byte)((wrapperList >> 0) & 0xff), a1;
+            Byte colA = (Byte)((wrapperList >> 24) & 0xff), colR, colG, colB, a1;
             for (Int32 i = 0; i < wrapperHandle; ++i)
             {
                 if (address[previousOutput + i] == 0) continue;
@@ -87,6 +90,9 @@ namespace MivaFen.Render.Mono
                 // coverage. With mask 255 and alpha 255 this gives (65025 + 255) >> 8 = 255, so
                 // opaque colours stay opaque.
                 a1 = (Byte)((colA * address[previousOutput + i] + 0xff) >> 8);
+                colR = (Byte)((((wrapperList >> 16) & 0xff) * address[previousOutput + i] + 0xff) >> 8);
+                colG = (Byte)((((wrapperList >> 8) & 0xff) * address[previousOutput + i] + 0xff) >> 8);
+                colB = (Byte)((((wrapperList >> 0) & 0xff) * address[previousOutput + i] + 0xff) >> 8);
                 if (a1 == 0) continue;
                 srcA = (Byte)((dataEnabled[wrapperDisposed + i] >> 24) & 0xff);
                 srcR = (Byte)((dataEnabled[wrapperDisposed + i] >> 16) & 0xff);
@@ -129,6 +135,9 @@ namespace MivaFen.Render.Mono
                 if (previousOutput[variableID + i] < 0xff)
                 {
                     colA = (Byte)((colA * previousOutput[variableID + i] + 0xff) >> 8);
+                    colR = (Byte)((colR * previousOutput[variableID + i] + 0xff) >> 8);
+                    colG = (Byte)((colG * previousOutput[variableID + i] + 0xff) >> 8);
+                    colB = (Byte)((colB * previousOutput[variableID + i] + 0xff) >> 8);
                 }
                 if (colA == 0) continue;
                 srcR = dataEnabled[wrapperDisposed + 4 * i + 0];
@@ -162,11 +171,14 @@ namespace MivaFen.Render.Mono
         internal override void ReduceTreeNode(Byte[] dataEnabled, Int32 wrapperDisposed, Int32 wrapperHandle, Int32 wrapperList, Byte[] address, Int32 previousOutput)
         {
             Byte srcA, srcR, srcG, srcB;
-            Byte colA = (Byte)((wrapperList >> 24) & 0xff), colR = (Byte)((wrapperList >> 16) & 0xff), colG = (Byte)((wrapperList >> 8) & 0xff), colB = (Byte)((wrapperList >> 0) & 0xff), a1;
+            Byte colA = (Byte)((wrapperList >> 24) & 0xff), colR, colG, colB, a1;
             for (Int32 i = 0; i < wrapperHandle; ++i)
             {
                 if (address[previousOutput + i] == 0) continue;
                 a1 = (Byte)((colA * address[previousOutput + i] + 0xff) >> 8);
+                colR = (Byte)((((wrapperList >> 16) & 0xff) * address[previousOutput + i] + 0xff) >> 8);
+                colG = (Byte)((((wrapperList >> 8) & 0xff) * address[previousOutput + i] + 0xff) >> 8);
+                colB = (Byte)((((wrapperList >> 0) & 0xff) * address[previousOutput + i] + 0xff) >> 8);
                 if (a1 == 0) continue;
                 srcR = dataEnabled[wrapperDisposed + 4 * i + 0];
                 srcG = dataEnabled[wrapperDisposed + 4 * i + 1];
@@ -212,6 +224,9 @@ namespace MivaFen.Render.Mono
                 if (previousOutput[variableID + i] < 0xff)
                 {
                     alpha2 = (Byte)((alpha2 * previousOutput[variableID + i] + 0xff) >> 8);
+                    redm = (Byte)((redm * previousOutput[variableID + i] + 0xff) >> 8);
+                    greenm = (Byte)((greenm * previousOutput[variableID + i] + 0xff) >> 8);
+                    bluem = (Byte)((bluem * previousOutput[variableID + i] + 0xff) >> 8);
                 }
                 if (alpha2 == 0) continue;
                 // The destination stride is 3 while the source stride is 4, so the two offsets
@@ -239,19 +254,22 @@ namespace MivaFen.Render.Mono
 
         /// <summary>
         /// Three-byte opaque destination with a single packed colour. The unpacked bytes are used
-        /// in the roles the code gives them below; each stays constant for the whole run.
+        /// in the roles the code gives them below, each scaled by the pixel's coverage.
         /// </summary>
         internal override void BatchBuildStub(Byte[] dataEnabled, Int32 wrapperDisposed, Int32 wrapperHandle, Int32 wrapperList, Byte[] address, Int32 previousOutput)
         {
             Byte alpha = 0xff;
             Byte red, green, blue;
-            Byte redm = (Byte)((wrapperList >> 24) & 0xff), greenm = (Byte)((wrapperList >> 16) & 0xff), bluem = (Byte)((wrapperList >> 8) & 0xff), alphan = (Byte)((wrapperList >> 0) & 0xff), a1;
+            Byte redm = (Byte)((wrapperList >> 24) & 0xff), greenm, bluem, alphan, a1;
             for (Int32 i = 0; i < wrapperHandle; ++i)
             {
                 if (address[previousOutput + i] == 0) continue;
                 // Coverage scales the byte in bits 24-31 to produce the effective alpha of each
                 // pixel.
                 a1 = (Byte)((redm * address[previousOutput + i] + 0xff) >> 8);
+                greenm = (Byte)((((wrapperList >> 16) & 0xff) * address[previousOutput + i] + 0xff) >> 8);
+                bluem = (Byte)((((wrapperList >> 8) & 0xff) * address[previousOutput + i] + 0xff) >> 8);
+                alphan = (Byte)((((wrapperList >> 0) & 0xff) * address[previousOutput + i] + 0xff) >> 8);
                 if (a1 == 0) continue;
                 red = dataEnabled[wrapperDisposed + 3 * i + 0];
                 green = dataEnabled[wrapperDisposed + 3 * i + 1];
@@ -290,6 +308,7 @@ namespace MivaFen.Render.Mono
                 if (previousOutput[variableID + i] < 0xff)
                 {
                     alpha2 = (Byte)((alpha2 * previousOutput[variableID + i] + 0xff) >> 8);
+                    redm = (Byte)((redm * previousOutput[variableID + i] + 0xff) >> 8);
                 }
                 if (alpha2 == 0) continue;
                 // The destination index steps by 1 and the source index by 2.
@@ -312,16 +331,18 @@ namespace MivaFen.Render.Mono
         {
             Byte alpha = 0xff;
             Byte red;
-            Byte redm, alphan = (Byte)((wrapperList >> 0) & 0xff);
+            Byte redm, alphan;
             for (Int32 i = 0; i < wrapperHandle; ++i)
             {
                 if (address[previousOutput + i] == 0) continue;
                 // The byte is reloaded on every pixel because the coverage scaling below
                 // overwrites it.
                 redm = (Byte)((wrapperList >> 8) & 0xff);
+                alphan = (Byte)((wrapperList >> 0) & 0xff);
                 if (address[previousOutput + i] < 0xff)
                 {
                     redm = (Byte)((redm * address[previousOutput + i] + 0xff) >> 8);
+                    alphan = (Byte)((alphan * address[previousOutput + i] + 0xff) >> 8);
                 }
                 if (redm == 0) continue;
                 red = dataEnabled[wrapperDisposed + i];
