@@ -33,7 +33,12 @@ namespace MivaFen.Render.Mono
 					// A mask byte of 255 leaves the source alpha as it is. Only partial coverage
 					// scales it, because (a*255+255)>>8 can round down by one.
 					if (timer[containerCount + i] < 255)
+					{
 						sA = (byte)((sA * timer[containerCount + i] + 255) >> 8); // color multiply by opacity
+						sR = (byte)((sR * timer[containerCount + i] + 255) >> 8);
+						sG = (byte)((sG * timer[containerCount + i] + 255) >> 8);
+						sB = (byte)((sB * timer[containerCount + i] + 255) >> 8);
+					}
 
 					// Skipping zero alpha keeps transparent source pixels from rewriting the
 					// destination through rounding.
@@ -84,7 +89,12 @@ namespace MivaFen.Render.Mono
 					sB = (byte)(fontMap & 0xff);
 
 					if (reasonCache[timer + i] < 255)
+					{
 						sA = (byte)((sA * reasonCache[timer + i] + 255) >> 8); // color multiply by opacity
+						sR = (byte)((sR * reasonCache[timer + i] + 255) >> 8);
+						sG = (byte)((sG * reasonCache[timer + i] + 255) >> 8);
+						sB = (byte)((sB * reasonCache[timer + i] + 255) >> 8);
+					}
 
 					if (sA != 0)
 					{
@@ -123,7 +133,12 @@ namespace MivaFen.Render.Mono
 					sA = fontMap[reasonCache + (i << 2) + 3];
 
 					if (timer[containerCount + i] < 255)
+					{
 						sA = (byte)((sA * timer[containerCount + i] + 255) >> 8); // color multiply by opacity
+						sR = (byte)((sR * timer[containerCount + i] + 255) >> 8);
+						sG = (byte)((sG * timer[containerCount + i] + 255) >> 8);
+						sB = (byte)((sB * timer[containerCount + i] + 255) >> 8);
+					}
 
 					if (sA != 0)
 					{
@@ -165,7 +180,12 @@ namespace MivaFen.Render.Mono
 					sB = (byte)(fontMap & 0xff);
 
 					if (reasonCache[timer + i] < 255)
+					{
 						sA = (byte)((sA * reasonCache[timer + i] + 255) >> 8); // color multiply by opacity
+						sR = (byte)((sR * reasonCache[timer + i] + 255) >> 8);
+						sG = (byte)((sG * reasonCache[timer + i] + 255) >> 8);
+						sB = (byte)((sB * reasonCache[timer + i] + 255) >> 8);
+					}
 
 					if (sA != 0)
 					{
@@ -209,7 +229,12 @@ namespace MivaFen.Render.Mono
 					sA = fontMap[reasonCache + (i << 2) + 3];
 
 					if (timer[containerCount + i] < 255)
+					{
 						sA = (byte)((sA * timer[containerCount + i] + 255) >> 8); // color multiply by opacity
+						sR = (byte)((sR * timer[containerCount + i] + 255) >> 8);
+						sG = (byte)((sG * timer[containerCount + i] + 255) >> 8);
+						sB = (byte)((sB * timer[containerCount + i] + 255) >> 8);
+					}
 
 					if (sA != 0)
 					{
@@ -248,7 +273,12 @@ namespace MivaFen.Render.Mono
 					sB = (byte)(fontMap & 0xff);
 
 					if (reasonCache[timer + i] < 255)
+					{
 						sA = (byte)((sA * reasonCache[timer + i] + 255) >> 8); // color multiply by opacity
+						sR = (byte)((sR * reasonCache[timer + i] + 255) >> 8);
+						sG = (byte)((sG * reasonCache[timer + i] + 255) >> 8);
+						sB = (byte)((sB * reasonCache[timer + i] + 255) >> 8);
+					}
 
 					if (sA != 0)
 					{
@@ -290,6 +320,7 @@ namespace MivaFen.Render.Mono
 					if (timer[containerCount + i] < 255)
 					{
 						dM = (byte)((dM * timer[containerCount + i] + 255) >> 8); // color multiply by opacity
+						sA = (byte)((sA * timer[containerCount + i] + 255) >> 8);
 					}
 					if (dM != 0)
 					{
@@ -311,17 +342,19 @@ namespace MivaFen.Render.Mono
 		internal override void CleanVector(byte[] parentOptions, int valuesPosition, int addressCollection, int fontMap, byte[] reasonCache, int timer)
 		{
 			byte dA = 255;
-			byte sA, dM = (byte)(fontMap & 0xff), dV;
+			byte sA, dM, dV;
 
 			for (int i = 0; i < addressCollection; i++)
 			{
 				if (reasonCache[timer + i] != 0)
 				{
 					sA = (byte)((fontMap >> 8) & 0xff);
+					dM = (byte)(fontMap & 0xff);
 
 					if (reasonCache[timer + i] < 255)
 					{
 						sA = (byte)((sA * reasonCache[timer + i] + 255) >> 8); // color multiply by opacity
+						dM = (byte)((dM * reasonCache[timer + i] + 255) >> 8);
 					}
 
 					if (sA != 0)
