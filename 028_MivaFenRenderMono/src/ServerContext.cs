@@ -34,6 +34,9 @@ internal class ServerContext : DeviceAttribute {
                 // 128.
                 if (mask[maskOffset + i] < 0xff) {
                     pa = (byte)((pa * mask[maskOffset + i] + 0xff) >> 8);
+                    pr = (byte)((pr * mask[maskOffset + i] + 0xff) >> 8);
+                    pg = (byte)((pg * mask[maskOffset + i] + 0xff) >> 8);
+                    pb = (byte)((pb * mask[maskOffset + i] + 0xff) >> 8);
                 }
                 // A fully transparent source cannot change the pixel, so the destination is
                 // neither read nor written.
@@ -97,6 +100,9 @@ internal class ServerContext : DeviceAttribute {
 
                 if (mask[maskOffset + i] < 0xff) {
                     pa = (byte)((pa * mask[maskOffset + i] + 0xff) >> 8);
+                    pr = (byte)((pr * mask[maskOffset + i] + 0xff) >> 8);
+                    pg = (byte)((pg * mask[maskOffset + i] + 0xff) >> 8);
+                    pb = (byte)((pb * mask[maskOffset + i] + 0xff) >> 8);
                 }
                 if (pa == 0)
                     continue;
@@ -148,6 +154,9 @@ internal class ServerContext : DeviceAttribute {
 
                 if (mask[maskOffset + i] < 0xff) {
                     pa = (byte)((pa * mask[maskOffset + i] + 0xff) >> 8);
+                    pr = (byte)((pr * mask[maskOffset + i] + 0xff) >> 8);
+                    pg = (byte)((pg * mask[maskOffset + i] + 0xff) >> 8);
+                    pb = (byte)((pb * mask[maskOffset + i] + 0xff) >> 8);
                 }
                 if (pa == 0)
                     continue;
@@ -206,6 +215,9 @@ internal class ServerContext : DeviceAttribute {
 
                 if (mask[maskOffset + i] < 0xff) {
                     pa = (byte)((pa * mask[maskOffset + i] + 0xff) >> 8);
+                    pr = (byte)((pr * mask[maskOffset + i] + 0xff) >> 8);
+                    pg = (byte)((pg * mask[maskOffset + i] + 0xff) >> 8);
+                    pb = (byte)((pb * mask[maskOffset + i] + 0xff) >> 8);
                 }
                 if (pa == 0)
                     continue;
@@ -261,6 +273,9 @@ internal class ServerContext : DeviceAttribute {
 
                 if (mask[maskOffset + i] < 0xff) {
                     pa = (byte)((pa * mask[maskOffset + i] + 0xff) >> 8);
+                    pr = (byte)((pr * mask[maskOffset + i] + 0xff) >> 8);
+                    pg = (byte)((pg * mask[maskOffset + i] + 0xff) >> 8);
+                    pb = (byte)((pb * mask[maskOffset + i] + 0xff) >> 8);
                 }
                 if (pa == 0)
                     continue;
@@ -316,6 +331,9 @@ internal class ServerContext : DeviceAttribute {
 
                 if (mask[maskOffset + i] < 0xff) {
                     pa = (byte)((pa * mask[maskOffset + i] + 0xff) >> 8);
+                    pr = (byte)((pr * mask[maskOffset + i] + 0xff) >> 8);
+                    pg = (byte)((pg * mask[maskOffset + i] + 0xff) >> 8);
+                    pb = (byte)((pb * mask[maskOffset + i] + 0xff) >> 8);
                 }
                 if (pa == 0)
                     continue;
@@ -364,6 +382,7 @@ internal class ServerContext : DeviceAttribute {
 
                 if (mask[maskOffset + i] < 0xff) {
                     pa = (byte)((pa * mask[maskOffset + i] + 0xff) >> 8);
+                    pr = (byte)((pr * mask[maskOffset + i] + 0xff) >> 8);
                 }
                 if (pa == 0)
                     continue;
@@ -403,6 +422,7 @@ internal class ServerContext : DeviceAttribute {
 
                 if (mask[maskOffset + i] < 0xff) {
                     pa = (byte)((pa * mask[maskOffset + i] + 0xff) >> 8);
+                    pr = (byte)((pr * mask[maskOffset + i] + 0xff) >> 8);
                 }
                 if (pa == 0)
                     continue;
