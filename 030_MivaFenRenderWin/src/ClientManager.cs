@@ -46,6 +46,9 @@ namespace MivaFen.Render.Win
                 if (filterLength[managerCache + oldIndex] < 255)
                 {
                     useButton = (byte)((useButton * filterLength[managerCache + oldIndex] + 255) >> 8);
+                    textPostion = (byte)((textPostion * filterLength[managerCache + oldIndex] + 255) >> 8);
+                    nodeRange = (byte)((nodeRange * filterLength[managerCache + oldIndex] + 255) >> 8);
+                    clipboardWhere = (byte)((clipboardWhere * filterLength[managerCache + oldIndex] + 255) >> 8);
                 }
 
                 // If coverage scales the source alpha down to nothing, the blend would return the
@@ -128,6 +131,9 @@ namespace MivaFen.Render.Win
                 if (childCategory[filterLength + oldIndex] < 255)
                 {
                     useButton = (byte)((useButton * childCategory[filterLength + oldIndex] + 255) >> 8);
+                    textPostion = (byte)((textPostion * childCategory[filterLength + oldIndex] + 255) >> 8);
+                    nodeRange = (byte)((nodeRange * childCategory[filterLength + oldIndex] + 255) >> 8);
+                    clipboardWhere = (byte)((clipboardWhere * childCategory[filterLength + oldIndex] + 255) >> 8);
                 }
 
                 if (useButton == 0)
@@ -194,6 +200,9 @@ namespace MivaFen.Render.Win
                 if (filterLength[managerCache + oldIndex] < 255)
                 {
                     useButton = (byte)((useButton * filterLength[managerCache + oldIndex] + 255) >> 8);
+                    textPostion = (byte)((textPostion * filterLength[managerCache + oldIndex] + 255) >> 8);
+                    nodeRange = (byte)((nodeRange * filterLength[managerCache + oldIndex] + 255) >> 8);
+                    clipboardWhere = (byte)((clipboardWhere * filterLength[managerCache + oldIndex] + 255) >> 8);
                 }
 
                 if (useButton == 0)
@@ -267,6 +276,9 @@ namespace MivaFen.Render.Win
                 if (childCategory[filterLength + oldIndex] < 255)
                 {
                     useButton = (byte)((useButton * childCategory[filterLength + oldIndex] + 255) >> 8);
+                    textPostion = (byte)((textPostion * childCategory[filterLength + oldIndex] + 255) >> 8);
+                    nodeRange = (byte)((nodeRange * childCategory[filterLength + oldIndex] + 255) >> 8);
+                    clipboardWhere = (byte)((clipboardWhere * childCategory[filterLength + oldIndex] + 255) >> 8);
                 }
 
                 if (useButton == 0)
@@ -335,6 +347,9 @@ namespace MivaFen.Render.Win
                 if (filterLength[managerCache + oldIndex] < 255)
                 {
                     useButton = (byte)((useButton * filterLength[managerCache + oldIndex] + 255) >> 8);
+                    textPostion = (byte)((textPostion * filterLength[managerCache + oldIndex] + 255) >> 8);
+                    nodeRange = (byte)((nodeRange * filterLength[managerCache + oldIndex] + 255) >> 8);
+                    clipboardWhere = (byte)((clipboardWhere * filterLength[managerCache + oldIndex] + 255) >> 8);
                 }
 
                 if (useButton == 0)
@@ -401,6 +416,9 @@ namespace MivaFen.Render.Win
                 if (childCategory[filterLength + oldIndex] < 255)
                 {
                     useButton = (byte)((useButton * childCategory[filterLength + oldIndex] + 255) >> 8);
+                    textPostion = (byte)((textPostion * childCategory[filterLength + oldIndex] + 255) >> 8);
+                    nodeRange = (byte)((nodeRange * childCategory[filterLength + oldIndex] + 255) >> 8);
+                    clipboardWhere = (byte)((clipboardWhere * childCategory[filterLength + oldIndex] + 255) >> 8);
                 }
 
                 if (useButton == 0)
@@ -464,6 +482,7 @@ namespace MivaFen.Render.Win
                 if (filterLength[managerCache + oldIndex] < 255)
                 {
                     nodeRange = (byte)((nodeRange * filterLength[managerCache + oldIndex] + 255) >> 8);
+                    clipboardWhere = (byte)((clipboardWhere * filterLength[managerCache + oldIndex] + 255) >> 8);
                 }
 
                 if (nodeRange == 0)
@@ -514,6 +533,7 @@ namespace MivaFen.Render.Win
                 if (childCategory[filterLength + oldIndex] < 255)
                 {
                     nodeRange = (byte)((nodeRange * childCategory[filterLength + oldIndex] + 255) >> 8);
+                    clipboardWhere = (byte)((clipboardWhere * childCategory[filterLength + oldIndex] + 255) >> 8);
                 }
 
                 if (nodeRange == 0)
