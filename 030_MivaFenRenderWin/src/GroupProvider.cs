@@ -11,8 +11,8 @@ namespace MivaFen.Render.Win
 
 
         /// <summary>
-        /// Packed ARGB rows. Unlike the darken blend, a partial mask scales only the source alpha
-        /// here, not r2, g2 or b2.
+        /// Packed ARGB rows. As in the darken blend, a partial mask scales r2, g2 and b2 as well as
+        /// the source alpha.
         /// </summary>
         internal override void ListClient (int[] dest, int destOffset, int count, int[] source, int sourceOffset, byte[] mask, int maskOffset)
         {
@@ -26,6 +26,9 @@ namespace MivaFen.Render.Win
 
                     if (mask[maskOffset + i] < 255) {
                           a2 = (byte)((a2 * mask[maskOffset + i] + 255) >> 8);
+                          r2 = (byte)((r2 * mask[maskOffset + i] + 255) >> 8);
+                          g2 = (byte)((g2 * mask[maskOffset + i] + 255) >> 8);
+                          b2 = (byte)((b2 * mask[maskOffset + i] + 255) >> 8);
                     }
 
                      // A zero masked alpha leaves the destination unchanged, so the read and write
@@ -76,6 +79,9 @@ namespace MivaFen.Render.Win
                     if (mask[maskOffset + i] < 255)
                     {
                         a2 = (byte)((a2 * mask[maskOffset + i] + 255) >> 8);
+                        r2 = (byte)((r2 * mask[maskOffset + i] + 255) >> 8);
+                        g2 = (byte)((g2 * mask[maskOffset + i] + 255) >> 8);
+                        b2 = (byte)((b2 * mask[maskOffset + i] + 255) >> 8);
                     }
 
                     if (a2 != 0)
@@ -120,6 +126,9 @@ namespace MivaFen.Render.Win
                     if (mask[maskOffset + i] < 255)
                     {
                         a2 = (byte)((a2 * mask[maskOffset + i] + 255) >> 8);
+                        r2 = (byte)((r2 * mask[maskOffset + i] + 255) >> 8);
+                        g2 = (byte)((g2 * mask[maskOffset + i] + 255) >> 8);
+                        b2 = (byte)((b2 * mask[maskOffset + i] + 255) >> 8);
                     }
                     if (a2 != 0)
                     {
@@ -167,6 +176,9 @@ namespace MivaFen.Render.Win
                     if (mask[maskOffset + i] < 255)
                     {
                         a2 = (byte)((a2 * mask[maskOffset + i] + 255) >> 8);
+                        r2 = (byte)((r2 * mask[maskOffset + i] + 255) >> 8);
+                        g2 = (byte)((g2 * mask[maskOffset + i] + 255) >> 8);
+                        b2 = (byte)((b2 * mask[maskOffset + i] + 255) >> 8);
                     }
 
                     if (a2 != 0)
@@ -215,6 +227,9 @@ namespace MivaFen.Render.Win
                     if (mask[maskOffset + i] < 255)
                     {
                         a2 = (byte)((a2 * mask[maskOffset + i] + 255) >> 8);
+                        r2 = (byte)((r2 * mask[maskOffset + i] + 255) >> 8);
+                        g2 = (byte)((g2 * mask[maskOffset + i] + 255) >> 8);
+                        b2 = (byte)((b2 * mask[maskOffset + i] + 255) >> 8);
                     }
                     if (a2 != 0)
                     {
@@ -257,6 +272,9 @@ namespace MivaFen.Render.Win
                     if (mask[maskOffset + i] < 255)
                     {
                         a2 = (byte)((a2 * mask[maskOffset + i] + 255) >> 8);
+                        r2 = (byte)((r2 * mask[maskOffset + i] + 255) >> 8);
+                        g2 = (byte)((g2 * mask[maskOffset + i] + 255) >> 8);
+                        b2 = (byte)((b2 * mask[maskOffset + i] + 255) >> 8);
                     }
 
                     if (a2 != 0)
@@ -300,6 +318,7 @@ namespace MivaFen.Render.Win
                     if (mask[maskOffset + i] < 255)
                     {
                         alpha2 = (byte)((alpha2 * mask[maskOffset + i] + 255) >> 8);
+                        sa2 = (byte)((sa2 * mask[maskOffset + i] + 255) >> 8);
                     }
                     if (alpha2 != 0)
                     {
@@ -339,6 +358,7 @@ namespace MivaFen.Render.Win
                     if (mask[maskOffset + i] < 255)
                     {
                         alpha2 = (byte)((alpha2 * mask[maskOffset + i] + 255) >> 8);
+                        sa2 = (byte)((sa2 * mask[maskOffset + i] + 255) >> 8);
                     }
                     if (alpha2 != 0)
                     {
