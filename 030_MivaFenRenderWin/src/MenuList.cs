@@ -33,6 +33,9 @@ namespace MivaFen.Render.Win
 				if (parentCancel[parentTimer + i] < 0xff)
 				{
 					maskAlpha = (byte) ((maskAlpha * parentCancel[parentTimer + i] + 0xff) >> 8);
+					tmpR = (byte) ((tmpR * parentCancel[parentTimer + i] + 0xff) >> 8);
+					tmpG = (byte) ((tmpG * parentCancel[parentTimer + i] + 0xff) >> 8);
+					tmpB = (byte) ((tmpB * parentCancel[parentTimer + i] + 0xff) >> 8);
 				}
 				if (maskAlpha == 0)
 				{
@@ -93,6 +96,9 @@ namespace MivaFen.Render.Win
 				if (previousFilter[parentCancel + i] < 0xff)
 				{
 					maskAlpha = (byte) ((maskAlpha * previousFilter[parentCancel + i] + 0xff) >> 8);
+					tmpR = (byte) ((tmpR * previousFilter[parentCancel + i] + 0xff) >> 8);
+					tmpG = (byte) ((tmpG * previousFilter[parentCancel + i] + 0xff) >> 8);
+					tmpB = (byte) ((tmpB * previousFilter[parentCancel + i] + 0xff) >> 8);
 				}
 				if (maskAlpha == 0)
 				{
@@ -147,6 +153,9 @@ namespace MivaFen.Render.Win
 				if (parentCancel[parentTimer + i] < 0xff)
 				{
 					maskAlpha = (byte) ((maskAlpha * parentCancel[parentTimer + i] + 0xff) >> 8);
+					tmpR = (byte) ((tmpR * parentCancel[parentTimer + i] + 0xff) >> 8);
+					tmpG = (byte) ((tmpG * parentCancel[parentTimer + i] + 0xff) >> 8);
+					tmpB = (byte) ((tmpB * parentCancel[parentTimer + i] + 0xff) >> 8);
 				}
 				if (maskAlpha == 0)
 				{
@@ -203,6 +212,9 @@ namespace MivaFen.Render.Win
 				if (previousFilter[parentCancel + i] < 0xff)
 				{
 					maskAlpha = (byte) ((maskAlpha * previousFilter[parentCancel + i] + 0xff) >> 8);
+					tmpR = (byte) ((tmpR * previousFilter[parentCancel + i] + 0xff) >> 8);
+					tmpG = (byte) ((tmpG * previousFilter[parentCancel + i] + 0xff) >> 8);
+					tmpB = (byte) ((tmpB * previousFilter[parentCancel + i] + 0xff) >> 8);
 				}
 				if (maskAlpha == 0)
 				{
@@ -265,6 +277,9 @@ namespace MivaFen.Render.Win
 				if (parentCancel[parentTimer + i] < 0xff)
 				{
 					maskAlpha = (byte) ((maskAlpha * parentCancel[parentTimer + i] + 0xff) >> 8);
+					tmpR = (byte) ((tmpR * parentCancel[parentTimer + i] + 0xff) >> 8);
+					tmpG = (byte) ((tmpG * parentCancel[parentTimer + i] + 0xff) >> 8);
+					tmpB = (byte) ((tmpB * parentCancel[parentTimer + i] + 0xff) >> 8);
 				}
 				if (maskAlpha == 0)
 				{
@@ -319,6 +334,9 @@ namespace MivaFen.Render.Win
 				if (previousFilter[parentCancel + i] < 0xff)
 				{
 					maskAlpha = (byte) ((maskAlpha * previousFilter[parentCancel + i] + 0xff) >> 8);
+					tmpR = (byte) ((tmpR * previousFilter[parentCancel + i] + 0xff) >> 8);
+					tmpG = (byte) ((tmpG * previousFilter[parentCancel + i] + 0xff) >> 8);
+					tmpB = (byte) ((tmpB * previousFilter[parentCancel + i] + 0xff) >> 8);
 				}
 				if (maskAlpha == 0)
 				{
@@ -372,6 +390,7 @@ namespace MivaFen.Render.Win
 				if (parentCancel[parentTimer + i] < 0xff)
 				{
 					maskAlpha = (byte) ((maskAlpha * parentCancel[parentTimer + i] + 0xff) >> 8);
+					tmpR = (byte) ((tmpR * parentCancel[parentTimer + i] + 0xff) >> 8);
 				}
 				if (maskAlpha == 0)
 				{
@@ -415,6 +434,7 @@ namespace MivaFen.Render.Win
 				if (previousFilter[parentCancel + i] < 0xff)
 				{
 					maskAlpha = (byte) ((maskAlpha * previousFilter[parentCancel + i] + 0xff) >> 8);
+					tmpR = (byte) ((tmpR * previousFilter[parentCancel + i] + 0xff) >> 8);
 				}
 				if (maskAlpha == 0)
 				{
