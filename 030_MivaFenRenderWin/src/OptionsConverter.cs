@@ -17,8 +17,8 @@ namespace MivaFen.Render.Win
 		// Blends int ARGB source colors through a mask.
 		internal override void CleanFunction(int[] activeMessage, int nextReason, int activeLock, int[] caption, int colorAvailable, byte[] @lock, int parentReason)
 		{
-			// This is the hard light renderer. Unlike exclusion, only the source alpha is scaled
-			// by the mask here, and the color channels are left as they are.
+			// This is the hard light renderer. As in exclusion, the mask scales the color
+			// channels as well as the source alpha.
 			byte dr, dg, db, da, cr, cg, cb, ca;
 
 			for (int index = 0; index < activeLock; index++)
@@ -37,6 +37,9 @@ namespace MivaFen.Render.Win
 					{
 						// Reduce alpha for mask value.
 						ca = (byte) (((ca * @lock[parentReason + index]) + 0xFF) >> 8);
+						cr = (byte) (((cr * @lock[parentReason + index]) + 0xFF) >> 8);
+						cg = (byte) (((cg * @lock[parentReason + index]) + 0xFF) >> 8);
+						cb = (byte) (((cb * @lock[parentReason + index]) + 0xFF) >> 8);
 					}
 
 					// A source alpha that reaches zero after masking skips the pixel without
@@ -96,6 +99,9 @@ namespace MivaFen.Render.Win
 					{
 						// Reduce alpha for mask value.
 						ca = (byte) (((ca * colorAvailable[@lock + index]) + 0xFF) >> 8);
+						cr = (byte) (((cr * colorAvailable[@lock + index]) + 0xFF) >> 8);
+						cg = (byte) (((cg * colorAvailable[@lock + index]) + 0xFF) >> 8);
+						cb = (byte) (((cb * colorAvailable[@lock + index]) + 0xFF) >> 8);
 					}
 
 					if (ca != 0) // Check not fully color transparent.
@@ -145,6 +151,9 @@ namespace MivaFen.Render.Win
 					{
 						// Reduce alpha for mask value.
 						ca = (byte) (((ca * @lock[parentReason + index]) + 0xFF) >> 8);
+						cr = (byte) (((cr * @lock[parentReason + index]) + 0xFF) >> 8);
+						cg = (byte) (((cg * @lock[parentReason + index]) + 0xFF) >> 8);
+						cb = (byte) (((cb * @lock[parentReason + index]) + 0xFF) >> 8);
 					}
 
 					if (ca != 0) // Check not fully color transparent.
@@ -199,6 +208,9 @@ namespace MivaFen.Render.Win
 					{
 						// Reduce alpha for mask value.
 						ca = (byte) (((ca * colorAvailable[@lock + index]) + 0xFF) >> 8);
+						cr = (byte) (((cr * colorAvailable[@lock + index]) + 0xFF) >> 8);
+						cg = (byte) (((cg * colorAvailable[@lock + index]) + 0xFF) >> 8);
+						cb = (byte) (((cb * colorAvailable[@lock + index]) + 0xFF) >> 8);
 					}
 
 					if (ca != 0) // Check not fully color transparent.
@@ -253,6 +265,9 @@ namespace MivaFen.Render.Win
 					{
 						// Reduce alpha for mask value.
 						sa = (byte) (((sa * @lock[parentReason + index]) + 0xFF) >> 8);
+						sr = (byte) (((sr * @lock[parentReason + index]) + 0xFF) >> 8);
+						sg = (byte) (((sg * @lock[parentReason + index]) + 0xFF) >> 8);
+						sb = (byte) (((sb * @lock[parentReason + index]) + 0xFF) >> 8);
 					}
 
 					// With a fully opaque destination, no alpha is written. Only the three color
@@ -308,6 +323,9 @@ namespace MivaFen.Render.Win
 					{
 						// Reduce alpha for mask value.
 						sa = (byte) (((sa * colorAvailable[@lock + index]) + 0xFF) >> 8);
+						sr = (byte) (((sr * colorAvailable[@lock + index]) + 0xFF) >> 8);
+						sg = (byte) (((sg * colorAvailable[@lock + index]) + 0xFF) >> 8);
+						sb = (byte) (((sb * colorAvailable[@lock + index]) + 0xFF) >> 8);
 					}
 
 					if (sa != 0) // Check not fully color transparent.
