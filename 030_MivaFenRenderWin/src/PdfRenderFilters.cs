@@ -592,8 +592,8 @@ namespace MivaFen.Render.Win
 
     /// <summary>
     /// Hard-light blend: the branch depends on whether twice the source component is below the
-    /// source alpha. Here coverage scales only the source alpha, and source colour components keep
-    /// their unscaled values.
+    /// source alpha. Here coverage scales the source colour components as well as the source
+    /// alpha.
     /// </summary>
     class PathService : ConnectionToken
     {
@@ -619,11 +619,14 @@ namespace MivaFen.Render.Win
                         g2 = (byte)((captionToken[filterPosition + sequenceKeyword] >> 8) & index_);
                         b2 = (byte)(captionToken[filterPosition + sequenceKeyword] & index_);
 
-                        // Only alpha takes the coverage, unlike the difference and exclusion
-                        // classes, where every component does.
+                        // Every component takes the coverage, as in the difference and exclusion
+                        // classes.
                         if (managerPosition[nextSession + sequenceKeyword] < index_)
                         {
                             a = (byte)((a * managerPosition[nextSession + sequenceKeyword] + index_) >> 8);
+                            r2 = (byte)((r2 * managerPosition[nextSession + sequenceKeyword] + index_) >> 8);
+                            g2 = (byte)((g2 * managerPosition[nextSession + sequenceKeyword] + index_) >> 8);
+                            b2 = (byte)((b2 * managerPosition[nextSession + sequenceKeyword] + index_) >> 8);
                         }
 
                         if (a != 0x0)
@@ -657,7 +660,8 @@ namespace MivaFen.Render.Win
         }
 
         /// <summary>
-        /// Single packed ARGB colour, packed ARGB destination; only alpha is scaled by the mask.
+        /// Single packed ARGB colour, packed ARGB destination; colour and alpha are scaled by the
+        /// mask.
         /// </summary>
         internal override void CleanForm(int[] firstName, int querySet, int addressDisposed, int captionToken, byte[] filterPosition, int managerPosition)
         {
@@ -679,6 +683,9 @@ namespace MivaFen.Render.Win
                         if (filterPosition[managerPosition + sequenceKeyword] < index_)
                         {
                             a = (byte)((a * filterPosition[managerPosition + sequenceKeyword] + index_) >> 8);
+                            r2 = (byte)((r2 * filterPosition[managerPosition + sequenceKeyword] + index_) >> 8);
+                            g2 = (byte)((g2 * filterPosition[managerPosition + sequenceKeyword] + index_) >> 8);
+                            b2 = (byte)((b2 * filterPosition[managerPosition + sequenceKeyword] + index_) >> 8);
                         }
 
                         if (a != 0x0)
@@ -727,6 +734,9 @@ namespace MivaFen.Render.Win
                         if (managerPosition[nextSession + sequenceKeyword] < index_)
                         {
                             a = (byte)((a * managerPosition[nextSession + sequenceKeyword] + index_) >> 8);
+                            r2 = (byte)((r2 * managerPosition[nextSession + sequenceKeyword] + index_) >> 8);
+                            g2 = (byte)((g2 * managerPosition[nextSession + sequenceKeyword] + index_) >> 8);
+                            b2 = (byte)((b2 * managerPosition[nextSession + sequenceKeyword] + index_) >> 8);
                         }
 
                         if (a != 0x0)
@@ -778,6 +788,9 @@ namespace MivaFen.Render.Win
                         if (filterPosition[managerPosition + sequenceKeyword] < index_)
                         {
                             a = (byte)((a * filterPosition[managerPosition + sequenceKeyword] + index_) >> 8);
+                            r2 = (byte)((r2 * filterPosition[managerPosition + sequenceKeyword] + index_) >> 8);
+                            g2 = (byte)((g2 * filterPosition[managerPosition + sequenceKeyword] + index_) >> 8);
+                            b2 = (byte)((b2 * filterPosition[managerPosition + sequenceKeyword] + index_) >> 8);
                         }
 
                         if (a != 0x0)
@@ -831,6 +844,9 @@ namespace MivaFen.Render.Win
                         if (managerPosition[nextSession + sequenceKeyword] < alpha2)
                         {
                             a = (byte)((a * managerPosition[nextSession + sequenceKeyword] + alpha2) >> 8);
+                            r2 = (byte)((r2 * managerPosition[nextSession + sequenceKeyword] + alpha2) >> 8);
+                            g2 = (byte)((g2 * managerPosition[nextSession + sequenceKeyword] + alpha2) >> 8);
+                            b2 = (byte)((b2 * managerPosition[nextSession + sequenceKeyword] + alpha2) >> 8);
                         }
 
                         if (a != 0x0)
@@ -883,6 +899,9 @@ namespace MivaFen.Render.Win
                         if (filterPosition[managerPosition + sequenceKeyword] < alpha2)
                         {
                             a = (byte)((a * filterPosition[managerPosition + sequenceKeyword] + alpha2) >> 8);
+                            r2 = (byte)((r2 * filterPosition[managerPosition + sequenceKeyword] + alpha2) >> 8);
+                            g2 = (byte)((g2 * filterPosition[managerPosition + sequenceKeyword] + alpha2) >> 8);
+                            b2 = (byte)((b2 * filterPosition[managerPosition + sequenceKeyword] + alpha2) >> 8);
                         }
 
                         if (a != 0x0)
@@ -931,6 +950,7 @@ namespace MivaFen.Render.Win
                         if (managerPosition[nextSession + sequenceKeyword] < alpha2)
                         {
                             a = (byte)((a * managerPosition[nextSession + sequenceKeyword] + alpha2) >> 8);
+                            r2 = (byte)((r2 * managerPosition[nextSession + sequenceKeyword] + alpha2) >> 8);
                         }
 
                         if (a != 0x0)
@@ -976,6 +996,7 @@ namespace MivaFen.Render.Win
                             // Partial coverage scales the alpha as (v*m + 255) >> 8; full coverage
                             // leaves it as read, as in the else branch.
                             a = (byte)((g2 * filterPosition[managerPosition + sequenceKeyword] + alpha2) >> 8);
+                            b2 = (byte)((b2 * filterPosition[managerPosition + sequenceKeyword] + alpha2) >> 8);
                         }
                         else
                         {
