@@ -43,7 +43,12 @@ namespace MivaFen.Render.Win
 					// and mask give at least 1, so the zero test below only fires when the source
 					// alpha is itself zero.
 					if (mask[maskPos + i] < 0xff)
+					{
 						sa = (byte)((sa * mask[maskPos + i] + 0xff) >> 8);
+						sr = (byte)((sr * mask[maskPos + i] + 0xff) >> 8);
+						sg = (byte)((sg * mask[maskPos + i] + 0xff) >> 8);
+						sb = (byte)((sb * mask[maskPos + i] + 0xff) >> 8);
+					}
 					// A transparent source changes nothing, so the destination read and write are
 					// skipped.
 					if (sa == 0)
@@ -105,7 +110,12 @@ namespace MivaFen.Render.Win
 					sb = (byte)(color & 0xff);
 
 					if (mask[maskPos + i] < 0xff)
+					{
 						sa = (byte)((sa * mask[maskPos + i] + 0xff) >> 8);
+						sr = (byte)((sr * mask[maskPos + i] + 0xff) >> 8);
+						sg = (byte)((sg * mask[maskPos + i] + 0xff) >> 8);
+						sb = (byte)((sb * mask[maskPos + i] + 0xff) >> 8);
+					}
 					if (sa == 0)
 						continue; // check next pixel
 
@@ -153,7 +163,12 @@ namespace MivaFen.Render.Win
 					sa = src[srcPos + 4 * i + 3];
 
 					if (mask[maskPos + i] < 0xff)
+					{
 						sa = (byte)((sa * mask[maskPos + i] + 0xff) >> 8);
+						sr = (byte)((sr * mask[maskPos + i] + 0xff) >> 8);
+						sg = (byte)((sg * mask[maskPos + i] + 0xff) >> 8);
+						sb = (byte)((sb * mask[maskPos + i] + 0xff) >> 8);
+					}
 					if (sa == 0)
 						continue; // check next pixel
 
@@ -204,7 +219,12 @@ namespace MivaFen.Render.Win
 					sb = (byte)(color & 0xff);
 
 					if (mask[maskPos + i] < 0xff)
+					{
 						sa = (byte)((sa * mask[maskPos + i] + 0xff) >> 8);
+						sr = (byte)((sr * mask[maskPos + i] + 0xff) >> 8);
+						sg = (byte)((sg * mask[maskPos + i] + 0xff) >> 8);
+						sb = (byte)((sb * mask[maskPos + i] + 0xff) >> 8);
+					}
 					if (sa == 0)
 						continue; // check next pixel
 
@@ -258,7 +278,12 @@ namespace MivaFen.Render.Win
 					sa = src[srcPos + 4 * i + 3];
 
 					if (mask[maskPos + i] < 0xff)
+					{
 						sa = (byte)((sa * mask[maskPos + i] + 0xff) >> 8);
+						sr = (byte)((sr * mask[maskPos + i] + 0xff) >> 8);
+						sg = (byte)((sg * mask[maskPos + i] + 0xff) >> 8);
+						sb = (byte)((sb * mask[maskPos + i] + 0xff) >> 8);
+					}
 					if (sa == 0)
 						continue; // check next pixel
 
@@ -307,7 +332,12 @@ namespace MivaFen.Render.Win
 					sb = (byte)(color & 0xff);
 
 					if (mask[maskPos + i] < 0xff)
+					{
 						sa = (byte)((sa * mask[maskPos + i] + 0xff) >> 8);
+						sr = (byte)((sr * mask[maskPos + i] + 0xff) >> 8);
+						sg = (byte)((sg * mask[maskPos + i] + 0xff) >> 8);
+						sb = (byte)((sb * mask[maskPos + i] + 0xff) >> 8);
+					}
 					if (sa == 0)
 						continue; // check next pixel
 
@@ -354,7 +384,10 @@ namespace MivaFen.Render.Win
 					sa = src[srcPos + 2 * i + 1];
 
 					if (mask[maskPos + i] < 0xff)
+					{
 						sa = (byte)((sa * mask[maskPos + i] + 0xff) >> 8);
+						sg = (byte)((sg * mask[maskPos + i] + 0xff) >> 8);
+					}
 					if (sa == 0)
 						continue; // check next pixel
 
@@ -393,7 +426,10 @@ namespace MivaFen.Render.Win
 					sg = (byte)(color & 0xff);
 
 					if (mask[maskPos + i] < 0xff)
+					{
 						sa = (byte)((sa * mask[maskPos + i] + 0xff) >> 8);
+						sg = (byte)((sg * mask[maskPos + i] + 0xff) >> 8);
+					}
 					if (sa == 0)
 						continue; // check next pixel
 
