@@ -4,7 +4,7 @@ namespace MivaFen.Render.Win
     /// Hard-light blending of a source into a destination under a per-pixel coverage mask. Each
     /// overload takes a destination array and offset, a pixel count, a source (per-pixel array or
     /// one packed colour), and a mask array and offset. A mask byte of 0 skips the pixel, and 255
-    /// uses the source alpha unscaled.
+    /// uses the source unscaled.
     /// </summary>
     internal class SelectionProvider: QueueType
     {
@@ -37,6 +37,9 @@ namespace MivaFen.Render.Win
                     if (containerSet[activeVariable + i] < 255)
                     {
                         a3 = (byte)((a3 * containerSet[activeVariable + i] + 0xff) >> 8);
+                        a2 = (byte)((a2 * containerSet[activeVariable + i] + 0xff) >> 8);
+                        a1 = (byte)((a1 * containerSet[activeVariable + i] + 0xff) >> 8);
+                        k1 = (byte)((k1 * containerSet[activeVariable + i] + 0xff) >> 8);
                     }
 
                     // Coverage may have rounded the alpha to zero. The blend would then leave the
@@ -94,6 +97,9 @@ namespace MivaFen.Render.Win
                     if (outputID[containerSet + i] < 255)
                     {
                         a3 = (byte)((a3 * outputID[containerSet + i] + 0xff) >> 8);
+                        a2 = (byte)((a2 * outputID[containerSet + i] + 0xff) >> 8);
+                        a1 = (byte)((a1 * outputID[containerSet + i] + 0xff) >> 8);
+                        k1 = (byte)((k1 * outputID[containerSet + i] + 0xff) >> 8);
                     }
 
                     if (a3 != 0)
@@ -137,6 +143,9 @@ namespace MivaFen.Render.Win
                     if (containerSet[activeVariable + i] < 255)
                     {
                         a3 = (byte)((a3 * containerSet[activeVariable + i] + 0xff) >> 8);
+                        a2 = (byte)((a2 * containerSet[activeVariable + i] + 0xff) >> 8);
+                        a1 = (byte)((a1 * containerSet[activeVariable + i] + 0xff) >> 8);
+                        k1 = (byte)((k1 * containerSet[activeVariable + i] + 0xff) >> 8);
                     }
 
                     if (a3 != 0)
@@ -186,6 +195,9 @@ namespace MivaFen.Render.Win
                     if (outputID[containerSet + i] < 255)
                     {
                         a3 = (byte)((a3 * outputID[containerSet + i] + 0xff) >> 8);
+                        a2 = (byte)((a2 * outputID[containerSet + i] + 0xff) >> 8);
+                        a1 = (byte)((a1 * outputID[containerSet + i] + 0xff) >> 8);
+                        k1 = (byte)((k1 * outputID[containerSet + i] + 0xff) >> 8);
                     }
 
                     if (a3 != 0)
@@ -236,6 +248,9 @@ namespace MivaFen.Render.Win
                     if (containerSet[activeVariable + i] < 255)
                     {
                         a3 = (byte)((a3 * containerSet[activeVariable + i] + 0xff) >> 8);
+                        a2 = (byte)((a2 * containerSet[activeVariable + i] + 0xff) >> 8);
+                        a1 = (byte)((a1 * containerSet[activeVariable + i] + 0xff) >> 8);
+                        k1 = (byte)((k1 * containerSet[activeVariable + i] + 0xff) >> 8);
                     }
 
                     if (a3 != 0)
@@ -285,6 +300,9 @@ namespace MivaFen.Render.Win
                     if (outputID[containerSet + i] < 255)
                     {
                         a3 = (byte)((a3 * outputID[containerSet + i] + 0xff) >> 8);
+                        a2 = (byte)((a2 * outputID[containerSet + i] + 0xff) >> 8);
+                        a1 = (byte)((a1 * outputID[containerSet + i] + 0xff) >> 8);
+                        k1 = (byte)((k1 * outputID[containerSet + i] + 0xff) >> 8);
                     }
 
                     if (a3 != 0)
@@ -330,6 +348,7 @@ namespace MivaFen.Render.Win
                     if (containerSet[activeVariable + i] < 255)
                     {
                         c3 = (byte)((c3 * containerSet[activeVariable + i] + 0xff) >> 8);
+                        a3 = (byte)((a3 * containerSet[activeVariable + i] + 0xff) >> 8);
                     }
 
                     if (c3 != 0)
@@ -367,6 +386,7 @@ namespace MivaFen.Render.Win
                     if (outputID[containerSet + i] < 255)
                     {
                         c3 = (byte)((c3 * outputID[containerSet + i] + 0xff) >> 8);
+                        a3 = (byte)((a3 * outputID[containerSet + i] + 0xff) >> 8);
                     }
 
                     if (c3 != 0)
