@@ -39,6 +39,9 @@ namespace MivaFen.Render.Win
 				if (alphaScanPos < 0xFF)
 				{
 					alpha = (byte)((sb * alphaScanPos + 0xFF) >> 8);
+					sg = (byte)((sg * alphaScanPos + 0xFF) >> 8);
+					sr = (byte)((sr * alphaScanPos + 0xFF) >> 8);
+					sa = (byte)((sa * alphaScanPos + 0xFF) >> 8);
 				}
 				else
 				{
@@ -100,9 +103,12 @@ namespace MivaFen.Render.Win
 
 				if (alphaScanPos < 0xFF)
 				{
-					// Only the alpha is scaled by the mask. The colour channels keep their full
-					// values, so the branch test 2 * s < alpha runs against the reduced alpha.
+					// The colour channels are scaled by the mask with the alpha, so the branch test
+					// 2 * s < alpha compares values reduced alike.
 					sb = (byte)((sb * alphaScanPos + 0xFF) >> 8);
+					sg = (byte)((sg * alphaScanPos + 0xFF) >> 8);
+					sr = (byte)((sr * alphaScanPos + 0xFF) >> 8);
+					sa = (byte)((sa * alphaScanPos + 0xFF) >> 8);
 				}
 
 				if (sb == 0)
@@ -155,6 +161,9 @@ namespace MivaFen.Render.Win
 				if (alphaScanPos < 0xFF)
 				{
 					alpha = (byte)((sa * alphaScanPos + 0xFF) >> 8);
+					sb = (byte)((sb * alphaScanPos + 0xFF) >> 8);
+					sg = (byte)((sg * alphaScanPos + 0xFF) >> 8);
+					sr = (byte)((sr * alphaScanPos + 0xFF) >> 8);
 				}
 				else
 				{
@@ -216,6 +225,9 @@ namespace MivaFen.Render.Win
 				if (alphaScanPos < 0xFF)
 				{
 					sa = (byte)((sa * alphaScanPos + 0xFF) >> 8);
+					sb = (byte)((sb * alphaScanPos + 0xFF) >> 8);
+					sg = (byte)((sg * alphaScanPos + 0xFF) >> 8);
+					sr = (byte)((sr * alphaScanPos + 0xFF) >> 8);
 				}
 
 				if (sa == 0)
@@ -270,6 +282,9 @@ namespace MivaFen.Render.Win
 				if (alphaScanPos < 0xFF)
 				{
 					sa = (byte)((sa * alphaScanPos + 0xFF) >> 8);
+					sb = (byte)((sb * alphaScanPos + 0xFF) >> 8);
+					sg = (byte)((sg * alphaScanPos + 0xFF) >> 8);
+					sr = (byte)((sr * alphaScanPos + 0xFF) >> 8);
 				}
 
 				if (sa == 0)
@@ -323,6 +338,9 @@ namespace MivaFen.Render.Win
 				if (alphaScanPos < 0xFF)
 				{
 					sa = (byte)((sa * alphaScanPos + 0xFF) >> 8);
+					sb = (byte)((sb * alphaScanPos + 0xFF) >> 8);
+					sg = (byte)((sg * alphaScanPos + 0xFF) >> 8);
+					sr = (byte)((sr * alphaScanPos + 0xFF) >> 8);
 				}
 
 				if (sa == 0)
@@ -370,6 +388,7 @@ namespace MivaFen.Render.Win
 				if (alphaScanPos < 0xFF)
 				{
 					alpha = (byte)((alpha * alphaScanPos + 0xFF) >> 8);
+					sg = (byte)((sg * alphaScanPos + 0xFF) >> 8);
 				}
 
 				if (alpha == 0)
@@ -415,6 +434,7 @@ namespace MivaFen.Render.Win
 				if (alphaScanPos < 0xFF)
 				{
 					alpha = (byte)((alpha * alphaScanPos + 0xFF) >> 8);
+					sg = (byte)((sg * alphaScanPos + 0xFF) >> 8);
 				}
 
 				if (alpha == 0)
