@@ -39,7 +39,7 @@ namespace MivaFen.Render.Win
                     k = (byte)((keywordsID[lastCaption + i] >> 8) & 0xff);
                     l = (byte)(keywordsID[lastCaption + i] & 0xff);
 
-                    // In the hard-light set the mask scales only the source alpha, never its color
+                    // In the hard-light set the mask scales the source alpha and its color
                     // channels. Skipping a mask of 255 is only a shortcut: with the bias it
                     // returns q unchanged, e.g. (200 * 255 + 255) >> 8 = 200.
                     if (lineAvailable[nextMessage + i] < 0xff)
@@ -48,6 +48,9 @@ namespace MivaFen.Render.Win
                         // For example, (1 * 1 + 255) >> 8 = 1, so q only reaches zero here when
                         // the source alpha was already zero.
                         q = (byte)((q * lineAvailable[nextMessage + i] + 0xff) >> 8);
+                        j = (byte)((j * lineAvailable[nextMessage + i] + 0xff) >> 8);
+                        k = (byte)((k * lineAvailable[nextMessage + i] + 0xff) >> 8);
+                        l = (byte)((l * lineAvailable[nextMessage + i] + 0xff) >> 8);
                     }
 
                     if (q != 0x00)
@@ -108,6 +111,9 @@ namespace MivaFen.Render.Win
                     if (lastCaption[lineAvailable + i] < 0xff)
                     {
                         q = (byte)((q * lastCaption[lineAvailable + i] + 0xff) >> 8);
+                        j = (byte)((j * lastCaption[lineAvailable + i] + 0xff) >> 8);
+                        k = (byte)((k * lastCaption[lineAvailable + i] + 0xff) >> 8);
+                        l = (byte)((l * lastCaption[lineAvailable + i] + 0xff) >> 8);
                     }
 
                     if (q != 0x00)
@@ -153,6 +159,9 @@ namespace MivaFen.Render.Win
                     if (lineAvailable[nextMessage + i] < 0xff)
                     {
                         q = (byte)((q * lineAvailable[nextMessage + i] + 0xff) >> 8);
+                        j = (byte)((j * lineAvailable[nextMessage + i] + 0xff) >> 8);
+                        k = (byte)((k * lineAvailable[nextMessage + i] + 0xff) >> 8);
+                        l = (byte)((l * lineAvailable[nextMessage + i] + 0xff) >> 8);
                     }
 
                     if (q != 0x00)
@@ -200,6 +209,9 @@ namespace MivaFen.Render.Win
                     if (lastCaption[lineAvailable + i] < 0xff)
                     {
                         q = (byte)((q * lastCaption[lineAvailable + i] + 0xff) >> 8);
+                        j = (byte)((j * lastCaption[lineAvailable + i] + 0xff) >> 8);
+                        k = (byte)((k * lastCaption[lineAvailable + i] + 0xff) >> 8);
+                        l = (byte)((l * lastCaption[lineAvailable + i] + 0xff) >> 8);
                     }
 
                     if (q != 0x00)
@@ -248,6 +260,9 @@ namespace MivaFen.Render.Win
                     if (lineAvailable[nextMessage + i] < 0xff)
                     {
                         q = (byte)((q * lineAvailable[nextMessage + i] + 0xff) >> 8);
+                        j = (byte)((j * lineAvailable[nextMessage + i] + 0xff) >> 8);
+                        k = (byte)((k * lineAvailable[nextMessage + i] + 0xff) >> 8);
+                        l = (byte)((l * lineAvailable[nextMessage + i] + 0xff) >> 8);
                     }
 
                     if (q != 0x00)
@@ -291,6 +306,9 @@ namespace MivaFen.Render.Win
                     if (lastCaption[lineAvailable + i] < 0xff)
                     {
                         q = (byte)((q * lastCaption[lineAvailable + i] + 0xff) >> 8);
+                        j = (byte)((j * lastCaption[lineAvailable + i] + 0xff) >> 8);
+                        k = (byte)((k * lastCaption[lineAvailable + i] + 0xff) >> 8);
+                        l = (byte)((l * lastCaption[lineAvailable + i] + 0xff) >> 8);
                     }
                     if (q != 0x00)
                     {
@@ -333,6 +351,7 @@ namespace MivaFen.Render.Win
                     if (lineAvailable[nextMessage + i] < 0xff)
                     {
                         q = (byte)((q * lineAvailable[nextMessage + i] + 0xff) >> 8);
+                        gray = (byte)((gray * lineAvailable[nextMessage + i] + 0xff) >> 8);
                     }
 
                     if (q != 0x00)
@@ -370,6 +389,7 @@ namespace MivaFen.Render.Win
                     if (lastCaption[lineAvailable + i] < 0xff)
                     {
                         q = (byte)((q * lastCaption[lineAvailable + i] + 0xff) >> 8);
+                        gray = (byte)((gray * lastCaption[lineAvailable + i] + 0xff) >> 8);
                     }
                     if (q != 0x00)
                     {
