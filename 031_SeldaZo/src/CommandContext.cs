@@ -35,9 +35,12 @@ namespace SeldaZo
 					sb = (byte)(src[srcOffset + i] & 0xff);
 					if (mask[maskOffset + i] < 255)
 					{
-						// Coverage-scaled source alpha with a rounding bias. Full coverage is left
-						// unscaled.
+						// Coverage-scaled source alpha and colour with a rounding bias. Full
+						// coverage is left unscaled.
 						sa = (byte)((sa * mask[maskOffset + i] + 255) >> 8);
+						sr = (byte)((sr * mask[maskOffset + i] + 255) >> 8);
+						sg = (byte)((sg * mask[maskOffset + i] + 255) >> 8);
+						sb = (byte)((sb * mask[maskOffset + i] + 255) >> 8);
 					}
 					// Transparent source pixels are skipped, so the destination keeps its value
 					// and alpha.
@@ -85,6 +88,9 @@ namespace SeldaZo
                     if (mask[maskOffset + i] < 255)
                     {
                         sa = (byte)((sa * mask[maskOffset + i] + 255) >> 8);
+                        sr = (byte)((sr * mask[maskOffset + i] + 255) >> 8);
+                        sg = (byte)((sg * mask[maskOffset + i] + 255) >> 8);
+                        sb = (byte)((sb * mask[maskOffset + i] + 255) >> 8);
                     }
                     if (sa != 0)
                     {
@@ -122,6 +128,9 @@ namespace SeldaZo
                     if (mask[maskOffset + i] < 255)
                     {
                         sa = (byte)((sa * mask[maskOffset + i] + 255) >> 8);
+                        sr = (byte)((sr * mask[maskOffset + i] + 255) >> 8);
+                        sg = (byte)((sg * mask[maskOffset + i] + 255) >> 8);
+                        sb = (byte)((sb * mask[maskOffset + i] + 255) >> 8);
                     }
                     if (sa != 0)
                     {
@@ -163,6 +172,9 @@ namespace SeldaZo
                     if (mask[maskOffset + i] < 255)
                     {
                         sa = (byte)((sa * mask[maskOffset + i] + 255) >> 8);
+                        sr = (byte)((sr * mask[maskOffset + i] + 255) >> 8);
+                        sg = (byte)((sg * mask[maskOffset + i] + 255) >> 8);
+                        sb = (byte)((sb * mask[maskOffset + i] + 255) >> 8);
                     }
                     if (sa != 0)
                     {
@@ -205,6 +217,9 @@ namespace SeldaZo
                     if (mask[maskOffset + i] < 255)
                     {
                         sa = (byte)((sa * mask[maskOffset + i] + 255) >> 8);
+                        sr = (byte)((sr * mask[maskOffset + i] + 255) >> 8);
+                        sg = (byte)((sg * mask[maskOffset + i] + 255) >> 8);
+                        sb = (byte)((sb * mask[maskOffset + i] + 255) >> 8);
                     }
                     if (sa != 0)
                     {
@@ -245,6 +260,9 @@ namespace SeldaZo
                     if (mask[maskOffset + i] < 255)
                     {
                         sa = (byte)((sa * mask[maskOffset + i] + 255) >> 8);
+                        sr = (byte)((sr * mask[maskOffset + i] + 255) >> 8);
+                        sg = (byte)((sg * mask[maskOffset + i] + 255) >> 8);
+                        sb = (byte)((sb * mask[maskOffset + i] + 255) >> 8);
                     }
                     if (sa != 0)
                     {
@@ -282,6 +300,7 @@ namespace SeldaZo
                     if (mask[maskOffset + i] < 255)
                     {
                         sa = (byte)((sa * mask[maskOffset + i] + 255) >> 8);
+                        sr = (byte)((sr * mask[maskOffset + i] + 255) >> 8);
                     }
                     if (sa != 0)
                     {
@@ -313,6 +332,7 @@ namespace SeldaZo
                     if (mask[maskOffset + i] < 255)
                     {
                         sa = (byte)((sa * mask[maskOffset + i] + 255) >> 8);
+                        sr = (byte)((sr * mask[maskOffset + i] + 255) >> 8);
                     }
                     if (sa != 0)
                     {
