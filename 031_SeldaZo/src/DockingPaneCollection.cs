@@ -27,11 +27,14 @@ namespace SeldaZo
 					fG = (byte)((firstWindow[lockMap + i] >> 8) & 0xFF);  //g
 					fB = (byte)(firstWindow[lockMap + i] & 0xFF);         //b
 
-					// Only alpha is scaled by coverage here, and the colour channels stay
-					// unscaled. Any change to the formula below has to keep that split.
+					// Coverage scales the colour channels as well as alpha here, so the colour
+					// stays within the alpha the formula below expects.
 					if (generatorDisposed[nextPath + i] < 255)
 					{
 						fA = (byte)(((fA * generatorDisposed[nextPath + i]) + 0xFF) >> 0x08);
+						fR = (byte)(((fR * generatorDisposed[nextPath + i]) + 0xFF) >> 0x08);
+						fG = (byte)(((fG * generatorDisposed[nextPath + i]) + 0xFF) >> 0x08);
+						fB = (byte)(((fB * generatorDisposed[nextPath + i]) + 0xFF) >> 0x08);
 					}
 
 					if (fA != 0)
@@ -76,6 +79,9 @@ namespace SeldaZo
 					if (lockMap[generatorDisposed + i] < 255)
 					{
 						fA = (byte)(((fA * lockMap[generatorDisposed + i]) + 0xFF) >> 0x08);
+						fR = (byte)(((fR * lockMap[generatorDisposed + i]) + 0xFF) >> 0x08);
+						fG = (byte)(((fG * lockMap[generatorDisposed + i]) + 0xFF) >> 0x08);
+						fB = (byte)(((fB * lockMap[generatorDisposed + i]) + 0xFF) >> 0x08);
 					}
 
 					if (fA != 0)
@@ -119,6 +125,9 @@ namespace SeldaZo
 					if (generatorDisposed[nextPath + i] < 255)
 					{
 						fA = (byte)(((fA * generatorDisposed[nextPath + i]) + 0xFF) >> 0x08);
+						fR = (byte)(((fR * generatorDisposed[nextPath + i]) + 0xFF) >> 0x08);
+						fG = (byte)(((fG * generatorDisposed[nextPath + i]) + 0xFF) >> 0x08);
+						fB = (byte)(((fB * generatorDisposed[nextPath + i]) + 0xFF) >> 0x08);
 					}
 
 					if (fA != 0)
@@ -166,6 +175,9 @@ namespace SeldaZo
 					if (lockMap[generatorDisposed + i] < 255)
 					{
 						fA = (byte)(((fA * lockMap[generatorDisposed + i]) + 0xFF) >> 0x08);
+						fR = (byte)(((fR * lockMap[generatorDisposed + i]) + 0xFF) >> 0x08);
+						fG = (byte)(((fG * lockMap[generatorDisposed + i]) + 0xFF) >> 0x08);
+						fB = (byte)(((fB * lockMap[generatorDisposed + i]) + 0xFF) >> 0x08);
 					}
 
 					if (fA != 0)
@@ -217,6 +229,9 @@ namespace SeldaZo
 					if (generatorDisposed[nextPath + i] < 255)
 					{
 						fA = (byte)(((fA * generatorDisposed[nextPath + i]) + 0xFF) >> 0x08);
+						fR = (byte)(((fR * generatorDisposed[nextPath + i]) + 0xFF) >> 0x08);
+						fG = (byte)(((fG * generatorDisposed[nextPath + i]) + 0xFF) >> 0x08);
+						fB = (byte)(((fB * generatorDisposed[nextPath + i]) + 0xFF) >> 0x08);
 					}
 
 					if (fA != 0)
@@ -265,6 +280,9 @@ namespace SeldaZo
 					if (lockMap[generatorDisposed + i] < 255)
 					{
 						fA = (byte)(((fA * lockMap[generatorDisposed + i]) + 0xFF) >> 0x08);
+						fR = (byte)(((fR * lockMap[generatorDisposed + i]) + 0xFF) >> 0x08);
+						fG = (byte)(((fG * lockMap[generatorDisposed + i]) + 0xFF) >> 0x08);
+						fB = (byte)(((fB * lockMap[generatorDisposed + i]) + 0xFF) >> 0x08);
 					}
 
 					if (fA != 0)
@@ -307,6 +325,7 @@ namespace SeldaZo
 					if (generatorDisposed[nextPath + i] < 255)
 					{
 						fG = (byte)(((fG * generatorDisposed[nextPath + i]) + 0xFF) >> 0x08);
+						fR = (byte)(((fR * generatorDisposed[nextPath + i]) + 0xFF) >> 0x08);
 					}
 
 					// fG acts as the source alpha here. When it is zero after coverage, the grey
@@ -344,10 +363,11 @@ namespace SeldaZo
 					fG = (byte)((firstWindow >> 8) & 0xFF);  //g
 					fR = (byte)(firstWindow & 0xFF);         //b
 
-					// Coverage scales only the alpha byte.
+					// Coverage scales the grey and alpha bytes.
 					if (lockMap[generatorDisposed + i] < 255)
 					{
 						fG = (byte)(((fG * lockMap[generatorDisposed + i]) + 0xFF) >> 0x08);
+						fR = (byte)(((fR * lockMap[generatorDisposed + i]) + 0xFF) >> 0x08);
 					}
 					if (fG != 0)
 					{
