@@ -8,7 +8,7 @@ namespace SeldaZo
     /// <summary>
     /// Hard-light style blender over pixel buffers in several layouts, each gated by a per-pixel
     /// coverage byte. A coverage of 0 leaves the destination pixel untouched, and 255 uses the
-    /// source alpha unscaled.
+    /// source unscaled.
     /// </summary>
     internal class DriveInfo : SymbolToken
     {
@@ -42,6 +42,9 @@ namespace SeldaZo
                         // Scales source alpha by coverage with rounding up. For example, alpha 255
                         // at coverage 128 gives (32640+255)>>8 = 128.
                         r2a = (byte)((r2a * parentLock[queryCache + i] + 255) >> 8);
+                        g2 = (byte)((g2 * parentLock[queryCache + i] + 255) >> 8);
+                        b2 = (byte)((b2 * parentLock[queryCache + i] + 255) >> 8);
+                        a2 = (byte)((a2 * parentLock[queryCache + i] + 255) >> 8);
                     }
                     // Coverage can round the alpha down to zero, and then the source contributes
                     // nothing.
@@ -90,6 +93,9 @@ namespace SeldaZo
                     if (syncObjectHeader[parentLock + i] < 255)
                     {
                         r2a = (byte)((r2a * syncObjectHeader[parentLock + i] + 255) >> 8);
+                        g2 = (byte)((g2 * syncObjectHeader[parentLock + i] + 255) >> 8);
+                        b2 = (byte)((b2 * syncObjectHeader[parentLock + i] + 255) >> 8);
+                        a2 = (byte)((a2 * syncObjectHeader[parentLock + i] + 255) >> 8);
                     }
                     if (r2a != 0)
                     {
@@ -127,6 +133,9 @@ namespace SeldaZo
                     if (parentLock[queryCache + i] < 255)
                     {
                         r2a = (byte)((r2a * parentLock[queryCache + i] + 255) >> 8);
+                        g2 = (byte)((g2 * parentLock[queryCache + i] + 255) >> 8);
+                        b2 = (byte)((b2 * parentLock[queryCache + i] + 255) >> 8);
+                        a2 = (byte)((a2 * parentLock[queryCache + i] + 255) >> 8);
                     }
                     if (r2a != 0)
                     {
@@ -168,6 +177,9 @@ namespace SeldaZo
                     if (syncObjectHeader[parentLock + i] < 255)
                     {
                         r2a = (byte)((r2a * syncObjectHeader[parentLock + i] + 255) >> 8);
+                        g2 = (byte)((g2 * syncObjectHeader[parentLock + i] + 255) >> 8);
+                        b2 = (byte)((b2 * syncObjectHeader[parentLock + i] + 255) >> 8);
+                        a2 = (byte)((a2 * syncObjectHeader[parentLock + i] + 255) >> 8);
                     }
                     if (r2a != 0)
                     {
@@ -211,6 +223,9 @@ namespace SeldaZo
                     if (parentLock[queryCache + i] < 255)
                     {
                         r2a = (byte)((r2a * parentLock[queryCache + i] + 255) >> 8);
+                        r2 = (byte)((r2 * parentLock[queryCache + i] + 255) >> 8);
+                        g2 = (byte)((g2 * parentLock[queryCache + i] + 255) >> 8);
+                        b2 = (byte)((b2 * parentLock[queryCache + i] + 255) >> 8);
                     }
                     if (r2a != 0)
                     {
@@ -251,6 +266,9 @@ namespace SeldaZo
                     if (syncObjectHeader[parentLock + i] < 255)
                     {
                         r2a = (byte)((r2a * syncObjectHeader[parentLock + i] + 255) >> 8);
+                        r2 = (byte)((r2 * syncObjectHeader[parentLock + i] + 255) >> 8);
+                        g2 = (byte)((g2 * syncObjectHeader[parentLock + i] + 255) >> 8);
+                        b2 = (byte)((b2 * syncObjectHeader[parentLock + i] + 255) >> 8);
                     }
                     if (r2a != 0)
                     {
@@ -287,6 +305,7 @@ namespace SeldaZo
                     if (parentLock[queryCache + i] < 255)
                     {
                         r2a = (byte)((r2a * parentLock[queryCache + i] + 255) >> 8);
+                        r2 = (byte)((r2 * parentLock[queryCache + i] + 255) >> 8);
                     }
                     if (r2a != 0)
                     {
@@ -308,17 +327,16 @@ namespace SeldaZo
         internal override void CloseTeltanex(byte[] dataPosition, int activeNode, int previousVersion, int firstUserData, byte[] syncObjectHeader, int parentLock)
         {
             byte ia = byte.MaxValue;
-            // The source value does not depend on coverage, so it is read once outside the loop.
-            // Only the alpha is rescaled per pixel.
-            byte r2 = (byte)(firstUserData & 255);
             for (int i = 0; i < previousVersion; i++)
             {
                 if (syncObjectHeader[parentLock + i] != 0)
                 {
                     byte r2a = (byte)(firstUserData >> 8 & 255);
+                    byte r2 = (byte)(firstUserData & 255);
                     if (syncObjectHeader[parentLock + i] < 255)
                     {
                         r2a = (byte)((r2a * syncObjectHeader[parentLock + i] + 255) >> 8);
+                        r2 = (byte)((r2 * syncObjectHeader[parentLock + i] + 255) >> 8);
                     }
                     if (r2a != 0)
                     {
