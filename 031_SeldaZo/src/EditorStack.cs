@@ -43,6 +43,9 @@ namespace SeldaZo
             // 255) >> 8 = 100. Full coverage (255) skips this so opaque pixels keep their exact
             // alpha.
             effectiveOpacity = (byte)((effectiveOpacity * activeFont[namesDisposed + currentMenu] + 0xff) >> 8);
+            colorR = (byte)((colorR * activeFont[namesDisposed + currentMenu] + 0xff) >> 8);
+            colorG = (byte)((colorG * activeFont[namesDisposed + currentMenu] + 0xff) >> 8);
+            colorB = (byte)((colorB * activeFont[namesDisposed + currentMenu] + 0xff) >> 8);
         }
         // Low opacity times low coverage can round to zero; such a pixel would not change, so it
         // is skipped before the destination is read.
@@ -98,6 +101,9 @@ namespace SeldaZo
         if (rootFilter[activeFont + jsConstant] < 255)
         {
             effectiveOpacity = (byte)((effectiveOpacity * rootFilter[activeFont + jsConstant] + 0xff) >> 8);
+            colorR = (byte)((colorR * rootFilter[activeFont + jsConstant] + 0xff) >> 8);
+            colorG = (byte)((colorG * rootFilter[activeFont + jsConstant] + 0xff) >> 8);
+            colorB = (byte)((colorB * rootFilter[activeFont + jsConstant] + 0xff) >> 8);
         }
         if (effectiveOpacity == 0)
         {
@@ -141,6 +147,9 @@ namespace SeldaZo
         if (activeFont[namesDisposed + currentMenu] < 255)
         {
             effectiveOpacity = (byte)((effectiveOpacity * activeFont[namesDisposed + currentMenu] + 0xff) >> 8);
+            colorR = (byte)((colorR * activeFont[namesDisposed + currentMenu] + 0xff) >> 8);
+            colorG = (byte)((colorG * activeFont[namesDisposed + currentMenu] + 0xff) >> 8);
+            colorB = (byte)((colorB * activeFont[namesDisposed + currentMenu] + 0xff) >> 8);
         }
         if (effectiveOpacity == 0)
         {
@@ -188,6 +197,9 @@ namespace SeldaZo
         if (rootFilter[activeFont + jsConstant] < 255)
         {
             effectiveOpacity = (byte)((effectiveOpacity * rootFilter[activeFont + jsConstant] + 0xff) >> 8);
+            colorR = (byte)((colorR * rootFilter[activeFont + jsConstant] + 0xff) >> 8);
+            colorG = (byte)((colorG * rootFilter[activeFont + jsConstant] + 0xff) >> 8);
+            colorB = (byte)((colorB * rootFilter[activeFont + jsConstant] + 0xff) >> 8);
         }
         if (effectiveOpacity == 0)
         {
@@ -235,6 +247,9 @@ namespace SeldaZo
         if (activeFont[namesDisposed + currentMenu] < 255)
         {
             effectiveOpacity = (byte)((effectiveOpacity * activeFont[namesDisposed + currentMenu] + 0xff) >> 8);
+            colorR = (byte)((colorR * activeFont[namesDisposed + currentMenu] + 0xff) >> 8);
+            colorG = (byte)((colorG * activeFont[namesDisposed + currentMenu] + 0xff) >> 8);
+            colorB = (byte)((colorB * activeFont[namesDisposed + currentMenu] + 0xff) >> 8);
         }
         if (effectiveOpacity == 0)
         {
@@ -281,6 +296,9 @@ namespace SeldaZo
         if (rootFilter[activeFont + jsConstant] < 255)
         {
             effectiveOpacity = (byte)((effectiveOpacity * rootFilter[activeFont + jsConstant] + 0xff) >> 8);
+            colorR = (byte)((colorR * rootFilter[activeFont + jsConstant] + 0xff) >> 8);
+            colorG = (byte)((colorG * rootFilter[activeFont + jsConstant] + 0xff) >> 8);
+            colorB = (byte)((colorB * rootFilter[activeFont + jsConstant] + 0xff) >> 8);
         }
         if (effectiveOpacity == 0)
         {
@@ -322,6 +340,7 @@ namespace SeldaZo
         if (activeFont[namesDisposed + currentMenu] < 255)
         {
             effectiveOpacity = (byte)((effectiveOpacity * activeFont[namesDisposed + currentMenu] + 0xff) >> 8);
+            colorR = (byte)((colorR * activeFont[namesDisposed + currentMenu] + 0xff) >> 8);
         }
         if (effectiveOpacity == 0)
         {
@@ -361,6 +380,7 @@ namespace SeldaZo
         if (rootFilter[activeFont + jsConstant] < 255)
         {
             effectiveOpacity = (byte)((effectiveOpacity * rootFilter[activeFont + jsConstant] + 0xff) >> 8);
+            colorR = (byte)((colorR * rootFilter[activeFont + jsConstant] + 0xff) >> 8);
         }
         if (effectiveOpacity == 0)
         {
