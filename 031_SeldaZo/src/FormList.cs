@@ -5,8 +5,8 @@ namespace SeldaZo
 {
  /// <summary>
  /// Blends source pixels or one solid colour into a destination under an 8-bit coverage mask, using
- /// the overlay mode. Unlike the darken routines, the mask here scales only the source alpha and
- /// never the colour bytes. Pixels with a zero mask or a zero scaled alpha are never written.
+ /// the hard-light mode. As in the darken routines, the mask scales the colour bytes as well as
+ /// the source alpha. Pixels with a zero mask or a zero scaled alpha are never written.
  /// </summary>
  [SuppressMessage("Microsoft.Globalization", "CA1303:DoNotPassLiteralsAsLocalizedParameters", MessageId = "System.Diagnostics.Debug.Fail(System.String)"), SuppressMessage("Microsoft.Maintainability", "CA1502:AvoidExcessiveComplexity")]
  class FormList : LineSerializer
@@ -35,11 +35,14 @@ namespace SeldaZo
      columnId = (byte)((expressionData[keyId + i] >> 8) & 0xFF);
      primarySerNo = (byte)(expressionData[keyId + i] & 0xFF);
 
-     // Only alpha is reduced by a partial mask, for example alpha 200 at mask 128 becomes (25600 +
-     // 255) >> 8 = 100. The colour bytes keep their full values.
+     // A partial mask reduces alpha and colour alike, for example alpha 200 at mask 128 becomes
+     // (25600 + 255) >> 8 = 100.
      if (totalWeight[durationLimit + i] < 0xFF)
      {
       encryptedKey = (byte)((encryptedKey * totalWeight[durationLimit + i] + 0xFF) >> 8);
+      modifierList = (byte)((modifierList * totalWeight[durationLimit + i] + 0xFF) >> 8);
+      columnId = (byte)((columnId * totalWeight[durationLimit + i] + 0xFF) >> 8);
+      primarySerNo = (byte)((primarySerNo * totalWeight[durationLimit + i] + 0xFF) >> 8);
      }
      if (encryptedKey != 0)
      {
@@ -104,6 +107,9 @@ namespace SeldaZo
      if (keyId[durationLimit + i] < 0xFF)
      {
       encryptedKey = (byte)((encryptedKey * keyId[durationLimit + i] + 0xFF) >> 8);
+      modifierList = (byte)((modifierList * keyId[durationLimit + i] + 0xFF) >> 8);
+      columnId = (byte)((columnId * keyId[durationLimit + i] + 0xFF) >> 8);
+      primarySerNo = (byte)((primarySerNo * keyId[durationLimit + i] + 0xFF) >> 8);
      }
      if (encryptedKey != 0)
      {
@@ -158,6 +164,9 @@ namespace SeldaZo
      if (totalWeight[durationLimit + i] < 0xFF)
      {
       encryptedKey = (byte)((encryptedKey * totalWeight[durationLimit + i] + 0xFF) >> 8);
+      modifierList = (byte)((modifierList * totalWeight[durationLimit + i] + 0xFF) >> 8);
+      columnId = (byte)((columnId * totalWeight[durationLimit + i] + 0xFF) >> 8);
+      primarySerNo = (byte)((primarySerNo * totalWeight[durationLimit + i] + 0xFF) >> 8);
      }
 
      if (encryptedKey != 0)
@@ -216,6 +225,9 @@ namespace SeldaZo
      if (keyId[durationLimit + i] < 0xFF)
      {
       encryptedKey = (byte)((encryptedKey * keyId[durationLimit + i] + 0xFF) >> 8);
+      modifierList = (byte)((modifierList * keyId[durationLimit + i] + 0xFF) >> 8);
+      columnId = (byte)((columnId * keyId[durationLimit + i] + 0xFF) >> 8);
+      primarySerNo = (byte)((primarySerNo * keyId[durationLimit + i] + 0xFF) >> 8);
      }
      if (encryptedKey != 0)
      {
@@ -272,6 +284,9 @@ namespace SeldaZo
      if (totalWeight[durationLimit + i] < 0xFF)
      {
       encryptedKey = (byte)((encryptedKey * totalWeight[durationLimit + i] + 0xFF) >> 8);
+      modifierList = (byte)((modifierList * totalWeight[durationLimit + i] + 0xFF) >> 8);
+      columnId = (byte)((columnId * totalWeight[durationLimit + i] + 0xFF) >> 8);
+      primarySerNo = (byte)((primarySerNo * totalWeight[durationLimit + i] + 0xFF) >> 8);
      }
      if (encryptedKey != 0)
      {
@@ -327,6 +342,9 @@ namespace SeldaZo
      if (keyId[durationLimit + i] < 0xFF)
      {
       encryptedKey = (byte)((encryptedKey * keyId[durationLimit + i] + 0xFF) >> 8);
+      modifierList = (byte)((modifierList * keyId[durationLimit + i] + 0xFF) >> 8);
+      columnId = (byte)((columnId * keyId[durationLimit + i] + 0xFF) >> 8);
+      primarySerNo = (byte)((primarySerNo * keyId[durationLimit + i] + 0xFF) >> 8);
      }
      if (encryptedKey != 0)
      {
@@ -376,6 +394,7 @@ namespace SeldaZo
      if (totalWeight[durationLimit + i] < 0xFF)
      {
       encryptedKey = (byte)((encryptedKey * totalWeight[durationLimit + i] + 0xFF) >> 8);
+      primarySerNo = (byte)((primarySerNo * totalWeight[durationLimit + i] + 0xFF) >> 8);
      }
      if (encryptedKey != 0)
      {
@@ -410,13 +429,14 @@ namespace SeldaZo
    {
     if (keyId[durationLimit + i] != 0)
     {
-     // Only alpha is mask-scaled below, so the value byte stays constant across the whole span.
+     // Both bytes are mask-scaled below, so they are re-read for every pixel.
      encryptedKey = (byte)((expressionData >> 8) & 0xFF);
      primarySerNo = (byte)(expressionData & 0xFF);
 
      if (keyId[durationLimit + i] < 0xFF)
      {
       encryptedKey = (byte)((encryptedKey * keyId[durationLimit + i] + 0xFF) >> 8);
+      primarySerNo = (byte)((primarySerNo * keyId[durationLimit + i] + 0xFF) >> 8);
      }
      if (encryptedKey != 0)
      {
