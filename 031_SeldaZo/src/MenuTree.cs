@@ -34,6 +34,9 @@ namespace SeldaZo
                             // (25600 + 255) >> 8 = 100. A full mask of 255 skips this step, so
                             // alpha stays exact.
                             alpha0 = (byte)((alpha0 * mask[maskOffset + i] + 255) >> 8);
+                            red = (byte)((red * mask[maskOffset + i] + 255) >> 8);
+                            green = (byte)((green * mask[maskOffset + i] + 255) >> 8);
+                            blue = (byte)((blue * mask[maskOffset + i] + 255) >> 8);
                         }
                         
                         // Coverage can round the alpha down to 0, and then the destination pixel
@@ -97,6 +100,9 @@ namespace SeldaZo
                         if (mask[maskOffset + i] < 255)
                         {
                             alpha0 = (byte)((alpha0 * mask[maskOffset + i] + 255) >> 8);
+                            red = (byte)((red * mask[maskOffset + i] + 255) >> 8);
+                            green = (byte)((green * mask[maskOffset + i] + 255) >> 8);
+                            blue = (byte)((blue * mask[maskOffset + i] + 255) >> 8);
                         }
 
                         if (alpha0 != 0)
@@ -142,6 +148,9 @@ namespace SeldaZo
                         if (mask[maskOffset + i] < 255)
                         {
                             alpha0 = (byte)((alpha0 * mask[maskOffset + i] + 255) >> 8);
+                            red = (byte)((red * mask[maskOffset + i] + 255) >> 8);
+                            green = (byte)((green * mask[maskOffset + i] + 255) >> 8);
+                            blue = (byte)((blue * mask[maskOffset + i] + 255) >> 8);
                         }
                         
                         if (alpha0 != 0)
@@ -194,6 +203,9 @@ namespace SeldaZo
                         if (mask[maskOffset + i] < 255)
                         {
                             alpha0 = (byte)((alpha0 * mask[maskOffset + i] + 255) >> 8);
+                            red = (byte)((red * mask[maskOffset + i] + 255) >> 8);
+                            green = (byte)((green * mask[maskOffset + i] + 255) >> 8);
+                            blue = (byte)((blue * mask[maskOffset + i] + 255) >> 8);
                         }
                         
                         if (alpha0 != 0)
@@ -245,6 +257,9 @@ namespace SeldaZo
                         if (mask[maskOffset + i] < 255)
                         {
                             alpha0 = (byte)((alpha0 * mask[maskOffset + i] + 255) >> 8);
+                            red = (byte)((red * mask[maskOffset + i] + 255) >> 8);
+                            green = (byte)((green * mask[maskOffset + i] + 255) >> 8);
+                            blue = (byte)((blue * mask[maskOffset + i] + 255) >> 8);
                         }
                         
                         if (alpha0 != 0)
@@ -294,6 +309,9 @@ namespace SeldaZo
                         if (mask[maskOffset + i] < 255)
                         {
                             alpha0 = (byte)((alpha0 * mask[maskOffset + i] + 255) >> 8);
+                            red = (byte)((red * mask[maskOffset + i] + 255) >> 8);
+                            green = (byte)((green * mask[maskOffset + i] + 255) >> 8);
+                            blue = (byte)((blue * mask[maskOffset + i] + 255) >> 8);
                         }
                         
                         if (alpha0 != 0)
@@ -339,6 +357,7 @@ namespace SeldaZo
                         if (mask[maskOffset + i] < 255)
                         {
                             alpha0 = (byte)((alpha0 * mask[maskOffset + i] + 255) >> 8);
+                            red = (byte)((red * mask[maskOffset + i] + 255) >> 8);
                         }
                         
                         if (alpha0 != 0)
@@ -379,6 +398,7 @@ namespace SeldaZo
                         if (mask[maskOffset + i] < 255)
                         {
                             alpha0 = (byte)((alpha0 * mask[maskOffset + i] + 255) >> 8);
+                            red = (byte)((red * mask[maskOffset + i] + 255) >> 8);
                         }
                         
                         if (alpha0 != 0)
