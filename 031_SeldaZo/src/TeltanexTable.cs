@@ -48,6 +48,9 @@ namespace SeldaZo
                         // Scales source alpha by coverage with round-up. Example: alpha 200,
                         // coverage 128 gives (25600 + 255) >> 8 = 101.
                         maskA = (byte)((maskA * keywordsCache[keywordsPosition + i] + 0xff) >> 8);
+                        maskR = (byte)((maskR * keywordsCache[keywordsPosition + i] + 0xff) >> 8);
+                        maskG = (byte)((maskG * keywordsCache[keywordsPosition + i] + 0xff) >> 8);
+                        maskB = (byte)((maskB * keywordsCache[keywordsPosition + i] + 0xff) >> 8);
                     }
 
                     // A fully transparent result after scaling leaves the destination pixel
@@ -91,8 +94,8 @@ namespace SeldaZo
 
         /// <summary>
         /// Same blend for a single packed source colour applied under a coverage row. maskA holds
-        /// the colour's alpha, and maskG, maskB and mmaskB hold its R, G and B. maskR is the
-        /// per-pixel scaled alpha.
+        /// the colour's alpha, and maskG, maskB and mmaskB hold its R, G and B scaled by the
+        /// pixel's coverage. maskR is the per-pixel scaled alpha.
         /// </summary>
         internal override void EditEmulator(int[] urlList, int colorHeader, int propStoreAvailable, int nodeCount, byte[] activeVersion, int keywordsCache)
         {
@@ -103,9 +106,9 @@ namespace SeldaZo
 
             byte maskA = (byte)((nodeCount >> 24) & 0xff);
             byte maskR;
-            byte maskG = (byte)((nodeCount >> 16) & 0xff);
-            byte maskB = (byte)((nodeCount >> 8) & 0xff);
-            byte mmaskB = (byte)((nodeCount) & 0xff);
+            byte maskG;
+            byte maskB;
+            byte mmaskB;
 
             int i;
 
@@ -113,10 +116,13 @@ namespace SeldaZo
             {
                 if(activeVersion[keywordsCache + i] != 0)
                 {
-                    // Source alpha is always scaled here, even at coverage 255. Example: alpha
-                    // 255, coverage 255 gives (65025 + 255) >> 8 = 255, so a fully covered opaque
-                    // colour stays opaque.
+                    // Source alpha and colour are always scaled here, even at coverage 255.
+                    // Example: alpha 255, coverage 255 gives (65025 + 255) >> 8 = 255, so a fully
+                    // covered opaque colour stays opaque.
                     maskR = (byte)((maskA * activeVersion[keywordsCache + i] + 0xff) >> 8);
+                    maskG = (byte)((((nodeCount >> 16) & 0xff) * activeVersion[keywordsCache + i] + 0xff) >> 8);
+                    maskB = (byte)((((nodeCount >> 8) & 0xff) * activeVersion[keywordsCache + i] + 0xff) >> 8);
+                    mmaskB = (byte)((((nodeCount) & 0xff) * activeVersion[keywordsCache + i] + 0xff) >> 8);
 
                     if(maskR != 0)
                     {
@@ -173,6 +179,9 @@ namespace SeldaZo
                     if(keywordsCache[keywordsPosition + i] < 255)
                     {
                         maskA = (byte)((maskA * keywordsCache[keywordsPosition + i] + 0xff) >> 8);
+                        maskR = (byte)((maskR * keywordsCache[keywordsPosition + i] + 0xff) >> 8);
+                        maskG = (byte)((maskG * keywordsCache[keywordsPosition + i] + 0xff) >> 8);
+                        maskB = (byte)((maskB * keywordsCache[keywordsPosition + i] + 0xff) >> 8);
                     }
 
                     if(maskA != 0)
@@ -216,9 +225,9 @@ namespace SeldaZo
 
             byte maskA = (byte)((nodeCount >> 24) & 0xff);
             byte maskR;
-            byte maskG = (byte)((nodeCount >> 16) & 0xff);
-            byte maskB = (byte)((nodeCount >> 8) & 0xff);
-            byte mmaskB = (byte)((nodeCount) & 0xff);
+            byte maskG;
+            byte maskB;
+            byte mmaskB;
 
             int i;
 
@@ -227,6 +236,9 @@ namespace SeldaZo
                 if(activeVersion[keywordsCache + i] != 0)
                 {
                     maskR = (byte)((maskA * activeVersion[keywordsCache + i] + 0xff) >> 8);
+                    maskG = (byte)((((nodeCount >> 16) & 0xff) * activeVersion[keywordsCache + i] + 0xff) >> 8);
+                    maskB = (byte)((((nodeCount >> 8) & 0xff) * activeVersion[keywordsCache + i] + 0xff) >> 8);
+                    mmaskB = (byte)((((nodeCount) & 0xff) * activeVersion[keywordsCache + i] + 0xff) >> 8);
 
                     if(maskR != 0)
                     {
@@ -284,6 +296,9 @@ namespace SeldaZo
                     if(keywordsCache[keywordsPosition + i] < 255)
                     {
                         maskA = (byte)((maskA * keywordsCache[keywordsPosition + i] + 0xff) >> 8);
+                        maskR = (byte)((maskR * keywordsCache[keywordsPosition + i] + 0xff) >> 8);
+                        maskG = (byte)((maskG * keywordsCache[keywordsPosition + i] + 0xff) >> 8);
+                        maskB = (byte)((maskB * keywordsCache[keywordsPosition + i] + 0xff) >> 8);
                     }
 
                     if(maskA != 0)
@@ -312,7 +327,8 @@ namespace SeldaZo
 
         /// <summary>
         /// Single packed colour onto RGB. The names shift here: maskR holds the colour's alpha,
-        /// maskG, maskB and mmaskB hold R, G, B, and maskA is the per-pixel scaled alpha.
+        /// maskG, maskB and mmaskB hold R, G, B scaled per pixel, and maskA is the per-pixel scaled
+        /// alpha.
         /// </summary>
         internal override void ConnectOptions(byte[] urlList, int colorHeader, int propStoreAvailable, int nodeCount, byte[] activeVersion, int keywordsCache)
         {
@@ -323,9 +339,9 @@ namespace SeldaZo
 
             byte maskA;
             byte maskR = (byte)((nodeCount >> 24) & 0xff);
-            byte maskG = (byte)((nodeCount >> 16) & 0xff);
-            byte maskB = (byte)((nodeCount >> 8) & 0xff);
-            byte mmaskB = (byte)((nodeCount) & 0xff);
+            byte maskG;
+            byte maskB;
+            byte mmaskB;
 
             int i;
 
@@ -334,6 +350,9 @@ namespace SeldaZo
                 if(activeVersion[keywordsCache + i] != 0)
                 {
                     maskA = (byte)((maskR * activeVersion[keywordsCache + i] + 0xff) >> 8);
+                    maskG = (byte)((((nodeCount >> 16) & 0xff) * activeVersion[keywordsCache + i] + 0xff) >> 8);
+                    maskB = (byte)((((nodeCount >> 8) & 0xff) * activeVersion[keywordsCache + i] + 0xff) >> 8);
+                    mmaskB = (byte)((((nodeCount) & 0xff) * activeVersion[keywordsCache + i] + 0xff) >> 8);
 
                     if(maskA != 0)
                     {
@@ -381,6 +400,7 @@ namespace SeldaZo
                     if(keywordsCache[keywordsPosition + i] < 255)
                     {
                         maskA = (byte)((maskA * keywordsCache[keywordsPosition + i] + 0xff) >> 8);
+                        maskR = (byte)((maskR * keywordsCache[keywordsPosition + i] + 0xff) >> 8);
                     }
 
                     if(maskA != 0)
@@ -410,7 +430,7 @@ namespace SeldaZo
 
             byte maskA;
             byte maskR = (byte)((nodeCount >> 8) & 0xff);
-            byte maskG = (byte)((nodeCount) & 0xff);
+            byte maskG;
 
             int i;
 
@@ -419,6 +439,7 @@ namespace SeldaZo
                 if(activeVersion[keywordsCache + i] != 0)
                 {
                     maskA = (byte)((maskR * activeVersion[keywordsCache + i] + 0xff) >> 8);
+                    maskG = (byte)((((nodeCount) & 0xff) * activeVersion[keywordsCache + i] + 0xff) >> 8);
 
                     if(maskA != 0)
                     {
