@@ -57,6 +57,9 @@ namespace SeldaZo
               unchecked
               {
                 sa = (Byte)(((sa * activePath[rootHandler + i]) + 0xFF) >> 8);
+                srr = (Byte)(((srr * activePath[rootHandler + i]) + 0xFF) >> 8);
+                srg = (Byte)(((srg * activePath[rootHandler + i]) + 0xFF) >> 8);
+                srb = (Byte)(((srb * activePath[rootHandler + i]) + 0xFF) >> 8);
               }
             }
 
@@ -134,6 +137,9 @@ namespace SeldaZo
               unchecked
               {
                 sa = (Byte)(((sa * timerDisposed[activePath + i]) + 0xFF) >> 8);
+                srr = (Byte)(((srr * timerDisposed[activePath + i]) + 0xFF) >> 8);
+                srg = (Byte)(((srg * timerDisposed[activePath + i]) + 0xFF) >> 8);
+                srb = (Byte)(((srb * timerDisposed[activePath + i]) + 0xFF) >> 8);
               }
             }
 
@@ -202,6 +208,9 @@ namespace SeldaZo
               unchecked
               {
                 sa = (Byte)(((sa * activePath[rootHandler + i]) + 0xFF) >> 8);
+                srr = (Byte)(((srr * activePath[rootHandler + i]) + 0xFF) >> 8);
+                srg = (Byte)(((srg * activePath[rootHandler + i]) + 0xFF) >> 8);
+                srb = (Byte)(((srb * activePath[rootHandler + i]) + 0xFF) >> 8);
               }
             }
 
@@ -274,6 +283,9 @@ namespace SeldaZo
               unchecked
               {
                 sa = (Byte)(((sa * timerDisposed[activePath + i]) + 0xFF) >> 8);
+                srr = (Byte)(((srr * timerDisposed[activePath + i]) + 0xFF) >> 8);
+                srg = (Byte)(((srg * timerDisposed[activePath + i]) + 0xFF) >> 8);
+                srb = (Byte)(((srb * timerDisposed[activePath + i]) + 0xFF) >> 8);
               }
             }
 
@@ -348,6 +360,9 @@ namespace SeldaZo
               unchecked
               {
                 sa = (Byte)(((sa * activePath[rootHandler + i]) + 0xFF) >> 8);
+                srr = (Byte)(((srr * activePath[rootHandler + i]) + 0xFF) >> 8);
+                srg = (Byte)(((srg * activePath[rootHandler + i]) + 0xFF) >> 8);
+                srb = (Byte)(((srb * activePath[rootHandler + i]) + 0xFF) >> 8);
               }
             }
 
@@ -418,6 +433,9 @@ namespace SeldaZo
               unchecked
               {
                 sa = (Byte)(((sa * timerDisposed[activePath + i]) + 0xFF) >> 8);
+                srr = (Byte)(((srr * timerDisposed[activePath + i]) + 0xFF) >> 8);
+                srg = (Byte)(((srg * timerDisposed[activePath + i]) + 0xFF) >> 8);
+                srb = (Byte)(((srb * timerDisposed[activePath + i]) + 0xFF) >> 8);
               }
             }
 
@@ -484,6 +502,7 @@ namespace SeldaZo
               unchecked
               {
                 sa = (Byte)(((sa * activePath[rootHandler + i]) + 0xFF) >> 8);
+                srr = (Byte)(((srr * activePath[rootHandler + i]) + 0xFF) >> 8);
               }
             }
 
@@ -547,6 +566,7 @@ namespace SeldaZo
               unchecked
               {
                 sa = (Byte)(((sa * timerDisposed[activePath + i]) + 0xFF) >> 8);
+                srr = (Byte)(((srr * timerDisposed[activePath + i]) + 0xFF) >> 8);
               }
             }
 
