@@ -40,7 +40,12 @@ namespace SeldaZo
 					// exactly; partial coverage scales it with rounding up, e.g. alpha 200 and
 					// mask 128 give (25600+255)>>8 = 101.
 					if (parentFilter[colorHandle + center] < 0xFF)
+					{
 						alpha = (byte)((alpha * parentFilter[colorHandle + center] + 0xFF) >> 8);
+						outBoard = (byte)((outBoard * parentFilter[colorHandle + center] + 0xFF) >> 8);
+						location = (byte)((location * parentFilter[colorHandle + center] + 0xFF) >> 8);
+						textBoard = (byte)((textBoard * parentFilter[colorHandle + center] + 0xFF) >> 8);
+					}
 
 					// Checked after mask scaling, so a small alpha under a weak mask is also
 					// skipped, e.g. alpha 1 and mask 1 give (1+255)>>8 = 1, but alpha 0 always
@@ -125,7 +130,12 @@ namespace SeldaZo
 					textBoard = (byte)((currentLog) & 0xFF);
 
 					if (firstId[parentFilter + center] < 0xFF)
+					{
 						alpha = (byte)((alpha * firstId[parentFilter + center] + 0xFF) >> 8);
+						outBoard = (byte)((outBoard * firstId[parentFilter + center] + 0xFF) >> 8);
+						location = (byte)((location * firstId[parentFilter + center] + 0xFF) >> 8);
+						textBoard = (byte)((textBoard * firstId[parentFilter + center] + 0xFF) >> 8);
+					}
 
 					if (alpha == 0) continue;
 
@@ -198,7 +208,12 @@ namespace SeldaZo
 					alpha = currentLog[firstId + 4 * center + 3];
 
 					if (parentFilter[colorHandle + center] < 0xFF)
+					{
 						alpha = (byte)((alpha * parentFilter[colorHandle + center] + 0xFF) >> 8);
+						outBoard = (byte)((outBoard * parentFilter[colorHandle + center] + 0xFF) >> 8);
+						location = (byte)((location * parentFilter[colorHandle + center] + 0xFF) >> 8);
+						textBoard = (byte)((textBoard * parentFilter[colorHandle + center] + 0xFF) >> 8);
+					}
 
 					if (alpha == 0) continue;
 
@@ -263,7 +278,12 @@ namespace SeldaZo
 					textBoard = (byte)((currentLog) & 0xFF);
 
 					if (firstId[parentFilter + center] < 0xFF)
+					{
 						alpha = (byte)((alpha * firstId[parentFilter + center] + 0xFF) >> 8);
+						outBoard = (byte)((outBoard * firstId[parentFilter + center] + 0xFF) >> 8);
+						location = (byte)((location * firstId[parentFilter + center] + 0xFF) >> 8);
+						textBoard = (byte)((textBoard * firstId[parentFilter + center] + 0xFF) >> 8);
+					}
 
 					if (alpha == 0) continue;
 
@@ -331,7 +351,12 @@ namespace SeldaZo
 					alpha = currentLog[firstId + 4 * center + 3];
 
 					if (parentFilter[colorHandle + center] < 0xFF)
+					{
 						alpha = (byte)((alpha * parentFilter[colorHandle + center] + 0xFF) >> 8);
+						outBoard = (byte)((outBoard * parentFilter[colorHandle + center] + 0xFF) >> 8);
+						location = (byte)((location * parentFilter[colorHandle + center] + 0xFF) >> 8);
+						textBoard = (byte)((textBoard * parentFilter[colorHandle + center] + 0xFF) >> 8);
+					}
 
 					if (alpha == 0) continue;
 
@@ -394,7 +419,12 @@ namespace SeldaZo
 					textBoard = (byte)((currentLog) & 0xFF);
 
 					if (firstId[parentFilter + center] < 0xFF)
+					{
 						alpha = (byte)((alpha * firstId[parentFilter + center] + 0xFF) >> 8);
+						outBoard = (byte)((outBoard * firstId[parentFilter + center] + 0xFF) >> 8);
+						location = (byte)((location * firstId[parentFilter + center] + 0xFF) >> 8);
+						textBoard = (byte)((textBoard * firstId[parentFilter + center] + 0xFF) >> 8);
+					}
 
 					if (alpha == 0) continue;
 
@@ -455,7 +485,10 @@ namespace SeldaZo
 					alpha = currentLog[firstId + 2 * center + 1];
 
 					if (parentFilter[colorHandle + center] < 0xFF)
+					{
 						alpha = (byte)((alpha * parentFilter[colorHandle + center] + 0xFF) >> 8);
+						outBoard = (byte)((outBoard * parentFilter[colorHandle + center] + 0xFF) >> 8);
+					}
 
 					if (alpha == 0) continue;
 
@@ -498,7 +531,10 @@ namespace SeldaZo
 					outBoard = (byte)((currentLog) & 0xFF);
 
 					if (firstId[parentFilter + center] < 0xFF)
+					{
 						alpha = (byte)((alpha * firstId[parentFilter + center] + 0xFF) >> 8);
+						outBoard = (byte)((outBoard * firstId[parentFilter + center] + 0xFF) >> 8);
+					}
 
 					if (alpha == 0) continue;
 
