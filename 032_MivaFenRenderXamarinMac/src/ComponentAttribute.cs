@@ -54,9 +54,9 @@ namespace MivaFen.Render.Xamarin.Mac
 					// read-modify-write is skipped.
 					if (segmentValue != 0x00)
 					{
-						byte srcRed = (byte)((dataValue >> 16) & 0xFF);
-						byte srcGreen = (byte)((dataValue >> 8) & 0xFF);
-						byte srcBlue = (byte)((dataValue >> 0) & 0xFF);
+						byte srcRed = (byte)((usedSegments[segmentsIndex + index] < 255) ? ((usedSegments[segmentsIndex + index] * ((dataValue >> 16) & 0xFF) + 255) >> 8) : ((dataValue >> 16) & 0xFF));
+						byte srcGreen = (byte)((usedSegments[segmentsIndex + index] < 255) ? ((usedSegments[segmentsIndex + index] * ((dataValue >> 8) & 0xFF) + 255) >> 8) : ((dataValue >> 8) & 0xFF));
+						byte srcBlue = (byte)((usedSegments[segmentsIndex + index] < 255) ? ((usedSegments[segmentsIndex + index] * ((dataValue >> 0) & 0xFF) + 255) >> 8) : ((dataValue >> 0) & 0xFF));
 
 						byte destAlpha = (byte)((queueValue >> 24) & 0xFF);
 						byte destRed = (byte)((queueValue >> 16) & 0xFF);
@@ -117,19 +117,21 @@ namespace MivaFen.Render.Xamarin.Mac
 					// Reset from the colour's alpha on every pixel, because the previous iteration
 					// scaled it by that pixel's mask.
 					segmentValue = (byte)((srcValue >> 24) & 0xFF);
+					byte srcRed = (byte)((srcValue >> 16) & 0xFF);
+					byte srcGreen = (byte)((srcValue >> 8) & 0xFF);
+					byte srcBlue = (byte)((srcValue >> 0) & 0xFF);
 
 					if (usedSegments[segmentsIndex + index] < 255)
 					{
 						segmentValue = (byte)((segmentValue * (usedSegments[segmentsIndex + index]) + 255) >> 8);
+						srcRed = (byte)((srcRed * (usedSegments[segmentsIndex + index]) + 255) >> 8);
+						srcGreen = (byte)((srcGreen * (usedSegments[segmentsIndex + index]) + 255) >> 8);
+						srcBlue = (byte)((srcBlue * (usedSegments[segmentsIndex + index]) + 255) >> 8);
 					}
 
 					if (segmentValue != 0x00)
 					{
 						queueValue = queueInfo[queueIndex + index];
-
-						byte srcRed = (byte)((srcValue >> 16) & 0xFF);
-						byte srcGreen = (byte)((srcValue >> 8) & 0xFF);
-						byte srcBlue = (byte)((srcValue >> 0) & 0xFF);
 
 						byte destAlpha = (byte)((queueValue >> 24) & 0xFF);
 						byte destRed = (byte)((queueValue >> 16) & 0xFF);
@@ -188,6 +190,9 @@ namespace MivaFen.Render.Xamarin.Mac
 					if (usedSegments[segmentsIndex + index] < 255)
 					{
 						segmentValue = (byte)((segmentValue * (usedSegments[segmentsIndex + index]) + 255) >> 8);
+						srcRed = (byte)((srcRed * (usedSegments[segmentsIndex + index]) + 255) >> 8);
+						srcGreen = (byte)((srcGreen * (usedSegments[segmentsIndex + index]) + 255) >> 8);
+						srcBlue = (byte)((srcBlue * (usedSegments[segmentsIndex + index]) + 255) >> 8);
 					}
 
 					if (segmentValue != 0x00)
@@ -220,8 +225,8 @@ namespace MivaFen.Render.Xamarin.Mac
 		}
 
 		/// <summary>
-		/// Byte RGBA destination with one packed ARGB colour. The colour channels are unpacked
-		/// once, outside the loop.
+		/// Byte RGBA destination with one packed ARGB colour. The colour channels are unpacked for
+		/// each pixel, because the mask scales them.
 		/// </summary>
 		internal override void InsertComponent(
 			byte[] offsetPixels,
@@ -231,9 +236,6 @@ namespace MivaFen.Render.Xamarin.Mac
 			byte[] definitionTemp,
 			int optionsPropertyChoices)
 		{
-			byte srcRed = (byte)((tableOrder >> 16) & 0xFF);
-			byte srcGreen = (byte)((tableOrder >> 8) & 0xFF);
-			byte srcBlue = (byte)((tableOrder >> 0) & 0xFF);
 			var queueInfo = offsetPixels;
 			var usedSegments = definitionTemp;
 			var segmentsIndex = optionsPropertyChoices;
@@ -246,10 +248,16 @@ namespace MivaFen.Render.Xamarin.Mac
 				if (usedSegments[segmentsIndex + index] != 0x00)
 				{
 					segmentValue = (byte)((tableOrder >> 24) & 0xFF);
+					byte srcRed = (byte)((tableOrder >> 16) & 0xFF);
+					byte srcGreen = (byte)((tableOrder >> 8) & 0xFF);
+					byte srcBlue = (byte)((tableOrder >> 0) & 0xFF);
 
 					if (usedSegments[segmentsIndex + index] < 255)
 					{
 						segmentValue = (byte)((segmentValue * (usedSegments[segmentsIndex + index]) + 255) >> 8);
+						srcRed = (byte)((srcRed * (usedSegments[segmentsIndex + index]) + 255) >> 8);
+						srcGreen = (byte)((srcGreen * (usedSegments[segmentsIndex + index]) + 255) >> 8);
+						srcBlue = (byte)((srcBlue * (usedSegments[segmentsIndex + index]) + 255) >> 8);
 					}
 
 					if (segmentValue != 0x00)
@@ -316,6 +324,9 @@ namespace MivaFen.Render.Xamarin.Mac
 					if (usedSegments[segmentsIndex + index] < 255)
 					{
 						segmentValue = (byte)((segmentValue * (usedSegments[segmentsIndex + index]) + 255) >> 8);
+						srcRed = (byte)((srcRed * (usedSegments[segmentsIndex + index]) + 255) >> 8);
+						srcGreen = (byte)((srcGreen * (usedSegments[segmentsIndex + index]) + 255) >> 8);
+						srcBlue = (byte)((srcBlue * (usedSegments[segmentsIndex + index]) + 255) >> 8);
 					}
 
 					if (segmentValue != 0x00)
@@ -359,9 +370,6 @@ namespace MivaFen.Render.Xamarin.Mac
 			int optionsPropertyChoices)
 		{
 			var srcAlpha = (byte)(0xFF);
-			byte srcRed = (byte)((tableOrder >> 16) & 0xFF);
-			byte srcGreen = (byte)((tableOrder >> 8) & 0xFF);
-			byte srcBlue = (byte)((tableOrder >> 0) & 0xFF);
 			var queueInfo = offsetPixels;
 			var usedSegments = definitionTemp;
 			var segmentsIndex = optionsPropertyChoices;
@@ -374,10 +382,16 @@ namespace MivaFen.Render.Xamarin.Mac
 				if (usedSegments[segmentsIndex + index] != 0x00)
 				{
 					segmentValue = (byte)((tableOrder >> 24) & 0xFF);
+					byte srcRed = (byte)((tableOrder >> 16) & 0xFF);
+					byte srcGreen = (byte)((tableOrder >> 8) & 0xFF);
+					byte srcBlue = (byte)((tableOrder >> 0) & 0xFF);
 
 					if (usedSegments[segmentsIndex + index] < 255)
 					{
 						segmentValue = (byte)((segmentValue * (usedSegments[segmentsIndex + index]) + 255) >> 8);
+						srcRed = (byte)((srcRed * (usedSegments[segmentsIndex + index]) + 255) >> 8);
+						srcGreen = (byte)((srcGreen * (usedSegments[segmentsIndex + index]) + 255) >> 8);
+						srcBlue = (byte)((srcBlue * (usedSegments[segmentsIndex + index]) + 255) >> 8);
 					}
 
 					if (segmentValue != 0x00)
@@ -440,6 +454,7 @@ namespace MivaFen.Render.Xamarin.Mac
 					if (usedSegments[segmentsIndex + index] < 255)
 					{
 						segmentValue = (byte)((segmentValue * (usedSegments[segmentsIndex + index]) + 255) >> 8);
+						srcValue = (byte)((srcValue * (usedSegments[segmentsIndex + index]) + 255) >> 8);
 					}
 
 					if (segmentValue != 0x00)
@@ -479,7 +494,6 @@ namespace MivaFen.Render.Xamarin.Mac
 			var usedSegments = definitionTemp;
 			var segmentsIndex = optionsPropertyChoices;
 			var queueIndex = channelsInfo;
-			var srcValue = (byte)((tableOrder >> 0) & 0xFF);
 			byte segmentValue;
 			int index = 0;
 
@@ -488,10 +502,12 @@ namespace MivaFen.Render.Xamarin.Mac
 				if (usedSegments[segmentsIndex + index] != 0x00)
 				{
 					segmentValue = (byte)((tableOrder >> 8) & 0xFF);
+					var srcValue = (byte)((tableOrder >> 0) & 0xFF);
 
 					if (usedSegments[segmentsIndex + index] < 255)
 					{
 						segmentValue = (byte)((segmentValue * (usedSegments[segmentsIndex + index]) + 255) >> 8);
+						srcValue = (byte)((srcValue * (usedSegments[segmentsIndex + index]) + 255) >> 8);
 					}
 
 					if (segmentValue != 0x00)
