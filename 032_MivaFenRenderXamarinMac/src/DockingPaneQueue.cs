@@ -38,7 +38,12 @@ namespace MivaFen.Render.Xamarin.Mac
                     cg = (byte)((nextPath[childManager + i] >> 8) & 0xff);
                     cb = (byte)((nextPath[childManager + i]) & 0xff);
                     if (variableDisposed[urlPosition + i] < 255) //combine alpha with source
+                    {
                         cra = (byte)((cra * variableDisposed[urlPosition + i] + 0xff) >> 8);
+                        cr = (byte)((cr * variableDisposed[urlPosition + i] + 0xff) >> 8);
+                        cg = (byte)((cg * variableDisposed[urlPosition + i] + 0xff) >> 8);
+                        cb = (byte)((cb * variableDisposed[urlPosition + i] + 0xff) >> 8);
+                    }
                     if (cra != 0)
                     {
                         a = (byte)((previousFilter[firstValues + i] >> 24) & 0xff);
@@ -66,8 +71,9 @@ namespace MivaFen.Render.Xamarin.Mac
 		}
 
         /// <summary>
-        /// Solid-colour overload: one packed ARGB colour over the whole span, so its channels are
-        /// unpacked once before the loop. A zero mask gives cc 0 and skips the pixel.
+        /// Solid-colour overload: one packed ARGB colour over the whole span, so its alpha is
+        /// unpacked once before the loop and its colour scaled by each pixel's mask. A zero mask
+        /// gives cc 0 and skips the pixel.
         /// </summary>
         internal override void FormatTemplate(int[] previousFilter, int firstValues, int lockHandle, int nextPath, byte[] childManager, int variableDisposed)
 		{
@@ -76,9 +82,9 @@ namespace MivaFen.Render.Xamarin.Mac
             byte g;
             byte b;
             byte cra = (byte)((nextPath >> 24) & 0xff);
-            byte cr = (byte)((nextPath >> 16) & 0xff);
-            byte cg = (byte)((nextPath >> 8) & 0xff);
-            byte cb = (byte)((nextPath) & 0xff);
+            byte cr;
+            byte cg;
+            byte cb;
             byte cc;
             byte aInv;
             byte cInv;
@@ -88,6 +94,9 @@ namespace MivaFen.Render.Xamarin.Mac
                 // Effective coverage is colour alpha times mask, rounded up; with alpha 255 and
                 // mask 255 it is (65025+255)>>8 = 255.
                 cc = (byte)((cra * childManager[variableDisposed + i] + 0xff) >> 8);
+                cr = (byte)((((nextPath >> 16) & 0xff) * childManager[variableDisposed + i] + 0xff) >> 8);
+                cg = (byte)((((nextPath >> 8) & 0xff) * childManager[variableDisposed + i] + 0xff) >> 8);
+                cb = (byte)((((nextPath) & 0xff) * childManager[variableDisposed + i] + 0xff) >> 8);
                 if (cc != 0)
                 {
                     a = (byte)((previousFilter[firstValues + i] >> 24) & 0xff);
@@ -132,7 +141,12 @@ namespace MivaFen.Render.Xamarin.Mac
                     cb = nextPath[childManager + (4 * i) + 2];
                     cra = nextPath[childManager + (4 * i) + 3];
                     if(variableDisposed[urlPosition + i] < 255) //combine with mask
+                    {
                         cra = (byte)((cra * variableDisposed[urlPosition + i] + 0xff) >> 8);
+                        cr = (byte)((cr * variableDisposed[urlPosition + i] + 0xff) >> 8);
+                        cg = (byte)((cg * variableDisposed[urlPosition + i] + 0xff) >> 8);
+                        cb = (byte)((cb * variableDisposed[urlPosition + i] + 0xff) >> 8);
+                    }
                     if (cra != 0)
                     {
                         r = previousFilter[firstValues + (4 * i)];
@@ -166,9 +180,9 @@ namespace MivaFen.Render.Xamarin.Mac
             byte g;
             byte b;
             byte cra = (byte)((nextPath >> 24) & 0xff);
-            byte cr = (byte)((nextPath >> 16) & 0xff);
-            byte cg = (byte)((nextPath >> 8) & 0xff);
-            byte cb = (byte)((nextPath) & 0xff);
+            byte cr;
+            byte cg;
+            byte cb;
             byte cc;
             byte aInv;
             byte cInv;
@@ -178,6 +192,9 @@ namespace MivaFen.Render.Xamarin.Mac
                 if (childManager[variableDisposed + i] != 0) //mask, invoke blending
                 {
                     cc = (byte)((cra * childManager[variableDisposed + i] + 0xff) >> 8);
+                    cr = (byte)((((nextPath >> 16) & 0xff) * childManager[variableDisposed + i] + 0xff) >> 8);
+                    cg = (byte)((((nextPath >> 8) & 0xff) * childManager[variableDisposed + i] + 0xff) >> 8);
+                    cb = (byte)((((nextPath) & 0xff) * childManager[variableDisposed + i] + 0xff) >> 8);
                     if (cc != 0)
                     {
 
@@ -227,7 +244,12 @@ namespace MivaFen.Render.Xamarin.Mac
                     cb = nextPath[childManager + (4 * i) + 2];
                     cra = nextPath[childManager + (4 * i) + 3];
                     if (variableDisposed[urlPosition + i] < 255) //combine with mask
+                    {
                         cra = (byte)((cra * variableDisposed[urlPosition + i] + 0xff) >> 8);
+                        cr = (byte)((cr * variableDisposed[urlPosition + i] + 0xff) >> 8);
+                        cg = (byte)((cg * variableDisposed[urlPosition + i] + 0xff) >> 8);
+                        cb = (byte)((cb * variableDisposed[urlPosition + i] + 0xff) >> 8);
+                    }
                     if (cra != 0)
                     {
 
@@ -261,9 +283,9 @@ namespace MivaFen.Render.Xamarin.Mac
             byte g;
             byte b;
             byte cra = (byte)((nextPath >> 24) & 0xff);
-            byte cr = (byte)((nextPath >> 16) & 0xff);
-            byte cg = (byte)((nextPath >> 8) & 0xff);
-            byte cb = (byte)((nextPath) & 0xff);
+            byte cr;
+            byte cg;
+            byte cb;
             byte cc;
             byte aInv;
             byte cInv;
@@ -273,6 +295,9 @@ namespace MivaFen.Render.Xamarin.Mac
                 if (childManager[variableDisposed + i] != 0) //mask, invoke blending
                 {
                     cc = (byte)((cra * childManager[variableDisposed + i] + 0xff) >> 8);
+                    cr = (byte)((((nextPath >> 16) & 0xff) * childManager[variableDisposed + i] + 0xff) >> 8);
+                    cg = (byte)((((nextPath >> 8) & 0xff) * childManager[variableDisposed + i] + 0xff) >> 8);
+                    cb = (byte)((((nextPath) & 0xff) * childManager[variableDisposed + i] + 0xff) >> 8);
                     if (cc != 0)
                     {
                         r = previousFilter[firstValues + (3 * i)];
@@ -312,7 +337,10 @@ namespace MivaFen.Render.Xamarin.Mac
                     cc = nextPath[childManager + (2 * i)];
                     cra = nextPath[childManager + (2 * i) + 1];
                     if (variableDisposed[urlPosition + i] < 255) 
+                    {
                         cra = (byte)((cra * variableDisposed[urlPosition + i] + 0xff) >> 8);
+                        cc = (byte)((cc * variableDisposed[urlPosition + i] + 0xff) >> 8);
+                    }
                     if (cra != 0)
                     {
                         add = previousFilter[firstValues + i];
@@ -333,7 +361,7 @@ namespace MivaFen.Render.Xamarin.Mac
 		{
             byte a = 255;
             byte add;
-            byte cr = (byte)((nextPath) & 0xff);
+            byte cr;
             byte cra = (byte)((nextPath >> 8) & 0xff);
             byte cc;
             byte aInv;
@@ -344,6 +372,7 @@ namespace MivaFen.Render.Xamarin.Mac
                 if (childManager[variableDisposed + i] != 0) //mask, invoke blending
                 {
                     cc = (byte)((cra * childManager[variableDisposed + i] + 0xff) >> 8);
+                    cr = (byte)((((nextPath) & 0xff) * childManager[variableDisposed + i] + 0xff) >> 8);
                     if (cc != 0)
                     {
                         add = previousFilter[firstValues + i];
