@@ -2,8 +2,8 @@ namespace MivaFen.Render.Xamarin.Mac
 {
     /// <summary>
     /// Blends with the hard-light formula. The source value picks the branch: multiply when 2*Sc
-    /// &lt; Sa, screen otherwise. Unlike exclusion, only the source alpha is scaled by the mask.
-    /// The source color channels keep their full values.
+    /// &lt; Sa, screen otherwise. As in exclusion, the source color channels are scaled by the mask
+    /// as well as the source alpha.
     /// </summary>
     internal class MenuItemAttribute : ToolbarSerializer
     {
@@ -25,9 +25,11 @@ namespace MivaFen.Render.Xamarin.Mac
 
                     if (firstCancel[logInstance + i] < 255)
                     {
-                        // Only alpha takes the coverage, so color channels are not reduced by the
-                        // mask. This differs from the exclusion blend.
+                        // Color channels take the coverage with alpha, as in the exclusion blend.
                         sa = (byte)((sa * firstCancel[logInstance + i] + 0xff) >> 8);
+                        sr = (byte)((sr * firstCancel[logInstance + i] + 0xff) >> 8);
+                        sg = (byte)((sg * firstCancel[logInstance + i] + 0xff) >> 8);
+                        sb = (byte)((sb * firstCancel[logInstance + i] + 0xff) >> 8);
                     }
 
                     if (sa != 0)
@@ -75,6 +77,9 @@ namespace MivaFen.Render.Xamarin.Mac
                     if (uriCount[firstCancel + i] < 255)
                     {
                         sa = (byte)((sa * uriCount[firstCancel + i] + 0xff) >> 8);
+                        sr = (byte)((sr * uriCount[firstCancel + i] + 0xff) >> 8);
+                        sg = (byte)((sg * uriCount[firstCancel + i] + 0xff) >> 8);
+                        sb = (byte)((sb * uriCount[firstCancel + i] + 0xff) >> 8);
                     }
 
                     if (sa != 0)
@@ -118,6 +123,9 @@ namespace MivaFen.Render.Xamarin.Mac
                     if (firstCancel[logInstance + i] < 255)
                     {
                         sa = (byte)((sa * firstCancel[logInstance + i] + 0xff) >> 8);
+                        sr = (byte)((sr * firstCancel[logInstance + i] + 0xff) >> 8);
+                        sg = (byte)((sg * firstCancel[logInstance + i] + 0xff) >> 8);
+                        sb = (byte)((sb * firstCancel[logInstance + i] + 0xff) >> 8);
                     }
 
                     if (sa != 0)
@@ -164,6 +172,9 @@ namespace MivaFen.Render.Xamarin.Mac
                     if (uriCount[firstCancel + i] < 255)
                     {
                         sa = (byte)((sa * uriCount[firstCancel + i] + 0xff) >> 8);
+                        sr = (byte)((sr * uriCount[firstCancel + i] + 0xff) >> 8);
+                        sg = (byte)((sg * uriCount[firstCancel + i] + 0xff) >> 8);
+                        sb = (byte)((sb * uriCount[firstCancel + i] + 0xff) >> 8);
                     }
 
                     if (sa != 0)
@@ -215,6 +226,9 @@ namespace MivaFen.Render.Xamarin.Mac
                     if (firstCancel[logInstance + i] < 255)
                     {
                         sa = (byte)((sa * firstCancel[logInstance + i] + 0xff) >> 8);
+                        sr = (byte)((sr * firstCancel[logInstance + i] + 0xff) >> 8);
+                        sg = (byte)((sg * firstCancel[logInstance + i] + 0xff) >> 8);
+                        sb = (byte)((sb * firstCancel[logInstance + i] + 0xff) >> 8);
                     }
 
                     if (sa != 0)
@@ -260,6 +274,9 @@ namespace MivaFen.Render.Xamarin.Mac
                     if (uriCount[firstCancel + i] < 255)
                     {
                         sa = (byte)((sa * uriCount[firstCancel + i] + 0xff) >> 8);
+                        sr = (byte)((sr * uriCount[firstCancel + i] + 0xff) >> 8);
+                        sg = (byte)((sg * uriCount[firstCancel + i] + 0xff) >> 8);
+                        sb = (byte)((sb * uriCount[firstCancel + i] + 0xff) >> 8);
                     }
 
                     if (sa != 0)
@@ -304,6 +321,7 @@ namespace MivaFen.Render.Xamarin.Mac
                     if (firstCancel[logInstance + i] < 255)
                     {
                         sa = (byte)((sa * firstCancel[logInstance + i] + 0xff) >> 8);
+                        sl = (byte)((sl * firstCancel[logInstance + i] + 0xff) >> 8);
                     }
 
                     if (sa != 0)
@@ -343,6 +361,7 @@ namespace MivaFen.Render.Xamarin.Mac
                     if (uriCount[firstCancel + i] < 255)
                     {
                         sa = (byte)((sa * uriCount[firstCancel + i] + 0xff) >> 8);
+                        sl = (byte)((sl * uriCount[firstCancel + i] + 0xff) >> 8);
                     }
 
                     if (sa != 0)
