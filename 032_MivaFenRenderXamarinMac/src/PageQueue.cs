@@ -26,11 +26,14 @@ namespace MivaFen.Render.Xamarin.Mac
                         fontB = (byte)((outputHeader[dataList + w] >> 8) & 0xff),
                         fontA = (byte)(outputHeader[dataList + w] & 0xff);
 
-                    // Only the source alpha is scaled by the mask here. The colour bytes stay
-                    // unscaled, which differs from the Difference blend above.
+                    // The source alpha and colour bytes are scaled by the mask here, as in the
+                    // Difference blend above.
                     if (nodeCollection[variableList + w] < 255)
                     {
                         fontR = (byte)((fontR * nodeCollection[variableList + w] + 0xff) >> 8);
+                        fontG = (byte)((fontG * nodeCollection[variableList + w] + 0xff) >> 8);
+                        fontB = (byte)((fontB * nodeCollection[variableList + w] + 0xff) >> 8);
+                        fontA = (byte)((fontA * nodeCollection[variableList + w] + 0xff) >> 8);
                     }
 
                     // When the masked source alpha is zero the target bytes are left exactly as
@@ -101,6 +104,9 @@ namespace MivaFen.Render.Xamarin.Mac
                     if (dataList[nodeCollection + w] < 255)
                     {
                         fontR = (byte)((fontR * dataList[nodeCollection + w] + 0xff) >> 8);
+                        fontG = (byte)((fontG * dataList[nodeCollection + w] + 0xff) >> 8);
+                        fontB = (byte)((fontB * dataList[nodeCollection + w] + 0xff) >> 8);
+                        fontA = (byte)((fontA * dataList[nodeCollection + w] + 0xff) >> 8);
                     }
 
                     if (fontR > 0)
@@ -166,6 +172,9 @@ namespace MivaFen.Render.Xamarin.Mac
                     if (nodeCollection[variableList + w] < 255)
                     {
                         fontR = (byte)((fontR * nodeCollection[variableList + w] + 0xff) >> 8);
+                        fontG = (byte)((fontG * nodeCollection[variableList + w] + 0xff) >> 8);
+                        fontB = (byte)((fontB * nodeCollection[variableList + w] + 0xff) >> 8);
+                        fontA = (byte)((fontA * nodeCollection[variableList + w] + 0xff) >> 8);
                     }
 
                     if (fontR > 0)
@@ -234,6 +243,9 @@ namespace MivaFen.Render.Xamarin.Mac
                     if (dataList[nodeCollection + w] < 255)
                     {
                         fontR = (byte)((fontR * dataList[nodeCollection + w] + 0xff) >> 8);
+                        fontG = (byte)((fontG * dataList[nodeCollection + w] + 0xff) >> 8);
+                        fontB = (byte)((fontB * dataList[nodeCollection + w] + 0xff) >> 8);
+                        fontA = (byte)((fontA * dataList[nodeCollection + w] + 0xff) >> 8);
                     }
 
                     if (fontR > 0)
@@ -306,6 +318,9 @@ namespace MivaFen.Render.Xamarin.Mac
                     if (nodeCollection[variableList + w] < 255)
                     {
                         fontA = (byte)((fontA * nodeCollection[variableList + w] + 0xff) >> 8);
+                        fontR = (byte)((fontR * nodeCollection[variableList + w] + 0xff) >> 8);
+                        fontG = (byte)((fontG * nodeCollection[variableList + w] + 0xff) >> 8);
+                        fontB = (byte)((fontB * nodeCollection[variableList + w] + 0xff) >> 8);
                     }
 
                     // No alpha is written back, because the 3-byte target has nowhere to store it.
@@ -372,6 +387,9 @@ namespace MivaFen.Render.Xamarin.Mac
                     if (dataList[nodeCollection + w] < 255)
                     {
                         fontA = (byte)((fontA * dataList[nodeCollection + w] + 0xff) >> 8);
+                        fontR = (byte)((fontR * dataList[nodeCollection + w] + 0xff) >> 8);
+                        fontG = (byte)((fontG * dataList[nodeCollection + w] + 0xff) >> 8);
+                        fontB = (byte)((fontB * dataList[nodeCollection + w] + 0xff) >> 8);
                     }
 
                     if (fontA > 0)
@@ -431,6 +449,7 @@ namespace MivaFen.Render.Xamarin.Mac
                     if (nodeCollection[variableList + w] < 255)
                     {
                         fontA = (byte)((fontA * nodeCollection[variableList + w] + 0xff) >> 8);
+                        fontR = (byte)((fontR * nodeCollection[variableList + w] + 0xff) >> 8);
                     }
 
                     if (fontA > 0)
@@ -477,6 +496,7 @@ namespace MivaFen.Render.Xamarin.Mac
                     if (dataList[nodeCollection + w] < 255)
                     {
                         fontA = (byte)((fontA * dataList[nodeCollection + w] + 0xff) >> 8);
+                        fontR = (byte)((fontR * dataList[nodeCollection + w] + 0xff) >> 8);
                     }
 
                     if (fontA > 0)
