@@ -1,8 +1,8 @@
 namespace MivaFen.Render.Xamarin.Mac
 {
 	/// <summary>
-	/// Hard light blend. Unlike the difference and exclusion blenders, coverage scales only the
-	/// source alpha and leaves the colour channels as read.
+	/// Hard light blend. As in the difference and exclusion blenders, coverage scales the colour
+	/// channels as well as the source alpha.
 	/// </summary>
 	class PaneLoader : DriveResolver
 	{
@@ -25,9 +25,12 @@ namespace MivaFen.Render.Xamarin.Mac
 
 						if (pathSet[namesInstance+i] < 255)
 						{
-							// Only the alpha takes the coverage here. The later 2*s < sa test
-							// therefore compares the unscaled channel with the scaled alpha.
+							// The channels take the coverage with the alpha, so the later 2*s < sa
+							// test compares values scaled alike.
 							ca = (byte)((ca * pathSet[namesInstance+i] + 255) >> 8);
+							ma = (byte)((ma * pathSet[namesInstance+i] + 255) >> 8);
+							da1 = (byte)((da1 * pathSet[namesInstance+i] + 255) >> 8);
+							ba = (byte)((ba * pathSet[namesInstance+i] + 255) >> 8);
 						}
 
 						if (ca != 0)
@@ -77,6 +80,9 @@ namespace MivaFen.Render.Xamarin.Mac
 						if (versionPosition[pathSet+i] < 255)
 						{
 							ca = (byte)((ca * versionPosition[pathSet+i] + 255) >> 8);
+							ma = (byte)((ma * versionPosition[pathSet+i] + 255) >> 8);
+							da1 = (byte)((da1 * versionPosition[pathSet+i] + 255) >> 8);
+							ba = (byte)((ba * versionPosition[pathSet+i] + 255) >> 8);
 						}
 
 						if (ca != 0)
@@ -119,6 +125,9 @@ namespace MivaFen.Render.Xamarin.Mac
 						if (pathSet[namesInstance+i] < 255)
 						{
 							ca = (byte)((ca * pathSet[namesInstance+i] + 255) >> 8);
+							ma = (byte)((ma * pathSet[namesInstance+i] + 255) >> 8);
+							da1 = (byte)((da1 * pathSet[namesInstance+i] + 255) >> 8);
+							ba = (byte)((ba * pathSet[namesInstance+i] + 255) >> 8);
 						}
 
 						if (ca != 0)
@@ -164,6 +173,9 @@ namespace MivaFen.Render.Xamarin.Mac
 						if (versionPosition[pathSet+i] < 255)
 						{
 							ca = (byte)((ca * versionPosition[pathSet+i] + 255) >> 8);
+							ma = (byte)((ma * versionPosition[pathSet+i] + 255) >> 8);
+							da1 = (byte)((da1 * versionPosition[pathSet+i] + 255) >> 8);
+							ba = (byte)((ba * versionPosition[pathSet+i] + 255) >> 8);
 						}
 
 						if (ca != 0)
@@ -213,6 +225,9 @@ namespace MivaFen.Render.Xamarin.Mac
 						if (pathSet[namesInstance+i] < 255)
 						{
 							ca = (byte)((ca * pathSet[namesInstance+i] + 255) >> 8);
+							ma = (byte)((ma * pathSet[namesInstance+i] + 255) >> 8);
+							da1 = (byte)((da1 * pathSet[namesInstance+i] + 255) >> 8);
+							ba = (byte)((ba * pathSet[namesInstance+i] + 255) >> 8);
 						}
 
 						if (ca != 0)
@@ -260,6 +275,9 @@ namespace MivaFen.Render.Xamarin.Mac
 						if (versionPosition[pathSet+i] < 255)
 						{
 							ca = (byte)((ca * versionPosition[pathSet+i] + 255) >> 8);
+							ma = (byte)((ma * versionPosition[pathSet+i] + 255) >> 8);
+							da1 = (byte)((da1 * versionPosition[pathSet+i] + 255) >> 8);
+							ba = (byte)((ba * versionPosition[pathSet+i] + 255) >> 8);
 						}
 
 						if (ca != 0)
@@ -304,6 +322,7 @@ namespace MivaFen.Render.Xamarin.Mac
 						if (pathSet[namesInstance+i] < 255)
 						{
 							da = (byte)((da * pathSet[namesInstance+i] + 255) >> 8);
+							ca = (byte)((ca * pathSet[namesInstance+i] + 255) >> 8);
 						}
 
 						if (da != 0)
@@ -342,6 +361,7 @@ namespace MivaFen.Render.Xamarin.Mac
 						if (versionPosition[pathSet+i] < 255)
 						{
 							da = (byte)((da * versionPosition[pathSet+i] + 255) >> 8);
+							ca = (byte)((ca * versionPosition[pathSet+i] + 255) >> 8);
 						}
 
 						if (da != 0)
