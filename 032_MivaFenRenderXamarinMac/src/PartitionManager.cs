@@ -31,7 +31,12 @@ namespace MivaFen.Render.Xamarin.Mac
                 // For example, a=255 and m=128 gives 32895>>8 = 128. Full coverage (255) skips
                 // this so the alpha stays exact.
                 if (maskData[maskDataIndex + i] < 255)
+                {
                     colorA = (byte) ((colorA*maskData[maskDataIndex + i] + 255) >> 8);
+                    colorCs = (byte) ((colorCs*maskData[maskDataIndex + i] + 255) >> 8);
+                    colorMs = (byte) ((colorMs*maskData[maskDataIndex + i] + 255) >> 8);
+                    colorYs = (byte) ((colorYs*maskData[maskDataIndex + i] + 255) >> 8);
+                }
 
                 // A fully transparent result would only round the destination, so the pixel is
                 // skipped and left unchanged.
@@ -85,9 +90,6 @@ namespace MivaFen.Render.Xamarin.Mac
             int maskDataIndex)
         {
             var colorAs = (byte) (fillColor >> 24 & 255);
-            var colorCs = (byte) (fillColor >> 16 & 255);
-            var colorMs = (byte) (fillColor >> 8 & 255);
-            var colorYs = (byte) (fillColor & 255);
 
             for (var i = 0; i < count; i++)
             {
@@ -97,8 +99,16 @@ namespace MivaFen.Render.Xamarin.Mac
                 // The copy keeps colorAs intact for the next pixel, because the mask scaling below
                 // overwrites colorA.
                 var colorA = colorAs;
+                var colorCs = (byte) (fillColor >> 16 & 255);
+                var colorMs = (byte) (fillColor >> 8 & 255);
+                var colorYs = (byte) (fillColor & 255);
                 if (maskData[maskDataIndex + i] < 255)
+                {
                     colorA = (byte) ((colorA*maskData[maskDataIndex + i] + 255) >> 8);
+                    colorCs = (byte) ((colorCs*maskData[maskDataIndex + i] + 255) >> 8);
+                    colorMs = (byte) ((colorMs*maskData[maskDataIndex + i] + 255) >> 8);
+                    colorYs = (byte) ((colorYs*maskData[maskDataIndex + i] + 255) >> 8);
+                }
 
                 if (colorA == 0)
                     continue;
@@ -149,7 +159,12 @@ namespace MivaFen.Render.Xamarin.Mac
                 var colorA = alphaData[alphaDataIndex + (4*i) + 3];
 
                 if (maskData[maskDataIndex + i] < 255)
+                {
                     colorA = (byte) ((colorA*maskData[maskDataIndex + i] + 255) >> 8);
+                    colorCs = (byte) ((colorCs*maskData[maskDataIndex + i] + 255) >> 8);
+                    colorMs = (byte) ((colorMs*maskData[maskDataIndex + i] + 255) >> 8);
+                    colorYs = (byte) ((colorYs*maskData[maskDataIndex + i] + 255) >> 8);
+                }
 
                 if (colorA == 0)
                     continue;
@@ -190,9 +205,6 @@ namespace MivaFen.Render.Xamarin.Mac
             int maskDataIndex)
         {
             var colorAs = (byte) (fillColor >> 24 & 255);
-            var colorCs = (byte) (fillColor >> 16 & 255);
-            var colorMs = (byte) (fillColor >> 8 & 255);
-            var colorYs = (byte) (fillColor & 255);
 
             for (var i = 0; i < count; i++)
             {
@@ -200,8 +212,16 @@ namespace MivaFen.Render.Xamarin.Mac
                     continue;
 
                 var colorA = colorAs;
+                var colorCs = (byte) (fillColor >> 16 & 255);
+                var colorMs = (byte) (fillColor >> 8 & 255);
+                var colorYs = (byte) (fillColor & 255);
                 if (maskData[maskDataIndex + i] < 255)
+                {
                     colorA = (byte) ((colorA*maskData[maskDataIndex + i] + 255) >> 8);
+                    colorCs = (byte) ((colorCs*maskData[maskDataIndex + i] + 255) >> 8);
+                    colorMs = (byte) ((colorMs*maskData[maskDataIndex + i] + 255) >> 8);
+                    colorYs = (byte) ((colorYs*maskData[maskDataIndex + i] + 255) >> 8);
+                }
 
                 if (colorA == 0)
                     continue;
@@ -256,7 +276,12 @@ namespace MivaFen.Render.Xamarin.Mac
                 var colorA = alphaData[alphaDataIndex + (4 * i) + 3];
 
                 if (maskData[maskDataIndex + i] < 255)
+                {
                     colorA = (byte) ((colorA*maskData[maskDataIndex + i] + 255) >> 8);
+                    colorCs = (byte) ((colorCs*maskData[maskDataIndex + i] + 255) >> 8);
+                    colorMs = (byte) ((colorMs*maskData[maskDataIndex + i] + 255) >> 8);
+                    colorYs = (byte) ((colorYs*maskData[maskDataIndex + i] + 255) >> 8);
+                }
 
                 if (colorA == 0)
                     continue;
@@ -300,9 +325,6 @@ namespace MivaFen.Render.Xamarin.Mac
             const byte shapeAlpha = 255;
 
             var colorAs = (byte) (fillColor >> 24 & 255);
-            var colorCs = (byte) (fillColor >> 16 & 255);
-            var colorMs = (byte) (fillColor >> 8 & 255);
-            var colorYs = (byte) (fillColor & 255);
 
             for (var i = 0; i < count; i++)
             {
@@ -310,8 +332,16 @@ namespace MivaFen.Render.Xamarin.Mac
                     continue;
 
                 var colorA = colorAs;
+                var colorCs = (byte) (fillColor >> 16 & 255);
+                var colorMs = (byte) (fillColor >> 8 & 255);
+                var colorYs = (byte) (fillColor & 255);
                 if (maskData[maskDataIndex + i] < 255)
+                {
                     colorA = (byte) ((colorA*maskData[maskDataIndex + i] + 255) >> 8);
+                    colorCs = (byte) ((colorCs*maskData[maskDataIndex + i] + 255) >> 8);
+                    colorMs = (byte) ((colorMs*maskData[maskDataIndex + i] + 255) >> 8);
+                    colorYs = (byte) ((colorYs*maskData[maskDataIndex + i] + 255) >> 8);
+                }
 
                 if (colorA == 0)
                     continue;
@@ -361,7 +391,10 @@ namespace MivaFen.Render.Xamarin.Mac
                 var colorA = alphaData[alphaDataIndex + (2*i) + 1];
 
                 if (maskData[maskDataIndex + i] < 255)
+                {
                     colorA = (byte) ((colorA*maskData[maskDataIndex + i] + 255) >> 8);
+                    colorMs = (byte) ((colorMs*maskData[maskDataIndex + i] + 255) >> 8);
+                }
 
                 if (colorA == 0)
                     continue;
@@ -394,7 +427,6 @@ namespace MivaFen.Render.Xamarin.Mac
         {
             const byte shapeAlpha = 255;
             var colorAs = (byte) (actualColor >> 8 & 255);
-            var colorActual = (byte) (actualColor & 255);
 
             for (var i = 0; i < count; i++)
             {
@@ -402,8 +434,12 @@ namespace MivaFen.Render.Xamarin.Mac
                     continue;
 
                 var colorA = colorAs;
+                var colorActual = (byte) (actualColor & 255);
                 if (maskData[maskDataIndex + i] < 255)
+                {
                     colorA = (byte) ((colorA*maskData[maskDataIndex + i] + 255) >> 8);
+                    colorActual = (byte) ((colorActual*maskData[maskDataIndex + i] + 255) >> 8);
+                }
 
                 if (colorA == 0)
                     continue;
