@@ -1,8 +1,8 @@
 namespace MivaFen.Render.Xamarin.Mac
 {
 	/// <summary>
-	/// Blends with the hard light mode. Unlike the other classes, only the source opacity is scaled
-	/// by a partial mask, and the colour channels keep their unscaled values.
+	/// Blends with the hard light mode. As in the other classes, a partial mask scales the colour
+	/// channels as well as the source opacity.
 	/// </summary>
 	class RegistryStream : ClientQueue
 	{
@@ -35,6 +35,9 @@ namespace MivaFen.Render.Xamarin.Mac
 					// Mask dependent opacity
 					if (currentContainer [childTimer + x] < byte.MaxValue) {
 						srcOpacity = Mlt8 (srcOpacity, currentContainer [childTimer + x]);
+						srcR = Mlt8 (srcR, currentContainer [childTimer + x]);
+						srcG = Mlt8 (srcG, currentContainer [childTimer + x]);
+						srcB = Mlt8 (srcB, currentContainer [childTimer + x]);
 					}
 
 					if (srcOpacity != 0) {
@@ -90,6 +93,9 @@ namespace MivaFen.Render.Xamarin.Mac
 					// Mask dependent opacity
 					if (colorHandle [currentContainer + x] < byte.MaxValue) {
 						srcOpacity = Mlt8 (srcOpacity, colorHandle [currentContainer + x]);
+						srcR = Mlt8 (srcR, colorHandle [currentContainer + x]);
+						srcG = Mlt8 (srcG, colorHandle [currentContainer + x]);
+						srcB = Mlt8 (srcB, colorHandle [currentContainer + x]);
 					}
 
 					if (srcOpacity != 0) {
@@ -139,6 +145,9 @@ namespace MivaFen.Render.Xamarin.Mac
 					// Mask dependent opacity
 					if (currentContainer [childTimer + x] < byte.MaxValue) {
 						srcOpacity = Mlt8 (srcOpacity, currentContainer [childTimer + x]);
+						srcR = Mlt8 (srcR, currentContainer [childTimer + x]);
+						srcG = Mlt8 (srcG, currentContainer [childTimer + x]);
+						srcB = Mlt8 (srcB, currentContainer [childTimer + x]);
 					}
 
 					if (srcOpacity != 0) {
@@ -191,6 +200,9 @@ namespace MivaFen.Render.Xamarin.Mac
 					// Mask dependent opacity
 					if (colorHandle [currentContainer + x] < byte.MaxValue) {
 						srcOpacity = Mlt8 (srcOpacity, colorHandle [currentContainer + x]);
+						srcR = Mlt8 (srcR, colorHandle [currentContainer + x]);
+						srcG = Mlt8 (srcG, colorHandle [currentContainer + x]);
+						srcB = Mlt8 (srcB, colorHandle [currentContainer + x]);
 					}
 
 					if (srcOpacity != 0) {
@@ -249,6 +261,9 @@ namespace MivaFen.Render.Xamarin.Mac
 					// Mask dependent opacity
 					if (currentContainer [childTimer + x] < byte.MaxValue) {
 						srcOpacity = Mlt8 (srcOpacity, currentContainer [childTimer + x]);
+						srcR = Mlt8 (srcR, currentContainer [childTimer + x]);
+						srcG = Mlt8 (srcG, currentContainer [childTimer + x]);
+						srcB = Mlt8 (srcB, currentContainer [childTimer + x]);
 					}
 
 					if (srcOpacity != 0) {
@@ -305,6 +320,9 @@ namespace MivaFen.Render.Xamarin.Mac
 					// Mask dependent opacity
 					if (colorHandle [currentContainer + x] < byte.MaxValue) {
 						srcOpacity = Mlt8 (srcOpacity, colorHandle [currentContainer + x]);
+						srcR = Mlt8 (srcR, colorHandle [currentContainer + x]);
+						srcG = Mlt8 (srcG, colorHandle [currentContainer + x]);
+						srcB = Mlt8 (srcB, colorHandle [currentContainer + x]);
 					}
 
 					if (srcOpacity != 0) {
@@ -356,6 +374,7 @@ namespace MivaFen.Render.Xamarin.Mac
 					// Mask dependent opacity
 					if (currentContainer [childTimer + x] < byte.MaxValue) {
 						srcOpacity = Mlt8 (srcOpacity, currentContainer [childTimer + x]);
+						srcR = Mlt8 (srcR, currentContainer [childTimer + x]);
 					}
 					if (srcOpacity != 0) {
 						destR = activeContainer [versionToken + x];
@@ -397,6 +416,7 @@ namespace MivaFen.Render.Xamarin.Mac
 					// Mask dependent opacity
 					if (colorHandle [currentContainer + x] < byte.MaxValue) {
 						srcOpacity = Mlt8 (srcOpacity, colorHandle [currentContainer + x]);
+						srcR = Mlt8 (srcR, colorHandle [currentContainer + x]);
 					}
 
 					if (srcOpacity != 0) {
