@@ -45,6 +45,9 @@ namespace MivaFen.Render.Xamarin.Mac
                     if (cap < 255)
                     {
                         sa = (byte)((sa * cap + 255) >> 8);
+                        sr = (byte)((sr * cap + 255) >> 8);
+                        sg = (byte)((sg * cap + 255) >> 8);
+                        sb = (byte)((sb * cap + 255) >> 8);
                     }
 
                     // A source whose alpha is zero after masking cannot change the pixel, so it is
@@ -108,6 +111,9 @@ namespace MivaFen.Render.Xamarin.Mac
                     if (cap < 255)
                     {
                         sa = (byte)((sa * cap + 255) >> 8);
+                        sr = (byte)((sr * cap + 255) >> 8);
+                        sg = (byte)((sg * cap + 255) >> 8);
+                        sb = (byte)((sb * cap + 255) >> 8);
                     }
 
                     if (sa != 0)
@@ -160,6 +166,9 @@ namespace MivaFen.Render.Xamarin.Mac
                     if (cap < 255)
                     {
                         sa = (byte)((sa * cap + 255) >> 8);
+                        sr = (byte)((sr * cap + 255) >> 8);
+                        sg = (byte)((sg * cap + 255) >> 8);
+                        sb = (byte)((sb * cap + 255) >> 8);
                     }
 
                     if (sa != 0)
@@ -212,6 +221,9 @@ namespace MivaFen.Render.Xamarin.Mac
                     if (cap < 255)
                     {
                         sa = (byte)((sa * cap + 255) >> 8);
+                        sr = (byte)((sr * cap + 255) >> 8);
+                        sg = (byte)((sg * cap + 255) >> 8);
+                        sb = (byte)((sb * cap + 255) >> 8);
                     }
 
                     if (sa != 0)
@@ -269,6 +281,9 @@ namespace MivaFen.Render.Xamarin.Mac
                     if (cap < 255)
                     {
                         sa = (byte)((sa * cap + 255) >> 8);
+                        sr = (byte)((sr * cap + 255) >> 8);
+                        sg = (byte)((sg * cap + 255) >> 8);
+                        sb = (byte)((sb * cap + 255) >> 8);
                     }
 
                     if (sa != 0)
@@ -324,6 +339,9 @@ namespace MivaFen.Render.Xamarin.Mac
                     if (cap < 255)
                     {
                         sa = (byte)((sa * cap + 255) >> 8);
+                        sr = (byte)((sr * cap + 255) >> 8);
+                        sg = (byte)((sg * cap + 255) >> 8);
+                        sb = (byte)((sb * cap + 255) >> 8);
                     }
 
                     if (sa != 0)
@@ -375,6 +393,7 @@ namespace MivaFen.Render.Xamarin.Mac
                     if (cap < 255)
                     {
                         sa = (byte)((sa * cap + 255) >> 8);
+                        sr = (byte)((sr * cap + 255) >> 8);
                     }
 
                     if (sa != 0)
@@ -421,6 +440,7 @@ namespace MivaFen.Render.Xamarin.Mac
                     if (cap < 255)
                     {
                         sa = (byte)((sa * cap + 255) >> 8);
+                        sr = (byte)((sr * cap + 255) >> 8);
                     }
 
                     if (sa != 0)
