@@ -257,7 +257,7 @@ namespace MivaFen.Render.Xamarin.Android
         /// <summary>
         /// 24-bit target, three bytes per pixel with no stored alpha, so the destination is treated
         /// as fully opaque (sa = 255). Source pixels are four bytes, the fourth being alpha. The
-        /// colour bytes are used as given and are not multiplied by that alpha here.
+        /// colour bytes are premultiplied by that alpha, as in the four-channel overloads.
         /// </summary>
         internal override void FreeConfig(byte[] firstWindow, int currentSession, int valuesMap, byte[] valuesToken, int queryInitialized, byte[] propStoreHeader, int childWrapper)
         {
@@ -276,9 +276,12 @@ namespace MivaFen.Render.Xamarin.Android
                     drgba1 = valuesToken[queryInitialized + (i * 4) + 1];
                     drgba2 = valuesToken[queryInitialized + (i * 4) + 2];
                     da = valuesToken[queryInitialized + (i * 4) + 3];
+                    drgba0 = (byte)((drgba0 * da + 255) >> 8);
+                    drgba1 = (byte)((drgba1 * da + 255) >> 8);
+                    drgba2 = (byte)((drgba2 * da + 255) >> 8);
 
-                    // The mask scales colour and alpha alike, keeping their ratio for a source
-                    // that is already premultiplied.
+                    // The mask scales colour and alpha alike, keeping their ratio for the
+                    // premultiplied source.
                     if (propStoreHeader[childWrapper + i] < 255)
                     {
                         drgba0 = (byte)((drgba0 * propStoreHeader[childWrapper + i] + 255) >> 8);
@@ -340,6 +343,9 @@ namespace MivaFen.Render.Xamarin.Android
                     drgba0 = (byte)((valuesToken >> 16) & 0xff);
                     drgba1 = (byte)((valuesToken >> 8) & 0xff);
                     drgba2 = (byte)((valuesToken >> 0) & 0xff);
+                    drgba0 = (byte)((drgba0 * da + 255) >> 8);
+                    drgba1 = (byte)((drgba1 * da + 255) >> 8);
+                    drgba2 = (byte)((drgba2 * da + 255) >> 8);
 
                     // As in the image overload, colour and alpha are both scaled by the mask.
                     if (queryInitialized[propStoreHeader + i] < 255)
@@ -395,6 +401,7 @@ namespace MivaFen.Render.Xamarin.Android
                     // offset and the destination offset are counted in different units.
                     dga0 = valuesToken[queryInitialized + (i * 2)];
                     da = valuesToken[queryInitialized + (i * 2) + 1];
+                    dga0 = (byte)((dga0 * da + 255) >> 8);
 
                     if (propStoreHeader[childWrapper + i] < 255)
                     {
@@ -437,6 +444,7 @@ namespace MivaFen.Render.Xamarin.Android
                     // Unpacked per pixel because the mask scaling below overwrites da and dga0.
                     da = (byte)((valuesToken >> 8) & 0xff);
                     dga0 = (byte)((valuesToken >> 0) & 0xff);
+                    dga0 = (byte)((dga0 * da + 255) >> 8);
 
                     if (queryInitialized[propStoreHeader + i] < 255)
                     {
