@@ -247,9 +247,9 @@ namespace MivaFen.Render.Xamarin.Android
         }
 
         /// <summary>
-        /// Overlay onto opaque RGB rows (dstAlpha fixed at 255). The source colour is not
-        /// premultiplied by its own alpha here. Partial coverage instead scales every source
-        /// channel, including colour, by the coverage.
+        /// Overlay onto opaque RGB rows (dstAlpha fixed at 255). The source colour is
+        /// premultiplied by its own alpha, and partial coverage then scales every source channel,
+        /// including colour, by the coverage.
         /// </summary>
         internal override void OrderMenuItem(byte[] versionCache, int rootContainer, int containerCache, byte[] cancelEnabled, int outputList, byte[] activeCancel, int optionsMap)
         {
@@ -264,6 +264,9 @@ namespace MivaFen.Render.Xamarin.Android
                         srcGreen = cancelEnabled[outputList + 4 * index + 1];
                         srcBlue = cancelEnabled[outputList + 4 * index + 2];
                         srcAlpha = cancelEnabled[outputList + 4 * index + 3];
+                        srcRed = (byte)(((srcRed * srcAlpha) + 255) >> 8);
+                        srcGreen = (byte)(((srcGreen * srcAlpha) + 255) >> 8);
+                        srcBlue = (byte)(((srcBlue * srcAlpha) + 255) >> 8);
 
                         if (activeCancel[optionsMap + index] < 255)
                         {
@@ -317,6 +320,9 @@ namespace MivaFen.Render.Xamarin.Android
                         srcRed = (byte)((cancelEnabled >> 16) & 255);
                         srcGreen = (byte)((cancelEnabled >> 8) & 255);
                         srcBlue = (byte)(cancelEnabled & 255);
+                        srcRed = (byte)(((srcRed * srcAlpha) + 255) >> 8);
+                        srcGreen = (byte)(((srcGreen * srcAlpha) + 255) >> 8);
+                        srcBlue = (byte)(((srcBlue * srcAlpha) + 255) >> 8);
 
                         if (outputList[activeCancel + index] < 255)
                         {
@@ -365,6 +371,7 @@ namespace MivaFen.Render.Xamarin.Android
                     {
                         srcGray = cancelEnabled[outputList + 2 * index + 0];
                         srcAlpha = cancelEnabled[outputList + 2 * index + 1];
+                        srcGray = (byte)(((srcGray * srcAlpha) + 255) >> 8);
 
                         if (activeCancel[optionsMap + index] < 255)
                         {
@@ -404,6 +411,7 @@ namespace MivaFen.Render.Xamarin.Android
                     {
                         srcAlpha = (byte)((cancelEnabled >> 8) & 255);
                         srcGray = (byte)(cancelEnabled & 255);
+                        srcGray = (byte)(((srcGray * srcAlpha) + 255) >> 8);
 
                         if (outputList[activeCancel + index] < 255)
                         {
