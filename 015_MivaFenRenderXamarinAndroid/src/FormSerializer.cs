@@ -301,10 +301,12 @@ namespace MivaFen.Render.Xamarin.Android
                     byte existModuleY = optionsCount[sessionSet + 4 * c + 1];
                     byte existModuleZ = optionsCount[sessionSet + 4 * c + 2];
                     byte existModuleW = optionsCount[sessionSet + 4 * c + 3];
+                    existModuleX = (byte)(((existModuleX * existModuleW) + 255) >> 8);
+                    existModuleY = (byte)(((existModuleY * existModuleW) + 255) >> 8);
+                    existModuleZ = (byte)(((existModuleZ * existModuleW) + 255) >> 8);
 
-                    // Unlike the other overloads, coverage scales all four source bytes. The
-                    // colour bytes then enter the formula as given, with no multiply by source
-                    // alpha.
+                    // Unlike the other overloads, coverage scales all four source bytes, after
+                    // the colour bytes have been premultiplied by source alpha.
                     if (nodeCache[lastWrapper + c] < 255)
                     {
                         existModuleW = (byte)(((existModuleW * nodeCache[lastWrapper + c]) + 255) >> 8);
@@ -373,9 +375,12 @@ namespace MivaFen.Render.Xamarin.Android
                     byte existModuleX = (byte)((optionsCount >> 16) & 0xff);
                     byte existModuleY = (byte)((optionsCount >> 8) & 0xff);
                     byte existModuleZ = (byte)(optionsCount & 0xff);
+                    existModuleX = (byte)(((existModuleX * existModuleW) + 255) >> 8);
+                    existModuleY = (byte)(((existModuleY * existModuleW) + 255) >> 8);
+                    existModuleZ = (byte)(((existModuleZ * existModuleW) + 255) >> 8);
 
-                    // All four components are scaled by coverage, so the colour acts as already
-                    // premultiplied by its own alpha.
+                    // The colour is premultiplied by its own alpha, then all four components are
+                    // scaled by coverage.
                     if (sessionSet[nodeCache + c] < 255)
                     {
                         existModuleX = (byte)(((existModuleX * sessionSet[nodeCache + c]) + 255) >> 8);
@@ -435,9 +440,10 @@ namespace MivaFen.Render.Xamarin.Android
                 {
                     byte existModuleX = optionsCount[sessionSet + 2 * c];
                     byte existModuleY = optionsCount[sessionSet + 2 * c + 1];
+                    existModuleX = (byte)(((existModuleX * existModuleY) + 255) >> 8);
 
-                    // Grey and alpha are both scaled by coverage, so grey is used as given rather
-                    // than multiplied by alpha.
+                    // Grey is premultiplied by its alpha, then grey and alpha are both scaled by
+                    // coverage.
                     if (nodeCache[lastWrapper + c] < 255)
                     {
                         existModuleX = (byte)(((existModuleX * nodeCache[lastWrapper + c]) + 255) >> 8);
@@ -448,8 +454,8 @@ namespace MivaFen.Render.Xamarin.Android
                     {
                         byte currentFormW;
                         byte pixelNum;
-                        // Source grey after coverage scaling, used directly as the premultiplied
-                        // source value.
+                        // Source grey, premultiplied and scaled by coverage, used as the
+                        // premultiplied source value.
                         currentFormW = existModuleX;
                         pixelNum = versionCache[currentHandler + c];
 
@@ -486,6 +492,7 @@ namespace MivaFen.Render.Xamarin.Android
                 {
                     byte existModuleX = (byte)((optionsCount >> 8) & 0xff);
                     byte existModuleY = (byte)(optionsCount & 0xff);
+                    existModuleY = (byte)(((existModuleY * existModuleX) + 255) >> 8);
 
                     // Both bytes are scaled by coverage before the zero-alpha check.
                     if (sessionSet[nodeCache + c] < 255)
