@@ -257,10 +257,13 @@ namespace MivaFen.Render.Xamarin.Android
                 srcG = rootCaption[generatorLength + 4 * i + 1];
                 srcB = rootCaption[generatorLength + 4 * i + 2];
                 srcA = rootCaption[generatorLength + 4 * i + 3];
+                srcR = (byte)((srcR * srcA) + 255 >> 8);
+                srcG = (byte)((srcG * srcA) + 255 >> 8);
+                srcB = (byte)((srcB * srcA) + 255 >> 8);
                 if (captionEnabled[previousData + i] < 255)
                 {
-                    // The mask scales colour as well as alpha here, so the source is treated as
-                    // premultiplied.
+                    // The colour is premultiplied by its alpha, and the mask scales colour as well
+                    // as alpha here, so the source stays premultiplied.
                     srcR = (byte)((srcR * captionEnabled[previousData + i]) + 255 >> 8);
                     srcG = (byte)((srcG * captionEnabled[previousData + i]) + 255 >> 8);
                     srcB = (byte)((srcB * captionEnabled[previousData + i]) + 255 >> 8);
@@ -308,6 +311,9 @@ namespace MivaFen.Render.Xamarin.Android
                 srcR = (byte)(rootCaption >> 16 & 0xFF);
                 srcG = (byte)(rootCaption >> 8 & 0xFF);
                 srcB = (byte)(rootCaption & 0xFF);
+                srcR = (byte)((srcR * srcA) + 255 >> 8);
+                srcG = (byte)((srcG * srcA) + 255 >> 8);
+                srcB = (byte)((srcB * srcA) + 255 >> 8);
                 if (generatorLength[captionEnabled + i] < 255)
                 {
                     srcA = (byte)((srcA * generatorLength[captionEnabled + i]) + 255 >> 8);
@@ -350,6 +356,7 @@ namespace MivaFen.Render.Xamarin.Android
                 
                 srcGray = rootCaption[generatorLength + 2 * i];
                 srcA = rootCaption[generatorLength + 2 * i + 1];
+                srcGray = (byte)((srcGray * srcA) + 255 >> 8);
                 if (captionEnabled[previousData + i] < 255)
                 {
                     srcGray = (byte)((srcGray * captionEnabled[previousData + i]) + 255 >> 8);
@@ -385,6 +392,7 @@ namespace MivaFen.Render.Xamarin.Android
                 
                 srcA = (byte)(rootCaption >> 8 & 0xFF);
                 srcGray = (byte)(rootCaption & 0xFF);
+                srcGray = (byte)((srcGray * srcA) + 255 >> 8);
                 if (generatorLength[captionEnabled + i] < 255)
                 {
                     srcGray = (byte)((srcGray * generatorLength[captionEnabled + i]) + 255 >> 8);
