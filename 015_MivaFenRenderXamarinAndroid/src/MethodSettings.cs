@@ -199,9 +199,8 @@ namespace MivaFen.Render.Xamarin.Android {
             }
         }
         /// <summary>
-        /// Overlay onto an opaque three-byte RGB destination from an RGBA source. Here the mask
-        /// scales the colour channels as well as alpha, so the source is used as already
-        /// premultiplied and is not multiplied by A1 again.
+        /// Overlay onto an opaque three-byte RGB destination from an RGBA source. The colour
+        /// channels are premultiplied by A1, and the mask then scales them as well as alpha.
         /// </summary>
         internal override void FreeBitmap(byte[] rootSyncObject, int childReason, int uriLength, byte[] timerList, int colorToken, byte[] categoryID, int logDisposed) {
             byte A2 = 255;
@@ -212,6 +211,9 @@ namespace MivaFen.Render.Xamarin.Android {
                 byte R1 = timerList[colorToken + 4 * i + 0];
                 byte G1 = timerList[colorToken + 4 * i + 1];
                 byte B1 = timerList[colorToken + 4 * i + 2];
+                R1 = (byte)((R1 * A1 + 255) >> 8);
+                G1 = (byte)((G1 * A1 + 255) >> 8);
+                B1 = (byte)((B1 * A1 + 255) >> 8);
                 if (categoryID[logDisposed + i] < 255) {
                     R1 = (byte)((R1 * categoryID[logDisposed + i] + 255) >> 8);
                     G1 = (byte)((G1 * categoryID[logDisposed + i] + 255) >> 8);
@@ -252,6 +254,9 @@ namespace MivaFen.Render.Xamarin.Android {
             byte R1 = (byte)((timerList >> 16) & 0xFF);
             byte G1 = (byte)((timerList >> 8) & 0xFF);
             byte B1 = (byte)((timerList >> 0) & 0xFF);
+            R1 = (byte)((R1 * A1 + 255) >> 8);
+            G1 = (byte)((G1 * A1 + 255) >> 8);
+            B1 = (byte)((B1 * A1 + 255) >> 8);
             for (int i = 0; i < uriLength; i++) {
                 if (colorToken[categoryID + i] == 0)
                     continue;
@@ -289,6 +294,7 @@ namespace MivaFen.Render.Xamarin.Android {
                     continue;
                 byte A1 = timerList[colorToken + 2 * i + 1];
                 byte R1 = timerList[colorToken + 2 * i];
+                R1 = (byte)((R1 * A1 + 255) >> 8);
                 if (categoryID[logDisposed + i] < 255) {
                     R1 = (byte)((R1 * categoryID[logDisposed + i] + 255) >> 8);
                     A1 = (byte)((A1 * categoryID[logDisposed + i] + 255) >> 8);
@@ -314,6 +320,7 @@ namespace MivaFen.Render.Xamarin.Android {
             byte A2 = 255;
             byte A1 = (byte)((timerList >> 8) & 0xFF);
             byte R1 = (byte)((timerList) & 0xFF);
+            R1 = (byte)((R1 * A1 + 255) >> 8);
             for (int i = 0; i < uriLength; i++) {
                 if (colorToken[categoryID + i] == 0)
                     continue;
