@@ -235,9 +235,9 @@ namespace MivaFen.Render.Xamarin.Android
 
         #region
         /// <summary>
-        /// Overlay into an opaque RGB buffer (a1 = 255). Unlike the multiply path, partial coverage
-        /// scales the colour channels as well as alpha. The colours are not otherwise
-        /// premultiplied.
+        /// Overlay into an opaque RGB buffer (a1 = 255). The colours are premultiplied by their
+        /// alpha, and unlike the multiply path, partial coverage scales the colour channels as well
+        /// as alpha.
         /// </summary>
         internal override void ViewConnection(byte[] destination, int destinationOffset, int count, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
         {
@@ -250,6 +250,9 @@ namespace MivaFen.Render.Xamarin.Android
                     byte g1 = source[sourceOffset + 4 * i + 1];
                     byte b1 = source[sourceOffset + 4 * i + 2];
                     byte a2 = source[sourceOffset + 4 * i + 3];
+                    r1 = (byte)((r1 * a2 + 0xFF) >> 8);
+                    g1 = (byte)((g1 * a2 + 0xFF) >> 8);
+                    b1 = (byte)((b1 * a2 + 0xFF) >> 8);
 
                     if (mask[maskOffset + i] < 0xFF)
                     {
@@ -301,6 +304,9 @@ namespace MivaFen.Render.Xamarin.Android
                     byte r1 = (byte)((color >> 16) & 0xff);
                     byte g1 = (byte)((color >> 8) & 0xff);
                     byte b1 = (byte)(color & 0xff);
+                    r1 = (byte)((r1 * a2 + 0xFF) >> 8);
+                    g1 = (byte)((g1 * a2 + 0xFF) >> 8);
+                    b1 = (byte)((b1 * a2 + 0xFF) >> 8);
 
                     if (mask[maskOffset + i] < 0xFF)
                     {
@@ -351,6 +357,7 @@ namespace MivaFen.Render.Xamarin.Android
                 {
                     byte c1 = source[sourceOffset + 2 * i];
                     byte a2 = source[sourceOffset + 2 * i + 1];
+                    c1 = (byte)((c1 * a2 + 0xFF) >> 8);
                     if (mask[maskOffset + i] < 0xFF)
                     {
                         c1 = (byte)((c1 * mask[maskOffset + i] + 0xFF) >> 8);
