@@ -218,9 +218,9 @@ namespace MivaFen.Render.Xamarin.Android
         internal override void ProcessToolbar(byte[] lockHeader, int lastVariable, int activeSession, byte[] session, int containerDisposed, byte[] nodeDisposed,
                                               int activeReason)
         {
-            // Opaque RGB overlay. Unlike the other overlay methods, coverage here scales the
-            // source colour as well as its alpha, and the formula uses those scaled channels
-            // directly as the premultiplied source. da is fixed at 255, so bp is always 0.
+            // Opaque RGB overlay. The source colour is premultiplied by its alpha, and unlike
+            // the other overlay methods, coverage here scales it as well as its alpha. da is
+            // fixed at 255, so bp is always 0.
             byte da = 255, sa, sr, sg, sb;
             byte dr, dg, db;
             byte bp, ba;
@@ -233,6 +233,9 @@ namespace MivaFen.Render.Xamarin.Android
                     sg = session[containerDisposed + (4 * j) + 1];
                     sb = session[containerDisposed + (4 * j) + 2];
                     sa = session[containerDisposed + (4 * j) + 3];
+                    sr = (byte)(((sr * sa) + 255) >> 8);
+                    sg = (byte)(((sg * sa) + 255) >> 8);
+                    sb = (byte)(((sb * sa) + 255) >> 8);
                     if ((nodeDisposed[activeReason + j] < 255))
                     {
                         sr = (byte)(((sr * nodeDisposed[activeReason + j]) + 255) >> 8);
@@ -250,8 +253,8 @@ namespace MivaFen.Render.Xamarin.Android
                     // dp is sa*da, the alpha product used by the screen form.
                     dp = sa * da;
                     // The screen form is written as as*ad - 2*(ad-Cd)*(as-Cs) plus the
-                    // transparency terms. When coverage is 255, sr is not premultiplied by sa, so
-                    // (sa - sr) can be negative. Results outside 0..255 wrap in the byte cast.
+                    // transparency terms. sr is premultiplied by sa, so (sa - sr) is not
+                    // negative.
                     dr = (byte)((2 * dr < da) ? ((2 * sr * dr + sr * bp + dr * ba) >> 8) : ((dp - 2 * (da - dr) * (sa - sr) + sr * bp + dr * ba + 255) >> 8));
                     dg = (byte)((2 * dg < da) ? ((2 * sg * dg + sg * bp + dg * ba) >> 8) : ((dp - 2 * (da - dg) * (sa - sg) + sg * bp + dg * ba + 255) >> 8));
                     db = (byte)((2 * db < da) ? ((2 * sb * db + sb * bp + db * ba) >> 8) : ((dp - 2 * (da - db) * (sa - sb) + sb * bp + db * ba + 255) >> 8));
@@ -282,6 +285,9 @@ namespace MivaFen.Render.Xamarin.Android
                     sr = (byte)((session >> 16) & 255);
                     sg = (byte)((session >> 8) & 255);
                     sb = (byte)((session) & 255);
+                    sr = (byte)(((sr * sa) + 255) >> 8);
+                    sg = (byte)(((sg * sa) + 255) >> 8);
+                    sb = (byte)(((sb * sa) + 255) >> 8);
                     if ((containerDisposed[nodeDisposed + j] < 255))
                     {
                         sr = (byte)(((sr * containerDisposed[nodeDisposed + j]) + 255) >> 8);
@@ -325,6 +331,7 @@ namespace MivaFen.Render.Xamarin.Android
                 {
                     sr = session[containerDisposed + (2 * j) + 0];
                     sa = session[containerDisposed + (2 * j) + 1];
+                    sr = (byte)(((sr * sa) + 255) >> 8);
                     if ((nodeDisposed[activeReason + j] < 255))
                     {
                         sr = (byte)(((sr * nodeDisposed[activeReason + j]) + 255) >> 8);
@@ -360,6 +367,7 @@ namespace MivaFen.Render.Xamarin.Android
                     // For a single gray colour, bits 8..15 hold alpha and the low byte holds gray.
                     sa = (byte)((session >> 8) & 255);
                     sr = (byte)((session) & 255);
+                    sr = (byte)(((sr * sa) + 255) >> 8);
                     if ((containerDisposed[nodeDisposed + j] < 255))
                     {
                         sr = (byte)(((sr * containerDisposed[nodeDisposed + j]) + 255) >> 8);
