@@ -217,8 +217,11 @@ namespace MivaFen.Render.Xamarin.Android
                     // In this method a1 names the source alpha and a2 the destination alpha, the
                     // reverse of the four-channel variants.
                     byte a1 = childWrapper[childData + 4 * index + 3];
-                    // Coverage below 255 scales all four source bytes, which keeps the source
-                    // colour premultiplied by the mask as well.
+                    r2 = (byte)(((r2 * a1) + 0xff) >> 8);
+                    g2 = (byte)(((g2 * a1) + 0xff) >> 8);
+                    b2 = (byte)(((b2 * a1) + 0xff) >> 8);
+                    // The source colour is premultiplied by its alpha; coverage below 255 then
+                    // scales all four source bytes, which keeps it premultiplied.
                     if (lockCount[idLength + index] < 0xff)
                     {
                         r2 = (byte)(((r2 * lockCount[idLength + index]) + 0xff) >> 8);
@@ -260,12 +263,15 @@ namespace MivaFen.Render.Xamarin.Android
             {
                 if (childData[lockCount + index] != 0)
                 {
-                    // Source colour is taken as it stands with no multiplication by its own alpha,
-                    // unlike the four-channel variants.
+                    // Source colour is multiplied by its own alpha, as in the four-channel
+                    // variants.
                     byte a1 = (byte)((childWrapper >> 24) & 0xff);
                     byte r1 = (byte)((childWrapper >> 16) & 0xff);
                     byte g1 = (byte)((childWrapper >> 8) & 0xff);
                     byte b1 = (byte)((childWrapper >> 0) & 0xff);
+                    r1 = (byte)(((r1 * a1) + 0xff) >> 8);
+                    g1 = (byte)(((g1 * a1) + 0xff) >> 8);
+                    b1 = (byte)(((b1 * a1) + 0xff) >> 8);
                     if (childData[lockCount + index] < 0xff)
                     {
                         r1 = (byte)(((r1 * childData[lockCount + index]) + 0xff) >> 8);
@@ -304,6 +310,7 @@ namespace MivaFen.Render.Xamarin.Android
                 {
                     byte r2 = childWrapper[childData + 2 * index];
                     byte a1 = childWrapper[childData + 2 * index + 1];
+                    r2 = (byte)((r2 * a1 + 0xff) >> 8);
                     if (lockCount[idLength + index] < 0xff)
                     {
                         r2 = (byte)((r2 * lockCount[idLength + index] + 0xff) >> 8);
@@ -335,6 +342,7 @@ namespace MivaFen.Render.Xamarin.Android
                 {
                     byte g2 = (byte)((childWrapper >> 8) & 0xff);
                     byte a1 = (byte)((childWrapper >> 0) & 0xff);
+                    a1 = (byte)((a1 * g2 + 0xff) >> 8);
                     if (childData[lockCount + index] < 0xff)
                     {
                         a1 = (byte)((a1 * childData[lockCount + index] + 0xff) >> 8);
