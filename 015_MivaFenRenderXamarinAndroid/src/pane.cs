@@ -303,7 +303,7 @@ namespace MivaFen.Render.Xamarin.Android
 
         /// <summary>
         /// Hard-light style blend from a 4-byte RGBA source row onto a 3-byte RGB destination
-        /// treated as opaque. No premultiply step is done here.
+        /// treated as opaque. The source colour is premultiplied by its alpha first.
         /// </summary>
         internal override void EditActivator(byte[] handlerDisposed, int logID, int variable, byte[] nextGenerator, int timerLength, byte[] keywordsList, int firstHandler)
         {
@@ -327,12 +327,15 @@ namespace MivaFen.Render.Xamarin.Android
                     sg = nextGenerator[timerLength + 4 * i + 1];
                     sb = nextGenerator[timerLength + 4 * i + 2];
                     sa = nextGenerator[timerLength + 4 * i + 3];
+                    sr = (byte)((sr * sa + 255) >> 8);
+                    sg = (byte)((sg * sa + 255) >> 8);
+                    sb = (byte)((sb * sa + 255) >> 8);
 
                     //opacity
                     if (keywordsList[firstHandler + i] < 255)
                     {
                         // Unlike the 4-channel paths, the mask scales the colour channels as well
-                        // as alpha, since the colour is not premultiplied by sa here.
+                        // as alpha, since the colour is premultiplied by sa above.
                         sr = (byte)((sr * keywordsList[firstHandler + i] + 255) >> 8);
                         sg = (byte)((sg * keywordsList[firstHandler + i] + 255) >> 8);
                         sb = (byte)((sb * keywordsList[firstHandler + i] + 255) >> 8);
@@ -393,6 +396,9 @@ namespace MivaFen.Render.Xamarin.Android
                     sr = (byte)((nextGenerator >> 16) & 0xff);
                     sg = (byte)((nextGenerator >> 8) & 0xff);
                     sb = (byte)(nextGenerator & 0xff);
+                    sr = (byte)((sr * sa + 255) >> 8);
+                    sg = (byte)((sg * sa + 255) >> 8);
+                    sb = (byte)((sb * sa + 255) >> 8);
 
                     //opacity
                     if (timerLength[keywordsList + i] < 255)
@@ -447,12 +453,13 @@ namespace MivaFen.Render.Xamarin.Android
 
                     sk = nextGenerator[timerLength + 2 * i];
                     sa = nextGenerator[timerLength + 2 * i + 1];
+                    sk = (byte)((sk * sa + 255) >> 8);
 
                     //opacity
                     if (keywordsList[firstHandler + i] < 255)
                     {
-                        // Gray and alpha are both scaled by the mask, matching the unpremultiplied
-                        // form of the blend below.
+                        // Gray and alpha are both scaled by the mask, keeping the premultiplied
+                        // gray within its alpha.
                         sk = (byte)((sk * keywordsList[firstHandler + i] + 255) >> 8);
                         sa = (byte)((sa * keywordsList[firstHandler + i] + 255) >> 8);
                     }
@@ -495,6 +502,7 @@ namespace MivaFen.Render.Xamarin.Android
                     // Gray packing puts alpha in bits 8..15 rather than in the top byte.
                     sa = (byte)((nextGenerator >> 8) & 0xff);
                     sk = (byte)(nextGenerator & 0xff);
+                    sk = (byte)((sk * sa + 255) >> 8);
 
                     //opacity
                     if (timerLength[keywordsList + i] < 255)
