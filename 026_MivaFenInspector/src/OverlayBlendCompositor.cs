@@ -256,9 +256,12 @@ internal class OverlayBlendCompositor : BlendCompositor
 				byte sourceGreen = src[srcOffset + PaneManagerContextEditor.SaveLine(67758) * i + PaneManagerContextEditor.SaveLine(67762)];
 				byte sourceBlue = src[srcOffset + PaneManagerContextEditor.SaveLine(67766) * i + PaneManagerContextEditor.SaveLine(67770)];
 				byte sourceAlpha = src[srcOffset + PaneManagerContextEditor.SaveLine(67774) * i + PaneManagerContextEditor.SaveLine(67778)];
-				// Unlike the alpha-only scaling in BlendRgba, partial coverage here scales
-				// colour and alpha together. The source is then used as is, with no separate
-				// premultiply step, so the formula below treats it as premultiplied.
+				sourceRed = (byte)((sourceRed * sourceAlpha + PaneManagerContextEditor.SaveLine(67786)) >> PaneManagerContextEditor.SaveLine(67790));
+				sourceGreen = (byte)((sourceGreen * sourceAlpha + PaneManagerContextEditor.SaveLine(67794)) >> PaneManagerContextEditor.SaveLine(67798));
+				sourceBlue = (byte)((sourceBlue * sourceAlpha + PaneManagerContextEditor.SaveLine(67802)) >> PaneManagerContextEditor.SaveLine(67806));
+				// The colour is premultiplied by its alpha above. Unlike the alpha-only
+				// scaling in BlendRgba, partial coverage here then scales colour and alpha
+				// together, so the formula below gets a premultiplied source.
 				if (mask[maskOffset + i] < PaneManagerContextEditor.SaveLine(67782))
 				{
 					sourceRed = (byte)((sourceRed * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(67786)) >> PaneManagerContextEditor.SaveLine(67790));
@@ -312,6 +315,9 @@ internal class OverlayBlendCompositor : BlendCompositor
 				byte sourceRed = (byte)((color >> PaneManagerContextEditor.SaveLine(67954)) & PaneManagerContextEditor.SaveLine(67958));
 				byte sourceGreen = (byte)((color >> PaneManagerContextEditor.SaveLine(67962)) & PaneManagerContextEditor.SaveLine(67966));
 				byte sourceBlue = (byte)(color & PaneManagerContextEditor.SaveLine(67970));
+				sourceRed = (byte)((sourceRed * sourceAlpha + PaneManagerContextEditor.SaveLine(67978)) >> PaneManagerContextEditor.SaveLine(67982));
+				sourceGreen = (byte)((sourceGreen * sourceAlpha + PaneManagerContextEditor.SaveLine(67986)) >> PaneManagerContextEditor.SaveLine(67990));
+				sourceBlue = (byte)((sourceBlue * sourceAlpha + PaneManagerContextEditor.SaveLine(67994)) >> PaneManagerContextEditor.SaveLine(67998));
 				if (mask[maskOffset + i] < PaneManagerContextEditor.SaveLine(67974))
 				{
 					sourceRed = (byte)((sourceRed * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(67978)) >> PaneManagerContextEditor.SaveLine(67982));
@@ -354,8 +360,9 @@ internal class OverlayBlendCompositor : BlendCompositor
 			{
 				byte sourceGray = src[srcOffset + PaneManagerContextEditor.SaveLine(68138) * i];
 				byte sourceAlpha = src[srcOffset + PaneManagerContextEditor.SaveLine(68142) * i + PaneManagerContextEditor.SaveLine(68146)];
-				// Coverage scales grey and alpha together, leaving the source premultiplied for
-				// the formula.
+				sourceGray = (byte)((sourceGray * sourceAlpha + PaneManagerContextEditor.SaveLine(68154)) >> PaneManagerContextEditor.SaveLine(68158));
+				// Grey is premultiplied by its alpha, and coverage scales grey and alpha
+				// together, leaving the source premultiplied for the formula.
 				if (mask[maskOffset + i] < PaneManagerContextEditor.SaveLine(68150))
 				{
 					sourceGray = (byte)((sourceGray * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(68154)) >> PaneManagerContextEditor.SaveLine(68158));
@@ -391,6 +398,7 @@ internal class OverlayBlendCompositor : BlendCompositor
 				// Only the lowest field is taken as grey. Any other bits in the packed value
 				// besides the alpha field are ignored.
 				byte sourceGray = (byte)(color & PaneManagerContextEditor.SaveLine(68226));
+				sourceGray = (byte)((sourceGray * sourceAlpha + PaneManagerContextEditor.SaveLine(68234)) >> PaneManagerContextEditor.SaveLine(68238));
 				if (mask[maskOffset + i] < PaneManagerContextEditor.SaveLine(68230))
 				{
 					sourceGray = (byte)((sourceGray * mask[maskOffset + i] + PaneManagerContextEditor.SaveLine(68234)) >> PaneManagerContextEditor.SaveLine(68238));
