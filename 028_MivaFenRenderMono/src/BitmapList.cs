@@ -252,9 +252,12 @@ namespace MivaFen.Render.Mono
           G = fontMap[reasonCache + 4 * i + 1];
           B = fontMap[reasonCache + 4 * i + 2];
           op = fontMap[reasonCache + 4 * i + 3];
+          R = (byte)((R * op + 255) >> 8);
+          G = (byte)((G * op + 255) >> 8);
+          B = (byte)((B * op + 255) >> 8);
 
-          // Here the mask scales the colour channels as well as alpha, which premultiplies the
-          // source colour by coverage rather than by source alpha.
+          // The source colour is premultiplied by source alpha above; here the mask then
+          // scales the colour channels as well as alpha.
           if (timer[containerCount + i] < 255)
           {
             R = (byte)((R * timer[containerCount + i] + 255) >> 8);
@@ -304,6 +307,9 @@ namespace MivaFen.Render.Mono
           R = (byte)((fontMap >> 16) & 0xff);
           G = (byte)((fontMap >> 8) & 0xff);
           B = (byte)((fontMap >> 0) & 0xff);
+          R = (byte)((R * op + 255) >> 8);
+          G = (byte)((G * op + 255) >> 8);
+          B = (byte)((B * op + 255) >> 8);
           if (reasonCache[timer + i] < 255)
           {
             R = (byte)((R * reasonCache[timer + i] + 255) >> 8);
@@ -349,6 +355,7 @@ namespace MivaFen.Render.Mono
         {
           R = fontMap[reasonCache + 2 * i];
           op = fontMap[reasonCache + 2 * i + 1];
+          R = (byte)((R * op+ 255) >> 8);
 
           if (timer[containerCount + i] < 255)
           {
@@ -388,6 +395,7 @@ namespace MivaFen.Render.Mono
         {
           R = (byte)((fontMap >> 0) & 0xff);
           op = (byte)((fontMap >> 8) & 0xff);
+          R = (byte)((R * op + 255) >> 8);
 
           if (reasonCache[timer + i] < 255)
           {
