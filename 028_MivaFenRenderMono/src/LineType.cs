@@ -287,8 +287,8 @@ namespace MivaFen.Render.Mono
 		}
 
 		/// <summary>
-		/// Overlay onto an opaque three-byte row; the source buffer's colour channels are treated
-		/// as already premultiplied.
+		/// Overlay onto an opaque three-byte row; the source buffer's colour channels are
+		/// premultiplied by their alpha first.
 		/// </summary>
 		internal override void ViewPath(byte[] categoryList, int parentValues, int nodeCache, byte[] variableID, int syncObjectEnabled, byte[] pathCache, int childAddress)
 		{
@@ -304,6 +304,9 @@ namespace MivaFen.Render.Mono
 					maskPreG = variableID[syncObjectEnabled + i * 4 + 1];
 					maskPreB = variableID[syncObjectEnabled + i * 4 + 2];
 					maskA = variableID[syncObjectEnabled + i * 4 + 3];
+					maskPreR = (byte)((maskPreR * maskA + 255) >> 8);
+					maskPreG = (byte)((maskPreG * maskA + 255) >> 8);
+					maskPreB = (byte)((maskPreB * maskA + 255) >> 8);
 
 					// Here coverage scales the colour channels together with the alpha, so they
 					// stay premultiplied by the reduced alpha.
@@ -331,8 +334,8 @@ namespace MivaFen.Render.Mono
 						// alpha used by the screen branch; e.g. alpha 128 gives 32640.
 						int temp = maskA * resA;
 
-						// The screen branch can come out negative when the source colour exceeds
-						// its alpha, and the byte cast then wraps rather than clamps.
+						// The premultiplied source colour never exceeds its alpha, so the screen
+						// branch stays within range.
 						dstR = (byte)((2 * srcR < resA
 							? 2 * maskPreR * srcR + maskPreR * inverseOriginalAlpha + srcR * inverseMask
 							: temp - 2 * (resA - srcR) * (maskA - maskPreR) + maskPreR * inverseOriginalAlpha +
@@ -374,6 +377,9 @@ namespace MivaFen.Render.Mono
 					maskPreR = (byte)((variableID >> 16) & 0xFF);
 					maskPreG = (byte)((variableID >> 8) & 0xFF);
 					maskPreB = (byte)(variableID & 0xFF);
+					maskPreR = (byte)((maskPreR * maskA + 255) >> 8);
+					maskPreG = (byte)((maskPreG * maskA + 255) >> 8);
+					maskPreB = (byte)((maskPreB * maskA + 255) >> 8);
 
 					if (syncObjectEnabled[pathCache + i] < 255)
 					{
@@ -419,8 +425,8 @@ namespace MivaFen.Render.Mono
 		}
 
 		/// <summary>
-		/// Gray overlay from a two-byte buffer of gray followed by alpha; the gray value is scaled
-		/// by coverage too, keeping it premultiplied.
+		/// Gray overlay from a two-byte buffer of gray followed by alpha; the gray value is
+		/// premultiplied by its alpha and scaled by coverage too, keeping it premultiplied.
 		/// </summary>
 		internal override void CleanServer(byte[] categoryList, int parentValues, int nodeCache, byte[] variableID, int syncObjectEnabled, byte[] pathCache, int childAddress)
 		{
@@ -434,6 +440,7 @@ namespace MivaFen.Render.Mono
 				{
 					tempPreA = variableID[syncObjectEnabled + i * 2];
 					maskA = variableID[syncObjectEnabled + i * 2 + 1];
+					tempPreA = (byte)((tempPreA * maskA + 255) >> 8);
 
 					if (pathCache[childAddress + i] < 255)
 					{
@@ -477,6 +484,7 @@ namespace MivaFen.Render.Mono
 				{
 					tempPreA = (byte)(variableID & 0xFF);
 					maskA = (byte)((variableID >> 8) & 0xFF);
+					tempPreA = (byte)((tempPreA * maskA + 255) >> 8);
 
 					if (syncObjectEnabled[pathCache + i] < 255)
 					{
