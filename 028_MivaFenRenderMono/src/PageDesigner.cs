@@ -257,9 +257,12 @@ namespace MivaFen.Render.Mono
 				gR = wrapperList[address + 4 * ndx + 1];
 				bR = wrapperList[address + 4 * ndx + 2];
 				aR = wrapperList[address + 4 * ndx + 3];
+				rR = (byte)((rR * aR + 255) >> 8);
+				gR = (byte)((gR * aR + 255) >> 8);
+				bR = (byte)((bR * aR + 255) >> 8);
 
-				// Unlike the alpha-destination overloads, coverage here scales colour and alpha
-				// together. This means the source colour is taken as already premultiplied.
+				// The source colour is premultiplied by its alpha above. Unlike the
+				// alpha-destination overloads, coverage here then scales colour and alpha together.
 				if (previousOutput[variableID + ndx] < 255)
 				{
 					rR = (byte)((rR * previousOutput[variableID + ndx] + 255) >> 8);
@@ -311,6 +314,9 @@ namespace MivaFen.Render.Mono
 				rR = (byte)((wrapperList >> 16) & 0xff);
 				gR = (byte)((wrapperList >> 8) & 0xff);
 				bR = (byte)(wrapperList & 0xff);
+				rR = (byte)((rR * aR + 255) >> 8);
+				gR = (byte)((gR * aR + 255) >> 8);
+				bR = (byte)((bR * aR + 255) >> 8);
 
 				if (address[previousOutput + ndx] < 255)
 				{
@@ -359,6 +365,7 @@ namespace MivaFen.Render.Mono
 				}
 				rR = wrapperList[address + 2 * ndx];
 				gR = wrapperList[address + 2 * ndx + 1];
+				rR = (byte)((rR * gR + 255) >> 8);
 
 				if (previousOutput[variableID + ndx] < 255)
 				{
@@ -400,6 +407,7 @@ namespace MivaFen.Render.Mono
 				// upper bytes are ignored.
 				gR = (byte)((wrapperList >> 8) & 0xff);
 				rR = (byte)(wrapperList & 0xff);
+				rR = (byte)((rR * gR + 255) >> 8);
 
 				if (address[previousOutput + ndx] < 255)
 				{
