@@ -430,6 +430,7 @@ namespace MivaFen.Render.Mono
                 {
                     ba = managerHeader[previousSession + 2 * doc];
                     bb = managerHeader[previousSession + 2 * doc + 1];
+                    ba = (byte)((ba * bb + 255) >> 8);
 
                     if (previousVersion[urlList + doc] < 255)
                     {
@@ -475,6 +476,7 @@ namespace MivaFen.Render.Mono
 
                     bb = (byte)((managerHeader >> 8) & 0xff);
                     ba = (byte)(managerHeader & 0xff);
+                    ba = (byte)((ba * bb + 255) >> 8);
 
 
                     if (previousSession[previousVersion + doc] < 255)
