@@ -355,6 +355,9 @@ namespace MivaFen.Render.Mono
 					sourceG = source[sourceOffset + 4 * pixel + 1];
 					sourceB = source[sourceOffset + 4 * pixel + 2];
 					sourceA = source[sourceOffset + 4 * pixel + 3];
+					sourceR = (byte)((sourceR * sourceA + 0xFF) >> 8);
+					sourceG = (byte)((sourceG * sourceA + 0xFF) >> 8);
+					sourceB = (byte)((sourceB * sourceA + 0xFF) >> 8);
 					if (mask[maskOffset + pixel] < 255)
 					{
 						sourceR = (byte)((sourceR * mask[maskOffset + pixel] + 0xFF) >> 8);
@@ -413,6 +416,9 @@ namespace MivaFen.Render.Mono
 					sourceR = (byte)((color >> 16) & 0xFF);
 					sourceG = (byte)((color >> 8) & 0xFF);
 					sourceB = (byte)((color) & 0xFF);
+					sourceR = (byte)((sourceR * sourceA + 0xFF) >> 8);
+					sourceG = (byte)((sourceG * sourceA + 0xFF) >> 8);
+					sourceB = (byte)((sourceB * sourceA + 0xFF) >> 8);
 					if (mask[maskOffset + pixel] < 255)
 					{
 						sourceR = (byte)((sourceR * mask[maskOffset + pixel] + 0xFF) >> 8);
@@ -466,6 +472,7 @@ namespace MivaFen.Render.Mono
 
 					sourceGray = source[sourceOffset + 2 * pixel];
 					sourceA = source[sourceOffset + 2 * pixel + 1];
+					sourceGray = (byte)((sourceGray * sourceA + 0xFF) >> 8);
 
 					if (mask[maskOffset + pixel] < 255)
 					{
@@ -507,6 +514,7 @@ namespace MivaFen.Render.Mono
 				{
 					sourceA = (byte)((color >> 8) & 0xFF);
 					sourceGray = (byte)((color) & 0xFF);
+					sourceGray = (byte)((sourceGray * sourceA + 0xFF) >> 8);
 
 					if (mask[maskOffset + pixel] < 255)
 					{
