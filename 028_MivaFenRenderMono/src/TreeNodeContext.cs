@@ -240,8 +240,8 @@ namespace MivaFen.Render.Mono
 
 		/// <summary>
 		/// Overlay onto an opaque RGB byte backdrop. The constant named psAlphaS is the backdrop
-		/// alpha, fixed at 255. The source is premultiplied by the mask alone, not by its own
-		/// alpha.
+		/// alpha, fixed at 255. The source is premultiplied by its own alpha and then scaled by
+		/// the mask.
 		/// </summary>
 		internal override void DeployDatabase(byte[] syncObjectHandle, int firstNode, int nodeInstance, byte[] handlerID, int nodeID, byte[] lastCaption, int optionsLength)
 		{
@@ -258,6 +258,9 @@ namespace MivaFen.Render.Mono
 						pbGreenS = handlerID[nodeID + 4 * n + 1];
 						pbBlueS = handlerID[nodeID + 4 * n + 2];
 						pbAlphaS = handlerID[nodeID + 4 * n + 3];
+						pbRedS = (byte)((pbRedS * pbAlphaS + 255) >> 8);
+						pbGreenS = (byte)((pbGreenS * pbAlphaS + 255) >> 8);
+						pbBlueS = (byte)((pbBlueS * pbAlphaS + 255) >> 8);
 						if (lastCaption[optionsLength + n] < 255)
 						{
 							// Only partial mask coverage scales colour and alpha together here. At
@@ -313,6 +316,9 @@ namespace MivaFen.Render.Mono
 						pbRedS = (byte)((handlerID >> 16) & 0xFF);
 						pbGreenS = (byte)((handlerID >> 8) & 0xFF);
 						pbBlueS = (byte)(handlerID & 0xFF);
+						pbRedS = (byte)((pbRedS * pbAlphaS1 + 255) >> 8);
+						pbGreenS = (byte)((pbGreenS * pbAlphaS1 + 255) >> 8);
+						pbBlueS = (byte)((pbBlueS * pbAlphaS1 + 255) >> 8);
 						if (nodeID[lastCaption + n] < 255)
 						{
 							pbRedS = (byte)((pbRedS * nodeID[lastCaption + n] + 255) >> 8);
@@ -360,6 +366,7 @@ namespace MivaFen.Render.Mono
 						// source
 						pbRedS = handlerID[nodeID + 2 * n];
 						pbGreenS = handlerID[nodeID + 2 * n + 1];
+						pbRedS = (byte)((pbRedS * pbGreenS + 255) >> 8);
 						if (lastCaption[optionsLength + n] < 255)
 						{
 							pbRedS = (byte)((pbRedS * lastCaption[optionsLength + n] + 255) >> 8);
@@ -397,6 +404,7 @@ namespace MivaFen.Render.Mono
 						// source
 						pbGreenS = (byte)((handlerID >> 8) & 0xFF);
 						pbRedS = (byte)(handlerID & 0xFF);
+						pbRedS = (byte)((pbRedS * pbGreenS + 255) >> 8);
 						if (nodeID[lastCaption + n] < 255)
 						{
 							pbRedS = (byte)((pbRedS * nodeID[lastCaption + n] + 255) >> 8);
