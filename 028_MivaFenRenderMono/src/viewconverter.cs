@@ -234,9 +234,9 @@ namespace MivaFen.Render.Mono
 		}
 		
 		/// <summary>
-		/// Source row in RGBA bytes onto an RGB destination with alpha fixed at 255. Under a
-		/// partial mask, all four source bytes are scaled, so the colour bytes act as premultiplied
-		/// values in the formula below.
+		/// Source row in RGBA bytes onto an RGB destination with alpha fixed at 255. The colour
+		/// bytes are premultiplied by their alpha, and under a partial mask all four source bytes
+		/// are scaled, so the formula below gets premultiplied values.
 		/// </summary>
 		internal override void PrintStream (byte[] fontMap, int namesMap, int pathPosition, byte[] filterDisposed, int previousOutput, byte[] fontHeader, int rootReason)
 		{
@@ -253,6 +253,9 @@ namespace MivaFen.Render.Mono
 				field = (byte)(filterDisposed[previousOutput + 4 * position + 1]);
 				range = (byte)(filterDisposed[previousOutput + 4 * position + 2]);
 				param = (byte)(filterDisposed[previousOutput + 4 * position + 3]);
+				item = (byte)((item * param + 0xff) >> 8);
+				field = (byte)((field * param + 0xff) >> 8);
+				range = (byte)((range * param + 0xff) >> 8);
 
 				if (fontHeader[rootReason + position] < 255)
 				{
@@ -308,6 +311,9 @@ namespace MivaFen.Render.Mono
 				object0 = (byte)(((int)filterDisposed >> 16) & 0xff);
 				body = (byte)(((int)filterDisposed >> 8) & 0xff);
 				l4 = (byte)((int)filterDisposed & 0xff);
+				object0 = (byte)((object0 * item + 0xff) >> 8);
+				body = (byte)((body * item + 0xff) >> 8);
+				l4 = (byte)((l4 * item + 0xff) >> 8);
 				
 				if (previousOutput[fontHeader + y0] < 255)
 				{
@@ -356,6 +362,7 @@ namespace MivaFen.Render.Mono
 				
 				range = (byte)(filterDisposed[previousOutput + 2 * txt]);
 				field = (byte)(filterDisposed[previousOutput + 2 * txt + 1]);
+				range = (byte)((range * field + 0xff) >> 8);
 
 				if (fontHeader[rootReason + txt] < 255)
 				{
@@ -394,6 +401,7 @@ namespace MivaFen.Render.Mono
 
 				item = (byte)(((int)filterDisposed >> 8) & 0xff);
 				object0 = (byte)((int)filterDisposed & 0xff);
+				object0 = (byte)((object0 * item + 0xff) >> 8);
 
 				if (previousOutput[fontHeader + conf] < 255)
 				{
