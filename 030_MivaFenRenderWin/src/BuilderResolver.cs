@@ -251,8 +251,8 @@ namespace MivaFen.Render.Win
 
         /// <summary>
         /// Destination has three bytes per pixel and no alpha channel, so it is treated as fully
-        /// opaque through alpha0 = 255. The source is RGBA at a stride of 4, with all its channels
-        /// scaled by coverage.
+        /// opaque through alpha0 = 255. The source is RGBA at a stride of 4; its colour is
+        /// premultiplied by its alpha and all its channels are scaled by coverage.
         /// </summary>
         internal override void FindDomain(byte[] userDataCount, int previousUserData, int propStoreID, byte[] optionsPosition, int firstHandler, byte[] activeColor, int userDataInitialized)
         {
@@ -269,6 +269,9 @@ namespace MivaFen.Render.Win
                     green1 = optionsPosition[firstHandler + 4 * i + 1];
                     blue1 = optionsPosition[firstHandler + 4 * i + 2];
                     alpha1 = optionsPosition[firstHandler + 4 * i + 3];
+                    red1 = (byte)((red1 * alpha1 + 0xff) >> 8);
+                    green1 = (byte)((green1 * alpha1 + 0xff) >> 8);
+                    blue1 = (byte)((blue1 * alpha1 + 0xff) >> 8);
 
                     if (activeColor[userDataInitialized + i] < 255)
                     {
@@ -331,6 +334,9 @@ namespace MivaFen.Render.Win
                     red1 = (byte)((optionsPosition >> 16) & 0xff);
                     green1 = (byte)((optionsPosition >> 8) & 0xff);
                     blue1 = (byte)((optionsPosition) & 0xff);
+                    red1 = (byte)((red1 * alpha1 + 0xff) >> 8);
+                    green1 = (byte)((green1 * alpha1 + 0xff) >> 8);
+                    blue1 = (byte)((blue1 * alpha1 + 0xff) >> 8);
 
                     if (firstHandler[activeColor + i] < 255)
                     {
@@ -381,6 +387,7 @@ namespace MivaFen.Render.Win
                 {
                     red1 = optionsPosition[firstHandler + 2 * i];
                     alpha1 = optionsPosition[firstHandler + 2 * i + 1];
+                    red1 = (byte)((red1 * alpha1 + 0xff) >> 8);
 
                     if (activeColor[userDataInitialized + i] < 255)
                     {
@@ -422,6 +429,7 @@ namespace MivaFen.Render.Win
                 {
                     alpha1 = (byte)((optionsPosition >> 8) & 0xff);
                     red1 = (byte)((optionsPosition) & 0xff);
+                    red1 = (byte)((red1 * alpha1 + 0xff) >> 8);
 
                     if (firstHandler[activeColor + i] < 255)
                     {
