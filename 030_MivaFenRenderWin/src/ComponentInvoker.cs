@@ -452,13 +452,15 @@ namespace MivaFen.Render.Win
                     gAnswer = caption[colorAvailable + (i << 2) + 1];
                     hAnswer = caption[colorAvailable + (i << 2) + 2];
                     eAnswer = caption[colorAvailable + (i << 2) + 3];
+                    fAnswer = (byte)((fAnswer * eAnswer + 0xFF) >> 8);
+                    gAnswer = (byte)((gAnswer * eAnswer + 0xFF) >> 8);
+                    hAnswer = (byte)((hAnswer * eAnswer + 0xFF) >> 8);
 
                     // Premultiplied alpha
                     if (@lock[parentReason + i] < 0xff)
                     {
-                        // Here coverage scales all four source bytes, colour as well as alpha, so
-                        // the source colour is taken as already premultiplied. It is not
-                        // multiplied by alpha again below.
+                        // Here coverage scales all four source bytes, colour as well as alpha,
+                        // after the colour has been premultiplied by its alpha above.
                         fAnswer = (byte)((fAnswer * @lock[parentReason + i] + 0xFF) >> 8);
                         gAnswer = (byte)((gAnswer * @lock[parentReason + i] + 0xFF) >> 8);
                         hAnswer = (byte)((hAnswer * @lock[parentReason + i] + 0xFF) >> 8);
@@ -542,6 +544,9 @@ namespace MivaFen.Render.Win
                     fAnswer = (byte)((caption >> 16) & 0xff);
                     gAnswer = (byte)((caption >> 8) & 0xff);
                     hAnswer = (byte)(caption & 0xff);
+                    fAnswer = (byte)((fAnswer * eAnswer + 0xFF) >> 8);
+                    gAnswer = (byte)((gAnswer * eAnswer + 0xFF) >> 8);
+                    hAnswer = (byte)((hAnswer * eAnswer + 0xFF) >> 8);
 
                     // Premultiplied alpha
                     if (colorAvailable[@lock + i] < 0xff)
@@ -617,6 +622,7 @@ namespace MivaFen.Render.Win
                     // Get the source pixels
                     dAnswer = caption[colorAvailable + (i << 1)];
                     cAnswer = caption[colorAvailable + (i << 1) + 1];
+                    dAnswer = (byte)((dAnswer * cAnswer + 0xFF) >> 8);
 
                     // Premultiplied alpha
                     if (@lock[parentReason + i] < 0xff)
@@ -675,6 +681,7 @@ namespace MivaFen.Render.Win
                     // Get the source pixels
                     cAnswer = (byte)((caption >> 8) & 0xff);
                     dAnswer = (byte)(caption & 0xff);
+                    dAnswer = (byte)((dAnswer * cAnswer + 0xFF) >> 8);
 
                     // Premultiplied alpha
                     if (colorAvailable[@lock + i] < 0xff)
