@@ -251,9 +251,8 @@ namespace MivaFen.Render.Win
         }
 
         /// <summary>
-        /// Opaque RGB destination (ca fixed at 255, so i1 is 0). Here coverage scales all source
-        /// channels, not only alpha, which leaves them already premultiplied by coverage but not by
-        /// source alpha.
+        /// Opaque RGB destination (ca fixed at 255, so i1 is 0). The source colour is premultiplied
+        /// by source alpha, and here coverage then scales all source channels, not only alpha.
         /// </summary>
         internal override void OrderDockingPane(byte[] destination, int destinationOffset, int count, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
         {
@@ -267,6 +266,9 @@ namespace MivaFen.Render.Win
                     g = source[sourceOffset + 4 * ni + 1];
                     b = source[sourceOffset + 4 * ni + 2];
                     a = source[sourceOffset + 4 * ni + 3];
+                    r = (Byte)((r * a + 255) >> 8);
+                    g = (Byte)((g * a + 255) >> 8);
+                    b = (Byte)((b * a + 255) >> 8);
 
                     if (mask[maskOffset + ni] < 255)
                     {
@@ -321,6 +323,9 @@ namespace MivaFen.Render.Win
                     r = (Byte)((color >> 16) & 0xFF);
                     g = (Byte)((color >> 8) & 0xFF);
                     b = (Byte)(color & 0xFF);
+                    r = (Byte)((r * a + 255) >> 8);
+                    g = (Byte)((g * a + 255) >> 8);
+                    b = (Byte)((b * a + 255) >> 8);
                     if (mask[maskOffset + ni] < 255)
                     {
                         r = (Byte)((r * mask[maskOffset + ni] + 255) >> 8);
@@ -368,6 +373,7 @@ namespace MivaFen.Render.Win
                 {
                     r = source[sourceOffset + 2 * ni];
                     g = source[sourceOffset + 2 * ni + 1];
+                    r = (Byte)((r * g + 255) >> 8);
 
                     if (mask[maskOffset + ni] < 255)
                     {
@@ -407,6 +413,7 @@ namespace MivaFen.Render.Win
                 {
                     g = (Byte)((color >> 8) & 0xFF);
                     b = (Byte)(color & 0xFF);
+                    b = (Byte)((b * g + 255) >> 8);
                     if (mask[maskOffset + ni] < 255)
                     {
                         b = (Byte)((b * mask[maskOffset + ni] + 255) >> 8);
