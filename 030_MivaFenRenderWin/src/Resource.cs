@@ -334,9 +334,9 @@ namespace MivaFen.Render.Win
         #region NavigateView
 
         /// <summary>
-        /// 24-bit form: source holds 3 bytes per pixel in R, G, B order with no alpha. The
-        /// destination is treated as opaque through the constant alpha of 255. Source colors are
-        /// scaled by the mask but are not multiplied by sA here.
+        /// 24-bit form: the destination holds 3 bytes per pixel in R, G, B order with no alpha and
+        /// is treated as opaque through the constant alpha of 255. Source colors are multiplied by
+        /// sA and scaled by the mask.
         /// </summary>
         internal override void NavigateView(byte[] source, int sourceOffset, int count, byte[] srcColor, int srcOffset,
                                         byte[] srcAlpha, int alphaOffset)
@@ -352,6 +352,9 @@ namespace MivaFen.Render.Win
                     byte sG = srcColor[si + 1];
                     byte sB = srcColor[si + 2];
                     byte sA = srcColor[si + 3];
+                    sR = (byte)((sR * sA + 255) >> 8);
+                    sG = (byte)((sG * sA + 255) >> 8);
+                    sB = (byte)((sB * sA + 255) >> 8);
                     // The mask scales color and alpha alike here, whereas FreeTreeNode scales only
                     // alpha.
                     if (mask < 255)
@@ -432,6 +435,9 @@ namespace MivaFen.Render.Win
                     byte sR = (byte)((srcColor >> 16) & 0xff);
                     byte sG = (byte)((srcColor >> 8) & 0xff);
                     byte sB = (byte)(srcColor & 0xff);
+                    sR = (byte)((sR * sA + 255) >> 8);
+                    sG = (byte)((sG * sA + 255) >> 8);
+                    sB = (byte)((sB * sA + 255) >> 8);
                     if (mask < 255)
                     {
                         sR = (byte)((sR * mask + 255) >> 8);
@@ -506,6 +512,7 @@ namespace MivaFen.Render.Win
                 {
                     byte sV = srcAlpha[srcOffset + 2 * x];
                     byte sA = srcAlpha[srcOffset + 2 * x + 1];
+                    sV = (byte)((sV * sA + 255) >> 8);
                     if (mask < 255)
                     {
                         sV = (byte)((sV * mask + 255) >> 8);
@@ -550,6 +557,7 @@ namespace MivaFen.Render.Win
                 {
                     byte sA = (byte)((srcAlpha >> 8) & 0xff);
                     byte sV = (byte)(srcAlpha & 0xff);
+                    sV = (byte)((sV * sA + 255) >> 8);
                     if (mask < 255)
                     {
                         sV = (byte)((sV * mask + 255) >> 8);
