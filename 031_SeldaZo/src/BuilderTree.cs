@@ -333,10 +333,12 @@ namespace SeldaZo
                         sG1 = previousCaption[activeSession + 4 * i + 1];
                         sB1 = previousCaption[activeSession + 4 * i + 2];
                         sA1 = previousCaption[activeSession + 4 * i + 3];
+                        sR1 = (byte)((sR1 * sA1 + 255) >> 8);
+                        sG1 = (byte)((sG1 * sA1 + 255) >> 8);
+                        sB1 = (byte)((sB1 * sA1 + 255) >> 8);
 
-                        // Coverage scales all four source bytes, not only alpha, so the colour
-                        // bytes are used as already premultiplied. They are not multiplied by
-                        // alpha again.
+                        // The colour bytes are premultiplied by alpha above, and coverage scales
+                        // all four source bytes, not only alpha.
                         if (variableID[addressToken + i] < 255)
                         {
                             sR1 = (byte)((sR1 * variableID[addressToken + i] + 255) >> 8);
@@ -405,6 +407,9 @@ namespace SeldaZo
                         sR = (byte)((previousCaption >> 16) & 0xff);
                         sG = (byte)((previousCaption >> 8) & 0xff);
                         sB = (byte)(previousCaption & 0xff);
+                        sR = (byte)((sR * sA + 255) >> 8);
+                        sG = (byte)((sG * sA + 255) >> 8);
+                        sB = (byte)((sB * sA + 255) >> 8);
 
                         if (activeSession[variableID + i] < 255)
                         {
@@ -465,9 +470,10 @@ namespace SeldaZo
                     {
                         sR = previousCaption[activeSession + 2 * i];
                         sA = previousCaption[activeSession + 2 * i + 1];
+                        sR = (byte)((sR * sA + 255) >> 8);
 
-                        // Coverage scales both value and alpha, keeping the value premultiplied
-                        // the way the formula expects.
+                        // The value is premultiplied by alpha, and coverage scales both value and
+                        // alpha, keeping it premultiplied the way the formula expects.
                         if (variableID[addressToken + i] < 255)
                         {
                             sR = (byte)((sR * variableID[addressToken + i] + 255) >> 8);
