@@ -1056,6 +1056,9 @@ namespace SeldaZo
 				srcR = (byte)((firstWindow >> 16) & 0xff);
 				srcG = (byte)((firstWindow >> 8) & 0xff);
 				srcB = (byte)((firstWindow) & 0xff);
+				srcR = (byte)((srcR * srcA + 0xff) >> 8);
+				srcG = (byte)((srcG * srcA + 0xff) >> 8);
+				srcB = (byte)((srcB * srcA + 0xff) >> 8);
 
 				if (lockMap [generatorDisposed + i] < 0xff)
 				{
@@ -1114,6 +1117,7 @@ namespace SeldaZo
 
 				srcV = firstWindow [lockMap + 2 * i];
 				srcA = firstWindow [lockMap + 2 * i + 1];
+				srcV = (byte)((srcV * srcA + 0xff) >> 8);
 
 				if (generatorDisposed [nextPath + i] < 0xff)
 				{
@@ -1160,6 +1164,7 @@ namespace SeldaZo
 
 				srcA = (byte)((firstWindow >> 8) & 0xff);
 				srcV = (byte)((firstWindow) & 0xff);
+				srcV = (byte)((srcV * srcA + 0xff) >> 8);
 
 				if (lockMap [generatorDisposed + i] < 0xff)
 				{
