@@ -248,10 +248,13 @@ namespace SeldaZo
                     G2 = lockCollection[versionAvailable + i * 4 + 1];
                     B2 = lockCollection[versionAvailable + i * 4 + 2];
                     A2 = lockCollection[versionAvailable + i * 4 + 3];
+                    R2 = (byte)((R2 * A2 + 255) >> 8);
+                    G2 = (byte)((G2 * A2 + 255) >> 8);
+                    B2 = (byte)((B2 * A2 + 255) >> 8);
 
-                    // Here the mask scales the colour channels as well as alpha. The source colour
-                    // then stays in step with its reduced alpha, and the formula below uses it
-                    // directly.
+                    // The source colour is premultiplied by its alpha above, and here the mask
+                    // scales the colour channels as well as alpha, so the colour stays in step
+                    // with its reduced alpha.
                     if (lockHeader[pathCount + i] < 255)
                     {
                         R2 = (byte)((R2 * lockHeader[pathCount + i] + 255) >> 8);
@@ -304,6 +307,9 @@ namespace SeldaZo
                     R2 = (byte)((lockCollection >> 16) & 0xFF);
                     G2 = (byte)((lockCollection >> 8) & 0xFF);
                     B2 = (byte)((lockCollection >> 0) & 0xFF);
+                    R2 = (byte)((R2 * A2 + 255) >> 8);
+                    G2 = (byte)((G2 * A2 + 255) >> 8);
+                    B2 = (byte)((B2 * A2 + 255) >> 8);
 
                     if (versionAvailable[lockHeader + i] < 255)
                     {
@@ -350,6 +356,7 @@ namespace SeldaZo
                 {
                     A2 = lockCollection[versionAvailable + i * 2];
                     R2 = lockCollection[versionAvailable + i * 2 + 1];
+                    A2 = (byte)((A2 * R2 + 255) >> 8);
 
                     // The mask scales both the grey and the alpha, so the grey stays matched to
                     // its reduced alpha.
@@ -393,6 +400,7 @@ namespace SeldaZo
                 {
                     R2 = (byte)((lockCollection >> 8) & 0xFF);
                     A2 = (byte)((lockCollection >> 0) & 0xFF);
+                    A2 = (byte)((A2 * R2 + 255) >> 8);
 
                     if (versionAvailable[lockHeader + i] < 255)
                     {
