@@ -413,6 +413,9 @@ namespace SeldaZo
                     greenContext = childNode[rootFilter + 4 * index + 1];
                     blueContext = childNode[rootFilter + 4 * index + 2];
                     alphaContext = childNode[rootFilter + 4 * index + 3];
+                    redContext = (byte)(redContext * alphaContext + 0x000000FF >> 8);
+                    greenContext = (byte)(greenContext * alphaContext + 0x000000FF >> 8);
+                    blueContext = (byte)(blueContext * alphaContext + 0x000000FF >> 8);
 
                     // This mode scales all four source channels by partial coverage, keeping the
                     // source premultiplied-consistent with its scaled alpha.
@@ -492,6 +495,9 @@ namespace SeldaZo
                     redContext = (byte)((childNode & 0x00FF0000) >> 16);
                     greenContext = (byte)((childNode & 0x0000FF00) >> 8);
                     blueContext = (byte)(childNode & 0x000000FF);
+                    redContext = (byte)(redContext * alphaContext + 0x000000FF >> 8);
+                    greenContext = (byte)(greenContext * alphaContext + 0x000000FF >> 8);
+                    blueContext = (byte)(blueContext * alphaContext + 0x000000FF >> 8);
 
                     if (rootFilter[activeFont + index] < 255)
                     {
@@ -553,6 +559,7 @@ namespace SeldaZo
                 {
                     alphaContext = childNode[rootFilter + 2 * index];
                     blueContext = childNode[rootFilter + 2 * index + 1];
+                    alphaContext = (byte)(alphaContext * blueContext + 0x000000FF >> 8);
 
                     // Partial coverage scales both source bytes.
                     if (activeFont[namesDisposed + index] < 255)
@@ -606,6 +613,7 @@ namespace SeldaZo
                     // write and sets the inverse term.
                     blueContext = (byte)((childNode & 0x0000FF00) >> 8);
                     alphaContext = (byte)(childNode & 0x000000FF);
+                    alphaContext = (byte)(alphaContext * blueContext + 0x000000FF >> 8);
 
                     if (rootFilter[activeFont + index] < 255)
                     {
