@@ -265,12 +265,14 @@ namespace SeldaZo
                             g = firstUserData[syncObjectHeader + 4 * i4 + 1];
                             h = firstUserData[syncObjectHeader + 4 * i4 + 2];
                             e = firstUserData[syncObjectHeader + 4 * i4 + 3];
+                            f = (byte)(f * e + 255 >> 8);
+                            g = (byte)(g * e + 255 >> 8);
+                            h = (byte)(h * e + 255 >> 8);
 
                             if (parentLock[queryCache + i4] < 255)
                             {
-                                // In this layout coverage scales all four source channels, and the
-                                // source colour is used as premultiplied without a further
-                                // multiply by its alpha.
+                                // In this layout coverage scales all four source channels, after the
+                                // source colour has been premultiplied by its alpha.
                                 f = (byte)(f * parentLock[queryCache + i4] + 255 >> 8);
                                 g = (byte)(g * parentLock[queryCache + i4] + 255 >> 8);
                                 h = (byte)(h * parentLock[queryCache + i4] + 255 >> 8);
@@ -323,6 +325,9 @@ namespace SeldaZo
                             f = (byte)(firstUserData >> 16 & Byte.MaxValue);
                             g = (byte)(firstUserData >> 8 & Byte.MaxValue);
                             h = (byte)(firstUserData & Byte.MaxValue);
+                            f = (byte)(f * e + 255 >> 8);
+                            g = (byte)(g * e + 255 >> 8);
+                            h = (byte)(h * e + 255 >> 8);
 
                             if (syncObjectHeader[parentLock + i6] < 255)
                             {
@@ -368,10 +373,11 @@ namespace SeldaZo
                     if (parentLock[queryCache + i8] != 0)
                     {
                         {
-                            // Grey comes at even offsets and alpha at odd ones; both are scaled by
-                            // coverage, so grey counts as premultiplied.
+                            // Grey comes at even offsets and alpha at odd ones; grey is premultiplied
+                            // by alpha, and both are scaled by coverage.
                             d = firstUserData[syncObjectHeader + 2 * i8];
                             c = firstUserData[syncObjectHeader + 2 * i8 + 1];
+                            d = (byte)(d * c + 255 >> 8);
 
                             if (parentLock[queryCache + i8] < 255)
                             {
@@ -411,6 +417,7 @@ namespace SeldaZo
                         {
                             c = (byte)(firstUserData >> 8 & Byte.MaxValue);
                             d = (byte)(firstUserData & Byte.MaxValue);
+                            d = (byte)(d * c + 255 >> 8);
                             if (syncObjectHeader[parentLock + i10] < 255)
                             {
                                 d = (byte)(d * syncObjectHeader[parentLock + i10] + 255 >> 8);
