@@ -245,7 +245,8 @@ namespace SeldaZo
         /// <summary>
         /// Overlay onto a 3-byte B, G, R target that has no alpha. The target is treated as fully
         /// opaque (ssa = 255), so ida is 0 and the target's own-colour term drops out. The source
-        /// is used premultiplied: a partial mask scales its colour together with its alpha.
+        /// is premultiplied by its alpha, and a partial mask scales its colour together with its
+        /// alpha.
         /// </summary>
         internal override void SortOutline(
             byte[] userDataAvailable, int userDataInitialized, int valuesAvailable, byte[] colorHandle, int timerDisposed, byte[] activePath,
@@ -261,6 +262,9 @@ namespace SeldaZo
                 sg = colorHandle[timerDisposed + 4 * i + 1];
                 sr = colorHandle[timerDisposed + 4 * i + 2];
                 sa = colorHandle[timerDisposed + 4 * i + 3];
+                sr = (byte)((sr * sa + 255) >> 8);
+                sg = (byte)((sg * sa + 255) >> 8);
+                sb = (byte)((sb * sa + 255) >> 8);
 
                 // Here the mask scales colour and alpha alike, which keeps the source
                 // premultiplied. The alpha-carrying overloads scale only alpha.
@@ -317,6 +321,9 @@ namespace SeldaZo
                 sb = (byte)((colorHandle >> 16) & 0xff);
                 sg = (byte)((colorHandle >> 8) & 0xff);
                 sr = (byte)((colorHandle) & 0xff);
+                sr = (byte)((sr * sa + 255) >> 8);
+                sg = (byte)((sg * sa + 255) >> 8);
+                sb = (byte)((sb * sa + 255) >> 8);
 
                 if (timerDisposed[activePath + i] < 255)
                 {
@@ -364,6 +371,7 @@ namespace SeldaZo
                 // per pixel.
                 ss = colorHandle[timerDisposed + 2 * i];
                 sa = colorHandle[timerDisposed + 2 * i + 1];
+                ss = (byte)((ss * sa + 255) >> 8);
 
                 if (activePath[rootHandler + i] < 255)
                 {
@@ -402,6 +410,7 @@ namespace SeldaZo
                 byte ss, sa;
                 sa = (byte)((colorHandle >> 8) & 0xff);
                 ss = (byte)((colorHandle) & 0xff);
+                ss = (byte)((ss * sa + 255) >> 8);
 
                 if (timerDisposed[activePath + i] < 255)
                 {
