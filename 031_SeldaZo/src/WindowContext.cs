@@ -236,9 +236,9 @@ namespace SeldaZo
         }
 
         /// <summary>
-        /// Unlike the other routines, partial coverage scales all source channels as well as alpha.
-        /// This keeps the source premultiplied-like for the formula below, which uses raw channel
-        /// values without a separate premultiply step.
+        /// The source colour is premultiplied by its alpha, and unlike the other routines, partial
+        /// coverage then scales all source channels as well as alpha, keeping the source
+        /// premultiplied for the formula below.
         /// </summary>
         internal override void LoadImage(byte[] destination, int destinationOffset, int count, byte[] source, int sourceOffset, byte[] mask, int maskOffset)
         {
@@ -258,6 +258,9 @@ namespace SeldaZo
                     srcG = source[sourceOffset + 4 * i + 1];
                     srcB = source[sourceOffset + 4 * i + 2];
                     srcA = source[sourceOffset + 4 * i + 3];
+                    srcR = (byte)((srcR * srcA + 255) >> 8);
+                    srcG = (byte)((srcG * srcA + 255) >> 8);
+                    srcB = (byte)((srcB * srcA + 255) >> 8);
                     if (mask[maskOffset + i] < 255)
                     {
                         srcR = (byte)((srcR * mask[maskOffset + i] + 255) >> 8);
@@ -305,6 +308,9 @@ namespace SeldaZo
                     srcR = (byte)((color >> 16) & 255);
                     srcG = (byte)((color >> 8) & 255);
                     srcB = (byte)(color & 255);
+                    srcR = (byte)((srcR * srcA + 255) >> 8);
+                    srcG = (byte)((srcG * srcA + 255) >> 8);
+                    srcB = (byte)((srcB * srcA + 255) >> 8);
                     if (mask[maskOffset + i] < 255)
                     {
                         srcR = (byte)((srcR * mask[maskOffset + i] + 255) >> 8);
@@ -347,6 +353,7 @@ namespace SeldaZo
                 {
                     srcGray = source[sourceOffset + 2 * i];
                     srcA = source[sourceOffset + 2 * i + 1];
+                    srcGray = (byte)((srcGray * srcA + 255) >> 8);
                     if (mask[maskOffset + i] < 255)
                     {
                         srcGray = (byte)((srcGray * mask[maskOffset + i] + 255) >> 8);
@@ -379,6 +386,7 @@ namespace SeldaZo
                     // The values are re-read every pixel because coverage scaling overwrites them.
                     srcA = (byte)((color >> 8) & 255);
                     srcGray = (byte)(color & 255);
+                    srcGray = (byte)((srcGray * srcA + 255) >> 8);
                     if (mask[maskOffset + i] < 255)
                     {
                         srcGray = (byte)((srcGray * mask[maskOffset + i] + 255) >> 8);
