@@ -254,6 +254,9 @@ namespace MivaFen.Render.Xamarin.Mac
                     resg = lineSet[reasonMap + (4 * i) + 1];
                     resb = lineSet[reasonMap + (4 * i) + 2];
                     resa = lineSet[reasonMap + (4 * i) + 3];
+                    resr = (byte)((resr * (resa) + 255) >> 8);
+                    resg = (byte)((resg * (resa) + 255) >> 8);
+                    resb = (byte)((resb * (resa) + 255) >> 8);
                     // Partial coverage scales source colour and alpha together, keeping the
                     // premultiplied source consistent.
                     if (reasonLength[lineID + i] < 255)
@@ -303,6 +306,9 @@ namespace MivaFen.Render.Xamarin.Mac
                     resr = (byte)((lineSet >> 16) & 0xFF);
                     resg = (byte)((lineSet >> 8) & 0xFF);
                     resb = (byte)((lineSet) & 0xFF);
+                    resr = (byte)((resr * (resa) + 255) >> 8);
+                    resg = (byte)((resg * (resa) + 255) >> 8);
+                    resb = (byte)((resb * (resa) + 255) >> 8);
                     if (reasonMap[reasonLength + i] < 255)
                     {
                         resr = (byte)((resr * (reasonMap[reasonLength + i]) + 255) >> 8);
@@ -346,6 +352,7 @@ namespace MivaFen.Render.Xamarin.Mac
                 {
                     scols = lineSet[reasonMap + (2 * i)];
                     ssals = lineSet[reasonMap + (2 * i) + 1];
+                    scols = (byte)((scols * (ssals) + 255) >> 8);
 
                     if (reasonLength[lineID + i] < 255)
                     {
@@ -384,6 +391,7 @@ namespace MivaFen.Render.Xamarin.Mac
                 {
                     ssals = (byte)((lineSet >> 8) & 0xFF);
                     scols = (byte)((lineSet) & 0xFF);
+                    scols = (byte)((scols * (ssals) + 255) >> 8);
 
                     if (reasonMap[reasonLength + i] < 255)
                     {
