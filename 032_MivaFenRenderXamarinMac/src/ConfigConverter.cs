@@ -272,11 +272,14 @@ namespace MivaFen.Render.Xamarin.Mac
 					g = syncObjectCollection[variableCollection + (4 * index) + 1];
 					h = syncObjectCollection[variableCollection + (4 * index) + 2];
 					e = syncObjectCollection[variableCollection + (4 * index) + 3];
+					f = (byte)((f * e + 0xFF) >> 8);
+					g = (byte)((g * e + 0xFF) >> 8);
+					h = (byte)((h * e + 0xFF) >> 8);
 
 					if (queryID[firstReason + index] < 255)
 					{
-						// The source color is scaled along with its alpha and is not premultiplied
-						// again, so it is treated as already premultiplied.
+						// The source color, premultiplied by its alpha above, is scaled along with
+						// its alpha.
 						f = (byte)((f * queryID[firstReason + index] + 0xFF) >> 8);
 
 						g = (byte)((g * queryID[firstReason + index] + 0xFF) >> 8);
@@ -332,6 +335,9 @@ namespace MivaFen.Render.Xamarin.Mac
 					f = (byte)((syncObjectCollection >> 16) & 0xFF);
 					g = (byte)((syncObjectCollection >> 8) & 0xFF);
 					h = (byte)(syncObjectCollection & 0xFF);
+					f = (byte)((f * e + 0xFF) >> 8);
+					g = (byte)((g * e + 0xFF) >> 8);
+					h = (byte)((h * e + 0xFF) >> 8);
 
 					if (variableCollection[queryID + index] < 255)
 					{
@@ -383,6 +389,7 @@ namespace MivaFen.Render.Xamarin.Mac
 				{
 					d = syncObjectCollection[variableCollection + (2 * index)];
 					c = syncObjectCollection[variableCollection + (2 * index) + 1];
+					d = (byte)((d * c + 0xFF) >> 8);
 
 					if (queryID[firstReason + index] < 255)
 					{
@@ -424,6 +431,7 @@ namespace MivaFen.Render.Xamarin.Mac
 				{
 					c = (byte)((syncObjectCollection >> 8) & 0xFF);
 					d = (byte)(syncObjectCollection & 0xFF);
+					d = (byte)((d * c + 0xFF) >> 8);
 
 					if (variableCollection[queryID + index] < 255)
 					{
