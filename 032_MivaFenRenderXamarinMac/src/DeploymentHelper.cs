@@ -258,8 +258,8 @@ namespace MivaFen.Render.Xamarin.Mac {
 
             {
                 // RGB destination with 3 bytes per pixel (3 * i) and no alpha stored. The source
-                // has 4 bytes per pixel. Here the mask scales colour as well as alpha, and colour
-                // goes into the blend without a separate premultiply.
+                // has 4 bytes per pixel. Colour is premultiplied by alpha, and here the mask scales
+                // colour as well as alpha.
                 byte   dstR, dstG, dstB, srcA, srcR, srcG, srcB;
                 for (int i = 0; i < addressDisposed; i++) {
                     if (currentNames[childManager + i] != 0) {
@@ -267,6 +267,9 @@ namespace MivaFen.Render.Xamarin.Mac {
                         srcG = sessionList[nextOptions + (i << 2) + 1];
                         srcB = sessionList[nextOptions + (i << 2) + 2];
                         srcA = sessionList[nextOptions + (i << 2) + 3];
+                        srcR = (byte)((srcR * srcA + 0xFF) >> 8);
+                        srcG = (byte)((srcG * srcA + 0xFF) >> 8);
+                        srcB = (byte)((srcB * srcA + 0xFF) >> 8);
 
                         if (currentNames[childManager + i] < 0xFF) {
                             srcR = (byte)((srcR * currentNames[childManager + i] + 0xFF) >> 8);
@@ -326,6 +329,9 @@ namespace MivaFen.Render.Xamarin.Mac {
                         srcR = (byte)((sessionList >> 16) & 0xFF);
                         srcG = (byte)((sessionList >> 8) & 0xFF);
                         srcB = (byte)(sessionList & 0xFF);
+                        srcR = (byte)((srcR * srcA + 0xFF) >> 8);
+                        srcG = (byte)((srcG * srcA + 0xFF) >> 8);
+                        srcB = (byte)((srcB * srcA + 0xFF) >> 8);
 
                         if (nextOptions[currentNames + i] < 0xFF) {
                             srcR = (byte)((srcR * nextOptions[currentNames + i] + 0xFF) >> 8);
@@ -376,6 +382,7 @@ namespace MivaFen.Render.Xamarin.Mac {
                     if (currentNames[childManager + i] != 0) {
                         srcA = sessionList[nextOptions + (i << 1)];
                         srcR = sessionList[nextOptions + (i << 1) + 1];
+                        srcA = (byte)((srcA * srcR + 0xFF) >> 8);
 
                         // no G/B component
 
@@ -418,6 +425,7 @@ namespace MivaFen.Render.Xamarin.Mac {
                         // ignored.
                         srcR = (byte)((sessionList >> 8) & 0xFF);
                         srcA = (byte)(sessionList & 0xFF);
+                        srcA = (byte)((srcA * srcR + 0xFF) >> 8);
 
                         // no G/B component
 
