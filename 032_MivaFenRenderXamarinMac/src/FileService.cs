@@ -318,8 +318,11 @@ namespace MivaFen.Render.Xamarin.Mac
                     srcR = selected_data[src + 1];
                     srcG = selected_data[src + 2];
                     sResult = selected_data[src + 3];
-                    // Here coverage scales the colour channels as well as the alpha, which makes
-                    // the source effectively premultiplied by coverage before the blend.
+                    srcR = (byte)(((srcR * sResult) + 0xff) >> 8);
+                    srcG = (byte)(((srcG * sResult) + 0xff) >> 8);
+                    srcB = (byte)(((srcB * sResult) + 0xff) >> 8);
+                    // The colour is premultiplied by its alpha, and here coverage scales the
+                    // colour channels as well as the alpha before the blend.
                     if (coverage < 255)
                     {
                         srcB = (byte)(((srcB * coverage) + 0xff) >> 8);
@@ -381,6 +384,9 @@ namespace MivaFen.Render.Xamarin.Mac
                     srcG = (byte)((selected_data >> 8) & 0x0ff);
                     srcB = (byte)((selected_data) & 0x0ff);
                     sResult = (byte)((selected_data >> 24) & 0x0ff);
+                    srcR = (byte)(((srcR * sResult) + 0xff) >> 8);
+                    srcG = (byte)(((srcG * sResult) + 0xff) >> 8);
+                    srcB = (byte)(((srcB * sResult) + 0xff) >> 8);
                     if (coverage < 255)
                     {
                         srcB = (byte)(((srcB * coverage) + 0xff) >> 8);
@@ -429,6 +435,7 @@ namespace MivaFen.Render.Xamarin.Mac
                 {
                     srcA = selected_data[selected_offset + i * 2];
                     srcG = selected_data[selected_offset + i * 2 + 1];
+                    srcA = (byte)(((srcA * srcG) + 0xff) >> 8);
                     if (coverage < 255)
                     {
                         srcA = (byte)(((srcA * coverage) + 0xff) >> 8);
@@ -471,6 +478,7 @@ namespace MivaFen.Render.Xamarin.Mac
                 {
                     srcG = (byte)((selected_data >> 8) & 0x0ff);
                     srcA = (byte)((selected_data) & 0x0ff);
+                    srcA = (byte)(((srcA * srcG) + 0xff) >> 8);
                     if (coverage < 255)
                     {
                         srcA = (byte)(((srcA * coverage) + 0xff) >> 8);
