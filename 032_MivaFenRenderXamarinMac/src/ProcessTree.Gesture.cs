@@ -160,9 +160,8 @@ namespace MivaFen.Render.Xamarin.Mac {
             }
         }
         /// <summary>
-        /// RGBA source onto an opaque RGB destination. Coverage scales the source colour and alpha
-        /// together, so the source is treated as already premultiplied and no multiply by A2
-        /// follows.
+        /// RGBA source onto an opaque RGB destination. The source colour is premultiplied by A2,
+        /// and coverage scales the source colour and alpha together.
         /// </summary>
         internal override void InsertDialog(byte[] messageCache, int fontList, int containerCount, byte[] currentAddress, int uriHandle, byte[] dataCache, int addressHandle) {
             byte A1 = 255;
@@ -172,6 +171,9 @@ namespace MivaFen.Render.Xamarin.Mac {
                     byte G2 = currentAddress[uriHandle + 4 * n + 1];
                     byte B2 = currentAddress[uriHandle + 4 * n + 2];
                     byte A2 = currentAddress[uriHandle + 4 * n + 3];
+                    R2 = (byte)((R2 * A2 + 255) >> 8);
+                    G2 = (byte)((G2 * A2 + 255) >> 8);
+                    B2 = (byte)((B2 * A2 + 255) >> 8);
                     if (dataCache[addressHandle + n] < 255) {
                         R2 = (byte)((R2 * dataCache[addressHandle + n] + 255) >> 8);
                         G2 = (byte)((G2 * dataCache[addressHandle + n] + 255) >> 8);
@@ -247,6 +249,7 @@ namespace MivaFen.Render.Xamarin.Mac {
                 if (dataCache[addressHandle + n] != 0) {
                     byte SA = currentAddress[uriHandle + 2 * n];
                     byte A2 = currentAddress[uriHandle + 2 * n + 1];
+                    SA = (byte)((SA * A2 + 255) >> 8);
                     if (dataCache[addressHandle + n] < 255) {
                         SA = (byte)((SA * dataCache[addressHandle + n] + 255) >> 8);
                         A2 = (byte)((A2 * dataCache[addressHandle + n] + 255) >> 8);
