@@ -244,9 +244,8 @@ namespace MivaFen.Render.Xamarin.Mac
 		}
 
 		/// <summary>
-		/// Three-byte opaque destination (da = 255) with a four-byte source. Here a partial mask
-		/// scales the colour bytes as well as alpha, so the formulas below take the source colours
-		/// as given rather than premultiplying them by sa.
+		/// Three-byte opaque destination (da = 255) with a four-byte source. The source colours are
+		/// premultiplied by sa, and here a partial mask scales the colour bytes as well as alpha.
 		/// </summary>
 		internal override void UnregisterConfig(Byte[] previousFilter, int firstValues, int lockHandle, Byte[] nextPath, int childManager, Byte[] variableDisposed, int urlPosition)
 		{
@@ -262,6 +261,9 @@ namespace MivaFen.Render.Xamarin.Mac
 					sg = nextPath[childManager + 4 * x + 1];
 					sb = nextPath[childManager + 4 * x + 2];
 					sa = nextPath[childManager + 4 * x + 3];
+					sr = (byte)((sr * sa + 255) >> 8);
+					sg = (byte)((sg * sa + 255) >> 8);
+					sb = (byte)((sb * sa + 255) >> 8);
 
 					if (variableDisposed[urlPosition + x] < 255)
 					{
@@ -323,6 +325,9 @@ namespace MivaFen.Render.Xamarin.Mac
 					sr = (byte)((nextPath >> 16) & 0xFF);
 					sg = (byte)((nextPath >> 8) & 0xFF);
 					sb = (byte)(nextPath & 0xFF);
+					sr = (byte)((sr * sa + 255) >> 8);
+					sg = (byte)((sg * sa + 255) >> 8);
+					sb = (byte)((sb * sa + 255) >> 8);
 
 					if (childManager[variableDisposed + x] < 255)
 					{
@@ -378,6 +383,7 @@ namespace MivaFen.Render.Xamarin.Mac
 				{
 					sg = nextPath[childManager + 2 * x];
 					sa = nextPath[childManager + 2 * x + 1];
+					sg = (byte)((sg * sa + 255) >> 8);
 
 					if (variableDisposed[urlPosition + x] < 255)
 					{
@@ -419,6 +425,7 @@ namespace MivaFen.Render.Xamarin.Mac
 				{
 					sa = (byte)((nextPath >> 8) & 0xFF);
 					sg = (byte)(nextPath & 0xFF);
+					sg = (byte)((sg * sa + 255) >> 8);
 
 					if (childManager[variableDisposed + x] < 255)
 					{
