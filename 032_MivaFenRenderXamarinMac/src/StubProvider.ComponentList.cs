@@ -267,8 +267,8 @@ namespace MivaFen.Render.Xamarin.Mac
 
         /// <summary>
         /// RGB destination (three bytes per pixel, treated as opaque) with an RGBA source scanline.
-        /// This path never premultiplies by alpha. Coverage instead scales colour and alpha
-        /// together, and the colour bytes go into the formula as they are.
+        /// The colour bytes are premultiplied by alpha, and coverage then scales colour and alpha
+        /// together.
         /// </summary>
         internal override void JoinPlugin( Byte[] addressInstance , Int32 queryHeader , Int32 currentCategory , Byte[] urlHandle , Int32 lockHeader , Byte[] parentManager , Int32 logHandle )
         {
@@ -286,6 +286,9 @@ namespace MivaFen.Render.Xamarin.Mac
                         Byte srcGreen = urlHandle[lockHeader + 4 * (elementHandle) + 1];
                         Byte srcBlue = urlHandle[lockHeader + 4 * (elementHandle) + 2];
                         Byte srcAlpha = urlHandle[lockHeader + 4 * (elementHandle) + 3];
+                        srcRed = (Byte)((srcRed * srcAlpha + 0xff) >> 8);
+                        srcGreen = (Byte)((srcGreen * srcAlpha + 0xff) >> 8);
+                        srcBlue = (Byte)((srcBlue * srcAlpha + 0xff) >> 8);
 
                         if (parentManager[logHandle + elementHandle] < 255)
                         {
@@ -347,6 +350,9 @@ namespace MivaFen.Render.Xamarin.Mac
                         Byte srcRed = (Byte)((urlHandle >> 16) & 0xff);
                         Byte srcGreen = (Byte)((urlHandle >> 8) & 0xff);
                         Byte srcBlue = (Byte)(urlHandle & 0xff);
+                        srcRed = (Byte)((srcRed * srcAlpha + 0xff) >> 8);
+                        srcGreen = (Byte)((srcGreen * srcAlpha + 0xff) >> 8);
+                        srcBlue = (Byte)((srcBlue * srcAlpha + 0xff) >> 8);
 
                         // Colour and alpha share the coverage factor, as in the scanline form.
                         if (lockHeader[parentManager + elementHandle] < 255)
@@ -403,6 +409,7 @@ namespace MivaFen.Render.Xamarin.Mac
                     {
                         Byte srcGray = urlHandle[lockHeader + 2 * (elementHandle) + 0];
                         Byte srcAlpha = urlHandle[lockHeader + 2 * (elementHandle) + 1];
+                        srcGray = (Byte)((srcGray * srcAlpha + 0xff) >> 8);
 
                         if (parentManager[logHandle + elementHandle] < 255)
                         {
@@ -446,6 +453,7 @@ namespace MivaFen.Render.Xamarin.Mac
                     {
                         Byte srcAlpha = (Byte)((urlHandle >> 8) & 0xff);
                         Byte srcGray = (Byte)(urlHandle & 0xff);
+                        srcGray = (Byte)((srcGray * srcAlpha + 0xff) >> 8);
 
                         // Both gray and alpha are scaled per pixel from the unscaled colour, which
                         // is re-read at the top of each iteration.
