@@ -254,7 +254,7 @@ namespace MivaFen.Render.Xamarin.Mac
 		/// <param name="targetPixels">Destination buffer.</param>
 		/// <param name="targetPos">Starting location in destination buffer</param>
 		/// <param name="width">Pixels to process.</param>
-		/// <param name="srcColor">Premultiplied source colors.</param>
+		/// <param name="srcColor">Source colors.</param>
 		/// <param name="srcPos">Starting location in source buffer.</param>
 		/// <param name="masks">Alpha values.</param>
 		/// <param name="maskPos">Starting location in mask buffer.</param>
@@ -268,12 +268,15 @@ namespace MivaFen.Render.Xamarin.Mac
 			{
 				if (masks[maskPos + i] != 0)
 				{
-					// The source is 4 bytes per pixel and already premultiplied. The target is 3
+					// The source is 4 bytes per pixel and is premultiplied below. The target is 3
 					// bytes per pixel, so the two buffers advance at different strides.
 					Byte sr = srcColor[srcPos + 4 * i + 0];
 					Byte sg = srcColor[srcPos + 4 * i + 1];
 					Byte sb = srcColor[srcPos + 4 * i + 2];
 					Byte sa = srcColor[srcPos + 4 * i + 3];
+					sr = (Byte)(((sr * sa) + 255) >> 8);
+					sg = (Byte)(((sg * sa) + 255) >> 8);
+					sb = (Byte)(((sb * sa) + 255) >> 8);
 					// Because the source is premultiplied, the mask must scale the colour channels
 					// as well as alpha. Scaling alpha alone would leave colour above alpha.
 					if (masks[maskPos + i] < 255)
@@ -294,8 +297,8 @@ namespace MivaFen.Render.Xamarin.Mac
 						Byte icDst = (Byte)(0xff - sa);
 						// dstSa is sa * da, which equals sa * 255 here because da is fixed.
 						Int32 dstSa = sa * da;
-						// The overlay works directly on the premultiplied source and the opaque
-						// target, so no extra premultiply step is needed. The + 0xff on the second
+						// The overlay works on the premultiplied source and the opaque target,
+						// which needs no premultiply step. The + 0xff on the second
 						// branch rounds up before >> 8.
 						dr = (Byte)(((2 * dr < da) ? ((2 * sr * dr) + (sr * icSrc) + (dr * icDst)) : (dstSa - (2 * (da - dr) * (sa - sr)) + (sr * icSrc) + (dr * icDst) + 0xff)) >> 8);
 						dg = (Byte)(((2 * dg < da) ? ((2 * sg * dg) + (sg * icSrc) + (dg * icDst)) : (dstSa - (2 * (da - dg) * (sa - sg)) + (sg * icSrc) + (dg * icDst) + 0xff)) >> 8);
@@ -316,7 +319,7 @@ namespace MivaFen.Render.Xamarin.Mac
 		/// <param name="targetPixels">Destination buffer.</param>
 		/// <param name="targetPos">Starting location in destination buffer</param>
 		/// <param name="width">Pixels to process.</param>
-		/// <param name="srcColor">Premultiplied source color.</param>
+		/// <param name="srcColor">Source color.</param>
 		/// <param name="masks">Alpha values.</param>
 		/// <param name="pos">Starting location in mask buffer.</param>
 		internal override void CloseTemplate(Byte[] targetPixels, Int32 targetPos, Int32 width, Int32 srcColor,
@@ -328,12 +331,15 @@ namespace MivaFen.Render.Xamarin.Mac
 			{
 				if (masks[pos + i] != 0)
 				{
-					// The packed colour is expected to be premultiplied ARGB. Its colour channels
-					// are scaled by the mask together with alpha.
+					// The packed colour is straight ARGB and is premultiplied below. Its colour
+					// channels are scaled by the mask together with alpha.
 					Byte sa = (Byte)((srcColor >> 24) & 0xff);
 					Byte sr = (Byte)((srcColor >> 16) & 0xff);
 					Byte sg = (Byte)((srcColor >> 8) & 0xff);
 					Byte sb = (Byte)(srcColor & 0xff);
+					sr = (Byte)(((sr * sa) + 255) >> 8);
+					sg = (Byte)(((sg * sa) + 255) >> 8);
+					sb = (Byte)(((sb * sa) + 255) >> 8);
 					if (masks[pos + i] < 255)
 					{
 						sr = (Byte)(((sr * masks[pos + i]) + 255) >> 8);
@@ -366,7 +372,7 @@ namespace MivaFen.Render.Xamarin.Mac
 		/// <param name="targetPixels">Destination buffer.</param>
 		/// <param name="targetPos">Starting location in destination buffer</param>
 		/// <param name="width">Pixels to process.</param>
-		/// <param name="srcColor">Premultiplied source colors.</param>
+		/// <param name="srcColor">Source colors.</param>
 		/// <param name="srcPos">Starting location in source buffer.</param>
 		/// <param name="masks">Alpha values.</param>
 		/// <param name="maskPos">Starting location in mask buffer.</param>
@@ -379,10 +385,11 @@ namespace MivaFen.Render.Xamarin.Mac
 			{
 				if (masks[maskPos + i] != 0)
 				{
-					// Grey sources are 2 bytes per pixel: a premultiplied grey value followed by
-					// alpha.
+					// Grey sources are 2 bytes per pixel: a grey value followed by its alpha; the
+					// grey is premultiplied below.
 					Byte sr = srcColor[srcPos + 2 * i + 0];
 					Byte sa = srcColor[srcPos + 2 * i + 1];
+					sr = (Byte)(((sr * sa) + 255) >> 8);
 					if (masks[maskPos + i] < 255)
 					{
 						// Grey and alpha are both scaled by the mask because the source is
@@ -411,7 +418,7 @@ namespace MivaFen.Render.Xamarin.Mac
 		/// <param name="targetPixels">Destination buffer.</param>
 		/// <param name="targetPos">Starting location in destination buffer</param>
 		/// <param name="width">Pixels to process.</param>
-		/// <param name="srcColor">Premultiplied source color.</param>
+		/// <param name="srcColor">Source color.</param>
 		/// <param name="masks">Alpha values.</param>
 		/// <param name="pos">Starting location in mask buffer.</param>
 		internal override void AllocateStore(Byte[] targetPixels, Int32 targetPos, Int32 width, Int32 srcColor,
@@ -426,6 +433,7 @@ namespace MivaFen.Render.Xamarin.Mac
 					// next byte. Any higher bytes are ignored.
 					Byte sr = (Byte)(srcColor & 0xff);
 					Byte sa = (Byte)((srcColor >> 8) & 0xff);
+					sr = (Byte)(((sr * sa) + 255) >> 8);
 					if (masks[pos + i] < 255)
 					{
 						// The mask scales both the value and alpha, keeping the premultiplied
