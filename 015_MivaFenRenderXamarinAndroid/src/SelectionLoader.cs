@@ -289,7 +289,7 @@ namespace MivaFen.Render.Xamarin.Android
                             }
                         }
 
-                        this.optionalContentVisibility.Push(visible);
+                        this.optionalContentVisibility.Push(visible && this.renderContent);
                         // Visibility is ANDed with the enclosing state, so a visible group inside
                         // a hidden one stays hidden.
                         this.renderContent = visible && this.renderContent;
