@@ -329,9 +329,9 @@ namespace MivaFen.Render.Xamarin.Android
 								}
 					}
 
-					// What gets pushed is the group's own result, not the combined one, so EMC
-					// restores the parent's own value rather than the full AND chain.
-					rootQuery.Push(win_visible);
+					// What gets pushed is the combined result, so EMC restores the parent's full
+					// AND chain.
+					rootQuery.Push(win_visible && this.idPosition);
 					this.idPosition = win_visible && this.idPosition;
 				}
 			}
