@@ -271,7 +271,7 @@ namespace MivaFen.Render.Win
                             }
                         }
                     }
-                    _layerContextStack.Push(status);
+                    _layerContextStack.Push(status && _isContentRendered);
                     _isContentRendered = status && _isContentRendered;
                 }
             }
