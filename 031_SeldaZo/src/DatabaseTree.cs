@@ -248,7 +248,7 @@ namespace SeldaZo
 						}
 					}
 					
-					visibilityStack.Push(b);
+					visibilityStack.Push(b && isVisible);
 					// Nested content is visible only if every enclosing OC section is. Once an
 					// outer section hides content, an inner ON section cannot show it again.
 					isVisible = b && isVisible;//combine
@@ -271,8 +271,8 @@ namespace SeldaZo
 						bool tdb = visibilityStack.Pop();
 					}
 					
-					// After the pop, visibility comes from the new top entry and not from the AND
-					// across all levels. An empty stack, including an EMC with no matching begin,
+					// After the pop, visibility comes from the new top entry, which already holds the
+					// AND across all levels. An empty stack, including an EMC with no matching begin,
 					// means visible.
 					isVisible = visibilityStack.Count > 0 ? visibilityStack.Peek() : true;
 				}
