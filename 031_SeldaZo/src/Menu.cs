@@ -328,7 +328,7 @@ namespace SeldaZo
                                         }
                                     }
                                 }
-                                _ocBlocks.Push(isVisible);
+                                _ocBlocks.Push(isVisible & _isRendering);
                                 // A block inside a hidden block stays hidden even when its own
                                 // group is visible, because visibility is ANDed with the enclosing
                                 // state.
