@@ -276,7 +276,7 @@ namespace SeldaZo
 							}
 						}
 					}
-					wrapperMap.Push(viewState);
+					wrapperMap.Push(viewState  &  outputDisposed);
 					outputDisposed  =  viewState  &  outputDisposed;
 				}
 			}
