@@ -294,17 +294,17 @@ namespace MivaFen.Render.Xamarin.Mac
             }
 
 
-            // BDC with an OC tag pushes that group's visibility. Content is drawn only while this
-            // section and every enclosing one are visible, so an inner visible section cannot
-            // reveal an outer hidden one.
+            // BDC with an OC tag pushes that group's visibility ANDed with the enclosing one. Content
+            // is drawn only while this section and every enclosing one are visible, so an inner
+            // visible section cannot reveal an outer hidden one.
             if (op == PdfContentStreamOperatorType.BDC)
             {
                 if (firstAddress != PdfLayerRenderTarget.None)
                 {
                     var visible = true;
 
-                    // A BDC without a property operand, or with a tag other than OC, pushes true,
-                    // so the matching EMC still has an entry to pop.
+                    // A BDC without a property operand, or with a tag other than OC, counts as
+                    // visible, so the matching EMC still has an entry to pop.
                     if (objectOperands.Count > 1)
                     {
                         if (objectOperands[0] is PdfCosName propertyType)
@@ -323,7 +323,7 @@ namespace MivaFen.Render.Xamarin.Mac
                         }
                     }
 
-                    previousUri.Push(visible);
+                    previousUri.Push(visible && nextLog);
                     nextLog = visible && nextLog;
                 }
                 return;
