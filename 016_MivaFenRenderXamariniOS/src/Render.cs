@@ -216,10 +216,10 @@ namespace MivaFen.Render.Xamarin.iOS {
         }
 
         /// <summary>
-        /// When no loaded font is present, the code is returned unchanged. Otherwise it is first
-        /// passed through the optional mapping, then through the font. After that it goes through
-        /// the index table, if there is one. Out-of-range results fall back to the mapped code
-        /// itself.
+        /// When no loaded font is present, the code is returned unchanged. Otherwise, when the
+        /// optional mapping is set, the code is passed through it and then through the font.
+        /// After that it goes through the index table, if there is one. Out-of-range results
+        /// fall back to the mapped code itself.
         /// </summary>
         internal int InsertDockingPane (int previousMessage) {
             if (addressID.AddConnection != null) {
