@@ -118,8 +118,8 @@ namespace MivaFen.Render.Xamarin.iOS
         }
 
         /// <summary>
-        /// Maps an index through the browse table, then the page view, then the hit order; viewInfo
-        /// must be set or this throws.
+        /// Maps an index through the browse table, then the page view (both only when the browse
+        /// table is set), then the hit order; viewInfo must be set or this throws.
         /// </summary>
         internal int OrderBitmap(int index)
         {
