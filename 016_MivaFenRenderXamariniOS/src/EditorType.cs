@@ -1,7 +1,7 @@
 namespace MivaFen.Render.Xamarin.iOS;
 
 /// <summary>
-/// Color dodge blend for every pixel layout: each pass only reads and writes pixels whose mask byte
+/// Color burn blend for every pixel layout: each pass only reads and writes pixels whose mask byte
 /// is nonzero, and a mask of 255 leaves the source alpha unscaled.
 /// </summary>
 class EditorType : DiskConverter
@@ -52,7 +52,7 @@ class EditorType : DiskConverter
             int green1Source = green1 * alpha0;
             int blue1Source = blue1 * alpha0;
 
-            // Comparing red0*alpha1 + red1*alpha0 with alpha0*alpha1 picks the dodge branch; at or
+            // Comparing red0*alpha1 + red1*alpha0 with alpha0*alpha1 picks the burn branch; at or
             // below it the channel keeps only the two uncovered terms.
             int red0Target = red0 * alpha1;
             int green0Target = green0 * alpha1;
@@ -62,7 +62,7 @@ class EditorType : DiskConverter
             // arithmetic cannot overflow.
             int alphaProduct = alpha0 * alpha1;
 
-            // The dodge branch divides by red0; it is only reached when red0*alpha1 + red1*alpha0
+            // The burn branch divides by red0; it is only reached when red0*alpha1 + red1*alpha0
             // exceeds alpha0*alpha1, and the + 0xFF before >> 8 rounds the 16-bit result up into a
             // byte.
             red1 = (byte)((red0Target + red1Source <= alphaProduct ? red0 * alpha0Inv + red1 * alpha1Inv : alpha0 * (red0Target + red1Source - alphaProduct) / red0 + red0 * alpha0Inv + red1 * alpha1Inv + 0xFF) >> 8);
@@ -122,7 +122,7 @@ class EditorType : DiskConverter
 
             int alphaProduct = alpha0 * alpha1;
 
-            // Same dodge formula as the per-pixel overload; division by red0 only happens on the
+            // Same burn formula as the per-pixel overload; division by red0 only happens on the
             // branch where the sum exceeds the alpha product.
             red1 = (byte)((red0Target + red1Source <= alphaProduct ? red0 * alpha0Inv + red1 * alpha1Inv : alpha0 * (red0Target + red1Source - alphaProduct) / red0 + red0 * alpha0Inv + red1 * alpha1Inv + 0xFF) >> 8);
             green1 = (byte)((green0Target + green1Source <= alphaProduct ? green0 * alpha0Inv + green1 * alpha1Inv : alpha0 * (green0Target + green1Source - alphaProduct) / green0 + green0 * alpha0Inv + green1 * alpha1Inv + 0xFF) >> 8);
@@ -253,7 +253,7 @@ class EditorType : DiskConverter
     {
         const byte alpha1 = (byte)0xFF;
         // With alpha1 at 255 this is always zero, so the source color term drops out of the
-        // non-dodge branch.
+        // non-burn branch.
         byte alpha0Inv = (byte)(0xFF - alpha1);
 
         for (int i = 0; i < categoryToken; i++)
@@ -398,7 +398,7 @@ class EditorType : DiskConverter
 
             int alphaProduct = alpha0 * alpha1;
 
-            // Gray follows the same dodge rule as each color channel, dividing by gray0 only on
+            // Gray follows the same burn rule as each color channel, dividing by gray0 only on
             // the branch above the alpha product.
             gray1 = (byte)((gray0Target + gray1Source <= alphaProduct ? gray0 * alpha0Inv + gray1 * alpha1Inv : alpha0 * (gray0Target + gray1Source - alphaProduct) / gray0 +
                 gray0 * alpha0Inv + gray1 * alpha1Inv + 0xFF) >> 8);
