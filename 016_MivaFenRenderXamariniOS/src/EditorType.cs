@@ -62,12 +62,12 @@ class EditorType : DiskConverter
             // arithmetic cannot overflow.
             int alphaProduct = alpha0 * alpha1;
 
-            // The burn branch divides by red0; it is only reached when red0*alpha1 + red1*alpha0
-            // exceeds alpha0*alpha1, and the + 0xFF before >> 8 rounds the 16-bit result up into a
-            // byte.
-            red1 = (byte)((red0Target + red1Source <= alphaProduct ? red0 * alpha0Inv + red1 * alpha1Inv : alpha0 * (red0Target + red1Source - alphaProduct) / red0 + red0 * alpha0Inv + red1 * alpha1Inv + 0xFF) >> 8);
-            green1 = (byte)((green0Target + green1Source <= alphaProduct ? green0 * alpha0Inv + green1 * alpha1Inv : alpha0 * (green0Target + green1Source - alphaProduct) / green0 + green0 * alpha0Inv + green1 * alpha1Inv + 0xFF) >> 8);
-            blue1 = (byte)((blue0Target + blue1Source <= alphaProduct ? blue0 * alpha0Inv + blue1 * alpha1Inv : alpha0 * (blue0Target + blue1Source - alphaProduct) / blue0 + blue0 * alpha0Inv + blue1 * alpha1Inv + 0xFF) >> 8);
+            // The burn branch divides by red0; it is only reached when red0 is nonzero and
+            // red0*alpha1 + red1*alpha0 exceeds alpha0*alpha1, and the + 0xFF before >> 8 rounds
+            // the result, capped at 0xFFFF, up into a byte.
+            red1 = (byte)((red0 == 0 || red0Target + red1Source <= alphaProduct ? red0 * alpha0Inv + red1 * alpha1Inv : System.Math.Min(alpha0 * (red0Target + red1Source - alphaProduct) / red0 + red0 * alpha0Inv + red1 * alpha1Inv + 0xFF, 0xffff)) >> 8);
+            green1 = (byte)((green0 == 0 || green0Target + green1Source <= alphaProduct ? green0 * alpha0Inv + green1 * alpha1Inv : System.Math.Min(alpha0 * (green0Target + green1Source - alphaProduct) / green0 + green0 * alpha0Inv + green1 * alpha1Inv + 0xFF, 0xffff)) >> 8);
+            blue1 = (byte)((blue0 == 0 || blue0Target + blue1Source <= alphaProduct ? blue0 * alpha0Inv + blue1 * alpha1Inv : System.Math.Min(alpha0 * (blue0Target + blue1Source - alphaProduct) / blue0 + blue0 * alpha0Inv + blue1 * alpha1Inv + 0xFF, 0xffff)) >> 8);
             // Union of alphas, a0 + a1 - a0*a1/255 with rounding: 128 over 128 gives 256 - 64 =
             // 192.
             alpha1 = (byte)(alpha0 + alpha1 - ((alpha0 * alpha1 + 0xFF) >> 8));
@@ -124,9 +124,9 @@ class EditorType : DiskConverter
 
             // Same burn formula as the per-pixel overload; division by red0 only happens on the
             // branch where the sum exceeds the alpha product.
-            red1 = (byte)((red0Target + red1Source <= alphaProduct ? red0 * alpha0Inv + red1 * alpha1Inv : alpha0 * (red0Target + red1Source - alphaProduct) / red0 + red0 * alpha0Inv + red1 * alpha1Inv + 0xFF) >> 8);
-            green1 = (byte)((green0Target + green1Source <= alphaProduct ? green0 * alpha0Inv + green1 * alpha1Inv : alpha0 * (green0Target + green1Source - alphaProduct) / green0 + green0 * alpha0Inv + green1 * alpha1Inv + 0xFF) >> 8);
-            blue1 = (byte)((blue0Target + blue1Source <= alphaProduct ? blue0 * alpha0Inv + blue1 * alpha1Inv : alpha0 * (blue0Target + blue1Source - alphaProduct) / blue0 + blue0 * alpha0Inv + blue1 * alpha1Inv + 0xFF) >> 8);
+            red1 = (byte)((red0 == 0 || red0Target + red1Source <= alphaProduct ? red0 * alpha0Inv + red1 * alpha1Inv : System.Math.Min(alpha0 * (red0Target + red1Source - alphaProduct) / red0 + red0 * alpha0Inv + red1 * alpha1Inv + 0xFF, 0xffff)) >> 8);
+            green1 = (byte)((green0 == 0 || green0Target + green1Source <= alphaProduct ? green0 * alpha0Inv + green1 * alpha1Inv : System.Math.Min(alpha0 * (green0Target + green1Source - alphaProduct) / green0 + green0 * alpha0Inv + green1 * alpha1Inv + 0xFF, 0xffff)) >> 8);
+            blue1 = (byte)((blue0 == 0 || blue0Target + blue1Source <= alphaProduct ? blue0 * alpha0Inv + blue1 * alpha1Inv : System.Math.Min(alpha0 * (blue0Target + blue1Source - alphaProduct) / blue0 + blue0 * alpha0Inv + blue1 * alpha1Inv + 0xFF, 0xffff)) >> 8);
             alpha1 = (byte)(alpha0 + alpha1 - ((alpha0 * alpha1 + 0xFF) >> 8));
 
             syncObjectCollection[nodeInitialized + i] = ((alpha1 << 24) + (red1 << 16) + (green1 << 8) + blue1);
@@ -176,9 +176,9 @@ class EditorType : DiskConverter
             int alphaProduct = alpha0 * alpha1;
 
             // The byte cast keeps only the low eight bits of the shifted sum.
-            red1 = (byte)((red0Target + red1Source <= alphaProduct ? red0 * alpha0Inv + red1 * alpha1Inv : alpha0 * (red0Target + red1Source - alphaProduct) / red0 + red0 * alpha0Inv + red1 * alpha1Inv + 0xFF) >> 8);
-            green1 = (byte)((green0Target + green1Source <= alphaProduct ? green0 * alpha0Inv + green1 * alpha1Inv : alpha0 * (green0Target + green1Source - alphaProduct) / green0 + green0 * alpha0Inv + green1 * alpha1Inv + 0xFF) >> 8);
-            blue1 = (byte)((blue0Target + blue1Source <= alphaProduct ? blue0 * alpha0Inv + blue1 * alpha1Inv : alpha0 * (blue0Target + blue1Source - alphaProduct) / blue0 + blue0 * alpha0Inv + blue1 * alpha1Inv + 0xFF) >> 8);
+            red1 = (byte)((red0 == 0 || red0Target + red1Source <= alphaProduct ? red0 * alpha0Inv + red1 * alpha1Inv : System.Math.Min(alpha0 * (red0Target + red1Source - alphaProduct) / red0 + red0 * alpha0Inv + red1 * alpha1Inv + 0xFF, 0xffff)) >> 8);
+            green1 = (byte)((green0 == 0 || green0Target + green1Source <= alphaProduct ? green0 * alpha0Inv + green1 * alpha1Inv : System.Math.Min(alpha0 * (green0Target + green1Source - alphaProduct) / green0 + green0 * alpha0Inv + green1 * alpha1Inv + 0xFF, 0xffff)) >> 8);
+            blue1 = (byte)((blue0 == 0 || blue0Target + blue1Source <= alphaProduct ? blue0 * alpha0Inv + blue1 * alpha1Inv : System.Math.Min(alpha0 * (blue0Target + blue1Source - alphaProduct) / blue0 + blue0 * alpha0Inv + blue1 * alpha1Inv + 0xFF, 0xffff)) >> 8);
             alpha1 = (byte)(alpha0 + alpha1 - ((alpha0 * alpha1 + 0xFF) >> 8));
 
             syncObjectCollection[nodeInitialized + (4 * i) + 0] = red1;
@@ -230,12 +230,12 @@ class EditorType : DiskConverter
 
             int alphaProduct = alpha0 * alpha1;
 
-            red1 = (byte)((red0Target + red1Source <= alphaProduct ? red0 * alpha0Inv + red1 * alpha1Inv :
-                alpha0 * (red0Target + red1Source - alphaProduct) / red0 + red0 * alpha0Inv + red1 * alpha1Inv + 0xFF) >> 8);
-            green1 = (byte)((green0Target + green1Source <= alphaProduct ? green0 * alpha0Inv + green1 * alpha1Inv :
-                alpha0 * (green0Target + green1Source - alphaProduct) / green0 + green0 * alpha0Inv + green1 * alpha1Inv + 0xFF) >> 8);
-            blue1 = (byte)((blue0Target + blue1Source <= alphaProduct ? blue0 * alpha0Inv + blue1 * alpha1Inv :
-                alpha0 * (blue0Target + blue1Source - alphaProduct) / blue0 + blue0 * alpha0Inv + blue1 * alpha1Inv + 0xFF) >> 8);
+            red1 = (byte)((red0 == 0 || red0Target + red1Source <= alphaProduct ? red0 * alpha0Inv + red1 * alpha1Inv :
+                System.Math.Min(alpha0 * (red0Target + red1Source - alphaProduct) / red0 + red0 * alpha0Inv + red1 * alpha1Inv + 0xFF, 0xffff)) >> 8);
+            green1 = (byte)((green0 == 0 || green0Target + green1Source <= alphaProduct ? green0 * alpha0Inv + green1 * alpha1Inv :
+                System.Math.Min(alpha0 * (green0Target + green1Source - alphaProduct) / green0 + green0 * alpha0Inv + green1 * alpha1Inv + 0xFF, 0xffff)) >> 8);
+            blue1 = (byte)((blue0 == 0 || blue0Target + blue1Source <= alphaProduct ? blue0 * alpha0Inv + blue1 * alpha1Inv :
+                System.Math.Min(alpha0 * (blue0Target + blue1Source - alphaProduct) / blue0 + blue0 * alpha0Inv + blue1 * alpha1Inv + 0xFF, 0xffff)) >> 8);
             alpha1 = (byte)(alpha0 + alpha1 - ((alpha0 * alpha1 + 0xFF) >> 8));
 
             syncObjectCollection[nodeInitialized + (4 * i) + 0] = red1;
@@ -485,8 +485,8 @@ class EditorType : DiskConverter
 
             int alphaProduct = alpha0 * alpha1;
 
-            gray1 = (byte)((gray0Target + gray1Source <= alphaProduct ? gray0 * alpha0Inv + gray1 * alpha1Inv :
-                alpha0 * (gray0Target + gray1Source - alphaProduct) / gray0 + gray0 * alpha0Inv + gray1 * alpha1Inv + 0xFF) >> 8);
+            gray1 = (byte)((gray0 == 0 || gray0Target + gray1Source <= alphaProduct ? gray0 * alpha0Inv + gray1 * alpha1Inv :
+                System.Math.Min(alpha0 * (gray0Target + gray1Source - alphaProduct) / gray0 + gray0 * alpha0Inv + gray1 * alpha1Inv + 0xFF, 0xffff)) >> 8);
             alpha1 = (byte)(alpha0 + alpha1 - ((alpha0 * alpha1 + 0xFF) >> 8));
 
             syncObjectCollection[nodeInitialized + (2 * i) + 0] = gray1;
@@ -528,8 +528,8 @@ class EditorType : DiskConverter
 
             int alphaProduct = alpha0 * alpha1;
 
-            gray1 = (byte)((gray0Target + gray1Source <= alphaProduct ? gray0 * alpha0Inv + gray1 * alpha1Inv :
-                alpha0 * (gray0Target + gray1Source - alphaProduct) / gray0 + gray0 * alpha0Inv + gray1 * alpha1Inv + 0xFF) >> 8);
+            gray1 = (byte)((gray0 == 0 || gray0Target + gray1Source <= alphaProduct ? gray0 * alpha0Inv + gray1 * alpha1Inv :
+                System.Math.Min(alpha0 * (gray0Target + gray1Source - alphaProduct) / gray0 + gray0 * alpha0Inv + gray1 * alpha1Inv + 0xFF, 0xffff)) >> 8);
             alpha1 = (byte)(alpha0 + alpha1 - ((alpha0 * alpha1 + 0xFF) >> 8));
 
             syncObjectCollection[nodeInitialized + (2 * i) + 0] = gray1;
