@@ -50,12 +50,12 @@ namespace MivaFen.Render.Xamarin.Android
 							int aa = srcAlpha * alphaBackdrop;
 							// When backdrop plus source, each weighted by the other's alpha, is no
 							// more than aa, the burn term is zero and only the weighted terms
-							// remain. Otherwise it divides by the source channel; that channel
-							// cannot be zero here, since a zero channel makes rs 0 and r is at
-							// most aa, so the first branch is taken.
-							redBackdrop = (byte)(((rs + r <= aa) ? (red * invsa + redBackdrop * invs) : (srcAlpha * (rs + r - aa) / red + red * invsa + redBackdrop * invs + 255)) >> 8);
-							greenBackdrop = (byte)(((gs + g <= aa) ? (green * invsa + greenBackdrop * invs) : (srcAlpha * (gs + g - aa) / green + green * invsa + greenBackdrop * invs + 255)) >> 8);
-							blueBackdrop = (byte)(((bs + b <= aa) ? (blue * invsa + blueBackdrop * invs) : (srcAlpha * (bs + b - aa) / blue + blue * invsa + blueBackdrop * invs + 255)) >> 8);
+							// remain. Otherwise it divides by the source channel; a zero channel
+							// takes the first branch, and the sum is capped at 0xFFFF before the
+							// shift.
+							redBackdrop = (byte)(((red == 0 || rs + r <= aa) ? (red * invsa + redBackdrop * invs) : System.Math.Min(srcAlpha * (rs + r - aa) / red + red * invsa + redBackdrop * invs + 255, 0xffff)) >> 8);
+							greenBackdrop = (byte)(((green == 0 || gs + g <= aa) ? (green * invsa + greenBackdrop * invs) : System.Math.Min(srcAlpha * (gs + g - aa) / green + green * invsa + greenBackdrop * invs + 255, 0xffff)) >> 8);
+							blueBackdrop = (byte)(((blue == 0 || bs + b <= aa) ? (blue * invsa + blueBackdrop * invs) : System.Math.Min(srcAlpha * (bs + b - aa) / blue + blue * invsa + blueBackdrop * invs + 255, 0xffff)) >> 8);
 							// Union of the alphas in 8 bit form: a + b - round(a*b/255). For
 							// example 128 and 128 give 128 + 128 - 64 = 192.
 							alphaBackdrop = (byte)(srcAlpha + alphaBackdrop - (srcAlpha * alphaBackdrop + 255 >> 8));
@@ -95,9 +95,9 @@ namespace MivaFen.Render.Xamarin.Android
 							int r = redBackdrop * srcAlpha, g = greenBackdrop * srcAlpha, b = blueBackdrop * srcAlpha;
 							int rs = newRed * alphaBackdrop, gs = newGreen * alphaBackdrop, bs = newBlue * alphaBackdrop;
 							int aa = srcAlpha * alphaBackdrop;
-							redBackdrop = (byte)(((rs + r <= aa) ? (newRed * invsa + redBackdrop * invs) : (srcAlpha * (rs + r - aa) / newRed + newRed * invsa + redBackdrop * invs + 255)) >> 8);
-							greenBackdrop = (byte)(((gs + g <= aa) ? (newGreen * invsa + greenBackdrop * invs) : (srcAlpha * (gs + g - aa) / newGreen + newGreen * invsa + greenBackdrop * invs + 255)) >> 8);
-							blueBackdrop = (byte)(((bs + b <= aa) ? (newBlue * invsa + blueBackdrop * invs) : (srcAlpha * (bs + b - aa) / newBlue + newBlue * invsa + blueBackdrop * invs + 255)) >> 8);
+							redBackdrop = (byte)(((newRed == 0 || rs + r <= aa) ? (newRed * invsa + redBackdrop * invs) : System.Math.Min(srcAlpha * (rs + r - aa) / newRed + newRed * invsa + redBackdrop * invs + 255, 0xffff)) >> 8);
+							greenBackdrop = (byte)(((newGreen == 0 || gs + g <= aa) ? (newGreen * invsa + greenBackdrop * invs) : System.Math.Min(srcAlpha * (gs + g - aa) / newGreen + newGreen * invsa + greenBackdrop * invs + 255, 0xffff)) >> 8);
+							blueBackdrop = (byte)(((newBlue == 0 || bs + b <= aa) ? (newBlue * invsa + blueBackdrop * invs) : System.Math.Min(srcAlpha * (bs + b - aa) / newBlue + newBlue * invsa + blueBackdrop * invs + 255, 0xffff)) >> 8);
 							alphaBackdrop = (byte)(srcAlpha + alphaBackdrop - (srcAlpha * alphaBackdrop + 255 >> 8));
 							dest[destIndex + x] = (alphaBackdrop << 24) + (redBackdrop << 16) + (greenBackdrop << 8) + blueBackdrop;
 						}
@@ -135,9 +135,9 @@ namespace MivaFen.Render.Xamarin.Android
 							int r = redBackdrop * srcAlpha, g = greenBackdrop * srcAlpha, b = blueBackdrop * srcAlpha;
 							int rs = red * alphaBackdrop, gs = green * alphaBackdrop, bs = blue * alphaBackdrop;
 							int aa = srcAlpha * alphaBackdrop;
-							redBackdrop = (byte)(((rs + r <= aa) ? (red * invsa + redBackdrop * invs) : (srcAlpha * (rs + r - aa) / red + red * invsa + redBackdrop * invs + 255)) >> 8);
-							greenBackdrop = (byte)(((gs + g <= aa) ? (green * invsa + greenBackdrop * invs) : (srcAlpha * (gs + g - aa) / green + green * invsa + greenBackdrop * invs + 255)) >> 8);
-							blueBackdrop = (byte)(((bs + b <= aa) ? (blue * invsa + blueBackdrop * invs) : (srcAlpha * (bs + b - aa) / blue + blue * invsa + blueBackdrop * invs + 255)) >> 8);
+							redBackdrop = (byte)(((red == 0 || rs + r <= aa) ? (red * invsa + redBackdrop * invs) : System.Math.Min(srcAlpha * (rs + r - aa) / red + red * invsa + redBackdrop * invs + 255, 0xffff)) >> 8);
+							greenBackdrop = (byte)(((green == 0 || gs + g <= aa) ? (green * invsa + greenBackdrop * invs) : System.Math.Min(srcAlpha * (gs + g - aa) / green + green * invsa + greenBackdrop * invs + 255, 0xffff)) >> 8);
+							blueBackdrop = (byte)(((blue == 0 || bs + b <= aa) ? (blue * invsa + blueBackdrop * invs) : System.Math.Min(srcAlpha * (bs + b - aa) / blue + blue * invsa + blueBackdrop * invs + 255, 0xffff)) >> 8);
 							// The byte overloads write R, G, B, A in that order, in place of the
 							// packed ARGB word.
 							alphaBackdrop = (byte)(srcAlpha + alphaBackdrop - ((srcAlpha * alphaBackdrop + 255) >> 8));
@@ -180,9 +180,9 @@ namespace MivaFen.Render.Xamarin.Android
 							int r = redBackdrop * srcAlpha, g = greenBackdrop * srcAlpha, b = blueBackdrop * srcAlpha;
 							int rs = newRed * alphaBackdrop, gs = newGreen * alphaBackdrop, bs = newBlue * alphaBackdrop;
 							int aa = srcAlpha * alphaBackdrop;
-							redBackdrop = (byte)(((rs + r <= aa) ? (newRed * invsa + redBackdrop * invs) : (srcAlpha * (rs + r - aa) / newRed + newRed * invsa + redBackdrop * invs + 255)) >> 8);
-							greenBackdrop = (byte)(((gs + g <= aa) ? (newGreen * invsa + greenBackdrop * invs) : (srcAlpha * (gs + g - aa) / newGreen + newGreen * invsa + greenBackdrop * invs + 255)) >> 8);
-							blueBackdrop = (byte)(((bs + b <= aa) ? (newBlue * invsa + blueBackdrop * invs) : (srcAlpha * (bs + b - aa) / newBlue + newBlue * invsa + blueBackdrop * invs + 255)) >> 8);
+							redBackdrop = (byte)(((newRed == 0 || rs + r <= aa) ? (newRed * invsa + redBackdrop * invs) : System.Math.Min(srcAlpha * (rs + r - aa) / newRed + newRed * invsa + redBackdrop * invs + 255, 0xffff)) >> 8);
+							greenBackdrop = (byte)(((newGreen == 0 || gs + g <= aa) ? (newGreen * invsa + greenBackdrop * invs) : System.Math.Min(srcAlpha * (gs + g - aa) / newGreen + newGreen * invsa + greenBackdrop * invs + 255, 0xffff)) >> 8);
+							blueBackdrop = (byte)(((newBlue == 0 || bs + b <= aa) ? (newBlue * invsa + blueBackdrop * invs) : System.Math.Min(srcAlpha * (bs + b - aa) / newBlue + newBlue * invsa + blueBackdrop * invs + 255, 0xffff)) >> 8);
 							alphaBackdrop = (byte)(srcAlpha + alphaBackdrop - ((srcAlpha * alphaBackdrop + 255) >> 8));
 							dest[destIndex + 4 * x] = redBackdrop;
 							dest[destIndex + 4 * x + 1] = greenBackdrop;
@@ -382,7 +382,7 @@ namespace MivaFen.Render.Xamarin.Android
 							int r = redBackdrop * srcAlpha;
 							int rs = red * alphaBackdrop;
 							int aa = srcAlpha * alphaBackdrop;
-							redBackdrop = (byte)(((rs + r <= aa) ? (red * invsa + redBackdrop * invs) : (srcAlpha * (rs + r - aa) / red + red * invsa + redBackdrop * invs + 255)) >> 8);
+							redBackdrop = (byte)(((red == 0 || rs + r <= aa) ? (red * invsa + redBackdrop * invs) : System.Math.Min(srcAlpha * (rs + r - aa) / red + red * invsa + redBackdrop * invs + 255, 0xffff)) >> 8);
 							alphaBackdrop = (byte)(srcAlpha + alphaBackdrop - ((srcAlpha * alphaBackdrop + 255) >> 8));
 							dest[destIndex + 2 * x] = redBackdrop;
 							dest[destIndex + 2 * x + 1] = alphaBackdrop;
@@ -417,7 +417,7 @@ namespace MivaFen.Render.Xamarin.Android
 							int r = redBackdrop * srcAlpha;
 							int rs = red * alphaBackdrop;
 							int aa = srcAlpha * alphaBackdrop;
-							redBackdrop = (byte)(((rs + r <= aa) ? (red * invsa + redBackdrop * invs) : (srcAlpha * (rs + r - aa) / red + red * invsa + redBackdrop * invs + 255)) >> 8);
+							redBackdrop = (byte)(((red == 0 || rs + r <= aa) ? (red * invsa + redBackdrop * invs) : System.Math.Min(srcAlpha * (rs + r - aa) / red + red * invsa + redBackdrop * invs + 255, 0xffff)) >> 8);
 							alphaBackdrop = (byte)(srcAlpha + alphaBackdrop - ((srcAlpha * alphaBackdrop + 255) >> 8));
 							dest[destIndex + 2 * x] = redBackdrop;
 							dest[destIndex + 2 * x + 1] = alphaBackdrop;
