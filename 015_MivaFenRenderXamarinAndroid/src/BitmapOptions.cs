@@ -60,9 +60,9 @@ namespace MivaFen.Render.Xamarin.Android
           // When Cs*Ab + Cb*As does not exceed As*Ab the burned term is zero and only the
           // uncovered shares remain; otherwise the excess scaled by top alpha and divided by the
           // source channel is added.
-          sourceR = (byte)((srcARed + topARed <= topRedIdx ? topR * invSourceA + sourceR * invTopAlpha : (topAlpha * (srcARed + topARed - topRedIdx)) / topR + topR * invSourceA + sourceR * invTopAlpha + 255) >> 8);
-          sourceG = (byte)((srcAGreen + topAGreen <= topRedIdx ? topG * invSourceA + sourceG * invTopAlpha : (topAlpha * (srcAGreen + topAGreen - topRedIdx)) / topG + topG * invSourceA + sourceG * invTopAlpha + 255) >> 8);
-          sourceB = (byte)((srcABlue + topABlue <= topRedIdx ? topB * invSourceA + sourceB * invTopAlpha : (topAlpha * (srcABlue + topABlue - topRedIdx)) / topB + topB * invSourceA + sourceB * invTopAlpha + 255) >> 8);
+          sourceR = (byte)((topR == 0 || srcARed + topARed <= topRedIdx ? topR * invSourceA + sourceR * invTopAlpha : System.Math.Min((topAlpha * (srcARed + topARed - topRedIdx)) / topR + topR * invSourceA + sourceR * invTopAlpha + 255, 0xffff)) >> 8);
+          sourceG = (byte)((topG == 0 || srcAGreen + topAGreen <= topRedIdx ? topG * invSourceA + sourceG * invTopAlpha : System.Math.Min((topAlpha * (srcAGreen + topAGreen - topRedIdx)) / topG + topG * invSourceA + sourceG * invTopAlpha + 255, 0xffff)) >> 8);
+          sourceB = (byte)((topB == 0 || srcABlue + topABlue <= topRedIdx ? topB * invSourceA + sourceB * invTopAlpha : System.Math.Min((topAlpha * (srcABlue + topABlue - topRedIdx)) / topB + topB * invSourceA + sourceB * invTopAlpha + 255, 0xffff)) >> 8);
           // Result alpha is At + Ab - At*Ab/255 rounded, e.g. 128 and 128 give 192.
           sourceA = (byte)(topAlpha + sourceA - ((topAlpha * sourceA + 255) >> 8));
 
@@ -111,9 +111,9 @@ namespace MivaFen.Render.Xamarin.Android
           int srcABlue = topB * sourceA;
           int topRedIdx = topAlpha * sourceA;
 
-          sourceR = (byte)((srcARed + topARed <= topRedIdx ? topR * invSourceA + sourceR * invTopAlpha : (topAlpha * (srcARed + topARed - topRedIdx)) / topR + topR * invSourceA + sourceR * invTopAlpha + 255) >> 8);
-          sourceG = (byte)((srcAGreen + topAGreen <= topRedIdx ? topG * invSourceA + sourceG * invTopAlpha : (topAlpha * (srcAGreen + topAGreen - topRedIdx)) / topG + topG * invSourceA + sourceG * invTopAlpha + 255) >> 8);
-          sourceB = (byte)((srcABlue + topABlue <= topRedIdx ? topB * invSourceA + sourceB * invTopAlpha : (topAlpha * (srcABlue + topABlue - topRedIdx)) / topB + topB * invSourceA + sourceB * invTopAlpha + 255) >> 8);
+          sourceR = (byte)((topR == 0 || srcARed + topARed <= topRedIdx ? topR * invSourceA + sourceR * invTopAlpha : System.Math.Min((topAlpha * (srcARed + topARed - topRedIdx)) / topR + topR * invSourceA + sourceR * invTopAlpha + 255, 0xffff)) >> 8);
+          sourceG = (byte)((topG == 0 || srcAGreen + topAGreen <= topRedIdx ? topG * invSourceA + sourceG * invTopAlpha : System.Math.Min((topAlpha * (srcAGreen + topAGreen - topRedIdx)) / topG + topG * invSourceA + sourceG * invTopAlpha + 255, 0xffff)) >> 8);
+          sourceB = (byte)((topB == 0 || srcABlue + topABlue <= topRedIdx ? topB * invSourceA + sourceB * invTopAlpha : System.Math.Min((topAlpha * (srcABlue + topABlue - topRedIdx)) / topB + topB * invSourceA + sourceB * invTopAlpha + 255, 0xffff)) >> 8);
           sourceA = (byte)(topAlpha + sourceA - ((topAlpha * sourceA + 255) >> 8));
 
           destination[destinationOffset + i] = (sourceA << 24) + (sourceR << 16) + (sourceG << 8) + (sourceB);
@@ -161,9 +161,9 @@ namespace MivaFen.Render.Xamarin.Android
           int srcABlue = topB * sourceA;
           int topRedIdx = topAlpha * sourceA;
 
-          sourceR = (byte)((srcARed + topARed <= topRedIdx ? topR * invSourceA + sourceR * invTopAlpha : (topAlpha * (srcARed + topARed - topRedIdx)) / topR + topR * invSourceA + sourceR * invTopAlpha + 255) >> 8);
-          sourceG = (byte)((srcAGreen + topAGreen <= topRedIdx ? topG * invSourceA + sourceG * invTopAlpha : (topAlpha * (srcAGreen + topAGreen - topRedIdx)) / topG + topG * invSourceA + sourceG * invTopAlpha + 255) >> 8);
-          sourceB = (byte)((srcABlue + topABlue <= topRedIdx ? topB * invSourceA + sourceB * invTopAlpha : (topAlpha * (srcABlue + topABlue - topRedIdx)) / topB + topB * invSourceA + sourceB * invTopAlpha + 255) >> 8);
+          sourceR = (byte)((topR == 0 || srcARed + topARed <= topRedIdx ? topR * invSourceA + sourceR * invTopAlpha : System.Math.Min((topAlpha * (srcARed + topARed - topRedIdx)) / topR + topR * invSourceA + sourceR * invTopAlpha + 255, 0xffff)) >> 8);
+          sourceG = (byte)((topG == 0 || srcAGreen + topAGreen <= topRedIdx ? topG * invSourceA + sourceG * invTopAlpha : System.Math.Min((topAlpha * (srcAGreen + topAGreen - topRedIdx)) / topG + topG * invSourceA + sourceG * invTopAlpha + 255, 0xffff)) >> 8);
+          sourceB = (byte)((topB == 0 || srcABlue + topABlue <= topRedIdx ? topB * invSourceA + sourceB * invTopAlpha : System.Math.Min((topAlpha * (srcABlue + topABlue - topRedIdx)) / topB + topB * invSourceA + sourceB * invTopAlpha + 255, 0xffff)) >> 8);
 
           sourceA = (byte)(topAlpha + sourceA - ((topAlpha * sourceA + 255) >> 8));
 
@@ -216,9 +216,9 @@ namespace MivaFen.Render.Xamarin.Android
           int srcABlue = topB * sourceA;
           int topRedIdx = topAlpha * sourceA;
 
-          sourceR = (byte)((srcARed + topARed <= topRedIdx ? topR * invSourceA + sourceR * invTopAlpha : (topAlpha * (srcARed + topARed - topRedIdx)) / topR + topR * invSourceA + sourceR * invTopAlpha + 255) >> 8);
-          sourceG = (byte)((srcAGreen + topAGreen <= topRedIdx ? topG * invSourceA + sourceG * invTopAlpha : (topAlpha * (srcAGreen + topAGreen - topRedIdx)) / topG + topG * invSourceA + sourceG * invTopAlpha + 255) >> 8);
-          sourceB = (byte)((srcABlue + topABlue <= topRedIdx ? topB * invSourceA + sourceB * invTopAlpha : (topAlpha * (srcABlue + topABlue - topRedIdx)) / topB + topB * invSourceA + sourceB * invTopAlpha + 255) >> 8);
+          sourceR = (byte)((topR == 0 || srcARed + topARed <= topRedIdx ? topR * invSourceA + sourceR * invTopAlpha : System.Math.Min((topAlpha * (srcARed + topARed - topRedIdx)) / topR + topR * invSourceA + sourceR * invTopAlpha + 255, 0xffff)) >> 8);
+          sourceG = (byte)((topG == 0 || srcAGreen + topAGreen <= topRedIdx ? topG * invSourceA + sourceG * invTopAlpha : System.Math.Min((topAlpha * (srcAGreen + topAGreen - topRedIdx)) / topG + topG * invSourceA + sourceG * invTopAlpha + 255, 0xffff)) >> 8);
+          sourceB = (byte)((topB == 0 || srcABlue + topABlue <= topRedIdx ? topB * invSourceA + sourceB * invTopAlpha : System.Math.Min((topAlpha * (srcABlue + topABlue - topRedIdx)) / topB + topB * invSourceA + sourceB * invTopAlpha + 255, 0xffff)) >> 8);
 
           sourceA = (byte)(topAlpha + sourceA - ((topAlpha * sourceA + 255) >> 8));
 
@@ -448,7 +448,7 @@ namespace MivaFen.Render.Xamarin.Android
           var srcARed = topW * sourceA;
           var topRedIdx = topAlpha * sourceA;
 
-          sourceW = (byte)((srcARed + topARed <= topRedIdx ? topW * invSourceA + sourceW * invTopAlpha : (topAlpha * (srcARed + topARed - topRedIdx)) / topW + topW * invSourceA + sourceW * invTopAlpha + 255) >> 8);
+          sourceW = (byte)((topW == 0 || srcARed + topARed <= topRedIdx ? topW * invSourceA + sourceW * invTopAlpha : System.Math.Min((topAlpha * (srcARed + topARed - topRedIdx)) / topW + topW * invSourceA + sourceW * invTopAlpha + 255, 0xffff)) >> 8);
           // Alpha union as in the colour forms, e.g. 255 and any destination alpha gives 255.
           sourceA = (byte)(topAlpha + sourceA - (((topAlpha * sourceA) + 255) >> 8));
 
@@ -491,7 +491,7 @@ namespace MivaFen.Render.Xamarin.Android
           var srcARed = topW * sourceA;
           var topRedIdx = topAlpha * sourceA;
 
-          sourceW = (byte)((srcARed + topARed <= topRedIdx ? topW * invSourceA + sourceW * invTopAlpha : (topAlpha * (srcARed + topARed - topRedIdx)) / topW + topW * invSourceA + sourceW * invTopAlpha + 255) >> 8);
+          sourceW = (byte)((topW == 0 || srcARed + topARed <= topRedIdx ? topW * invSourceA + sourceW * invTopAlpha : System.Math.Min((topAlpha * (srcARed + topARed - topRedIdx)) / topW + topW * invSourceA + sourceW * invTopAlpha + 255, 0xffff)) >> 8);
           sourceA = (byte)(topAlpha + sourceA - ((topAlpha * sourceA + 255) >> 8));
 
           destination[destinationOffset + 2 * i] = sourceW;
