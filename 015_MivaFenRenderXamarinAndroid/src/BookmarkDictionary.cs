@@ -74,11 +74,11 @@ namespace MivaFen.Render.Xamarin.Android
                         // multiplied in before dividing by S, and the product stays under about 33
                         // million, well inside int. Example with an opaque destination, S 200, Sa
                         // 255, D 100: 255·11475/200 = 14630, and (14630 + 255) >> 8 = 58. A zero
-                        // source channel takes the first branch whenever the destination channel
-                        // does not exceed destAlpha.
-                        destRed = (byte)((srcRedTerm + destRedTerm <= alphaProduct ? srcRed * invDestAlpha + destRed * invSrcAlpha : srcAlpha * (srcRedTerm + destRedTerm - alphaProduct) / srcRed + srcRed * invDestAlpha + destRed * invSrcAlpha + 255) >> 8);
-                        destGreen = (byte)((srcGreenTerm + destGreenTerm <= alphaProduct ? srcGreen * invDestAlpha + destGreen * invSrcAlpha : srcAlpha * (srcGreenTerm + destGreenTerm - alphaProduct) / srcGreen + srcGreen * invDestAlpha + destGreen * invSrcAlpha + 255) >> 8);
-                        destBlue = (byte)((srcBlueTerm + destBlueTerm <= alphaProduct ? srcBlue * invDestAlpha + destBlue * invSrcAlpha : srcAlpha * (srcBlueTerm + destBlueTerm - alphaProduct) / srcBlue + srcBlue * invDestAlpha + destBlue * invSrcAlpha + 255) >> 8);
+                        // source channel takes the first branch, and the second is capped at
+                        // 0xFFFF before the shift.
+                        destRed = (byte)((srcRed == 0 || srcRedTerm + destRedTerm <= alphaProduct ? srcRed * invDestAlpha + destRed * invSrcAlpha : System.Math.Min(srcAlpha * (srcRedTerm + destRedTerm - alphaProduct) / srcRed + srcRed * invDestAlpha + destRed * invSrcAlpha + 255, 0xffff)) >> 8);
+                        destGreen = (byte)((srcGreen == 0 || srcGreenTerm + destGreenTerm <= alphaProduct ? srcGreen * invDestAlpha + destGreen * invSrcAlpha : System.Math.Min(srcAlpha * (srcGreenTerm + destGreenTerm - alphaProduct) / srcGreen + srcGreen * invDestAlpha + destGreen * invSrcAlpha + 255, 0xffff)) >> 8);
+                        destBlue = (byte)((srcBlue == 0 || srcBlueTerm + destBlueTerm <= alphaProduct ? srcBlue * invDestAlpha + destBlue * invSrcAlpha : System.Math.Min(srcAlpha * (srcBlueTerm + destBlueTerm - alphaProduct) / srcBlue + srcBlue * invDestAlpha + destBlue * invSrcAlpha + 255, 0xffff)) >> 8);
                         // Union of the alphas, Sa + Da − Sa·Da/255. It must follow the channel
                         // lines, which read the old destAlpha. Example: 128 and 128 give 256 −
                         // ((16384 + 255) >> 8) = 192. If either alpha is 255, the result is 255.
@@ -130,9 +130,9 @@ namespace MivaFen.Render.Xamarin.Android
                         int srcGreenTerm = srcGreen * destAlpha;
                         int srcBlueTerm = srcBlue * destAlpha;
                         int alphaProduct = srcAlpha * destAlpha;
-                        destRed = (byte)((srcRedTerm + destRedTerm <= alphaProduct ? srcRed * invDestAlpha + destRed * invSrcAlpha : srcAlpha * (srcRedTerm + destRedTerm - alphaProduct) / srcRed + srcRed * invDestAlpha + destRed * invSrcAlpha + 255) >> 8);
-                        destGreen = (byte)((srcGreenTerm + destGreenTerm <= alphaProduct ? srcGreen * invDestAlpha + destGreen * invSrcAlpha : srcAlpha * (srcGreenTerm + destGreenTerm - alphaProduct) / srcGreen + srcGreen * invDestAlpha + destGreen * invSrcAlpha + 255) >> 8);
-                        destBlue = (byte)((srcBlueTerm + destBlueTerm <= alphaProduct ? srcBlue * invDestAlpha + destBlue * invSrcAlpha : srcAlpha * (srcBlueTerm + destBlueTerm - alphaProduct) / srcBlue + srcBlue * invDestAlpha + destBlue * invSrcAlpha + 255) >> 8);
+                        destRed = (byte)((srcRed == 0 || srcRedTerm + destRedTerm <= alphaProduct ? srcRed * invDestAlpha + destRed * invSrcAlpha : System.Math.Min(srcAlpha * (srcRedTerm + destRedTerm - alphaProduct) / srcRed + srcRed * invDestAlpha + destRed * invSrcAlpha + 255, 0xffff)) >> 8);
+                        destGreen = (byte)((srcGreen == 0 || srcGreenTerm + destGreenTerm <= alphaProduct ? srcGreen * invDestAlpha + destGreen * invSrcAlpha : System.Math.Min(srcAlpha * (srcGreenTerm + destGreenTerm - alphaProduct) / srcGreen + srcGreen * invDestAlpha + destGreen * invSrcAlpha + 255, 0xffff)) >> 8);
+                        destBlue = (byte)((srcBlue == 0 || srcBlueTerm + destBlueTerm <= alphaProduct ? srcBlue * invDestAlpha + destBlue * invSrcAlpha : System.Math.Min(srcAlpha * (srcBlueTerm + destBlueTerm - alphaProduct) / srcBlue + srcBlue * invDestAlpha + destBlue * invSrcAlpha + 255, 0xffff)) >> 8);
                         destAlpha = (byte)(srcAlpha + destAlpha - (srcAlpha * destAlpha + 255 >> 8));
                         destination[destinationOffset + i] = (destAlpha << 24) + (destRed << 16) + (destGreen << 8) + destBlue;
                     }
@@ -181,9 +181,9 @@ namespace MivaFen.Render.Xamarin.Android
                         int srcGreenTerm = srcGreen * destAlpha;
                         int srcBlueTerm = srcBlue * destAlpha;
                         int alphaProduct = srcAlpha * destAlpha;
-                        destRed = (byte)((srcRedTerm + destRedTerm <= alphaProduct ? srcRed * invDestAlpha + destRed * invSrcAlpha : srcAlpha * (srcRedTerm + destRedTerm - alphaProduct) / srcRed + srcRed * invDestAlpha + destRed * invSrcAlpha + 255) >> 8);
-                        destGreen = (byte)((srcGreenTerm + destGreenTerm <= alphaProduct ? srcGreen * invDestAlpha + destGreen * invSrcAlpha : srcAlpha * (srcGreenTerm + destGreenTerm - alphaProduct) / srcGreen + srcGreen * invDestAlpha + destGreen * invSrcAlpha + 255) >> 8);
-                        destBlue = (byte)((srcBlueTerm + destBlueTerm <= alphaProduct ? srcBlue * invDestAlpha + destBlue * invSrcAlpha : srcAlpha * (srcBlueTerm + destBlueTerm - alphaProduct) / srcBlue + srcBlue * invDestAlpha + destBlue * invSrcAlpha + 255) >> 8);
+                        destRed = (byte)((srcRed == 0 || srcRedTerm + destRedTerm <= alphaProduct ? srcRed * invDestAlpha + destRed * invSrcAlpha : System.Math.Min(srcAlpha * (srcRedTerm + destRedTerm - alphaProduct) / srcRed + srcRed * invDestAlpha + destRed * invSrcAlpha + 255, 0xffff)) >> 8);
+                        destGreen = (byte)((srcGreen == 0 || srcGreenTerm + destGreenTerm <= alphaProduct ? srcGreen * invDestAlpha + destGreen * invSrcAlpha : System.Math.Min(srcAlpha * (srcGreenTerm + destGreenTerm - alphaProduct) / srcGreen + srcGreen * invDestAlpha + destGreen * invSrcAlpha + 255, 0xffff)) >> 8);
+                        destBlue = (byte)((srcBlue == 0 || srcBlueTerm + destBlueTerm <= alphaProduct ? srcBlue * invDestAlpha + destBlue * invSrcAlpha : System.Math.Min(srcAlpha * (srcBlueTerm + destBlueTerm - alphaProduct) / srcBlue + srcBlue * invDestAlpha + destBlue * invSrcAlpha + 255, 0xffff)) >> 8);
                         destAlpha = (byte)(srcAlpha + destAlpha - (srcAlpha * destAlpha + 255 >> 8));
                         // Written back in the same R, G, B, A order that was read.
                         destination[destinationOffset + 4 * i] = destRed;
@@ -233,9 +233,9 @@ namespace MivaFen.Render.Xamarin.Android
                         int srcGreenTerm = srcGreen * destAlpha;
                         int srcBlueTerm = srcBlue * destAlpha;
                         int alphaProduct = srcAlpha * destAlpha;
-                        destRed = (byte)((srcRedTerm + destRedTerm <= alphaProduct ? srcRed * invDestAlpha + destRed * invSrcAlpha : srcAlpha * (srcRedTerm + destRedTerm - alphaProduct) / srcRed + srcRed * invDestAlpha + destRed * invSrcAlpha + 255) >> 8);
-                        destGreen = (byte)((srcGreenTerm + destGreenTerm <= alphaProduct ? srcGreen * invDestAlpha + destGreen * invSrcAlpha : srcAlpha * (srcGreenTerm + destGreenTerm - alphaProduct) / srcGreen + srcGreen * invDestAlpha + destGreen * invSrcAlpha + 255) >> 8);
-                        destBlue = (byte)((srcBlueTerm + destBlueTerm <= alphaProduct ? srcBlue * invDestAlpha + destBlue * invSrcAlpha : srcAlpha * (srcBlueTerm + destBlueTerm - alphaProduct) / srcBlue + srcBlue * invDestAlpha + destBlue * invSrcAlpha + 255) >> 8);
+                        destRed = (byte)((srcRed == 0 || srcRedTerm + destRedTerm <= alphaProduct ? srcRed * invDestAlpha + destRed * invSrcAlpha : System.Math.Min(srcAlpha * (srcRedTerm + destRedTerm - alphaProduct) / srcRed + srcRed * invDestAlpha + destRed * invSrcAlpha + 255, 0xffff)) >> 8);
+                        destGreen = (byte)((srcGreen == 0 || srcGreenTerm + destGreenTerm <= alphaProduct ? srcGreen * invDestAlpha + destGreen * invSrcAlpha : System.Math.Min(srcAlpha * (srcGreenTerm + destGreenTerm - alphaProduct) / srcGreen + srcGreen * invDestAlpha + destGreen * invSrcAlpha + 255, 0xffff)) >> 8);
+                        destBlue = (byte)((srcBlue == 0 || srcBlueTerm + destBlueTerm <= alphaProduct ? srcBlue * invDestAlpha + destBlue * invSrcAlpha : System.Math.Min(srcAlpha * (srcBlueTerm + destBlueTerm - alphaProduct) / srcBlue + srcBlue * invDestAlpha + destBlue * invSrcAlpha + 255, 0xffff)) >> 8);
                         destAlpha = (byte)(srcAlpha + destAlpha - (srcAlpha * destAlpha + 255 >> 8));
                         destination[destinationOffset + 4 * i] = destRed;
                         destination[destinationOffset + 4 * i + 1] = destGreen;
@@ -446,7 +446,7 @@ namespace MivaFen.Render.Xamarin.Android
                         int destGrayTerm = destGray * srcAlpha;
                         int srcGrayTerm = srcGray * destAlpha;
                         int alphaProduct = srcAlpha * destAlpha;
-                        destGray = (byte)((srcGrayTerm + destGrayTerm <= alphaProduct ? srcGray * invDestAlpha + destGray * invSrcAlpha : srcAlpha * (srcGrayTerm + destGrayTerm - alphaProduct) / srcGray + srcGray * invDestAlpha + destGray * invSrcAlpha + 255) >> 8);
+                        destGray = (byte)((srcGray == 0 || srcGrayTerm + destGrayTerm <= alphaProduct ? srcGray * invDestAlpha + destGray * invSrcAlpha : System.Math.Min(srcAlpha * (srcGrayTerm + destGrayTerm - alphaProduct) / srcGray + srcGray * invDestAlpha + destGray * invSrcAlpha + 255, 0xffff)) >> 8);
                         // Computed after grey, because the grey formula needs the old destAlpha.
                         destAlpha = (byte)(srcAlpha + destAlpha - (srcAlpha * destAlpha + 255 >> 8));
                         destination[destinationOffset + 2 * i] = destGray;
@@ -484,7 +484,7 @@ namespace MivaFen.Render.Xamarin.Android
                         int destGrayTerm = destGray * srcAlpha;
                         int srcGrayTerm = srcGray * destAlpha;
                         int alphaProduct = srcAlpha * destAlpha;
-                        destGray = (byte)((srcGrayTerm + destGrayTerm <= alphaProduct ? srcGray * invDestAlpha + destGray * invSrcAlpha : srcAlpha * (srcGrayTerm + destGrayTerm - alphaProduct) / srcGray + srcGray * invDestAlpha + destGray * invSrcAlpha + 255) >> 8);
+                        destGray = (byte)((srcGray == 0 || srcGrayTerm + destGrayTerm <= alphaProduct ? srcGray * invDestAlpha + destGray * invSrcAlpha : System.Math.Min(srcAlpha * (srcGrayTerm + destGrayTerm - alphaProduct) / srcGray + srcGray * invDestAlpha + destGray * invSrcAlpha + 255, 0xffff)) >> 8);
                         destAlpha = (byte)(srcAlpha + destAlpha - (srcAlpha * destAlpha + 255 >> 8));
                         destination[destinationOffset + 2 * i] = destGray;
                         destination[destinationOffset + 2 * i + 1] = destAlpha;
