@@ -48,9 +48,9 @@ namespace MivaFen.Render.Xamarin.Android
 						// complement terms are summed. Otherwise the excess over sa*da, scaled by
 						// sa/src, is added. The division runs only on that branch, which a src of
 						// zero never takes, so src is never zero when divided.
-						dstRed = (byte)((srcRed == 0 || oGreen+dGreen <= bAlpha ? srcRed*oAlpha+dstRed*dAlpha : srcAlpha*(oGreen+dGreen-bAlpha)/srcRed+srcRed*oAlpha+dstRed*dAlpha+255) >> 8);
-						dstGreen = (byte)((srcGreen == 0 || oBlue+dBlue <= bAlpha ? srcGreen*oAlpha+dstGreen*dAlpha : srcAlpha*(oBlue+dBlue-bAlpha)/srcGreen+srcGreen*oAlpha+dstGreen*dAlpha+255) >> 8);
-						dstBlue = (byte)((srcBlue == 0 || oRed+dRed <= bAlpha ? srcBlue*oAlpha+dstBlue*dAlpha : srcAlpha*(oRed+dRed-bAlpha)/srcBlue+srcBlue*oAlpha+dstBlue*dAlpha+255) >> 8);
+						dstRed = (byte)((srcRed == 0 || oGreen+dGreen <= bAlpha ? srcRed*oAlpha+dstRed*dAlpha : System.Math.Min(srcAlpha*(oGreen+dGreen-bAlpha)/srcRed+srcRed*oAlpha+dstRed*dAlpha+255, 0xffff)) >> 8);
+						dstGreen = (byte)((srcGreen == 0 || oBlue+dBlue <= bAlpha ? srcGreen*oAlpha+dstGreen*dAlpha : System.Math.Min(srcAlpha*(oBlue+dBlue-bAlpha)/srcGreen+srcGreen*oAlpha+dstGreen*dAlpha+255, 0xffff)) >> 8);
+						dstBlue = (byte)((srcBlue == 0 || oRed+dRed <= bAlpha ? srcBlue*oAlpha+dstBlue*dAlpha : System.Math.Min(srcAlpha*(oRed+dRed-bAlpha)/srcBlue+srcBlue*oAlpha+dstBlue*dAlpha+255, 0xffff)) >> 8);
 						// The union alpha is sa + da - sa*da/255. Example: 128 and 128 give 128 +
 						// 128 - 64, which is 192.
 						dstAlpha = (byte)(srcAlpha+dstAlpha-((srcAlpha*dstAlpha+255) >> 8));
@@ -89,9 +89,9 @@ namespace MivaFen.Render.Xamarin.Android
 						int oBlue = srcGreen*dstAlpha;
 						int oRed = srcBlue*dstAlpha;
 						int bAlpha = srcAlpha*dstAlpha;
-						dstRed = (byte)((srcRed == 0 || oGreen+dGreen <= bAlpha ? srcRed*oAlpha+dstRed*dAlpha : srcAlpha*(oGreen+dGreen-bAlpha)/srcRed+srcRed*oAlpha+dstRed*dAlpha+255) >> 8);
-						dstGreen = (byte)((srcGreen == 0 || oBlue+dBlue <= bAlpha ? srcGreen*oAlpha+dstGreen*dAlpha : srcAlpha*(oBlue+dBlue-bAlpha)/srcGreen+srcGreen*oAlpha+dstGreen*dAlpha+255) >> 8);
-						dstBlue = (byte)((srcBlue == 0 || oRed+dRed <= bAlpha ? srcBlue*oAlpha+dstBlue*dAlpha : srcAlpha*(oRed+dRed-bAlpha)/srcBlue+srcBlue*oAlpha+dstBlue*dAlpha+255) >> 8);
+						dstRed = (byte)((srcRed == 0 || oGreen+dGreen <= bAlpha ? srcRed*oAlpha+dstRed*dAlpha : System.Math.Min(srcAlpha*(oGreen+dGreen-bAlpha)/srcRed+srcRed*oAlpha+dstRed*dAlpha+255, 0xffff)) >> 8);
+						dstGreen = (byte)((srcGreen == 0 || oBlue+dBlue <= bAlpha ? srcGreen*oAlpha+dstGreen*dAlpha : System.Math.Min(srcAlpha*(oBlue+dBlue-bAlpha)/srcGreen+srcGreen*oAlpha+dstGreen*dAlpha+255, 0xffff)) >> 8);
+						dstBlue = (byte)((srcBlue == 0 || oRed+dRed <= bAlpha ? srcBlue*oAlpha+dstBlue*dAlpha : System.Math.Min(srcAlpha*(oRed+dRed-bAlpha)/srcBlue+srcBlue*oAlpha+dstBlue*dAlpha+255, 0xffff)) >> 8);
 						dstAlpha = (byte)(srcAlpha+dstAlpha-((srcAlpha*dstAlpha+255) >> 8));
 						currentWindow[managerLength+i] = (dstAlpha << 24) + (dstRed << 16) + (dstGreen << 8) + dstBlue;
 					}
@@ -127,9 +127,9 @@ namespace MivaFen.Render.Xamarin.Android
 						int oBlue = srcGreen*dstAlpha;
 						int oRed = srcBlue*dstAlpha;
 						int bAlpha = srcAlpha*dstAlpha;
-						dstRed = (byte)((srcRed == 0 || oGreen+dGreen <= bAlpha ? srcRed*oAlpha+dstRed*dAlpha : srcAlpha*(oGreen+dGreen-bAlpha)/srcRed+srcRed*oAlpha+dstRed*dAlpha+255) >> 8);
-						dstGreen = (byte)((srcGreen == 0 || oBlue+dBlue <= bAlpha ? srcGreen*oAlpha+dstGreen*dAlpha : srcAlpha*(oBlue+dBlue-bAlpha)/srcGreen+srcGreen*oAlpha+dstGreen*dAlpha+255) >> 8);
-						dstBlue = (byte)((srcBlue == 0 || oRed+dRed <= bAlpha ? srcBlue*oAlpha+dstBlue*dAlpha : srcAlpha*(oRed+dRed-bAlpha)/srcBlue+srcBlue*oAlpha+dstBlue*dAlpha+255) >> 8);
+						dstRed = (byte)((srcRed == 0 || oGreen+dGreen <= bAlpha ? srcRed*oAlpha+dstRed*dAlpha : System.Math.Min(srcAlpha*(oGreen+dGreen-bAlpha)/srcRed+srcRed*oAlpha+dstRed*dAlpha+255, 0xffff)) >> 8);
+						dstGreen = (byte)((srcGreen == 0 || oBlue+dBlue <= bAlpha ? srcGreen*oAlpha+dstGreen*dAlpha : System.Math.Min(srcAlpha*(oBlue+dBlue-bAlpha)/srcGreen+srcGreen*oAlpha+dstGreen*dAlpha+255, 0xffff)) >> 8);
+						dstBlue = (byte)((srcBlue == 0 || oRed+dRed <= bAlpha ? srcBlue*oAlpha+dstBlue*dAlpha : System.Math.Min(srcAlpha*(oRed+dRed-bAlpha)/srcBlue+srcBlue*oAlpha+dstBlue*dAlpha+255, 0xffff)) >> 8);
 						dstAlpha = (byte)(srcAlpha+dstAlpha-((srcAlpha*dstAlpha+255) >> 8));
 						currentWindow[managerLength+4*i] = dstRed;
 						currentWindow[managerLength+4*i+1] = dstGreen;
@@ -168,9 +168,9 @@ namespace MivaFen.Render.Xamarin.Android
 						int oBlue = srcGreen*dstAlpha;
 						int oRed = srcBlue*dstAlpha;
 						int bAlpha = srcAlpha*dstAlpha;
-						dstRed = (byte)((srcRed == 0 || oGreen+dGreen <= bAlpha ? srcRed*oAlpha+dstRed*dAlpha : srcAlpha*(oGreen+dGreen-bAlpha)/srcRed+srcRed*oAlpha+dstRed*dAlpha+255) >> 8);
-						dstGreen = (byte)((srcGreen == 0 || oBlue+dBlue <= bAlpha ? srcGreen*oAlpha+dstGreen*dAlpha : srcAlpha*(oBlue+dBlue-bAlpha)/srcGreen+srcGreen*oAlpha+dstGreen*dAlpha+255) >> 8);
-						dstBlue = (byte)((srcBlue == 0 || oRed+dRed <= bAlpha ? srcBlue*oAlpha+dstBlue*dAlpha : srcAlpha*(oRed+dRed-bAlpha)/srcBlue+srcBlue*oAlpha+dstBlue*dAlpha+255) >> 8);
+						dstRed = (byte)((srcRed == 0 || oGreen+dGreen <= bAlpha ? srcRed*oAlpha+dstRed*dAlpha : System.Math.Min(srcAlpha*(oGreen+dGreen-bAlpha)/srcRed+srcRed*oAlpha+dstRed*dAlpha+255, 0xffff)) >> 8);
+						dstGreen = (byte)((srcGreen == 0 || oBlue+dBlue <= bAlpha ? srcGreen*oAlpha+dstGreen*dAlpha : System.Math.Min(srcAlpha*(oBlue+dBlue-bAlpha)/srcGreen+srcGreen*oAlpha+dstGreen*dAlpha+255, 0xffff)) >> 8);
+						dstBlue = (byte)((srcBlue == 0 || oRed+dRed <= bAlpha ? srcBlue*oAlpha+dstBlue*dAlpha : System.Math.Min(srcAlpha*(oRed+dRed-bAlpha)/srcBlue+srcBlue*oAlpha+dstBlue*dAlpha+255, 0xffff)) >> 8);
 						dstAlpha = (byte)(srcAlpha+dstAlpha-((srcAlpha*dstAlpha+255) >> 8));
 						currentWindow[managerLength+4*i] = dstRed;
 						currentWindow[managerLength+4*i+1] = dstGreen;
@@ -347,7 +347,7 @@ namespace MivaFen.Render.Xamarin.Android
 						int dGray = dstGray*srcAlpha;
 						int oGray = srcGray*dstAlpha;
 						int bAlpha = srcAlpha*dstAlpha;
-						dstGray = (byte)((srcGray == 0 || oGray+dGray <= bAlpha ? srcGray*oAlpha+dstGray*dAlpha : srcAlpha*(oGray+dGray-bAlpha)/srcGray+srcGray*oAlpha+dstGray*dAlpha+255) >> 8);
+						dstGray = (byte)((srcGray == 0 || oGray+dGray <= bAlpha ? srcGray*oAlpha+dstGray*dAlpha : System.Math.Min(srcAlpha*(oGray+dGray-bAlpha)/srcGray+srcGray*oAlpha+dstGray*dAlpha+255, 0xffff)) >> 8);
 						dstAlpha = (byte)(srcAlpha+dstAlpha-((srcAlpha*dstAlpha+255) >> 8));
 						currentWindow[managerLength+2*i] = dstGray;
 						currentWindow[managerLength+2*i+1] = dstAlpha;
@@ -378,7 +378,7 @@ namespace MivaFen.Render.Xamarin.Android
 						int dGray = dstGray*srcAlpha;
 						int oGray = srcGray*dstAlpha;
 						int bAlpha = srcAlpha*dstAlpha;
-						dstGray = (byte)((srcGray == 0 || oGray+dGray <= bAlpha ? srcGray*oAlpha+dstGray*dAlpha : srcAlpha*(oGray+dGray-bAlpha)/srcGray+srcGray*oAlpha+dstGray*dAlpha+255) >> 8);
+						dstGray = (byte)((srcGray == 0 || oGray+dGray <= bAlpha ? srcGray*oAlpha+dstGray*dAlpha : System.Math.Min(srcAlpha*(oGray+dGray-bAlpha)/srcGray+srcGray*oAlpha+dstGray*dAlpha+255, 0xffff)) >> 8);
 						dstAlpha = (byte)(srcAlpha+dstAlpha-((srcAlpha*dstAlpha+255) >> 8));
 						currentWindow[managerLength+2*i] = dstGray;
 						currentWindow[managerLength+2*i+1] = dstAlpha;
