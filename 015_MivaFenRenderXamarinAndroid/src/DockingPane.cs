@@ -55,9 +55,9 @@ namespace MivaFen.Render.Xamarin.Android
 				// If s*Da + d*Sa stays within Sa*Da, the burn term is zero and only the two
 				// uncovered parts remain. Otherwise the excess is scaled by Sa/s and added. Only
 				// that branch carries the +255 rounding before >>8.
-				dd_b = (byte)(((sb_d + db_s <= sp) ? ss_b * da + dd_b * d_p : ss * (sb_d + db_s - sp) / ss_b + ss_b * da + dd_b * d_p + 0xFF) >> 8);
-				dd_g = (byte)(((sg_d + dg_s <= sp) ? ss_g * da + dd_g * d_p : ss * (sg_d + dg_s - sp) / ss_g + ss_g * da + dd_g * d_p + 0xFF) >> 8);
-				dd_r = (byte)(((sr_d + dr_s <= sp) ? ss_r * da + dd_r * d_p : ss * (sr_d + dr_s - sp) / ss_r + ss_r * da + dd_r * d_p + 0xFF) >> 8);
+				dd_b = (byte)(((ss_b == 0 || sb_d + db_s <= sp) ? ss_b * da + dd_b * d_p : System.Math.Min(ss * (sb_d + db_s - sp) / ss_b + ss_b * da + dd_b * d_p + 0xFF, 0xffff)) >> 8);
+				dd_g = (byte)(((ss_g == 0 || sg_d + dg_s <= sp) ? ss_g * da + dd_g * d_p : System.Math.Min(ss * (sg_d + dg_s - sp) / ss_g + ss_g * da + dd_g * d_p + 0xFF, 0xffff)) >> 8);
+				dd_r = (byte)(((ss_r == 0 || sr_d + dr_s <= sp) ? ss_r * da + dd_r * d_p : System.Math.Min(ss * (sr_d + dr_s - sp) / ss_r + ss_r * da + dd_r * d_p + 0xFF, 0xffff)) >> 8);
 				// Union alpha in bytes: for 128 and 128 this is 256 - ((16384+255)>>8) = 256 - 64
 				// = 192.
 				dd = (byte)(ss + dd - ((ss * dd + 0xFF) >> 8));
@@ -106,9 +106,9 @@ namespace MivaFen.Render.Xamarin.Android
 				sg_d = ss_g * dd;
 				sb_d = ss_b * dd;
 				sp = ss * dd;
-				dd_b = (byte)(((sb_d + db_s <= sp) ? ss_b * da + dd_b * d_p : ss * (sb_d + db_s - sp) / ss_b + ss_b * da + dd_b * d_p + 0xFF) >> 8);
-				dd_g = (byte)(((sg_d + dg_s <= sp) ? ss_g * da + dd_g * d_p : ss * (sg_d + dg_s - sp) / ss_g + ss_g * da + dd_g * d_p + 0xFF) >> 8);
-				dd_r = (byte)(((sr_d + dr_s <= sp) ? ss_r * da + dd_r * d_p : ss * (sr_d + dr_s - sp) / ss_r + ss_r * da + dd_r * d_p + 0xFF) >> 8);
+				dd_b = (byte)(((ss_b == 0 || sb_d + db_s <= sp) ? ss_b * da + dd_b * d_p : System.Math.Min(ss * (sb_d + db_s - sp) / ss_b + ss_b * da + dd_b * d_p + 0xFF, 0xffff)) >> 8);
+				dd_g = (byte)(((ss_g == 0 || sg_d + dg_s <= sp) ? ss_g * da + dd_g * d_p : System.Math.Min(ss * (sg_d + dg_s - sp) / ss_g + ss_g * da + dd_g * d_p + 0xFF, 0xffff)) >> 8);
+				dd_r = (byte)(((ss_r == 0 || sr_d + dr_s <= sp) ? ss_r * da + dd_r * d_p : System.Math.Min(ss * (sr_d + dr_s - sp) / ss_r + ss_r * da + dd_r * d_p + 0xFF, 0xffff)) >> 8);
 				dd = (byte)(ss + dd - ((ss * dd + 0xFF) >> 8));
 				timerPosition[parentContainer + j] = (dd << 24) + (dd_r << 16) + (dd_g << 8) + dd_b;
 			}
@@ -154,9 +154,9 @@ namespace MivaFen.Render.Xamarin.Android
 				sg_d = ss_g * dd;
 				sb_d = ss_b * dd;
 				sp = ss * dd;
-				dd_b = (byte)(((sb_d + db_s <= sp) ? ss_b * da + dd_b * d_p : ss * (sb_d + db_s - sp) / ss_b + ss_b * da + dd_b * d_p + 0xFF) >> 8);
-				dd_g = (byte)(((sg_d + dg_s <= sp) ? ss_g * da + dd_g * d_p : ss * (sg_d + dg_s - sp) / ss_g + ss_g * da + dd_g * d_p + 0xFF) >> 8);
-				dd_r = (byte)(((sr_d + dr_s <= sp) ? ss_r * da + dd_r * d_p : ss * (sr_d + dr_s - sp) / ss_r + ss_r * da + dd_r * d_p + 0xFF) >> 8);
+				dd_b = (byte)(((ss_b == 0 || sb_d + db_s <= sp) ? ss_b * da + dd_b * d_p : System.Math.Min(ss * (sb_d + db_s - sp) / ss_b + ss_b * da + dd_b * d_p + 0xFF, 0xffff)) >> 8);
+				dd_g = (byte)(((ss_g == 0 || sg_d + dg_s <= sp) ? ss_g * da + dd_g * d_p : System.Math.Min(ss * (sg_d + dg_s - sp) / ss_g + ss_g * da + dd_g * d_p + 0xFF, 0xffff)) >> 8);
+				dd_r = (byte)(((ss_r == 0 || sr_d + dr_s <= sp) ? ss_r * da + dd_r * d_p : System.Math.Min(ss * (sr_d + dr_s - sp) / ss_r + ss_r * da + dd_r * d_p + 0xFF, 0xffff)) >> 8);
 				dd = (byte)(ss + dd - ((ss * dd + 0xFF) >> 8));
 				timerPosition[parentContainer + 4 * j] = dd_r;
 				timerPosition[parentContainer + 4 * j + 1] = dd_g;
@@ -203,9 +203,9 @@ namespace MivaFen.Render.Xamarin.Android
 				sg_d = ss_g * dd;
 				sb_d = ss_b * dd;
 				sp = ss * dd;
-				dd_b = (byte)(((sb_d + db_s <= sp) ? ss_b * da + dd_b * d_p : ss * (sb_d + db_s - sp) / ss_b + ss_b * da + dd_b * d_p + 0xFF) >> 8);
-				dd_g = (byte)(((sg_d + dg_s <= sp) ? ss_g * da + dd_g * d_p : ss * (sg_d + dg_s - sp) / ss_g + ss_g * da + dd_g * d_p + 0xFF) >> 8);
-				dd_r = (byte)(((sr_d + dr_s <= sp) ? ss_r * da + dd_r * d_p : ss * (sr_d + dr_s - sp) / ss_r + ss_r * da + dd_r * d_p + 0xFF) >> 8);
+				dd_b = (byte)(((ss_b == 0 || sb_d + db_s <= sp) ? ss_b * da + dd_b * d_p : System.Math.Min(ss * (sb_d + db_s - sp) / ss_b + ss_b * da + dd_b * d_p + 0xFF, 0xffff)) >> 8);
+				dd_g = (byte)(((ss_g == 0 || sg_d + dg_s <= sp) ? ss_g * da + dd_g * d_p : System.Math.Min(ss * (sg_d + dg_s - sp) / ss_g + ss_g * da + dd_g * d_p + 0xFF, 0xffff)) >> 8);
+				dd_r = (byte)(((ss_r == 0 || sr_d + dr_s <= sp) ? ss_r * da + dd_r * d_p : System.Math.Min(ss * (sr_d + dr_s - sp) / ss_r + ss_r * da + dd_r * d_p + 0xFF, 0xffff)) >> 8);
 				dd = (byte)(ss + dd - ((ss * dd + 0xFF) >> 8));
 				timerPosition[parentContainer + 4 * j] = dd_r;
 				timerPosition[parentContainer + 4 * j + 1] = dd_g;
@@ -426,7 +426,7 @@ namespace MivaFen.Render.Xamarin.Android
 				ss_d = ss * dd_a;
 				sp = ss_a * dd_a;
 
-				dd = (byte)(((ss_d + dd_s <= sp) ? ss * da + dd * d_p : ss_a * (ss_d + dd_s - sp) / ss + ss * da + dd * d_p + 0xFF) >> 8);
+				dd = (byte)(((ss == 0 || ss_d + dd_s <= sp) ? ss * da + dd * d_p : System.Math.Min(ss_a * (ss_d + dd_s - sp) / ss + ss * da + dd * d_p + 0xFF, 0xffff)) >> 8);
 				// Union alpha, as in the ARGB overload: 128 and 128 give 192.
 				dd_a = (byte)(ss_a + dd_a - ((ss_a * dd_a + 0xFF) >> 8));
 				timerPosition[parentContainer + 2 * j] = dd;
@@ -467,7 +467,7 @@ namespace MivaFen.Render.Xamarin.Android
 				ss_d = ss * dd_a;
 				sp = sa * dd_a;
 
-				dd = (byte)(((ss_d + dd_s <= sp) ? ss * da + dd * d_p : sa * (ss_d + dd_s - sp) / ss + ss * da + dd * d_p + 0xFF) >> 8);
+				dd = (byte)(((ss == 0 || ss_d + dd_s <= sp) ? ss * da + dd * d_p : System.Math.Min(sa * (ss_d + dd_s - sp) / ss + ss * da + dd * d_p + 0xFF, 0xffff)) >> 8);
 				dd_a = (byte)(sa + dd_a - ((sa * dd_a + 0xFF) >> 8));
 				timerPosition[parentContainer + 2 * j] = dd;
 				timerPosition[parentContainer + 2 * j + 1] = dd_a;
