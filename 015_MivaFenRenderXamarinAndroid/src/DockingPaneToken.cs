@@ -41,12 +41,12 @@ namespace MivaFen.Render.Xamarin.Android
                         var r_a = (byte) (0xff - a);
                         var r_sa = (byte) (0xff - sa);
                         int b_sa = b*sa, c_sa = c*sa, d_sa = d*sa, sb_a = sb*a, sc_a = sc*a, sd_a = sd*a, sa_a = sa*a;
-                        // The else branch divides by the source channel. Reaching it with a zero
-                        // channel needs b*sa > sa*a, which means b > a, so premultiplied
-                        // destination data is assumed here.
-                        b = (byte) ((sb_a + b_sa <= sa_a ? sb*r_a + b*r_sa : sa*(sb_a + b_sa - sa_a)/sb + sb*r_a + b*r_sa + 0xff) >> 8);
-                        c = (byte) ((sc_a + c_sa <= sa_a ? sc*r_a + c*r_sa : sa*(sc_a + c_sa - sa_a)/sc + sc*r_a + c*r_sa + 0xff) >> 8);
-                        d = (byte) ((sd_a + d_sa <= sa_a ? sd*r_a + d*r_sa : sa*(sd_a + d_sa - sa_a)/sd + sd*r_a + d*r_sa + 0xff) >> 8);
+                        // The else branch divides by the source channel. A zero channel would
+                        // reach it when b > a, so it takes the first branch, and the else branch
+                        // is capped at 0xFFFF before the shift.
+                        b = (byte) ((sb == 0 || sb_a + b_sa <= sa_a ? sb*r_a + b*r_sa : System.Math.Min(sa*(sb_a + b_sa - sa_a)/sb + sb*r_a + b*r_sa + 0xff, 0xffff)) >> 8);
+                        c = (byte) ((sc == 0 || sc_a + c_sa <= sa_a ? sc*r_a + c*r_sa : System.Math.Min(sa*(sc_a + c_sa - sa_a)/sc + sc*r_a + c*r_sa + 0xff, 0xffff)) >> 8);
+                        d = (byte) ((sd == 0 || sd_a + d_sa <= sa_a ? sd*r_a + d*r_sa : System.Math.Min(sa*(sd_a + d_sa - sa_a)/sd + sd*r_a + d*r_sa + 0xff, 0xffff)) >> 8);
 
                         // Integer union of the alphas, sa + a - sa*a/255. Example: sa = 128 and a
                         // = 128 gives 128 + 128 - 64 = 192.
@@ -87,9 +87,9 @@ namespace MivaFen.Render.Xamarin.Android
                         byte r_a = (byte) (0xff - a);
                         byte r_sa = (byte) (0xff - sa);
                         int b_sa = b*sa, c_sa = c*sa, d_sa = d*sa, sb_a = sb*a, sc_a = sc*a, sd_a = sd*a, sa_a = sa*a;
-                        b = (byte) ((sb_a + b_sa <= sa_a ? sb*r_a + b*r_sa : sa*(sb_a + b_sa - sa_a)/sb + sb*r_a + b*r_sa + 0xff) >> 8);
-                        c = (byte) ((sc_a + c_sa <= sa_a ? sc*r_a + c*r_sa : sa*(sc_a + c_sa - sa_a)/sc + sc*r_a + c*r_sa + 0xff) >> 8);
-                        d = (byte) ((sd_a + d_sa <= sa_a ? sd*r_a + d*r_sa : sa*(sd_a + d_sa - sa_a)/sd + sd*r_a + d*r_sa + 0xff) >> 8);
+                        b = (byte) ((sb == 0 || sb_a + b_sa <= sa_a ? sb*r_a + b*r_sa : System.Math.Min(sa*(sb_a + b_sa - sa_a)/sb + sb*r_a + b*r_sa + 0xff, 0xffff)) >> 8);
+                        c = (byte) ((sc == 0 || sc_a + c_sa <= sa_a ? sc*r_a + c*r_sa : System.Math.Min(sa*(sc_a + c_sa - sa_a)/sc + sc*r_a + c*r_sa + 0xff, 0xffff)) >> 8);
+                        d = (byte) ((sd == 0 || sd_a + d_sa <= sa_a ? sd*r_a + d*r_sa : System.Math.Min(sa*(sd_a + d_sa - sa_a)/sd + sd*r_a + d*r_sa + 0xff, 0xffff)) >> 8);
 
                         a = (byte) (sa + a - ((sa*a + 0xff) >> 8));
 
@@ -128,9 +128,9 @@ namespace MivaFen.Render.Xamarin.Android
                         byte r_a = (byte) (0xff - a);
                         byte r_sa = (byte) (0xff - sa);
                         int b_sa = b*sa, c_sa = c*sa, d_sa = d*sa, sb_a = sb*a, sc_a = sc*a, sd_a = sd*a, sa_a = sa*a;
-                        b = (byte) ((sb_a + b_sa <= sa_a ? sb*r_a + b*r_sa : sa*(sb_a + b_sa - sa_a)/sb + sb*r_a + b*r_sa + 0xff) >> 8);
-                        c = (byte) ((sc_a + c_sa <= sa_a ? sc*r_a + c*r_sa : sa*(sc_a + c_sa - sa_a)/sc + sc*r_a + c*r_sa + 0xff) >> 8);
-                        d = (byte) ((sd_a + d_sa <= sa_a ? sd*r_a + d*r_sa : sa*(sd_a + d_sa - sa_a)/sd + sd*r_a + d*r_sa + 0xff) >> 8);
+                        b = (byte) ((sb == 0 || sb_a + b_sa <= sa_a ? sb*r_a + b*r_sa : System.Math.Min(sa*(sb_a + b_sa - sa_a)/sb + sb*r_a + b*r_sa + 0xff, 0xffff)) >> 8);
+                        c = (byte) ((sc == 0 || sc_a + c_sa <= sa_a ? sc*r_a + c*r_sa : System.Math.Min(sa*(sc_a + c_sa - sa_a)/sc + sc*r_a + c*r_sa + 0xff, 0xffff)) >> 8);
+                        d = (byte) ((sd == 0 || sd_a + d_sa <= sa_a ? sd*r_a + d*r_sa : System.Math.Min(sa*(sd_a + d_sa - sa_a)/sd + sd*r_a + d*r_sa + 0xff, 0xffff)) >> 8);
 
                         a = (byte) (sa + a - ((sa*a + 0xff) >> 8));
 
@@ -171,9 +171,9 @@ namespace MivaFen.Render.Xamarin.Android
                         byte r_a = (byte) (0xff - a);
                         byte r_sa = (byte) (0xff - sa);
                         int b_sa = b*sa, c_sa = c*sa, d_sa = d*sa, sb_a = sb*a, sc_a = sc*a, sd_a = sd*a, sa_a = sa*a;
-                        b = (byte) ((sb_a + b_sa <= sa_a ? sb*r_a + b*r_sa : sa*(sb_a + b_sa - sa_a)/sb + sb*r_a + b*r_sa + 0xff) >> 8);
-                        c = (byte) ((sc_a + c_sa <= sa_a ? sc*r_a + c*r_sa : sa*(sc_a + c_sa - sa_a)/sc + sc*r_a + c*r_sa + 0xff) >> 8);
-                        d = (byte) ((sd_a + d_sa <= sa_a ? sd*r_a + d*r_sa : sa*(sd_a + d_sa - sa_a)/sd + sd*r_a + d*r_sa + 0xff) >> 8);
+                        b = (byte) ((sb == 0 || sb_a + b_sa <= sa_a ? sb*r_a + b*r_sa : System.Math.Min(sa*(sb_a + b_sa - sa_a)/sb + sb*r_a + b*r_sa + 0xff, 0xffff)) >> 8);
+                        c = (byte) ((sc == 0 || sc_a + c_sa <= sa_a ? sc*r_a + c*r_sa : System.Math.Min(sa*(sc_a + c_sa - sa_a)/sc + sc*r_a + c*r_sa + 0xff, 0xffff)) >> 8);
+                        d = (byte) ((sd == 0 || sd_a + d_sa <= sa_a ? sd*r_a + d*r_sa : System.Math.Min(sa*(sd_a + d_sa - sa_a)/sd + sd*r_a + d*r_sa + 0xff, 0xffff)) >> 8);
 
                         a = (byte) (sa + a - ((sa*a + 0xff) >> 8));
 
@@ -368,7 +368,7 @@ namespace MivaFen.Render.Xamarin.Android
                         byte r_sa = (byte) (0xff - c);
                         int b_sa = b*c, sa_a = c*a, sb_a = d*a;
 
-                        b = (byte) ((sb_a + b_sa <= sa_a ? d*r_a + b*r_sa : c*(sb_a + b_sa - sa_a)/d + d*r_a + b*r_sa + 0xff) >> 8);
+                        b = (byte) ((d == 0 || sb_a + b_sa <= sa_a ? d*r_a + b*r_sa : System.Math.Min(c*(sb_a + b_sa - sa_a)/d + d*r_a + b*r_sa + 0xff, 0xffff)) >> 8);
                         a = (byte) (c + a - ((c*a + 0xff) >> 8));
 
                         bitmapData[l + 2*i] = b;
@@ -404,7 +404,7 @@ namespace MivaFen.Render.Xamarin.Android
                         byte r_sa = (byte) (0xff - c);
                         int b_sa = b*c, sa_a = c*a1, sb_a = d*a1;
 
-                        b = (byte) ((sb_a + b_sa <= sa_a ? d*r_a + b*r_sa : c*(sb_a + b_sa - sa_a)/d + d*r_a + b*r_sa + 0xff) >> 8);
+                        b = (byte) ((d == 0 || sb_a + b_sa <= sa_a ? d*r_a + b*r_sa : System.Math.Min(c*(sb_a + b_sa - sa_a)/d + d*r_a + b*r_sa + 0xff, 0xffff)) >> 8);
                         // Union of alphas, for example c = 255 gives 255 + a1 - a1 = 255.
                         a1 = (byte) (c + a1 - (((c*a1) + 0xff) >> 8));
 
