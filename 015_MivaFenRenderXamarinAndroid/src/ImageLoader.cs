@@ -66,15 +66,15 @@ namespace MivaFen.Render.Xamarin.Android
 
 						// When s*Da + d*Sa <= Sa*Da the burn term is zero and only the two
 						// non-overlap terms remain. Otherwise the burn term is divided by the
-						// source channel. That channel cannot be zero here, because with a source
-						// of 0 the left side is at most Sa*Da. Example: s=200, d=100, Sa=Da=255
+						// source channel, capped at 0xFFFF. A zero channel takes the first branch
+						// instead. Example: s=200, d=100, Sa=Da=255
 						// gives 200*255 + 100*255 = 76500 > 65025; 255*11475/200 = 14630, plus the
 						// zero non-overlap terms and 255, is 14885, and >>8 gives 58.
-						dstRed = (byte)((srcRedByDstAlpha + dstRedBySrcAlpha <= alphaProduct ? srcRed * invDstAlpha + dstRed * invSrcAlpha : srcAlpha * (srcRedByDstAlpha + dstRedBySrcAlpha - alphaProduct) / srcRed + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255) >> 8);
+						dstRed = (byte)((srcRed == 0 || srcRedByDstAlpha + dstRedBySrcAlpha <= alphaProduct ? srcRed * invDstAlpha + dstRed * invSrcAlpha : System.Math.Min(srcAlpha * (srcRedByDstAlpha + dstRedBySrcAlpha - alphaProduct) / srcRed + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255, 0xffff)) >> 8);
 
-						dstGreen = (byte)((srcGreenByDstAlpha + dstGreenBySrcAlpha <= alphaProduct ? srcGreen * invDstAlpha + dstGreen * invSrcAlpha : srcAlpha * (srcGreenByDstAlpha + dstGreenBySrcAlpha - alphaProduct) / srcGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255) >> 8);
+						dstGreen = (byte)((srcGreen == 0 || srcGreenByDstAlpha + dstGreenBySrcAlpha <= alphaProduct ? srcGreen * invDstAlpha + dstGreen * invSrcAlpha : System.Math.Min(srcAlpha * (srcGreenByDstAlpha + dstGreenBySrcAlpha - alphaProduct) / srcGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255, 0xffff)) >> 8);
 
-						dstBlue = (byte)((srcBlueByDstAlpha + dstBlueBySrcAlpha <= alphaProduct ? srcBlue * invDstAlpha + dstBlue * invSrcAlpha : srcAlpha * (srcBlueByDstAlpha + dstBlueBySrcAlpha - alphaProduct) / srcBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255) >> 8);
+						dstBlue = (byte)((srcBlue == 0 || srcBlueByDstAlpha + dstBlueBySrcAlpha <= alphaProduct ? srcBlue * invDstAlpha + dstBlue * invSrcAlpha : System.Math.Min(srcAlpha * (srcBlueByDstAlpha + dstBlueBySrcAlpha - alphaProduct) / srcBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255, 0xffff)) >> 8);
 
 						// Union alpha is Sa + Da - Sa*Da/255. For example, 128 and 128 give 256 -
 						// ((16384+255)>>8 = 65) = 191.
@@ -137,11 +137,11 @@ namespace MivaFen.Render.Xamarin.Android
 
 						var alphaProduct = srcAlpha * dstAlpha;
 
-						dstRed = (byte)((srcRedByDstAlpha + dstRedBySrcAlpha <= alphaProduct ? srcRed * invDstAlpha + dstRed * invSrcAlpha : srcAlpha * (srcRedByDstAlpha + dstRedBySrcAlpha - alphaProduct) / srcRed + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255) >> 8);
+						dstRed = (byte)((srcRed == 0 || srcRedByDstAlpha + dstRedBySrcAlpha <= alphaProduct ? srcRed * invDstAlpha + dstRed * invSrcAlpha : System.Math.Min(srcAlpha * (srcRedByDstAlpha + dstRedBySrcAlpha - alphaProduct) / srcRed + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255, 0xffff)) >> 8);
 
-						dstGreen = (byte)((srcGreenByDstAlpha + dstGreenBySrcAlpha <= alphaProduct ? srcGreen * invDstAlpha + dstGreen * invSrcAlpha : srcAlpha * (srcGreenByDstAlpha + dstGreenBySrcAlpha - alphaProduct) / srcGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255) >> 8);
+						dstGreen = (byte)((srcGreen == 0 || srcGreenByDstAlpha + dstGreenBySrcAlpha <= alphaProduct ? srcGreen * invDstAlpha + dstGreen * invSrcAlpha : System.Math.Min(srcAlpha * (srcGreenByDstAlpha + dstGreenBySrcAlpha - alphaProduct) / srcGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255, 0xffff)) >> 8);
 
-						dstBlue = (byte)((srcBlueByDstAlpha + dstBlueBySrcAlpha <= alphaProduct ? srcBlue * invDstAlpha + dstBlue * invSrcAlpha : srcAlpha * (srcBlueByDstAlpha + dstBlueBySrcAlpha - alphaProduct) / srcBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255) >> 8);
+						dstBlue = (byte)((srcBlue == 0 || srcBlueByDstAlpha + dstBlueBySrcAlpha <= alphaProduct ? srcBlue * invDstAlpha + dstBlue * invSrcAlpha : System.Math.Min(srcAlpha * (srcBlueByDstAlpha + dstBlueBySrcAlpha - alphaProduct) / srcBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255, 0xffff)) >> 8);
 
 						dstAlpha = (byte)(srcAlpha + dstAlpha - (((int)(srcAlpha * dstAlpha) + 255) >> 8));
 
@@ -202,11 +202,11 @@ namespace MivaFen.Render.Xamarin.Android
 
 						var alphaProduct = srcAlpha * dstAlpha;
 
-						dstRed = (byte)((srcRedByDstAlpha + dstRedBySrcAlpha <= alphaProduct ? srcRed * invDstAlpha + dstRed * invSrcAlpha : srcAlpha * (srcRedByDstAlpha + dstRedBySrcAlpha - alphaProduct) / srcRed + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255) >> 8);
+						dstRed = (byte)((srcRed == 0 || srcRedByDstAlpha + dstRedBySrcAlpha <= alphaProduct ? srcRed * invDstAlpha + dstRed * invSrcAlpha : System.Math.Min(srcAlpha * (srcRedByDstAlpha + dstRedBySrcAlpha - alphaProduct) / srcRed + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255, 0xffff)) >> 8);
 
-						dstGreen = (byte)((srcGreenByDstAlpha + dstGreenBySrcAlpha <= alphaProduct ? srcGreen * invDstAlpha + dstGreen * invSrcAlpha : srcAlpha * (srcGreenByDstAlpha + dstGreenBySrcAlpha - alphaProduct) / srcGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255) >> 8);
+						dstGreen = (byte)((srcGreen == 0 || srcGreenByDstAlpha + dstGreenBySrcAlpha <= alphaProduct ? srcGreen * invDstAlpha + dstGreen * invSrcAlpha : System.Math.Min(srcAlpha * (srcGreenByDstAlpha + dstGreenBySrcAlpha - alphaProduct) / srcGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255, 0xffff)) >> 8);
 
-						dstBlue = (byte)((srcBlueByDstAlpha + dstBlueBySrcAlpha <= alphaProduct ? srcBlue * invDstAlpha + dstBlue * invSrcAlpha : srcAlpha * (srcBlueByDstAlpha + dstBlueBySrcAlpha - alphaProduct) / srcBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255) >> 8);
+						dstBlue = (byte)((srcBlue == 0 || srcBlueByDstAlpha + dstBlueBySrcAlpha <= alphaProduct ? srcBlue * invDstAlpha + dstBlue * invSrcAlpha : System.Math.Min(srcAlpha * (srcBlueByDstAlpha + dstBlueBySrcAlpha - alphaProduct) / srcBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255, 0xffff)) >> 8);
 
 						dstAlpha = (byte)(srcAlpha + dstAlpha - (((int)(srcAlpha * dstAlpha) + 255) >> 8));
 
@@ -269,11 +269,11 @@ namespace MivaFen.Render.Xamarin.Android
 
 						var alphaProduct = srcAlpha * dstAlpha;
 
-						dstRed = (byte)((srcRedByDstAlpha + dstRedBySrcAlpha <= alphaProduct ? srcRed * invDstAlpha + dstRed * invSrcAlpha : srcAlpha * (srcRedByDstAlpha + dstRedBySrcAlpha - alphaProduct) / srcRed + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255) >> 8);
+						dstRed = (byte)((srcRed == 0 || srcRedByDstAlpha + dstRedBySrcAlpha <= alphaProduct ? srcRed * invDstAlpha + dstRed * invSrcAlpha : System.Math.Min(srcAlpha * (srcRedByDstAlpha + dstRedBySrcAlpha - alphaProduct) / srcRed + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255, 0xffff)) >> 8);
 
-						dstGreen = (byte)((srcGreenByDstAlpha + dstGreenBySrcAlpha <= alphaProduct ? srcGreen * invDstAlpha + dstGreen * invSrcAlpha : srcAlpha * (srcGreenByDstAlpha + dstGreenBySrcAlpha - alphaProduct) / srcGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255) >> 8);
+						dstGreen = (byte)((srcGreen == 0 || srcGreenByDstAlpha + dstGreenBySrcAlpha <= alphaProduct ? srcGreen * invDstAlpha + dstGreen * invSrcAlpha : System.Math.Min(srcAlpha * (srcGreenByDstAlpha + dstGreenBySrcAlpha - alphaProduct) / srcGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255, 0xffff)) >> 8);
 
-						dstBlue = (byte)((srcBlueByDstAlpha + dstBlueBySrcAlpha <= alphaProduct ? srcBlue * invDstAlpha + dstBlue * invSrcAlpha : srcAlpha * (srcBlueByDstAlpha + dstBlueBySrcAlpha - alphaProduct) / srcBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255) >> 8);
+						dstBlue = (byte)((srcBlue == 0 || srcBlueByDstAlpha + dstBlueBySrcAlpha <= alphaProduct ? srcBlue * invDstAlpha + dstBlue * invSrcAlpha : System.Math.Min(srcAlpha * (srcBlueByDstAlpha + dstBlueBySrcAlpha - alphaProduct) / srcBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255, 0xffff)) >> 8);
 
 						dstAlpha = (byte)(srcAlpha + dstAlpha - (((int)(srcAlpha * dstAlpha) + 255) >> 8));
 
@@ -544,7 +544,7 @@ namespace MivaFen.Render.Xamarin.Android
 
 						var alphaProduct = srcAlpha * dstAlpha;
 
-						dstGray = (byte)((srcGrayByDstAlpha + dstGrayBySrcAlpha <= alphaProduct ? srcGray * invDstAlpha + dstGray * invSrcAlpha : srcAlpha * (srcGrayByDstAlpha + dstGrayBySrcAlpha - alphaProduct) / srcGray + srcGray * invDstAlpha + dstGray * invSrcAlpha + 255) >> 8);
+						dstGray = (byte)((srcGray == 0 || srcGrayByDstAlpha + dstGrayBySrcAlpha <= alphaProduct ? srcGray * invDstAlpha + dstGray * invSrcAlpha : System.Math.Min(srcAlpha * (srcGrayByDstAlpha + dstGrayBySrcAlpha - alphaProduct) / srcGray + srcGray * invDstAlpha + dstGray * invSrcAlpha + 255, 0xffff)) >> 8);
 
 						dstAlpha = (byte)(srcAlpha + dstAlpha - (((int)(srcAlpha * dstAlpha) + 255) >> 8));
 
@@ -589,7 +589,7 @@ namespace MivaFen.Render.Xamarin.Android
 
 						var alphaProduct = srcAlpha * dstAlpha;
 
-						dstGray = (byte)((srcGrayByDstAlpha + dstGrayBySrcAlpha <= alphaProduct ? srcGray * invDstAlpha + dstGray * invSrcAlpha : srcAlpha * (srcGrayByDstAlpha + dstGrayBySrcAlpha - alphaProduct) / srcGray + srcGray * invDstAlpha + dstGray * invSrcAlpha + 255) >> 8);
+						dstGray = (byte)((srcGray == 0 || srcGrayByDstAlpha + dstGrayBySrcAlpha <= alphaProduct ? srcGray * invDstAlpha + dstGray * invSrcAlpha : System.Math.Min(srcAlpha * (srcGrayByDstAlpha + dstGrayBySrcAlpha - alphaProduct) / srcGray + srcGray * invDstAlpha + dstGray * invSrcAlpha + 255, 0xffff)) >> 8);
 
 						dstAlpha = (byte)(srcAlpha + dstAlpha - (((int)(srcAlpha * dstAlpha) + 255) >> 8));
 
