@@ -131,15 +131,15 @@ namespace MivaFen.Render.Xamarin.Android
                         // Otherwise the burned overlap sa*(s*da + d*sa - sa*da)/s is added to the
                         // non-overlap terms. The + 255 rounds before the shift by 8 divides by
                         // 256.
-                        dr = (byte) (((sra + dra <= sada ?
+                        dr = (byte) (((sr == 0 || sra + dra <= sada ?
 						        sr * da_ + dr * sa_ :
-						        sa * (sra + dra - sada)/sr + sr * da_ + dr * sa_ + 255) >> 8));
-					    dg = (byte) (((sga + dga <= sada ?
+						        System.Math.Min(sa * (sra + dra - sada)/sr + sr * da_ + dr * sa_ + 255, 0xffff)) >> 8));
+					    dg = (byte) (((sg == 0 || sga + dga <= sada ?
 						        sg * da_ + dg * sa_ :
-						        sa * (sga + dga - sada)/sg + sg * da_ + dg * sa_ + 255) >> 8));
-					    db = (byte) (((sba + dba <= sada ?
+						        System.Math.Min(sa * (sga + dga - sada)/sg + sg * da_ + dg * sa_ + 255, 0xffff)) >> 8));
+					    db = (byte) (((sb == 0 || sba + dba <= sada ?
 						        sb * da_ + db * sa_ :
-						        sa * (sba + dba - sada)/sb + sb * da_ + db * sa_ + 255) >> 8));
+						        System.Math.Min(sa * (sba + dba - sada)/sb + sb * da_ + db * sa_ + 255, 0xffff)) >> 8));
 					    // Alpha is the union sa + da - sa*da. For example, sa 128 and da 128 give
 					    // 256 - ((16384 + 255) >> 8) = 256 - 64 = 192.
 					    da = (byte) (sa + da - ((sa * da + 255) >> 8));
@@ -181,15 +181,15 @@ namespace MivaFen.Render.Xamarin.Android
                         int sga = sg * da;
                         int sba = sb * da;
                         int sada = sa * da;
-                        dr = (byte) (((sra + dra <= sada ?
+                        dr = (byte) (((sr == 0 || sra + dra <= sada ?
 						        sr * da_ + dr * sa_ :
-						        sa * (sra + dra - sada)/sr + sr * da_ + dr * sa_ + 255) >> 8));
-					    dg = (byte) (((sga + dga <= sada ?
+						        System.Math.Min(sa * (sra + dra - sada)/sr + sr * da_ + dr * sa_ + 255, 0xffff)) >> 8));
+					    dg = (byte) (((sg == 0 || sga + dga <= sada ?
 						        sg * da_ + dg * sa_ :
-						        sa * (sga + dga - sada)/sg + sg * da_ + dg * sa_ + 255) >> 8));
-					    db = (byte) (((sba + dba <= sada ?
+						        System.Math.Min(sa * (sga + dga - sada)/sg + sg * da_ + dg * sa_ + 255, 0xffff)) >> 8));
+					    db = (byte) (((sb == 0 || sba + dba <= sada ?
 						        sb * da_ + db * sa_ :
-						        sa * (sba + dba - sada)/sb + sb * da_ + db * sa_ + 255) >> 8));
+						        System.Math.Min(sa * (sba + dba - sada)/sb + sb * da_ + db * sa_ + 255, 0xffff)) >> 8));
 					    da = (byte) (sa + da - ((sa * da + 255) >> 8));
 					    // pre-mult output
                         dst[dstOffset] = ((da << 24) + (dr << 16) + (dg << 8) + db);
@@ -227,15 +227,15 @@ namespace MivaFen.Render.Xamarin.Android
                         int sga = sg * da;
                         int sba = sb * da;
                         int sada = sa * da;
-                        dr = (byte) (((sra + dra <= sada ?
+                        dr = (byte) (((sr == 0 || sra + dra <= sada ?
 						        sr * da_ + dr * sa_ :
-						        sa * (sra + dra - sada)/sr + sr * da_ + dr * sa_ + 255) >> 8));
-					    dg = (byte) (((sga + dga <= sada ?
+						        System.Math.Min(sa * (sra + dra - sada)/sr + sr * da_ + dr * sa_ + 255, 0xffff)) >> 8));
+					    dg = (byte) (((sg == 0 || sga + dga <= sada ?
 						        sg * da_ + dg * sa_ :
-						        sa * (sga + dga - sada)/sg + sg * da_ + dg * sa_ + 255) >> 8));
-					    db = (byte) (((sba + dba <= sada ?
+						        System.Math.Min(sa * (sga + dga - sada)/sg + sg * da_ + dg * sa_ + 255, 0xffff)) >> 8));
+					    db = (byte) (((sb == 0 || sba + dba <= sada ?
 						        sb * da_ + db * sa_ :
-						        sa * (sba + dba - sada)/sb + sb * da_ + db * sa_ + 255) >> 8));
+						        System.Math.Min(sa * (sba + dba - sada)/sb + sb * da_ + db * sa_ + 255, 0xffff)) >> 8));
 					    da = (byte) (sa + da - ((sa * da + 255) >> 8));
 					    // pre-mult output
                         dst[dstOffset + 4 * i] = dr;
@@ -274,15 +274,15 @@ namespace MivaFen.Render.Xamarin.Android
                         int sga = sg * da;
                         int sba = sb * da;
                         int sada = sa * da;
-                        dr = (byte) (((sra + dra <= sada ?
+                        dr = (byte) (((sr == 0 || sra + dra <= sada ?
 						        sr * da_ + dr * sa_ :
-						        sa * (sra + dra - sada)/sr + sr * da_ + dr * sa_ + 255) >> 8));
-					    dg = (byte) (((sga + dga <= sada ?
+						        System.Math.Min(sa * (sra + dra - sada)/sr + sr * da_ + dr * sa_ + 255, 0xffff)) >> 8));
+					    dg = (byte) (((sg == 0 || sga + dga <= sada ?
 						        sg * da_ + dg * sa_ :
-						        sa * (sga + dga - sada)/sg + sg * da_ + dg * sa_ + 255) >> 8));
-					    db = (byte) (((sba + dba <= sada ?
+						        System.Math.Min(sa * (sga + dga - sada)/sg + sg * da_ + dg * sa_ + 255, 0xffff)) >> 8));
+					    db = (byte) (((sb == 0 || sba + dba <= sada ?
 						        sb * da_ + db * sa_ :
-						        sa * (sba + dba - sada)/sb + sb * da_ + db * sa_ + 255) >> 8));
+						        System.Math.Min(sa * (sba + dba - sada)/sb + sb * da_ + db * sa_ + 255, 0xffff)) >> 8));
 					    da = (byte) (sa + da - ((sa * da + 255) >> 8));
 					    // pre-mult output
                         dst[dstOffset + 4 * i] = dr;
@@ -473,9 +473,9 @@ namespace MivaFen.Render.Xamarin.Android
                         int dra = dr * sa;
                         int sra = sr * da;
                         int sada = sa * da;
-                        dr = (byte) (((sra + dra <= sada ?
+                        dr = (byte) (((sr == 0 || sra + dra <= sada ?
                                 sr * da_ + dr * sa_ :
-                                sa * (sra + dra - sada)/sr + sr * da_ + dr * sa_ + 255) >> 8));
+                                System.Math.Min(sa * (sra + dra - sada)/sr + sr * da_ + dr * sa_ + 255, 0xffff)) >> 8));
 					    da = (byte) (sa + da - ((sa * da + 255) >> 8));
 					    // pre-mult output
                         dst[dstOffset + 2 * i] = dr;
@@ -506,9 +506,9 @@ namespace MivaFen.Render.Xamarin.Android
                         int dra = dr * sa;
                         int sra = sr * da;
                         int sada = sa * da;
-                        dr = (byte) (((sra + dra <= sada ?
+                        dr = (byte) (((sr == 0 || sra + dra <= sada ?
 						        sr * da_ + dr * sa_ :
-						        sa * (sra + dra - sada)/sr + sr * da_ + dr * sa_ + 255) >> 8));
+						        System.Math.Min(sa * (sra + dra - sada)/sr + sr * da_ + dr * sa_ + 255, 0xffff)) >> 8));
 					    da = (byte) (sa + da - ((sa * da + 255) >> 8));
 					    // pre-mult output
                         dst[dstOffset + 2 * i] = dr;
