@@ -63,11 +63,12 @@ namespace MivaFen.Render.Xamarin.Android
 						var alphaProduct = srcAlpha * dstAlpha;
 						// If the scaled sum is at or below alphaProduct the burn term is zero and
 						// only the two cross terms remain. Otherwise the burn term divides by
-						// srcRed, which is never 0 on that path because the sum would then be at
-						// most alphaProduct. The >>8 brings the 16-bit sum back to a byte.
-						dstRed = (byte)((srcRedScaled + dstRedScaled <= alphaProduct ? srcRed * invDstAlpha + dstRed * invSrcAlpha : srcAlpha * (srcRedScaled + dstRedScaled - alphaProduct) / srcRed + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255) >> 8);
-						dstGreen = (byte)((srcGreenScaled + dstGreenScaled <= alphaProduct ? srcGreen * invDstAlpha + dstGreen * invSrcAlpha : srcAlpha * (srcGreenScaled + dstGreenScaled - alphaProduct) / srcGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255) >> 8);
-						dstBlue = (byte)((srcBlueScaled + dstBlueScaled <= alphaProduct ? srcBlue * invDstAlpha + dstBlue * invSrcAlpha : srcAlpha * (srcBlueScaled + dstBlueScaled - alphaProduct) / srcBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255) >> 8);
+						// srcRed, which is never 0 on that path because a zero srcRed takes the
+						// first branch. The >>8 brings the 16-bit sum, capped at 0xFFFF, back to
+						// a byte.
+						dstRed = (byte)((srcRed == 0 || srcRedScaled + dstRedScaled <= alphaProduct ? srcRed * invDstAlpha + dstRed * invSrcAlpha : System.Math.Min(srcAlpha * (srcRedScaled + dstRedScaled - alphaProduct) / srcRed + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255, 0xffff)) >> 8);
+						dstGreen = (byte)((srcGreen == 0 || srcGreenScaled + dstGreenScaled <= alphaProduct ? srcGreen * invDstAlpha + dstGreen * invSrcAlpha : System.Math.Min(srcAlpha * (srcGreenScaled + dstGreenScaled - alphaProduct) / srcGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255, 0xffff)) >> 8);
+						dstBlue = (byte)((srcBlue == 0 || srcBlueScaled + dstBlueScaled <= alphaProduct ? srcBlue * invDstAlpha + dstBlue * invSrcAlpha : System.Math.Min(srcAlpha * (srcBlueScaled + dstBlueScaled - alphaProduct) / srcBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255, 0xffff)) >> 8);
 						// Union of alphas: sa + da - sa*da/255, e.g. 128 and 128 give 192.
 						dstAlpha = (byte)(srcAlpha + dstAlpha - (srcAlpha * dstAlpha + 255 >> 8));
 						// Shifting alpha into bit 24 can set the sign bit; the sum still packs the
@@ -113,9 +114,9 @@ namespace MivaFen.Render.Xamarin.Android
 						var srcGreenScaled = srcGreen * dstAlpha;
 						var srcBlueScaled = srcBlue * dstAlpha;
 						var alphaProduct = srcAlpha * dstAlpha;
-						dstRed = (byte)((srcRedScaled + dstRedScaled <= alphaProduct ? srcRed * invDstAlpha + dstRed * invSrcAlpha : srcAlpha * (srcRedScaled + dstRedScaled - alphaProduct) / srcRed + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255) >> 8);
-						dstGreen = (byte)((srcGreenScaled + dstGreenScaled <= alphaProduct ? srcGreen * invDstAlpha + dstGreen * invSrcAlpha : srcAlpha * (srcGreenScaled + dstGreenScaled - alphaProduct) / srcGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255) >> 8);
-						dstBlue = (byte)((srcBlueScaled + dstBlueScaled <= alphaProduct ? srcBlue * invDstAlpha + dstBlue * invSrcAlpha : srcAlpha * (srcBlueScaled + dstBlueScaled - alphaProduct) / srcBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255) >> 8);
+						dstRed = (byte)((srcRed == 0 || srcRedScaled + dstRedScaled <= alphaProduct ? srcRed * invDstAlpha + dstRed * invSrcAlpha : System.Math.Min(srcAlpha * (srcRedScaled + dstRedScaled - alphaProduct) / srcRed + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255, 0xffff)) >> 8);
+						dstGreen = (byte)((srcGreen == 0 || srcGreenScaled + dstGreenScaled <= alphaProduct ? srcGreen * invDstAlpha + dstGreen * invSrcAlpha : System.Math.Min(srcAlpha * (srcGreenScaled + dstGreenScaled - alphaProduct) / srcGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255, 0xffff)) >> 8);
+						dstBlue = (byte)((srcBlue == 0 || srcBlueScaled + dstBlueScaled <= alphaProduct ? srcBlue * invDstAlpha + dstBlue * invSrcAlpha : System.Math.Min(srcAlpha * (srcBlueScaled + dstBlueScaled - alphaProduct) / srcBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255, 0xffff)) >> 8);
 						dstAlpha = (byte)(srcAlpha + dstAlpha - (srcAlpha * dstAlpha + 255 >> 8));
 						destination[destinationOffset + i] = (dstAlpha << 24) + (dstRed << 16) + (dstGreen << 8) + dstBlue;
 					}
@@ -166,9 +167,9 @@ namespace MivaFen.Render.Xamarin.Android
 						var srcGreenScaled = srcGreen * dstAlpha;
 						var srcBlueScaled = srcBlue * dstAlpha;
 						var alphaProduct = srcAlpha * dstAlpha;
-						dstRed = (byte)((srcRedScaled + dstRedScaled <= alphaProduct ? srcRed * invDstAlpha + dstRed * invSrcAlpha : srcAlpha * (srcRedScaled + dstRedScaled - alphaProduct) / srcRed + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255) >> 8);
-						dstGreen = (byte)((srcGreenScaled + dstGreenScaled <= alphaProduct ? srcGreen * invDstAlpha + dstGreen * invSrcAlpha : srcAlpha * (srcGreenScaled + dstGreenScaled - alphaProduct) / srcGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255) >> 8);
-						dstBlue = (byte)((srcBlueScaled + dstBlueScaled <= alphaProduct ? srcBlue * invDstAlpha + dstBlue * invSrcAlpha : srcAlpha * (srcBlueScaled + dstBlueScaled - alphaProduct) / srcBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255) >> 8);
+						dstRed = (byte)((srcRed == 0 || srcRedScaled + dstRedScaled <= alphaProduct ? srcRed * invDstAlpha + dstRed * invSrcAlpha : System.Math.Min(srcAlpha * (srcRedScaled + dstRedScaled - alphaProduct) / srcRed + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255, 0xffff)) >> 8);
+						dstGreen = (byte)((srcGreen == 0 || srcGreenScaled + dstGreenScaled <= alphaProduct ? srcGreen * invDstAlpha + dstGreen * invSrcAlpha : System.Math.Min(srcAlpha * (srcGreenScaled + dstGreenScaled - alphaProduct) / srcGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255, 0xffff)) >> 8);
+						dstBlue = (byte)((srcBlue == 0 || srcBlueScaled + dstBlueScaled <= alphaProduct ? srcBlue * invDstAlpha + dstBlue * invSrcAlpha : System.Math.Min(srcAlpha * (srcBlueScaled + dstBlueScaled - alphaProduct) / srcBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255, 0xffff)) >> 8);
 						dstAlpha = (byte)(srcAlpha + dstAlpha - (srcAlpha * dstAlpha + 255 >> 8));
 						destination[destinationOffset + 4 * i] = dstRed;
 						destination[destinationOffset + 4 * i + 1] = dstGreen;
@@ -214,9 +215,9 @@ namespace MivaFen.Render.Xamarin.Android
 						var srcGreenScaled = srcGreen * dstAlpha;
 						var srcBlueScaled = srcBlue * dstAlpha;
 						var alphaProduct = srcAlpha * dstAlpha;
-						dstRed = (byte)((srcRedScaled + dstRedScaled <= alphaProduct ? srcRed * invDstAlpha + dstRed * invSrcAlpha : srcAlpha * (srcRedScaled + dstRedScaled - alphaProduct) / srcRed + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255) >> 8);
-						dstGreen = (byte)((srcGreenScaled + dstGreenScaled <= alphaProduct ? srcGreen * invDstAlpha + dstGreen * invSrcAlpha : srcAlpha * (srcGreenScaled + dstGreenScaled - alphaProduct) / srcGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255) >> 8);
-						dstBlue = (byte)((srcBlueScaled + dstBlueScaled <= alphaProduct ? srcBlue * invDstAlpha + dstBlue * invSrcAlpha : srcAlpha * (srcBlueScaled + dstBlueScaled - alphaProduct) / srcBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255) >> 8);
+						dstRed = (byte)((srcRed == 0 || srcRedScaled + dstRedScaled <= alphaProduct ? srcRed * invDstAlpha + dstRed * invSrcAlpha : System.Math.Min(srcAlpha * (srcRedScaled + dstRedScaled - alphaProduct) / srcRed + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255, 0xffff)) >> 8);
+						dstGreen = (byte)((srcGreen == 0 || srcGreenScaled + dstGreenScaled <= alphaProduct ? srcGreen * invDstAlpha + dstGreen * invSrcAlpha : System.Math.Min(srcAlpha * (srcGreenScaled + dstGreenScaled - alphaProduct) / srcGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255, 0xffff)) >> 8);
+						dstBlue = (byte)((srcBlue == 0 || srcBlueScaled + dstBlueScaled <= alphaProduct ? srcBlue * invDstAlpha + dstBlue * invSrcAlpha : System.Math.Min(srcAlpha * (srcBlueScaled + dstBlueScaled - alphaProduct) / srcBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255, 0xffff)) >> 8);
 						dstAlpha = (byte)(srcAlpha + dstAlpha - (srcAlpha * dstAlpha + 255 >> 8));
 						destination[destinationOffset + 4 * i] = dstRed;
 						destination[destinationOffset + 4 * i + 1] = dstGreen;
@@ -442,7 +443,7 @@ namespace MivaFen.Render.Xamarin.Android
 						var dstGrayScaled = dstGray * srcAlpha;
 						var srcGrayScaled = srcGray * dstAlpha;
 						var alphaProduct = srcAlpha * dstAlpha;
-						dstGray = (byte)((srcGrayScaled + dstGrayScaled <= alphaProduct ? srcGray * invDstAlpha + dstGray * invSrcAlpha : srcAlpha * (srcGrayScaled + dstGrayScaled - alphaProduct) / srcGray + srcGray * invDstAlpha + dstGray * invSrcAlpha + 255) >> 8);
+						dstGray = (byte)((srcGray == 0 || srcGrayScaled + dstGrayScaled <= alphaProduct ? srcGray * invDstAlpha + dstGray * invSrcAlpha : System.Math.Min(srcAlpha * (srcGrayScaled + dstGrayScaled - alphaProduct) / srcGray + srcGray * invDstAlpha + dstGray * invSrcAlpha + 255, 0xffff)) >> 8);
 						// Same alpha union as the colour layouts, written back into the second
 						// byte of the pixel.
 						dstAlpha = (byte)(srcAlpha + dstAlpha - (srcAlpha * dstAlpha + 255 >> 8));
@@ -481,7 +482,7 @@ namespace MivaFen.Render.Xamarin.Android
 						var dstGrayScaled = dstGray * srcAlpha;
 						var srcGrayScaled = srcGray * dstAlpha;
 						var alphaProduct = srcAlpha * dstAlpha;
-						dstGray = (byte)((srcGrayScaled + dstGrayScaled <= alphaProduct ? srcGray * invDstAlpha + dstGray * invSrcAlpha : srcAlpha * (srcGrayScaled + dstGrayScaled - alphaProduct) / srcGray + srcGray * invDstAlpha + dstGray * invSrcAlpha + 255) >> 8);
+						dstGray = (byte)((srcGray == 0 || srcGrayScaled + dstGrayScaled <= alphaProduct ? srcGray * invDstAlpha + dstGray * invSrcAlpha : System.Math.Min(srcAlpha * (srcGrayScaled + dstGrayScaled - alphaProduct) / srcGray + srcGray * invDstAlpha + dstGray * invSrcAlpha + 255, 0xffff)) >> 8);
 						dstAlpha = (byte)(srcAlpha + dstAlpha - (srcAlpha * dstAlpha + 255 >> 8));
 						destination[destinationOffset + 2 * i] = dstGray;
 						destination[destinationOffset + 2 * i + 1] = dstAlpha;
