@@ -58,9 +58,9 @@ namespace MivaFen.Render.Xamarin.Android
                         // non-overlapping parts contribute. Otherwise the excess is scaled by
                         // source alpha and divided by the source channel. Each result is shifted
                         // back to 8 bits.
-                        b6 = (byte)(((num4 + num <= num7) ? ((int)b2 * (int)b9 + (int)b6 * (int)b10) : ((int)b * (num4 + num - num7) / (int)b2 + (int)b2 * (int)b9 + (int)b6 * (int)b10 + 255)) >> 8);
-                        b7 = (byte)(((num5 + num2 <= num7) ? ((int)b3 * (int)b9 + (int)b7 * (int)b10) : ((int)b * (num5 + num2 - num7) / (int)b3 + (int)b3 * (int)b9 + (int)b7 * (int)b10 + 255)) >> 8);
-                        b8 = (byte)(((num6 + num3 <= num7) ? ((int)b4 * (int)b9 + (int)b8 * (int)b10) : ((int)b * (num6 + num3 - num7) / (int)b4 + (int)b4 * (int)b9 + (int)b8 * (int)b10 + 255)) >> 8);
+                        b6 = (byte)(((b2 == 0 || num4 + num <= num7) ? ((int)b2 * (int)b9 + (int)b6 * (int)b10) : System.Math.Min((int)b * (num4 + num - num7) / (int)b2 + (int)b2 * (int)b9 + (int)b6 * (int)b10 + 255, 0xffff)) >> 8);
+                        b7 = (byte)(((b3 == 0 || num5 + num2 <= num7) ? ((int)b3 * (int)b9 + (int)b7 * (int)b10) : System.Math.Min((int)b * (num5 + num2 - num7) / (int)b3 + (int)b3 * (int)b9 + (int)b7 * (int)b10 + 255, 0xffff)) >> 8);
+                        b8 = (byte)(((b4 == 0 || num6 + num3 <= num7) ? ((int)b4 * (int)b9 + (int)b8 * (int)b10) : System.Math.Min((int)b * (num6 + num3 - num7) / (int)b4 + (int)b4 * (int)b9 + (int)b8 * (int)b10 + 255, 0xffff)) >> 8);
                         // Result alpha is the union of the two alphas. For example, 128 and 128
                         // give 256 - 64 = 192.
                         b5 = (byte)((int)b + (int)b5 - ((int)b * (int)b5 + 255 >> 8));
@@ -107,9 +107,9 @@ namespace MivaFen.Render.Xamarin.Android
                         int num5 = (int)b2 * (int)b5;
                         int num6 = (int)b3 * (int)b5;
                         int num7 = (int)b4 * (int)b5;
-                        b6 = (byte)(((num4 + num <= num7) ? ((int)b * (int)b9 + (int)b6 * (int)b10) : ((int)b4 * (num4 + num - num7) / (int)b + (int)b * (int)b9 + (int)b6 * (int)b10 + 255)) >> 8);
-                        b7 = (byte)(((num5 + num2 <= num7) ? ((int)b2 * (int)b9 + (int)b7 * (int)b10) : ((int)b4 * (num5 + num2 - num7) / (int)b2 + (int)b2 * (int)b9 + (int)b7 * (int)b10 + 255)) >> 8);
-                        b8 = (byte)(((num6 + num3 <= num7) ? ((int)b3 * (int)b9 + (int)b8 * (int)b10) : ((int)b4 * (num6 + num3 - num7) / (int)b3 + (int)b3 * (int)b9 + (int)b8 * (int)b10 + 255)) >> 8);
+                        b6 = (byte)(((b == 0 || num4 + num <= num7) ? ((int)b * (int)b9 + (int)b6 * (int)b10) : System.Math.Min((int)b4 * (num4 + num - num7) / (int)b + (int)b * (int)b9 + (int)b6 * (int)b10 + 255, 0xffff)) >> 8);
+                        b7 = (byte)(((b2 == 0 || num5 + num2 <= num7) ? ((int)b2 * (int)b9 + (int)b7 * (int)b10) : System.Math.Min((int)b4 * (num5 + num2 - num7) / (int)b2 + (int)b2 * (int)b9 + (int)b7 * (int)b10 + 255, 0xffff)) >> 8);
+                        b8 = (byte)(((b3 == 0 || num6 + num3 <= num7) ? ((int)b3 * (int)b9 + (int)b8 * (int)b10) : System.Math.Min((int)b4 * (num6 + num3 - num7) / (int)b3 + (int)b3 * (int)b9 + (int)b8 * (int)b10 + 255, 0xffff)) >> 8);
                         b5 = (byte)((int)b4 + (int)b5 - ((int)b4 * (int)b5 + 255 >> 8));
                         lastManager[fontAvailable + i] = ((int)b5 << 24) + ((int)b6 << 16) + ((int)b7 << 8) + (int)b8;
                     }
@@ -151,9 +151,9 @@ namespace MivaFen.Render.Xamarin.Android
                         int num5 = (int)b2 * (int)b8;
                         int num6 = (int)b3 * (int)b8;
                         int num7 = (int)b4 * (int)b8;
-                        b5 = (byte)(((num4 + num <= num7) ? ((int)b * (int)b9 + (int)b5 * (int)b10) : ((int)b4 * (num4 + num - num7) / (int)b + (int)b * (int)b9 + (int)b5 * (int)b10 + 255)) >> 8);
-                        b6 = (byte)(((num5 + num2 <= num7) ? ((int)b2 * (int)b9 + (int)b6 * (int)b10) : ((int)b4 * (num5 + num2 - num7) / (int)b2 + (int)b2 * (int)b9 + (int)b6 * (int)b10 + 255)) >> 8);
-                        b7 = (byte)(((num6 + num3 <= num7) ? ((int)b3 * (int)b9 + (int)b7 * (int)b10) : ((int)b4 * (num6 + num3 - num7) / (int)b3 + (int)b3 * (int)b9 + (int)b7 * (int)b10 + 255)) >> 8);
+                        b5 = (byte)(((b == 0 || num4 + num <= num7) ? ((int)b * (int)b9 + (int)b5 * (int)b10) : System.Math.Min((int)b4 * (num4 + num - num7) / (int)b + (int)b * (int)b9 + (int)b5 * (int)b10 + 255, 0xffff)) >> 8);
+                        b6 = (byte)(((b2 == 0 || num5 + num2 <= num7) ? ((int)b2 * (int)b9 + (int)b6 * (int)b10) : System.Math.Min((int)b4 * (num5 + num2 - num7) / (int)b2 + (int)b2 * (int)b9 + (int)b6 * (int)b10 + 255, 0xffff)) >> 8);
+                        b7 = (byte)(((b3 == 0 || num6 + num3 <= num7) ? ((int)b3 * (int)b9 + (int)b7 * (int)b10) : System.Math.Min((int)b4 * (num6 + num3 - num7) / (int)b3 + (int)b3 * (int)b9 + (int)b7 * (int)b10 + 255, 0xffff)) >> 8);
                         b8 = (byte)((int)b4 + (int)b8 - ((int)b4 * (int)b8 + 255 >> 8));
                         lastManager[fontAvailable + 4 * i] = b5;
                         lastManager[fontAvailable + 4 * i + 1] = b6;
@@ -197,9 +197,9 @@ namespace MivaFen.Render.Xamarin.Android
                         int num5 = (int)b2 * (int)b8;
                         int num6 = (int)b3 * (int)b8;
                         int num7 = (int)b4 * (int)b8;
-                        b5 = (byte)(((num4 + num <= num7) ? ((int)b * (int)b9 + (int)b5 * (int)b10) : ((int)b4 * (num4 + num - num7) / (int)b + (int)b * (int)b9 + (int)b5 * (int)b10 + 255)) >> 8);
-                        b6 = (byte)(((num5 + num2 <= num7) ? ((int)b2 * (int)b9 + (int)b6 * (int)b10) : ((int)b4 * (num5 + num2 - num7) / (int)b2 + (int)b2 * (int)b9 + (int)b6 * (int)b10 + 255)) >> 8);
-                        b7 = (byte)(((num6 + num3 <= num7) ? ((int)b3 * (int)b9 + (int)b7 * (int)b10) : ((int)b4 * (num6 + num3 - num7) / (int)b3 + (int)b3 * (int)b9 + (int)b7 * (int)b10 + 255)) >> 8);
+                        b5 = (byte)(((b == 0 || num4 + num <= num7) ? ((int)b * (int)b9 + (int)b5 * (int)b10) : System.Math.Min((int)b4 * (num4 + num - num7) / (int)b + (int)b * (int)b9 + (int)b5 * (int)b10 + 255, 0xffff)) >> 8);
+                        b6 = (byte)(((b2 == 0 || num5 + num2 <= num7) ? ((int)b2 * (int)b9 + (int)b6 * (int)b10) : System.Math.Min((int)b4 * (num5 + num2 - num7) / (int)b2 + (int)b2 * (int)b9 + (int)b6 * (int)b10 + 255, 0xffff)) >> 8);
+                        b7 = (byte)(((b3 == 0 || num6 + num3 <= num7) ? ((int)b3 * (int)b9 + (int)b7 * (int)b10) : System.Math.Min((int)b4 * (num6 + num3 - num7) / (int)b3 + (int)b3 * (int)b9 + (int)b7 * (int)b10 + 255, 0xffff)) >> 8);
                         b8 = (byte)((int)b4 + (int)b8 - ((int)b4 * (int)b8 + 255 >> 8));
                         lastManager[fontAvailable + 4 * i] = b5;
                         lastManager[fontAvailable + 4 * i + 1] = b6;
@@ -397,7 +397,7 @@ namespace MivaFen.Render.Xamarin.Android
                         int num = (int)b3 * (int)b2;
                         int num2 = (int)b * (int)b4;
                         int num3 = (int)b2 * (int)b4;
-                        b3 = (byte)(((num2 + num <= num3) ? ((int)b * (int)b5 + (int)b3 * (int)b6) : ((int)b2 * (num2 + num - num3) / (int)b + (int)b * (int)b5 + (int)b3 * (int)b6 + 255)) >> 8);
+                        b3 = (byte)(((b == 0 || num2 + num <= num3) ? ((int)b * (int)b5 + (int)b3 * (int)b6) : System.Math.Min((int)b2 * (num2 + num - num3) / (int)b + (int)b * (int)b5 + (int)b3 * (int)b6 + 255, 0xffff)) >> 8);
                         // Alpha union, computed the same way as in the colour overloads.
                         b4 = (byte)((int)b2 + (int)b4 - ((int)b2 * (int)b4 + 255 >> 8));
                         lastManager[fontAvailable + 2 * i] = b3;
@@ -431,7 +431,7 @@ namespace MivaFen.Render.Xamarin.Android
                         int num = (int)b4 * (int)b2;
                         int num2 = (int)b3 * (int)b5;
                         int num3 = (int)b2 * (int)b5;
-                        b4 = (byte)(((num2 + num <= num3) ? ((int)b3 * (int)b6 + (int)b4 * (int)b7) : ((int)b2 * (num2 + num - num3) / (int)b3 + (int)b3 * (int)b6 + (int)b4 * (int)b7 + 255)) >> 8);
+                        b4 = (byte)(((b3 == 0 || num2 + num <= num3) ? ((int)b3 * (int)b6 + (int)b4 * (int)b7) : System.Math.Min((int)b2 * (num2 + num - num3) / (int)b3 + (int)b3 * (int)b6 + (int)b4 * (int)b7 + 255, 0xffff)) >> 8);
                         b5 = (byte)((int)b2 + (int)b5 - ((int)b2 * (int)b5 + 255 >> 8));
                         lastManager[fontAvailable + 2 * i] = b4;
                         lastManager[fontAvailable + 2 * i + 1] = b5;
