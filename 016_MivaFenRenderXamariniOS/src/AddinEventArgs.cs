@@ -113,19 +113,19 @@ namespace MivaFen.Render.Xamarin.iOS
 
                 dr =
                     (byte)
-                        (((p6 + p3 <= p9)
+                        (((sr1 == 0 || p6 + p3 <= p9)
                             ? sr1 * p1 + dr * p2
-                            : sa * (p6 + p3 - p9) / sr1 + sr1 * p1 + dr * p2 + 0xFF) >> 8);
+                            : System.Math.Min(sa * (p6 + p3 - p9) / sr1 + sr1 * p1 + dr * p2 + 0xFF, 0xffff)) >> 8);
                 dg =
                     (byte)
-                        (((p7 + p4 <= p9)
+                        (((sg1 == 0 || p7 + p4 <= p9)
                             ? sg1 * p1 + dg * p2
-                            : sa * (p7 + p4 - p9) / sg1 + sg1 * p1 + dg * p2 + 0xFF) >> 8);
+                            : System.Math.Min(sa * (p7 + p4 - p9) / sg1 + sg1 * p1 + dg * p2 + 0xFF, 0xffff)) >> 8);
                 db =
                     (byte)
-                        (((p8 + p5 <= p9)
+                        (((sb1 == 0 || p8 + p5 <= p9)
                             ? sb1 * p1 + db * p2
-                            : sa * (p8 + p5 - p9) / sb1 + sb1 * p1 + db * p2 + 0xFF) >> 8);
+                            : System.Math.Min(sa * (p8 + p5 - p9) / sb1 + sb1 * p1 + db * p2 + 0xFF, 0xffff)) >> 8);
                 da = (byte)(sa + da - ((sa * da + 0xff) >> 8));
 
                 destination[destinationOffset + i] = (da << 24) + (dr << 16) + (dg << 8) + db;
@@ -217,19 +217,19 @@ namespace MivaFen.Render.Xamarin.iOS
 
                 dr =
                     (byte)
-                        (((p6 + p3 <= p9)
+                        (((sr1 == 0 || p6 + p3 <= p9)
                             ? sr1 * p1 + dr * p2
-                            : sa * (p6 + p3 - p9) / sr1 + sr1 * p1 + dr * p2 + 0xFF) >> 8);
+                            : System.Math.Min(sa * (p6 + p3 - p9) / sr1 + sr1 * p1 + dr * p2 + 0xFF, 0xffff)) >> 8);
                 dg =
                     (byte)
-                        (((p7 + p4 <= p9)
+                        (((sg1 == 0 || p7 + p4 <= p9)
                             ? sg1 * p1 + dg * p2
-                            : sa * (p7 + p4 - p9) / sg1 + sg1 * p1 + dg * p2 + 0xFF) >> 8);
+                            : System.Math.Min(sa * (p7 + p4 - p9) / sg1 + sg1 * p1 + dg * p2 + 0xFF, 0xffff)) >> 8);
                 db =
                     (byte)
-                        (((p8 + p5 <= p9)
+                        (((sb1 == 0 || p8 + p5 <= p9)
                             ? sb1 * p1 + db * p2
-                            : sa * (p8 + p5 - p9) / sb1 + sb1 * p1 + db * p2 + 0xFF) >> 8);
+                            : System.Math.Min(sa * (p8 + p5 - p9) / sb1 + sb1 * p1 + db * p2 + 0xFF, 0xffff)) >> 8);
                 da = (byte)(sa + da - ((sa * da + 0xff) >> 8));
 
                 destination[destinationOffset + (i * 4)] = dr;
