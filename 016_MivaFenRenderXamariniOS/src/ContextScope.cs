@@ -72,7 +72,7 @@ namespace MivaFen.Render.Xamarin.iOS
 						// current_a * previous_a. All three are int products of two bytes, at most
 						// 65025, so the sum cannot overflow. Only above that threshold does the
 						// burn term contribute anything.
-						if (preMultBgRed + preMultRed > preMultBgAlpha)
+						if (current_r != 0 && preMultBgRed + preMultRed > preMultBgAlpha)
 						{
 							// Color-burn term for one channel. current_a is multiplied in before
 							// dividing by current_r because integer division runs left to right,
@@ -81,10 +81,10 @@ namespace MivaFen.Render.Xamarin.iOS
 							// 128 with alpha 255. The excess is 32640 + 51000 - 65025 = 18615, and
 							// 255 * 18615 / 128 = 37084. Both weighted terms are 0, so (37084 +
 							// 255) >> 8 = 145, which is about 255 * (1 - 55/128).
-							previous_r = unchecked((byte)(((current_a * (preMultBgRed + preMultRed - preMultBgAlpha) / current_r) +
+							previous_r = unchecked((byte)(System.Math.Min((current_a * (preMultBgRed + preMultRed - preMultBgAlpha) / current_r) +
 								(current_r * compBgRed) +
 								(previous_r * compSrcAlpha) +
-								0x00FF) >> 8));
+								0x00FF, 0xffff) >> 8));
 						}
 						else
 						{
@@ -94,24 +94,24 @@ namespace MivaFen.Render.Xamarin.iOS
 							previous_r = unchecked((byte)(((current_r * compBgRed) + (previous_r * compSrcAlpha)) >> 8));
 						}
 
-						if (preMultBgGreen + preMultGreen > preMultBgAlpha)
+						if (current_g != 0 && preMultBgGreen + preMultGreen > preMultBgAlpha)
 						{
-							previous_g = unchecked((byte)(((current_a * (preMultBgGreen + preMultGreen - preMultBgAlpha) / current_g) +
+							previous_g = unchecked((byte)(System.Math.Min((current_a * (preMultBgGreen + preMultGreen - preMultBgAlpha) / current_g) +
 								(current_g * compBgRed) +
 								(previous_g * compSrcAlpha) +
-								0x00FF) >> 8));
+								0x00FF, 0xffff) >> 8));
 						}
 						else
 						{
 							previous_g = unchecked((byte)(((current_g * compBgRed) + (previous_g * compSrcAlpha)) >> 8));
 						}
 
-						if (preMultBgBlue + preMultBlue > preMultBgAlpha)
+						if (current_b != 0 && preMultBgBlue + preMultBlue > preMultBgAlpha)
 						{
-							previous_b = unchecked((byte)(((current_a * (preMultBgBlue + preMultBlue - preMultBgAlpha) / current_b) +
+							previous_b = unchecked((byte)(System.Math.Min((current_a * (preMultBgBlue + preMultBlue - preMultBgAlpha) / current_b) +
 								(current_b * compBgRed) +
 								(previous_b * compSrcAlpha) +
-								0x00FF) >> 8));
+								0x00FF, 0xffff) >> 8));
 						}
 						else
 						{
@@ -178,36 +178,36 @@ namespace MivaFen.Render.Xamarin.iOS
 						var preMultBgBlue = current_b * previous_a;
 						var preMultBgAlpha = current_a * previous_a;
 
-						if (preMultBgRed + preMultRed > preMultBgAlpha)
+						if (current_r != 0 && preMultBgRed + preMultRed > preMultBgAlpha)
 						{
-							previous_r = unchecked((byte)(((current_a * (preMultBgRed + preMultRed - preMultBgAlpha) / current_r) +
+							previous_r = unchecked((byte)(System.Math.Min((current_a * (preMultBgRed + preMultRed - preMultBgAlpha) / current_r) +
 								(current_r * compBgRed) +
 								(previous_r * compSrcAlpha) +
-								0x00FF) >> 8));
+								0x00FF, 0xffff) >> 8));
 						}
 						else
 						{
 							previous_r = unchecked((byte)(((current_r * compBgRed) + (previous_r * compSrcAlpha)) >> 8));
 						}
 
-						if (preMultBgGreen + preMultGreen > preMultBgAlpha)
+						if (current_g != 0 && preMultBgGreen + preMultGreen > preMultBgAlpha)
 						{
-							previous_g = unchecked((byte)(((current_a * (preMultBgGreen + preMultGreen - preMultBgAlpha) / current_g) +
+							previous_g = unchecked((byte)(System.Math.Min((current_a * (preMultBgGreen + preMultGreen - preMultBgAlpha) / current_g) +
 								(current_g * compBgRed) +
 								(previous_g * compSrcAlpha) +
-								0x00FF) >> 8));
+								0x00FF, 0xffff) >> 8));
 						}
 						else
 						{
 							previous_g = unchecked((byte)(((current_g * compBgRed) + (previous_g * compSrcAlpha)) >> 8));
 						}
 
-						if (preMultBgBlue + preMultBlue > preMultBgAlpha)
+						if (current_b != 0 && preMultBgBlue + preMultBlue > preMultBgAlpha)
 						{
-							previous_b = unchecked((byte)(((current_a * (preMultBgBlue + preMultBlue - preMultBgAlpha) / current_b) +
+							previous_b = unchecked((byte)(System.Math.Min((current_a * (preMultBgBlue + preMultBlue - preMultBgAlpha) / current_b) +
 								(current_b * compBgRed) +
 								(previous_b * compSrcAlpha) +
-								0x00FF) >> 8));
+								0x00FF, 0xffff) >> 8));
 						}
 						else
 						{
@@ -268,36 +268,36 @@ namespace MivaFen.Render.Xamarin.iOS
 						var preMultBgBlue = current_b * previous_a;
 						var preMultBgAlpha = current_a * previous_a;
 
-						if (preMultBgRed + preMultRed > preMultBgAlpha)
+						if (current_r != 0 && preMultBgRed + preMultRed > preMultBgAlpha)
 						{
-							previous_r = unchecked((byte)(((current_a * (preMultBgRed + preMultRed - preMultBgAlpha) / current_r) +
+							previous_r = unchecked((byte)(System.Math.Min((current_a * (preMultBgRed + preMultRed - preMultBgAlpha) / current_r) +
 								(current_r * compBgRed) +
 								(previous_r * compSrcAlpha) +
-								0x00FF) >> 8));
+								0x00FF, 0xffff) >> 8));
 						}
 						else
 						{
 							previous_r = unchecked((byte)(((current_r * compBgRed) + (previous_r * compSrcAlpha)) >> 8));
 						}
 
-						if (preMultBgGreen + preMultGreen > preMultBgAlpha)
+						if (current_g != 0 && preMultBgGreen + preMultGreen > preMultBgAlpha)
 						{
-							previous_g = unchecked((byte)(((current_a * (preMultBgGreen + preMultGreen - preMultBgAlpha) / current_g) +
+							previous_g = unchecked((byte)(System.Math.Min((current_a * (preMultBgGreen + preMultGreen - preMultBgAlpha) / current_g) +
 								(current_g * compBgRed) +
 								(previous_g * compSrcAlpha) +
-								0x00FF) >> 8));
+								0x00FF, 0xffff) >> 8));
 						}
 						else
 						{
 							previous_g = unchecked((byte)(((current_g * compBgRed) + (previous_g * compSrcAlpha)) >> 8));
 						}
 
-						if (preMultBgBlue + preMultBlue > preMultBgAlpha)
+						if (current_b != 0 && preMultBgBlue + preMultBlue > preMultBgAlpha)
 						{
-							previous_b = unchecked((byte)(((current_a * (preMultBgBlue + preMultBlue - preMultBgAlpha) / current_b) +
+							previous_b = unchecked((byte)(System.Math.Min((current_a * (preMultBgBlue + preMultBlue - preMultBgAlpha) / current_b) +
 								(current_b * compBgRed) +
 								(previous_b * compSrcAlpha) +
-								0x00FF) >> 8));
+								0x00FF, 0xffff) >> 8));
 						}
 						else
 						{
@@ -357,36 +357,36 @@ namespace MivaFen.Render.Xamarin.iOS
 						var preMultBgBlue = current_b * previous_a;
 						var preMultBgAlpha = current_a * previous_a;
 
-						if (preMultBgRed + preMultRed > preMultBgAlpha)
+						if (current_r != 0 && preMultBgRed + preMultRed > preMultBgAlpha)
 						{
-							previous_r = unchecked((byte)(((current_a * (preMultBgRed + preMultRed - preMultBgAlpha) / current_r) +
+							previous_r = unchecked((byte)(System.Math.Min((current_a * (preMultBgRed + preMultRed - preMultBgAlpha) / current_r) +
 								(current_r * compBgRed) +
 								(previous_r * compSrcAlpha) +
-								0x00FF) >> 8));
+								0x00FF, 0xffff) >> 8));
 						}
 						else
 						{
 							previous_r = unchecked((byte)(((current_r * compBgRed) + (previous_r * compSrcAlpha)) >> 8));
 						}
 
-						if (preMultBgGreen + preMultGreen > preMultBgAlpha)
+						if (current_g != 0 && preMultBgGreen + preMultGreen > preMultBgAlpha)
 						{
-							previous_g = unchecked((byte)(((current_a * (preMultBgGreen + preMultGreen - preMultBgAlpha) / current_g) +
+							previous_g = unchecked((byte)(System.Math.Min((current_a * (preMultBgGreen + preMultGreen - preMultBgAlpha) / current_g) +
 								(current_g * compBgRed) +
 								(previous_g * compSrcAlpha) +
-								0x00FF) >> 8));
+								0x00FF, 0xffff) >> 8));
 						}
 						else
 						{
 							previous_g = unchecked((byte)(((current_g * compBgRed) + (previous_g * compSrcAlpha)) >> 8));
 						}
 
-						if (preMultBgBlue + preMultBlue > preMultBgAlpha)
+						if (current_b != 0 && preMultBgBlue + preMultBlue > preMultBgAlpha)
 						{
-							previous_b = unchecked((byte)(((current_a * (preMultBgBlue + preMultBlue - preMultBgAlpha) / current_b) +
+							previous_b = unchecked((byte)(System.Math.Min((current_a * (preMultBgBlue + preMultBlue - preMultBgAlpha) / current_b) +
 								(current_b * compBgRed) +
 								(previous_b * compSrcAlpha) +
-								0x00FF) >> 8));
+								0x00FF, 0xffff) >> 8));
 						}
 						else
 						{
@@ -721,12 +721,12 @@ namespace MivaFen.Render.Xamarin.iOS
 						var preMultBgGray = current_gray * previous_a;
 						var preMultBgAlpha = current_a * previous_a;
 
-						if (preMultBgGray + preMultGray > preMultBgAlpha)
+						if (current_gray != 0 && preMultBgGray + preMultGray > preMultBgAlpha)
 						{
-							previous_gray = unchecked((byte)(((current_a * (preMultBgGray + preMultGray - preMultBgAlpha) / current_gray) +
+							previous_gray = unchecked((byte)(System.Math.Min((current_a * (preMultBgGray + preMultGray - preMultBgAlpha) / current_gray) +
 								(current_gray * compBgRed) +
 								(previous_gray * compSrcAlpha) +
-								0x00FF) >> 8));
+								0x00FF, 0xffff) >> 8));
 						}
 						else
 						{
@@ -780,12 +780,12 @@ namespace MivaFen.Render.Xamarin.iOS
 						var preMultBgGray = current_gray * previous_a;
 						var preMultBgAlpha = current_a * previous_a;
 
-						if (preMultBgGray + preMultGray > preMultBgAlpha)
+						if (current_gray != 0 && preMultBgGray + preMultGray > preMultBgAlpha)
 						{
-							previous_gray = unchecked((byte)(((current_a * (preMultBgGray + preMultGray - preMultBgAlpha) / current_gray) +
+							previous_gray = unchecked((byte)(System.Math.Min((current_a * (preMultBgGray + preMultGray - preMultBgAlpha) / current_gray) +
 								(current_gray * compBgRed) +
 								(previous_gray * compSrcAlpha) +
-								0x00FF) >> 8));
+								0x00FF, 0xffff) >> 8));
 						}
 						else
 						{
