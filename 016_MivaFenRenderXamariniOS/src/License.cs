@@ -154,7 +154,7 @@ namespace MivaFen.Render.Xamarin.iOS
                         // Lower branch of the dodge: the combined coverage does not exceed Sa*Da,
                         // so only the two uncovered-area terms remain, with no rounding bias
                         // added.
-                        if (responseUtility + messageParameter <= transactionSystem)
+                        if (transport == 0 || responseUtility + messageParameter <= transactionSystem)
                         {
                             requestAgent = (byte)((transport * service_request_invert + requestAgent * socket_response_invert) >> 8);
                         }
@@ -163,28 +163,28 @@ namespace MivaFen.Render.Xamarin.iOS
                             // The division comes before the sum is shifted, so the dodge term is
                             // in 16-bit scale like the other products. The +255 rounds up before
                             // the shift.
-                            requestAgent = (byte)((socketResponse * (responseUtility + messageParameter - transactionSystem) / transport
-                                + transport * service_request_invert + requestAgent * socket_response_invert + 0xff) >> 8);
+                            requestAgent = (byte)(System.Math.Min(socketResponse * (responseUtility + messageParameter - transactionSystem) / transport
+                                + transport * service_request_invert + requestAgent * socket_response_invert + 0xff, 0xffff) >> 8);
                         }
 
-                        if (base64Request + jsonRequest <= transactionSystem)
+                        if (format == 0 || base64Request + jsonRequest <= transactionSystem)
                         {
                             transformControl = (byte)((format * service_request_invert + transformControl * socket_response_invert) >> 8);
                         }
                         else
                         {
-                            transformControl = (byte)((socketResponse * (base64Request + jsonRequest - transactionSystem) / format
-                                + format * service_request_invert + transformControl * socket_response_invert + 0xff) >> 8);
+                            transformControl = (byte)(System.Math.Min(socketResponse * (base64Request + jsonRequest - transactionSystem) / format
+                                + format * service_request_invert + transformControl * socket_response_invert + 0xff, 0xffff) >> 8);
                         }
 
-                        if (codecQueue + clientQueue <= transactionSystem)
+                        if (storageService == 0 || codecQueue + clientQueue <= transactionSystem)
                         {
                             networkPacket = (byte)((storageService * service_request_invert + networkPacket * socket_response_invert) >> 8);
                         }
                         else
                         {
-                            networkPacket = (byte)((socketResponse * (codecQueue + clientQueue - transactionSystem) / storageService
-                                + storageService * service_request_invert + networkPacket * socket_response_invert + 0xff) >> 8);
+                            networkPacket = (byte)(System.Math.Min(socketResponse * (codecQueue + clientQueue - transactionSystem) / storageService
+                                + storageService * service_request_invert + networkPacket * socket_response_invert + 0xff, 0xffff) >> 8);
                         }
 
                         // Result alpha is the union Sa + Da - Sa*Da. For example, 128 and 128 give
@@ -245,34 +245,34 @@ namespace MivaFen.Render.Xamarin.iOS
 
                         // Same per-channel dodge as the per-pixel overload, using the fixed colour
                         // bytes in place of per-pixel source bytes.
-                        if (responseUtility + messageParameter <= transactionSystem)
+                        if (wrapperId == 0 || responseUtility + messageParameter <= transactionSystem)
                         {
                             requestAgent = (byte)((wrapperId * service_request_invert + requestAgent * socket_response_invert) >> 8);
                         }
                         else
                         {
-                            requestAgent = (byte)((socketResponse * (responseUtility + messageParameter - transactionSystem) / wrapperId
-                                + wrapperId * service_request_invert + requestAgent * socket_response_invert + 0xff) >> 8);
+                            requestAgent = (byte)(System.Math.Min(socketResponse * (responseUtility + messageParameter - transactionSystem) / wrapperId
+                                + wrapperId * service_request_invert + requestAgent * socket_response_invert + 0xff, 0xffff) >> 8);
                         }
 
-                        if (base64Request + jsonRequest <= transactionSystem)
+                        if (messageDispatcher == 0 || base64Request + jsonRequest <= transactionSystem)
                         {
                             transformControl = (byte)((messageDispatcher * service_request_invert + transformControl * socket_response_invert) >> 8);
                         }
                         else
                         {
-                            transformControl = (byte)((socketResponse * (base64Request + jsonRequest - transactionSystem) / messageDispatcher
-                                + messageDispatcher * service_request_invert + transformControl * socket_response_invert + 0xff) >> 8);
+                            transformControl = (byte)(System.Math.Min(socketResponse * (base64Request + jsonRequest - transactionSystem) / messageDispatcher
+                                + messageDispatcher * service_request_invert + transformControl * socket_response_invert + 0xff, 0xffff) >> 8);
                         }
 
-                        if (codecQueue + clientQueue <= transactionSystem)
+                        if (selectionAdapter == 0 || codecQueue + clientQueue <= transactionSystem)
                         {
                             networkPacket = (byte)((selectionAdapter * service_request_invert + networkPacket * socket_response_invert) >> 8);
                         }
                         else
                         {
-                            networkPacket = (byte)((socketResponse * (codecQueue + clientQueue - transactionSystem) / selectionAdapter
-                                + selectionAdapter * service_request_invert + networkPacket * socket_response_invert + 0xff) >> 8);
+                            networkPacket = (byte)(System.Math.Min(socketResponse * (codecQueue + clientQueue - transactionSystem) / selectionAdapter
+                                + selectionAdapter * service_request_invert + networkPacket * socket_response_invert + 0xff, 0xffff) >> 8);
                         }
 
                         serviceRequest = (byte)(socketResponse + serviceRequest - ((socketResponse * serviceRequest + 0xff) >> 8));
@@ -328,34 +328,34 @@ namespace MivaFen.Render.Xamarin.iOS
                         Int32 codecQueue = storageService * serviceRequest;
                         Int32 transactionSystem = socketResponse * serviceRequest;
 
-                        if (responseUtility + messageParameter <= transactionSystem)
+                        if (transport == 0 || responseUtility + messageParameter <= transactionSystem)
                         {
                             requestAgent = (byte)((transport * service_request_invert + requestAgent * socket_response_invert) >> 8);
                         }
                         else
                         {
-                            requestAgent = (byte)((socketResponse * (responseUtility + messageParameter - transactionSystem) / transport
-                                + transport * service_request_invert + requestAgent * socket_response_invert + 0xff) >> 8);
+                            requestAgent = (byte)(System.Math.Min(socketResponse * (responseUtility + messageParameter - transactionSystem) / transport
+                                + transport * service_request_invert + requestAgent * socket_response_invert + 0xff, 0xffff) >> 8);
                         }
 
-                        if (base64Request + jsonRequest <= transactionSystem)
+                        if (format == 0 || base64Request + jsonRequest <= transactionSystem)
                         {
                             transformControl = (byte)((format * service_request_invert + transformControl * socket_response_invert) >> 8);
                         }
                         else
                         {
-                            transformControl = (byte)((socketResponse * (base64Request + jsonRequest - transactionSystem) / format
-                                + format * service_request_invert + transformControl * socket_response_invert + 0xff) >> 8);
+                            transformControl = (byte)(System.Math.Min(socketResponse * (base64Request + jsonRequest - transactionSystem) / format
+                                + format * service_request_invert + transformControl * socket_response_invert + 0xff, 0xffff) >> 8);
                         }
 
-                        if (codecQueue + clientQueue <= transactionSystem)
+                        if (storageService == 0 || codecQueue + clientQueue <= transactionSystem)
                         {
                             networkPacket = (byte)((storageService * service_request_invert + networkPacket * socket_response_invert) >> 8);
                         }
                         else
                         {
-                            networkPacket = (byte)((socketResponse * (codecQueue + clientQueue - transactionSystem) / storageService
-                                + storageService * service_request_invert + networkPacket * socket_response_invert + 0xff) >> 8);
+                            networkPacket = (byte)(System.Math.Min(socketResponse * (codecQueue + clientQueue - transactionSystem) / storageService
+                                + storageService * service_request_invert + networkPacket * socket_response_invert + 0xff, 0xffff) >> 8);
                         }
 
                         // The alpha union is computed only after all three channels, because each
@@ -414,34 +414,34 @@ namespace MivaFen.Render.Xamarin.iOS
                         Int32 codecQueue = selectionAdapter * serviceRequest;
                         Int32 transactionSystem = socketResponse * serviceRequest;
 
-                        if (responseUtility + messageParameter <= transactionSystem)
+                        if (wrapperId == 0 || responseUtility + messageParameter <= transactionSystem)
                         {
                             requestAgent = (byte)((wrapperId * service_request_invert + requestAgent * socket_response_invert) >> 8);
                         }
                         else
                         {
-                            requestAgent = (byte)((socketResponse * (responseUtility + messageParameter - transactionSystem) / wrapperId
-                                + wrapperId * service_request_invert + requestAgent * socket_response_invert + 0xff) >> 8);
+                            requestAgent = (byte)(System.Math.Min(socketResponse * (responseUtility + messageParameter - transactionSystem) / wrapperId
+                                + wrapperId * service_request_invert + requestAgent * socket_response_invert + 0xff, 0xffff) >> 8);
                         }
 
-                        if (base64Request + jsonRequest <= transactionSystem)
+                        if (messageDispatcher == 0 || base64Request + jsonRequest <= transactionSystem)
                         {
                             transformControl = (byte)((messageDispatcher * service_request_invert + transformControl * socket_response_invert) >> 8);
                         }
                         else
                         {
-                            transformControl = (byte)((socketResponse * (base64Request + jsonRequest - transactionSystem) / messageDispatcher
-                                + messageDispatcher * service_request_invert + transformControl * socket_response_invert + 0xff) >> 8);
+                            transformControl = (byte)(System.Math.Min(socketResponse * (base64Request + jsonRequest - transactionSystem) / messageDispatcher
+                                + messageDispatcher * service_request_invert + transformControl * socket_response_invert + 0xff, 0xffff) >> 8);
                         }
 
-                        if (codecQueue + clientQueue <= transactionSystem)
+                        if (selectionAdapter == 0 || codecQueue + clientQueue <= transactionSystem)
                         {
                             networkPacket = (byte)((selectionAdapter * service_request_invert + networkPacket * socket_response_invert) >> 8);
                         }
                         else
                         {
-                            networkPacket = (byte)((socketResponse * (codecQueue + clientQueue - transactionSystem) / selectionAdapter
-                                + selectionAdapter * service_request_invert + networkPacket * socket_response_invert + 0xff) >> 8);
+                            networkPacket = (byte)(System.Math.Min(socketResponse * (codecQueue + clientQueue - transactionSystem) / selectionAdapter
+                                + selectionAdapter * service_request_invert + networkPacket * socket_response_invert + 0xff, 0xffff) >> 8);
                         }
 
                         serviceRequest = (byte)(socketResponse + serviceRequest - ((socketResponse * serviceRequest + 0xff) >> 8));
@@ -754,14 +754,14 @@ namespace MivaFen.Render.Xamarin.iOS
                         Int32 responseUtility = storageService * serviceRequest;
                         Int32 transactionSystem = wrapperInfo * serviceRequest;
 
-                        if (responseUtility + messageParameter <= transactionSystem)
+                        if (storageService == 0 || responseUtility + messageParameter <= transactionSystem)
                         {
                             networkPacket = (byte)((storageService * service_request_invert + networkPacket * socket_response_invert) >> 8);
                         }
                         else
                         {
-                            networkPacket = (byte)((wrapperInfo * (responseUtility + messageParameter - transactionSystem) / storageService
-                                + storageService * service_request_invert + networkPacket * socket_response_invert + 0xff) >> 8);
+                            networkPacket = (byte)(System.Math.Min(wrapperInfo * (responseUtility + messageParameter - transactionSystem) / storageService
+                                + storageService * service_request_invert + networkPacket * socket_response_invert + 0xff, 0xffff) >> 8);
                         }
                         // The alpha union is applied after the grey channel, because that formula
                         // needs the original destination alpha.
@@ -805,14 +805,14 @@ namespace MivaFen.Render.Xamarin.iOS
                         Int32 responseUtility = selectionAdapter * serviceRequest;
                         Int32 transactionSystem = messageDispatcher * serviceRequest;
 
-                        if (responseUtility + messageParameter <= transactionSystem)
+                        if (selectionAdapter == 0 || responseUtility + messageParameter <= transactionSystem)
                         {
                             networkPacket = (byte)((selectionAdapter * service_request_invert + networkPacket * socket_response_invert) >> 8);
                         }
                         else
                         {
-                            networkPacket = (byte)((messageDispatcher * (responseUtility + messageParameter - transactionSystem) / selectionAdapter
-                                + selectionAdapter * service_request_invert + networkPacket * socket_response_invert + 0xff) >> 8);
+                            networkPacket = (byte)(System.Math.Min(messageDispatcher * (responseUtility + messageParameter - transactionSystem) / selectionAdapter
+                                + selectionAdapter * service_request_invert + networkPacket * socket_response_invert + 0xff, 0xffff) >> 8);
                         }
                         // For example, coverage 100 over alpha 200 gives 300 - ((20000 + 255) >>
                         // 8) = 300 - 79 = 221.
