@@ -75,7 +75,7 @@ namespace MivaFen.Render.Xamarin.iOS
                     // source channel to be nonzero there.
                     b = (byte) ((r == 0 || (dbm + sbm) <= dama ? r * sa + b * sp : System.Math.Min(alpha * (dbm + sbm - dama) / r + r * sa + b * sp + 255, 0xffff)) >> 8);
                     c = (byte) ((g == 0 || (dcm + scm) <= dama ? g * sa + c * sp : System.Math.Min(alpha * (dcm + scm - dama) / g + g * sa + c * sp + 255, 0xffff)) >> 8);
-                    d = (byte) (((ddm + sdm) <= dama ? b2 * sa + d * sp : alpha * (ddm + sdm - dama) / b2 + b2 * sa + d * sp + 255) >> 8);
+                    d = (byte) ((b2 == 0 || (ddm + sdm) <= dama ? b2 * sa + d * sp : System.Math.Min(alpha * (ddm + sdm - dama) / b2 + b2 * sa + d * sp + 255, 0xffff)) >> 8);
                     // Union of alphas in 8-bit form. With 128 and 128, 128+128-((16384+255)>>8)
                     // gives 192.
                     a = (byte) (alpha + a - ((alpha * a + 0xFF) >> 8));
@@ -133,7 +133,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
                 b = (byte) ((r == 0 || (dbm + sbm) <= dama ? r * sa + b * sp : System.Math.Min(alpha * (dbm + sbm - dama) / r + r * sa + b * sp + 255, 0xffff)) >> 8);
                 c = (byte) ((g == 0 || (dcm + scm) <= dama ? g * sa + c * sp : System.Math.Min(alpha * (dcm + scm - dama) / g + g * sa + c * sp + 255, 0xffff)) >> 8);
-                d = (byte) (((ddm + sdm) <= dama ? b2 * sa + d * sp : alpha * (ddm + sdm - dama) / b2 + b2 * sa + d * sp + 255) >> 8);
+                d = (byte) ((b2 == 0 || (ddm + sdm) <= dama ? b2 * sa + d * sp : System.Math.Min(alpha * (ddm + sdm - dama) / b2 + b2 * sa + d * sp + 255, 0xffff)) >> 8);
                 a = (byte) (alpha + a - ((alpha * a + 0xFF) >> 8));
                 destination[destinationOffset + i] = (a << 24) | (b << 16) | (c << 8) | (d);
             }
@@ -189,7 +189,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
                     b = (byte) ((r == 0 || (dbm + sbm) <= dama ? r * sa + b * sp : System.Math.Min(alpha * (dbm + sbm - dama) / r + r * sa + b * sp + 255, 0xffff)) >> 8);
                     c = (byte) ((g == 0 || (dcm + scm) <= dama ? g * sa + c * sp : System.Math.Min(alpha * (dcm + scm - dama) / g + g * sa + c * sp + 255, 0xffff)) >> 8);
-                    d = (byte) (((ddm + sdm) <= dama ? b2 * sa + d * sp : alpha * (ddm + sdm - dama) / b2 + b2 * sa + d * sp + 255) >> 8);
+                    d = (byte) ((b2 == 0 || (ddm + sdm) <= dama ? b2 * sa + d * sp : System.Math.Min(alpha * (ddm + sdm - dama) / b2 + b2 * sa + d * sp + 255, 0xffff)) >> 8);
                     a = (byte) (alpha + a - ((alpha * a + 0xFF) >> 8));
                     destination[destinationOffset + 4 * i] = b;
                     destination[destinationOffset + 4 * i + 1] = c;
@@ -248,7 +248,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
                 b = (byte) ((r == 0 || (dbm + sbm) <= dama ? r * sa + b * sp : System.Math.Min(alpha * (dbm + sbm - dama) / r + r * sa + b * sp + 255, 0xffff)) >> 8);
                 c = (byte) ((g == 0 || (dcm + scm) <= dama ? g * sa + c * sp : System.Math.Min(alpha * (dcm + scm - dama) / g + g * sa + c * sp + 255, 0xffff)) >> 8);
-                d = (byte) (((ddm + sdm) <= dama ? b2 * sa + d * sp : alpha * (ddm + sdm - dama) / b2 + b2 * sa + d * sp + 255) >> 8);
+                d = (byte) ((b2 == 0 || (ddm + sdm) <= dama ? b2 * sa + d * sp : System.Math.Min(alpha * (ddm + sdm - dama) / b2 + b2 * sa + d * sp + 255, 0xffff)) >> 8);
                 a = (byte) (alpha + a - ((alpha * a + 0xFF) >> 8));
                 destination[destinationOffset + 4 * i] = b;
                 destination[destinationOffset + 4 * i + 1] = c;
