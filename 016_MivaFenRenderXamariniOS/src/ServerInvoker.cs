@@ -60,11 +60,11 @@ namespace MivaFen.Render.Xamarin.iOS
 
 				// The first branch is taken when the source-times-target-alpha plus
 				// target-times-opacity does not exceed opacity times target alpha. The second
-				// branch divides by the source channel. That divisor is only reached when the left
-				// sum exceeds r, and with a zero source channel the sum is at most b*opacity.
-				var u3 = (ushort)(u + o <= r ? sa * ap + b * ao : opacityMask * (u + o - r) / sa + sa * ap + b * ao + 255);
-				var k7 = (ushort)(k + h <= r ? sb * ap + c * ao : opacityMask * (k + h - r) / sb + sb * ap + c * ao + 255);
-				var i3 = (ushort)(i15 + g <= r ? sc * ap + d * ao : opacityMask * (i15 + g - r) / sc + sc * ap + d * ao + 255);
+				// branch divides by the source channel. That divisor is only reached when it is
+				// nonzero and the left sum exceeds r, and the branch is capped at 0xFFFF.
+				var u3 = (ushort)(sa == 0 || u + o <= r ? sa * ap + b * ao : System.Math.Min(opacityMask * (u + o - r) / sa + sa * ap + b * ao + 255, 0xffff));
+				var k7 = (ushort)(sb == 0 || k + h <= r ? sb * ap + c * ao : System.Math.Min(opacityMask * (k + h - r) / sb + sb * ap + c * ao + 255, 0xffff));
+				var i3 = (ushort)(sc == 0 || i15 + g <= r ? sc * ap + d * ao : System.Math.Min(opacityMask * (i15 + g - r) / sc + sc * ap + d * ao + 255, 0xffff));
 
 				b = (byte)(u3 >> 8);
 				c = (byte)(k7 >> 8);
@@ -121,9 +121,9 @@ namespace MivaFen.Render.Xamarin.iOS
 
 				var r = opacityMask * a;
 
-				var u3 = (ushort)(u + o <= r ? sa * ap + b * ao : opacityMask * (u + o - r) / sa + sa * ap + b * ao + 255);
-				var k7 = (ushort)(k + h <= r ? sb * ap + c * ao : opacityMask * (k + h - r) / sb + sb * ap + c * ao + 255);
-				var i3 = (ushort)(i15 + g <= r ? sc * ap + d * ao : opacityMask * (i15 + g - r) / sc + sc * ap + d * ao + 255);
+				var u3 = (ushort)(sa == 0 || u + o <= r ? sa * ap + b * ao : System.Math.Min(opacityMask * (u + o - r) / sa + sa * ap + b * ao + 255, 0xffff));
+				var k7 = (ushort)(sb == 0 || k + h <= r ? sb * ap + c * ao : System.Math.Min(opacityMask * (k + h - r) / sb + sb * ap + c * ao + 255, 0xffff));
+				var i3 = (ushort)(sc == 0 || i15 + g <= r ? sc * ap + d * ao : System.Math.Min(opacityMask * (i15 + g - r) / sc + sc * ap + d * ao + 255, 0xffff));
 
 				b = (byte)(u3 >> 8);
 				c = (byte)(k7 >> 8);
@@ -177,9 +177,9 @@ namespace MivaFen.Render.Xamarin.iOS
 
 				var r = opacityMask * a;
 
-				var u3 = (ushort)(u + o <= r ? sa * ap + b * ao : opacityMask * (u + o - r) / sa + sa * ap + b * ao + 255);
-				var k7 = (ushort)(k + h <= r ? sb * ap + c * ao : opacityMask * (k + h - r) / sb + sb * ap + c * ao + 255);
-				var i3 = (ushort)(i15 + g <= r ? sc * ap + d * ao : opacityMask * (i15 + g - r) / sc + sc * ap + d * ao + 255);
+				var u3 = (ushort)(sa == 0 || u + o <= r ? sa * ap + b * ao : System.Math.Min(opacityMask * (u + o - r) / sa + sa * ap + b * ao + 255, 0xffff));
+				var k7 = (ushort)(sb == 0 || k + h <= r ? sb * ap + c * ao : System.Math.Min(opacityMask * (k + h - r) / sb + sb * ap + c * ao + 255, 0xffff));
+				var i3 = (ushort)(sc == 0 || i15 + g <= r ? sc * ap + d * ao : System.Math.Min(opacityMask * (i15 + g - r) / sc + sc * ap + d * ao + 255, 0xffff));
 
 				wrapperMap[rootLog + 4 * i] = (byte)(u3 >> 8);
 				wrapperMap[rootLog + 4 * i + 1] = (byte)(k7 >> 8);
@@ -228,9 +228,9 @@ namespace MivaFen.Render.Xamarin.iOS
 
 				var r = opacityMask * a;
 
-				var u3 = (ushort)(u + o <= r ? sa * ap + b * ao : opacityMask * (u + o - r) / sa + sa * ap + b * ao + 255);
-				var k7 = (ushort)(k + h <= r ? sb * ap + c * ao : opacityMask * (k + h - r) / sb + sb * ap + c * ao + 255);
-				var i3 = (ushort)(i15 + g <= r ? sc * ap + d * ao : opacityMask * (i15 + g - r) / sc + sc * ap + d * ao + 255);
+				var u3 = (ushort)(sa == 0 || u + o <= r ? sa * ap + b * ao : System.Math.Min(opacityMask * (u + o - r) / sa + sa * ap + b * ao + 255, 0xffff));
+				var k7 = (ushort)(sb == 0 || k + h <= r ? sb * ap + c * ao : System.Math.Min(opacityMask * (k + h - r) / sb + sb * ap + c * ao + 255, 0xffff));
+				var i3 = (ushort)(sc == 0 || i15 + g <= r ? sc * ap + d * ao : System.Math.Min(opacityMask * (i15 + g - r) / sc + sc * ap + d * ao + 255, 0xffff));
 
 				wrapperMap[rootLog + 4 * i] = (byte)(u3 >> 8);
 				wrapperMap[rootLog + 4 * i + 1] = (byte)(k7 >> 8);
@@ -469,7 +469,7 @@ namespace MivaFen.Render.Xamarin.iOS
 				var h = sa * a;
 				var g = opacityMask * a;
 
-				var u3 = (ushort)(h + o <= g ? sa * ap + b * ao : opacityMask * (h + o - g) / sa + sa * ap + b * ao + 255);
+				var u3 = (ushort)(sa == 0 || h + o <= g ? sa * ap + b * ao : System.Math.Min(opacityMask * (h + o - g) / sa + sa * ap + b * ao + 255, 0xffff));
 				b = (byte)(u3 >> 8);
 				a = (byte)(opacityMask + a - (opacityMask * a + 255 >> 8));
 				wrapperMap[rootLog + 2 * i] = b;
@@ -513,7 +513,7 @@ namespace MivaFen.Render.Xamarin.iOS
 				var h = sb * a;
 				var g = sa * a;
 
-				var u3 = (ushort)(h + o <= g ? sb * ap + b * ao : sa * (h + o - g) / sb + sb * ap + b * ao + 255);
+				var u3 = (ushort)(sb == 0 || h + o <= g ? sb * ap + b * ao : System.Math.Min(sa * (h + o - g) / sb + sb * ap + b * ao + 255, 0xffff));
 				b = (byte)(u3 >> 8);
 				a = (byte)(sa + a - (sa * a + 255 >> 8));
 				wrapperMap[rootLog + 2 * i] = b;
