@@ -63,19 +63,19 @@ namespace MivaFen.Inspector {
 					// When the combined weighted colour fits within the joint alpha, the plain
 					// weighted mix is used. Otherwise an extra term scaled by the source alpha is
 					// added before the shift.
-					rn = ((byte)(((((rA + ra) 
+					rn = ((byte)((((r == 0 || (rA + ra) 
 											<= dA) 
 										? ((r * aN) + (rn * aO)) 
 										: (((a * ((rA + ra) - dA)) / r)
 											+ (((r * aN) + (rn * aO)) + PaneManagerContextEditor.SaveLine(55930)))) 
 									>> PaneManagerContextEditor.SaveLine(55934))));
-					gn = ((byte)(((((gA + ga) 
+					gn = ((byte)((((g == 0 || (gA + ga) 
 											<= dA) 
 										? ((g * aN) + (gn * aO)) 
 										: (((a * ((gA + ga) - dA)) / g)
 											+ (((g * aN) + (gn * aO)) + PaneManagerContextEditor.SaveLine(55938)))) 
 									>> PaneManagerContextEditor.SaveLine(55942))));
-					bn = ((byte)(((((bA + ba) 
+					bn = ((byte)((((b == 0 || (bA + ba) 
 											<= dA) 
 										? ((b * aN) + (bn * aO)) 
 										: (((a * ((bA + ba) - dA)) / b)
@@ -142,19 +142,19 @@ namespace MivaFen.Inspector {
 					int gA = (g * an);
 					int bA = (b * an);
 					int dA = (a * an);
-					rn = ((byte)(((((rA + ra) 
+					rn = ((byte)((((r == 0 || (rA + ra) 
 											<= dA) 
 										? ((r * aN) + (rn * aO)) 
 										: (((a * ((rA + ra) - dA)) / r)
 											+ (((r * aN) + (rn * aO)) + PaneManagerContextEditor.SaveLine(56066)))) 
 									>> PaneManagerContextEditor.SaveLine(56070))));
-					gn = ((byte)(((((gA + ga) 
+					gn = ((byte)((((g == 0 || (gA + ga) 
 											<= dA) 
 										? ((g * aN) + (gn * aO)) 
 										: (((a * ((gA + ga) - dA)) / g)
 											+ (((g * aN) + (gn * aO)) + PaneManagerContextEditor.SaveLine(56074)))) 
 									>> PaneManagerContextEditor.SaveLine(56078))));
-					bn = ((byte)(((((bA + ba) 
+					bn = ((byte)((((b == 0 || (bA + ba) 
 											<= dA) 
 										? ((b * aN) + (bn * aO)) 
 										: (((a * ((bA + ba) - dA)) / b)
@@ -222,19 +222,19 @@ namespace MivaFen.Inspector {
 					int gA = (r * bn);
 					int bA = (g * bn);
 					int dA = (b * bn);
-					an = ((byte)(((((rA + ra) 
+					an = ((byte)((((a == 0 || (rA + ra) 
 											<= dA) 
 										? ((a * aN) + (an * aO)) 
 										: (((b * ((rA + ra) - dA)) / a)
 											+ (((a * aN) + (an * aO)) + PaneManagerContextEditor.SaveLine(56202)))) 
 									>> PaneManagerContextEditor.SaveLine(56206))));
-					rn = ((byte)(((((gA + ga) 
+					rn = ((byte)((((r == 0 || (gA + ga) 
 											<= dA) 
 										? ((r * aN) + (rn * aO)) 
 										: (((b * ((gA + ga) - dA)) / r)
 											+ (((r * aN) + (rn * aO)) + PaneManagerContextEditor.SaveLine(56210)))) 
 									>> PaneManagerContextEditor.SaveLine(56214))));
-					gn = ((byte)(((((bA + ba) 
+					gn = ((byte)((((g == 0 || (bA + ba) 
 											<= dA) 
 										? ((g * aN) + (gn * aO)) 
 										: (((b * ((bA + ba) - dA)) / g)
@@ -307,19 +307,19 @@ namespace MivaFen.Inspector {
 					int dA = (a * bn);
 					// The destination's first three bytes receive the source's three colour
 					// channels in order. The last byte is treated as the destination alpha.
-					an = ((byte)(((((rA + ra) 
+					an = ((byte)((((r == 0 || (rA + ra) 
 											<= dA) 
 										? ((r * aN) + (an * aO)) 
 										: (((a * ((rA + ra) - dA)) / r)
 											+ (((r * aN) + (an * aO)) + PaneManagerContextEditor.SaveLine(56354)))) 
 									>> PaneManagerContextEditor.SaveLine(56358))));
-					rn = ((byte)(((((gA + ga) 
+					rn = ((byte)((((g == 0 || (gA + ga) 
 											<= dA) 
 										? ((g * aN) + (rn * aO)) 
 										: (((a * ((gA + ga) - dA)) / g)
 											+ (((g * aN) + (rn * aO)) + PaneManagerContextEditor.SaveLine(56362)))) 
 									>> PaneManagerContextEditor.SaveLine(56366))));
-					gn = ((byte)(((((bA + ba) 
+					gn = ((byte)((((b == 0 || (bA + ba) 
 											<= dA) 
 										? ((b * aN) + (gn * aO)) 
 										: (((a * ((bA + ba) - dA)) / b)
@@ -602,7 +602,7 @@ namespace MivaFen.Inspector {
 					int AA = (g * b);
 					// The value is blended before the alpha is updated, so it uses the destination
 					// alpha as read.
-					bn = ((byte)(((((zA + yA) 
+					bn = ((byte)((((a == 0 || (zA + yA) 
 											<= AA) 
 										? ((a * oN) + (bn * xR)) 
 										: (((g * ((zA + yA) - AA)) / a)
@@ -651,7 +651,7 @@ namespace MivaFen.Inspector {
 					int yA = (bn * g);
 					int zA = (b * r);
 					int AA = (g * r);
-					bn = ((byte)(((((zA + yA) 
+					bn = ((byte)((((b == 0 || (zA + yA) 
 											<= AA) 
 										? ((b * oN) + (bn * xR)) 
 										: (((g * ((zA + yA) - AA)) / b)
