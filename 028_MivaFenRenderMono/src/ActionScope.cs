@@ -85,17 +85,17 @@ namespace MivaFen.Render.Mono
 						// alphas, only the two complement-weighted terms remain. Otherwise an
 						// extra term scaled by source alpha and divided by the source channel is
 						// added, with +0xFF rounding before the >> 8.
-						redResult = (byte)(((redMultCompliment + redMultAmountSourceAlpha <= alphaMult) ?
+						redResult = (byte)(((redSource == 0 || redMultCompliment + redMultAmountSourceAlpha <= alphaMult) ?
 							((redSource * oneMinusSAlpha) + (redResult * oneMinusAmountDivideByAlpha)) :
-							(alphaSource * (redMultCompliment + redMultAmountSourceAlpha - alphaMult) / redSource + (redSource * oneMinusSAlpha) + (redResult * oneMinusAmountDivideByAlpha) + 0xFF)) >>
+							System.Math.Min(alphaSource * (redMultCompliment + redMultAmountSourceAlpha - alphaMult) / redSource + (redSource * oneMinusSAlpha) + (redResult * oneMinusAmountDivideByAlpha) + 0xFF, 0xffff)) >>
 							8);
-						greenResult = (byte)(((greenMultCompliment + greenMultAmountSourceAlpha <= alphaMult) ?
+						greenResult = (byte)(((greenSource == 0 || greenMultCompliment + greenMultAmountSourceAlpha <= alphaMult) ?
 							((greenSource * oneMinusSAlpha) + (greenResult * oneMinusAmountDivideByAlpha)) :
-							(alphaSource * (greenMultCompliment + greenMultAmountSourceAlpha - alphaMult) / greenSource + (greenSource * oneMinusSAlpha) + (greenResult * oneMinusAmountDivideByAlpha) + 0xFF)) >>
+							System.Math.Min(alphaSource * (greenMultCompliment + greenMultAmountSourceAlpha - alphaMult) / greenSource + (greenSource * oneMinusSAlpha) + (greenResult * oneMinusAmountDivideByAlpha) + 0xFF, 0xffff)) >>
 							8);
-						blueResult = (byte)(((blueMultCompliment + blueMultAmountSourceAlpha <= alphaMult) ?
+						blueResult = (byte)(((blueSource == 0 || blueMultCompliment + blueMultAmountSourceAlpha <= alphaMult) ?
 							((blueSource * oneMinusSAlpha) + (blueResult * oneMinusAmountDivideByAlpha)) :
-							(alphaSource * (blueMultCompliment + blueMultAmountSourceAlpha - alphaMult) / blueSource + (blueSource * oneMinusSAlpha) + (blueResult * oneMinusAmountDivideByAlpha) + 0xFF)) >>
+							System.Math.Min(alphaSource * (blueMultCompliment + blueMultAmountSourceAlpha - alphaMult) / blueSource + (blueSource * oneMinusSAlpha) + (blueResult * oneMinusAmountDivideByAlpha) + 0xFF, 0xffff)) >>
 							8);
 						// Source-over alpha union, a + b - a*b/255, with the same +0xFF rounding.
 						// For example, 128 and 128 give 256 - ((16384 + 255) >> 8) = 256 - 64 =
@@ -158,17 +158,17 @@ namespace MivaFen.Render.Mono
 						int blueMultCompliment = blueSource * alphaResult;
 						int alphaMult = alphaSource * alphaResult;
 
-						redResult = (byte)(((redMultCompliment + redMultAmountSourceAlpha <= alphaMult) ?
+						redResult = (byte)(((redSource == 0 || redMultCompliment + redMultAmountSourceAlpha <= alphaMult) ?
 							((redSource * oneMinusSAlpha) + (redResult * oneMinusAmountDivideByAlpha)) :
-							(alphaSource * (redMultCompliment + redMultAmountSourceAlpha - alphaMult) / redSource + (redSource * oneMinusSAlpha) + (redResult * oneMinusAmountDivideByAlpha) + 0xFF)) >>
+							System.Math.Min(alphaSource * (redMultCompliment + redMultAmountSourceAlpha - alphaMult) / redSource + (redSource * oneMinusSAlpha) + (redResult * oneMinusAmountDivideByAlpha) + 0xFF, 0xffff)) >>
 							8);
-						greenResult = (byte)(((greenMultCompliment + greenMultAmountSourceAlpha <= alphaMult) ?
+						greenResult = (byte)(((greenSource == 0 || greenMultCompliment + greenMultAmountSourceAlpha <= alphaMult) ?
 							((greenSource * oneMinusSAlpha) + (greenResult * oneMinusAmountDivideByAlpha)) :
-							(alphaSource * (greenMultCompliment + greenMultAmountSourceAlpha - alphaMult) / greenSource + (greenSource * oneMinusSAlpha) + (greenResult * oneMinusAmountDivideByAlpha) + 0xFF)) >>
+							System.Math.Min(alphaSource * (greenMultCompliment + greenMultAmountSourceAlpha - alphaMult) / greenSource + (greenSource * oneMinusSAlpha) + (greenResult * oneMinusAmountDivideByAlpha) + 0xFF, 0xffff)) >>
 							8);
-						blueResult = (byte)(((blueMultCompliment + blueMultAmountSourceAlpha <= alphaMult) ?
+						blueResult = (byte)(((blueSource == 0 || blueMultCompliment + blueMultAmountSourceAlpha <= alphaMult) ?
 							((blueSource * oneMinusSAlpha) + (blueResult * oneMinusAmountDivideByAlpha)) :
-							(alphaSource * (blueMultCompliment + blueMultAmountSourceAlpha - alphaMult) / blueSource + (blueSource * oneMinusSAlpha) + (blueResult * oneMinusAmountDivideByAlpha) + 0xFF)) >>
+							System.Math.Min(alphaSource * (blueMultCompliment + blueMultAmountSourceAlpha - alphaMult) / blueSource + (blueSource * oneMinusSAlpha) + (blueResult * oneMinusAmountDivideByAlpha) + 0xFF, 0xffff)) >>
 							8);
 						alphaResult = (byte)(alphaSource + alphaResult - ((alphaSource * alphaResult + 0xFF) >> 8));
 
@@ -228,17 +228,17 @@ namespace MivaFen.Render.Mono
 						int blueMultCompliment = blueSource * alphaResult;
 						int alphaMult = alphaSource * alphaResult;
 
-						redResult = (byte)(((redMultCompliment + redMultAmountSourceAlpha <= alphaMult) ?
+						redResult = (byte)(((redSource == 0 || redMultCompliment + redMultAmountSourceAlpha <= alphaMult) ?
 							((redSource * oneMinusSAlpha) + (redResult * oneMinusAmountDivideByAlpha)) :
-							(alphaSource * (redMultCompliment + redMultAmountSourceAlpha - alphaMult) / redSource + (redSource * oneMinusSAlpha) + (redResult * oneMinusAmountDivideByAlpha) + 0xFF)) >>
+							System.Math.Min(alphaSource * (redMultCompliment + redMultAmountSourceAlpha - alphaMult) / redSource + (redSource * oneMinusSAlpha) + (redResult * oneMinusAmountDivideByAlpha) + 0xFF, 0xffff)) >>
 							8);
-						greenResult = (byte)(((greenMultCompliment + greenMultAmountSourceAlpha <= alphaMult) ?
+						greenResult = (byte)(((greenSource == 0 || greenMultCompliment + greenMultAmountSourceAlpha <= alphaMult) ?
 							((greenSource * oneMinusSAlpha) + (greenResult * oneMinusAmountDivideByAlpha)) :
-							(alphaSource * (greenMultCompliment + greenMultAmountSourceAlpha - alphaMult) / greenSource + (greenSource * oneMinusSAlpha) + (greenResult * oneMinusAmountDivideByAlpha) + 0xFF)) >>
+							System.Math.Min(alphaSource * (greenMultCompliment + greenMultAmountSourceAlpha - alphaMult) / greenSource + (greenSource * oneMinusSAlpha) + (greenResult * oneMinusAmountDivideByAlpha) + 0xFF, 0xffff)) >>
 							8);
-						blueResult = (byte)(((blueMultCompliment + blueMultAmountSourceAlpha <= alphaMult) ?
+						blueResult = (byte)(((blueSource == 0 || blueMultCompliment + blueMultAmountSourceAlpha <= alphaMult) ?
 							((blueSource * oneMinusSAlpha) + (blueResult * oneMinusAmountDivideByAlpha)) :
-							(alphaSource * (blueMultCompliment + blueMultAmountSourceAlpha - alphaMult) / blueSource + (blueSource * oneMinusSAlpha) + (blueResult * oneMinusAmountDivideByAlpha) + 0xFF)) >>
+							System.Math.Min(alphaSource * (blueMultCompliment + blueMultAmountSourceAlpha - alphaMult) / blueSource + (blueSource * oneMinusSAlpha) + (blueResult * oneMinusAmountDivideByAlpha) + 0xFF, 0xffff)) >>
 							8);
 						alphaResult = (byte)(alphaSource + alphaResult - ((alphaSource * alphaResult + 0xFF) >> 8));
 
@@ -300,17 +300,17 @@ namespace MivaFen.Render.Mono
 						int blueMultCompliment = blueSource * alphaResult;
 						int alphaMult = alphaSource * alphaResult;
 
-						redResult = (byte)(((redMultCompliment + redMultAmountSourceAlpha <= alphaMult) ?
+						redResult = (byte)(((redSource == 0 || redMultCompliment + redMultAmountSourceAlpha <= alphaMult) ?
 							((redSource * oneMinusSAlpha) + (redResult * oneMinusAmountDivideByAlpha)) :
-							(alphaSource * (redMultCompliment + redMultAmountSourceAlpha - alphaMult) / redSource + (redSource * oneMinusSAlpha) + (redResult * oneMinusAmountDivideByAlpha) + 0xFF)) >>
+							System.Math.Min(alphaSource * (redMultCompliment + redMultAmountSourceAlpha - alphaMult) / redSource + (redSource * oneMinusSAlpha) + (redResult * oneMinusAmountDivideByAlpha) + 0xFF, 0xffff)) >>
 							8);
-						greenResult = (byte)(((greenMultCompliment + greenMultAmountSourceAlpha <= alphaMult) ?
+						greenResult = (byte)(((greenSource == 0 || greenMultCompliment + greenMultAmountSourceAlpha <= alphaMult) ?
 							((greenSource * oneMinusSAlpha) + (greenResult * oneMinusAmountDivideByAlpha)) :
-							(alphaSource * (greenMultCompliment + greenMultAmountSourceAlpha - alphaMult) / greenSource + (greenSource * oneMinusSAlpha) + (greenResult * oneMinusAmountDivideByAlpha) + 0xFF)) >>
+							System.Math.Min(alphaSource * (greenMultCompliment + greenMultAmountSourceAlpha - alphaMult) / greenSource + (greenSource * oneMinusSAlpha) + (greenResult * oneMinusAmountDivideByAlpha) + 0xFF, 0xffff)) >>
 							8);
-						blueResult = (byte)(((blueMultCompliment + blueMultAmountSourceAlpha <= alphaMult) ?
+						blueResult = (byte)(((blueSource == 0 || blueMultCompliment + blueMultAmountSourceAlpha <= alphaMult) ?
 							((blueSource * oneMinusSAlpha) + (blueResult * oneMinusAmountDivideByAlpha)) :
-							(alphaSource * (blueMultCompliment + blueMultAmountSourceAlpha - alphaMult) / blueSource + (blueSource * oneMinusSAlpha) + (blueResult * oneMinusAmountDivideByAlpha) + 0xFF)) >>
+							System.Math.Min(alphaSource * (blueMultCompliment + blueMultAmountSourceAlpha - alphaMult) / blueSource + (blueSource * oneMinusSAlpha) + (blueResult * oneMinusAmountDivideByAlpha) + 0xFF, 0xffff)) >>
 							8);
 						alphaResult = (byte)(alphaSource + alphaResult - ((alphaSource * alphaResult + 0xFF) >> 8));
 
@@ -602,9 +602,9 @@ namespace MivaFen.Render.Mono
 						int grayMultCompliment = graySource * alphaResult;
 						int alphaMult = alphaSource * alphaResult;
 
-						grayResult = (byte)(((grayMultCompliment + grayMultAmountSourceAlpha <= alphaMult) ?
+						grayResult = (byte)(((graySource == 0 || grayMultCompliment + grayMultAmountSourceAlpha <= alphaMult) ?
 							((graySource * oneMinusSAlpha) + (grayResult * oneMinusAmountDivideByAlpha)) :
-							(alphaSource * (grayMultCompliment + grayMultAmountSourceAlpha - alphaMult) / graySource + (graySource * oneMinusSAlpha) + (grayResult * oneMinusAmountDivideByAlpha) + 0xFF)) >>
+							System.Math.Min(alphaSource * (grayMultCompliment + grayMultAmountSourceAlpha - alphaMult) / graySource + (graySource * oneMinusSAlpha) + (grayResult * oneMinusAmountDivideByAlpha) + 0xFF, 0xffff)) >>
 							8);
 						// Alpha union is computed after the gray channel, because the gray formula
 						// needs the old destination alpha in oneMinusSAlpha and alphaMult.
@@ -653,9 +653,9 @@ namespace MivaFen.Render.Mono
 						int grayMultCompliment = graySource * alphaResult;
 						int alphaMult = alphaSource * alphaResult;
 
-						grayResult = (byte)(((grayMultCompliment + grayMultAmountSourceAlpha <= alphaMult) ?
+						grayResult = (byte)(((graySource == 0 || grayMultCompliment + grayMultAmountSourceAlpha <= alphaMult) ?
 							((graySource * oneMinusSAlpha) + (grayResult * oneMinusAmountDivideByAlpha)) :
-							(alphaSource * (grayMultCompliment + grayMultAmountSourceAlpha - alphaMult) / graySource + (graySource * oneMinusSAlpha) + (grayResult * oneMinusAmountDivideByAlpha) + 0xFF)) >>
+							System.Math.Min(alphaSource * (grayMultCompliment + grayMultAmountSourceAlpha - alphaMult) / graySource + (graySource * oneMinusSAlpha) + (grayResult * oneMinusAmountDivideByAlpha) + 0xFF, 0xffff)) >>
 							8);
 						// Updated last, for the same reason as in the image overload: the gray
 						// blend must see the pre-blend destination alpha.
