@@ -59,11 +59,11 @@ namespace MivaFen.Render.Mono {
 
 					// When Sc*Da + Dc*Sa <= Sa*Da, only the cross terms are kept. Otherwise
 					// Sa*(Sc*Da + Dc*Sa - Sa*Da)/Sc is added. Sc is at least 1 in that branch,
-					// since Sc = 0 makes the sum Dc*Sa, which is never more than Sa*Da while Dc <=
-					// Da... unless Dc exceeds Da, when Sc = 0 divides by zero.
-					dstR = (byte)(((result_b + res_b_comp <= blend_denominator) ?  (srcR * inv_destA + dstR * inv_coverage) : ((coverage * ((result_b + res_b_comp) - blend_denominator)) / srcR) + srcR * inv_destA + dstR * inv_coverage + 255) >> 8);
-					dstG = (byte)(((result_g + res_g_comp <= blend_denominator) ?  (srcG * inv_destA + dstG * inv_coverage) : ((coverage * ((result_g + res_g_comp) - blend_denominator)) / srcG) + srcG * inv_destA + dstG * inv_coverage + 255) >> 8);
-					dstB = (byte)(((result_r + res_r_comp <= blend_denominator) ?  (srcB * inv_destA + dstB * inv_coverage) : ((coverage * ((result_r + res_r_comp) - blend_denominator)) / srcB) + srcB * inv_destA + dstB * inv_coverage + 255) >> 8);
+					// since Sc = 0 takes the first branch even where Dc exceeds Da, and the sum is
+					// capped at 0xFFFF before the shift.
+					dstR = (byte)(((srcR == 0 || result_b + res_b_comp <= blend_denominator) ?  (srcR * inv_destA + dstR * inv_coverage) : System.Math.Min(((coverage * ((result_b + res_b_comp) - blend_denominator)) / srcR) + srcR * inv_destA + dstR * inv_coverage + 255, 0xffff)) >> 8);
+					dstG = (byte)(((srcG == 0 || result_g + res_g_comp <= blend_denominator) ?  (srcG * inv_destA + dstG * inv_coverage) : System.Math.Min(((coverage * ((result_g + res_g_comp) - blend_denominator)) / srcG) + srcG * inv_destA + dstG * inv_coverage + 255, 0xffff)) >> 8);
+					dstB = (byte)(((srcB == 0 || result_r + res_r_comp <= blend_denominator) ?  (srcB * inv_destA + dstB * inv_coverage) : System.Math.Min(((coverage * ((result_r + res_r_comp) - blend_denominator)) / srcB) + srcB * inv_destA + dstB * inv_coverage + 255, 0xffff)) >> 8);
 					
 					// The union of the alphas, Sa + Da - Sa*Da/255. Example: 128 and 128 give 256
 					// - 65 = 191.
@@ -116,9 +116,9 @@ namespace MivaFen.Render.Mono {
 					
 					int blend_denominator = coverage * dstA;
 
-					dstR = (byte)(((result_b + res_b_comp <= blend_denominator) ?  (srcR * inv_destA + dstR * inv_coverage) : ((coverage * ((result_b + res_b_comp) - blend_denominator)) / srcR) + srcR * inv_destA + dstR * inv_coverage + 255) >> 8);
-					dstG = (byte)(((result_g + res_g_comp <= blend_denominator) ?  (srcG * inv_destA + dstG * inv_coverage) : ((coverage * ((result_g + res_g_comp) - blend_denominator)) / srcG) + srcG * inv_destA + dstG * inv_coverage + 255) >> 8);
-					dstB = (byte)(((result_r + res_r_comp <= blend_denominator) ?  (srcB * inv_destA + dstB * inv_coverage) : ((coverage * ((result_r + res_r_comp) - blend_denominator)) / srcB) + srcB * inv_destA + dstB * inv_coverage + 255) >> 8);
+					dstR = (byte)(((srcR == 0 || result_b + res_b_comp <= blend_denominator) ?  (srcR * inv_destA + dstR * inv_coverage) : System.Math.Min(((coverage * ((result_b + res_b_comp) - blend_denominator)) / srcR) + srcR * inv_destA + dstR * inv_coverage + 255, 0xffff)) >> 8);
+					dstG = (byte)(((srcG == 0 || result_g + res_g_comp <= blend_denominator) ?  (srcG * inv_destA + dstG * inv_coverage) : System.Math.Min(((coverage * ((result_g + res_g_comp) - blend_denominator)) / srcG) + srcG * inv_destA + dstG * inv_coverage + 255, 0xffff)) >> 8);
+					dstB = (byte)(((srcB == 0 || result_r + res_r_comp <= blend_denominator) ?  (srcB * inv_destA + dstB * inv_coverage) : System.Math.Min(((coverage * ((result_r + res_r_comp) - blend_denominator)) / srcB) + srcB * inv_destA + dstB * inv_coverage + 255, 0xffff)) >> 8);
 					
 					dstA = (byte) ((coverage + dstA) - ((coverage * dstA + 255) >> 8));
 
@@ -169,9 +169,9 @@ namespace MivaFen.Render.Mono {
 
 
 
-					dstR = (byte)(((result_b + res_b_comp <= blend_denominator) ?  (srcR * inv_destA + dstR * inv_coverage) : ((coverage * ((result_b + res_b_comp) - blend_denominator)) / srcR) + srcR * inv_destA + dstR * inv_coverage + 255) >> 8);
-					dstG = (byte)(((result_g + res_g_comp <= blend_denominator) ?  (srcG * inv_destA + dstG * inv_coverage) : ((coverage * ((result_g + res_g_comp) - blend_denominator)) / srcG) + srcG * inv_destA + dstG * inv_coverage + 255) >> 8);
-					dstB = (byte)(((result_r + res_r_comp <= blend_denominator) ?  (srcB * inv_destA + dstB * inv_coverage) : ((coverage * ((result_r + res_r_comp) - blend_denominator)) / srcB) + srcB * inv_destA + dstB * inv_coverage + 255) >> 8);
+					dstR = (byte)(((srcR == 0 || result_b + res_b_comp <= blend_denominator) ?  (srcR * inv_destA + dstR * inv_coverage) : System.Math.Min(((coverage * ((result_b + res_b_comp) - blend_denominator)) / srcR) + srcR * inv_destA + dstR * inv_coverage + 255, 0xffff)) >> 8);
+					dstG = (byte)(((srcG == 0 || result_g + res_g_comp <= blend_denominator) ?  (srcG * inv_destA + dstG * inv_coverage) : System.Math.Min(((coverage * ((result_g + res_g_comp) - blend_denominator)) / srcG) + srcG * inv_destA + dstG * inv_coverage + 255, 0xffff)) >> 8);
+					dstB = (byte)(((srcB == 0 || result_r + res_r_comp <= blend_denominator) ?  (srcB * inv_destA + dstB * inv_coverage) : System.Math.Min(((coverage * ((result_r + res_r_comp) - blend_denominator)) / srcB) + srcB * inv_destA + dstB * inv_coverage + 255, 0xffff)) >> 8);
 					
 					dstA = (byte) ((coverage + dstA) - ((coverage * dstA + 255) >> 8));
 					
@@ -226,9 +226,9 @@ namespace MivaFen.Render.Mono {
 					
 					int blend_denominator = coverage * dstA;
 
-					dstR = (byte)(((result_b + res_b_comp <= blend_denominator) ?  (srcR * inv_destA + dstR * inv_coverage) : ((coverage * ((result_b + res_b_comp) - blend_denominator)) / srcR) + srcR * inv_destA + dstR * inv_coverage + 255) >> 8);
-					dstG = (byte)(((result_g + res_g_comp <= blend_denominator) ?  (srcG * inv_destA + dstG * inv_coverage) : ((coverage * ((result_g + res_g_comp) - blend_denominator)) / srcG) + srcG * inv_destA + dstG * inv_coverage + 255) >> 8);
-					dstB = (byte)(((result_r + res_r_comp <= blend_denominator) ?  (srcB * inv_destA + dstB * inv_coverage) : ((coverage * ((result_r + res_r_comp) - blend_denominator)) / srcB) + srcB * inv_destA + dstB * inv_coverage + 255) >> 8);
+					dstR = (byte)(((srcR == 0 || result_b + res_b_comp <= blend_denominator) ?  (srcR * inv_destA + dstR * inv_coverage) : System.Math.Min(((coverage * ((result_b + res_b_comp) - blend_denominator)) / srcR) + srcR * inv_destA + dstR * inv_coverage + 255, 0xffff)) >> 8);
+					dstG = (byte)(((srcG == 0 || result_g + res_g_comp <= blend_denominator) ?  (srcG * inv_destA + dstG * inv_coverage) : System.Math.Min(((coverage * ((result_g + res_g_comp) - blend_denominator)) / srcG) + srcG * inv_destA + dstG * inv_coverage + 255, 0xffff)) >> 8);
+					dstB = (byte)(((srcB == 0 || result_r + res_r_comp <= blend_denominator) ?  (srcB * inv_destA + dstB * inv_coverage) : System.Math.Min(((coverage * ((result_r + res_r_comp) - blend_denominator)) / srcB) + srcB * inv_destA + dstB * inv_coverage + 255, 0xffff)) >> 8);
 					
 					dstA = (byte) ((coverage + dstA) - ((coverage * dstA + 255) >> 8));
 
@@ -474,7 +474,7 @@ namespace MivaFen.Render.Mono {
 					
 					int blend_denominator = coverage * dstA;
 
-					dstW = (byte)(((result_b + res_b_comp <= blend_denominator) ?  (srcW * inv_destA + dstW * inv_coverage) : ((coverage * ((result_b + res_b_comp) - blend_denominator)) / srcW) + srcW * inv_destA + dstW * inv_coverage + 255) >> 8);
+					dstW = (byte)(((srcW == 0 || result_b + res_b_comp <= blend_denominator) ?  (srcW * inv_destA + dstW * inv_coverage) : System.Math.Min(((coverage * ((result_b + res_b_comp) - blend_denominator)) / srcW) + srcW * inv_destA + dstW * inv_coverage + 255, 0xffff)) >> 8);
 					// Alpha is updated after the grey value, because the grey formula needs the
 					// old Da.
 					dstA = (byte) ((coverage + dstA) - ((coverage * dstA + 255) >> 8));
@@ -518,7 +518,7 @@ namespace MivaFen.Render.Mono {
 					
 					int blend_denominator = coverage * dstA;
 
-					dstW = (byte)(((result_b + res_b_comp <= blend_denominator) ?  (srcW * inv_destA + dstW * inv_coverage) : ((coverage * ((result_b + res_b_comp) - blend_denominator)) / srcW) + srcW * inv_destA + dstW * inv_coverage + 255) >> 8);
+					dstW = (byte)(((srcW == 0 || result_b + res_b_comp <= blend_denominator) ?  (srcW * inv_destA + dstW * inv_coverage) : System.Math.Min(((coverage * ((result_b + res_b_comp) - blend_denominator)) / srcW) + srcW * inv_destA + dstW * inv_coverage + 255, 0xffff)) >> 8);
 					dstA = (byte) ((coverage + dstA) - ((coverage * dstA + 255) >> 8));
 
 					dst [di + (2 * i)] = (byte) dstW;
