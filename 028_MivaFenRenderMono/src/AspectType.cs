@@ -62,9 +62,9 @@ namespace MivaFen.Render.Mono
                         // remain. Otherwise the division by the source channel adds the burned
                         // part. The division is reached only through that second branch. Adding
                         // 255 before >> 8 rounds the division by 256 upward.
-                        sr = (byte)((cr_sa + sr_ca <= ca_sa ? cr * cai + sr * sai : (ca * (cr_sa + sr_ca - ca_sa)) / cr + cr * cai + sr * sai + 255) >> 8);
-                        sg = (byte)((cg_sa + sg_ca <= ca_sa ? cg * cai + sg * sai : (ca * (cg_sa + sg_ca - ca_sa)) / cg + cg * cai + sg * sai + 255) >> 8);
-                        sb = (byte)((cb_sa + sb_ca <= ca_sa ? cb * cai + sb * sai : (ca * (cb_sa + sb_ca - ca_sa)) / cb + cb * cai + sb * sai + 255) >> 8);
+                        sr = (byte)((cr == 0 || cr_sa + sr_ca <= ca_sa ? cr * cai + sr * sai : System.Math.Min((ca * (cr_sa + sr_ca - ca_sa)) / cr + cr * cai + sr * sai + 255, 0xffff)) >> 8);
+                        sg = (byte)((cg == 0 || cg_sa + sg_ca <= ca_sa ? cg * cai + sg * sai : System.Math.Min((ca * (cg_sa + sg_ca - ca_sa)) / cg + cg * cai + sg * sai + 255, 0xffff)) >> 8);
+                        sb = (byte)((cb == 0 || cb_sa + sb_ca <= ca_sa ? cb * cai + sb * sai : System.Math.Min((ca * (cb_sa + sb_ca - ca_sa)) / cb + cb * cai + sb * sai + 255, 0xffff)) >> 8);
                         // Result alpha is the union of the two coverages, ca + sa - ca*sa/255. For
                         // example, 128 and 128 give 128 + 128 - 64 = 192.
                         sa = (byte)(ca + sa - ((ca * sa + 255) >> 8));
@@ -114,9 +114,9 @@ namespace MivaFen.Render.Mono
                         int cg_sa = cg * sa;
                         int cb_sa = cb * sa;
                         int ca_sa = ca * sa;
-                        sr = (byte)((cr_sa + sr_ca <= ca_sa ? cr * cai + sr * sai : (ca * (cr_sa + sr_ca - ca_sa)) / cr + cr * cai + sr * sai + 255) >> 8);
-                        sg = (byte)((cg_sa + sg_ca <= ca_sa ? cg * cai + sg * sai : (ca * (cg_sa + sg_ca - ca_sa)) / cg + cg * cai + sg * sai + 255) >> 8);
-                        sb = (byte)((cb_sa + sb_ca <= ca_sa ? cb * cai + sb * sai : (ca * (cb_sa + sb_ca - ca_sa)) / cb + cb * cai + sb * sai + 255) >> 8);
+                        sr = (byte)((cr == 0 || cr_sa + sr_ca <= ca_sa ? cr * cai + sr * sai : System.Math.Min((ca * (cr_sa + sr_ca - ca_sa)) / cr + cr * cai + sr * sai + 255, 0xffff)) >> 8);
+                        sg = (byte)((cg == 0 || cg_sa + sg_ca <= ca_sa ? cg * cai + sg * sai : System.Math.Min((ca * (cg_sa + sg_ca - ca_sa)) / cg + cg * cai + sg * sai + 255, 0xffff)) >> 8);
+                        sb = (byte)((cb == 0 || cb_sa + sb_ca <= ca_sa ? cb * cai + sb * sai : System.Math.Min((ca * (cb_sa + sb_ca - ca_sa)) / cb + cb * cai + sb * sai + 255, 0xffff)) >> 8);
                         sa = (byte)(ca + sa - ((ca * sa + 255) >> 8));
                         idHeader[windowCount + index] = (sa << 24) + (sr << 16) + (sg << 8) + sb;
                     }
@@ -158,9 +158,9 @@ namespace MivaFen.Render.Mono
                         int cg_sa = cg * sa;
                         int cb_sa = cb * sa;
                         int ca_sa = ca * sa;
-                        sr = (byte)((cr_sa + sr_ca <= ca_sa ? cr * cai + sr * sai : (ca * (cr_sa + sr_ca - ca_sa)) / cr + cr * cai + sr * sai + 255) >> 8);
-                        sg = (byte)((cg_sa + sg_ca <= ca_sa ? cg * cai + sg * sai : (ca * (cg_sa + sg_ca - ca_sa)) / cg + cg * cai + sg * sai + 255) >> 8);
-                        sb = (byte)((cb_sa + sb_ca <= ca_sa ? cb * cai + sb * sai : (ca * (cb_sa + sb_ca - ca_sa)) / cb + cb * cai + sb * sai + 255) >> 8);
+                        sr = (byte)((cr == 0 || cr_sa + sr_ca <= ca_sa ? cr * cai + sr * sai : System.Math.Min((ca * (cr_sa + sr_ca - ca_sa)) / cr + cr * cai + sr * sai + 255, 0xffff)) >> 8);
+                        sg = (byte)((cg == 0 || cg_sa + sg_ca <= ca_sa ? cg * cai + sg * sai : System.Math.Min((ca * (cg_sa + sg_ca - ca_sa)) / cg + cg * cai + sg * sai + 255, 0xffff)) >> 8);
+                        sb = (byte)((cb == 0 || cb_sa + sb_ca <= ca_sa ? cb * cai + sb * sai : System.Math.Min((ca * (cb_sa + sb_ca - ca_sa)) / cb + cb * cai + sb * sai + 255, 0xffff)) >> 8);
                         // The alpha is written back as well, because the destination keeps its own
                         // coverage.
                         sa = (byte)(ca + sa - ((ca * sa + 255) >> 8));
@@ -207,9 +207,9 @@ namespace MivaFen.Render.Mono
                         int cg_sa = cg * sa;
                         int cb_sa = cb * sa;
                         int ca_sa = ca * sa;
-                        sr = (byte)((cr_sa + sr_ca <= ca_sa ? cr * cai + sr * sai : (ca * (cr_sa + sr_ca - ca_sa)) / cr + cr * cai + sr * sai + 255) >> 8);
-                        sg = (byte)((cg_sa + sg_ca <= ca_sa ? cg * cai + sg * sai : (ca * (cg_sa + sg_ca - ca_sa)) / cg + cg * cai + sg * sai + 255) >> 8);
-                        sb = (byte)((cb_sa + sb_ca <= ca_sa ? cb * cai + sb * sai : (ca * (cb_sa + sb_ca - ca_sa)) / cb + cb * cai + sb * sai + 255) >> 8);
+                        sr = (byte)((cr == 0 || cr_sa + sr_ca <= ca_sa ? cr * cai + sr * sai : System.Math.Min((ca * (cr_sa + sr_ca - ca_sa)) / cr + cr * cai + sr * sai + 255, 0xffff)) >> 8);
+                        sg = (byte)((cg == 0 || cg_sa + sg_ca <= ca_sa ? cg * cai + sg * sai : System.Math.Min((ca * (cg_sa + sg_ca - ca_sa)) / cg + cg * cai + sg * sai + 255, 0xffff)) >> 8);
+                        sb = (byte)((cb == 0 || cb_sa + sb_ca <= ca_sa ? cb * cai + sb * sai : System.Math.Min((ca * (cb_sa + sb_ca - ca_sa)) / cb + cb * cai + sb * sai + 255, 0xffff)) >> 8);
                         sa = (byte)(ca + sa - ((ca * sa + 255) >> 8));
                         idHeader[windowCount + 4 * index + 2] = sb;
                         idHeader[windowCount + 4 * index + 1] = sg;
@@ -406,7 +406,7 @@ namespace MivaFen.Render.Mono
                         int sr_ca = sr * ca;
                         int cr_sa = cr * sa;
                         int ca_sa = ca * sa;
-                        sr = (byte)((cr_sa + sr_ca <= ca_sa ? cr * cai + sr * sai : (ca * (cr_sa + sr_ca - ca_sa)) / cr + cr * cai + sr * sai + 255) >> 8);
+                        sr = (byte)((cr == 0 || cr_sa + sr_ca <= ca_sa ? cr * cai + sr * sai : System.Math.Min((ca * (cr_sa + sr_ca - ca_sa)) / cr + cr * cai + sr * sai + 255, 0xffff)) >> 8);
                         // The destination alpha becomes the union of both coverages. It is
                         // computed after the grey value because that calculation still needs the
                         // old sa.
@@ -442,7 +442,7 @@ namespace MivaFen.Render.Mono
                         int sr_ca = sr * ca;
                         int cr_sa = cr * sa;
                         int ca_sa = ca * sa;
-                        sr = (byte)((cr_sa + sr_ca <= ca_sa ? cr * cai + sr * sai : (ca * (cr_sa + sr_ca - ca_sa)) / cr + cr * cai + sr * sai + 255) >> 8);
+                        sr = (byte)((cr == 0 || cr_sa + sr_ca <= ca_sa ? cr * cai + sr * sai : System.Math.Min((ca * (cr_sa + sr_ca - ca_sa)) / cr + cr * cai + sr * sai + 255, 0xffff)) >> 8);
                         sa = (byte)(ca + sa - ((ca * sa + 255) >> 8));
                         idHeader[windowCount + 2 * index] = sr;
                         idHeader[windowCount + 2 * index + 1] = sa;
