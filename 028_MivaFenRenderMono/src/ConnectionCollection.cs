@@ -66,10 +66,10 @@ namespace MivaFen.Render.Mono
                         // If s*Ad + d*As does not exceed As*Ad, the result is the plain sum of
                         // s*(255-Ad) + d*(255-As). Otherwise an extra As*(excess)/s term brightens
                         // the channel. That branch divides by the source channel, so a zero source
-                        // channel with a positive excess would throw DivideByZeroException.
-                        bb = (byte)((bbAlphaB + bbAlphaA <= aaMAlphaB ? fillsB * maskAlpha + bb * fillsAlpha : fillsA * (bbAlphaB + bbAlphaA - aaMAlphaB) / fillsB + fillsB * maskAlpha + bb * fillsAlpha + 0xff) >> 8);
-                        gb = (byte)((gbAlphaB + gbAlphaA <= aaMAlphaB ? fillsG * maskAlpha + gb * fillsAlpha : fillsA * (gbAlphaB + gbAlphaA - aaMAlphaB) / fillsG + fillsG * maskAlpha + gb * fillsAlpha + 0xff) >> 8);
-                        rb = (byte)((rbAlphaB + rbAlphaA <= aaMAlphaB ? fillsR * maskAlpha + rb * fillsAlpha : fillsA * (rbAlphaB + rbAlphaA - aaMAlphaB) / fillsR + fillsR * maskAlpha + rb * fillsAlpha + 0xff) >> 8);
+                        // channel takes the plain sum, and the branch is capped at 0xFFFF.
+                        bb = (byte)((fillsB == 0 || bbAlphaB + bbAlphaA <= aaMAlphaB ? fillsB * maskAlpha + bb * fillsAlpha : System.Math.Min(fillsA * (bbAlphaB + bbAlphaA - aaMAlphaB) / fillsB + fillsB * maskAlpha + bb * fillsAlpha + 0xff, 0xffff)) >> 8);
+                        gb = (byte)((fillsG == 0 || gbAlphaB + gbAlphaA <= aaMAlphaB ? fillsG * maskAlpha + gb * fillsAlpha : System.Math.Min(fillsA * (gbAlphaB + gbAlphaA - aaMAlphaB) / fillsG + fillsG * maskAlpha + gb * fillsAlpha + 0xff, 0xffff)) >> 8);
+                        rb = (byte)((fillsR == 0 || rbAlphaB + rbAlphaA <= aaMAlphaB ? fillsR * maskAlpha + rb * fillsAlpha : System.Math.Min(fillsA * (rbAlphaB + rbAlphaA - aaMAlphaB) / fillsR + fillsR * maskAlpha + rb * fillsAlpha + 0xff, 0xffff)) >> 8);
                         // Result alpha is the union As + Ad - As*Ad/255, rounded up by the +0xff.
                         // For example, 128 and 128 give 256-65 = 191.
                         ba = (byte)(fillsA + ba - ((fillsA * ba + 0xff) >> 8));
@@ -122,9 +122,9 @@ namespace MivaFen.Render.Mono
                         gbAlphaB = fillsG * ba;
                         rbAlphaB = fillsR * ba;
                         aaMAlphaB = fillsA * ba;
-                        bb = (byte)((bbAlphaB + bbAlphaA <= aaMAlphaB ? fillsB * maskAlpha + bb * fillsAlpha : fillsA * (bbAlphaB + bbAlphaA - aaMAlphaB) / fillsB + fillsB * maskAlpha + bb * fillsAlpha + 0xff) >> 8);
-                        gb = (byte)((gbAlphaB + gbAlphaA <= aaMAlphaB ? fillsG * maskAlpha + gb * fillsAlpha : fillsA * (gbAlphaB + gbAlphaA - aaMAlphaB) / fillsG + fillsG * maskAlpha + gb * fillsAlpha + 0xff) >> 8);
-                        rb = (byte)((rbAlphaB + rbAlphaA <= aaMAlphaB ? fillsR * maskAlpha + rb * fillsAlpha : fillsA * (rbAlphaB + rbAlphaA - aaMAlphaB) / fillsR + fillsR * maskAlpha + rb * fillsAlpha + 0xff) >> 8);
+                        bb = (byte)((fillsB == 0 || bbAlphaB + bbAlphaA <= aaMAlphaB ? fillsB * maskAlpha + bb * fillsAlpha : System.Math.Min(fillsA * (bbAlphaB + bbAlphaA - aaMAlphaB) / fillsB + fillsB * maskAlpha + bb * fillsAlpha + 0xff, 0xffff)) >> 8);
+                        gb = (byte)((fillsG == 0 || gbAlphaB + gbAlphaA <= aaMAlphaB ? fillsG * maskAlpha + gb * fillsAlpha : System.Math.Min(fillsA * (gbAlphaB + gbAlphaA - aaMAlphaB) / fillsG + fillsG * maskAlpha + gb * fillsAlpha + 0xff, 0xffff)) >> 8);
+                        rb = (byte)((fillsR == 0 || rbAlphaB + rbAlphaA <= aaMAlphaB ? fillsR * maskAlpha + rb * fillsAlpha : System.Math.Min(fillsA * (rbAlphaB + rbAlphaA - aaMAlphaB) / fillsR + fillsR * maskAlpha + rb * fillsAlpha + 0xff, 0xffff)) >> 8);
                         ba = (byte)(fillsA + ba - ((fillsA * ba + 0xff) >> 8));
                         syncObjectHandle[firstNode + fillIndex] = (ba << 24) + (rb << 16) + (gb << 8) + bb;
                     }
@@ -174,9 +174,9 @@ namespace MivaFen.Render.Mono
                         gbAlphaB = fillsG * ba;
                         rbAlphaB = fillsR * ba;
                         aaMAlphaB = fillsA * ba;
-                        bb = (byte)((bbAlphaB + bbAlphaA <= aaMAlphaB ? fillsB * maskAlpha + bb * fillsAlpha : fillsA * (bbAlphaB + bbAlphaA - aaMAlphaB) / fillsB + fillsB * maskAlpha + bb * fillsAlpha + 0xff) >> 8);
-                        gb = (byte)((gbAlphaB + gbAlphaA <= aaMAlphaB ? fillsG * maskAlpha + gb * fillsAlpha : fillsA * (gbAlphaB + gbAlphaA - aaMAlphaB) / fillsG + fillsG * maskAlpha + gb * fillsAlpha + 0xff) >> 8);
-                        rb = (byte)((rbAlphaB + rbAlphaA <= aaMAlphaB ? fillsR * maskAlpha + rb * fillsAlpha : fillsA * (rbAlphaB + rbAlphaA - aaMAlphaB) / fillsR + fillsR * maskAlpha + rb * fillsAlpha + 0xff) >> 8);
+                        bb = (byte)((fillsB == 0 || bbAlphaB + bbAlphaA <= aaMAlphaB ? fillsB * maskAlpha + bb * fillsAlpha : System.Math.Min(fillsA * (bbAlphaB + bbAlphaA - aaMAlphaB) / fillsB + fillsB * maskAlpha + bb * fillsAlpha + 0xff, 0xffff)) >> 8);
+                        gb = (byte)((fillsG == 0 || gbAlphaB + gbAlphaA <= aaMAlphaB ? fillsG * maskAlpha + gb * fillsAlpha : System.Math.Min(fillsA * (gbAlphaB + gbAlphaA - aaMAlphaB) / fillsG + fillsG * maskAlpha + gb * fillsAlpha + 0xff, 0xffff)) >> 8);
+                        rb = (byte)((fillsR == 0 || rbAlphaB + rbAlphaA <= aaMAlphaB ? fillsR * maskAlpha + rb * fillsAlpha : System.Math.Min(fillsA * (rbAlphaB + rbAlphaA - aaMAlphaB) / fillsR + fillsR * maskAlpha + rb * fillsAlpha + 0xff, 0xffff)) >> 8);
                         ba = (byte)(fillsA + ba - ((fillsA * ba + 0xff) >> 8));
                         syncObjectHandle[firstNode + 4 * fillIndex] = rb;
                         syncObjectHandle[firstNode + 4 * fillIndex + 1] = gb;
@@ -228,9 +228,9 @@ namespace MivaFen.Render.Mono
                         gbAlphaB = fillsG * ba;
                         rbAlphaB = fillsR * ba;
                         aaMAlphaB = fillsA * ba;
-                        bb = (byte)((bbAlphaB + bbAlphaA <= aaMAlphaB ? fillsB * maskAlpha + bb * fillsAlpha : fillsA * (bbAlphaB + bbAlphaA - aaMAlphaB) / fillsB + fillsB * maskAlpha + bb * fillsAlpha + 0xff) >> 8);
-                        gb = (byte)((gbAlphaB + gbAlphaA <= aaMAlphaB ? fillsG * maskAlpha + gb * fillsAlpha : fillsA * (gbAlphaB + gbAlphaA - aaMAlphaB) / fillsG + fillsG * maskAlpha + gb * fillsAlpha + 0xff) >> 8);
-                        rb = (byte)((rbAlphaB + rbAlphaA <= aaMAlphaB ? fillsR * maskAlpha + rb * fillsAlpha : fillsA * (rbAlphaB + rbAlphaA - aaMAlphaB) / fillsR + fillsR * maskAlpha + rb * fillsAlpha + 0xff) >> 8);
+                        bb = (byte)((fillsB == 0 || bbAlphaB + bbAlphaA <= aaMAlphaB ? fillsB * maskAlpha + bb * fillsAlpha : System.Math.Min(fillsA * (bbAlphaB + bbAlphaA - aaMAlphaB) / fillsB + fillsB * maskAlpha + bb * fillsAlpha + 0xff, 0xffff)) >> 8);
+                        gb = (byte)((fillsG == 0 || gbAlphaB + gbAlphaA <= aaMAlphaB ? fillsG * maskAlpha + gb * fillsAlpha : System.Math.Min(fillsA * (gbAlphaB + gbAlphaA - aaMAlphaB) / fillsG + fillsG * maskAlpha + gb * fillsAlpha + 0xff, 0xffff)) >> 8);
+                        rb = (byte)((fillsR == 0 || rbAlphaB + rbAlphaA <= aaMAlphaB ? fillsR * maskAlpha + rb * fillsAlpha : System.Math.Min(fillsA * (rbAlphaB + rbAlphaA - aaMAlphaB) / fillsR + fillsR * maskAlpha + rb * fillsAlpha + 0xff, 0xffff)) >> 8);
                         ba = (byte)(fillsA + ba - ((fillsA * ba + 0xff) >> 8));
                         syncObjectHandle[firstNode + 4 * fillIndex] = rb;
                         syncObjectHandle[firstNode + 4 * fillIndex + 1] = gb;
@@ -453,7 +453,7 @@ namespace MivaFen.Render.Mono
                         rgbAlphaA = ra * fillsR;
                         rbAlphaA = fillsA * ba;
                         aaMAlphaB = fillsR * ba;
-                        ra = (byte)((rbAlphaA + rgbAlphaA <= aaMAlphaB ? fillsA * maskAlpha + ra * fillsAlpha : fillsR * (rbAlphaA + rgbAlphaA - aaMAlphaB) / fillsA + fillsA * maskAlpha + ra * fillsAlpha + 0xff) >> 8);
+                        ra = (byte)((fillsA == 0 || rbAlphaA + rgbAlphaA <= aaMAlphaB ? fillsA * maskAlpha + ra * fillsAlpha : System.Math.Min(fillsR * (rbAlphaA + rgbAlphaA - aaMAlphaB) / fillsA + fillsA * maskAlpha + ra * fillsAlpha + 0xff, 0xffff)) >> 8);
                         ba = (byte)(fillsR + ba - ((fillsR * ba + 0xff) >> 8));
                         syncObjectHandle[firstNode + 2 * fillIndex] = ra;
                         syncObjectHandle[firstNode + 2 * fillIndex + 1] = ba;
@@ -493,7 +493,7 @@ namespace MivaFen.Render.Mono
                         rgbAlphaA = ra * fillsR;
                         rbAlphaA = fillsA * ba;
                         aaMAlphaB = fillsR * ba;
-                        ra = (byte)((rbAlphaA + rgbAlphaA <= aaMAlphaB ? fillsA * maskAlpha + ra * fillsAlpha : fillsR * (rbAlphaA + rgbAlphaA - aaMAlphaB) / fillsA + fillsA * maskAlpha + ra * fillsAlpha + 0xff) >> 8);
+                        ra = (byte)((fillsA == 0 || rbAlphaA + rgbAlphaA <= aaMAlphaB ? fillsA * maskAlpha + ra * fillsAlpha : System.Math.Min(fillsR * (rbAlphaA + rgbAlphaA - aaMAlphaB) / fillsA + fillsA * maskAlpha + ra * fillsAlpha + 0xff, 0xffff)) >> 8);
                         ba = (byte)(fillsR + ba - ((fillsR * ba + 0xff) >> 8));
                         syncObjectHandle[firstNode + 2 * fillIndex] = ra;
                         syncObjectHandle[firstNode + 2 * fillIndex + 1] = ba;
