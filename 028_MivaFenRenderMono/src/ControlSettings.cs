@@ -52,12 +52,13 @@ namespace MivaFen.Render.Mono
 						int alphaProduct = sourceAlpha * destinationAlpha;
 						// Colour burn per channel. When Sc*Da + Dc*Sa <= Sa*Da, the result is only
 						// Sc*(255-Da) + Dc*(255-Sa). Otherwise the burn term Sa*(Sc*Da + Dc*Sa -
-						// Sa*Da)/Sc is added. A zero source channel reaches that division only if
-						// the destination channel exceeds destination alpha. Example with Sa = Da
+						// Sa*Da)/Sc is added. A zero source channel, which would reach that division
+						// where the destination channel exceeds destination alpha, takes the first
+						// branch, and the sum is capped at 0xFFFF. Example with Sa = Da
 						// = 255, Sc = 128, Dc = 200: (255*18615/128 + 255) >> 8 = 145.
-						destinationRed = (byte)((scaledSourceRed + scaledDestinationRed <= alphaProduct ? sourceRed * inverseDestinationAlpha + destinationRed * inverseSourceAlpha : sourceAlpha * (scaledSourceRed + scaledDestinationRed - alphaProduct) / sourceRed + sourceRed * inverseDestinationAlpha + destinationRed * inverseSourceAlpha + 255) >> 8);
-						destinationGreen = (byte)((scaledSourceGreen + scaledDestinationGreen <= alphaProduct ? sourceGreen * inverseDestinationAlpha + destinationGreen * inverseSourceAlpha : sourceAlpha * (scaledSourceGreen + scaledDestinationGreen - alphaProduct) / sourceGreen + sourceGreen * inverseDestinationAlpha + destinationGreen * inverseSourceAlpha + 255) >> 8);
-						destinationBlue = (byte)((scaledSourceBlue + scaledDestinationBlue <= alphaProduct ? sourceBlue * inverseDestinationAlpha + destinationBlue * inverseSourceAlpha : sourceAlpha * (scaledSourceBlue + scaledDestinationBlue - alphaProduct) / sourceBlue + sourceBlue * inverseDestinationAlpha + destinationBlue * inverseSourceAlpha + 255) >> 8);
+						destinationRed = (byte)((sourceRed == 0 || scaledSourceRed + scaledDestinationRed <= alphaProduct ? sourceRed * inverseDestinationAlpha + destinationRed * inverseSourceAlpha : System.Math.Min(sourceAlpha * (scaledSourceRed + scaledDestinationRed - alphaProduct) / sourceRed + sourceRed * inverseDestinationAlpha + destinationRed * inverseSourceAlpha + 255, 0xffff)) >> 8);
+						destinationGreen = (byte)((sourceGreen == 0 || scaledSourceGreen + scaledDestinationGreen <= alphaProduct ? sourceGreen * inverseDestinationAlpha + destinationGreen * inverseSourceAlpha : System.Math.Min(sourceAlpha * (scaledSourceGreen + scaledDestinationGreen - alphaProduct) / sourceGreen + sourceGreen * inverseDestinationAlpha + destinationGreen * inverseSourceAlpha + 255, 0xffff)) >> 8);
+						destinationBlue = (byte)((sourceBlue == 0 || scaledSourceBlue + scaledDestinationBlue <= alphaProduct ? sourceBlue * inverseDestinationAlpha + destinationBlue * inverseSourceAlpha : System.Math.Min(sourceAlpha * (scaledSourceBlue + scaledDestinationBlue - alphaProduct) / sourceBlue + sourceBlue * inverseDestinationAlpha + destinationBlue * inverseSourceAlpha + 255, 0xffff)) >> 8);
 						// Result alpha is the union Sa + Da - Sa*Da/255; for example Sa = Da = 128
 						// gives 128 + 128 - 64 = 192. It must come after the channel updates,
 						// which still need the old Da.
@@ -104,9 +105,9 @@ namespace MivaFen.Render.Mono
 						int scaledSourceGreen = sourceGreen * destinationAlpha;
 						int scaledSourceBlue = sourceBlue * destinationAlpha;
 						int alphaProduct = sourceAlpha * destinationAlpha;
-						destinationRed = (byte)((scaledSourceRed + scaledDestinationRed <= alphaProduct ? sourceRed * inverseDestinationAlpha + destinationRed * inverseSourceAlpha : sourceAlpha * (scaledSourceRed + scaledDestinationRed - alphaProduct) / sourceRed + sourceRed * inverseDestinationAlpha + destinationRed * inverseSourceAlpha + 255) >> 8);
-						destinationGreen = (byte)((scaledSourceGreen + scaledDestinationGreen <= alphaProduct ? sourceGreen * inverseDestinationAlpha + destinationGreen * inverseSourceAlpha : sourceAlpha * (scaledSourceGreen + scaledDestinationGreen - alphaProduct) / sourceGreen + sourceGreen * inverseDestinationAlpha + destinationGreen * inverseSourceAlpha + 255) >> 8);
-						destinationBlue = (byte)((scaledSourceBlue + scaledDestinationBlue <= alphaProduct ? sourceBlue * inverseDestinationAlpha + destinationBlue * inverseSourceAlpha : sourceAlpha * (scaledSourceBlue + scaledDestinationBlue - alphaProduct) / sourceBlue + sourceBlue * inverseDestinationAlpha + destinationBlue * inverseSourceAlpha + 255) >> 8);
+						destinationRed = (byte)((sourceRed == 0 || scaledSourceRed + scaledDestinationRed <= alphaProduct ? sourceRed * inverseDestinationAlpha + destinationRed * inverseSourceAlpha : System.Math.Min(sourceAlpha * (scaledSourceRed + scaledDestinationRed - alphaProduct) / sourceRed + sourceRed * inverseDestinationAlpha + destinationRed * inverseSourceAlpha + 255, 0xffff)) >> 8);
+						destinationGreen = (byte)((sourceGreen == 0 || scaledSourceGreen + scaledDestinationGreen <= alphaProduct ? sourceGreen * inverseDestinationAlpha + destinationGreen * inverseSourceAlpha : System.Math.Min(sourceAlpha * (scaledSourceGreen + scaledDestinationGreen - alphaProduct) / sourceGreen + sourceGreen * inverseDestinationAlpha + destinationGreen * inverseSourceAlpha + 255, 0xffff)) >> 8);
+						destinationBlue = (byte)((sourceBlue == 0 || scaledSourceBlue + scaledDestinationBlue <= alphaProduct ? sourceBlue * inverseDestinationAlpha + destinationBlue * inverseSourceAlpha : System.Math.Min(sourceAlpha * (scaledSourceBlue + scaledDestinationBlue - alphaProduct) / sourceBlue + sourceBlue * inverseDestinationAlpha + destinationBlue * inverseSourceAlpha + 255, 0xffff)) >> 8);
 						destinationAlpha = (byte)(sourceAlpha + destinationAlpha - ((sourceAlpha * destinationAlpha + 255) >> 8));
 						destination[destinationOffset + i] = (destinationAlpha << 24) + (destinationRed << 16) + (destinationGreen << 8) + destinationBlue;
 					}
@@ -148,9 +149,9 @@ namespace MivaFen.Render.Mono
 						int scaledSourceGreen = sourceGreen * destinationAlpha;
 						int scaledSourceBlue = sourceBlue * destinationAlpha;
 						int alphaProduct = sourceAlpha * destinationAlpha;
-						destinationRed = (byte)((scaledSourceRed + scaledDestinationRed <= alphaProduct ? sourceRed * inverseDestinationAlpha + destinationRed * inverseSourceAlpha : sourceAlpha * (scaledSourceRed + scaledDestinationRed - alphaProduct) / sourceRed + sourceRed * inverseDestinationAlpha + destinationRed * inverseSourceAlpha + 255) >> 8);
-						destinationGreen = (byte)((scaledSourceGreen + scaledDestinationGreen <= alphaProduct ? sourceGreen * inverseDestinationAlpha + destinationGreen * inverseSourceAlpha : sourceAlpha * (scaledSourceGreen + scaledDestinationGreen - alphaProduct) / sourceGreen + sourceGreen * inverseDestinationAlpha + destinationGreen * inverseSourceAlpha + 255) >> 8);
-						destinationBlue = (byte)((scaledSourceBlue + scaledDestinationBlue <= alphaProduct ? sourceBlue * inverseDestinationAlpha + destinationBlue * inverseSourceAlpha : sourceAlpha * (scaledSourceBlue + scaledDestinationBlue - alphaProduct) / sourceBlue + sourceBlue * inverseDestinationAlpha + destinationBlue * inverseSourceAlpha + 255) >> 8);
+						destinationRed = (byte)((sourceRed == 0 || scaledSourceRed + scaledDestinationRed <= alphaProduct ? sourceRed * inverseDestinationAlpha + destinationRed * inverseSourceAlpha : System.Math.Min(sourceAlpha * (scaledSourceRed + scaledDestinationRed - alphaProduct) / sourceRed + sourceRed * inverseDestinationAlpha + destinationRed * inverseSourceAlpha + 255, 0xffff)) >> 8);
+						destinationGreen = (byte)((sourceGreen == 0 || scaledSourceGreen + scaledDestinationGreen <= alphaProduct ? sourceGreen * inverseDestinationAlpha + destinationGreen * inverseSourceAlpha : System.Math.Min(sourceAlpha * (scaledSourceGreen + scaledDestinationGreen - alphaProduct) / sourceGreen + sourceGreen * inverseDestinationAlpha + destinationGreen * inverseSourceAlpha + 255, 0xffff)) >> 8);
+						destinationBlue = (byte)((sourceBlue == 0 || scaledSourceBlue + scaledDestinationBlue <= alphaProduct ? sourceBlue * inverseDestinationAlpha + destinationBlue * inverseSourceAlpha : System.Math.Min(sourceAlpha * (scaledSourceBlue + scaledDestinationBlue - alphaProduct) / sourceBlue + sourceBlue * inverseDestinationAlpha + destinationBlue * inverseSourceAlpha + 255, 0xffff)) >> 8);
 						destinationAlpha = (byte)(sourceAlpha + destinationAlpha - ((sourceAlpha * destinationAlpha + 255) >> 8));
 						destination[destinationOffset + 4 * i] = destinationRed;
 						destination[destinationOffset + 4 * i + 1] = destinationGreen;
@@ -194,9 +195,9 @@ namespace MivaFen.Render.Mono
 						int scaledSourceGreen = sourceGreen * destinationAlpha;
 						int scaledSourceBlue = sourceBlue * destinationAlpha;
 						int alphaProduct = sourceAlpha * destinationAlpha;
-						destinationRed = (byte)((scaledSourceRed + scaledDestinationRed <= alphaProduct ? sourceRed * inverseDestinationAlpha + destinationRed * inverseSourceAlpha : sourceAlpha * (scaledSourceRed + scaledDestinationRed - alphaProduct) / sourceRed + sourceRed * inverseDestinationAlpha + destinationRed * inverseSourceAlpha + 255) >> 8);
-						destinationGreen = (byte)((scaledSourceGreen + scaledDestinationGreen <= alphaProduct ? sourceGreen * inverseDestinationAlpha + destinationGreen * inverseSourceAlpha : sourceAlpha * (scaledSourceGreen + scaledDestinationGreen - alphaProduct) / sourceGreen + sourceGreen * inverseDestinationAlpha + destinationGreen * inverseSourceAlpha + 255) >> 8);
-						destinationBlue = (byte)((scaledSourceBlue + scaledDestinationBlue <= alphaProduct ? sourceBlue * inverseDestinationAlpha + destinationBlue * inverseSourceAlpha : sourceAlpha * (scaledSourceBlue + scaledDestinationBlue - alphaProduct) / sourceBlue + sourceBlue * inverseDestinationAlpha + destinationBlue * inverseSourceAlpha + 255) >> 8);
+						destinationRed = (byte)((sourceRed == 0 || scaledSourceRed + scaledDestinationRed <= alphaProduct ? sourceRed * inverseDestinationAlpha + destinationRed * inverseSourceAlpha : System.Math.Min(sourceAlpha * (scaledSourceRed + scaledDestinationRed - alphaProduct) / sourceRed + sourceRed * inverseDestinationAlpha + destinationRed * inverseSourceAlpha + 255, 0xffff)) >> 8);
+						destinationGreen = (byte)((sourceGreen == 0 || scaledSourceGreen + scaledDestinationGreen <= alphaProduct ? sourceGreen * inverseDestinationAlpha + destinationGreen * inverseSourceAlpha : System.Math.Min(sourceAlpha * (scaledSourceGreen + scaledDestinationGreen - alphaProduct) / sourceGreen + sourceGreen * inverseDestinationAlpha + destinationGreen * inverseSourceAlpha + 255, 0xffff)) >> 8);
+						destinationBlue = (byte)((sourceBlue == 0 || scaledSourceBlue + scaledDestinationBlue <= alphaProduct ? sourceBlue * inverseDestinationAlpha + destinationBlue * inverseSourceAlpha : System.Math.Min(sourceAlpha * (scaledSourceBlue + scaledDestinationBlue - alphaProduct) / sourceBlue + sourceBlue * inverseDestinationAlpha + destinationBlue * inverseSourceAlpha + 255, 0xffff)) >> 8);
 						destinationAlpha = (byte)(sourceAlpha + destinationAlpha - ((sourceAlpha * destinationAlpha + 255) >> 8));
 						destination[destinationOffset + 4 * i] = destinationRed;
 						destination[destinationOffset + 4 * i + 1] = destinationGreen;
@@ -400,7 +401,7 @@ namespace MivaFen.Render.Mono
 						int scaledDestinationGray = destinationGray * sourceAlpha;
 						int scaledSourceGray = sourceGray * destinationAlpha;
 						int alphaProduct = sourceAlpha * destinationAlpha;
-						destinationGray = (byte)((scaledSourceGray + scaledDestinationGray <= alphaProduct ? sourceGray * inverseDestinationAlpha + destinationGray * inverseSourceAlpha : sourceAlpha * (scaledSourceGray + scaledDestinationGray - alphaProduct) / sourceGray + sourceGray * inverseDestinationAlpha + destinationGray * inverseSourceAlpha + 255) >> 8);
+						destinationGray = (byte)((sourceGray == 0 || scaledSourceGray + scaledDestinationGray <= alphaProduct ? sourceGray * inverseDestinationAlpha + destinationGray * inverseSourceAlpha : System.Math.Min(sourceAlpha * (scaledSourceGray + scaledDestinationGray - alphaProduct) / sourceGray + sourceGray * inverseDestinationAlpha + destinationGray * inverseSourceAlpha + 255, 0xffff)) >> 8);
 						// Computed after the grey channel, which needs the old destination alpha.
 						destinationAlpha = (byte)(sourceAlpha + destinationAlpha - ((sourceAlpha * destinationAlpha + 255) >> 8));
 						destination[destinationOffset + 2 * i] = destinationGray;
@@ -436,7 +437,7 @@ namespace MivaFen.Render.Mono
 						int scaledDestinationGray = destinationGray * sourceAlpha;
 						int scaledSourceGray = sourceGray * destinationAlpha;
 						int alphaProduct = sourceAlpha * destinationAlpha;
-						destinationGray = (byte)((scaledSourceGray + scaledDestinationGray <= alphaProduct ? sourceGray * inverseDestinationAlpha + destinationGray * inverseSourceAlpha : sourceAlpha * (scaledSourceGray + scaledDestinationGray - alphaProduct) / sourceGray + sourceGray * inverseDestinationAlpha + destinationGray * inverseSourceAlpha + 255) >> 8);
+						destinationGray = (byte)((sourceGray == 0 || scaledSourceGray + scaledDestinationGray <= alphaProduct ? sourceGray * inverseDestinationAlpha + destinationGray * inverseSourceAlpha : System.Math.Min(sourceAlpha * (scaledSourceGray + scaledDestinationGray - alphaProduct) / sourceGray + sourceGray * inverseDestinationAlpha + destinationGray * inverseSourceAlpha + 255, 0xffff)) >> 8);
 						destinationAlpha = (byte)(sourceAlpha + destinationAlpha - ((sourceAlpha * destinationAlpha + 255) >> 8));
 						destination[destinationOffset + 2 * i] = destinationGray;
 						destination[destinationOffset + 2 * i + 1] = destinationAlpha;
