@@ -74,11 +74,11 @@ namespace MivaFen.Render.Mono
 						// When Cs*Ab + Cb*As <= As*Ab the burn term is zero and only the two
 						// uncovered shares remain, truncated by >>8. Otherwise the term As*(sum -
 						// As*Ab)/Cs is added and the result rounded up with +255. The division
-						// only happens in that branch, where the sum exceeds As*Ab and so Cs*Ab >
-						// 0 is forced for a zero Cb, leaving Cs > 0 in the reachable cases.
-						indicatePosition = (byte)((((document4 + document1) <= document7 ? ((widthMap * alias) + (indicatePosition * document0)) >> 8 : ((widthCount * (document4 + document1 - document7) / widthMap) + (widthMap * alias) + (indicatePosition * document0) + 255) >> 8)));
-						stateFont = (byte)((((document5 + document2) <= document7 ? ((contentTexture * alias) + (stateFont * document0)) >> 8 : ((widthCount * (document5 + document2 - document7) / contentTexture) + (contentTexture * alias) + (stateFont * document0) + 255) >> 8)));
-						annotContent = (byte)((((document6 + document3) <= document7 ? ((scaleBounds * alias) + (annotContent * document0)) >> 8 : ((widthCount * (document6 + document3 - document7) / scaleBounds) + (scaleBounds * alias) + (annotContent * document0) + 255) >> 8)));
+						// only happens in that branch, which a zero Cs never takes, and the sum is
+						// capped at 0xFFFF.
+						indicatePosition = (byte)(((widthMap == 0 || (document4 + document1) <= document7 ? ((widthMap * alias) + (indicatePosition * document0)) >> 8 : System.Math.Min((widthCount * (document4 + document1 - document7) / widthMap) + (widthMap * alias) + (indicatePosition * document0) + 255, 0xffff) >> 8)));
+						stateFont = (byte)(((contentTexture == 0 || (document5 + document2) <= document7 ? ((contentTexture * alias) + (stateFont * document0)) >> 8 : System.Math.Min((widthCount * (document5 + document2 - document7) / contentTexture) + (contentTexture * alias) + (stateFont * document0) + 255, 0xffff) >> 8)));
+						annotContent = (byte)(((scaleBounds == 0 || (document6 + document3) <= document7 ? ((scaleBounds * alias) + (annotContent * document0)) >> 8 : System.Math.Min((widthCount * (document6 + document3 - document7) / scaleBounds) + (scaleBounds * alias) + (annotContent * document0) + 255, 0xffff) >> 8)));
 						// Resulting alpha is As + Ab - As*Ab/255, rounded: As 128 and Ab 128 give
 						// 256 - 64 = 192.
 						onScreen = (byte)((widthCount + onScreen) - (((widthCount * onScreen) + 255) >> 8));
@@ -132,9 +132,9 @@ namespace MivaFen.Render.Mono
 						var document6 = scaleBounds * onScreen;
 						var document7 = widthCount * onScreen;
 
-						indicatePosition = (byte)(((document4 + document1) <= document7 ? ((widthMap * alias) + (indicatePosition * document0)) >> 8 : ((widthCount * (document4 + document1 - document7) / widthMap) + (widthMap * alias) + (indicatePosition * document0) + 255) >> 8));
-						stateFont = (byte)(((document5 + document2) <= document7 ? ((contentTexture * alias) + (stateFont * document0)) >> 8 : ((widthCount * (document5 + document2 - document7) / contentTexture) + (contentTexture * alias) + (stateFont * document0) + 255) >> 8));
-						annotContent = (byte)(((document6 + document3) <= document7 ? ((scaleBounds * alias) + (annotContent * document0)) >> 8 : ((widthCount * (document6 + document3 - document7) / scaleBounds) + (scaleBounds * alias) + (annotContent * document0) + 255) >> 8));
+						indicatePosition = (byte)((widthMap == 0 || (document4 + document1) <= document7 ? ((widthMap * alias) + (indicatePosition * document0)) >> 8 : System.Math.Min((widthCount * (document4 + document1 - document7) / widthMap) + (widthMap * alias) + (indicatePosition * document0) + 255, 0xffff) >> 8));
+						stateFont = (byte)((contentTexture == 0 || (document5 + document2) <= document7 ? ((contentTexture * alias) + (stateFont * document0)) >> 8 : System.Math.Min((widthCount * (document5 + document2 - document7) / contentTexture) + (contentTexture * alias) + (stateFont * document0) + 255, 0xffff) >> 8));
+						annotContent = (byte)((scaleBounds == 0 || (document6 + document3) <= document7 ? ((scaleBounds * alias) + (annotContent * document0)) >> 8 : System.Math.Min((widthCount * (document6 + document3 - document7) / scaleBounds) + (scaleBounds * alias) + (annotContent * document0) + 255, 0xffff) >> 8));
 						onScreen = (byte)((widthCount + onScreen) - (((widthCount * onScreen) + 255) >> 8));
 
 						parentOptions[valuesPosition + index] = (onScreen << 24) | (indicatePosition << 16) | (stateFont << 8) | annotContent;
@@ -188,9 +188,9 @@ namespace MivaFen.Render.Mono
 						var document6 = scaleBounds * onScreen;
 						var document7 = widthCount * onScreen;
 
-						indicatePosition = (byte)(((document4 + document1) <= document7 ? ((widthMap * alias) + (indicatePosition * document0)) >> 8 : ((widthCount * (document4 + document1 - document7) / widthMap) + (widthMap * alias) + (indicatePosition * document0) + 255) >> 8));
-						stateFont = (byte)(((document5 + document2) <= document7 ? ((contentTexture * alias) + (stateFont * document0)) >> 8 : ((widthCount * (document5 + document2 - document7) / contentTexture) + (contentTexture * alias) + (stateFont * document0) + 255) >> 8));
-						annotContent = (byte)(((document6 + document3) <= document7 ? ((scaleBounds * alias) + (annotContent * document0)) >> 8 : ((widthCount * (document6 + document3 - document7) / scaleBounds) + (scaleBounds * alias) + (annotContent * document0) + 255) >> 8));
+						indicatePosition = (byte)((widthMap == 0 || (document4 + document1) <= document7 ? ((widthMap * alias) + (indicatePosition * document0)) >> 8 : System.Math.Min((widthCount * (document4 + document1 - document7) / widthMap) + (widthMap * alias) + (indicatePosition * document0) + 255, 0xffff) >> 8));
+						stateFont = (byte)((contentTexture == 0 || (document5 + document2) <= document7 ? ((contentTexture * alias) + (stateFont * document0)) >> 8 : System.Math.Min((widthCount * (document5 + document2 - document7) / contentTexture) + (contentTexture * alias) + (stateFont * document0) + 255, 0xffff) >> 8));
+						annotContent = (byte)((scaleBounds == 0 || (document6 + document3) <= document7 ? ((scaleBounds * alias) + (annotContent * document0)) >> 8 : System.Math.Min((widthCount * (document6 + document3 - document7) / scaleBounds) + (scaleBounds * alias) + (annotContent * document0) + 255, 0xffff) >> 8));
 						onScreen = (byte)((widthCount + onScreen) - (((widthCount * onScreen) + 255) >> 8));
 
 						parentOptions[valuesPosition + (index * 4)] = indicatePosition;
@@ -243,9 +243,9 @@ namespace MivaFen.Render.Mono
 						var document6 = scaleBounds * onScreen;
 						var document7 = widthCount * onScreen;
 
-						indicatePosition = (byte)(((document4 + document1) <= document7 ? ((widthMap * alias) + (indicatePosition * document0)) >> 8 : ((widthCount * (document4 + document1 - document7) / widthMap) + (widthMap * alias) + (indicatePosition * document0) + 255) >> 8));
-						stateFont = (byte)(((document5 + document2) <= document7 ? ((contentTexture * alias) + (stateFont * document0)) >> 8 : ((widthCount * (document5 + document2 - document7) / contentTexture) + (contentTexture * alias) + (stateFont * document0) + 255) >> 8));
-						annotContent = (byte)(((document6 + document3) <= document7 ? ((scaleBounds * alias) + (annotContent * document0)) >> 8 : ((widthCount * (document6 + document3 - document7) / scaleBounds) + (scaleBounds * alias) + (annotContent * document0) + 255) >> 8));
+						indicatePosition = (byte)((widthMap == 0 || (document4 + document1) <= document7 ? ((widthMap * alias) + (indicatePosition * document0)) >> 8 : System.Math.Min((widthCount * (document4 + document1 - document7) / widthMap) + (widthMap * alias) + (indicatePosition * document0) + 255, 0xffff) >> 8));
+						stateFont = (byte)((contentTexture == 0 || (document5 + document2) <= document7 ? ((contentTexture * alias) + (stateFont * document0)) >> 8 : System.Math.Min((widthCount * (document5 + document2 - document7) / contentTexture) + (contentTexture * alias) + (stateFont * document0) + 255, 0xffff) >> 8));
+						annotContent = (byte)((scaleBounds == 0 || (document6 + document3) <= document7 ? ((scaleBounds * alias) + (annotContent * document0)) >> 8 : System.Math.Min((widthCount * (document6 + document3 - document7) / scaleBounds) + (scaleBounds * alias) + (annotContent * document0) + 255, 0xffff) >> 8));
 						onScreen = (byte)((widthCount + onScreen) - (((widthCount * onScreen) + 255) >> 8));
 
 						parentOptions[valuesPosition + (index * 4)] = indicatePosition;
@@ -487,7 +487,7 @@ namespace MivaFen.Render.Mono
 						var containerCount2 = indexContainer * indicatePosition;
 						var containerCount3 = containerCount0 * indicatePosition;
 
-						onScreen = (byte)(((containerCount2 + containerCount1) <= containerCount3 ? ((indexContainer * stateFont) + (onScreen * annotContent)) >> 8 : ((containerCount0 * (containerCount2 + containerCount1 - containerCount3) / indexContainer) + (indexContainer * stateFont) + (onScreen * annotContent) + 255) >> 8));
+						onScreen = (byte)((indexContainer == 0 || (containerCount2 + containerCount1) <= containerCount3 ? ((indexContainer * stateFont) + (onScreen * annotContent)) >> 8 : System.Math.Min((containerCount0 * (containerCount2 + containerCount1 - containerCount3) / indexContainer) + (indexContainer * stateFont) + (onScreen * annotContent) + 255, 0xffff) >> 8));
 						// Same alpha union as the RGBA case: As + Ab - As*Ab/255, rounded up.
 						indicatePosition = (byte)(containerCount0 + indicatePosition - (((containerCount0 * indicatePosition) + 255) >> 8));
 
@@ -529,7 +529,7 @@ namespace MivaFen.Render.Mono
 						var containerCount2 = annotContent * indicatePosition;
 						var containerCount3 = stateFont * indicatePosition;
 
-						onScreen = (byte)(((containerCount2 + containerCount1) <= containerCount3 ? ((annotContent * containerCount) + (onScreen * containerCount0)) >> 8 : ((stateFont * (containerCount2 + containerCount1 - containerCount3) / annotContent) + (annotContent * containerCount) + (onScreen * containerCount0) + 255) >> 8));
+						onScreen = (byte)((annotContent == 0 || (containerCount2 + containerCount1) <= containerCount3 ? ((annotContent * containerCount) + (onScreen * containerCount0)) >> 8 : System.Math.Min((stateFont * (containerCount2 + containerCount1 - containerCount3) / annotContent) + (annotContent * containerCount) + (onScreen * containerCount0) + 255, 0xffff) >> 8));
 						indicatePosition = (byte)((stateFont + indicatePosition) - (((stateFont * indicatePosition) + 255) >> 8));
 
 						parentOptions[valuesPosition + (index * 2)] = onScreen;
