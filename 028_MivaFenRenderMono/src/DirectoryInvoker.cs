@@ -56,12 +56,11 @@ namespace MivaFen.Render.Mono
 						int saDa = sa * da;
 						// The division by sr is reached only when sr is non-zero and srDa + drSa >
 						// saDa. A colour channel of zero takes the first branch, even when the
-						// destination channel exceeds its alpha. With opaque inputs
-						// and sr = 128, dr = 200 gives 65535 + 72*255 = 83895, and 83895 + 255 >>
-						// 8 = 328, which truncates to 72 in the byte cast.
-						dr = (byte)((sr == 0 || srDa + drSa <= saDa ? sr * invDa + dr * invSa : sa * (srDa + drSa - saDa) / sr + sr * invDa + dr * invSa + 255) >> 8);
-						dg = (byte)((sg == 0 || sgDa + dgSa <= saDa ? sg * invDa + dg * invSa : sa * (sgDa + dgSa - saDa) / sg + sg * invDa + dg * invSa + 255) >> 8);
-						db = (byte)((sb == 0 || sbDa + dbSa <= saDa ? sb * invDa + db * invSa : sa * (sbDa + dbSa - saDa) / sb + sb * invDa + db * invSa + 255) >> 8);
+						// destination channel exceeds its alpha. The sum is capped at
+						// 0xFFFF so the shifted value fits the byte cast.
+						dr = (byte)((sr == 0 || srDa + drSa <= saDa ? sr * invDa + dr * invSa : System.Math.Min(sa * (srDa + drSa - saDa) / sr + sr * invDa + dr * invSa + 255, 0xffff)) >> 8);
+						dg = (byte)((sg == 0 || sgDa + dgSa <= saDa ? sg * invDa + dg * invSa : System.Math.Min(sa * (sgDa + dgSa - saDa) / sg + sg * invDa + dg * invSa + 255, 0xffff)) >> 8);
+						db = (byte)((sb == 0 || sbDa + dbSa <= saDa ? sb * invDa + db * invSa : System.Math.Min(sa * (sbDa + dbSa - saDa) / sb + sb * invDa + db * invSa + 255, 0xffff)) >> 8);
 						// Source-over alpha: sa + da - sa*da/255. For example, 128 and 128 give
 						// 256 - 64 = 192.
 						da = (byte)(sa + da - (sa * da + 255 >> 8));
@@ -111,9 +110,9 @@ namespace MivaFen.Render.Mono
 						int sgDa = sg * da;
 						int sbDa = sb * da;
 						int saDa = sa * da;
-						dr = (byte)((sr == 0 || srDa + drSa <= saDa ? sr * invDa + dr * invSa : sa * (srDa + drSa - saDa) / sr + sr * invDa + dr * invSa + 255) >> 8);
-						dg = (byte)((sg == 0 || sgDa + dgSa <= saDa ? sg * invDa + dg * invSa : sa * (sgDa + dgSa - saDa) / sg + sg * invDa + dg * invSa + 255) >> 8);
-						db = (byte)((sb == 0 || sbDa + dbSa <= saDa ? sb * invDa + db * invSa : sa * (sbDa + dbSa - saDa) / sb + sb * invDa + db * invSa + 255) >> 8);
+						dr = (byte)((sr == 0 || srDa + drSa <= saDa ? sr * invDa + dr * invSa : System.Math.Min(sa * (srDa + drSa - saDa) / sr + sr * invDa + dr * invSa + 255, 0xffff)) >> 8);
+						dg = (byte)((sg == 0 || sgDa + dgSa <= saDa ? sg * invDa + dg * invSa : System.Math.Min(sa * (sgDa + dgSa - saDa) / sg + sg * invDa + dg * invSa + 255, 0xffff)) >> 8);
+						db = (byte)((sb == 0 || sbDa + dbSa <= saDa ? sb * invDa + db * invSa : System.Math.Min(sa * (sbDa + dbSa - saDa) / sb + sb * invDa + db * invSa + 255, 0xffff)) >> 8);
 						da = (byte)(sa + da - (sa * da + 255 >> 8));
 						dest[destOffset + i] = (da << 24) + (dr << 16) + (dg << 8) + db;
 					}
@@ -162,9 +161,9 @@ namespace MivaFen.Render.Mono
 						int sgDa = sg * da;
 						int sbDa = sb * da;
 						int saDa = sa * da;
-						dr = (byte)((sr == 0 || srDa + drSa <= saDa ? sr * invDa + dr * invSa : sa * (srDa + drSa - saDa) / sr + sr * invDa + dr * invSa + 255) >> 8);
-						dg = (byte)((sg == 0 || sgDa + dgSa <= saDa ? sg * invDa + dg * invSa : sa * (sgDa + dgSa - saDa) / sg + sg * invDa + dg * invSa + 255) >> 8);
-						db = (byte)((sb == 0 || sbDa + dbSa <= saDa ? sb * invDa + db * invSa : sa * (sbDa + dbSa - saDa) / sb + sb * invDa + db * invSa + 255) >> 8);
+						dr = (byte)((sr == 0 || srDa + drSa <= saDa ? sr * invDa + dr * invSa : System.Math.Min(sa * (srDa + drSa - saDa) / sr + sr * invDa + dr * invSa + 255, 0xffff)) >> 8);
+						dg = (byte)((sg == 0 || sgDa + dgSa <= saDa ? sg * invDa + dg * invSa : System.Math.Min(sa * (sgDa + dgSa - saDa) / sg + sg * invDa + dg * invSa + 255, 0xffff)) >> 8);
+						db = (byte)((sb == 0 || sbDa + dbSa <= saDa ? sb * invDa + db * invSa : System.Math.Min(sa * (sbDa + dbSa - saDa) / sb + sb * invDa + db * invSa + 255, 0xffff)) >> 8);
 						da = (byte)(sa + da - (sa * da + 255 >> 8));
 						dest[destOffset + 4 * i] = dr;
 						dest[destOffset + 4 * i + 1] = dg;
@@ -209,9 +208,9 @@ namespace MivaFen.Render.Mono
 						int sgDa = sg * da;
 						int sbDa = sb * da;
 						int saDa = sa * da;
-						dr = (byte)((sr == 0 || srDa + drSa <= saDa ? sr * invDa + dr * invSa : sa * (srDa + drSa - saDa) / sr + sr * invDa + dr * invSa + 255) >> 8);
-						dg = (byte)((sg == 0 || sgDa + dgSa <= saDa ? sg * invDa + dg * invSa : sa * (sgDa + dgSa - saDa) / sg + sg * invDa + dg * invSa + 255) >> 8);
-						db = (byte)((sb == 0 || sbDa + dbSa <= saDa ? sb * invDa + db * invSa : sa * (sbDa + dbSa - saDa) / sb + sb * invDa + db * invSa + 255) >> 8);
+						dr = (byte)((sr == 0 || srDa + drSa <= saDa ? sr * invDa + dr * invSa : System.Math.Min(sa * (srDa + drSa - saDa) / sr + sr * invDa + dr * invSa + 255, 0xffff)) >> 8);
+						dg = (byte)((sg == 0 || sgDa + dgSa <= saDa ? sg * invDa + dg * invSa : System.Math.Min(sa * (sgDa + dgSa - saDa) / sg + sg * invDa + dg * invSa + 255, 0xffff)) >> 8);
+						db = (byte)((sb == 0 || sbDa + dbSa <= saDa ? sb * invDa + db * invSa : System.Math.Min(sa * (sbDa + dbSa - saDa) / sb + sb * invDa + db * invSa + 255, 0xffff)) >> 8);
 						da = (byte)(sa + da - (sa * da + 255 >> 8));
 						dest[destOffset + 4 * i] = dr;
 						dest[destOffset + 4 * i + 1] = dg;
@@ -426,7 +425,7 @@ namespace MivaFen.Render.Mono
 						int dcSa = dc * sa;
 						int scDa = sc * da;
 						int saDa = sa * da;
-						dc = (byte)((sc == 0 || scDa + dcSa <= saDa ? sc * invDa + dc * invSa : sa * (scDa + dcSa - saDa) / sc + sc * invDa + dc * invSa + 255) >> 8);
+						dc = (byte)((sc == 0 || scDa + dcSa <= saDa ? sc * invDa + dc * invSa : System.Math.Min(sa * (scDa + dcSa - saDa) / sc + sc * invDa + dc * invSa + 255, 0xffff)) >> 8);
 						// Alpha is updated after the colour, because the colour formula needs the
 						// destination alpha from before the blend.
 						da = (byte)(sa + da - (sa * da + 255 >> 8));
@@ -462,7 +461,7 @@ namespace MivaFen.Render.Mono
 						int dcSa = dc * sa;
 						int scDa = sc * da;
 						int saDa = sa * da;
-						dc = (byte)((sc == 0 || scDa + dcSa <= saDa ? sc * invDa + dc * invSa : sa * (scDa + dcSa - saDa) / sc + sc * invDa + dc * invSa + 255) >> 8);
+						dc = (byte)((sc == 0 || scDa + dcSa <= saDa ? sc * invDa + dc * invSa : System.Math.Min(sa * (scDa + dcSa - saDa) / sc + sc * invDa + dc * invSa + 255, 0xffff)) >> 8);
 						da = (byte)(sa + da - (sa * da + 255 >> 8));
 						dest[destOffset + 2 * i] = dc;
 						dest[destOffset + 2 * i + 1] = da;
