@@ -76,9 +76,9 @@ namespace MivaFen.Render.Mono
 						int alphaPremult = alphaFore * alphaBack;
 
 						// Opaque
-						redBack = (byte)(((redForePremult + redBackPremult <= alphaPremult) ? (redFore * alphaBackComplementary + redBack * alphaFoirComplementary) : (alphaFore * (redForePremult + redBackPremult - alphaPremult) / redFore + redFore * alphaBackComplementary + redBack * alphaFoirComplementary + 255)) >> 8);
-						greenBack = (byte)(((greenForePremult + greenBackPremult <= alphaPremult) ? (greenFore * alphaBackComplementary + greenBack * alphaFoirComplementary) : (alphaFore * (greenForePremult + greenBackPremult - alphaPremult) / greenFore + greenFore * alphaBackComplementary + greenBack * alphaFoirComplementary + 255)) >> 8);
-						blueBack = (byte)(((blueForePremult + blueBackPremult <= alphaPremult) ? (blueFore * alphaBackComplementary + blueBack * alphaFoirComplementary) : (alphaFore * (blueForePremult + blueBackPremult - alphaPremult) / blueFore + blueFore * alphaBackComplementary + blueBack * alphaFoirComplementary + 255)) >> 8);
+						redBack = (byte)(((redFore == 0 || redForePremult + redBackPremult <= alphaPremult) ? (redFore * alphaBackComplementary + redBack * alphaFoirComplementary) : System.Math.Min(alphaFore * (redForePremult + redBackPremult - alphaPremult) / redFore + redFore * alphaBackComplementary + redBack * alphaFoirComplementary + 255, 0xffff)) >> 8);
+						greenBack = (byte)(((greenFore == 0 || greenForePremult + greenBackPremult <= alphaPremult) ? (greenFore * alphaBackComplementary + greenBack * alphaFoirComplementary) : System.Math.Min(alphaFore * (greenForePremult + greenBackPremult - alphaPremult) / greenFore + greenFore * alphaBackComplementary + greenBack * alphaFoirComplementary + 255, 0xffff)) >> 8);
+						blueBack = (byte)(((blueFore == 0 || blueForePremult + blueBackPremult <= alphaPremult) ? (blueFore * alphaBackComplementary + blueBack * alphaFoirComplementary) : System.Math.Min(alphaFore * (blueForePremult + blueBackPremult - alphaPremult) / blueFore + blueFore * alphaBackComplementary + blueBack * alphaFoirComplementary + 255, 0xffff)) >> 8);
 
 						// Resulting alpha is the union of the two alphas. For 128 over 128:
 						// 128+128-((16384+255)>>8) = 256-64 = 192.
@@ -149,9 +149,9 @@ namespace MivaFen.Render.Mono
 						int alphaPremult = alphaFore * alphaBack;
 
 						// Opaque
-						redBack = (byte)(((redForePremult + redBackPremult <= alphaPremult) ? (redFore * alphaBackComplementary + redBack * alphaFoirComplementary) : (alphaFore * (redForePremult + redBackPremult - alphaPremult) / redFore + redFore * alphaBackComplementary + redBack * alphaFoirComplementary + 255)) >> 8);
-						greenBack = (byte)(((greenForePremult + greenBackPremult <= alphaPremult) ? (greenFore * alphaBackComplementary + greenBack * alphaFoirComplementary) : (alphaFore * (greenForePremult + greenBackPremult - alphaPremult) / greenFore + greenFore * alphaBackComplementary + greenBack * alphaFoirComplementary + 255)) >> 8);
-						blueBack = (byte)(((blueForePremult + blueBackPremult <= alphaPremult) ? (blueFore * alphaBackComplementary + blueBack * alphaFoirComplementary) : (alphaFore * (blueForePremult + blueBackPremult - alphaPremult) / blueFore + blueFore * alphaBackComplementary + blueBack * alphaFoirComplementary + 255)) >> 8);
+						redBack = (byte)(((redFore == 0 || redForePremult + redBackPremult <= alphaPremult) ? (redFore * alphaBackComplementary + redBack * alphaFoirComplementary) : System.Math.Min(alphaFore * (redForePremult + redBackPremult - alphaPremult) / redFore + redFore * alphaBackComplementary + redBack * alphaFoirComplementary + 255, 0xffff)) >> 8);
+						greenBack = (byte)(((greenFore == 0 || greenForePremult + greenBackPremult <= alphaPremult) ? (greenFore * alphaBackComplementary + greenBack * alphaFoirComplementary) : System.Math.Min(alphaFore * (greenForePremult + greenBackPremult - alphaPremult) / greenFore + greenFore * alphaBackComplementary + greenBack * alphaFoirComplementary + 255, 0xffff)) >> 8);
+						blueBack = (byte)(((blueFore == 0 || blueForePremult + blueBackPremult <= alphaPremult) ? (blueFore * alphaBackComplementary + blueBack * alphaFoirComplementary) : System.Math.Min(alphaFore * (blueForePremult + blueBackPremult - alphaPremult) / blueFore + blueFore * alphaBackComplementary + blueBack * alphaFoirComplementary + 255, 0xffff)) >> 8);
 
 						alphaBack = (byte)(alphaFore + alphaBack - ((alphaFore * alphaBack + 255) >> 8));
 
@@ -220,9 +220,9 @@ namespace MivaFen.Render.Mono
 						int alphaPremult = alphaFore * alphaBack;
 
 						// Opaque
-						redBack = (byte)(((redForePremult + redBackPremult <= alphaPremult) ? (redFore * alphaBackComplementary + redBack * alphaFoirComplementary) : (alphaFore * (redForePremult + redBackPremult - alphaPremult) / redFore + redFore * alphaBackComplementary + redBack * alphaFoirComplementary + 255)) >> 8);
-						greenBack = (byte)(((greenForePremult + greenBackPremult <= alphaPremult) ? (greenFore * alphaBackComplementary + greenBack * alphaFoirComplementary) : (alphaFore * (greenForePremult + greenBackPremult - alphaPremult) / greenFore + greenFore * alphaBackComplementary + greenBack * alphaFoirComplementary + 255)) >> 8);
-						blueBack = (byte)(((blueForePremult + blueBackPremult <= alphaPremult) ? (blueFore * alphaBackComplementary + blueBack * alphaFoirComplementary) : (alphaFore * (blueForePremult + blueBackPremult - alphaPremult) / blueFore + blueFore * alphaBackComplementary + blueBack * alphaFoirComplementary + 255)) >> 8);
+						redBack = (byte)(((redFore == 0 || redForePremult + redBackPremult <= alphaPremult) ? (redFore * alphaBackComplementary + redBack * alphaFoirComplementary) : System.Math.Min(alphaFore * (redForePremult + redBackPremult - alphaPremult) / redFore + redFore * alphaBackComplementary + redBack * alphaFoirComplementary + 255, 0xffff)) >> 8);
+						greenBack = (byte)(((greenFore == 0 || greenForePremult + greenBackPremult <= alphaPremult) ? (greenFore * alphaBackComplementary + greenBack * alphaFoirComplementary) : System.Math.Min(alphaFore * (greenForePremult + greenBackPremult - alphaPremult) / greenFore + greenFore * alphaBackComplementary + greenBack * alphaFoirComplementary + 255, 0xffff)) >> 8);
+						blueBack = (byte)(((blueFore == 0 || blueForePremult + blueBackPremult <= alphaPremult) ? (blueFore * alphaBackComplementary + blueBack * alphaFoirComplementary) : System.Math.Min(alphaFore * (blueForePremult + blueBackPremult - alphaPremult) / blueFore + blueFore * alphaBackComplementary + blueBack * alphaFoirComplementary + 255, 0xffff)) >> 8);
 
 						alphaBack = (byte)(alphaFore + alphaBack - ((alphaFore * alphaBack + 255) >> 8));
 
@@ -294,9 +294,9 @@ namespace MivaFen.Render.Mono
 						int alphaPremult = alphaFore * alphaBack;
 
 						// Opaque
-						redBack = (byte)(((redForePremult + redBackPremult <= alphaPremult) ? (redFore * alphaBackComplementary + redBack * alphaFoirComplementary) : (alphaFore * (redForePremult + redBackPremult - alphaPremult) / redFore + redFore * alphaBackComplementary + redBack * alphaFoirComplementary + 255)) >> 8);
-						greenBack = (byte)(((greenForePremult + greenBackPremult <= alphaPremult) ? (greenFore * alphaBackComplementary + greenBack * alphaFoirComplementary) : (alphaFore * (greenForePremult + greenBackPremult - alphaPremult) / greenFore + greenFore * alphaBackComplementary + greenBack * alphaFoirComplementary + 255)) >> 8);
-						blueBack = (byte)(((blueForePremult + blueBackPremult <= alphaPremult) ? (blueFore * alphaBackComplementary + blueBack * alphaFoirComplementary) : (alphaFore * (blueForePremult + blueBackPremult - alphaPremult) / blueFore + blueFore * alphaBackComplementary + blueBack * alphaFoirComplementary + 255)) >> 8);
+						redBack = (byte)(((redFore == 0 || redForePremult + redBackPremult <= alphaPremult) ? (redFore * alphaBackComplementary + redBack * alphaFoirComplementary) : System.Math.Min(alphaFore * (redForePremult + redBackPremult - alphaPremult) / redFore + redFore * alphaBackComplementary + redBack * alphaFoirComplementary + 255, 0xffff)) >> 8);
+						greenBack = (byte)(((greenFore == 0 || greenForePremult + greenBackPremult <= alphaPremult) ? (greenFore * alphaBackComplementary + greenBack * alphaFoirComplementary) : System.Math.Min(alphaFore * (greenForePremult + greenBackPremult - alphaPremult) / greenFore + greenFore * alphaBackComplementary + greenBack * alphaFoirComplementary + 255, 0xffff)) >> 8);
+						blueBack = (byte)(((blueFore == 0 || blueForePremult + blueBackPremult <= alphaPremult) ? (blueFore * alphaBackComplementary + blueBack * alphaFoirComplementary) : System.Math.Min(alphaFore * (blueForePremult + blueBackPremult - alphaPremult) / blueFore + blueFore * alphaBackComplementary + blueBack * alphaFoirComplementary + 255, 0xffff)) >> 8);
 
 						alphaBack = (byte)(alphaFore + alphaBack - ((alphaFore * alphaBack + 255) >> 8));
 
@@ -607,7 +607,7 @@ namespace MivaFen.Render.Mono
 						int alphaPremult = alphaFore * alphaBack;
 
 						// Opaque
-						redBack = (byte)(((redForePremult + redBackPremult <= alphaPremult) ? (redFore * alphaBackComplementary + redBack * alphaFoirComplementary) : (alphaFore * (redForePremult + redBackPremult - alphaPremult) / redFore + redFore * alphaBackComplementary + redBack * alphaFoirComplementary + 255)) >> 8);
+						redBack = (byte)(((redFore == 0 || redForePremult + redBackPremult <= alphaPremult) ? (redFore * alphaBackComplementary + redBack * alphaFoirComplementary) : System.Math.Min(alphaFore * (redForePremult + redBackPremult - alphaPremult) / redFore + redFore * alphaBackComplementary + redBack * alphaFoirComplementary + 255, 0xffff)) >> 8);
 						// Alpha is combined only after the colour blend, because the blend above
 						// still needs the original target alpha.
 						alphaBack = (byte)(alphaFore + alphaBack - ((alphaFore * alphaBack + 255) >> 8));
@@ -668,7 +668,7 @@ namespace MivaFen.Render.Mono
 						int alphaPremult = alphaFore * alphaBack;
 
 						// Opaque
-						redBack = (byte)(((redForePremult + redBackPremult <= alphaPremult) ? (redFore * alphaBackComplementary + redBack * alphaFoirComplementary) : (alphaFore * (redForePremult + redBackPremult - alphaPremult) / redFore + redFore * alphaBackComplementary + redBack * alphaFoirComplementary + 255)) >> 8);
+						redBack = (byte)(((redFore == 0 || redForePremult + redBackPremult <= alphaPremult) ? (redFore * alphaBackComplementary + redBack * alphaFoirComplementary) : System.Math.Min(alphaFore * (redForePremult + redBackPremult - alphaPremult) / redFore + redFore * alphaBackComplementary + redBack * alphaFoirComplementary + 255, 0xffff)) >> 8);
 						alphaBack = (byte)(alphaFore + alphaBack - ((alphaFore * alphaBack + 255) >> 8));
 
 						#endregion
