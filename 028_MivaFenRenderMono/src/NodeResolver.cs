@@ -63,9 +63,9 @@ namespace MivaFen.Render.Mono
 								// alpha, the burn term is zero and only the non-overlapping parts
 								// remain. Otherwise the burn term, divided by the source channel,
 								// is added. All terms are 0..255 products, shifted back to a byte.
-								rb = (byte)((r_sa + r_sf <= sa_sf) ? (rf * tmp_sa_255 + rb * tmp_sf_255) >> 8 : (sf * (r_sa + r_sf - sa_sf) / rf + rf * tmp_sa_255 + rb * tmp_sf_255 + 0xff) >> 8);
-								gb = (byte)((g_sa + g_sf <= sa_sf) ? (gf * tmp_sa_255 + gb * tmp_sf_255) >> 8 : (sf * (g_sa + g_sf - sa_sf) / gf + gf * tmp_sa_255 + gb * tmp_sf_255 + 0xff) >> 8);
-								bb = (byte)((b_sa + b_sf <= sa_sf) ? (bf * tmp_sa_255 + bb * tmp_sf_255) >> 8 : (sf * (b_sa + b_sf - sa_sf) / bf + bf * tmp_sa_255 + bb * tmp_sf_255 + 0xff) >> 8);
+								rb = (byte)((rf == 0 || r_sa + r_sf <= sa_sf) ? (rf * tmp_sa_255 + rb * tmp_sf_255) >> 8 : System.Math.Min(sf * (r_sa + r_sf - sa_sf) / rf + rf * tmp_sa_255 + rb * tmp_sf_255 + 0xff, 0xffff) >> 8);
+								gb = (byte)((gf == 0 || g_sa + g_sf <= sa_sf) ? (gf * tmp_sa_255 + gb * tmp_sf_255) >> 8 : System.Math.Min(sf * (g_sa + g_sf - sa_sf) / gf + gf * tmp_sa_255 + gb * tmp_sf_255 + 0xff, 0xffff) >> 8);
+								bb = (byte)((bf == 0 || b_sa + b_sf <= sa_sf) ? (bf * tmp_sa_255 + bb * tmp_sf_255) >> 8 : System.Math.Min(sf * (b_sa + b_sf - sa_sf) / bf + bf * tmp_sa_255 + bb * tmp_sf_255 + 0xff, 0xffff) >> 8);
 								// Alpha union sf + sa - sf*sa/255, e.g. 128 and 128 give 256 - 64
 								// = 192.
 								sa = (byte)(sf + sa - ((sf * sa + 0xff) >> 8));
@@ -124,9 +124,9 @@ namespace MivaFen.Render.Mono
 								int g_sa = gf * sa;
 								int b_sa = bf * sa;
 								int sa_sf = sf * sa;
-								rb = (byte)((r_sa + r_sf <= sa_sf) ? (rf * tmp_sa_255 + rb * tmp_sf_255) >> 8 : (sf * (r_sa + r_sf - sa_sf) / rf + rf * tmp_sa_255 + rb * tmp_sf_255 + 0xff) >> 8);
-								gb = (byte)((g_sa + g_sf <= sa_sf) ? (gf * tmp_sa_255 + gb * tmp_sf_255) >> 8 : (sf * (g_sa + g_sf - sa_sf) / gf + gf * tmp_sa_255 + gb * tmp_sf_255 + 0xff) >> 8);
-								bb = (byte)((b_sa + b_sf <= sa_sf) ? (bf * tmp_sa_255 + bb * tmp_sf_255) >> 8 : (sf * (b_sa + b_sf - sa_sf) / bf + bf * tmp_sa_255 + bb * tmp_sf_255 + 0xff) >> 8);
+								rb = (byte)((rf == 0 || r_sa + r_sf <= sa_sf) ? (rf * tmp_sa_255 + rb * tmp_sf_255) >> 8 : System.Math.Min(sf * (r_sa + r_sf - sa_sf) / rf + rf * tmp_sa_255 + rb * tmp_sf_255 + 0xff, 0xffff) >> 8);
+								gb = (byte)((gf == 0 || g_sa + g_sf <= sa_sf) ? (gf * tmp_sa_255 + gb * tmp_sf_255) >> 8 : System.Math.Min(sf * (g_sa + g_sf - sa_sf) / gf + gf * tmp_sa_255 + gb * tmp_sf_255 + 0xff, 0xffff) >> 8);
+								bb = (byte)((bf == 0 || b_sa + b_sf <= sa_sf) ? (bf * tmp_sa_255 + bb * tmp_sf_255) >> 8 : System.Math.Min(sf * (b_sa + b_sf - sa_sf) / bf + bf * tmp_sa_255 + bb * tmp_sf_255 + 0xff, 0xffff) >> 8);
 								sa = (byte)(sf + sa - ((sf * sa + 0xff) >> 8));
 							}
 
@@ -181,9 +181,9 @@ namespace MivaFen.Render.Mono
 								int g_sa = gf * sa;
 								int b_sa = bf * sa;
 								int sa_sf = sf * sa;
-								rb = (byte)((r_sa + r_sf <= sa_sf) ? (rf * tmp_sa_255 + rb * tmp_sf_255) >> 8 : (sf * (r_sa + r_sf - sa_sf) / rf + rf * tmp_sa_255 + rb * tmp_sf_255 + 0xff) >> 8);
-								gb = (byte)((g_sa + g_sf <= sa_sf) ? (gf * tmp_sa_255 + gb * tmp_sf_255) >> 8 : (sf * (g_sa + g_sf - sa_sf) / gf + gf * tmp_sa_255 + gb * tmp_sf_255 + 0xff) >> 8);
-								bb = (byte)((b_sa + b_sf <= sa_sf) ? (bf * tmp_sa_255 + bb * tmp_sf_255) >> 8 : (sf * (b_sa + b_sf - sa_sf) / bf + bf * tmp_sa_255 + bb * tmp_sf_255 + 0xff) >> 8);
+								rb = (byte)((rf == 0 || r_sa + r_sf <= sa_sf) ? (rf * tmp_sa_255 + rb * tmp_sf_255) >> 8 : System.Math.Min(sf * (r_sa + r_sf - sa_sf) / rf + rf * tmp_sa_255 + rb * tmp_sf_255 + 0xff, 0xffff) >> 8);
+								gb = (byte)((gf == 0 || g_sa + g_sf <= sa_sf) ? (gf * tmp_sa_255 + gb * tmp_sf_255) >> 8 : System.Math.Min(sf * (g_sa + g_sf - sa_sf) / gf + gf * tmp_sa_255 + gb * tmp_sf_255 + 0xff, 0xffff) >> 8);
+								bb = (byte)((bf == 0 || b_sa + b_sf <= sa_sf) ? (bf * tmp_sa_255 + bb * tmp_sf_255) >> 8 : System.Math.Min(sf * (b_sa + b_sf - sa_sf) / bf + bf * tmp_sa_255 + bb * tmp_sf_255 + 0xff, 0xffff) >> 8);
 								sa = (byte)(sf + sa - ((sf * sa + 0xff) >> 8));
 							}
 
@@ -242,9 +242,9 @@ namespace MivaFen.Render.Mono
 								int g_sa = gf * sa;
 								int b_sa = bf * sa;
 								int sa_sf = sf * sa;
-								rb = (byte)((r_sa + r_sf <= sa_sf) ? (rf * tmp_sa_255 + rb * tmp_sf_255) >> 8 : (sf * (r_sa + r_sf - sa_sf) / rf + rf * tmp_sa_255 + rb * tmp_sf_255 + 0xff) >> 8);
-								gb = (byte)((g_sa + g_sf <= sa_sf) ? (gf * tmp_sa_255 + gb * tmp_sf_255) >> 8 : (sf * (g_sa + g_sf - sa_sf) / gf + gf * tmp_sa_255 + gb * tmp_sf_255 + 0xff) >> 8);
-								bb = (byte)((b_sa + b_sf <= sa_sf) ? (bf * tmp_sa_255 + bb * tmp_sf_255) >> 8 : (sf * (b_sa + b_sf - sa_sf) / bf + bf * tmp_sa_255 + bb * tmp_sf_255 + 0xff) >> 8);
+								rb = (byte)((rf == 0 || r_sa + r_sf <= sa_sf) ? (rf * tmp_sa_255 + rb * tmp_sf_255) >> 8 : System.Math.Min(sf * (r_sa + r_sf - sa_sf) / rf + rf * tmp_sa_255 + rb * tmp_sf_255 + 0xff, 0xffff) >> 8);
+								gb = (byte)((gf == 0 || g_sa + g_sf <= sa_sf) ? (gf * tmp_sa_255 + gb * tmp_sf_255) >> 8 : System.Math.Min(sf * (g_sa + g_sf - sa_sf) / gf + gf * tmp_sa_255 + gb * tmp_sf_255 + 0xff, 0xffff) >> 8);
+								bb = (byte)((bf == 0 || b_sa + b_sf <= sa_sf) ? (bf * tmp_sa_255 + bb * tmp_sf_255) >> 8 : System.Math.Min(sf * (b_sa + b_sf - sa_sf) / bf + bf * tmp_sa_255 + bb * tmp_sf_255 + 0xff, 0xffff) >> 8);
 								sa = (byte)(sf + sa - ((sf * sa + 0xff) >> 8));
 							}
 
@@ -508,7 +508,7 @@ namespace MivaFen.Render.Mono
 								int r_sf = sg * sr;
 								int r_sa = sf * sa;
 								int sa_sf = sr * sa;
-								sg = (byte)((r_sa + r_sf <= sa_sf) ? (sf * tmp_sa_255 + sg * tmp_sf_255) >> 8 : (sr * (r_sa + r_sf - sa_sf) / sf + sf * tmp_sa_255 + sg * tmp_sf_255 + 0xff) >> 8);
+								sg = (byte)((sf == 0 || r_sa + r_sf <= sa_sf) ? (sf * tmp_sa_255 + sg * tmp_sf_255) >> 8 : System.Math.Min(sr * (r_sa + r_sf - sa_sf) / sf + sf * tmp_sa_255 + sg * tmp_sf_255 + 0xff, 0xffff) >> 8);
 								sa = (byte)(sr + sa - ((sr * sa + 0xff) >> 8));
 							}
 
@@ -556,7 +556,7 @@ namespace MivaFen.Render.Mono
 								int r_sf = sg * sr;
 								int r_sa = sl * sa;
 								int sa_sf = sr * sa;
-								sg = (byte)((r_sa + r_sf <= sa_sf) ? (sl * tmp_sa_255 + sg * tmp_sf_255) >> 8 : (sr * (r_sa + r_sf - sa_sf) / sl + sl * tmp_sa_255 + sg * tmp_sf_255 + 0xff) >> 8);
+								sg = (byte)((sl == 0 || r_sa + r_sf <= sa_sf) ? (sl * tmp_sa_255 + sg * tmp_sf_255) >> 8 : System.Math.Min(sr * (r_sa + r_sf - sa_sf) / sl + sl * tmp_sa_255 + sg * tmp_sf_255 + 0xff, 0xffff) >> 8);
 								sa = (byte)(sr + sa - ((sr * sa + 0xff) >> 8));
 							}
 
