@@ -61,18 +61,18 @@ namespace MivaFen.Render.Mono
                     // srcC*(255 - dstA) + dstC*(255 - srcA), shifted by 8 without rounding.
                     // Otherwise an excess term, scaled by the source alpha and divided by the
                     // source channel, is added, and 255 is added before the shift.
-                    red = (byte)(((attachedRed + attachedMaskRed <= attachedAlpha) ?
+                    red = (byte)(((interimRed == 0 || attachedRed + attachedMaskRed <= attachedAlpha) ?
                         (interimRed * maskAlpha + red * maskInterimAlpha) :
-                    (interimAlpha * (attachedRed + attachedMaskRed - attachedAlpha) / interimRed +
-                        interimRed * maskAlpha + red * maskInterimAlpha + 0xFF)) >> 8);
-                    green = (byte)(((attachedGreen + attachedMaskGreen <= attachedAlpha) ?
+                    System.Math.Min(interimAlpha * (attachedRed + attachedMaskRed - attachedAlpha) / interimRed +
+                        interimRed * maskAlpha + red * maskInterimAlpha + 0xFF, 0xffff)) >> 8);
+                    green = (byte)(((interimGreen == 0 || attachedGreen + attachedMaskGreen <= attachedAlpha) ?
                         (interimGreen * maskAlpha + green * maskInterimAlpha) :
-                    (interimAlpha * (attachedGreen + attachedMaskGreen - attachedAlpha) / interimGreen +
-                        interimGreen * maskAlpha + green * maskInterimAlpha + 0xFF)) >> 8);
-                    blue = (byte)(((attachedBlue + attachedMaskBlue <= attachedAlpha) ?
+                    System.Math.Min(interimAlpha * (attachedGreen + attachedMaskGreen - attachedAlpha) / interimGreen +
+                        interimGreen * maskAlpha + green * maskInterimAlpha + 0xFF, 0xffff)) >> 8);
+                    blue = (byte)(((interimBlue == 0 || attachedBlue + attachedMaskBlue <= attachedAlpha) ?
                         (interimBlue * maskAlpha + blue * maskInterimAlpha) :
-                    (interimAlpha * (attachedBlue + attachedMaskBlue - attachedAlpha) / interimBlue +
-                        interimBlue * maskAlpha + blue * maskInterimAlpha + 0xFF)) >> 8);
+                    System.Math.Min(interimAlpha * (attachedBlue + attachedMaskBlue - attachedAlpha) / interimBlue +
+                        interimBlue * maskAlpha + blue * maskInterimAlpha + 0xFF, 0xffff)) >> 8);
                     // Alpha union in integers: s + d - s*d/255, rounded up. For example 128 and
                     // 128 give 128 + 128 - 64 = 192.
                     alpha = (byte)(interimAlpha + alpha - ((interimAlpha * alpha + 0xFF) >> 8));
@@ -125,18 +125,18 @@ namespace MivaFen.Render.Mono
                 int attachedGreen = interimGreen * alpha;
                 int attachedBlue = interimBlue * alpha;
                 int attachedAlpha = interimAlpha * alpha;
-                red = (byte)(((attachedRed + attachedMaskRed <= attachedAlpha) ?
+                red = (byte)(((interimRed == 0 || attachedRed + attachedMaskRed <= attachedAlpha) ?
                         (interimRed * maskAlpha + red * maskInterimAlpha) :
-                    (interimAlpha * (attachedRed + attachedMaskRed - attachedAlpha) / interimRed +
-                        interimRed * maskAlpha + red * maskInterimAlpha + 0xFF)) >> 8);
-                green = (byte)(((attachedGreen + attachedMaskGreen <= attachedAlpha) ?
+                    System.Math.Min(interimAlpha * (attachedRed + attachedMaskRed - attachedAlpha) / interimRed +
+                        interimRed * maskAlpha + red * maskInterimAlpha + 0xFF, 0xffff)) >> 8);
+                green = (byte)(((interimGreen == 0 || attachedGreen + attachedMaskGreen <= attachedAlpha) ?
                         (interimGreen * maskAlpha + green * maskInterimAlpha) :
-                    (interimAlpha * (attachedGreen + attachedMaskGreen - attachedAlpha) / interimGreen +
-                        interimGreen * maskAlpha + green * maskInterimAlpha + 0xFF)) >> 8);
-                blue = (byte)(((attachedBlue + attachedMaskBlue <= attachedAlpha) ?
+                    System.Math.Min(interimAlpha * (attachedGreen + attachedMaskGreen - attachedAlpha) / interimGreen +
+                        interimGreen * maskAlpha + green * maskInterimAlpha + 0xFF, 0xffff)) >> 8);
+                blue = (byte)(((interimBlue == 0 || attachedBlue + attachedMaskBlue <= attachedAlpha) ?
                         (interimBlue * maskAlpha + blue * maskInterimAlpha) :
-                    (interimAlpha * (attachedBlue + attachedMaskBlue - attachedAlpha) / interimBlue +
-                        interimBlue * maskAlpha + blue * maskInterimAlpha + 0xFF)) >> 8);
+                    System.Math.Min(interimAlpha * (attachedBlue + attachedMaskBlue - attachedAlpha) / interimBlue +
+                        interimBlue * maskAlpha + blue * maskInterimAlpha + 0xFF, 0xffff)) >> 8);
                 alpha = (byte)(interimAlpha + alpha - ((interimAlpha * alpha + 0xFF) >> 8));
 
                 rootPath[i + captionCollection] = (int)((alpha << 24) + (red << 16) + (green << 8) + blue);
@@ -188,18 +188,18 @@ namespace MivaFen.Render.Mono
                     int attachedGreen = interimGreen * alpha;
                     int attachedBlue = interimBlue * alpha;
                     int attachedAlpha = interimAlpha * alpha;
-                    red = (byte)(((attachedRed + attachedMaskRed <= attachedAlpha) ?
+                    red = (byte)(((interimRed == 0 || attachedRed + attachedMaskRed <= attachedAlpha) ?
                         (interimRed * maskAlpha + red * maskInterimAlpha) :
-                    (interimAlpha * (attachedRed + attachedMaskRed - attachedAlpha) / interimRed +
-                        interimRed * maskAlpha + red * maskInterimAlpha + 0xFF)) >> 8);
-                    green = (byte)(((attachedGreen + attachedMaskGreen <= attachedAlpha) ?
+                    System.Math.Min(interimAlpha * (attachedRed + attachedMaskRed - attachedAlpha) / interimRed +
+                        interimRed * maskAlpha + red * maskInterimAlpha + 0xFF, 0xffff)) >> 8);
+                    green = (byte)(((interimGreen == 0 || attachedGreen + attachedMaskGreen <= attachedAlpha) ?
                         (interimGreen * maskAlpha + green * maskInterimAlpha) :
-                    (interimAlpha * (attachedGreen + attachedMaskGreen - attachedAlpha) / interimGreen +
-                        interimGreen * maskAlpha + green * maskInterimAlpha + 0xFF)) >> 8);
-                    blue = (byte)(((attachedBlue + attachedMaskBlue <= attachedAlpha) ?
+                    System.Math.Min(interimAlpha * (attachedGreen + attachedMaskGreen - attachedAlpha) / interimGreen +
+                        interimGreen * maskAlpha + green * maskInterimAlpha + 0xFF, 0xffff)) >> 8);
+                    blue = (byte)(((interimBlue == 0 || attachedBlue + attachedMaskBlue <= attachedAlpha) ?
                         (interimBlue * maskAlpha + blue * maskInterimAlpha) :
-                    (interimAlpha * (attachedBlue + attachedMaskBlue - attachedAlpha) / interimBlue +
-                        interimBlue * maskAlpha + blue * maskInterimAlpha + 0xFF)) >> 8);
+                    System.Math.Min(interimAlpha * (attachedBlue + attachedMaskBlue - attachedAlpha) / interimBlue +
+                        interimBlue * maskAlpha + blue * maskInterimAlpha + 0xFF, 0xffff)) >> 8);
                     alpha = (byte)(interimAlpha + alpha - ((interimAlpha * alpha + 0xFF) >> 8));
 
                     rootPath[i * 4 + captionCollection] = red;
@@ -249,18 +249,18 @@ namespace MivaFen.Render.Mono
                 int attachedGreen = interimGreen * alpha;
                 int attachedBlue = interimBlue * alpha;
                 int attachedAlpha = interimAlpha * alpha;
-                red = (byte)(((attachedRed + attachedMaskRed <= attachedAlpha) ?
+                red = (byte)(((interimRed == 0 || attachedRed + attachedMaskRed <= attachedAlpha) ?
                         (interimRed * maskAlpha + red * maskInterimAlpha) :
-                    (interimAlpha * (attachedRed + attachedMaskRed - attachedAlpha) / interimRed +
-                        interimRed * maskAlpha + red * maskInterimAlpha + 0xFF)) >> 8);
-                green = (byte)(((attachedGreen + attachedMaskGreen <= attachedAlpha) ?
+                    System.Math.Min(interimAlpha * (attachedRed + attachedMaskRed - attachedAlpha) / interimRed +
+                        interimRed * maskAlpha + red * maskInterimAlpha + 0xFF, 0xffff)) >> 8);
+                green = (byte)(((interimGreen == 0 || attachedGreen + attachedMaskGreen <= attachedAlpha) ?
                         (interimGreen * maskAlpha + green * maskInterimAlpha) :
-                    (interimAlpha * (attachedGreen + attachedMaskGreen - attachedAlpha) / interimGreen +
-                        interimGreen * maskAlpha + green * maskInterimAlpha + 0xFF)) >> 8);
-                blue = (byte)(((attachedBlue + attachedMaskBlue <= attachedAlpha) ?
+                    System.Math.Min(interimAlpha * (attachedGreen + attachedMaskGreen - attachedAlpha) / interimGreen +
+                        interimGreen * maskAlpha + green * maskInterimAlpha + 0xFF, 0xffff)) >> 8);
+                blue = (byte)(((interimBlue == 0 || attachedBlue + attachedMaskBlue <= attachedAlpha) ?
                         (interimBlue * maskAlpha + blue * maskInterimAlpha) :
-                    (interimAlpha * (attachedBlue + attachedMaskBlue - attachedAlpha) / interimBlue +
-                        interimBlue * maskAlpha + blue * maskInterimAlpha + 0xFF)) >> 8);
+                    System.Math.Min(interimAlpha * (attachedBlue + attachedMaskBlue - attachedAlpha) / interimBlue +
+                        interimBlue * maskAlpha + blue * maskInterimAlpha + 0xFF, 0xffff)) >> 8);
                 alpha = (byte)(interimAlpha + alpha - ((interimAlpha * alpha + 0xFF) >> 8));
 
                 rootPath[i * 4 + captionCollection] = red;
@@ -513,10 +513,10 @@ namespace MivaFen.Render.Mono
                     int attachedMaskRed = black * interimAlpha;
                     int attachedRed = interimBlack * alpha;
                     int attachedAlpha = interimAlpha * alpha;
-                    black = (byte)(((attachedRed + attachedMaskRed <= attachedAlpha) ?
+                    black = (byte)(((interimBlack == 0 || attachedRed + attachedMaskRed <= attachedAlpha) ?
                         (interimBlack * maskAlpha + black * maskInterimAlpha) :
-                    (interimAlpha * (attachedRed + attachedMaskRed - attachedAlpha) / interimBlack +
-                        interimBlack * maskAlpha + black * maskInterimAlpha + 0xFF)) >> 8);
+                    System.Math.Min(interimAlpha * (attachedRed + attachedMaskRed - attachedAlpha) / interimBlack +
+                        interimBlack * maskAlpha + black * maskInterimAlpha + 0xFF, 0xffff)) >> 8);
                     // Alpha union, computed after the gray value, which needs the old destination
                     // alpha.
                     alpha = (byte)(interimAlpha + alpha - ((interimAlpha * alpha + 0xFF) >> 8));
@@ -557,10 +557,10 @@ namespace MivaFen.Render.Mono
                 int attachedMaskRed = black * interimAlpha;
                 int attachedRed = interimBlack * alpha;
                 int attachedAlpha = interimAlpha * alpha;
-                black = (byte)(((attachedRed + attachedMaskRed <= attachedAlpha) ?
+                black = (byte)(((interimBlack == 0 || attachedRed + attachedMaskRed <= attachedAlpha) ?
                         (interimBlack * maskAlpha + black * maskInterimAlpha) :
-                    (interimAlpha * (attachedRed + attachedMaskRed - attachedAlpha) / interimBlack +
-                        interimBlack * maskAlpha + black * maskInterimAlpha + 0xFF)) >> 8);
+                    System.Math.Min(interimAlpha * (attachedRed + attachedMaskRed - attachedAlpha) / interimBlack +
+                        interimBlack * maskAlpha + black * maskInterimAlpha + 0xFF, 0xffff)) >> 8);
                 // Alpha union, rounded up. For example 255 with any destination alpha stays 255.
                 alpha = (byte)(interimAlpha + alpha - ((interimAlpha * alpha + 0xFF) >> 8));
 
