@@ -68,9 +68,9 @@ namespace MivaFen.Render.Mono
                         // The +255 and >> 8 rescale the two-byte sums back to one byte. The
                         // division is by the source channel value, which is the Sc in the burn
                         // formula.
-                        green2 = (byte)(((blue_dst + blue_src <= addend) ? green1 * neg_sa + green2 * neg_da : red1 * (blue_dst + blue_src - addend) / green1 + green1 * neg_sa + green2 * neg_da + 255) >> 8);
-                        red2 = (byte)(((green_dst + green_src <= addend) ? blue1 * neg_sa + red2 * neg_da : red1 * (green_dst + green_src - addend) / blue1 + blue1 * neg_sa + red2 * neg_da + 255) >> 8);
-                        alpha2 = (byte)(((red_dst + red_src <= addend) ? alpha1 * neg_sa + alpha2 * neg_da : red1 * (red_dst + red_src - addend) / alpha1 + alpha1 * neg_sa + alpha2 * neg_da + 255) >> 8);
+                        green2 = (byte)(((green1 == 0 || blue_dst + blue_src <= addend) ? green1 * neg_sa + green2 * neg_da : System.Math.Min(red1 * (blue_dst + blue_src - addend) / green1 + green1 * neg_sa + green2 * neg_da + 255, 0xffff)) >> 8);
+                        red2 = (byte)(((blue1 == 0 || green_dst + green_src <= addend) ? blue1 * neg_sa + red2 * neg_da : System.Math.Min(red1 * (green_dst + green_src - addend) / blue1 + blue1 * neg_sa + red2 * neg_da + 255, 0xffff)) >> 8);
+                        alpha2 = (byte)(((alpha1 == 0 || red_dst + red_src <= addend) ? alpha1 * neg_sa + alpha2 * neg_da : System.Math.Min(red1 * (red_dst + red_src - addend) / alpha1 + alpha1 * neg_sa + alpha2 * neg_da + 255, 0xffff)) >> 8);
                         // Alpha union in integer form. For example, 128 and 128 give 256 - ((16384
                         // + 255) >> 8) = 256 - 64 = 192.
                         blue2 = (byte)(red1 + blue2 - ((red1 * blue2 + 255) >> 8));
@@ -124,9 +124,9 @@ namespace MivaFen.Render.Mono
                         int blue_dst = green * blue2, green_dst = blue * blue2, red_dst = alpha * blue2;
                         int addend = red * blue2;
 
-                        green2 = (byte)(((blue_dst + blue_src <= addend) ? green * neg_sa + green2 * neg_da : red * (blue_dst + blue_src - addend) / green + green * neg_sa + green2 * neg_da + 255) >> 8);
-                        red2 = (byte)(((green_dst + green_src <= addend) ? blue * neg_sa + red2 * neg_da : red * (green_dst + green_src - addend) / blue + blue * neg_sa + red2 * neg_da + 255) >> 8);
-                        alpha2 = (byte)(((red_dst + red_src <= addend) ? alpha * neg_sa + alpha2 * neg_da : red * (red_dst + red_src - addend) / alpha + alpha * neg_sa + alpha2 * neg_da + 255) >> 8);
+                        green2 = (byte)(((green == 0 || blue_dst + blue_src <= addend) ? green * neg_sa + green2 * neg_da : System.Math.Min(red * (blue_dst + blue_src - addend) / green + green * neg_sa + green2 * neg_da + 255, 0xffff)) >> 8);
+                        red2 = (byte)(((blue == 0 || green_dst + green_src <= addend) ? blue * neg_sa + red2 * neg_da : System.Math.Min(red * (green_dst + green_src - addend) / blue + blue * neg_sa + red2 * neg_da + 255, 0xffff)) >> 8);
+                        alpha2 = (byte)(((alpha == 0 || red_dst + red_src <= addend) ? alpha * neg_sa + alpha2 * neg_da : System.Math.Min(red * (red_dst + red_src - addend) / alpha + alpha * neg_sa + alpha2 * neg_da + 255, 0xffff)) >> 8);
                         blue2 = (byte)(red + blue2 - ((red * blue2 + 255) >> 8));
 
                         activeUserData[generatorHandle + i] = (blue2 << 24) + (green2 << 16) + (red2 << 8) + alpha2;
@@ -180,9 +180,9 @@ namespace MivaFen.Render.Mono
                         int blue_dst = green1 * red2, green_dst = blue1 * red2, red_dst = red1 * red2;
                         int addend = alpha1 * red2;
 
-                        blue2 = (byte)(((blue_dst + blue_src <= addend) ? green1 * neg_sa + blue2 * neg_da : alpha1 * (blue_dst + blue_src - addend) / green1 + green1 * neg_sa + blue2 * neg_da + 255) >> 8);
-                        alpha2 = (byte)(((green_dst + green_src <= addend) ? blue1 * neg_sa + alpha2 * neg_da : alpha1 * (green_dst + green_src - addend) / blue1 + blue1 * neg_sa + alpha2 * neg_da + 255) >> 8);
-                        green2 = (byte)(((red_dst + red_src <= addend) ? red1 * neg_sa + green2 * neg_da : alpha1 * (red_dst + red_src - addend) / red1 + red1 * neg_sa + green2 * neg_da + 255) >> 8);
+                        blue2 = (byte)(((green1 == 0 || blue_dst + blue_src <= addend) ? green1 * neg_sa + blue2 * neg_da : System.Math.Min(alpha1 * (blue_dst + blue_src - addend) / green1 + green1 * neg_sa + blue2 * neg_da + 255, 0xffff)) >> 8);
+                        alpha2 = (byte)(((blue1 == 0 || green_dst + green_src <= addend) ? blue1 * neg_sa + alpha2 * neg_da : System.Math.Min(alpha1 * (green_dst + green_src - addend) / blue1 + blue1 * neg_sa + alpha2 * neg_da + 255, 0xffff)) >> 8);
+                        green2 = (byte)(((red1 == 0 || red_dst + red_src <= addend) ? red1 * neg_sa + green2 * neg_da : System.Math.Min(alpha1 * (red_dst + red_src - addend) / red1 + red1 * neg_sa + green2 * neg_da + 255, 0xffff)) >> 8);
                         // Alpha union, with the same rounding as the packed form. Note that +
                         // binds tighter than >>, so this is (alpha1*red2 + 255) >> 8.
                         red2 = (byte)(alpha1 + red2 - (alpha1 * red2 + 255 >> 8));
@@ -240,9 +240,9 @@ namespace MivaFen.Render.Mono
                         int blue_dst = green * red2, green_dst = blue * red2, red_dst = red * red2;
                         int addend = alpha * red2;
 
-                        blue2 = (byte)(((blue_dst + blue_src <= addend) ? (green * neg_sa + blue2 * neg_da) : (alpha * (blue_dst + blue_src - addend) / green + green * neg_sa + blue2 * neg_da + 255)) >> 8);
-                        alpha2 = (byte)(((green_dst + green_src <= addend) ? (blue * neg_sa + alpha2 * neg_da) : (alpha * (green_dst + green_src - addend) / blue + blue * neg_sa + alpha2 * neg_da + 255)) >> 8);
-                        green2 = (byte)(((red_dst + red_src <= addend) ? (red * neg_sa + green2 * neg_da) : (alpha * (red_dst + red_src - addend) / red + red * neg_sa + green2 * neg_da + 255)) >> 8);
+                        blue2 = (byte)(((green == 0 || blue_dst + blue_src <= addend) ? (green * neg_sa + blue2 * neg_da) : System.Math.Min(alpha * (blue_dst + blue_src - addend) / green + green * neg_sa + blue2 * neg_da + 255, 0xffff)) >> 8);
+                        alpha2 = (byte)(((blue == 0 || green_dst + green_src <= addend) ? (blue * neg_sa + alpha2 * neg_da) : System.Math.Min(alpha * (green_dst + green_src - addend) / blue + blue * neg_sa + alpha2 * neg_da + 255, 0xffff)) >> 8);
+                        green2 = (byte)(((red == 0 || red_dst + red_src <= addend) ? (red * neg_sa + green2 * neg_da) : System.Math.Min(alpha * (red_dst + red_src - addend) / red + red * neg_sa + green2 * neg_da + 255, 0xffff)) >> 8);
                         red2 = (byte)(alpha + red2 - (alpha * red2 + 255 >> 8));
 
                         activeUserData[generatorHandle + 4 * i] = green2;
@@ -493,7 +493,7 @@ namespace MivaFen.Render.Mono
                         int blue_dst = red1 * alpha2;
                         int addend = alpha1 * alpha2;
 
-                        red2 = (byte)(((blue_dst + blue_src <= addend) ? red1 * neg_sa + red2 * neg_da : alpha1 * (blue_dst + blue_src - addend) / red1 + red1 * neg_sa + red2 * neg_da + 255) >> 8);
+                        red2 = (byte)(((red1 == 0 || blue_dst + blue_src <= addend) ? red1 * neg_sa + red2 * neg_da : System.Math.Min(alpha1 * (blue_dst + blue_src - addend) / red1 + red1 * neg_sa + red2 * neg_da + 255, 0xffff)) >> 8);
                         alpha2 = (byte)(alpha1 + alpha2 - (alpha1 * alpha2 + 255 >> 8));
 
                         activeUserData[generatorHandle + 2 * i] = red2;
@@ -539,7 +539,7 @@ namespace MivaFen.Render.Mono
                         int blue_dst = alpha * alpha2;
                         int addend = red * alpha2;
 
-                        red2 = (byte)(((blue_dst + blue_src <= addend) ? alpha * neg_sa + red2 * neg_da : red * (blue_dst + blue_src - addend) / alpha + alpha * neg_sa + red2 * neg_da + 255) >> 8);
+                        red2 = (byte)(((alpha == 0 || blue_dst + blue_src <= addend) ? alpha * neg_sa + red2 * neg_da : System.Math.Min(red * (blue_dst + blue_src - addend) / alpha + alpha * neg_sa + red2 * neg_da + 255, 0xffff)) >> 8);
                         alpha2 = (byte)(red + alpha2 - (red * alpha2 + 255 >> 8));
 
                         activeUserData[generatorHandle + 2 * i] = red2;
