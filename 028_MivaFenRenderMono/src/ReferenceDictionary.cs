@@ -61,18 +61,18 @@ namespace MivaFen.Render.Mono
                 // divisor is nonzero.
                 dstR = (byte)(((srcR == 0 || srcRTerm + dstRTerm <= alphaProduct) ?
                     srcR * invDstA + dstR * invSrcA :
-                    srcA * (srcRTerm + dstRTerm - alphaProduct) / srcR +
-                        srcR * invDstA + dstR * invSrcA + 255) >> 8);
+                    System.Math.Min(srcA * (srcRTerm + dstRTerm - alphaProduct) / srcR +
+                        srcR * invDstA + dstR * invSrcA + 255, 0xffff)) >> 8);
 
                 dstG = (byte)(((srcG == 0 || srcGTerm + dstGTerm <= alphaProduct) ?
                     srcG * invDstA + dstG * invSrcA :
-                    srcA * (srcGTerm + dstGTerm - alphaProduct) / srcG +
-                        srcG * invDstA + dstG * invSrcA + 255) >> 8);
+                    System.Math.Min(srcA * (srcGTerm + dstGTerm - alphaProduct) / srcG +
+                        srcG * invDstA + dstG * invSrcA + 255, 0xffff)) >> 8);
 
                 dstB = (byte)(((srcB == 0 || srcBTerm + dstBTerm <= alphaProduct) ?
                     srcB * invDstA + dstB * invSrcA :
-                    srcA * (srcBTerm + dstBTerm - alphaProduct) / srcB +
-                        srcB * invDstA + dstB * invSrcA + 255) >> 8);
+                    System.Math.Min(srcA * (srcBTerm + dstBTerm - alphaProduct) / srcB +
+                        srcB * invDstA + dstB * invSrcA + 255, 0xffff)) >> 8);
 
                 // Resulting alpha is srcA + dstA - srcA*dstA/255; for example 128 over 128 gives
                 // 128 + 128 - 64 = 192.
@@ -128,18 +128,18 @@ namespace MivaFen.Render.Mono
 
                 dstR = (byte)(((srcR == 0 || srcRTerm + dstRTerm <= alphaProduct) ?
                     srcR * invDstA + dstR * invSrcA :
-                    srcA * (srcRTerm + dstRTerm - alphaProduct) / srcR +
-                        srcR * invDstA + dstR * invSrcA + 255) >> 8);
+                    System.Math.Min(srcA * (srcRTerm + dstRTerm - alphaProduct) / srcR +
+                        srcR * invDstA + dstR * invSrcA + 255, 0xffff)) >> 8);
 
                 dstG = (byte)(((srcG == 0 || srcGTerm + dstGTerm <= alphaProduct) ?
                     srcG * invDstA + dstG * invSrcA :
-                    srcA * (srcGTerm + dstGTerm - alphaProduct) / srcG +
-                        srcG * invDstA + dstG * invSrcA + 255) >> 8);
+                    System.Math.Min(srcA * (srcGTerm + dstGTerm - alphaProduct) / srcG +
+                        srcG * invDstA + dstG * invSrcA + 255, 0xffff)) >> 8);
 
                 dstB = (byte)(((srcB == 0 || srcBTerm + dstBTerm <= alphaProduct) ?
                     srcB * invDstA + dstB * invSrcA :
-                    srcA * (srcBTerm + dstBTerm - alphaProduct) / srcB +
-                        srcB * invDstA + dstB * invSrcA + 255) >> 8);
+                    System.Math.Min(srcA * (srcBTerm + dstBTerm - alphaProduct) / srcB +
+                        srcB * invDstA + dstB * invSrcA + 255, 0xffff)) >> 8);
 
                 dstA = (byte)(srcA + dstA - (srcA * dstA + 255 >> 8));
 
@@ -198,18 +198,18 @@ namespace MivaFen.Render.Mono
 
                 dstR = (byte)(((srcR == 0 || srcRTerm + dstRTerm <= alphaProduct) ?
                     srcR * invDstA + dstR * invSrcA :
-                    srcA * (srcRTerm + dstRTerm - alphaProduct) / srcR +
-                        srcR * invDstA + dstR * invSrcA + 255) >> 8);
+                    System.Math.Min(srcA * (srcRTerm + dstRTerm - alphaProduct) / srcR +
+                        srcR * invDstA + dstR * invSrcA + 255, 0xffff)) >> 8);
 
                 dstG = (byte)(((srcG == 0 || srcGTerm + dstGTerm <= alphaProduct) ?
                     srcG * invDstA + dstG * invSrcA :
-                    srcA * (srcGTerm + dstGTerm - alphaProduct) / srcG +
-                        srcG * invDstA + dstG * invSrcA + 255) >> 8);
+                    System.Math.Min(srcA * (srcGTerm + dstGTerm - alphaProduct) / srcG +
+                        srcG * invDstA + dstG * invSrcA + 255, 0xffff)) >> 8);
 
                 dstB = (byte)(((srcB == 0 || srcBTerm + dstBTerm <= alphaProduct) ?
                     srcB * invDstA + dstB * invSrcA :
-                    srcA * (srcBTerm + dstBTerm - alphaProduct) / srcB +
-                        srcB * invDstA + dstB * invSrcA + 255) >> 8);
+                    System.Math.Min(srcA * (srcBTerm + dstBTerm - alphaProduct) / srcB +
+                        srcB * invDstA + dstB * invSrcA + 255, 0xffff)) >> 8);
 
                 dstA = (byte)(srcA + dstA - (srcA * dstA + 255 >> 8));
 
@@ -270,18 +270,18 @@ namespace MivaFen.Render.Mono
 
                 dstR = (byte)(((srcR == 0 || srcRTerm + dstRTerm <= alphaProduct) ?
                     srcR * invDstA + dstR * invSrcA :
-                    srcA * (srcRTerm + dstRTerm - alphaProduct) / srcR +
-                        srcR * invDstA + dstR * invSrcA + 255) >> 8);
+                    System.Math.Min(srcA * (srcRTerm + dstRTerm - alphaProduct) / srcR +
+                        srcR * invDstA + dstR * invSrcA + 255, 0xffff)) >> 8);
 
                 dstG = (byte)(((srcG == 0 || srcGTerm + dstGTerm <= alphaProduct) ?
                     srcG * invDstA + dstG * invSrcA :
-                    srcA * (srcGTerm + dstGTerm - alphaProduct) / srcG +
-                        srcG * invDstA + dstG * invSrcA + 255) >> 8);
+                    System.Math.Min(srcA * (srcGTerm + dstGTerm - alphaProduct) / srcG +
+                        srcG * invDstA + dstG * invSrcA + 255, 0xffff)) >> 8);
 
                 dstB = (byte)(((srcB == 0 || srcBTerm + dstBTerm <= alphaProduct) ?
                     srcB * invDstA + dstB * invSrcA :
-                    srcA * (srcBTerm + dstBTerm - alphaProduct) / srcB +
-                        srcB * invDstA + dstB * invSrcA + 255) >> 8);
+                    System.Math.Min(srcA * (srcBTerm + dstBTerm - alphaProduct) / srcB +
+                        srcB * invDstA + dstB * invSrcA + 255, 0xffff)) >> 8);
 
                 dstA = (byte)(srcA + dstA - (srcA * dstA + 255 >> 8));
 
@@ -566,8 +566,8 @@ namespace MivaFen.Render.Mono
 
                 dstValue = (byte)(((srcValue == 0 || srcTerm + dstTerm <= alphaProduct) ?
                     srcValue * invDstA + dstValue * invSrcA :
-                    srcA * (srcTerm + dstTerm - alphaProduct) / srcValue +
-                        srcValue * invDstA + dstValue * invSrcA + 255) >> 8);
+                    System.Math.Min(srcA * (srcTerm + dstTerm - alphaProduct) / srcValue +
+                        srcValue * invDstA + dstValue * invSrcA + 255, 0xffff)) >> 8);
 
                 dstA = (byte)(srcA + dstA - (srcA * dstA + 255 >> 8));
 
@@ -616,8 +616,8 @@ namespace MivaFen.Render.Mono
 
                 dstValue = (byte)(((srcValue == 0 || srcTerm + dstTerm <= alphaProduct) ?
                     srcValue * invDstA + dstValue * invSrcA :
-                    srcA * (srcTerm + dstTerm - alphaProduct) / srcValue +
-                        srcValue * invDstA + dstValue * invSrcA + 255) >> 8);
+                    System.Math.Min(srcA * (srcTerm + dstTerm - alphaProduct) / srcValue +
+                        srcValue * invDstA + dstValue * invSrcA + 255, 0xffff)) >> 8);
 
                 dstA = (byte)(srcA + dstA - (srcA * dstA + 255 >> 8));
 
