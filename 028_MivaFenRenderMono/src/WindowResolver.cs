@@ -70,9 +70,9 @@ namespace MivaFen.Render.Mono
 						// the cross terms are kept. Otherwise an extra term divided by the mask
 						// channel is added, plus 255 for rounding. The >>8 then brings the result
 						// back to 0-255.
-						srcR = (byte)((((smb + mbc) <= sm ? ((maskR * srcAComplement) + (srcR * maskAComplement)) : ((maskA * (smb + mbc - sm)) / maskR + ((maskR * srcAComplement) + (srcR * maskAComplement) + 255))) >> 8));
-						srcG = (byte)((((smg + mgc) <= sm ? ((maskG * srcAComplement) + (srcG * maskAComplement)) : ((maskA * (smg + mgc - sm)) / maskG + ((maskG * srcAComplement) + (srcG * maskAComplement) + 255))) >> 8));
-						srcB = (byte)((((smd + mdc) <= sm ? ((maskB * srcAComplement) + (srcB * maskAComplement)) : ((maskA * (smd + mdc - sm)) / maskB + ((maskB * srcAComplement) + (srcB * maskAComplement) + 255))) >> 8));
+						srcR = (byte)(((maskR == 0 || (smb + mbc) <= sm ? ((maskR * srcAComplement) + (srcR * maskAComplement)) : System.Math.Min((maskA * (smb + mbc - sm)) / maskR + ((maskR * srcAComplement) + (srcR * maskAComplement) + 255), 0xffff)) >> 8));
+						srcG = (byte)(((maskG == 0 || (smg + mgc) <= sm ? ((maskG * srcAComplement) + (srcG * maskAComplement)) : System.Math.Min((maskA * (smg + mgc - sm)) / maskG + ((maskG * srcAComplement) + (srcG * maskAComplement) + 255), 0xffff)) >> 8));
+						srcB = (byte)(((maskB == 0 || (smd + mdc) <= sm ? ((maskB * srcAComplement) + (srcB * maskAComplement)) : System.Math.Min((maskA * (smd + mdc - sm)) / maskB + ((maskB * srcAComplement) + (srcB * maskAComplement) + 255), 0xffff)) >> 8));
 						// Result alpha is the union a+b-a*b/255, computed as a+b-((a*b+255)>>8).
 						// For 128 and 128 that is 256-64 = 192, which always fits a byte.
 						srcA = (byte)(maskA + srcA - ((maskA * srcA + 255) >> 8));
@@ -127,9 +127,9 @@ namespace MivaFen.Render.Mono
 						int smg = maskG * srcA;
 						int smd = maskB * srcA;
 						int sm = maskA * srcA;
-						srcR = (byte)((((smb + mbc) <= sm ? ((maskR * srcAComplement) + (srcR * maskAComplement)) : ((maskA * (smb + mbc - sm)) / maskR + ((maskR * srcAComplement) + (srcR * maskAComplement) + 255))) >> 8));
-						srcG = (byte)((((smg + mgc) <= sm ? ((maskG * srcAComplement) + (srcG * maskAComplement)) : ((maskA * (smg + mgc - sm)) / maskG + ((maskG * srcAComplement) + (srcG * maskAComplement) + 255))) >> 8));
-						srcB = (byte)((((smd + mdc) <= sm ? ((maskB * srcAComplement) + (srcB * maskAComplement)) : ((maskA * (smd + mdc - sm)) / maskB + ((maskB * srcAComplement) + (srcB * maskAComplement) + 255))) >> 8));
+						srcR = (byte)(((maskR == 0 || (smb + mbc) <= sm ? ((maskR * srcAComplement) + (srcR * maskAComplement)) : System.Math.Min((maskA * (smb + mbc - sm)) / maskR + ((maskR * srcAComplement) + (srcR * maskAComplement) + 255), 0xffff)) >> 8));
+						srcG = (byte)(((maskG == 0 || (smg + mgc) <= sm ? ((maskG * srcAComplement) + (srcG * maskAComplement)) : System.Math.Min((maskA * (smg + mgc - sm)) / maskG + ((maskG * srcAComplement) + (srcG * maskAComplement) + 255), 0xffff)) >> 8));
+						srcB = (byte)(((maskB == 0 || (smd + mdc) <= sm ? ((maskB * srcAComplement) + (srcB * maskAComplement)) : System.Math.Min((maskA * (smd + mdc - sm)) / maskB + ((maskB * srcAComplement) + (srcB * maskAComplement) + 255), 0xffff)) >> 8));
 						srcA = (byte)(maskA + srcA - ((maskA * srcA + 255) >> 8));
 						fontMap[namesMap + position] = (srcA << 24) + (srcR << 16) + (srcG << 8) + srcB;
 					}
@@ -178,9 +178,9 @@ namespace MivaFen.Render.Mono
 						int smg = maskG * srcA;
 						int smd = maskB * srcA;
 						int sm = maskA * srcA;
-						srcR = (byte)((((smb + mbc) <= sm ? ((maskR * srcAComplement) + (srcR * maskAComplement)) : ((maskA * (smb + mbc - sm)) / maskR + ((maskR * srcAComplement) + (srcR * maskAComplement) + 255))) >> 8));
-						srcG = (byte)((((smg + mgc) <= sm ? ((maskG * srcAComplement) + (srcG * maskAComplement)) : ((maskA * (smg + mgc - sm)) / maskG + ((maskG * srcAComplement) + (srcG * maskAComplement) + 255))) >> 8));
-						srcB = (byte)((((smd + mdc) <= sm ? ((maskB * srcAComplement) + (srcB * maskAComplement)) : ((maskA * (smd + mdc - sm)) / maskB + ((maskB * srcAComplement) + (srcB * maskAComplement) + 255))) >> 8));
+						srcR = (byte)(((maskR == 0 || (smb + mbc) <= sm ? ((maskR * srcAComplement) + (srcR * maskAComplement)) : System.Math.Min((maskA * (smb + mbc - sm)) / maskR + ((maskR * srcAComplement) + (srcR * maskAComplement) + 255), 0xffff)) >> 8));
+						srcG = (byte)(((maskG == 0 || (smg + mgc) <= sm ? ((maskG * srcAComplement) + (srcG * maskAComplement)) : System.Math.Min((maskA * (smg + mgc - sm)) / maskG + ((maskG * srcAComplement) + (srcG * maskAComplement) + 255), 0xffff)) >> 8));
+						srcB = (byte)(((maskB == 0 || (smd + mdc) <= sm ? ((maskB * srcAComplement) + (srcB * maskAComplement)) : System.Math.Min((maskA * (smd + mdc - sm)) / maskB + ((maskB * srcAComplement) + (srcB * maskAComplement) + 255), 0xffff)) >> 8));
 						srcA = (byte)(maskA + srcA - ((maskA * srcA + 255) >> 8));
 						fontMap[namesMap + (position * 4)] = srcR;
 						fontMap[namesMap + (position * 4) + 1] = srcG;
@@ -230,9 +230,9 @@ namespace MivaFen.Render.Mono
 						int smg = maskG * srcA;
 						int smd = maskB * srcA;
 						int sm = maskA * srcA;
-						srcR = (byte)((((smb + mbc) <= sm ? ((maskR * srcAComplement) + (srcR * maskAComplement)) : ((maskA * (smb + mbc - sm)) / maskR + ((maskR * srcAComplement) + (srcR * maskAComplement) + 255))) >> 8));
-						srcG = (byte)((((smg + mgc) <= sm ? ((maskG * srcAComplement) + (srcG * maskAComplement)) : ((maskA * (smg + mgc - sm)) / maskG + ((maskG * srcAComplement) + (srcG * maskAComplement) + 255))) >> 8));
-						srcB = (byte)((((smd + mdc) <= sm ? ((maskB * srcAComplement) + (srcB * maskAComplement)) : ((maskA * (smd + mdc - sm)) / maskB + ((maskB * srcAComplement) + (srcB * maskAComplement) + 255))) >> 8));
+						srcR = (byte)(((maskR == 0 || (smb + mbc) <= sm ? ((maskR * srcAComplement) + (srcR * maskAComplement)) : System.Math.Min((maskA * (smb + mbc - sm)) / maskR + ((maskR * srcAComplement) + (srcR * maskAComplement) + 255), 0xffff)) >> 8));
+						srcG = (byte)(((maskG == 0 || (smg + mgc) <= sm ? ((maskG * srcAComplement) + (srcG * maskAComplement)) : System.Math.Min((maskA * (smg + mgc - sm)) / maskG + ((maskG * srcAComplement) + (srcG * maskAComplement) + 255), 0xffff)) >> 8));
+						srcB = (byte)(((maskB == 0 || (smd + mdc) <= sm ? ((maskB * srcAComplement) + (srcB * maskAComplement)) : System.Math.Min((maskA * (smd + mdc - sm)) / maskB + ((maskB * srcAComplement) + (srcB * maskAComplement) + 255), 0xffff)) >> 8));
 						srcA = (byte)(maskA + srcA - ((maskA * srcA + 255) >> 8));
 						fontMap[namesMap + (position * 4)] = srcR;
 						fontMap[namesMap + (position * 4) + 1] = srcG;
@@ -454,7 +454,7 @@ namespace MivaFen.Render.Mono
 						int mbc = srcR * maskA;
 						int smb = maskR * srcA;
 						int sm = maskA * srcA;
-						srcR = (byte)((((smb + mbc) <= sm ? ((maskR * srcAComplement) + (srcR * maskAComplement)) : ((maskA * (smb + mbc - sm)) / maskR + ((maskR * srcAComplement) + (srcR * maskAComplement) + 255))) >> 8));
+						srcR = (byte)(((maskR == 0 || (smb + mbc) <= sm ? ((maskR * srcAComplement) + (srcR * maskAComplement)) : System.Math.Min((maskA * (smb + mbc - sm)) / maskR + ((maskR * srcAComplement) + (srcR * maskAComplement) + 255), 0xffff)) >> 8));
 						srcA = (byte)(maskA + srcA - ((maskA * srcA + 255) >> 8));
 						fontMap[namesMap + (position * 2)] = srcR;
 						fontMap[namesMap + (position * 2) + 1] = srcA;
@@ -493,7 +493,7 @@ namespace MivaFen.Render.Mono
 						int mbc = srcR * maskR;
 						int smb = maskB * srcA;
 						int sm = maskR * srcA;
-						srcR = (byte)((((smb + mbc) <= sm ? ((maskB * srcAComplement) + (srcR * maskAComplement)) : ((maskR * (smb + mbc - sm)) / maskB + ((maskB * srcAComplement) + (srcR * maskAComplement) + 255))) >> 8));
+						srcR = (byte)(((maskB == 0 || (smb + mbc) <= sm ? ((maskB * srcAComplement) + (srcR * maskAComplement)) : System.Math.Min((maskR * (smb + mbc - sm)) / maskB + ((maskB * srcAComplement) + (srcR * maskAComplement) + 255), 0xffff)) >> 8));
 						// Alpha union uses maskR because it holds the coverage-scaled mask alpha
 						// in this overload.
 						srcA = (byte)(maskR + srcA - ((maskR * srcA + 255) >> 8));
