@@ -46,11 +46,11 @@ namespace MivaFen.Render.Mono
 						int aa = srcA * dstA;
 						// When sc*da + dc*sa stays within sa*da, or sc is zero, only the unoverlapped terms
 						// sc*(1-da) + dc*(1-sa) remain. Otherwise the burn term sa*(sum -
-						// sa*da)/sc is added, with +255 rounding up before the shift. Any int
-						// overflow in these sums is truncated by the byte cast.
-						r = (byte)((((srcRa + dstRa) <= aa || srcR == 0) ? (srcR * invDstA + dstR * invSrcA) : ((srcA * (srcRa + dstRa - aa) / srcR) + srcR * invDstA + dstR * invSrcA + 255)) >> 8);
-						g = (byte)((((srcGa + dstGa) <= aa || srcG == 0) ? (srcG * invDstA + dstG * invSrcA) : ((srcA * (srcGa + dstGa - aa) / srcG) + srcG * invDstA + dstG * invSrcA + 255)) >> 8);
-						b = (byte)((((srcBa + dstBa) <= aa || srcB == 0) ? (srcB * invDstA + dstB * invSrcA) : ((srcA * (srcBa + dstBa - aa) / srcB) + srcB * invDstA + dstB * invSrcA + 255)) >> 8);
+						// sa*da)/sc is added, with +255 rounding up before the shift. The sum
+						// is capped at 0xFFFF so the byte cast cannot wrap.
+						r = (byte)((((srcRa + dstRa) <= aa || srcR == 0) ? (srcR * invDstA + dstR * invSrcA) : System.Math.Min((srcA * (srcRa + dstRa - aa) / srcR) + srcR * invDstA + dstR * invSrcA + 255, 0xffff)) >> 8);
+						g = (byte)((((srcGa + dstGa) <= aa || srcG == 0) ? (srcG * invDstA + dstG * invSrcA) : System.Math.Min((srcA * (srcGa + dstGa - aa) / srcG) + srcG * invDstA + dstG * invSrcA + 255, 0xffff)) >> 8);
+						b = (byte)((((srcBa + dstBa) <= aa || srcB == 0) ? (srcB * invDstA + dstB * invSrcA) : System.Math.Min((srcA * (srcBa + dstBa - aa) / srcB) + srcB * invDstA + dstB * invSrcA + 255, 0xffff)) >> 8);
 						// Result alpha is the union sa + da - sa*da: 128 over 128 gives 128 + 128
 						// - 64 = 192.
 						a = (byte)(srcA + dstA - ((srcA * dstA + 0xFF) >> 8));
@@ -96,9 +96,9 @@ namespace MivaFen.Render.Mono
 						int dstGa = dstG * srcA;
 						int dstBa = dstB * srcA;
 						int aa = srcA * dstA;
-						r = (byte)((((srcRa + dstRa) <= aa || srcR == 0) ? (srcR * invDstA + dstR * invSrcA) : ((srcA * (srcRa + dstRa - aa) / srcR) + srcR * invDstA + dstR * invSrcA + 255)) >> 8);
-						g = (byte)((((srcGa + dstGa) <= aa || srcG == 0) ? (srcG * invDstA + dstG * invSrcA) : ((srcA * (srcGa + dstGa - aa) / srcG) + srcG * invDstA + dstG * invSrcA + 255)) >> 8);
-						b = (byte)((((srcBa + dstBa) <= aa || srcB == 0) ? (srcB * invDstA + dstB * invSrcA) : ((srcA * (srcBa + dstBa - aa) / srcB) + srcB * invDstA + dstB * invSrcA + 255)) >> 8);
+						r = (byte)((((srcRa + dstRa) <= aa || srcR == 0) ? (srcR * invDstA + dstR * invSrcA) : System.Math.Min((srcA * (srcRa + dstRa - aa) / srcR) + srcR * invDstA + dstR * invSrcA + 255, 0xffff)) >> 8);
+						g = (byte)((((srcGa + dstGa) <= aa || srcG == 0) ? (srcG * invDstA + dstG * invSrcA) : System.Math.Min((srcA * (srcGa + dstGa - aa) / srcG) + srcG * invDstA + dstG * invSrcA + 255, 0xffff)) >> 8);
+						b = (byte)((((srcBa + dstBa) <= aa || srcB == 0) ? (srcB * invDstA + dstB * invSrcA) : System.Math.Min((srcA * (srcBa + dstBa - aa) / srcB) + srcB * invDstA + dstB * invSrcA + 255, 0xffff)) >> 8);
 						a = (byte)(srcA + dstA - ((srcA * dstA + 0xFF) >> 8));
 						dst[dstOffset + i] = (a << 24) + (r << 16) + (g << 8) + b;
 					}
@@ -141,9 +141,9 @@ namespace MivaFen.Render.Mono
 						int dstGa = dstG * srcA;
 						int dstBa = dstB * srcA;
 						int aa = srcA * dstA;
-						r = (byte)((((srcRa + dstRa) <= aa || srcR == 0) ? (srcR * invDstA + dstR * invSrcA) : ((srcA * (srcRa + dstRa - aa) / srcR) + srcR * invDstA + dstR * invSrcA + 255)) >> 8);
-						g = (byte)((((srcGa + dstGa) <= aa || srcG == 0) ? (srcG * invDstA + dstG * invSrcA) : ((srcA * (srcGa + dstGa - aa) / srcG) + srcG * invDstA + dstG * invSrcA + 255)) >> 8);
-						b = (byte)((((srcBa + dstBa) <= aa || srcB == 0) ? (srcB * invDstA + dstB * invSrcA) : ((srcA * (srcBa + dstBa - aa) / srcB) + srcB * invDstA + dstB * invSrcA + 255)) >> 8);
+						r = (byte)((((srcRa + dstRa) <= aa || srcR == 0) ? (srcR * invDstA + dstR * invSrcA) : System.Math.Min((srcA * (srcRa + dstRa - aa) / srcR) + srcR * invDstA + dstR * invSrcA + 255, 0xffff)) >> 8);
+						g = (byte)((((srcGa + dstGa) <= aa || srcG == 0) ? (srcG * invDstA + dstG * invSrcA) : System.Math.Min((srcA * (srcGa + dstGa - aa) / srcG) + srcG * invDstA + dstG * invSrcA + 255, 0xffff)) >> 8);
+						b = (byte)((((srcBa + dstBa) <= aa || srcB == 0) ? (srcB * invDstA + dstB * invSrcA) : System.Math.Min((srcA * (srcBa + dstBa - aa) / srcB) + srcB * invDstA + dstB * invSrcA + 255, 0xffff)) >> 8);
 						a = (byte)(srcA + dstA - ((srcA * dstA + 0xFF) >> 8));
 						dst[dstOffset + 4*i] = r;
 						dst[dstOffset + 4*i + 1] = g;
@@ -189,9 +189,9 @@ namespace MivaFen.Render.Mono
 						int dstGa = dstG * srcA;
 						int dstBa = dstB * srcA;
 						int aa = srcA * dstA;
-						r = (byte)((((srcRa + dstRa) <= aa || srcR == 0) ? (srcR * invDstA + dstR * invSrcA) : ((srcA * (srcRa + dstRa - aa) / srcR) + srcR * invDstA + dstR * invSrcA + 255)) >> 8);
-						g = (byte)((((srcGa + dstGa) <= aa || srcG == 0) ? (srcG * invDstA + dstG * invSrcA) : ((srcA * (srcGa + dstGa - aa) / srcG) + srcG * invDstA + dstG * invSrcA + 255)) >> 8);
-						b = (byte)((((srcBa + dstBa) <= aa || srcB == 0) ? (srcB * invDstA + dstB * invSrcA) : ((srcA * (srcBa + dstBa - aa) / srcB) + srcB * invDstA + dstB * invSrcA + 255)) >> 8);
+						r = (byte)((((srcRa + dstRa) <= aa || srcR == 0) ? (srcR * invDstA + dstR * invSrcA) : System.Math.Min((srcA * (srcRa + dstRa - aa) / srcR) + srcR * invDstA + dstR * invSrcA + 255, 0xffff)) >> 8);
+						g = (byte)((((srcGa + dstGa) <= aa || srcG == 0) ? (srcG * invDstA + dstG * invSrcA) : System.Math.Min((srcA * (srcGa + dstGa - aa) / srcG) + srcG * invDstA + dstG * invSrcA + 255, 0xffff)) >> 8);
+						b = (byte)((((srcBa + dstBa) <= aa || srcB == 0) ? (srcB * invDstA + dstB * invSrcA) : System.Math.Min((srcA * (srcBa + dstBa - aa) / srcB) + srcB * invDstA + dstB * invSrcA + 255, 0xffff)) >> 8);
 						a = (byte)(srcA + dstA - ((srcA * dstA + 0xFF) >> 8));
 						dst[dstOffset + 4*i] = r;
 						dst[dstOffset + 4*i + 1] = g;
@@ -397,7 +397,7 @@ namespace MivaFen.Render.Mono
 							int srcAa = srcW * a;
 							int dstAa = v * srcA;
 							int aa = srcA * a;
-							v = (byte)((((srcAa + dstAa) <= aa || srcW == 0) ? (srcW * invDstA + v * invSrcA) : ((srcA * (srcAa + dstAa - aa) / srcW) + srcW * invDstA + v * invSrcA + 255)) >> 8);
+							v = (byte)((((srcAa + dstAa) <= aa || srcW == 0) ? (srcW * invDstA + v * invSrcA) : System.Math.Min((srcA * (srcAa + dstAa - aa) / srcW) + srcW * invDstA + v * invSrcA + 255, 0xffff)) >> 8);
 							// Must use the old destination alpha a, which is still unchanged at
 							// this point. The value on the line above was computed from it too.
 							a = (byte)(srcA + a - ((srcA * a + 255) >> 8));
@@ -436,7 +436,7 @@ namespace MivaFen.Render.Mono
 						int srcAa = srcV * a;
 						int dstAa = v * srcA;
 						int aa = srcA * a;
-						v = (byte)((((srcAa + dstAa) <= aa || srcV == 0) ? (srcV * invDstA + v * invSrcA) : ((srcA * (srcAa + dstAa - aa) / srcV) + srcV * invDstA + v * invSrcA + 255)) >> 8);
+						v = (byte)((((srcAa + dstAa) <= aa || srcV == 0) ? (srcV * invDstA + v * invSrcA) : System.Math.Min((srcA * (srcAa + dstAa - aa) / srcV) + srcV * invDstA + v * invSrcA + 255, 0xffff)) >> 8);
 						a = (byte)(srcA + a - ((srcA * a + 255) >> 8));
 						dst[dstOffset + 2*i] = v;
 						dst[dstOffset + 2*i + 1] = a;
