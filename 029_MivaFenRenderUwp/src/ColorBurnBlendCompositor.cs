@@ -58,15 +58,15 @@ namespace MivaFen.Render.Uwp
                         // result to a byte.
                         R = (byte)((rA == 0 || (sasAxR + sRxasd) <= sasdxsA
                             ? (rA * aA + R * asd)
-                            : sd * (sasAxR + sRxasd - sasdxsA) / rA + rA * aA + R * asd + 255) >> 8);
+                            : System.Math.Min(sd * (sasAxR + sRxasd - sasdxsA) / rA + rA * aA + R * asd + 255, 0xffff)) >> 8);
 
                         G = (byte)((gA == 0 || (sasAxG + sGxasd) <= sasdxsA
                             ? (gA * aA + G * asd)
-                            : sd * (sasAxG + sGxasd - sasdxsA) / gA + gA * aA + G * asd + 255) >> 8);
+                            : System.Math.Min(sd * (sasAxG + sGxasd - sasdxsA) / gA + gA * aA + G * asd + 255, 0xffff)) >> 8);
 
                         B = (byte)((bA == 0 || (sasAxB + sBxasd) <= sasdxsA
                             ? (bA * aA + B * asd)
-                            : sd * (sasAxB + sBxasd - sasdxsA) / bA + bA * aA + B * asd + 255) >> 8);
+                            : System.Math.Min(sd * (sasAxB + sBxasd - sasdxsA) / bA + bA * aA + B * asd + 255, 0xffff)) >> 8);
 
                         // The result alpha is the union sd + A - sd*A/255. For example, sd 128 and
                         // A 128 give 128+128-64 = 192.
@@ -125,15 +125,15 @@ namespace MivaFen.Render.Uwp
 
                         R = (byte)((red == 0 || (sasAxR + sRxasd) <= sasdxsA
                             ? (red * aA + R * asd)
-                            : sd * (sasAxR + sRxasd - sasdxsA) / red + red * aA + R * asd + 255) >> 8);
+                            : System.Math.Min(sd * (sasAxR + sRxasd - sasdxsA) / red + red * aA + R * asd + 255, 0xffff)) >> 8);
 
                         G = (byte)((green == 0 || (sasAxG + sGxasd) <= sasdxsA
                             ? (green * aA + G * asd)
-                            : sd * (sasAxG + sGxasd - sasdxsA) / green + green * aA + G * asd + 255) >> 8);
+                            : System.Math.Min(sd * (sasAxG + sGxasd - sasdxsA) / green + green * aA + G * asd + 255, 0xffff)) >> 8);
 
                         B = (byte)((blue == 0 || (sasAxB + sBxasd) <= sasdxsA
                             ? (blue * aA + B * asd)
-                            : sd * (sasAxB + sBxasd - sasdxsA) / blue + blue * aA + B * asd + 255) >> 8);
+                            : System.Math.Min(sd * (sasAxB + sBxasd - sasdxsA) / blue + blue * aA + B * asd + 255, 0xffff)) >> 8);
 
                         A = (byte)(sd + A - ((sasdxsA + 255) >> 8));
 
@@ -191,15 +191,15 @@ namespace MivaFen.Render.Uwp
 
                         R = (byte)((rA == 0 || (sasAxR + sRxasd) <= sasdxsA
                                 ? (rA * aA + R * asd)
-                                : sd * (sasAxR + sRxasd - sasdxsA) / rA + rA * aA + R * asd + 255) >> 8);
+                                : System.Math.Min(sd * (sasAxR + sRxasd - sasdxsA) / rA + rA * aA + R * asd + 255, 0xffff)) >> 8);
 
                         G = (byte)((gA == 0 || (sasAxG + sGxasd) <= sasdxsA
                                 ? (gA * aA + G * asd)
-                                : sd * (sasAxG + sGxasd - sasdxsA) / gA + gA * aA + G * asd + 255) >> 8);
+                                : System.Math.Min(sd * (sasAxG + sGxasd - sasdxsA) / gA + gA * aA + G * asd + 255, 0xffff)) >> 8);
 
                         B = (byte)((bA == 0 || (sasAxB + sBxasd) <= sasdxsA
                                 ? (bA * aA + B * asd)
-                                : sd * (sasAxB + sBxasd - sasdxsA) / bA + bA * aA + B * asd + 255) >> 8);
+                                : System.Math.Min(sd * (sasAxB + sBxasd - sasdxsA) / bA + bA * aA + B * asd + 255, 0xffff)) >> 8);
 
                         A = (byte)(sd + A - ((sasdxsA + 255) >> 8));
 
@@ -258,15 +258,15 @@ namespace MivaFen.Render.Uwp
 
                         R = (byte)((red == 0 || (sasAxR + sRxasd) <= sasdxsA
                                 ? (red * aA + R * asd)
-                                : sd * (sasAxR + sRxasd - sasdxsA) / red + red * aA + R * asd + 255) >> 8);
+                                : System.Math.Min(sd * (sasAxR + sRxasd - sasdxsA) / red + red * aA + R * asd + 255, 0xffff)) >> 8);
 
                         G = (byte)((green == 0 || (sasAxG + sGxasd) <= sasdxsA
                                 ? (green * aA + G * asd)
-                                : sd * (sasAxG + sGxasd - sasdxsA) / green + green * aA + G * asd + 255) >> 8);
+                                : System.Math.Min(sd * (sasAxG + sGxasd - sasdxsA) / green + green * aA + G * asd + 255, 0xffff)) >> 8);
 
                         B = (byte)((blue == 0 || (sasAxB + sBxasd) <= sasdxsA
                                 ? (blue * aA + B * asd)
-                                : sd * (sasAxB + sBxasd - sasdxsA) / blue + blue * aA + B * asd + 255) >> 8);
+                                : System.Math.Min(sd * (sasAxB + sBxasd - sasdxsA) / blue + blue * aA + B * asd + 255, 0xffff)) >> 8);
 
                         A = (byte)(sd + A - ((sasdxsA + 255) >> 8));
 
@@ -532,7 +532,7 @@ namespace MivaFen.Render.Uwp
 
                         s = (byte)(((R == 0 || (sasAxR + sRxasd) <= sasdxsA ?
                                 (R * aA + s * asd) :
-                                sd * (sasAxR + sRxasd - sasdxsA) / R + R * aA + s * asd + 255) >> 8));
+                                System.Math.Min(sd * (sasAxR + sRxasd - sasdxsA) / R + R * aA + s * asd + 255, 0xffff)) >> 8));
 
                         A = (byte)(sd + A - ((sasdxsA + 255) >> 8));
 
@@ -581,7 +581,7 @@ namespace MivaFen.Render.Uwp
 
                         s = (byte)(((gray == 0 || (sasAxR + sRxasd) <= sasdxsA ?
                                 (gray * aA + s * asd) :
-                                sd * (sasAxR + sRxasd - sasdxsA) / gray + gray * aA + s * asd + 255) >> 8));
+                                System.Math.Min(sd * (sasAxR + sRxasd - sasdxsA) / gray + gray * aA + s * asd + 255, 0xffff)) >> 8));
 
                         A = (byte)(sd + A - ((sasdxsA + 255) >> 8));
 
