@@ -63,19 +63,19 @@ namespace MivaFen.Render.Uwp
                 // Burn test: when s*da + d*sa <= sa*da the channel burns fully to black, so only
                 // the two non-overlap terms remain. Otherwise the burned overlap term is added,
                 // with +255 rounding up before the shift.
-                use_r = (byte)((((src_r + comp_r) <= src_a) ?
+                use_r = (byte)(((sr == 0 || (src_r + comp_r) <= src_a) ?
                     ((sr * far) + (use_r * opp_alpha)) :
-                    ((sa * ((src_r + comp_r) - src_a)) / sr + (sr * far) + (use_r * opp_alpha) + 255)
+                    System.Math.Min((sa * ((src_r + comp_r) - src_a)) / sr + (sr * far) + (use_r * opp_alpha) + 255, 0xffff)
                     ) >> 8);
 
-                use_g = (byte)((((src_g + comp_g) <= src_a) ?
+                use_g = (byte)(((sg == 0 || (src_g + comp_g) <= src_a) ?
                     ((sg * far) + (use_g * opp_alpha)) :
-                    ((sa * ((src_g + comp_g) - src_a)) / sg + (sg * far) + (use_g * opp_alpha) + 255)
+                    System.Math.Min((sa * ((src_g + comp_g) - src_a)) / sg + (sg * far) + (use_g * opp_alpha) + 255, 0xffff)
                     ) >> 8);
 
-                use_b = (byte)((((src_b + comp_b) <= src_a) ?
+                use_b = (byte)(((sb == 0 || (src_b + comp_b) <= src_a) ?
                     ((sb * far) + (use_b * opp_alpha)) :
-                    ((sa * ((src_b + comp_b) - src_a)) / sb + (sb * far) + (use_b * opp_alpha) + 255)
+                    System.Math.Min((sa * ((src_b + comp_b) - src_a)) / sb + (sb * far) + (use_b * opp_alpha) + 255, 0xffff)
                     ) >> 8);
 
                 // Result alpha is the union sa + da - sa*da, e.g. 128 and 128 give 256 - ((16384 +
@@ -129,19 +129,19 @@ namespace MivaFen.Render.Uwp
                 int src_b = sb * use_a;
                 int src_a = sa * use_a;
 
-                use_r = (byte)((((src_r + comp_r) <= src_a) ?
+                use_r = (byte)(((sr == 0 || (src_r + comp_r) <= src_a) ?
                     ((sr * far) + (use_r * opp_alpha)) :
-                    ((sa * ((src_r + comp_r) - src_a)) / sr + (sr * far) + (use_r * opp_alpha) + 255)
+                    System.Math.Min((sa * ((src_r + comp_r) - src_a)) / sr + (sr * far) + (use_r * opp_alpha) + 255, 0xffff)
                     ) >> 8);
 
-                use_g = (byte)((((src_g + comp_g) <= src_a) ?
+                use_g = (byte)(((sg == 0 || (src_g + comp_g) <= src_a) ?
                     ((sg * far) + (use_g * opp_alpha)) :
-                    ((sa * ((src_g + comp_g) - src_a)) / sg + (sg * far) + (use_g * opp_alpha) + 255)
+                    System.Math.Min((sa * ((src_g + comp_g) - src_a)) / sg + (sg * far) + (use_g * opp_alpha) + 255, 0xffff)
                     ) >> 8);
 
-                use_b = (byte)((((src_b + comp_b) <= src_a) ?
+                use_b = (byte)(((sb == 0 || (src_b + comp_b) <= src_a) ?
                     ((sb * far) + (use_b * opp_alpha)) :
-                    ((sa * ((src_b + comp_b) - src_a)) / sb + (sb * far) + (use_b * opp_alpha) + 255)
+                    System.Math.Min((sa * ((src_b + comp_b) - src_a)) / sb + (sb * far) + (use_b * opp_alpha) + 255, 0xffff)
                     ) >> 8);
 
                 use_a = (byte)(sa + use_a - ((sa * use_a + 255) >> 8));
@@ -190,19 +190,19 @@ namespace MivaFen.Render.Uwp
                 int src_b = sb * use_a;
                 int src_a = sa * use_a;
 
-                use_r = (byte)((((src_r + comp_r) <= src_a) ?
+                use_r = (byte)(((sr == 0 || (src_r + comp_r) <= src_a) ?
                     ((sr * far) + (use_r * opp_alpha)) :
-                    ((sa * ((src_r + comp_r) - src_a)) / sr + (sr * far) + (use_r * opp_alpha) + 255)
+                    System.Math.Min((sa * ((src_r + comp_r) - src_a)) / sr + (sr * far) + (use_r * opp_alpha) + 255, 0xffff)
                     ) >> 8);
 
-                use_g = (byte)((((src_g + comp_g) <= src_a) ?
+                use_g = (byte)(((sg == 0 || (src_g + comp_g) <= src_a) ?
                     ((sg * far) + (use_g * opp_alpha)) :
-                    ((sa * ((src_g + comp_g) - src_a)) / sg + (sg * far) + (use_g * opp_alpha) + 255)
+                    System.Math.Min((sa * ((src_g + comp_g) - src_a)) / sg + (sg * far) + (use_g * opp_alpha) + 255, 0xffff)
                     ) >> 8);
 
-                use_b = (byte)((((src_b + comp_b) <= src_a) ?
+                use_b = (byte)(((sb == 0 || (src_b + comp_b) <= src_a) ?
                     ((sb * far) + (use_b * opp_alpha)) :
-                    ((sa * ((src_b + comp_b) - src_a)) / sb + (sb * far) + (use_b * opp_alpha) + 255)
+                    System.Math.Min((sa * ((src_b + comp_b) - src_a)) / sb + (sb * far) + (use_b * opp_alpha) + 255, 0xffff)
                     ) >> 8);
 
                 use_a = (byte)(sa + use_a - ((sa * use_a + 255) >> 8));
@@ -256,19 +256,19 @@ namespace MivaFen.Render.Uwp
                 int src_b = sb * use_a;
                 int src_a = sa * use_a;
 
-                use_r = (byte)((((src_r + comp_r) <= src_a) ?
+                use_r = (byte)(((sr == 0 || (src_r + comp_r) <= src_a) ?
                     ((sr * far) + (use_r * opp_alpha)) :
-                    ((sa * ((src_r + comp_r) - src_a)) / sr + (sr * far) + (use_r * opp_alpha) + 255)
+                    System.Math.Min((sa * ((src_r + comp_r) - src_a)) / sr + (sr * far) + (use_r * opp_alpha) + 255, 0xffff)
                     ) >> 8);
 
-                use_g = (byte)((((src_g + comp_g) <= src_a) ?
+                use_g = (byte)(((sg == 0 || (src_g + comp_g) <= src_a) ?
                     ((sg * far) + (use_g * opp_alpha)) :
-                    ((sa * ((src_g + comp_g) - src_a)) / sg + (sg * far) + (use_g * opp_alpha) + 255)
+                    System.Math.Min((sa * ((src_g + comp_g) - src_a)) / sg + (sg * far) + (use_g * opp_alpha) + 255, 0xffff)
                     ) >> 8);
 
-                use_b = (byte)((((src_b + comp_b) <= src_a) ?
+                use_b = (byte)(((sb == 0 || (src_b + comp_b) <= src_a) ?
                     ((sb * far) + (use_b * opp_alpha)) :
-                    ((sa * ((src_b + comp_b) - src_a)) / sb + (sb * far) + (use_b * opp_alpha) + 255)
+                    System.Math.Min((sa * ((src_b + comp_b) - src_a)) / sb + (sb * far) + (use_b * opp_alpha) + 255, 0xffff)
                     ) >> 8);
 
                 use_a = (byte)(sa + use_a - ((sa * use_a + 255) >> 8));
@@ -520,9 +520,9 @@ namespace MivaFen.Render.Uwp
                 int src_g = sg * use_a;
                 int src_a = sa * use_a;
 
-                use_g = (byte)((((src_g + comp_g) <= src_a) ?
+                use_g = (byte)(((sg == 0 || (src_g + comp_g) <= src_a) ?
                     ((sg * far) + (use_g * opp_alpha)) :
-                    ((sa * ((src_g + comp_g) - src_a)) / sg + (sg * far) + (use_g * opp_alpha) + 255)
+                    System.Math.Min((sa * ((src_g + comp_g) - src_a)) / sg + (sg * far) + (use_g * opp_alpha) + 255, 0xffff)
                     ) >> 8);
 
                 // Alpha must be updated after the colour channel, because the colour formula still
@@ -564,9 +564,9 @@ namespace MivaFen.Render.Uwp
                 int src_g = sg * use_a;
                 int src_a = sa * use_a;
 
-                use_g = (byte)((((src_g + comp_g) <= src_a) ?
+                use_g = (byte)(((sg == 0 || (src_g + comp_g) <= src_a) ?
                     ((sg * far) + (use_g * opp_alpha)) :
-                    ((sa * ((src_g + comp_g) - src_a)) / sg + (sg * far) + (use_g * opp_alpha) + 255)
+                    System.Math.Min((sa * ((src_g + comp_g) - src_a)) / sg + (sg * far) + (use_g * opp_alpha) + 255, 0xffff)
                     ) >> 8);
 
                 use_a = (byte)(sa + use_a - ((sa * use_a + 255) >> 8));
