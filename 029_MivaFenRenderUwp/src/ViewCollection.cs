@@ -60,17 +60,17 @@ namespace MivaFen.Render.Uwp
                 // At or below the threshold, only the two weighted cross terms are kept and
                 // truncated by >> 8. Above it, an extra term derived from the excess over the
                 // alphas, divided by the source channel, is added and the total is rounded up.
-                rTarget = (byte)((ra + mr <= asa)
+                rTarget = (byte)((rSource == 0 || ra + mr <= asa)
                     ? ((int)(rSource * tempA) + (int)(rTarget * tempAS)) >> 8
-                    : (((int)(aSource * (ra + mr - asa)) / rSource + (int)(rSource * tempA) + (int)(rTarget * tempAS) + 255) >> 8));
+                    : (System.Math.Min((int)(aSource * (ra + mr - asa)) / rSource + (int)(rSource * tempA) + (int)(rTarget * tempAS) + 255, 0xffff) >> 8));
 
-                gTarget = (byte)((ga + mg <= asa)
+                gTarget = (byte)((gSource == 0 || ga + mg <= asa)
                    ? ((int)(gSource * tempA) + (int)(gTarget * tempAS)) >> 8
-                   : (((int)(aSource * (ga + mg - asa)) / gSource + (int)(gSource * tempA) + (int)(gTarget * tempAS) + 255) >> 8));
+                   : (System.Math.Min((int)(aSource * (ga + mg - asa)) / gSource + (int)(gSource * tempA) + (int)(gTarget * tempAS) + 255, 0xffff) >> 8));
 
-                bTarget = (byte)((ba + mb <= asa)
+                bTarget = (byte)((bSource == 0 || ba + mb <= asa)
                    ? ((int)(bSource * tempA) + (int)(bTarget * tempAS)) >> 8
-                   : (((int)(aSource * (ba + mb - asa)) / bSource + (int)(bSource * tempA) + (int)(bTarget * tempAS) + 255) >> 8));
+                   : (System.Math.Min((int)(aSource * (ba + mb - asa)) / bSource + (int)(bSource * tempA) + (int)(bTarget * tempAS) + 255, 0xffff) >> 8));
 
                 // Result alpha is the union of the two coverages, a + b - ab. For example, 128 and
                 // 128 give 128 + 128 - 64 = 192.
@@ -123,17 +123,17 @@ namespace MivaFen.Render.Uwp
                 int mr = rTarget * aSource, mg = gTarget * aSource, mb = bTarget * aSource;
                 int ra = rSource * aTarget, ga = gSource * aTarget, ba = bSource * aTarget, asa = aSource * aTarget;
 
-                rTarget = (byte)((ra + mr <= asa)
+                rTarget = (byte)((rSource == 0 || ra + mr <= asa)
                     ? ((int)(rSource * tempA) + (int)(rTarget * tempAS)) >> 8
-                    : (((int)(aSource * (ra + mr - asa)) / rSource + (int)(rSource * tempA) + (int)(rTarget * tempAS) + 255) >> 8));
+                    : (System.Math.Min((int)(aSource * (ra + mr - asa)) / rSource + (int)(rSource * tempA) + (int)(rTarget * tempAS) + 255, 0xffff) >> 8));
 
-                gTarget = (byte)((ga + mg <= asa)
+                gTarget = (byte)((gSource == 0 || ga + mg <= asa)
                    ? ((int)(gSource * tempA) + (int)(gTarget * tempAS)) >> 8
-                   : (((int)(aSource * (ga + mg - asa)) / gSource + (int)(gSource * tempA) + (int)(gTarget * tempAS) + 255) >> 8));
+                   : (System.Math.Min((int)(aSource * (ga + mg - asa)) / gSource + (int)(gSource * tempA) + (int)(gTarget * tempAS) + 255, 0xffff) >> 8));
 
-                bTarget = (byte)((ba + mb <= asa)
+                bTarget = (byte)((bSource == 0 || ba + mb <= asa)
                    ? ((int)(bSource * tempA) + (int)(bTarget * tempAS)) >> 8
-                   : (((int)(aSource * (ba + mb - asa)) / bSource + (int)(bSource * tempA) + (int)(bTarget * tempAS) + 255) >> 8));
+                   : (System.Math.Min((int)(aSource * (ba + mb - asa)) / bSource + (int)(bSource * tempA) + (int)(bTarget * tempAS) + 255, 0xffff) >> 8));
 
                 aTarget = (byte)(aSource + aTarget - (aSource * aTarget + 255 >> 8));
 
@@ -177,17 +177,17 @@ namespace MivaFen.Render.Uwp
                 int mr = rTarget * aSource, mg = gTarget * aSource, mb = bTarget * aSource;
                 int ra = rSource * aTarget, ga = gSource * aTarget, ba = bSource * aTarget, asa = aSource * aTarget;
 
-                rTarget = (byte)((ra + mr <= asa)
+                rTarget = (byte)((rSource == 0 || ra + mr <= asa)
                     ? ((rSource * tempA) + (rTarget * tempAS)) >> 8
-                    : ((aSource * (ra + mr - asa) / rSource + (rSource * tempA) + (rTarget * tempAS) + 255) >> 8));
+                    : (System.Math.Min(aSource * (ra + mr - asa) / rSource + (rSource * tempA) + (rTarget * tempAS) + 255, 0xffff) >> 8));
 
-                gTarget = (byte)((ga + mg <= asa)
+                gTarget = (byte)((gSource == 0 || ga + mg <= asa)
                    ? ((gSource * tempA) + (gTarget * tempAS)) >> 8
-                   : ((aSource * (ga + mg - asa) / gSource + (gSource * tempA) + (gTarget * tempAS) + 255) >> 8));
+                   : (System.Math.Min(aSource * (ga + mg - asa) / gSource + (gSource * tempA) + (gTarget * tempAS) + 255, 0xffff) >> 8));
 
-                bTarget = (byte)((ba + mb <= asa)
+                bTarget = (byte)((bSource == 0 || ba + mb <= asa)
                    ? ((bSource * tempA) + (bTarget * tempAS)) >> 8
-                   : ((aSource * (ba + mb - asa) / bSource + (bSource * tempA) + (bTarget * tempAS) + 255) >> 8));
+                   : (System.Math.Min(aSource * (ba + mb - asa) / bSource + (bSource * tempA) + (bTarget * tempAS) + 255, 0xffff) >> 8));
 
                 aTarget = (byte)(aSource + aTarget - (aSource * aTarget + 255 >> 8));
 
@@ -240,17 +240,17 @@ namespace MivaFen.Render.Uwp
                 int mr = rTarget * aSource, mg = gTarget * aSource, mb = bTarget * aSource;
                 int ra = rSource * aTarget, ga = gSource * aTarget, ba = bSource * aTarget, asa = aSource * aTarget;
 
-                rTarget = (byte)((ra + mr <= asa)
+                rTarget = (byte)((rSource == 0 || ra + mr <= asa)
                     ? ((rSource * tempA) + (rTarget * tempAS)) >> 8
-                    : ((aSource * (ra + mr - asa) / rSource + (rSource * tempA) + (rTarget * tempAS) + 255) >> 8));
+                    : (System.Math.Min(aSource * (ra + mr - asa) / rSource + (rSource * tempA) + (rTarget * tempAS) + 255, 0xffff) >> 8));
 
-                gTarget = (byte)((ga + mg <= asa)
+                gTarget = (byte)((gSource == 0 || ga + mg <= asa)
                    ? ((gSource * tempA) + (gTarget * tempAS)) >> 8
-                   : ((aSource * (ga + mg - asa) / gSource + (gSource * tempA) + (gTarget * tempAS) + 255) >> 8));
+                   : (System.Math.Min(aSource * (ga + mg - asa) / gSource + (gSource * tempA) + (gTarget * tempAS) + 255, 0xffff) >> 8));
 
-                bTarget = (byte)((ba + mb <= asa)
+                bTarget = (byte)((bSource == 0 || ba + mb <= asa)
                    ? ((bSource * tempA) + (bTarget * tempAS)) >> 8
-                   : ((aSource * (ba + mb - asa) / bSource + (bSource * tempA) + (bTarget * tempAS) + 255) >> 8));
+                   : (System.Math.Min(aSource * (ba + mb - asa) / bSource + (bSource * tempA) + (bTarget * tempAS) + 255, 0xffff) >> 8));
 
                 aTarget = (byte)(aSource + aTarget - (aSource * aTarget + 255 >> 8));
 
@@ -506,9 +506,9 @@ namespace MivaFen.Render.Uwp
                 int mr = bTarget * bSource;
                 int re = sSource * aTarget, asa = bSource * aTarget;
 
-                bTarget = (byte)((re + mr <= asa)
+                bTarget = (byte)((sSource == 0 || re + mr <= asa)
                     ? ((sSource * tempA) + (bTarget * tempAS)) >> 8
-                    : ((bSource * (re + mr - asa) / sSource + (sSource * tempA) + (bTarget * tempAS) + 255) >> 8));
+                    : (System.Math.Min(bSource * (re + mr - asa) / sSource + (sSource * tempA) + (bTarget * tempAS) + 255, 0xffff) >> 8));
 
                 // Same coverage union as the colour paths: a + b - ab, rounded.
                 aTarget = (byte)(bSource + aTarget - (bSource * aTarget + 255 >> 8));
@@ -551,9 +551,9 @@ namespace MivaFen.Render.Uwp
                 int mr = bTarget * bSourcePr;
                 int re = sSourcePr * aTarget, asa = bSourcePr * aTarget;
 
-                bTarget = (byte)((re + mr <= asa)
+                bTarget = (byte)((sSourcePr == 0 || re + mr <= asa)
                     ? ((sSourcePr * tempA) + (bTarget * tempAS)) >> 8
-                    : ((bSourcePr * (re + mr - asa) / sSourcePr + (sSourcePr * tempA) + (bTarget * tempAS) + 255) >> 8));
+                    : (System.Math.Min(bSourcePr * (re + mr - asa) / sSourcePr + (sSourcePr * tempA) + (bTarget * tempAS) + 255, 0xffff) >> 8));
 
                 aTarget = (byte)(bSourcePr + aTarget - (bSourcePr * aTarget + 255 >> 8));
 
