@@ -64,9 +64,9 @@ namespace MivaFen.Render.Uwp
                 // sa*(excess)/s is added, plus 255 for rounding, before the shift. Example: opaque
                 // source and destination, s = 128, d = 200: 32640 + 51000 > 65025, so the result
                 // is (255*18615/128 + 255) >> 8 = 145.
-                destinationRed = (byte)(((w + z) <= t ? sourceRed * i + destinationRed * j : (sourceAlpha * (w + z - t) / (sourceRed)) + (sourceRed * i + destinationRed * j + 0xFF)) >> 8);
-                destinationGreen = (byte)(((v + y) <= t ? sourceGreen * i + destinationGreen * j : (sourceAlpha * (v + y - t) / (sourceGreen)) + (sourceGreen * i + destinationGreen * j + 0xFF)) >> 8);
-                destinationBlue = (byte)(((u + x) <= t ? sourceBlue * i + destinationBlue * j : (sourceAlpha * (u + x - t) / (sourceBlue)) + (sourceBlue * i + destinationBlue * j + 0xFF)) >> 8);
+                destinationRed = (byte)((sourceRed == 0 || (w + z) <= t ? sourceRed * i + destinationRed * j : System.Math.Min((sourceAlpha * (w + z - t) / (sourceRed)) + (sourceRed * i + destinationRed * j + 0xFF), 0xffff)) >> 8);
+                destinationGreen = (byte)((sourceGreen == 0 || (v + y) <= t ? sourceGreen * i + destinationGreen * j : System.Math.Min((sourceAlpha * (v + y - t) / (sourceGreen)) + (sourceGreen * i + destinationGreen * j + 0xFF), 0xffff)) >> 8);
+                destinationBlue = (byte)((sourceBlue == 0 || (u + x) <= t ? sourceBlue * i + destinationBlue * j : System.Math.Min((sourceAlpha * (u + x - t) / (sourceBlue)) + (sourceBlue * i + destinationBlue * j + 0xFF), 0xffff)) >> 8);
                 // Alpha union with a rounded product. Example: 128 and 128 give 128 + 128 -
                 // ((16384 + 255) >> 8) = 256 - 64 = 192.
                 destinationAlpha = (byte)(sourceAlpha + destinationAlpha - ((sourceAlpha * destinationAlpha + 0xFF) >> 8));
@@ -125,9 +125,9 @@ namespace MivaFen.Render.Uwp
                 u = sourceBlue * destinationAlpha;
                 t = sourceAlpha * destinationAlpha;
 
-                destinationRed = (byte)(((w + z) <= t ? sourceRed * i + destinationRed * j : (sourceAlpha * (w + z - t) / (sourceRed)) + (sourceRed * i + destinationRed * j + 0xFF)) >> 8);
-                destinationGreen = (byte)(((v + y) <= t ? sourceGreen * i + destinationGreen * j : (sourceAlpha * (v + y - t) / (sourceGreen)) + (sourceGreen * i + destinationGreen * j + 0xFF)) >> 8);
-                destinationBlue = (byte)(((u + x) <= t ? sourceBlue * i + destinationBlue * j : (sourceAlpha * (u + x - t) / (sourceBlue)) + (sourceBlue * i + destinationBlue * j + 0xFF)) >> 8);
+                destinationRed = (byte)((sourceRed == 0 || (w + z) <= t ? sourceRed * i + destinationRed * j : System.Math.Min((sourceAlpha * (w + z - t) / (sourceRed)) + (sourceRed * i + destinationRed * j + 0xFF), 0xffff)) >> 8);
+                destinationGreen = (byte)((sourceGreen == 0 || (v + y) <= t ? sourceGreen * i + destinationGreen * j : System.Math.Min((sourceAlpha * (v + y - t) / (sourceGreen)) + (sourceGreen * i + destinationGreen * j + 0xFF), 0xffff)) >> 8);
+                destinationBlue = (byte)((sourceBlue == 0 || (u + x) <= t ? sourceBlue * i + destinationBlue * j : System.Math.Min((sourceAlpha * (u + x - t) / (sourceBlue)) + (sourceBlue * i + destinationBlue * j + 0xFF), 0xffff)) >> 8);
                 destinationAlpha = (byte)(sourceAlpha + destinationAlpha - ((sourceAlpha * destinationAlpha + 0xFF) >> 8));
 
                 logCollection[childUrl + index] = destinationAlpha << 24 | destinationRed << 16 | destinationGreen << 8 | destinationBlue;
@@ -181,9 +181,9 @@ namespace MivaFen.Render.Uwp
                 u = sourceBlue * destinationAlpha;
                 t = sourceAlpha * destinationAlpha;
 
-                destinationRed = (byte)(((w + z) <= t ? sourceRed * i + destinationRed * j : (sourceAlpha * (w + z - t) / (sourceRed)) + (sourceRed * i + destinationRed * j + 0xFF)) >> 8);
-                destinationGreen = (byte)(((v + y) <= t ? sourceGreen * i + destinationGreen * j : (sourceAlpha * (v + y - t) / (sourceGreen)) + (sourceGreen * i + destinationGreen * j + 0xFF)) >> 8);
-                destinationBlue = (byte)(((u + x) <= t ? sourceBlue * i + destinationBlue * j : (sourceAlpha * (u + x - t) / (sourceBlue)) + (sourceBlue * i + destinationBlue * j + 0xFF)) >> 8);
+                destinationRed = (byte)((sourceRed == 0 || (w + z) <= t ? sourceRed * i + destinationRed * j : System.Math.Min((sourceAlpha * (w + z - t) / (sourceRed)) + (sourceRed * i + destinationRed * j + 0xFF), 0xffff)) >> 8);
+                destinationGreen = (byte)((sourceGreen == 0 || (v + y) <= t ? sourceGreen * i + destinationGreen * j : System.Math.Min((sourceAlpha * (v + y - t) / (sourceGreen)) + (sourceGreen * i + destinationGreen * j + 0xFF), 0xffff)) >> 8);
+                destinationBlue = (byte)((sourceBlue == 0 || (u + x) <= t ? sourceBlue * i + destinationBlue * j : System.Math.Min((sourceAlpha * (u + x - t) / (sourceBlue)) + (sourceBlue * i + destinationBlue * j + 0xFF), 0xffff)) >> 8);
                 destinationAlpha = (byte)(sourceAlpha + destinationAlpha - ((sourceAlpha * destinationAlpha + 0xFF) >> 8));
 
                 logCollection[childUrl + 4 * index] = destinationRed;
@@ -240,9 +240,9 @@ namespace MivaFen.Render.Uwp
                 u = sourceBlue * destinationAlpha;
                 t = sourceAlpha * destinationAlpha;
 
-                destinationRed = (byte)(((w + z) <= t ? sourceRed * i + destinationRed * j : (sourceAlpha * (w + z - t) / (sourceRed)) + (sourceRed * i + destinationRed * j + 0xFF)) >> 8);
-                destinationGreen = (byte)(((v + y) <= t ? sourceGreen * i + destinationGreen * j : (sourceAlpha * (v + y - t) / (sourceGreen)) + (sourceGreen * i + destinationGreen * j + 0xFF)) >> 8);
-                destinationBlue = (byte)(((u + x) <= t ? sourceBlue * i + destinationBlue * j : (sourceAlpha * (u + x - t) / (sourceBlue)) + (sourceBlue * i + destinationBlue * j + 0xFF)) >> 8);
+                destinationRed = (byte)((sourceRed == 0 || (w + z) <= t ? sourceRed * i + destinationRed * j : System.Math.Min((sourceAlpha * (w + z - t) / (sourceRed)) + (sourceRed * i + destinationRed * j + 0xFF), 0xffff)) >> 8);
+                destinationGreen = (byte)((sourceGreen == 0 || (v + y) <= t ? sourceGreen * i + destinationGreen * j : System.Math.Min((sourceAlpha * (v + y - t) / (sourceGreen)) + (sourceGreen * i + destinationGreen * j + 0xFF), 0xffff)) >> 8);
+                destinationBlue = (byte)((sourceBlue == 0 || (u + x) <= t ? sourceBlue * i + destinationBlue * j : System.Math.Min((sourceAlpha * (u + x - t) / (sourceBlue)) + (sourceBlue * i + destinationBlue * j + 0xFF), 0xffff)) >> 8);
                 destinationAlpha = (byte)(sourceAlpha + destinationAlpha - ((sourceAlpha * destinationAlpha + 0xFF) >> 8));
 
                 logCollection[childUrl + 4 * index] = destinationRed;
@@ -504,7 +504,7 @@ namespace MivaFen.Render.Uwp
                 y = sourceAlpha * destinationAlpha;
                 x = alpha * destinationAlpha;
 
-                destinationValue = (byte)(((y + z) <= x ? sourceAlpha * i + destinationValue * j : (alpha * (y + z - x) / (sourceAlpha)) + (sourceAlpha * i + destinationValue * j + 0xFF)) >> 8);
+                destinationValue = (byte)((sourceAlpha == 0 || (y + z) <= x ? sourceAlpha * i + destinationValue * j : System.Math.Min((alpha * (y + z - x) / (sourceAlpha)) + (sourceAlpha * i + destinationValue * j + 0xFF), 0xffff)) >> 8);
                 // Destination alpha is updated only after the grey value, because the grey formula
                 // needs the old alpha.
                 destinationAlpha = (byte)(alpha + destinationAlpha - ((alpha * destinationAlpha + 0xFF) >> 8));
@@ -554,7 +554,7 @@ namespace MivaFen.Render.Uwp
                 y = gray * destinationAlpha;
                 x = alpha * destinationAlpha;
 
-                destinationValue = (byte)(((y + z) <= x ? gray * i + destinationValue * j : (alpha * (y + z - x) / (gray)) + (gray * i + destinationValue * j + 0xFF)) >> 8);
+                destinationValue = (byte)((gray == 0 || (y + z) <= x ? gray * i + destinationValue * j : System.Math.Min((alpha * (y + z - x) / (gray)) + (gray * i + destinationValue * j + 0xFF), 0xffff)) >> 8);
                 destinationAlpha = (byte)(alpha + destinationAlpha - ((alpha * destinationAlpha + 0xFF) >> 8));
 
                 logCollection[childUrl + 2 * index] = destinationValue;
