@@ -72,9 +72,9 @@ namespace MivaFen.Render.Win
                         // channel and added. The sum is taken back to byte range by the +255 and
                         // >>8 step. Only the source channel value is divided by, so the red, green
                         // and blue steps each depend on their own channel.
-                        r1 = (byte)((temp4 + temp1 <= temp7 ? r2 * hct + r1 * hctu : a2 * (temp4 + temp1 - temp7) / r2 + r2 * hct + r1 * hctu + 0xFF) >> 8);
-                        g1 = (byte)((temp5 + temp2 <= temp7 ? g2 * hct + g1 * hctu : a2 * (temp5 + temp2 - temp7) / g2 + g2 * hct + g1 * hctu + 0xFF) >> 8);
-                        b1 = (byte)((temp6 + temp3 <= temp7 ? b2 * hct + b1 * hctu : a2 * (temp6 + temp3 - temp7) / b2 + b2 * hct + b1 * hctu + 0xFF) >> 8);
+                        r1 = (byte)((r2 == 0 || temp4 + temp1 <= temp7 ? r2 * hct + r1 * hctu : System.Math.Min(a2 * (temp4 + temp1 - temp7) / r2 + r2 * hct + r1 * hctu + 0xFF, 0xffff)) >> 8);
+                        g1 = (byte)((g2 == 0 || temp5 + temp2 <= temp7 ? g2 * hct + g1 * hctu : System.Math.Min(a2 * (temp5 + temp2 - temp7) / g2 + g2 * hct + g1 * hctu + 0xFF, 0xffff)) >> 8);
+                        b1 = (byte)((b2 == 0 || temp6 + temp3 <= temp7 ? b2 * hct + b1 * hctu : System.Math.Min(a2 * (temp6 + temp3 - temp7) / b2 + b2 * hct + b1 * hctu + 0xFF, 0xffff)) >> 8);
 
                         // Alpha union a2 + a1 - a2*a1/255, rounded. Alphas 128 and 128 give 256 -
                         // ((16384+255)>>8) = 256 - 64 = 192.
@@ -137,9 +137,9 @@ namespace MivaFen.Render.Win
 
                         // Same burn rule as the buffer form, with the fixed colour's channels as
                         // the divisors.
-                        bb = (byte)((temp4 + temp1 <= temp7 ? backR * hct + bb * hctu : ba * (temp4 + temp1 - temp7) / backR + backR * hct + bb * hctu + 0xFF) >> 8);
-                        bc = (byte)((temp5 + temp2 <= temp7 ? backG * hct + bc * hctu : ba * (temp5 + temp2 - temp7) / backG + backG * hct + bc * hctu + 0xFF) >> 8);
-                        a = (byte)((temp6 + temp3 <= temp7 ? backB * hct + a * hctu : ba * (temp6 + temp3 - temp7) / backB + backB * hct + a * hctu + 0xFF) >> 8);
+                        bb = (byte)((backR == 0 || temp4 + temp1 <= temp7 ? backR * hct + bb * hctu : System.Math.Min(ba * (temp4 + temp1 - temp7) / backR + backR * hct + bb * hctu + 0xFF, 0xffff)) >> 8);
+                        bc = (byte)((backG == 0 || temp5 + temp2 <= temp7 ? backG * hct + bc * hctu : System.Math.Min(ba * (temp5 + temp2 - temp7) / backG + backG * hct + bc * hctu + 0xFF, 0xffff)) >> 8);
+                        a = (byte)((backB == 0 || temp6 + temp3 <= temp7 ? backB * hct + a * hctu : System.Math.Min(ba * (temp6 + temp3 - temp7) / backB + backB * hct + a * hctu + 0xFF, 0xffff)) >> 8);
 
                         color = (byte)(ba + color - (ba * color + 0xFF >> 8));
 
@@ -195,9 +195,9 @@ namespace MivaFen.Render.Win
                         int temp6 = b2 * a1;
                         int temp7 = a2 * a1;
 
-                        r1 = (byte)((temp4 + temp1 <= temp7 ? r2 * hct + r1 * hctu : a2 * (temp4 + temp1 - temp7) / r2 + r2 * hct + r1 * hctu + 0xFF) >> 8);
-                        g1 = (byte)((temp5 + temp2 <= temp7 ? g2 * hct + g1 * hctu : a2 * (temp5 + temp2 - temp7) / g2 + g2 * hct + g1 * hctu + 0xFF) >> 8);
-                        b1 = (byte)((temp6 + temp3 <= temp7 ? b2 * hct + b1 * hctu : a2 * (temp6 + temp3 - temp7) / b2 + b2 * hct + b1 * hctu + 0xFF) >> 8);
+                        r1 = (byte)((r2 == 0 || temp4 + temp1 <= temp7 ? r2 * hct + r1 * hctu : System.Math.Min(a2 * (temp4 + temp1 - temp7) / r2 + r2 * hct + r1 * hctu + 0xFF, 0xffff)) >> 8);
+                        g1 = (byte)((g2 == 0 || temp5 + temp2 <= temp7 ? g2 * hct + g1 * hctu : System.Math.Min(a2 * (temp5 + temp2 - temp7) / g2 + g2 * hct + g1 * hctu + 0xFF, 0xffff)) >> 8);
+                        b1 = (byte)((b2 == 0 || temp6 + temp3 <= temp7 ? b2 * hct + b1 * hctu : System.Math.Min(a2 * (temp6 + temp3 - temp7) / b2 + b2 * hct + b1 * hctu + 0xFF, 0xffff)) >> 8);
 
                         a1 = (byte)(a2 + a1 - (a2 * a1 + 0xFF >> 8));
 
@@ -255,9 +255,9 @@ namespace MivaFen.Render.Win
                         int temp6 = b2 * a;
                         int temp7 = a2 * a;
 
-                        r = (byte)((temp4 + temp1 <= temp7 ? r2 * hct + r * hctu : a2 * (temp4 + temp1 - temp7) / r2 + r2 * hct + r * hctu + 0xFF) >> 8);
-                        g = (byte)((temp5 + temp2 <= temp7 ? g2 * hct + g * hctu : a2 * (temp5 + temp2 - temp7) / g2 + g2 * hct + g * hctu + 0xFF) >> 8);
-                        b = (byte)((temp6 + temp3 <= temp7 ? b2 * hct + b * hctu : a2 * (temp6 + temp3 - temp7) / b2 + b2 * hct + b * hctu + 0xFF) >> 8);
+                        r = (byte)((r2 == 0 || temp4 + temp1 <= temp7 ? r2 * hct + r * hctu : System.Math.Min(a2 * (temp4 + temp1 - temp7) / r2 + r2 * hct + r * hctu + 0xFF, 0xffff)) >> 8);
+                        g = (byte)((g2 == 0 || temp5 + temp2 <= temp7 ? g2 * hct + g * hctu : System.Math.Min(a2 * (temp5 + temp2 - temp7) / g2 + g2 * hct + g * hctu + 0xFF, 0xffff)) >> 8);
+                        b = (byte)((b2 == 0 || temp6 + temp3 <= temp7 ? b2 * hct + b * hctu : System.Math.Min(a2 * (temp6 + temp3 - temp7) / b2 + b2 * hct + b * hctu + 0xFF, 0xffff)) >> 8);
 
                         a = (byte)(a2 + a - (a2 * a + 0xFF >> 8));
 
@@ -506,7 +506,7 @@ namespace MivaFen.Render.Win
                         int temp2 = a2 * a1;
                         int temp3 = alpha * a1;
 
-                        c1 = (byte)((temp2 + temp1 <= temp3 ? a2 * hct + c1 * hctu : alpha * (temp2 + temp1 - temp3) / a2 + a2 * hct + c1 * hctu + 0xFF) >> 8);
+                        c1 = (byte)((a2 == 0 || temp2 + temp1 <= temp3 ? a2 * hct + c1 * hctu : System.Math.Min(alpha * (temp2 + temp1 - temp3) / a2 + a2 * hct + c1 * hctu + 0xFF, 0xffff)) >> 8);
                         // Computed after c1 because the colour step needs the old destination
                         // alpha in hct and temp2.
                         a1 = (byte)(alpha + a1 - (alpha * a1 + 0xFF >> 8));
@@ -550,7 +550,7 @@ namespace MivaFen.Render.Win
                         int temp2 = (managerToken & 0xFF) * alpha;
                         int temp3 = a2 * alpha;
 
-                        c1 = (byte)((temp2 + temp1 <= temp3 ? (managerToken & 0xFF) * hct + c1 * hctu : a2 * (temp2 + temp1 - temp3) / (managerToken & 0xFF) + (managerToken & 0xFF) * hct + c1 * hctu + 0xFF) >> 8);
+                        c1 = (byte)(((managerToken & 0xFF) == 0 || temp2 + temp1 <= temp3 ? (managerToken & 0xFF) * hct + c1 * hctu : System.Math.Min(a2 * (temp2 + temp1 - temp3) / (managerToken & 0xFF) + (managerToken & 0xFF) * hct + c1 * hctu + 0xFF, 0xffff)) >> 8);
                         // The alpha union uses the scaled solid alpha and the old destination
                         // alpha, the same way as the buffer form.
                         alpha = (byte)(a2 + alpha - (a2 * alpha + 0xFF >> 8));
