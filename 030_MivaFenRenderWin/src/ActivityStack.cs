@@ -75,8 +75,8 @@ namespace MivaFen.Render.Win
                                 ? // no saturation needed, do a saturating add
                                   srcR * inverseDstA + dstR * inverseInvSrcA
                                 : // saturation needed, do a non-saturating add
-                                  (srcA * (premultipliedSrcR + premultipliedDstR - added)) / srcR +
-                                  srcR * inverseDstA + dstR * inverseInvSrcA + 0xff)
+                                  System.Math.Min((srcA * (premultipliedSrcR + premultipliedDstR - added)) / srcR +
+                                  srcR * inverseDstA + dstR * inverseInvSrcA + 0xff, 0xffff))
                         >> 8);
 
                 dstG =
@@ -87,8 +87,8 @@ namespace MivaFen.Render.Win
                                 ? // no saturation needed, do a saturating add
                                   srcG * inverseDstA + dstG * inverseInvSrcA
                                 : // saturation needed, do a non-saturating add
-                                  (srcA * (premultipliedSrcG + premultipliedDstG - added)) / srcG +
-                                  srcG * inverseDstA + dstG * inverseInvSrcA + 0xff)
+                                  System.Math.Min((srcA * (premultipliedSrcG + premultipliedDstG - added)) / srcG +
+                                  srcG * inverseDstA + dstG * inverseInvSrcA + 0xff, 0xffff))
                         >> 8);
 
                 dstB =
@@ -99,8 +99,8 @@ namespace MivaFen.Render.Win
                                 ? // no saturation needed, do a saturating add
                                   srcB * inverseDstA + dstB * inverseInvSrcA
                                 : // saturation needed, do a non-saturating add
-                                  (srcA * (premultipliedSrcB + premultipliedDstB - added)) / srcB +
-                                  srcB * inverseDstA + dstB * inverseInvSrcA + 0xff)
+                                  System.Math.Min((srcA * (premultipliedSrcB + premultipliedDstB - added)) / srcB +
+                                  srcB * inverseDstA + dstB * inverseInvSrcA + 0xff, 0xffff))
                         >> 8);
 
                 // Union of the two alphas with rounding. For srcA=dstA=128:
@@ -179,8 +179,8 @@ namespace MivaFen.Render.Win
                                 ? // no saturation needed, do a saturating add
                                   srcR * inverseDstA + dstR * inverseInvSrcA
                                 : // saturation needed, do a non-saturating add
-                                  (srcA * (premultipliedSrcR + premultipliedDstR - added)) / srcR +
-                                  srcR * inverseDstA + dstR * inverseInvSrcA + 0xff)
+                                  System.Math.Min((srcA * (premultipliedSrcR + premultipliedDstR - added)) / srcR +
+                                  srcR * inverseDstA + dstR * inverseInvSrcA + 0xff, 0xffff))
                         >> 8);
 
                 dstG =
@@ -191,8 +191,8 @@ namespace MivaFen.Render.Win
                                 ? // no saturation needed, do a saturating add
                                   srcG * inverseDstA + dstG * inverseInvSrcA
                                 : // saturation needed, do a non-saturating add
-                                  (srcA * (premultipliedSrcG + premultipliedDstG - added)) / srcG +
-                                  srcG * inverseDstA + dstG * inverseInvSrcA + 0xff)
+                                  System.Math.Min((srcA * (premultipliedSrcG + premultipliedDstG - added)) / srcG +
+                                  srcG * inverseDstA + dstG * inverseInvSrcA + 0xff, 0xffff))
                         >> 8);
 
                 dstB =
@@ -203,8 +203,8 @@ namespace MivaFen.Render.Win
                                 ? // no saturation needed, do a saturating add
                                   srcB * inverseDstA + dstB * inverseInvSrcA
                                 : // saturation needed, do a non-saturating add
-                                  (srcA * (premultipliedSrcB + premultipliedDstB - added)) / srcB +
-                                  srcB * inverseDstA + dstB * inverseInvSrcA + 0xff)
+                                  System.Math.Min((srcA * (premultipliedSrcB + premultipliedDstB - added)) / srcB +
+                                  srcB * inverseDstA + dstB * inverseInvSrcA + 0xff, 0xffff))
                         >> 8);
 
                 dstA = (byte)(srcA + dstA - ((srcA * dstA + 0xff) >> 8));
@@ -280,8 +280,8 @@ namespace MivaFen.Render.Win
                                 ? // no saturation needed, do a saturating add
                                   srcR * inverseDstA + dstR * inverseInvSrcA
                                 : // saturation needed, do a non-saturating add
-                                  (srcA * (premultipliedSrcR + premultipliedDstR - added)) / srcR +
-                                  srcR * inverseDstA + dstR * inverseInvSrcA + 0xff)
+                                  System.Math.Min((srcA * (premultipliedSrcR + premultipliedDstR - added)) / srcR +
+                                  srcR * inverseDstA + dstR * inverseInvSrcA + 0xff, 0xffff))
                         >> 8);
 
                 dstG =
@@ -292,8 +292,8 @@ namespace MivaFen.Render.Win
                                 ? // no saturation needed, do a saturating add
                                   srcG * inverseDstA + dstG * inverseInvSrcA
                                 : // saturation needed, do a non-saturating add
-                                  (srcA * (premultipliedSrcG + premultipliedDstG - added)) / srcG +
-                                  srcG * inverseDstA + dstG * inverseInvSrcA + 0xff)
+                                  System.Math.Min((srcA * (premultipliedSrcG + premultipliedDstG - added)) / srcG +
+                                  srcG * inverseDstA + dstG * inverseInvSrcA + 0xff, 0xffff))
                         >> 8);
 
                 dstB =
@@ -304,8 +304,8 @@ namespace MivaFen.Render.Win
                                 ? // no saturation needed, do a saturating add
                                   srcB * inverseDstA + dstB * inverseInvSrcA
                                 : // saturation needed, do a non-saturating add
-                                  (srcA * (premultipliedSrcB + premultipliedDstB - added)) / srcB +
-                                  srcB * inverseDstA + dstB * inverseInvSrcA + 0xff)
+                                  System.Math.Min((srcA * (premultipliedSrcB + premultipliedDstB - added)) / srcB +
+                                  srcB * inverseDstA + dstB * inverseInvSrcA + 0xff, 0xffff))
                         >> 8);
 
                 dstA = (byte)(srcA + dstA - ((srcA * dstA + 0xff) >> 8));
@@ -383,8 +383,8 @@ namespace MivaFen.Render.Win
                                 ? // no saturation needed, do a saturating add
     srcR * inverseDstA + dstR * inverseInvSrcA
                                 : // saturation needed, do a non-saturating add
-    (srcA * (premultipliedSrcR + premultipliedDstR - added)) / srcR +
-    srcR * inverseDstA + dstR * inverseInvSrcA + 0xff)
+    System.Math.Min((srcA * (premultipliedSrcR + premultipliedDstR - added)) / srcR +
+    srcR * inverseDstA + dstR * inverseInvSrcA + 0xff, 0xffff))
                         >> 8);
 
                 dstG =
@@ -395,8 +395,8 @@ namespace MivaFen.Render.Win
                                 ? // no saturation needed, do a saturating add
     srcG * inverseDstA + dstG * inverseInvSrcA
                                 : // saturation needed, do a non-saturating add
-    (srcA * (premultipliedSrcG + premultipliedDstG - added)) / srcG +
-    srcG * inverseDstA + dstG * inverseInvSrcA + 0xff)
+    System.Math.Min((srcA * (premultipliedSrcG + premultipliedDstG - added)) / srcG +
+    srcG * inverseDstA + dstG * inverseInvSrcA + 0xff, 0xffff))
                         >> 8);
 
                 dstB =
@@ -407,8 +407,8 @@ namespace MivaFen.Render.Win
                                 ? // no saturation needed, do a saturating add
     srcB * inverseDstA + dstB * inverseInvSrcA
                                 : // saturation needed, do a non-saturating add
-    (srcA * (premultipliedSrcB + premultipliedDstB - added)) / srcB +
-    srcB * inverseDstA + dstB * inverseInvSrcA + 0xff)
+    System.Math.Min((srcA * (premultipliedSrcB + premultipliedDstB - added)) / srcB +
+    srcB * inverseDstA + dstB * inverseInvSrcA + 0xff, 0xffff))
                         >> 8);
 
                 dstA = (byte)(srcA + dstA - ((srcA * dstA + 0xff) >> 8));
@@ -818,8 +818,8 @@ namespace MivaFen.Render.Win
                                         ? // no saturation needed, do a saturating add
                                           srcR * inverseDstA + dstR * inverseInvSrcA
                                         : // saturation needed, do a non-saturating add
-                                          (propStore * (premultipliedSrcR + premultipliedDstR - added)) / srcR +
-                                          srcR * inverseDstA + dstR * inverseInvSrcA + 0xff)
+                                          System.Math.Min((propStore * (premultipliedSrcR + premultipliedDstR - added)) / srcR +
+                                          srcR * inverseDstA + dstR * inverseInvSrcA + 0xff, 0xffff))
                                 >> 8);
 
                 // This is the same rounded alpha union as the colour forms, computed after the
@@ -890,8 +890,8 @@ namespace MivaFen.Render.Win
                                         ? // no saturation needed, do a saturating add
                                           srcR * inverseDstA + dstR * inverseInvSrcA
                                         : // saturation needed, do a non-saturating add
-                                          (propStore * (premultipliedSrcR + premultipliedDstR - added)) / srcR +
-                                          srcR * inverseDstA + dstR * inverseInvSrcA + 0xff)
+                                          System.Math.Min((propStore * (premultipliedSrcR + premultipliedDstR - added)) / srcR +
+                                          srcR * inverseDstA + dstR * inverseInvSrcA + 0xff, 0xffff))
                                 >> 8);
 
                 // The alpha is updated last so the gray blend above uses the destination alpha as
