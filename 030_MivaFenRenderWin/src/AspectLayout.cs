@@ -58,9 +58,9 @@ namespace MivaFen.Render.Win
 						// Otherwise the excess over sa*da is scaled by sa/sc and added with +255
 						// rounding. The dividing branch divides by the source channel. The final
 						// &255 keeps the value inside Convert.ToByte's range.
-						num2 = Convert.ToByte(((num7 == 0 || num15 + num12 <= num18 ? num7 * num10 + num2 * num11 : num6 * (num15 + num12 - num18) / num7 + num7 * num10 + num2 * num11 + 255) >> 8) & 255);
-						num3 = Convert.ToByte(((num8 == 0 || num16 + num13 <= num18 ? num8 * num10 + num3 * num11 : num6 * (num16 + num13 - num18) / num8 + num8 * num10 + num3 * num11 + 255) >> 8) & 255);
-						num4 = Convert.ToByte(((num9 == 0 || num17 + num14 <= num18 ? num9 * num10 + num4 * num11 : num6 * (num17 + num14 - num18) / num9 + num9 * num10 + num4 * num11 + 255) >> 8) & 255);
+						num2 = Convert.ToByte(((num7 == 0 || num15 + num12 <= num18 ? num7 * num10 + num2 * num11 : System.Math.Min(num6 * (num15 + num12 - num18) / num7 + num7 * num10 + num2 * num11 + 255, 0xffff)) >> 8) & 255);
+						num3 = Convert.ToByte(((num8 == 0 || num16 + num13 <= num18 ? num8 * num10 + num3 * num11 : System.Math.Min(num6 * (num16 + num13 - num18) / num8 + num8 * num10 + num3 * num11 + 255, 0xffff)) >> 8) & 255);
+						num4 = Convert.ToByte(((num9 == 0 || num17 + num14 <= num18 ? num9 * num10 + num4 * num11 : System.Math.Min(num6 * (num17 + num14 - num18) / num9 + num9 * num10 + num4 * num11 + 255, 0xffff)) >> 8) & 255);
 						// Union of alphas, a + b - (a*b+255)>>8. With 128 and 128 this is 256 - 64
 						// = 192, and with 255 and anything it is 255.
 						num1 = Convert.ToByte(num6 + num1 - (num6 * num1 + 255 >> 8));
@@ -111,9 +111,9 @@ namespace MivaFen.Render.Win
 						int num17 = num9 * num1;
 						int num18 = num10 * num1;
 						int num19 = num5 * num1;
-						num2 = Convert.ToByte(((num8 == 0 || num16 + num13 <= num19 ? num8 * num11 + num2 * num12 : num5 * (num16 + num13 - num19) / num8 + num8 * num11 + num2 * num12 + 255) >> 8) & 255);
-						num3 = Convert.ToByte(((num9 == 0 || num17 + num14 <= num19 ? num9 * num11 + num3 * num12 : num5 * (num17 + num14 - num19) / num9 + num9 * num11 + num3 * num12 + 255) >> 8) & 255);
-						num4 = Convert.ToByte(((num10 == 0 || num18 + num15 <= num19 ? num10 * num11 + num4 * num12 : num5 * (num18 + num15 - num19) / num10 + num10 * num11 + num4 * num12 + 255) >> 8) & 255);
+						num2 = Convert.ToByte(((num8 == 0 || num16 + num13 <= num19 ? num8 * num11 + num2 * num12 : System.Math.Min(num5 * (num16 + num13 - num19) / num8 + num8 * num11 + num2 * num12 + 255, 0xffff)) >> 8) & 255);
+						num3 = Convert.ToByte(((num9 == 0 || num17 + num14 <= num19 ? num9 * num11 + num3 * num12 : System.Math.Min(num5 * (num17 + num14 - num19) / num9 + num9 * num11 + num3 * num12 + 255, 0xffff)) >> 8) & 255);
+						num4 = Convert.ToByte(((num10 == 0 || num18 + num15 <= num19 ? num10 * num11 + num4 * num12 : System.Math.Min(num5 * (num18 + num15 - num19) / num10 + num10 * num11 + num4 * num12 + 255, 0xffff)) >> 8) & 255);
 						num1 = Convert.ToByte(num5 + num1 - (num5 * num1 + 255 >> 8));
 						int num20 = num1 << 24;
 						int num21 = num2 << 16;
@@ -163,9 +163,9 @@ namespace MivaFen.Render.Win
 						int num17 = num13 * num1;
 						int num18 = num14 * num1;
 						int num19 = num15 * num1;
-						num2 = Convert.ToByte(((num12 == 0 || num10 + num7 <= num19 ? num12 * num5 + num2 * num6 : num15 * (num10 + num7 - num19) / num12 + num12 * num5 + num2 * num6 + 255) >> 8) & 255);
-						num3 = Convert.ToByte(((num13 == 0 || num17 + num8 <= num19 ? num13 * num5 + num3 * num6 : num15 * (num17 + num8 - num19) / num13 + num13 * num5 + num3 * num6 + 255) >> 8) & 255);
-						num4 = Convert.ToByte(((num14 == 0 || num18 + num9 <= num19 ? num14 * num5 + num4 * num6 : num15 * (num18 + num9 - num19) / num14 + num14 * num5 + num4 * num6 + 255) >> 8) & 255);
+						num2 = Convert.ToByte(((num12 == 0 || num10 + num7 <= num19 ? num12 * num5 + num2 * num6 : System.Math.Min(num15 * (num10 + num7 - num19) / num12 + num12 * num5 + num2 * num6 + 255, 0xffff)) >> 8) & 255);
+						num3 = Convert.ToByte(((num13 == 0 || num17 + num8 <= num19 ? num13 * num5 + num3 * num6 : System.Math.Min(num15 * (num17 + num8 - num19) / num13 + num13 * num5 + num3 * num6 + 255, 0xffff)) >> 8) & 255);
+						num4 = Convert.ToByte(((num14 == 0 || num18 + num9 <= num19 ? num14 * num5 + num4 * num6 : System.Math.Min(num15 * (num18 + num9 - num19) / num14 + num14 * num5 + num4 * num6 + 255, 0xffff)) >> 8) & 255);
 						num1 = Convert.ToByte(num15 + num1 - (num15 * num1 + 255 >> 8));
 						userDataCollection[urlDisposed + num11] = num2;
 						userDataCollection[urlDisposed + num11 + 1] = num3;
@@ -212,9 +212,9 @@ namespace MivaFen.Render.Win
 						int num17 = num8 * num1;
 						int num18 = num9 * num1;
 						int num19 = num4 * num1;
-						num2 = Convert.ToByte(((num7 == 0 || num16 + num13 <= num19 ? num7 * num11 + num2 * num12 : num4 * (num16 + num13 - num19) / num7 + num7 * num11 + num2 * num12 + 255) >> 8) & 255);
-						num3 = Convert.ToByte(((num8 == 0 || num17 + num14 <= num19 ? num8 * num11 + num3 * num12 : num4 * (num17 + num14 - num19) / num8 + num8 * num11 + num3 * num12 + 255) >> 8) & 255);
-						num5 = Convert.ToByte(((num9 == 0 || num18 + num15 <= num19 ? num9 * num11 + num5 * num12 : num4 * (num18 + num15 - num19) / num9 + num9 * num11 + num5 * num12 + 255) >> 8) & 255);
+						num2 = Convert.ToByte(((num7 == 0 || num16 + num13 <= num19 ? num7 * num11 + num2 * num12 : System.Math.Min(num4 * (num16 + num13 - num19) / num7 + num7 * num11 + num2 * num12 + 255, 0xffff)) >> 8) & 255);
+						num3 = Convert.ToByte(((num8 == 0 || num17 + num14 <= num19 ? num8 * num11 + num3 * num12 : System.Math.Min(num4 * (num17 + num14 - num19) / num8 + num8 * num11 + num3 * num12 + 255, 0xffff)) >> 8) & 255);
+						num5 = Convert.ToByte(((num9 == 0 || num18 + num15 <= num19 ? num9 * num11 + num5 * num12 : System.Math.Min(num4 * (num18 + num15 - num19) / num9 + num9 * num11 + num5 * num12 + 255, 0xffff)) >> 8) & 255);
 						num1 = Convert.ToByte(num4 + num1 - (num4 * num1 + 255 >> 8));
 						userDataCollection[urlDisposed + num10] = num2;
 						userDataCollection[urlDisposed + num10 + 1] = num3;
@@ -413,7 +413,7 @@ namespace MivaFen.Render.Win
 						int num5 = num1 * num10;
 						int num6 = num9 * num2;
 						int num7 = num10 * num2;
-						num1 = Convert.ToByte(((num9 == 0 || num6 + num5 <= num7 ? num9 * num3 + num1 * num4 : num10 * (num6 + num5 - num7) / num9 + num9 * num3 + num1 * num4 + 255) >> 8) & 255);
+						num1 = Convert.ToByte(((num9 == 0 || num6 + num5 <= num7 ? num9 * num3 + num1 * num4 : System.Math.Min(num10 * (num6 + num5 - num7) / num9 + num9 * num3 + num1 * num4 + 255, 0xffff)) >> 8) & 255);
 						// The union is computed after the grey channel, because the grey blend
 						// must see the old destination alpha.
 						num2 = Convert.ToByte(num10 + num2 - (num10 * num2 + 255 >> 8));
@@ -450,7 +450,7 @@ namespace MivaFen.Render.Win
 						int num9 = num1 * num5;
 						int num10 = num6 * num2;
 						int num11 = num5 * num2;
-						num1 = Convert.ToByte(((num6 == 0 || num10 + num9 <= num11 ? num6 * num3 + num1 * num4 : num5 * (num10 + num9 - num11) / num6 + num6 * num3 + num1 * num4 + 255) >> 8) & 255);
+						num1 = Convert.ToByte(((num6 == 0 || num10 + num9 <= num11 ? num6 * num3 + num1 * num4 : System.Math.Min(num5 * (num10 + num9 - num11) / num6 + num6 * num3 + num1 * num4 + 255, 0xffff)) >> 8) & 255);
 						num2 = Convert.ToByte(num5 + num2 - (num5 * num2 + 255 >> 8));
 						userDataCollection[urlDisposed + num7] = num1;
 						userDataCollection[urlDisposed + num7 + 1] = num2;
