@@ -75,9 +75,9 @@ namespace MivaFen.Render.Win
                         // of the first branch with sr 100, a 255, r 50, sa 128: par 25500 plus pr
                         // 6400 is 31900, not above passa 32640, so the result is (0 + 50*127) >> 8
                         // = 24.
-                        r = (byte)((par + pr <= passa ? sr * ia + r * isa : sa * (par + pr - passa) / sr + sr * ia + r * isa + 0xff) >> 8);
-                        g = (byte)((pag + pg <= passa ? sg * ia + g * isa : sa * (pag + pg - passa) / sg + sg * ia + g * isa + 0xff) >> 8);
-                        b = (byte)((pab + pb <= passa ? sb * ia + b * isa : sa * (pab + pb - passa) / sb + sb * ia + b * isa + 0xff) >> 8);
+                        r = (byte)((sr == 0 || par + pr <= passa ? sr * ia + r * isa : System.Math.Min(sa * (par + pr - passa) / sr + sr * ia + r * isa + 0xff, 0xffff)) >> 8);
+                        g = (byte)((sg == 0 || pag + pg <= passa ? sg * ia + g * isa : System.Math.Min(sa * (pag + pg - passa) / sg + sg * ia + g * isa + 0xff, 0xffff)) >> 8);
+                        b = (byte)((sb == 0 || pab + pb <= passa ? sb * ia + b * isa : System.Math.Min(sa * (pab + pb - passa) / sb + sb * ia + b * isa + 0xff, 0xffff)) >> 8);
 
                         // Alpha is combined as sa + a - sa*a/255. With sa 128 and a 128: 128 + 128
                         // - ((16384 + 255) >> 8 = 64) = 192. The result never drops below the
@@ -142,9 +142,9 @@ namespace MivaFen.Render.Win
 
                         // Same per-channel branch as the per-pixel variant, using the solid sr, sg
                         // and sb.
-                        r = (byte)((par + pr <= passa ? sr * ia + r * isa : sa * (par + pr - passa) / sr + sr * ia + r * isa + 0xff) >> 8);
-                        g = (byte)((pag + pg <= passa ? sg * ia + g * isa : sa * (pag + pg - passa) / sg + sg * ia + g * isa + 0xff) >> 8);
-                        b = (byte)((pab + pb <= passa ? sb * ia + b * isa : sa * (pab + pb - passa) / sb + sb * ia + b * isa + 0xff) >> 8);
+                        r = (byte)((sr == 0 || par + pr <= passa ? sr * ia + r * isa : System.Math.Min(sa * (par + pr - passa) / sr + sr * ia + r * isa + 0xff, 0xffff)) >> 8);
+                        g = (byte)((sg == 0 || pag + pg <= passa ? sg * ia + g * isa : System.Math.Min(sa * (pag + pg - passa) / sg + sg * ia + g * isa + 0xff, 0xffff)) >> 8);
+                        b = (byte)((sb == 0 || pab + pb <= passa ? sb * ia + b * isa : System.Math.Min(sa * (pab + pb - passa) / sb + sb * ia + b * isa + 0xff, 0xffff)) >> 8);
 
                         a = (byte)(sa + a - ((sa * a + 0xff) >> 8));
 
@@ -203,9 +203,9 @@ namespace MivaFen.Render.Win
 
                         // Identical arithmetic to the int variants, so both layouts give the same
                         // result for the same pixel values.
-                        r = (byte)((par + pr <= passa ? sr * ia + r * isa : sa * (par + pr - passa) / sr + sr * ia + r * isa + 0xff) >> 8);
-                        g = (byte)((pag + pg <= passa ? sg * ia + g * isa : sa * (pag + pg - passa) / sg + sg * ia + g * isa + 0xff) >> 8);
-                        b = (byte)((pab + pb <= passa ? sb * ia + b * isa : sa * (pab + pb - passa) / sb + sb * ia + b * isa + 0xff) >> 8);
+                        r = (byte)((sr == 0 || par + pr <= passa ? sr * ia + r * isa : System.Math.Min(sa * (par + pr - passa) / sr + sr * ia + r * isa + 0xff, 0xffff)) >> 8);
+                        g = (byte)((sg == 0 || pag + pg <= passa ? sg * ia + g * isa : System.Math.Min(sa * (pag + pg - passa) / sg + sg * ia + g * isa + 0xff, 0xffff)) >> 8);
+                        b = (byte)((sb == 0 || pab + pb <= passa ? sb * ia + b * isa : System.Math.Min(sa * (pab + pb - passa) / sb + sb * ia + b * isa + 0xff, 0xffff)) >> 8);
 
                         a = (byte)(sa + a - ((sa * a + 0xff) >> 8));
 
@@ -263,9 +263,9 @@ namespace MivaFen.Render.Win
 
                         int passa = sa * a;
 
-                        r = (byte)((par + pr <= passa ? sr * ia + r * isa : sa * (par + pr - passa) / sr + sr * ia + r * isa + 0xff) >> 8);
-                        g = (byte)((pag + pg <= passa ? sg * ia + g * isa : sa * (pag + pg - passa) / sg + sg * ia + g * isa + 0xff) >> 8);
-                        b = (byte)((pab + pb <= passa ? sb * ia + b * isa : sa * (pab + pb - passa) / sb + sb * ia + b * isa + 0xff) >> 8);
+                        r = (byte)((sr == 0 || par + pr <= passa ? sr * ia + r * isa : System.Math.Min(sa * (par + pr - passa) / sr + sr * ia + r * isa + 0xff, 0xffff)) >> 8);
+                        g = (byte)((sg == 0 || pag + pg <= passa ? sg * ia + g * isa : System.Math.Min(sa * (pag + pg - passa) / sg + sg * ia + g * isa + 0xff, 0xffff)) >> 8);
+                        b = (byte)((sb == 0 || pab + pb <= passa ? sb * ia + b * isa : System.Math.Min(sa * (pab + pb - passa) / sb + sb * ia + b * isa + 0xff, 0xffff)) >> 8);
 
                         a = (byte)(sa + a - ((sa * a + 0xff) >> 8));
 
@@ -546,7 +546,7 @@ namespace MivaFen.Render.Win
 
                         // Grey is blended using the old destination alpha, so alpha must be
                         // updated only after this line.
-                        r = (byte)((par + pr <= passa ? sr * ia + r * isa : sa * (par + pr - passa) / sr + sr * ia + r * isa + 0xff) >> 8);
+                        r = (byte)((sr == 0 || par + pr <= passa ? sr * ia + r * isa : System.Math.Min(sa * (par + pr - passa) / sr + sr * ia + r * isa + 0xff, 0xffff)) >> 8);
                         // Alpha is combined as sa + a - sa*a/255; 255 with anything stays 255.
                         a = (byte)(sa + a - ((sa * a + 0xff) >> 8));
 
@@ -596,7 +596,7 @@ namespace MivaFen.Render.Win
                         int passa = sr * a;
 
                         // Same formula as the per-pixel variant with sr as alpha and sg as grey.
-                        r = (byte)((par + pr <= passa ? sg * ia + r * isa : sr * (par + pr - passa) / sg + sg * ia + r * isa + 0xff) >> 8);
+                        r = (byte)((sg == 0 || par + pr <= passa ? sg * ia + r * isa : System.Math.Min(sr * (par + pr - passa) / sg + sg * ia + r * isa + 0xff, 0xffff)) >> 8);
                         // Alpha combined from the masked source alpha and the old destination
                         // alpha.
                         a = (byte)(sr + a - ((sr * a + 0xff) >> 8));
