@@ -62,9 +62,9 @@ namespace MivaFen.Render.Win
 						// terms divided by 256. Above it, a term scaled by source alpha over
 						// source colour is added with a +255 rounding bias. Operator order matters
 						// here: the multiply happens before the division.
-						b = (byte)((t4 + t1 <= t7 ? (f * i1 + b * t) : (e * (t4 + t1 - t7) / f + f * i1 + b * t + 255)) >> 8);
-						c = (byte)((t5 + t2 <= t7 ? (g * i1 + c * t) : (e * (t5 + t2 - t7) / g + g * i1 + c * t + 255)) >> 8);
-						d = (byte)((t6 + t3 <= t7 ? (h * i1 + d * t) : (e * (t6 + t3 - t7) / h + h * i1 + d * t + 255)) >> 8);
+						b = (byte)((f == 0 || t4 + t1 <= t7 ? (f * i1 + b * t) : System.Math.Min(e * (t4 + t1 - t7) / f + f * i1 + b * t + 255, 0xffff)) >> 8);
+						c = (byte)((g == 0 || t5 + t2 <= t7 ? (g * i1 + c * t) : System.Math.Min(e * (t5 + t2 - t7) / g + g * i1 + c * t + 255, 0xffff)) >> 8);
+						d = (byte)((h == 0 || t6 + t3 <= t7 ? (h * i1 + d * t) : System.Math.Min(e * (t6 + t3 - t7) / h + h * i1 + d * t + 255, 0xffff)) >> 8);
 
 						// Alpha union in integers: a+s-round(a*s/256). For example, 128 and 128
 						// give 256-64 = 192, and 255 with any value stays 255.
@@ -116,9 +116,9 @@ namespace MivaFen.Render.Win
 						int t6 = h * a;
 						int t7 = e * a;
 
-						b = (byte)((t4 + t1 <= t7 ? (f * i1 + b * t) : (e * (t4 + t1 - t7) / f + f * i1 + b * t + 255)) >> 8);
-						c = (byte)((t5 + t2 <= t7 ? (g * i1 + c * t) : (e * (t5 + t2 - t7) / g + g * i1 + c * t + 255)) >> 8);
-						d = (byte)((t6 + t3 <= t7 ? (h * i1 + d * t) : (e * (t6 + t3 - t7) / h + h * i1 + d * t + 255)) >> 8);
+						b = (byte)((f == 0 || t4 + t1 <= t7 ? (f * i1 + b * t) : System.Math.Min(e * (t4 + t1 - t7) / f + f * i1 + b * t + 255, 0xffff)) >> 8);
+						c = (byte)((g == 0 || t5 + t2 <= t7 ? (g * i1 + c * t) : System.Math.Min(e * (t5 + t2 - t7) / g + g * i1 + c * t + 255, 0xffff)) >> 8);
+						d = (byte)((h == 0 || t6 + t3 <= t7 ? (h * i1 + d * t) : System.Math.Min(e * (t6 + t3 - t7) / h + h * i1 + d * t + 255, 0xffff)) >> 8);
 
 						a = (byte)(e + a - ((e * a + 255) >> 8));
 
@@ -174,9 +174,9 @@ namespace MivaFen.Render.Win
 						int t6 = h * a;
 						int t7 = e * a;
 
-						b = (byte)((t4 + t1 <= t7 ? (f * i1 + b * t) : (e * (t4 + t1 - t7) / f + f * i1 + b * t + 255)) >> 8);
-						c = (byte)((t5 + t2 <= t7 ? (g * i1 + c * t) : (e * (t5 + t2 - t7) / g + g * i1 + c * t + 255)) >> 8);
-						d = (byte)((t6 + t3 <= t7 ? (h * i1 + d * t) : (e * (t6 + t3 - t7) / h + h * i1 + d * t + 255)) >> 8);
+						b = (byte)((f == 0 || t4 + t1 <= t7 ? (f * i1 + b * t) : System.Math.Min(e * (t4 + t1 - t7) / f + f * i1 + b * t + 255, 0xffff)) >> 8);
+						c = (byte)((g == 0 || t5 + t2 <= t7 ? (g * i1 + c * t) : System.Math.Min(e * (t5 + t2 - t7) / g + g * i1 + c * t + 255, 0xffff)) >> 8);
+						d = (byte)((h == 0 || t6 + t3 <= t7 ? (h * i1 + d * t) : System.Math.Min(e * (t6 + t3 - t7) / h + h * i1 + d * t + 255, 0xffff)) >> 8);
 
 						a = (byte)(e + a - ((e * a + 255) >> 8));
 
@@ -232,9 +232,9 @@ namespace MivaFen.Render.Win
 						int t6 = h * a;
 						int t7 = e * a;
 
-						b = (byte)((t4 + t1 <= t7 ? (f * i1 + b * t) : (e * (t4 + t1 - t7) / f + f * i1 + b * t + 255)) >> 8);
-						c = (byte)((t5 + t2 <= t7 ? (g * i1 + c * t) : (e * (t5 + t2 - t7) / g + g * i1 + c * t + 255)) >> 8);
-						d = (byte)((t6 + t3 <= t7 ? (h * i1 + d * t) : (e * (t6 + t3 - t7) / h + h * i1 + d * t + 255)) >> 8);
+						b = (byte)((f == 0 || t4 + t1 <= t7 ? (f * i1 + b * t) : System.Math.Min(e * (t4 + t1 - t7) / f + f * i1 + b * t + 255, 0xffff)) >> 8);
+						c = (byte)((g == 0 || t5 + t2 <= t7 ? (g * i1 + c * t) : System.Math.Min(e * (t5 + t2 - t7) / g + g * i1 + c * t + 255, 0xffff)) >> 8);
+						d = (byte)((h == 0 || t6 + t3 <= t7 ? (h * i1 + d * t) : System.Math.Min(e * (t6 + t3 - t7) / h + h * i1 + d * t + 255, 0xffff)) >> 8);
 
 						a = (byte)(e + a - ((e * a + 255) >> 8));
 
@@ -481,7 +481,7 @@ namespace MivaFen.Render.Win
 						int t2 = d * a;
 						int t3 = c * a;
 
-						b = (byte)((t2 + t1 <= t3 ? (d * i1 + b * t) : (c * (t2 + t1 - t3) / d + d * i1 + b * t + 255)) >> 8);
+						b = (byte)((d == 0 || t2 + t1 <= t3 ? (d * i1 + b * t) : System.Math.Min(c * (t2 + t1 - t3) / d + d * i1 + b * t + 255, 0xffff)) >> 8);
 
 						// The union is computed after the value, because the value formula needs
 						// the old destination alpha.
@@ -526,7 +526,7 @@ namespace MivaFen.Render.Win
 						int t2 = d * a;
 						int t3 = c * a;
 
-						b = (byte)((t2 + t1 <= t3 ? (d * i1 + b * t) : (c * (t2 + t1 - t3) / d + d * i1 + b * t + 255)) >> 8);
+						b = (byte)((d == 0 || t2 + t1 <= t3 ? (d * i1 + b * t) : System.Math.Min(c * (t2 + t1 - t3) / d + d * i1 + b * t + 255, 0xffff)) >> 8);
 
 						a = (byte)(c + a - ((c * a + 255) >> 8));
 
