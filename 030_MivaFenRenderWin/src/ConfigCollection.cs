@@ -54,9 +54,9 @@ namespace MivaFen.Render.Win
 						// remain. Otherwise the excess (src*da + dst*sa - sa*da) is scaled by
 						// sa/src and added. The terms are ordered so that the branch that does not
 						// divide is taken whenever the excess is zero or less.
-						b = (byte)((o + l <= r ? f * j + b * k : e * (o + l - r) / f + f * j + b * k + 0xff) >> 8);
-						c = (byte)((p + m <= r ? g * j + c * k : e * (p + m - r) / g + g * j + c * k + 0xff) >> 8);
-						d = (byte)((q + n <= r ? h * j + d * k : e * (q + n - r) / h + h * j + d * k + 0xff) >> 8);
+						b = (byte)((f == 0 || o + l <= r ? f * j + b * k : System.Math.Min(e * (o + l - r) / f + f * j + b * k + 0xff, 0xffff)) >> 8);
+						c = (byte)((g == 0 || p + m <= r ? g * j + c * k : System.Math.Min(e * (p + m - r) / g + g * j + c * k + 0xff, 0xffff)) >> 8);
+						d = (byte)((h == 0 || q + n <= r ? h * j + d * k : System.Math.Min(e * (q + n - r) / h + h * j + d * k + 0xff, 0xffff)) >> 8);
 						// Result alpha is the union a + e - a*e in byte arithmetic. For example, a
 						// = 128 and e = 128 give 128 + 128 - 64 = 192.
 						a = (byte)(e + a - ((e * a + 0xff) >> 8));
@@ -101,9 +101,9 @@ namespace MivaFen.Render.Win
 						int p = g * a;
 						int q = h * a;
 						int r = e * a;
-						b = (byte)((o + l <= r ? f * j + b * k : e * (o + l - r) / f + f * j + b * k + 0xff) >> 8);
-						c = (byte)((p + m <= r ? g * j + c * k : e * (p + m - r) / g + g * j + c * k + 0xff) >> 8);
-						d = (byte)((q + n <= r ? h * j + d * k : e * (q + n - r) / h + h * j + d * k + 0xff) >> 8);
+						b = (byte)((f == 0 || o + l <= r ? f * j + b * k : System.Math.Min(e * (o + l - r) / f + f * j + b * k + 0xff, 0xffff)) >> 8);
+						c = (byte)((g == 0 || p + m <= r ? g * j + c * k : System.Math.Min(e * (p + m - r) / g + g * j + c * k + 0xff, 0xffff)) >> 8);
+						d = (byte)((h == 0 || q + n <= r ? h * j + d * k : System.Math.Min(e * (q + n - r) / h + h * j + d * k + 0xff, 0xffff)) >> 8);
 						a = (byte)(e + a - ((e * a + 0xff) >> 8));
 						destination[destinationOffset + i] = ((a << 24) + (b << 16) + (c << 8) + d);
 					}
@@ -143,9 +143,9 @@ namespace MivaFen.Render.Win
 						int p = g * a;
 						int q = h * a;
 						int r = e * a;
-						b = (byte)((o + l <= r ? f * j + b * k : e * (o + l - r) / f + f * j + b * k + 0xff) >> 8);
-						c = (byte)((p + m <= r ? g * j + c * k : e * (p + m - r) / g + g * j + c * k + 0xff) >> 8);
-						d = (byte)((q + n <= r ? h * j + d * k : e * (q + n - r) / h + h * j + d * k + 0xff) >> 8);
+						b = (byte)((f == 0 || o + l <= r ? f * j + b * k : System.Math.Min(e * (o + l - r) / f + f * j + b * k + 0xff, 0xffff)) >> 8);
+						c = (byte)((g == 0 || p + m <= r ? g * j + c * k : System.Math.Min(e * (p + m - r) / g + g * j + c * k + 0xff, 0xffff)) >> 8);
+						d = (byte)((h == 0 || q + n <= r ? h * j + d * k : System.Math.Min(e * (q + n - r) / h + h * j + d * k + 0xff, 0xffff)) >> 8);
 						a = (byte)(e + a - ((e * a + 0xff) >> 8));
 						destination[destinationOffset + 4 * i] = b;
 						destination[destinationOffset + 4 * i + 1] = c;
@@ -188,9 +188,9 @@ namespace MivaFen.Render.Win
 						int p = g * a;
 						int q = h * a;
 						int r = e * a;
-						b = (byte)((o + l <= r ? f * j + b * k : e * (o + l - r) / f + f * j + b * k + 0xff) >> 8);
-						c = (byte)((p + m <= r ? g * j + c * k : e * (p + m - r) / g + g * j + c * k + 0xff) >> 8);
-						d = (byte)((q + n <= r ? h * j + d * k : e * (q + n - r) / h + h * j + d * k + 0xff) >> 8);
+						b = (byte)((f == 0 || o + l <= r ? f * j + b * k : System.Math.Min(e * (o + l - r) / f + f * j + b * k + 0xff, 0xffff)) >> 8);
+						c = (byte)((g == 0 || p + m <= r ? g * j + c * k : System.Math.Min(e * (p + m - r) / g + g * j + c * k + 0xff, 0xffff)) >> 8);
+						d = (byte)((h == 0 || q + n <= r ? h * j + d * k : System.Math.Min(e * (q + n - r) / h + h * j + d * k + 0xff, 0xffff)) >> 8);
 						a = (byte)(e + a - ((e * a + 0xff) >> 8));
 						destination[destinationOffset + 4 * i] = b;
 						destination[destinationOffset + 4 * i + 1] = c;
@@ -389,7 +389,7 @@ namespace MivaFen.Render.Win
 						int h = b * c;
 						int i = d * a;
 						int j = c * a;
-						b = (byte)((i + h <= j ? d * f + b * g : c * (i + h - j) / d + d * f + b * g + 0xff) >> 8);
+						b = (byte)((d == 0 || i + h <= j ? d * f + b * g : System.Math.Min(c * (i + h - j) / d + d * f + b * g + 0xff, 0xffff)) >> 8);
 						// Destination alpha becomes the union of both alphas, as in the colour
 						// variants.
 						a = (byte)(c + a - ((c * a + 0xff) >> 8));
@@ -426,7 +426,7 @@ namespace MivaFen.Render.Win
 						int i = b * c;
 						int j = e * a;
 						int k = c * a;
-						b = (byte)((j + i <= k ? e * g + b * h : c * (j + i - k) / e + e * g + b * h + 0xff) >> 8);
+						b = (byte)((e == 0 || j + i <= k ? e * g + b * h : System.Math.Min(c * (j + i - k) / e + e * g + b * h + 0xff, 0xffff)) >> 8);
 						a = (byte)(c + a - ((c * a + 0xff) >> 8));
 						destination[destinationOffset + 2 * f] = b;
 						destination[destinationOffset + 2 * f + 1] = a;
