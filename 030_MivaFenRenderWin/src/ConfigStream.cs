@@ -59,9 +59,9 @@ namespace MivaFen.Render.Win
                         // and rounds with +255 before the shift. Example: c = 255, d = 255, sa =
                         // da = 255 gives excess 65025 and sum 65025 + 255 = 65280, then 65280 >> 8
                         // = 255. The division uses the source channel as divisor.
-                        originBlue = (byte)((ocb + orb <= soc ? blue * originInvAlpha + originBlue * invMaskAlpha : maskAlpha * (ocb + orb - soc) / blue + blue * originInvAlpha + originBlue * invMaskAlpha + 255) >> 8);
-                        originGreen = (byte)((ocg + org <= soc ? green * originInvAlpha + originGreen * invMaskAlpha : maskAlpha * (ocg + org - soc) / green + green * originInvAlpha + originGreen * invMaskAlpha + 255) >> 8);
-                        originRed = (byte)((ocr + orr <= soc ? red * originInvAlpha + originRed * invMaskAlpha : maskAlpha * (ocr + orr - soc) / red + red * originInvAlpha + originRed * invMaskAlpha + 255) >> 8);
+                        originBlue = (byte)((blue == 0 || ocb + orb <= soc ? blue * originInvAlpha + originBlue * invMaskAlpha : System.Math.Min(maskAlpha * (ocb + orb - soc) / blue + blue * originInvAlpha + originBlue * invMaskAlpha + 255, 0xffff)) >> 8);
+                        originGreen = (byte)((green == 0 || ocg + org <= soc ? green * originInvAlpha + originGreen * invMaskAlpha : System.Math.Min(maskAlpha * (ocg + org - soc) / green + green * originInvAlpha + originGreen * invMaskAlpha + 255, 0xffff)) >> 8);
+                        originRed = (byte)((red == 0 || ocr + orr <= soc ? red * originInvAlpha + originRed * invMaskAlpha : System.Math.Min(maskAlpha * (ocr + orr - soc) / red + red * originInvAlpha + originRed * invMaskAlpha + 255, 0xffff)) >> 8);
                         // Union of the alphas, sa + da - sa*da/255, with the product rounded up by
                         // +255. Example: 128 and 128 give 256 - 64 = 192. The cast keeps the
                         // result in one byte.
@@ -117,9 +117,9 @@ namespace MivaFen.Render.Win
                         int ocr = red * originAlpha;
                         int soc = maskAlpha * originAlpha;
 
-                        originBlue = (byte)((ocb + orb <= soc ? blue * originInvAlpha + originBlue * invMaskAlpha : maskAlpha * (ocb + orb - soc) / blue + blue * originInvAlpha + originBlue * invMaskAlpha + 255) >> 8);
-                        originGreen = (byte)((ocg + org <= soc ? green * originInvAlpha + originGreen * invMaskAlpha : maskAlpha * (ocg + org - soc) / green + green * originInvAlpha + originGreen * invMaskAlpha + 255) >> 8);
-                        originRed = (byte)((ocr + orr <= soc ? red * originInvAlpha + originRed * invMaskAlpha : maskAlpha * (ocr + orr - soc) / red + red * originInvAlpha + originRed * invMaskAlpha + 255) >> 8);
+                        originBlue = (byte)((blue == 0 || ocb + orb <= soc ? blue * originInvAlpha + originBlue * invMaskAlpha : System.Math.Min(maskAlpha * (ocb + orb - soc) / blue + blue * originInvAlpha + originBlue * invMaskAlpha + 255, 0xffff)) >> 8);
+                        originGreen = (byte)((green == 0 || ocg + org <= soc ? green * originInvAlpha + originGreen * invMaskAlpha : System.Math.Min(maskAlpha * (ocg + org - soc) / green + green * originInvAlpha + originGreen * invMaskAlpha + 255, 0xffff)) >> 8);
+                        originRed = (byte)((red == 0 || ocr + orr <= soc ? red * originInvAlpha + originRed * invMaskAlpha : System.Math.Min(maskAlpha * (ocr + orr - soc) / red + red * originInvAlpha + originRed * invMaskAlpha + 255, 0xffff)) >> 8);
                         originAlpha = (byte)(maskAlpha + originAlpha - ((maskAlpha * originAlpha + 255) >> 8));
                         input[currentIndex + o] = (originAlpha << 24) + (originBlue << 16) + (originGreen << 8) + originRed;
                     }
@@ -175,9 +175,9 @@ namespace MivaFen.Render.Win
                         int ocr = colorRed * originAlpha;
                         int soc = colorAlpha * originAlpha;
 
-                        originBlue = (byte)((ocb + orb <= soc ? colorBlue * originInvAlpha + originBlue * invMaskAlpha : colorAlpha * (ocb + orb - soc) / colorBlue + colorBlue * originInvAlpha + originBlue * invMaskAlpha + 255) >> 8);
-                        originGreen = (byte)((ocg + org <= soc ? colorGreen * originInvAlpha + originGreen * invMaskAlpha : colorAlpha * (ocg + org - soc) / colorGreen + colorGreen * originInvAlpha + originGreen * invMaskAlpha + 255) >> 8);
-                        originRed = (byte)((ocr + orr <= soc ? colorRed * originInvAlpha + originRed * invMaskAlpha : colorAlpha * (ocr + orr - soc) / colorRed + colorRed * originInvAlpha + originRed * invMaskAlpha + 255) >> 8);
+                        originBlue = (byte)((colorBlue == 0 || ocb + orb <= soc ? colorBlue * originInvAlpha + originBlue * invMaskAlpha : System.Math.Min(colorAlpha * (ocb + orb - soc) / colorBlue + colorBlue * originInvAlpha + originBlue * invMaskAlpha + 255, 0xffff)) >> 8);
+                        originGreen = (byte)((colorGreen == 0 || ocg + org <= soc ? colorGreen * originInvAlpha + originGreen * invMaskAlpha : System.Math.Min(colorAlpha * (ocg + org - soc) / colorGreen + colorGreen * originInvAlpha + originGreen * invMaskAlpha + 255, 0xffff)) >> 8);
+                        originRed = (byte)((colorRed == 0 || ocr + orr <= soc ? colorRed * originInvAlpha + originRed * invMaskAlpha : System.Math.Min(colorAlpha * (ocr + orr - soc) / colorRed + colorRed * originInvAlpha + originRed * invMaskAlpha + 255, 0xffff)) >> 8);
                         originAlpha = (byte)(colorAlpha + originAlpha - ((colorAlpha * originAlpha + 255) >> 8));
 
                         input[currentIndex + o * 4] = originBlue;
@@ -232,9 +232,9 @@ namespace MivaFen.Render.Win
                         int ocr = colorRed * originAlpha;
                         int soc = colorAlpha * originAlpha;
 
-                        originBlue = (byte)((ocb + orb <= soc ? colorBlue * originInvAlpha + originBlue * invMaskAlpha : colorAlpha * (ocb + orb - soc) / colorBlue + colorBlue * originInvAlpha + originBlue * invMaskAlpha + 255) >> 8);
-                        originGreen = (byte)((ocg + org <= soc ? colorGreen * originInvAlpha + originGreen * invMaskAlpha : colorAlpha * (ocg + org - soc) / colorGreen + colorGreen * originInvAlpha + originGreen * invMaskAlpha + 255) >> 8);
-                        originRed = (byte)((ocr + orr <= soc ? colorRed * originInvAlpha + originRed * invMaskAlpha : colorAlpha * (ocr + orr - soc) / colorRed + colorRed * originInvAlpha + originRed * invMaskAlpha + 255) >> 8);
+                        originBlue = (byte)((colorBlue == 0 || ocb + orb <= soc ? colorBlue * originInvAlpha + originBlue * invMaskAlpha : System.Math.Min(colorAlpha * (ocb + orb - soc) / colorBlue + colorBlue * originInvAlpha + originBlue * invMaskAlpha + 255, 0xffff)) >> 8);
+                        originGreen = (byte)((colorGreen == 0 || ocg + org <= soc ? colorGreen * originInvAlpha + originGreen * invMaskAlpha : System.Math.Min(colorAlpha * (ocg + org - soc) / colorGreen + colorGreen * originInvAlpha + originGreen * invMaskAlpha + 255, 0xffff)) >> 8);
+                        originRed = (byte)((colorRed == 0 || ocr + orr <= soc ? colorRed * originInvAlpha + originRed * invMaskAlpha : System.Math.Min(colorAlpha * (ocr + orr - soc) / colorRed + colorRed * originInvAlpha + originRed * invMaskAlpha + 255, 0xffff)) >> 8);
                         originAlpha = (byte)(colorAlpha + originAlpha - ((colorAlpha * originAlpha + 255) >> 8));
 
                         input[currentIndex + o * 4] = originBlue;
@@ -487,7 +487,7 @@ namespace MivaFen.Render.Win
                         int ocb = aChannelValue * originAlpha;
                         int soc = maskValue * originAlpha;
 
-                        originValue = (byte)((ocb + orb <= soc ? aChannelValue * originInvAlpha + originValue * invMaskAlpha : maskValue * (ocb + orb - soc) / aChannelValue + aChannelValue * originInvAlpha + originValue * invMaskAlpha + 255) >> 8);
+                        originValue = (byte)((aChannelValue == 0 || ocb + orb <= soc ? aChannelValue * originInvAlpha + originValue * invMaskAlpha : System.Math.Min(maskValue * (ocb + orb - soc) / aChannelValue + aChannelValue * originInvAlpha + originValue * invMaskAlpha + 255, 0xffff)) >> 8);
                         // Alpha is recomputed only after the value, because the value formula
                         // needs the destination alpha as it was before this pixel.
                         originAlpha = (byte)(maskValue + originAlpha - ((maskValue * originAlpha + 255) >> 8));
@@ -531,7 +531,7 @@ namespace MivaFen.Render.Win
                         int ocb = aChannelValue * originAlpha;
                         int soc = maskValue * originAlpha;
 
-                        originValue = (byte)((ocb + orb <= soc ? aChannelValue * originInvAlpha + originValue * invMaskAlpha : maskValue * (ocb + orb - soc) / aChannelValue + aChannelValue * originInvAlpha + originValue * invMaskAlpha + 255) >> 8);
+                        originValue = (byte)((aChannelValue == 0 || ocb + orb <= soc ? aChannelValue * originInvAlpha + originValue * invMaskAlpha : System.Math.Min(maskValue * (ocb + orb - soc) / aChannelValue + aChannelValue * originInvAlpha + originValue * invMaskAlpha + 255, 0xffff)) >> 8);
                         originAlpha = (byte)(maskValue + originAlpha - ((maskValue * originAlpha + 255) >> 8));
 
                         input[currentIndex + o * 2] = originValue;
