@@ -63,11 +63,11 @@ namespace MivaFen.Render.Win
 
                         // When the source-over-destination test exceeds the product of alphas, the
                         // burn branch divides by the source channel; that branch needs cr > 0,
-                        // which holds here because crsa + srca > cas with cr = 0 would need sr >
-                        // sa. The other branch is the plain weighted mix.
-                        sr = (byte)((((crsa + srca) <= cas) ? cr * sai + sr * cai : ((ca * (crsa + srca - cas) / cr) + (cr * sai + sr * cai) + 0xff)) >> 8);
-                        sg = (byte)((((cgsa + sgca) <= cas) ? cg * sai + sg * cai : ((ca * (cgsa + sgca - cas) / cg) + (cg * sai + sg * cai) + 0xff)) >> 8);
-                        sb = (byte)((((cbsa + sbca) <= cas) ? cb * sai + sb * cai : ((ca * (cbsa + sbca - cas) / cb) + (cb * sai + sb * cai) + 0xff)) >> 8);
+                        // so a zero cr takes the other branch, the plain weighted mix. The burn
+                        // branch is capped at 0xFFFF.
+                        sr = (byte)(((cr == 0 || (crsa + srca) <= cas) ? cr * sai + sr * cai : System.Math.Min((ca * (crsa + srca - cas) / cr) + (cr * sai + sr * cai) + 0xff, 0xffff)) >> 8);
+                        sg = (byte)(((cg == 0 || (cgsa + sgca) <= cas) ? cg * sai + sg * cai : System.Math.Min((ca * (cgsa + sgca - cas) / cg) + (cg * sai + sg * cai) + 0xff, 0xffff)) >> 8);
+                        sb = (byte)(((cb == 0 || (cbsa + sbca) <= cas) ? cb * sai + sb * cai : System.Math.Min((ca * (cbsa + sbca - cas) / cb) + (cb * sai + sb * cai) + 0xff, 0xffff)) >> 8);
 
                         // Union of alphas: ca + sa - ca*sa/255, rounded up. Example: ca 128, sa
                         // 128 gives 128+128-64 = 192.
@@ -137,9 +137,9 @@ namespace MivaFen.Render.Win
 
                         int cas = ca * sa;
 
-                        sr = (byte)((((crsa + srca) <= cas) ? cr * sai + sr * cai : ((ca * (crsa + srca - cas) / cr) + (cr * sai + sr * cai) + 0xff)) >> 8);
-                        sg = (byte)((((cgsa + sgca) <= cas) ? cg * sai + sg * cai : ((ca * (cgsa + sgca - cas) / cg) + (cg * sai + sg * cai) + 0xff)) >> 8);
-                        sb = (byte)((((cbsa + sbca) <= cas) ? cb * sai + sb * cai : ((ca * (cbsa + sbca - cas) / cb) + (cb * sai + sb * cai) + 0xff)) >> 8);
+                        sr = (byte)(((cr == 0 || (crsa + srca) <= cas) ? cr * sai + sr * cai : System.Math.Min((ca * (crsa + srca - cas) / cr) + (cr * sai + sr * cai) + 0xff, 0xffff)) >> 8);
+                        sg = (byte)(((cg == 0 || (cgsa + sgca) <= cas) ? cg * sai + sg * cai : System.Math.Min((ca * (cgsa + sgca - cas) / cg) + (cg * sai + sg * cai) + 0xff, 0xffff)) >> 8);
+                        sb = (byte)(((cb == 0 || (cbsa + sbca) <= cas) ? cb * sai + sb * cai : System.Math.Min((ca * (cbsa + sbca - cas) / cb) + (cb * sai + sb * cai) + 0xff, 0xffff)) >> 8);
 
                         sa = (byte)(ca + sa - ((ca * sa + 0xff) >> 8));
 
@@ -200,9 +200,9 @@ namespace MivaFen.Render.Win
 
                         int cas = ca * sa;
 
-                        sr = (byte)((((crsa + srca) <= cas) ? cr * sai + sr * cai : ((ca * (crsa + srca - cas) / cr) + (cr * sai + sr * cai) + 0xff)) >> 8);
-                        sg = (byte)((((cgsa + sgca) <= cas) ? cg * sai + sg * cai : ((ca * (cgsa + sgca - cas) / cg) + (cg * sai + sg * cai) + 0xff)) >> 8);
-                        sb = (byte)((((cbsa + sbca) <= cas) ? cb * sai + sb * cai : ((ca * (cbsa + sbca - cas) / cb) + (cb * sai + sb * cai) + 0xff)) >> 8);
+                        sr = (byte)(((cr == 0 || (crsa + srca) <= cas) ? cr * sai + sr * cai : System.Math.Min((ca * (crsa + srca - cas) / cr) + (cr * sai + sr * cai) + 0xff, 0xffff)) >> 8);
+                        sg = (byte)(((cg == 0 || (cgsa + sgca) <= cas) ? cg * sai + sg * cai : System.Math.Min((ca * (cgsa + sgca - cas) / cg) + (cg * sai + sg * cai) + 0xff, 0xffff)) >> 8);
+                        sb = (byte)(((cb == 0 || (cbsa + sbca) <= cas) ? cb * sai + sb * cai : System.Math.Min((ca * (cbsa + sbca - cas) / cb) + (cb * sai + sb * cai) + 0xff, 0xffff)) >> 8);
 
                         sa = (byte)(ca + sa - ((ca * sa + 0xff) >> 8));
 
@@ -266,9 +266,9 @@ namespace MivaFen.Render.Win
 
                         int cas = ca * sa;
 
-                        sr = (byte)((((crsa + srca) <= cas) ? cr * sai + sr * cai : ((ca * (crsa + srca - cas) / cr) + (cr * sai + sr * cai) + 0xff)) >> 8);
-                        sg = (byte)((((cgsa + sgca) <= cas) ? cg * sai + sg * cai : ((ca * (cgsa + sgca - cas) / cg) + (cg * sai + sg * cai) + 0xff)) >> 8);
-                        sb = (byte)((((cbsa + sbca) <= cas) ? cb * sai + sb * cai : ((ca * (cbsa + sbca - cas) / cb) + (cb * sai + sb * cai) + 0xff)) >> 8);
+                        sr = (byte)(((cr == 0 || (crsa + srca) <= cas) ? cr * sai + sr * cai : System.Math.Min((ca * (crsa + srca - cas) / cr) + (cr * sai + sr * cai) + 0xff, 0xffff)) >> 8);
+                        sg = (byte)(((cg == 0 || (cgsa + sgca) <= cas) ? cg * sai + sg * cai : System.Math.Min((ca * (cgsa + sgca - cas) / cg) + (cg * sai + sg * cai) + 0xff, 0xffff)) >> 8);
+                        sb = (byte)(((cb == 0 || (cbsa + sbca) <= cas) ? cb * sai + sb * cai : System.Math.Min((ca * (cbsa + sbca - cas) / cb) + (cb * sai + sb * cai) + 0xff, 0xffff)) >> 8);
 
                         sa = (byte)(ca + sa - ((ca * sa + 0xff) >> 8));
 
@@ -553,7 +553,7 @@ namespace MivaFen.Render.Win
                         int csa = c * ss;
                         int cas = ca * ss;
 
-                        ds = (byte)((((csa + sca) <= cas) ? c * sai + ds * cai : ((ca * (csa + sca - cas) / c) + (c * sai + ds * cai) + 0xff)) >> 8);
+                        ds = (byte)(((c == 0 || (csa + sca) <= cas) ? c * sai + ds * cai : System.Math.Min((ca * (csa + sca - cas) / c) + (c * sai + ds * cai) + 0xff, 0xffff)) >> 8);
 
                         // Combined alpha is written back after the gray value, so the gray result
                         // uses the old target alpha.
@@ -607,7 +607,7 @@ namespace MivaFen.Render.Win
                         int csa = c * ss;
                         int cas = ca * ss;
 
-                        ds = (byte)((((csa + sca) <= cas) ? c * sai + ds * cai : ((ca * (csa + sca - cas) / c) + (c * sai + ds * cai) + 0xff)) >> 8);
+                        ds = (byte)(((c == 0 || (csa + sca) <= cas) ? c * sai + ds * cai : System.Math.Min((ca * (csa + sca - cas) / c) + (c * sai + ds * cai) + 0xff, 0xffff)) >> 8);
                         ss = (byte)(ca + ss - ((ca * ss + 0xff) >> 8));
 
                         outputAvailable[lastId + (i * 2)] = ds;
