@@ -50,11 +50,10 @@ namespace MivaFen.Render.Win
 						int alphaProduct = srcAlpha * destAlpha;
 						// Burn branch: when srcC*dA + dC*sA <= sA*dA the blended term is zero and
 						// only the two cross terms remain. Otherwise srcRed is nonzero here, since
-						// srcRed of zero makes srcRedByAlpha zero and destRedByAlpha <=
-						// alphaProduct because destRed <= 255, so the division cannot hit zero.
-						destRed = (byte)(((srcRedByAlpha + destRedByAlpha <= alphaProduct) ? (srcRed * invDestAlpha + destRed * invSrcAlpha) : (srcAlpha * (srcRedByAlpha + destRedByAlpha - alphaProduct) / srcRed + srcRed * invDestAlpha + destRed * invSrcAlpha + 255)) >> 8);
-						destGreen = (byte)(((srcGreenByAlpha + destGreenByAlpha <= alphaProduct) ? (srcGreen * invDestAlpha + destGreen * invSrcAlpha) : (srcAlpha * (srcGreenByAlpha + destGreenByAlpha - alphaProduct) / srcGreen + srcGreen * invDestAlpha + destGreen * invSrcAlpha + 255)) >> 8);
-						destBlue = (byte)(((srcBlueByAlpha + destBlueByAlpha <= alphaProduct) ? (srcBlue * invDestAlpha + destBlue * invSrcAlpha) : (srcAlpha * (srcBlueByAlpha + destBlueByAlpha - alphaProduct) / srcBlue + srcBlue * invDestAlpha + destBlue * invSrcAlpha + 255)) >> 8);
+						// a zero srcRed takes the first branch, and the sum is capped at 0xFFFF.
+						destRed = (byte)(((srcRed == 0 || srcRedByAlpha + destRedByAlpha <= alphaProduct) ? (srcRed * invDestAlpha + destRed * invSrcAlpha) : System.Math.Min(srcAlpha * (srcRedByAlpha + destRedByAlpha - alphaProduct) / srcRed + srcRed * invDestAlpha + destRed * invSrcAlpha + 255, 0xffff)) >> 8);
+						destGreen = (byte)(((srcGreen == 0 || srcGreenByAlpha + destGreenByAlpha <= alphaProduct) ? (srcGreen * invDestAlpha + destGreen * invSrcAlpha) : System.Math.Min(srcAlpha * (srcGreenByAlpha + destGreenByAlpha - alphaProduct) / srcGreen + srcGreen * invDestAlpha + destGreen * invSrcAlpha + 255, 0xffff)) >> 8);
+						destBlue = (byte)(((srcBlue == 0 || srcBlueByAlpha + destBlueByAlpha <= alphaProduct) ? (srcBlue * invDestAlpha + destBlue * invSrcAlpha) : System.Math.Min(srcAlpha * (srcBlueByAlpha + destBlueByAlpha - alphaProduct) / srcBlue + srcBlue * invDestAlpha + destBlue * invSrcAlpha + 255, 0xffff)) >> 8);
 						// Alpha union sA + dA - sA*dA/255, e.g. 128 and 128 give 128 + 128 - 64 =
 						// 192.
 						destAlpha = (byte)(srcAlpha + destAlpha - ((srcAlpha * destAlpha + 255) >> 8));
@@ -103,9 +102,9 @@ namespace MivaFen.Render.Win
 						int srcGreenByAlpha = srcGreen * destAlpha;
 						int srcBlueByAlpha = srcBlue * destAlpha;
 						int alphaProduct = srcAlpha * destAlpha;
-						destRed = (byte)(((srcRedByAlpha + destRedByAlpha <= alphaProduct) ? (srcRed * invDestAlpha + destRed * invSrcAlpha) : (srcAlpha * (srcRedByAlpha + destRedByAlpha - alphaProduct) / srcRed + srcRed * invDestAlpha + destRed * invSrcAlpha + 255)) >> 8);
-						destGreen = (byte)(((srcGreenByAlpha + destGreenByAlpha <= alphaProduct) ? (srcGreen * invDestAlpha + destGreen * invSrcAlpha) : (srcAlpha * (srcGreenByAlpha + destGreenByAlpha - alphaProduct) / srcGreen + srcGreen * invDestAlpha + destGreen * invSrcAlpha + 255)) >> 8);
-						destBlue = (byte)(((srcBlueByAlpha + destBlueByAlpha <= alphaProduct) ? (srcBlue * invDestAlpha + destBlue * invSrcAlpha) : (srcAlpha * (srcBlueByAlpha + destBlueByAlpha - alphaProduct) / srcBlue + srcBlue * invDestAlpha + destBlue * invSrcAlpha + 255)) >> 8);
+						destRed = (byte)(((srcRed == 0 || srcRedByAlpha + destRedByAlpha <= alphaProduct) ? (srcRed * invDestAlpha + destRed * invSrcAlpha) : System.Math.Min(srcAlpha * (srcRedByAlpha + destRedByAlpha - alphaProduct) / srcRed + srcRed * invDestAlpha + destRed * invSrcAlpha + 255, 0xffff)) >> 8);
+						destGreen = (byte)(((srcGreen == 0 || srcGreenByAlpha + destGreenByAlpha <= alphaProduct) ? (srcGreen * invDestAlpha + destGreen * invSrcAlpha) : System.Math.Min(srcAlpha * (srcGreenByAlpha + destGreenByAlpha - alphaProduct) / srcGreen + srcGreen * invDestAlpha + destGreen * invSrcAlpha + 255, 0xffff)) >> 8);
+						destBlue = (byte)(((srcBlue == 0 || srcBlueByAlpha + destBlueByAlpha <= alphaProduct) ? (srcBlue * invDestAlpha + destBlue * invSrcAlpha) : System.Math.Min(srcAlpha * (srcBlueByAlpha + destBlueByAlpha - alphaProduct) / srcBlue + srcBlue * invDestAlpha + destBlue * invSrcAlpha + 255, 0xffff)) >> 8);
 						destAlpha = (byte)(srcAlpha + destAlpha - ((srcAlpha * destAlpha + 255) >> 8));
 						versionAvailable[generator + i] = (destAlpha << 24) + (destRed << 16) + (destGreen << 8) + destBlue;
 					}
@@ -152,9 +151,9 @@ namespace MivaFen.Render.Win
 						int srcGreenByAlpha = srcGreen * destAlpha;
 						int srcBlueByAlpha = srcBlue * destAlpha;
 						int alphaProduct = srcAlpha * destAlpha;
-						destRed = (byte)(((srcRedByAlpha + destRedByAlpha <= alphaProduct) ? (srcRed * invDestAlpha + destRed * invSrcAlpha) : (srcAlpha * (srcRedByAlpha + destRedByAlpha - alphaProduct) / srcRed + srcRed * invDestAlpha + destRed * invSrcAlpha + 255)) >> 8);
-						destGreen = (byte)(((srcGreenByAlpha + destGreenByAlpha <= alphaProduct) ? (srcGreen * invDestAlpha + destGreen * invSrcAlpha) : (srcAlpha * (srcGreenByAlpha + destGreenByAlpha - alphaProduct) / srcGreen + srcGreen * invDestAlpha + destGreen * invSrcAlpha + 255)) >> 8);
-						destBlue = (byte)(((srcBlueByAlpha + destBlueByAlpha <= alphaProduct) ? (srcBlue * invDestAlpha + destBlue * invSrcAlpha) : (srcAlpha * (srcBlueByAlpha + destBlueByAlpha - alphaProduct) / srcBlue + srcBlue * invDestAlpha + destBlue * invSrcAlpha + 255)) >> 8);
+						destRed = (byte)(((srcRed == 0 || srcRedByAlpha + destRedByAlpha <= alphaProduct) ? (srcRed * invDestAlpha + destRed * invSrcAlpha) : System.Math.Min(srcAlpha * (srcRedByAlpha + destRedByAlpha - alphaProduct) / srcRed + srcRed * invDestAlpha + destRed * invSrcAlpha + 255, 0xffff)) >> 8);
+						destGreen = (byte)(((srcGreen == 0 || srcGreenByAlpha + destGreenByAlpha <= alphaProduct) ? (srcGreen * invDestAlpha + destGreen * invSrcAlpha) : System.Math.Min(srcAlpha * (srcGreenByAlpha + destGreenByAlpha - alphaProduct) / srcGreen + srcGreen * invDestAlpha + destGreen * invSrcAlpha + 255, 0xffff)) >> 8);
+						destBlue = (byte)(((srcBlue == 0 || srcBlueByAlpha + destBlueByAlpha <= alphaProduct) ? (srcBlue * invDestAlpha + destBlue * invSrcAlpha) : System.Math.Min(srcAlpha * (srcBlueByAlpha + destBlueByAlpha - alphaProduct) / srcBlue + srcBlue * invDestAlpha + destBlue * invSrcAlpha + 255, 0xffff)) >> 8);
 						destAlpha = (byte)(srcAlpha + destAlpha - ((srcAlpha * destAlpha + 255) >> 8));
 						versionAvailable[generator + 4 * i] = destRed;
 						versionAvailable[generator + 4 * i + 1] = destGreen;
@@ -199,9 +198,9 @@ namespace MivaFen.Render.Win
 						int srcGreenByAlpha = srcGreen * destAlpha;
 						int srcBlueByAlpha = srcBlue * destAlpha;
 						int alphaProduct = srcAlpha * destAlpha;
-						destRed = (byte)(((srcRedByAlpha + destRedByAlpha <= alphaProduct) ? (srcRed * invDestAlpha + destRed * invSrcAlpha) : (srcAlpha * (srcRedByAlpha + destRedByAlpha - alphaProduct) / srcRed + srcRed * invDestAlpha + destRed * invSrcAlpha + 255)) >> 8);
-						destGreen = (byte)(((srcGreenByAlpha + destGreenByAlpha <= alphaProduct) ? (srcGreen * invDestAlpha + destGreen * invSrcAlpha) : (srcAlpha * (srcGreenByAlpha + destGreenByAlpha - alphaProduct) / srcGreen + srcGreen * invDestAlpha + destGreen * invSrcAlpha + 255)) >> 8);
-						destBlue = (byte)(((srcBlueByAlpha + destBlueByAlpha <= alphaProduct) ? (srcBlue * invDestAlpha + destBlue * invSrcAlpha) : (srcAlpha * (srcBlueByAlpha + destBlueByAlpha - alphaProduct) / srcBlue + srcBlue * invDestAlpha + destBlue * invSrcAlpha + 255)) >> 8);
+						destRed = (byte)(((srcRed == 0 || srcRedByAlpha + destRedByAlpha <= alphaProduct) ? (srcRed * invDestAlpha + destRed * invSrcAlpha) : System.Math.Min(srcAlpha * (srcRedByAlpha + destRedByAlpha - alphaProduct) / srcRed + srcRed * invDestAlpha + destRed * invSrcAlpha + 255, 0xffff)) >> 8);
+						destGreen = (byte)(((srcGreen == 0 || srcGreenByAlpha + destGreenByAlpha <= alphaProduct) ? (srcGreen * invDestAlpha + destGreen * invSrcAlpha) : System.Math.Min(srcAlpha * (srcGreenByAlpha + destGreenByAlpha - alphaProduct) / srcGreen + srcGreen * invDestAlpha + destGreen * invSrcAlpha + 255, 0xffff)) >> 8);
+						destBlue = (byte)(((srcBlue == 0 || srcBlueByAlpha + destBlueByAlpha <= alphaProduct) ? (srcBlue * invDestAlpha + destBlue * invSrcAlpha) : System.Math.Min(srcAlpha * (srcBlueByAlpha + destBlueByAlpha - alphaProduct) / srcBlue + srcBlue * invDestAlpha + destBlue * invSrcAlpha + 255, 0xffff)) >> 8);
 						destAlpha = (byte)(srcAlpha + destAlpha - ((srcAlpha * destAlpha + 255) >> 8));
 						versionAvailable[generator + 4 * i] = destRed;
 						versionAvailable[generator + 4 * i + 1] = destGreen;
@@ -406,7 +405,7 @@ namespace MivaFen.Render.Win
 						int destGrayByAlpha = destGray * srcAlpha;
 						int srcGrayByAlpha = srcGray * destAlpha;
 						int alphaProduct = srcAlpha * destAlpha;
-						destGray = (byte)(((srcGrayByAlpha + destGrayByAlpha <= alphaProduct) ? (srcGray * invDestAlpha + destGray * invSrcAlpha) : (srcAlpha * (srcGrayByAlpha + destGrayByAlpha - alphaProduct) / srcGray + srcGray * invDestAlpha + destGray * invSrcAlpha + 255)) >> 8);
+						destGray = (byte)(((srcGray == 0 || srcGrayByAlpha + destGrayByAlpha <= alphaProduct) ? (srcGray * invDestAlpha + destGray * invSrcAlpha) : System.Math.Min(srcAlpha * (srcGrayByAlpha + destGrayByAlpha - alphaProduct) / srcGray + srcGray * invDestAlpha + destGray * invSrcAlpha + 255, 0xffff)) >> 8);
 						destAlpha = (byte)(srcAlpha + destAlpha - ((srcAlpha * destAlpha + 255) >> 8));
 						versionAvailable[generator + 2 * i] = destGray;
 						versionAvailable[generator + 2 * i + 1] = destAlpha;
@@ -439,7 +438,7 @@ namespace MivaFen.Render.Win
 						int destGrayByAlpha = destGray * srcAlpha;
 						int srcGrayByAlpha = srcGray * destAlpha;
 						int alphaProduct = srcAlpha * destAlpha;
-						destGray = (byte)(((srcGrayByAlpha + destGrayByAlpha <= alphaProduct) ? (srcGray * invDestAlpha + destGray * invSrcAlpha) : (srcAlpha * (srcGrayByAlpha + destGrayByAlpha - alphaProduct) / srcGray + srcGray * invDestAlpha + destGray * invSrcAlpha + 255)) >> 8);
+						destGray = (byte)(((srcGray == 0 || srcGrayByAlpha + destGrayByAlpha <= alphaProduct) ? (srcGray * invDestAlpha + destGray * invSrcAlpha) : System.Math.Min(srcAlpha * (srcGrayByAlpha + destGrayByAlpha - alphaProduct) / srcGray + srcGray * invDestAlpha + destGray * invSrcAlpha + 255, 0xffff)) >> 8);
 						destAlpha = (byte)(srcAlpha + destAlpha - ((srcAlpha * destAlpha + 255) >> 8));
 						versionAvailable[generator + 2 * i] = destGray;
 						versionAvailable[generator + 2 * i + 1] = destAlpha;
