@@ -58,11 +58,11 @@ namespace MivaFen.Render.Win
                             // When src*da + dst*sa exceeds sa*da, an extra term is added to the
                             // plain src*(1-da) + dst*(1-sa) mix. Otherwise only the plain mix is
                             // used, truncated by >>8.
-                            dstR = (Byte)(((fsr + fsa > x) ? ((srcA * (fsr + fsa - x)) / srcR + srcR * _dstA + dstR * _srcA + 0xff) >> 8 : (srcR * _dstA + dstR * _srcA) >> 8));
+                            dstR = (Byte)(((srcR != 0 && fsr + fsa > x) ? System.Math.Min((srcA * (fsr + fsa - x)) / srcR + srcR * _dstA + dstR * _srcA + 0xff, 0xffff) >> 8 : (srcR * _dstA + dstR * _srcA) >> 8));
 
-                            dstG = (Byte)(((fsr2 + fsa2 > x) ? ((srcA * (fsr2 + fsa2 - x)) / srcG + srcG * _dstA + dstG * _srcA + 0xff) >> 8 : (srcG * _dstA + dstG * _srcA) >> 8));
+                            dstG = (Byte)(((srcG != 0 && fsr2 + fsa2 > x) ? System.Math.Min((srcA * (fsr2 + fsa2 - x)) / srcG + srcG * _dstA + dstG * _srcA + 0xff, 0xffff) >> 8 : (srcG * _dstA + dstG * _srcA) >> 8));
 
-                            dstB = (Byte)(((fsr3 + fsa3 > x) ? ((srcA * (fsr3 + fsa3 - x)) / srcB + srcB * _dstA + dstB * _srcA + 0xff) >> 8 : (srcB * _dstA + dstB * _srcA) >> 8));
+                            dstB = (Byte)(((srcB != 0 && fsr3 + fsa3 > x) ? System.Math.Min((srcA * (fsr3 + fsa3 - x)) / srcB + srcB * _dstA + dstB * _srcA + 0xff, 0xffff) >> 8 : (srcB * _dstA + dstB * _srcA) >> 8));
 
 
                             // Resulting alpha is sa + da - sa*da/255, rounded. For example, sa=128
@@ -116,11 +116,11 @@ namespace MivaFen.Render.Win
                         int x = srcA * dstA;
 
 
-                        dstR = (Byte)(((fsr + fsa > x) ? ((srcA * (fsr + fsa - x)) / containerHeader_srcR + containerHeader_srcR * _dstA + dstR * _srcA + 0xff) >> 8 : (containerHeader_srcR * _dstA + dstR * _srcA) >> 8));
+                        dstR = (Byte)(((containerHeader_srcR != 0 && fsr + fsa > x) ? System.Math.Min((srcA * (fsr + fsa - x)) / containerHeader_srcR + containerHeader_srcR * _dstA + dstR * _srcA + 0xff, 0xffff) >> 8 : (containerHeader_srcR * _dstA + dstR * _srcA) >> 8));
 
-                        dstG = (Byte)(((fsr2 + fsa2 > x) ? ((srcA * (fsr2 + fsa2 - x)) / containerHeader_srcG + containerHeader_srcG * _dstA + dstG * _srcA + 0xff) >> 8 : (containerHeader_srcG * _dstA + dstG * _srcA) >> 8));
+                        dstG = (Byte)(((containerHeader_srcG != 0 && fsr2 + fsa2 > x) ? System.Math.Min((srcA * (fsr2 + fsa2 - x)) / containerHeader_srcG + containerHeader_srcG * _dstA + dstG * _srcA + 0xff, 0xffff) >> 8 : (containerHeader_srcG * _dstA + dstG * _srcA) >> 8));
 
-                        dstB = (Byte)(((fsr3 + fsa3 > x) ? ((srcA * (fsr3 + fsa3 - x)) / containerHeader_srcB + containerHeader_srcB * _dstA + dstB * _srcA + 0xff) >> 8 : (containerHeader_srcB * _dstA + dstB * _srcA) >> 8));
+                        dstB = (Byte)(((containerHeader_srcB != 0 && fsr3 + fsa3 > x) ? System.Math.Min((srcA * (fsr3 + fsa3 - x)) / containerHeader_srcB + containerHeader_srcB * _dstA + dstB * _srcA + 0xff, 0xffff) >> 8 : (containerHeader_srcB * _dstA + dstB * _srcA) >> 8));
 
                         dstA = (Byte)(srcA + dstA - ((srcA * dstA + 0xff) >> 8));
 
@@ -168,11 +168,11 @@ namespace MivaFen.Render.Win
                             int fsr3 = (srcB * dstA);
                             int x = srcA * dstA;
 
-                            dstR = (Byte)(((fsr + fsa > x) ? ((srcA * (fsr + fsa - x)) / srcR + srcR * _dstA + dstR * _srcA + 0xff) >> 8 : (srcR * _dstA + dstR * _srcA) >> 8));
+                            dstR = (Byte)(((srcR != 0 && fsr + fsa > x) ? System.Math.Min((srcA * (fsr + fsa - x)) / srcR + srcR * _dstA + dstR * _srcA + 0xff, 0xffff) >> 8 : (srcR * _dstA + dstR * _srcA) >> 8));
 
-                            dstG = (Byte)(((fsr2 + fsa2 > x) ? ((srcA * (fsr2 + fsa2 - x)) / srcG + srcG * _dstA + dstG * _srcA + 0xff) >> 8 : (srcG * _dstA + dstG * _srcA) >> 8));
+                            dstG = (Byte)(((srcG != 0 && fsr2 + fsa2 > x) ? System.Math.Min((srcA * (fsr2 + fsa2 - x)) / srcG + srcG * _dstA + dstG * _srcA + 0xff, 0xffff) >> 8 : (srcG * _dstA + dstG * _srcA) >> 8));
 
-                            dstB = (Byte)(((fsr3 + fsa3 > x) ? ((srcA * (fsr3 + fsa3 - x)) / srcB + srcB * _dstA + dstB * _srcA + 0xff) >> 8 : (srcB * _dstA + dstB * _srcA) >> 8));
+                            dstB = (Byte)(((srcB != 0 && fsr3 + fsa3 > x) ? System.Math.Min((srcA * (fsr3 + fsa3 - x)) / srcB + srcB * _dstA + dstB * _srcA + 0xff, 0xffff) >> 8 : (srcB * _dstA + dstB * _srcA) >> 8));
 
                             dstA = (Byte)(srcA + dstA - ((srcA * dstA + 0xff) >> 8));
 
@@ -225,11 +225,11 @@ namespace MivaFen.Render.Win
                         int fsr3 = (containerHeader_srcB * dstA);
                         int x = srcA * dstA;
 
-                        dstR = (Byte)(((fsr + fsa > x) ? ((srcA * (fsr + fsa - x)) / containerHeader_srcR + containerHeader_srcR * _dstA + dstR * _srcA + 0xff) >> 8 : (containerHeader_srcR * _dstA + dstR * _srcA) >> 8));
+                        dstR = (Byte)(((containerHeader_srcR != 0 && fsr + fsa > x) ? System.Math.Min((srcA * (fsr + fsa - x)) / containerHeader_srcR + containerHeader_srcR * _dstA + dstR * _srcA + 0xff, 0xffff) >> 8 : (containerHeader_srcR * _dstA + dstR * _srcA) >> 8));
 
-                        dstG = (Byte)(((fsr2 + fsa2 > x) ? ((srcA * (fsr2 + fsa2 - x)) / containerHeader_srcG + containerHeader_srcG * _dstA + dstG * _srcA + 0xff) >> 8 : (containerHeader_srcG * _dstA + dstG * _srcA) >> 8));
+                        dstG = (Byte)(((containerHeader_srcG != 0 && fsr2 + fsa2 > x) ? System.Math.Min((srcA * (fsr2 + fsa2 - x)) / containerHeader_srcG + containerHeader_srcG * _dstA + dstG * _srcA + 0xff, 0xffff) >> 8 : (containerHeader_srcG * _dstA + dstG * _srcA) >> 8));
 
-                        dstB = (Byte)(((fsr3 + fsa3 > x) ? ((srcA * (fsr3 + fsa3 - x)) / containerHeader_srcB + containerHeader_srcB * _dstA + dstB * _srcA + 0xff) >> 8 : (containerHeader_srcB * _dstA + dstB * _srcA) >> 8));
+                        dstB = (Byte)(((containerHeader_srcB != 0 && fsr3 + fsa3 > x) ? System.Math.Min((srcA * (fsr3 + fsa3 - x)) / containerHeader_srcB + containerHeader_srcB * _dstA + dstB * _srcA + 0xff, 0xffff) >> 8 : (containerHeader_srcB * _dstA + dstB * _srcA) >> 8));
 
                         dstA = (Byte)(srcA + dstA - ((srcA * dstA + 0xff) >> 8));
 
@@ -486,7 +486,7 @@ namespace MivaFen.Render.Win
 
                             int x = srcA * dstA;
 
-                            dstW = (Byte)(((fsr + fsa > x) ? ((srcA * (fsr + fsa - x)) / srcW + srcW * _dstA + dstW * _srcA + 0xff) >> 8 : (srcW * _dstA + dstW * _srcA) >> 8));
+                            dstW = (Byte)(((srcW != 0 && fsr + fsa > x) ? System.Math.Min((srcA * (fsr + fsa - x)) / srcW + srcW * _dstA + dstW * _srcA + 0xff, 0xffff) >> 8 : (srcW * _dstA + dstW * _srcA) >> 8));
 
                             // Same alpha union as the colour paths, written to the second byte of
                             // the pixel.
@@ -532,7 +532,7 @@ namespace MivaFen.Render.Win
 
                             int x = containerHeader_srcA * dstA;
 
-                            dstW = (Byte)(((fsr + fsa > x) ? ((containerHeader_srcA * (fsr + fsa - x)) / containerHeader_srcW + containerHeader_srcW * _dstA + dstW * _srcA + 0xff) >> 8 : (containerHeader_srcW * _dstA + dstW * _srcA) >> 8));
+                            dstW = (Byte)(((containerHeader_srcW != 0 && fsr + fsa > x) ? System.Math.Min((containerHeader_srcA * (fsr + fsa - x)) / containerHeader_srcW + containerHeader_srcW * _dstA + dstW * _srcA + 0xff, 0xffff) >> 8 : (containerHeader_srcW * _dstA + dstW * _srcA) >> 8));
 
                             dstA = (Byte)(containerHeader_srcA + dstA - ((containerHeader_srcA * dstA + 0xff) >> 8));
 
