@@ -54,9 +54,9 @@ namespace MivaFen.Render.Win
 						// If Sc·Da + Dc·Sa ≤ Sa·Da, the result is Sc(1−Da) + Dc(1−Sa). Otherwise
 						// the term Sa(Sc·Da + Dc·Sa − Sa·Da)/Sc is added. The final shift by 8
 						// divides by about 255.
-						dstRed = (byte) (((r1 + r <= rgb) ? srcRed * ia + dstRed * tia : (srcAlpha * (r1 + r - rgb) / srcRed + srcRed * ia + dstRed * tia + 0xff)) >> 8);
-						dstGreen = (byte) (((g1 + gr <= rgb) ? srcGreen * ia + dstGreen * tia : (srcAlpha * (g1 + gr - rgb) / srcGreen + srcGreen * ia + dstGreen * tia + 0xff)) >> 8);
-						dstBlue = (byte) (((b1 + bl <= rgb) ? srcBlue * ia + dstBlue * tia : (srcAlpha * (b1 + bl - rgb) / srcBlue + srcBlue * ia + dstBlue * tia + 0xff)) >> 8);
+						dstRed = (byte) (((srcRed == 0 || r1 + r <= rgb) ? srcRed * ia + dstRed * tia : System.Math.Min(srcAlpha * (r1 + r - rgb) / srcRed + srcRed * ia + dstRed * tia + 0xff, 0xffff)) >> 8);
+						dstGreen = (byte) (((srcGreen == 0 || g1 + gr <= rgb) ? srcGreen * ia + dstGreen * tia : System.Math.Min(srcAlpha * (g1 + gr - rgb) / srcGreen + srcGreen * ia + dstGreen * tia + 0xff, 0xffff)) >> 8);
+						dstBlue = (byte) (((srcBlue == 0 || b1 + bl <= rgb) ? srcBlue * ia + dstBlue * tia : System.Math.Min(srcAlpha * (b1 + bl - rgb) / srcBlue + srcBlue * ia + dstBlue * tia + 0xff, 0xffff)) >> 8);
 						// The result alpha is the union of the two alphas, Sa + Da − Sa·Da.
 						dstAlpha = (byte) (srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 0xff) >> 8));
 
@@ -103,9 +103,9 @@ namespace MivaFen.Render.Win
 						int b1 = (srcBlue * dstAlpha);
 						int rgb = (srcAlpha * dstAlpha);
 						
-						dstRed = (byte) (((r1 + r <= rgb) ? srcRed * ia + dstRed * tia : (srcAlpha * (r1 + r - rgb) / srcRed + srcRed * ia + dstRed * tia + 0xff)) >> 8);
-						dstGreen = (byte) (((g1 + gr <= rgb) ? srcGreen * ia + dstGreen * tia : (srcAlpha * (g1 + gr - rgb) / srcGreen + srcGreen * ia + dstGreen * tia + 0xff)) >> 8);
-						dstBlue = (byte) (((b1 + bl <= rgb) ? srcBlue * ia + dstBlue * tia : (srcAlpha * (b1 + bl - rgb) / srcBlue + srcBlue * ia + dstBlue * tia + 0xff)) >> 8);
+						dstRed = (byte) (((srcRed == 0 || r1 + r <= rgb) ? srcRed * ia + dstRed * tia : System.Math.Min(srcAlpha * (r1 + r - rgb) / srcRed + srcRed * ia + dstRed * tia + 0xff, 0xffff)) >> 8);
+						dstGreen = (byte) (((srcGreen == 0 || g1 + gr <= rgb) ? srcGreen * ia + dstGreen * tia : System.Math.Min(srcAlpha * (g1 + gr - rgb) / srcGreen + srcGreen * ia + dstGreen * tia + 0xff, 0xffff)) >> 8);
+						dstBlue = (byte) (((srcBlue == 0 || b1 + bl <= rgb) ? srcBlue * ia + dstBlue * tia : System.Math.Min(srcAlpha * (b1 + bl - rgb) / srcBlue + srcBlue * ia + dstBlue * tia + 0xff, 0xffff)) >> 8);
 						dstAlpha = (byte) (srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 0xff) >> 8));
 
 						dataSet [keywordsList + i] = (dstAlpha << 24) + (dstRed << 16) + (dstGreen << 8) + dstBlue;
@@ -151,9 +151,9 @@ namespace MivaFen.Render.Win
 						int b1 = (srcBlue * dstAlpha);
 						int rgb = (srcAlpha * dstAlpha);
 						
-						dstRed = (byte) (((r1 + r <= rgb) ? srcRed * ia + dstRed * tia : (srcAlpha * (r1 + r - rgb) / srcRed + srcRed * ia + dstRed * tia + 0xff)) >> 8);
-						dstGreen = (byte) (((g1 + gr <= rgb) ? srcGreen * ia + dstGreen * tia : (srcAlpha * (g1 + gr - rgb) / srcGreen + srcGreen * ia + dstGreen * tia + 0xff)) >> 8);
-						dstBlue = (byte) (((b1 + bl <= rgb) ? srcBlue * ia + dstBlue * tia : (srcAlpha * (b1 + bl - rgb) / srcBlue + srcBlue * ia + dstBlue * tia + 0xff)) >> 8);
+						dstRed = (byte) (((srcRed == 0 || r1 + r <= rgb) ? srcRed * ia + dstRed * tia : System.Math.Min(srcAlpha * (r1 + r - rgb) / srcRed + srcRed * ia + dstRed * tia + 0xff, 0xffff)) >> 8);
+						dstGreen = (byte) (((srcGreen == 0 || g1 + gr <= rgb) ? srcGreen * ia + dstGreen * tia : System.Math.Min(srcAlpha * (g1 + gr - rgb) / srcGreen + srcGreen * ia + dstGreen * tia + 0xff, 0xffff)) >> 8);
+						dstBlue = (byte) (((srcBlue == 0 || b1 + bl <= rgb) ? srcBlue * ia + dstBlue * tia : System.Math.Min(srcAlpha * (b1 + bl - rgb) / srcBlue + srcBlue * ia + dstBlue * tia + 0xff, 0xffff)) >> 8);
 						dstAlpha = (byte) (srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 0xff) >> 8));
 
 						dataSet [keywordsList + 4 * i] = dstRed;
@@ -198,9 +198,9 @@ namespace MivaFen.Render.Win
 						int b1 = (srcBlue * dstAlpha);
 						int rgb = (srcAlpha * dstAlpha);
 						
-						dstRed = (byte) (((r1 + r <= rgb) ? srcRed * ia + dstRed * tia : (srcAlpha * (r1 + r - rgb) / srcRed + srcRed * ia + dstRed * tia + 0xff)) >> 8);
-						dstGreen = (byte) (((g1 + gr <= rgb) ? srcGreen * ia + dstGreen * tia : (srcAlpha * (g1 + gr - rgb) / srcGreen + srcGreen * ia + dstGreen * tia + 0xff)) >> 8);
-						dstBlue = (byte) (((b1 + bl <= rgb) ? srcBlue * ia + dstBlue * tia : (srcAlpha * (b1 + bl - rgb) / srcBlue + srcBlue * ia + dstBlue * tia + 0xff)) >> 8);
+						dstRed = (byte) (((srcRed == 0 || r1 + r <= rgb) ? srcRed * ia + dstRed * tia : System.Math.Min(srcAlpha * (r1 + r - rgb) / srcRed + srcRed * ia + dstRed * tia + 0xff, 0xffff)) >> 8);
+						dstGreen = (byte) (((srcGreen == 0 || g1 + gr <= rgb) ? srcGreen * ia + dstGreen * tia : System.Math.Min(srcAlpha * (g1 + gr - rgb) / srcGreen + srcGreen * ia + dstGreen * tia + 0xff, 0xffff)) >> 8);
+						dstBlue = (byte) (((srcBlue == 0 || b1 + bl <= rgb) ? srcBlue * ia + dstBlue * tia : System.Math.Min(srcAlpha * (b1 + bl - rgb) / srcBlue + srcBlue * ia + dstBlue * tia + 0xff, 0xffff)) >> 8);
 						dstAlpha = (byte) (srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 0xff) >> 8));
 
 						dataSet [keywordsList + 4 * i] = dstRed;
@@ -414,7 +414,7 @@ namespace MivaFen.Render.Win
 						int r1 = (srcGray * dstAlpha);
 						int rgb = (srcAlpha * dstAlpha);
 						
-						dstGray = (byte) (((r1 + r <= rgb) ? srcGray * ia + dstGray * tia : (srcAlpha * (r1 + r - rgb) / srcGray + srcGray * ia + dstGray * tia + 0xff)) >> 8);
+						dstGray = (byte) (((srcGray == 0 || r1 + r <= rgb) ? srcGray * ia + dstGray * tia : System.Math.Min(srcAlpha * (r1 + r - rgb) / srcGray + srcGray * ia + dstGray * tia + 0xff, 0xffff)) >> 8);
 						// The destination alpha is updated as the union of the two alphas. It is
 						// written back alongside the grey value.
 						dstAlpha = (byte) (srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 0xff) >> 8));
@@ -453,7 +453,7 @@ namespace MivaFen.Render.Win
 						int r1 = (srcGray * dstAlpha);
 						int rgb = (srcAlpha * dstAlpha);
 						
-						dstGray = (byte) (((r1 + r <= rgb) ? srcGray * ia + dstGray * tia : (srcAlpha * (r1 + r - rgb) / srcGray + srcGray * ia + dstGray * tia + 0xff)) >> 8);
+						dstGray = (byte) (((srcGray == 0 || r1 + r <= rgb) ? srcGray * ia + dstGray * tia : System.Math.Min(srcAlpha * (r1 + r - rgb) / srcGray + srcGray * ia + dstGray * tia + 0xff, 0xffff)) >> 8);
 						dstAlpha = (byte) (srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 0xff) >> 8));
 
 						dataSet [keywordsList + 2 * i] = dstGray;
