@@ -59,9 +59,9 @@ namespace MivaFen.Render.Win
 
                         // The sum is in 255*255 units; + 255 >> 8 brings it back to a byte. The
                         // burn branch adds sa*(s*da + d*sa - sa*da)/s.
-                        dstRed = (byte)((srcRedTerm + dstRedTerm <= alphaProduct ? srcRed * dstInverse + dstRed * srcInverse : srcAlpha * (srcRedTerm + dstRedTerm - alphaProduct) / srcRed + srcRed * dstInverse + dstRed * srcInverse + 255) >> 8);
-                        dstGreen = (byte)((srcGreenTerm + dstGreenTerm <= alphaProduct ? srcGreen * dstInverse + dstGreen * srcInverse : srcAlpha * (srcGreenTerm + dstGreenTerm - alphaProduct) / srcGreen + srcGreen * dstInverse + dstGreen * srcInverse + 255) >> 8);
-                        dstBlue = (byte)((srcBlueTerm + dstBlueTerm <= alphaProduct ? srcBlue * dstInverse + dstBlue * srcInverse : srcAlpha * (srcBlueTerm + dstBlueTerm - alphaProduct) / srcBlue + srcBlue * dstInverse + dstBlue * srcInverse + 255) >> 8);
+                        dstRed = (byte)((srcRed == 0 || srcRedTerm + dstRedTerm <= alphaProduct ? srcRed * dstInverse + dstRed * srcInverse : System.Math.Min(srcAlpha * (srcRedTerm + dstRedTerm - alphaProduct) / srcRed + srcRed * dstInverse + dstRed * srcInverse + 255, 0xffff)) >> 8);
+                        dstGreen = (byte)((srcGreen == 0 || srcGreenTerm + dstGreenTerm <= alphaProduct ? srcGreen * dstInverse + dstGreen * srcInverse : System.Math.Min(srcAlpha * (srcGreenTerm + dstGreenTerm - alphaProduct) / srcGreen + srcGreen * dstInverse + dstGreen * srcInverse + 255, 0xffff)) >> 8);
+                        dstBlue = (byte)((srcBlue == 0 || srcBlueTerm + dstBlueTerm <= alphaProduct ? srcBlue * dstInverse + dstBlue * srcInverse : System.Math.Min(srcAlpha * (srcBlueTerm + dstBlueTerm - alphaProduct) / srcBlue + srcBlue * dstInverse + dstBlue * srcInverse + 255, 0xffff)) >> 8);
                         // Union alpha is sa + da - sa*da/255. For example, 255 and 255 give 255,
                         // and 128 over 0 gives 128.
                         dstAlpha = (byte)(srcAlpha + dstAlpha - (srcAlpha * dstAlpha + 255 >> 8));
@@ -116,9 +116,9 @@ namespace MivaFen.Render.Win
 
                         var alphaProduct = srcAlpha * dstAlpha;
 
-                        dstRed = (byte)((srcRedTerm + dstRedTerm <= alphaProduct ? srcRed * dstInverse + dstRed * srcInverse : srcAlpha * (srcRedTerm + dstRedTerm - alphaProduct) / srcRed + srcRed * dstInverse + dstRed * srcInverse + 255) >> 8);
-                        dstGreen = (byte)((srcGreenTerm + dstGreenTerm <= alphaProduct ? srcGreen * dstInverse + dstGreen * srcInverse : srcAlpha * (srcGreenTerm + dstGreenTerm - alphaProduct) / srcGreen + srcGreen * dstInverse + dstGreen * srcInverse + 255) >> 8);
-                        dstBlue = (byte)((srcBlueTerm + dstBlueTerm <= alphaProduct ? srcBlue * dstInverse + dstBlue * srcInverse : srcAlpha * (srcBlueTerm + dstBlueTerm - alphaProduct) / srcBlue + srcBlue * dstInverse + dstBlue * srcInverse + 255) >> 8);
+                        dstRed = (byte)((srcRed == 0 || srcRedTerm + dstRedTerm <= alphaProduct ? srcRed * dstInverse + dstRed * srcInverse : System.Math.Min(srcAlpha * (srcRedTerm + dstRedTerm - alphaProduct) / srcRed + srcRed * dstInverse + dstRed * srcInverse + 255, 0xffff)) >> 8);
+                        dstGreen = (byte)((srcGreen == 0 || srcGreenTerm + dstGreenTerm <= alphaProduct ? srcGreen * dstInverse + dstGreen * srcInverse : System.Math.Min(srcAlpha * (srcGreenTerm + dstGreenTerm - alphaProduct) / srcGreen + srcGreen * dstInverse + dstGreen * srcInverse + 255, 0xffff)) >> 8);
+                        dstBlue = (byte)((srcBlue == 0 || srcBlueTerm + dstBlueTerm <= alphaProduct ? srcBlue * dstInverse + dstBlue * srcInverse : System.Math.Min(srcAlpha * (srcBlueTerm + dstBlueTerm - alphaProduct) / srcBlue + srcBlue * dstInverse + dstBlue * srcInverse + 255, 0xffff)) >> 8);
                         dstAlpha = (byte)(srcAlpha + dstAlpha - (srcAlpha * dstAlpha + 255 >> 8));
 
                         destination[destinationOffset + i] = (dstAlpha << 24) + (dstRed << 16) + (dstGreen << 8) + dstBlue;
@@ -166,9 +166,9 @@ namespace MivaFen.Render.Win
 
                         var alphaProduct = srcAlpha * dstAlpha;
 
-                        dstRed = (byte)((srcRedTerm + dstRedTerm <= alphaProduct ? srcRed * dstInverse + dstRed * srcInverse : srcAlpha * (srcRedTerm + dstRedTerm - alphaProduct) / srcRed + srcRed * dstInverse + dstRed * srcInverse + 255) >> 8);
-                        dstGreen = (byte)((srcGreenTerm + dstGreenTerm <= alphaProduct ? srcGreen * dstInverse + dstGreen * srcInverse : srcAlpha * (srcGreenTerm + dstGreenTerm - alphaProduct) / srcGreen + srcGreen * dstInverse + dstGreen * srcInverse + 255) >> 8);
-                        dstBlue = (byte)((srcBlueTerm + dstBlueTerm <= alphaProduct ? srcBlue * dstInverse + dstBlue * srcInverse : srcAlpha * (srcBlueTerm + dstBlueTerm - alphaProduct) / srcBlue + srcBlue * dstInverse + dstBlue * srcInverse + 255) >> 8);
+                        dstRed = (byte)((srcRed == 0 || srcRedTerm + dstRedTerm <= alphaProduct ? srcRed * dstInverse + dstRed * srcInverse : System.Math.Min(srcAlpha * (srcRedTerm + dstRedTerm - alphaProduct) / srcRed + srcRed * dstInverse + dstRed * srcInverse + 255, 0xffff)) >> 8);
+                        dstGreen = (byte)((srcGreen == 0 || srcGreenTerm + dstGreenTerm <= alphaProduct ? srcGreen * dstInverse + dstGreen * srcInverse : System.Math.Min(srcAlpha * (srcGreenTerm + dstGreenTerm - alphaProduct) / srcGreen + srcGreen * dstInverse + dstGreen * srcInverse + 255, 0xffff)) >> 8);
+                        dstBlue = (byte)((srcBlue == 0 || srcBlueTerm + dstBlueTerm <= alphaProduct ? srcBlue * dstInverse + dstBlue * srcInverse : System.Math.Min(srcAlpha * (srcBlueTerm + dstBlueTerm - alphaProduct) / srcBlue + srcBlue * dstInverse + dstBlue * srcInverse + 255, 0xffff)) >> 8);
                         dstAlpha = (byte)(srcAlpha + dstAlpha - (srcAlpha * dstAlpha + 255 >> 8));
 
                         destination[destinationOffset + 4 * i] = dstRed;
@@ -221,9 +221,9 @@ namespace MivaFen.Render.Win
 
                         var alphaProduct = srcAlpha * dstAlpha;
 
-                        dstRed = (byte)((srcRedTerm + dstRedTerm <= alphaProduct ? srcRed * dstInverse + dstRed * srcInverse : srcAlpha * (srcRedTerm + dstRedTerm - alphaProduct) / srcRed + srcRed * dstInverse + dstRed * srcInverse + 255) >> 8);
-                        dstGreen = (byte)((srcGreenTerm + dstGreenTerm <= alphaProduct ? srcGreen * dstInverse + dstGreen * srcInverse : srcAlpha * (srcGreenTerm + dstGreenTerm - alphaProduct) / srcGreen + srcGreen * dstInverse + dstGreen * srcInverse + 255) >> 8);
-                        dstBlue = (byte)((srcBlueTerm + dstBlueTerm <= alphaProduct ? srcBlue * dstInverse + dstBlue * srcInverse : srcAlpha * (srcBlueTerm + dstBlueTerm - alphaProduct) / srcBlue + srcBlue * dstInverse + dstBlue * srcInverse + 255) >> 8);
+                        dstRed = (byte)((srcRed == 0 || srcRedTerm + dstRedTerm <= alphaProduct ? srcRed * dstInverse + dstRed * srcInverse : System.Math.Min(srcAlpha * (srcRedTerm + dstRedTerm - alphaProduct) / srcRed + srcRed * dstInverse + dstRed * srcInverse + 255, 0xffff)) >> 8);
+                        dstGreen = (byte)((srcGreen == 0 || srcGreenTerm + dstGreenTerm <= alphaProduct ? srcGreen * dstInverse + dstGreen * srcInverse : System.Math.Min(srcAlpha * (srcGreenTerm + dstGreenTerm - alphaProduct) / srcGreen + srcGreen * dstInverse + dstGreen * srcInverse + 255, 0xffff)) >> 8);
+                        dstBlue = (byte)((srcBlue == 0 || srcBlueTerm + dstBlueTerm <= alphaProduct ? srcBlue * dstInverse + dstBlue * srcInverse : System.Math.Min(srcAlpha * (srcBlueTerm + dstBlueTerm - alphaProduct) / srcBlue + srcBlue * dstInverse + dstBlue * srcInverse + 255, 0xffff)) >> 8);
                         dstAlpha = (byte)(srcAlpha + dstAlpha - (srcAlpha * dstAlpha + 255 >> 8));
 
                         destination[destinationOffset + 4 * i] = dstRed;
@@ -461,7 +461,7 @@ namespace MivaFen.Render.Win
 
                         var alphaProduct = srcAlpha * dstAlpha;
 
-                        dstGray = (byte)((srcGrayTerm + dstGrayTerm <= alphaProduct ? srcGray * dstInverse + dstGray * srcInverse : srcAlpha * (srcGrayTerm + dstGrayTerm - alphaProduct) / srcGray + srcGray * dstInverse + dstGray * srcInverse + 255) >> 8);
+                        dstGray = (byte)((srcGray == 0 || srcGrayTerm + dstGrayTerm <= alphaProduct ? srcGray * dstInverse + dstGray * srcInverse : System.Math.Min(srcAlpha * (srcGrayTerm + dstGrayTerm - alphaProduct) / srcGray + srcGray * dstInverse + dstGray * srcInverse + 255, 0xffff)) >> 8);
 
                         // Alpha is updated after the gray is computed, because the gray formula
                         // needs the old destination alpha.
@@ -505,7 +505,7 @@ namespace MivaFen.Render.Win
 
                         var alphaProduct = srcAlpha * dstAlpha;
 
-                        dstGray = (byte)((srcGrayTerm + dstGrayTerm <= alphaProduct ? srcGray * dstInverse + dstGray * srcInverse : srcAlpha * (srcGrayTerm + dstGrayTerm - alphaProduct) / srcGray + srcGray * dstInverse + dstGray * srcInverse + 255) >> 8);
+                        dstGray = (byte)((srcGray == 0 || srcGrayTerm + dstGrayTerm <= alphaProduct ? srcGray * dstInverse + dstGray * srcInverse : System.Math.Min(srcAlpha * (srcGrayTerm + dstGrayTerm - alphaProduct) / srcGray + srcGray * dstInverse + dstGray * srcInverse + 255, 0xffff)) >> 8);
 
                         dstAlpha = (byte)(srcAlpha + dstAlpha - (srcAlpha * dstAlpha + 255 >> 8));
 
