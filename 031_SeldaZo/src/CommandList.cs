@@ -71,13 +71,12 @@ namespace SeldaZo
 
                     // When source*dstAlpha + dest*srcAlpha stays within srcAlpha*dstAlpha the
                     // blend reduces to the plain cross terms; otherwise the excess is scaled by
-                    // srcAlpha divided by the source channel. That division throws
-                    // DivideByZeroException if the source channel is 0 and this branch is taken,
-                    // so callers must avoid that combination. The sum is shifted right by 8 and
-                    // truncated to a byte.
-                    cachedStage = (byte)(((windowEvent + methodBlock <= appContent) ? (cachedDetail * copyBuilder + cachedStage * activeUsage) : (cachedManager * (windowEvent + methodBlock - appContent) / cachedDetail + cachedDetail * copyBuilder + cachedStage * activeUsage + 255)) >> 8);
-                    cachedProgress = (byte)(((formatName + paneHandler <= appContent) ? (cachedModal * copyBuilder + cachedProgress * activeUsage) : (cachedManager * (formatName + paneHandler - appContent) / cachedModal + cachedModal * copyBuilder + cachedProgress * activeUsage + 255)) >> 8);
-                    cachedMedia = (byte)(((columnStart + typeValue <= appContent) ? (cachedData * copyBuilder + cachedMedia * activeUsage) : (cachedManager * (columnStart + typeValue - appContent) / cachedData + cachedData * copyBuilder + cachedMedia * activeUsage + 255)) >> 8);
+                    // srcAlpha divided by the source channel. A zero source channel
+                    // takes the cross terms instead. The sum, capped at 0xFFFF, is shifted right
+                    // by 8 and truncated to a byte.
+                    cachedStage = (byte)(((cachedDetail == 0 || windowEvent + methodBlock <= appContent) ? (cachedDetail * copyBuilder + cachedStage * activeUsage) : System.Math.Min(cachedManager * (windowEvent + methodBlock - appContent) / cachedDetail + cachedDetail * copyBuilder + cachedStage * activeUsage + 255, 0xffff)) >> 8);
+                    cachedProgress = (byte)(((cachedModal == 0 || formatName + paneHandler <= appContent) ? (cachedModal * copyBuilder + cachedProgress * activeUsage) : System.Math.Min(cachedManager * (formatName + paneHandler - appContent) / cachedModal + cachedModal * copyBuilder + cachedProgress * activeUsage + 255, 0xffff)) >> 8);
+                    cachedMedia = (byte)(((cachedData == 0 || columnStart + typeValue <= appContent) ? (cachedData * copyBuilder + cachedMedia * activeUsage) : System.Math.Min(cachedManager * (columnStart + typeValue - appContent) / cachedData + cachedData * copyBuilder + cachedMedia * activeUsage + 255, 0xffff)) >> 8);
                     // Result alpha is the union srcA + dstA - srcA*dstA/255, e.g. 128 over 128
                     // gives 128+128-64 = 192.
                     cachedPartition = (byte)(cachedManager + cachedPartition - ((cachedManager * cachedPartition + 255) >> 8));
@@ -137,9 +136,9 @@ namespace SeldaZo
                     int columnStart = cachedData * cachedPartition;
                     int appContent = cachedManager * cachedPartition;
 
-                    cachedStage = (byte)(((windowEvent + backupWatcher <= appContent) ? (cachedDetail * patternCreator + cachedStage * activeUsage) : (cachedManager * (windowEvent + backupWatcher - appContent) / cachedDetail + cachedDetail * patternCreator + cachedStage * activeUsage + 255)) >> 8);
-                    cachedProgress = (byte)(((formatName + ruleMethod <= appContent) ? (cachedModal * patternCreator + cachedProgress * activeUsage) : (cachedManager * (formatName + ruleMethod - appContent) / cachedModal + cachedModal * patternCreator + cachedProgress * activeUsage + 255)) >> 8);
-                    cachedMedia = (byte)(((columnStart + typeValue <= appContent) ? (cachedData * patternCreator + cachedMedia * activeUsage) : (cachedManager * (columnStart + typeValue - appContent) / cachedData + cachedData * patternCreator + cachedMedia * activeUsage + 255)) >> 8);
+                    cachedStage = (byte)(((cachedDetail == 0 || windowEvent + backupWatcher <= appContent) ? (cachedDetail * patternCreator + cachedStage * activeUsage) : System.Math.Min(cachedManager * (windowEvent + backupWatcher - appContent) / cachedDetail + cachedDetail * patternCreator + cachedStage * activeUsage + 255, 0xffff)) >> 8);
+                    cachedProgress = (byte)(((cachedModal == 0 || formatName + ruleMethod <= appContent) ? (cachedModal * patternCreator + cachedProgress * activeUsage) : System.Math.Min(cachedManager * (formatName + ruleMethod - appContent) / cachedModal + cachedModal * patternCreator + cachedProgress * activeUsage + 255, 0xffff)) >> 8);
+                    cachedMedia = (byte)(((cachedData == 0 || columnStart + typeValue <= appContent) ? (cachedData * patternCreator + cachedMedia * activeUsage) : System.Math.Min(cachedManager * (columnStart + typeValue - appContent) / cachedData + cachedData * patternCreator + cachedMedia * activeUsage + 255, 0xffff)) >> 8);
                     cachedPartition = (byte)(cachedManager + cachedPartition - ((cachedManager * cachedPartition + 255) >> 8));
 
                     activeColor[firstCancel + windowTable] = (cachedPartition << 24) + (cachedStage << 16) + (cachedProgress << 8) + cachedMedia;
@@ -193,9 +192,9 @@ namespace SeldaZo
                     int modelErrors = cachedMedia * cachedPartition;
                     int portCallback = cachedManager * cachedPartition;
 
-                    cachedStage = (byte)(((propertyCapability + columnMessage <= portCallback) ? (cachedModal * tableTab + cachedStage * durationUtility) : (cachedManager * (propertyCapability + columnMessage - portCallback) / cachedModal + cachedModal * tableTab + cachedStage * durationUtility + 255)) >> 8);
-                    cachedProgress = (byte)(((connectController + linkedUser <= portCallback) ? (cachedData * tableTab + cachedProgress * durationUtility) : (cachedManager * (connectController + linkedUser - portCallback) / cachedData + cachedData * tableTab + cachedProgress * durationUtility + 255)) >> 8);
-                    cachedDetail = (byte)(((modelErrors + paneCounter <= portCallback) ? (cachedMedia * tableTab + cachedDetail * durationUtility) : (cachedManager * (modelErrors + paneCounter - portCallback) / cachedMedia + cachedMedia * tableTab + cachedDetail * durationUtility + 255)) >> 8);
+                    cachedStage = (byte)(((cachedModal == 0 || propertyCapability + columnMessage <= portCallback) ? (cachedModal * tableTab + cachedStage * durationUtility) : System.Math.Min(cachedManager * (propertyCapability + columnMessage - portCallback) / cachedModal + cachedModal * tableTab + cachedStage * durationUtility + 255, 0xffff)) >> 8);
+                    cachedProgress = (byte)(((cachedData == 0 || connectController + linkedUser <= portCallback) ? (cachedData * tableTab + cachedProgress * durationUtility) : System.Math.Min(cachedManager * (connectController + linkedUser - portCallback) / cachedData + cachedData * tableTab + cachedProgress * durationUtility + 255, 0xffff)) >> 8);
+                    cachedDetail = (byte)(((cachedMedia == 0 || modelErrors + paneCounter <= portCallback) ? (cachedMedia * tableTab + cachedDetail * durationUtility) : System.Math.Min(cachedManager * (modelErrors + paneCounter - portCallback) / cachedMedia + cachedMedia * tableTab + cachedDetail * durationUtility + 255, 0xffff)) >> 8);
                     cachedPartition = (byte)(cachedManager + cachedPartition - ((cachedManager * cachedPartition + 255) >> 8));
 
                     activeColor[firstCancel + 4 * windowTable] = cachedStage;
@@ -249,9 +248,9 @@ namespace SeldaZo
                     int modelErrors = cachedData * cachedPartition;
                     int portCallback = cachedManager * cachedPartition;
 
-                    cachedStage = (byte)(((propertyCapability + columnMessage <= portCallback) ? (cachedDetail * tableTab + cachedStage * durationUtility) : (cachedManager * (propertyCapability + columnMessage - portCallback) / cachedDetail + cachedDetail * tableTab + cachedStage * durationUtility + 255)) >> 8);
-                    cachedProgress = (byte)(((connectController + linkedUser <= portCallback) ? (cachedModal * tableTab + cachedProgress * durationUtility) : (cachedManager * (connectController + linkedUser - portCallback) / cachedModal + cachedModal * tableTab + cachedProgress * durationUtility + 255)) >> 8);
-                    cachedMedia = (byte)(((modelErrors + paneCounter <= portCallback) ? (cachedData * tableTab + cachedMedia * durationUtility) : (cachedManager * (modelErrors + paneCounter - portCallback) / cachedData + cachedData * tableTab + cachedMedia * durationUtility + 255)) >> 8);
+                    cachedStage = (byte)(((cachedDetail == 0 || propertyCapability + columnMessage <= portCallback) ? (cachedDetail * tableTab + cachedStage * durationUtility) : System.Math.Min(cachedManager * (propertyCapability + columnMessage - portCallback) / cachedDetail + cachedDetail * tableTab + cachedStage * durationUtility + 255, 0xffff)) >> 8);
+                    cachedProgress = (byte)(((cachedModal == 0 || connectController + linkedUser <= portCallback) ? (cachedModal * tableTab + cachedProgress * durationUtility) : System.Math.Min(cachedManager * (connectController + linkedUser - portCallback) / cachedModal + cachedModal * tableTab + cachedProgress * durationUtility + 255, 0xffff)) >> 8);
+                    cachedMedia = (byte)(((cachedData == 0 || modelErrors + paneCounter <= portCallback) ? (cachedData * tableTab + cachedMedia * durationUtility) : System.Math.Min(cachedManager * (modelErrors + paneCounter - portCallback) / cachedData + cachedData * tableTab + cachedMedia * durationUtility + 255, 0xffff)) >> 8);
                     cachedPartition = (byte)(cachedManager + cachedPartition - ((cachedManager * cachedPartition + 255) >> 8));
 
                     activeColor[firstCancel + 4 * windowTable] = cachedStage;
@@ -509,7 +508,7 @@ namespace SeldaZo
                     int columnStart = cachedModal * cachedData;
                     int formatName = cachedStage * cachedData;
 
-                    cachedPartition = (byte)(((columnStart + eventObject <= formatName) ? (cachedModal * quoteFunctionality + cachedPartition * actionUser) : (cachedStage * (columnStart + eventObject - formatName) / cachedModal + cachedModal * quoteFunctionality + cachedPartition * actionUser + 255)) >> 8);
+                    cachedPartition = (byte)(((cachedModal == 0 || columnStart + eventObject <= formatName) ? (cachedModal * quoteFunctionality + cachedPartition * actionUser) : System.Math.Min(cachedStage * (columnStart + eventObject - formatName) / cachedModal + cachedModal * quoteFunctionality + cachedPartition * actionUser + 255, 0xffff)) >> 8);
                     // Destination alpha becomes the union of source and destination alpha, as in
                     // the four-channel forms.
                     cachedData = (byte)(cachedStage + cachedData - ((cachedStage * cachedData + 255) >> 8));
@@ -558,7 +557,7 @@ namespace SeldaZo
                     int columnStart = cachedModal * cachedData;
                     int formatName = cachedStage * cachedData;
 
-                    cachedPartition = (byte)(((columnStart + eventObject <= formatName) ? (cachedModal * quoteFunctionality + cachedPartition * actionUser) : (cachedStage * (columnStart + eventObject - formatName) / cachedModal + cachedModal * quoteFunctionality + cachedPartition * actionUser + 255)) >> 8);
+                    cachedPartition = (byte)(((cachedModal == 0 || columnStart + eventObject <= formatName) ? (cachedModal * quoteFunctionality + cachedPartition * actionUser) : System.Math.Min(cachedStage * (columnStart + eventObject - formatName) / cachedModal + cachedModal * quoteFunctionality + cachedPartition * actionUser + 255, 0xffff)) >> 8);
                     cachedData = (byte)(cachedStage + cachedData - ((cachedStage * cachedData + 255) >> 8));
 
                     activeColor[firstCancel + 2 * windowTable] = cachedPartition;
