@@ -55,9 +55,9 @@ namespace SeldaZo
 
                             // Plain sum for ta 0: ir*255 + tr*(255-isOpaque), shifted right by 8.
                             // With ir 200, isOpaque 128 and tr 100 that is (51000+12700)>>8 = 248.
-                            tr = (byte)((ior + imr <= iom ? ir * io + tr * isn : isOpaque * (ior + imr - iom) / ir + ir * io + tr * isn + 255) >> 8);
-                            tg = (byte)((iog + img <= iom ? ig * io + tg * isn : isOpaque * (iog + img - iom) / ig + ig * io + tg * isn + 255) >> 8);
-                            tb = (byte)((iob + imb <= iom ? ib * io + tb * isn : isOpaque * (iob + imb - iom) / ib + ib * io + tb * isn + 255) >> 8);
+                            tr = (byte)((ir == 0 || ior + imr <= iom ? ir * io + tr * isn : System.Math.Min(isOpaque * (ior + imr - iom) / ir + ir * io + tr * isn + 255, 0xffff)) >> 8);
+                            tg = (byte)((ig == 0 || iog + img <= iom ? ig * io + tg * isn : System.Math.Min(isOpaque * (iog + img - iom) / ig + ig * io + tg * isn + 255, 0xffff)) >> 8);
+                            tb = (byte)((ib == 0 || iob + imb <= iom ? ib * io + tb * isn : System.Math.Min(isOpaque * (iob + imb - iom) / ib + ib * io + tb * isn + 255, 0xffff)) >> 8);
                             // Result alpha is a plus b minus a*b/255, rounded up: isOpaque 128
                             // over ta 128 gives 256-64 = 192.
                             ta = (byte)(isOpaque + ta - ((isOpaque * ta + 255) >> 8));
@@ -110,9 +110,9 @@ namespace SeldaZo
                         var iob = ib * ta;
                         var iom = isOpaque * ta;
 
-                        tr = (byte)((ior + imr <= iom ? ir * io + tr * isn : isOpaque * (ior + imr - iom) / ir + ir * io + tr * isn + 255) >> 8);
-                        tg = (byte)((iog + img <= iom ? ig * io + tg * isn : isOpaque * (iog + img - iom) / ig + ig * io + tg * isn + 255) >> 8);
-                        tb = (byte)((iob + imb <= iom ? ib * io + tb * isn : isOpaque * (iob + imb - iom) / ib + ib * io + tb * isn + 255) >> 8);
+                        tr = (byte)((ir == 0 || ior + imr <= iom ? ir * io + tr * isn : System.Math.Min(isOpaque * (ior + imr - iom) / ir + ir * io + tr * isn + 255, 0xffff)) >> 8);
+                        tg = (byte)((ig == 0 || iog + img <= iom ? ig * io + tg * isn : System.Math.Min(isOpaque * (iog + img - iom) / ig + ig * io + tg * isn + 255, 0xffff)) >> 8);
+                        tb = (byte)((ib == 0 || iob + imb <= iom ? ib * io + tb * isn : System.Math.Min(isOpaque * (iob + imb - iom) / ib + ib * io + tb * isn + 255, 0xffff)) >> 8);
                         ta = (byte)(isOpaque + ta - ((isOpaque * ta + 255) >> 8));
 
                         logPosition[managerInitialized + i] = (ta << 24) + (tr << 16) + (tg << 8) + tb;
@@ -167,9 +167,9 @@ namespace SeldaZo
                             var iom = isOpaque * ta;
 
 
-                            tr = (byte)((ior + imr <= iom ? ir * io + tr * isn : isOpaque * (ior + imr - iom) / ir + ir * io + tr * isn + 255) >> 8);
-                            tg = (byte)((iog + img <= iom ? ig * io + tg * isn : isOpaque * (iog + img - iom) / ig + ig * io + tg * isn + 255) >> 8);
-                            tb = (byte)((iob + imb <= iom ? ib * io + tb * isn : isOpaque * (iob + imb - iom) / ib + ib * io + tb * isn + 255) >> 8);
+                            tr = (byte)((ir == 0 || ior + imr <= iom ? ir * io + tr * isn : System.Math.Min(isOpaque * (ior + imr - iom) / ir + ir * io + tr * isn + 255, 0xffff)) >> 8);
+                            tg = (byte)((ig == 0 || iog + img <= iom ? ig * io + tg * isn : System.Math.Min(isOpaque * (iog + img - iom) / ig + ig * io + tg * isn + 255, 0xffff)) >> 8);
+                            tb = (byte)((ib == 0 || iob + imb <= iom ? ib * io + tb * isn : System.Math.Min(isOpaque * (iob + imb - iom) / ib + ib * io + tb * isn + 255, 0xffff)) >> 8);
                             ta = (byte)(isOpaque + ta - ((isOpaque * ta + 255) >> 8));
 
                             logPosition[managerInitialized + (i << 2)] = tr;
@@ -222,9 +222,9 @@ namespace SeldaZo
                         var iom = isOpaque * ta;
 
 
-                        tr = (byte)((ior + imr <= iom ? ir * io + tr * isn : isOpaque * (ior + imr - iom) / ir + ir * io + tr * isn + 255) >> 8);
-                        tg = (byte)((iog + img <= iom ? ig * io + tg * isn : isOpaque * (iog + img - iom) / ig + ig * io + tg * isn + 255) >> 8);
-                        tb = (byte)((iob + imb <= iom ? ib * io + tb * isn : isOpaque * (iob + imb - iom) / ib + ib * io + tb * isn + 255) >> 8);
+                        tr = (byte)((ir == 0 || ior + imr <= iom ? ir * io + tr * isn : System.Math.Min(isOpaque * (ior + imr - iom) / ir + ir * io + tr * isn + 255, 0xffff)) >> 8);
+                        tg = (byte)((ig == 0 || iog + img <= iom ? ig * io + tg * isn : System.Math.Min(isOpaque * (iog + img - iom) / ig + ig * io + tg * isn + 255, 0xffff)) >> 8);
+                        tb = (byte)((ib == 0 || iob + imb <= iom ? ib * io + tb * isn : System.Math.Min(isOpaque * (iob + imb - iom) / ib + ib * io + tb * isn + 255, 0xffff)) >> 8);
                         ta = (byte)(isOpaque + ta - ((isOpaque * ta + 255) >> 8));
 
                         logPosition[managerInitialized + (i << 2)] = tr;
@@ -475,7 +475,7 @@ namespace SeldaZo
                             var tean = ib * tb;
                             var img = ia * tb;
 
-                            ma = (byte)((tean + m7 <= img ? ib * isns + ma * iln : ia * (tean + m7 - img) / ib + ib * isns + ma * iln + 255) >> 8);
+                            ma = (byte)((ib == 0 || tean + m7 <= img ? ib * isns + ma * iln : System.Math.Min(ia * (tean + m7 - img) / ib + ib * isns + ma * iln + 255, 0xffff)) >> 8);
                             tb = (byte)(ia + tb - ((ia * tb + 255) >> 8));
 
                             logPosition[managerInitialized + (i << 1)] = ma;
@@ -519,7 +519,7 @@ namespace SeldaZo
                         var tean = oln * tb;
                         var img = ml * tb;
 
-                        ma = (byte)((tean + m7 <= img ? oln * isns + ma * iln : ml * (tean + m7 - img) / oln + oln * isns + ma * iln + 255) >> 8);
+                        ma = (byte)((oln == 0 || tean + m7 <= img ? oln * isns + ma * iln : System.Math.Min(ml * (tean + m7 - img) / oln + oln * isns + ma * iln + 255, 0xffff)) >> 8);
                         tb = (byte)(ml + tb - ((ml * tb + 255) >> 8));
 
                         logPosition[managerInitialized + (i << 1)] = ma;
