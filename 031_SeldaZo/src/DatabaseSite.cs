@@ -62,15 +62,15 @@ namespace SeldaZo
                         // remain. Otherwise the excess over num9, scaled by alpha / source colour,
                         // is added back. The divisor is the source channel, so this branch depends
                         // on that channel being nonzero.
-                        srcR = (byte)((num6 + num3 <= num9
+                        srcR = (byte)((red == 0 || num6 + num3 <= num9
                                           ? red * num1 + srcR * num2
-                                          : alpha * (num6 + num3 - num9) / red + red * num1 + srcR * num2 + 255) >> 8);
-                        srcG = (byte)((num7 + num4 <= num9
+                                          : System.Math.Min(alpha * (num6 + num3 - num9) / red + red * num1 + srcR * num2 + 255, 0xffff)) >> 8);
+                        srcG = (byte)((green == 0 || num7 + num4 <= num9
                                           ? green * num1 + srcG * num2
-                                          : alpha * (num7 + num4 - num9) / green + green * num1 + srcG * num2 + 255) >> 8);
-                        srcB = (byte)((num8 + num5 <= num9
+                                          : System.Math.Min(alpha * (num7 + num4 - num9) / green + green * num1 + srcG * num2 + 255, 0xffff)) >> 8);
+                        srcB = (byte)((blue == 0 || num8 + num5 <= num9
                                           ? blue * num1 + srcB * num2
-                                          : alpha * (num8 + num5 - num9) / blue + blue * num1 + srcB * num2 + 255) >> 8);
+                                          : System.Math.Min(alpha * (num8 + num5 - num9) / blue + blue * num1 + srcB * num2 + 255, 0xffff)) >> 8);
                         // Source-over alpha, a + d - a*d/255, rounded. With a = 128 and d = 255
                         // this gives 128 + 255 - 128 = 255; with d = 0 it gives 128.
                         srcA = (byte)(alpha + srcA - ((alpha * srcA + 255) >> 8));
@@ -119,16 +119,16 @@ namespace SeldaZo
                         var num11 = alpha * srcA;
                         // Same clamp-to-black test as the per-pixel overload, with the constant
                         // source channel as the divisor.
-                        srcR = (byte)((num8 + num5 <= num11
+                        srcR = (byte)((storedArgument == 0 || num8 + num5 <= num11
                                           ? storedArgument * num3 + srcR * num4
-                                          : alpha * (num8 + num5 - num11) / storedArgument + storedArgument * num3 +
-                                            srcR * num4 + 255) >> 8);
-                        srcG = (byte)((num9 + num6 <= num11
+                                          : System.Math.Min(alpha * (num8 + num5 - num11) / storedArgument + storedArgument * num3 +
+                                            srcR * num4 + 255, 0xffff)) >> 8);
+                        srcG = (byte)((num1 == 0 || num9 + num6 <= num11
                                           ? num1 * num3 + srcG * num4
-                                          : alpha * (num9 + num6 - num11) / num1 + num1 * num3 + srcG * num4 + 255) >> 8);
-                        srcB = (byte)((num10 + num7 <= num11
+                                          : System.Math.Min(alpha * (num9 + num6 - num11) / num1 + num1 * num3 + srcG * num4 + 255, 0xffff)) >> 8);
+                        srcB = (byte)((num2 == 0 || num10 + num7 <= num11
                                           ? num2 * num3 + srcB * num4
-                                          : alpha * (num10 + num7 - num11) / num2 + num2 * num3 + srcB * num4 + 255) >>
+                                          : System.Math.Min(alpha * (num10 + num7 - num11) / num2 + num2 * num3 + srcB * num4 + 255, 0xffff)) >>
                                      8);
                         // Destination alpha is combined source-over so partly covered edges build
                         // up opacity.
@@ -175,15 +175,15 @@ namespace SeldaZo
                         var num9 = alpha * srcA;
                         // The burn formula is identical to the packed version; only the storage
                         // layout differs.
-                        srcR = (byte)((num6 + num3 <= num9
+                        srcR = (byte)((red == 0 || num6 + num3 <= num9
                                           ? red * num1 + srcR * num2
-                                          : alpha * (num6 + num3 - num9) / red + red * num1 + srcR * num2 + 255) >> 8);
-                        srcG = (byte)((num7 + num4 <= num9
+                                          : System.Math.Min(alpha * (num6 + num3 - num9) / red + red * num1 + srcR * num2 + 255, 0xffff)) >> 8);
+                        srcG = (byte)((green == 0 || num7 + num4 <= num9
                                           ? green * num1 + srcG * num2
-                                          : alpha * (num7 + num4 - num9) / green + green * num1 + srcG * num2 + 255) >> 8);
-                        srcB = (byte)((num8 + num5 <= num9
+                                          : System.Math.Min(alpha * (num7 + num4 - num9) / green + green * num1 + srcG * num2 + 255, 0xffff)) >> 8);
+                        srcB = (byte)((blue == 0 || num8 + num5 <= num9
                                           ? blue * num1 + srcB * num2
-                                          : alpha * (num8 + num5 - num9) / blue + blue * num1 + srcB * num2 + 255) >> 8);
+                                          : System.Math.Min(alpha * (num8 + num5 - num9) / blue + blue * num1 + srcB * num2 + 255, 0xffff)) >> 8);
                         // Alpha is written back with the colour so later compositing onto this
                         // buffer sees the accumulated opacity.
                         srcA = (byte)(alpha + srcA - ((alpha * srcA + 255) >> 8));
@@ -231,16 +231,16 @@ namespace SeldaZo
                         var num10 = num2 * srcA;
                         var num11 = alpha * srcA;
                         // Same burn rule as the other overloads, applied channel by channel.
-                        srcR = (byte)((num8 + num5 <= num11
+                        srcR = (byte)((storedArgument == 0 || num8 + num5 <= num11
                                           ? storedArgument * num3 + srcR * num4
-                                          : alpha * (num8 + num5 - num11) / storedArgument + storedArgument * num3 +
-                                            srcR * num4 + 255) >> 8);
-                        srcG = (byte)((num9 + num6 <= num11
+                                          : System.Math.Min(alpha * (num8 + num5 - num11) / storedArgument + storedArgument * num3 +
+                                            srcR * num4 + 255, 0xffff)) >> 8);
+                        srcG = (byte)((num1 == 0 || num9 + num6 <= num11
                                           ? num1 * num3 + srcG * num4
-                                          : alpha * (num9 + num6 - num11) / num1 + num1 * num3 + srcG * num4 + 255) >> 8);
-                        srcB = (byte)((num10 + num7 <= num11
+                                          : System.Math.Min(alpha * (num9 + num6 - num11) / num1 + num1 * num3 + srcG * num4 + 255, 0xffff)) >> 8);
+                        srcB = (byte)((num2 == 0 || num10 + num7 <= num11
                                           ? num2 * num3 + srcB * num4
-                                          : alpha * (num10 + num7 - num11) / num2 + num2 * num3 + srcB * num4 + 255) >>
+                                          : System.Math.Min(alpha * (num10 + num7 - num11) / num2 + num2 * num3 + srcB * num4 + 255, 0xffff)) >>
                                      8);
                         srcA = (byte)(alpha + srcA - ((alpha * srcA + 255) >> 8));
                         nextValues[messageSet + 4 * index] = srcR;
@@ -469,9 +469,9 @@ namespace SeldaZo
                         var num3 = srcR * alpha;
                         var num4 = red * srcA;
                         var num5 = alpha * srcA;
-                        srcR = (byte)((num4 + num3 <= num5
+                        srcR = (byte)((red == 0 || num4 + num3 <= num5
                                           ? red * num1 + srcR * num2
-                                          : alpha * (num4 + num3 - num5) / red + red * num1 + srcR * num2 + 255) >> 8);
+                                          : System.Math.Min(alpha * (num4 + num3 - num5) / red + red * num1 + srcR * num2 + 255, 0xffff)) >> 8);
                         // The same rounded source-over alpha as the colour overloads, stored back
                         // in the pixel's second byte.
                         srcA = (byte)(alpha + srcA - ((alpha * srcA + 255) >> 8));
@@ -510,9 +510,9 @@ namespace SeldaZo
                         var num4 = srcR * red;
                         var num5 = num1 * srcA;
                         var num6 = red * srcA;
-                        srcR = (byte)((num5 + num4 <= num6
+                        srcR = (byte)((num1 == 0 || num5 + num4 <= num6
                                           ? num1 * num2 + srcR * num3
-                                          : red * (num5 + num4 - num6) / num1 + num1 * num2 + srcR * num3 + 255) >> 8);
+                                          : System.Math.Min(red * (num5 + num4 - num6) / num1 + num1 * num2 + srcR * num3 + 255, 0xffff)) >> 8);
                         // Combines the coverage-scaled source alpha, red, with the destination
                         // alpha, using the rounded source-over formula.
                         srcA = (byte)(red + srcA - ((red * srcA + 255) >> 8));
