@@ -62,9 +62,9 @@ namespace SeldaZo
 						// term src·(255−Da) and the destination-only term dst·(255−Sa) remain.
 						// Otherwise the overlap term Sa·(sum − Sa·Da)/src is added. The whole
 						// value is then shifted right by 8 to get back to 0..255.
-						destRed = (byte)(((srcRedTerm + destRedTerm <= alphaTerm ? srcRed * invDestAlpha + destRed * invSrcAlpha : srcAlpha * (srcRedTerm + destRedTerm - alphaTerm) / srcRed + srcRed * invDestAlpha + destRed * invSrcAlpha + 255) >> 8));
-						destGreen = (byte)(((srcGreenTerm + destGreenTerm <= alphaTerm ? srcGreen * invDestAlpha + destGreen * invSrcAlpha : srcAlpha * (srcGreenTerm + destGreenTerm - alphaTerm) / srcGreen + srcGreen * invDestAlpha + destGreen * invSrcAlpha + 255) >> 8));
-						destBlue = (byte)(((srcBlueTerm + destBlueTerm <= alphaTerm ? srcBlue * invDestAlpha + destBlue * invSrcAlpha : srcAlpha * (srcBlueTerm + destBlueTerm - alphaTerm) / srcBlue + srcBlue * invDestAlpha + destBlue * invSrcAlpha + 255) >> 8));
+						destRed = (byte)(((srcRed == 0 || srcRedTerm + destRedTerm <= alphaTerm ? srcRed * invDestAlpha + destRed * invSrcAlpha : System.Math.Min(srcAlpha * (srcRedTerm + destRedTerm - alphaTerm) / srcRed + srcRed * invDestAlpha + destRed * invSrcAlpha + 255, 0xffff)) >> 8));
+						destGreen = (byte)(((srcGreen == 0 || srcGreenTerm + destGreenTerm <= alphaTerm ? srcGreen * invDestAlpha + destGreen * invSrcAlpha : System.Math.Min(srcAlpha * (srcGreenTerm + destGreenTerm - alphaTerm) / srcGreen + srcGreen * invDestAlpha + destGreen * invSrcAlpha + 255, 0xffff)) >> 8));
+						destBlue = (byte)(((srcBlue == 0 || srcBlueTerm + destBlueTerm <= alphaTerm ? srcBlue * invDestAlpha + destBlue * invSrcAlpha : System.Math.Min(srcAlpha * (srcBlueTerm + destBlueTerm - alphaTerm) / srcBlue + srcBlue * invDestAlpha + destBlue * invSrcAlpha + 255, 0xffff)) >> 8));
 						// The new alpha is the union of the two alphas: Sa + Da − Sa·Da/255,
 						// rounded up by adding 255 before the shift. For example, Sa 200 and Da
 						// 100 give 300 − ((20000 + 255) >> 8) = 300 − 79 = 221.
@@ -119,9 +119,9 @@ namespace SeldaZo
 						int srcGreenTerm = srcGreen * destAlpha;
 						int srcBlueTerm = srcBlue * destAlpha;
 						int alphaTerm = srcAlpha * destAlpha;
-						destRed = (byte)(((srcRedTerm + destRedTerm <= alphaTerm ? srcRed * invDestAlpha + destRed * invSrcAlpha : srcAlpha * (srcRedTerm + destRedTerm - alphaTerm) / srcRed + srcRed * invDestAlpha + destRed * invSrcAlpha + 255) >> 8));
-						destGreen = (byte)(((srcGreenTerm + destGreenTerm <= alphaTerm ? srcGreen * invDestAlpha + destGreen * invSrcAlpha : srcAlpha * (srcGreenTerm + destGreenTerm - alphaTerm) / srcGreen + srcGreen * invDestAlpha + destGreen * invSrcAlpha + 255) >> 8));
-						destBlue = (byte)(((srcBlueTerm + destBlueTerm <= alphaTerm ? srcBlue * invDestAlpha + destBlue * invSrcAlpha : srcAlpha * (srcBlueTerm + destBlueTerm - alphaTerm) / srcBlue + srcBlue * invDestAlpha + destBlue * invSrcAlpha + 255) >> 8));
+						destRed = (byte)(((srcRed == 0 || srcRedTerm + destRedTerm <= alphaTerm ? srcRed * invDestAlpha + destRed * invSrcAlpha : System.Math.Min(srcAlpha * (srcRedTerm + destRedTerm - alphaTerm) / srcRed + srcRed * invDestAlpha + destRed * invSrcAlpha + 255, 0xffff)) >> 8));
+						destGreen = (byte)(((srcGreen == 0 || srcGreenTerm + destGreenTerm <= alphaTerm ? srcGreen * invDestAlpha + destGreen * invSrcAlpha : System.Math.Min(srcAlpha * (srcGreenTerm + destGreenTerm - alphaTerm) / srcGreen + srcGreen * invDestAlpha + destGreen * invSrcAlpha + 255, 0xffff)) >> 8));
+						destBlue = (byte)(((srcBlue == 0 || srcBlueTerm + destBlueTerm <= alphaTerm ? srcBlue * invDestAlpha + destBlue * invSrcAlpha : System.Math.Min(srcAlpha * (srcBlueTerm + destBlueTerm - alphaTerm) / srcBlue + srcBlue * invDestAlpha + destBlue * invSrcAlpha + 255, 0xffff)) >> 8));
 						destAlpha = (byte)(srcAlpha + destAlpha - (srcAlpha * destAlpha + 255 >> 8));
 						activeCancel[optionsHandle + i] = (destAlpha << 24) + (destRed << 16) + (destGreen << 8) + destBlue;
 					}
@@ -173,9 +173,9 @@ namespace SeldaZo
 						int srcGreenTerm = srcGreen * destAlpha;
 						int srcBlueTerm = srcBlue * destAlpha;
 						int alphaTerm = srcAlpha * destAlpha;
-						destRed = (byte)(((srcRedTerm + destRedTerm <= alphaTerm ? srcRed * invDestAlpha + destRed * invSrcAlpha : srcAlpha * (srcRedTerm + destRedTerm - alphaTerm) / srcRed + srcRed * invDestAlpha + destRed * invSrcAlpha + 255) >> 8));
-						destGreen = (byte)(((srcGreenTerm + destGreenTerm <= alphaTerm ? srcGreen * invDestAlpha + destGreen * invSrcAlpha : srcAlpha * (srcGreenTerm + destGreenTerm - alphaTerm) / srcGreen + srcGreen * invDestAlpha + destGreen * invSrcAlpha + 255) >> 8));
-						destBlue = (byte)(((srcBlueTerm + destBlueTerm <= alphaTerm ? srcBlue * invDestAlpha + destBlue * invSrcAlpha : srcAlpha * (srcBlueTerm + destBlueTerm - alphaTerm) / srcBlue + srcBlue * invDestAlpha + destBlue * invSrcAlpha + 255) >> 8));
+						destRed = (byte)(((srcRed == 0 || srcRedTerm + destRedTerm <= alphaTerm ? srcRed * invDestAlpha + destRed * invSrcAlpha : System.Math.Min(srcAlpha * (srcRedTerm + destRedTerm - alphaTerm) / srcRed + srcRed * invDestAlpha + destRed * invSrcAlpha + 255, 0xffff)) >> 8));
+						destGreen = (byte)(((srcGreen == 0 || srcGreenTerm + destGreenTerm <= alphaTerm ? srcGreen * invDestAlpha + destGreen * invSrcAlpha : System.Math.Min(srcAlpha * (srcGreenTerm + destGreenTerm - alphaTerm) / srcGreen + srcGreen * invDestAlpha + destGreen * invSrcAlpha + 255, 0xffff)) >> 8));
+						destBlue = (byte)(((srcBlue == 0 || srcBlueTerm + destBlueTerm <= alphaTerm ? srcBlue * invDestAlpha + destBlue * invSrcAlpha : System.Math.Min(srcAlpha * (srcBlueTerm + destBlueTerm - alphaTerm) / srcBlue + srcBlue * invDestAlpha + destBlue * invSrcAlpha + 255, 0xffff)) >> 8));
 						destAlpha = (byte)(srcAlpha + destAlpha - (srcAlpha * destAlpha + 255 >> 8));
 						// All four bytes are written back, because the alpha union changes the
 						// destination alpha as well.
@@ -229,9 +229,9 @@ namespace SeldaZo
 						int srcGreenTerm = srcGreen * destAlpha;
 						int srcBlueTerm = srcBlue * destAlpha;
 						int alphaTerm = srcAlpha * destAlpha;
-						destRed = (byte)(((srcRedTerm + destRedTerm <= alphaTerm ? srcRed * invDestAlpha + destRed * invSrcAlpha : srcAlpha * (srcRedTerm + destRedTerm - alphaTerm) / srcRed + srcRed * invDestAlpha + destRed * invSrcAlpha + 255) >> 8));
-						destGreen = (byte)(((srcGreenTerm + destGreenTerm <= alphaTerm ? srcGreen * invDestAlpha + destGreen * invSrcAlpha : srcAlpha * (srcGreenTerm + destGreenTerm - alphaTerm) / srcGreen + srcGreen * invDestAlpha + destGreen * invSrcAlpha + 255) >> 8));
-						destBlue = (byte)(((srcBlueTerm + destBlueTerm <= alphaTerm ? srcBlue * invDestAlpha + destBlue * invSrcAlpha : srcAlpha * (srcBlueTerm + destBlueTerm - alphaTerm) / srcBlue + srcBlue * invDestAlpha + destBlue * invSrcAlpha + 255) >> 8));
+						destRed = (byte)(((srcRed == 0 || srcRedTerm + destRedTerm <= alphaTerm ? srcRed * invDestAlpha + destRed * invSrcAlpha : System.Math.Min(srcAlpha * (srcRedTerm + destRedTerm - alphaTerm) / srcRed + srcRed * invDestAlpha + destRed * invSrcAlpha + 255, 0xffff)) >> 8));
+						destGreen = (byte)(((srcGreen == 0 || srcGreenTerm + destGreenTerm <= alphaTerm ? srcGreen * invDestAlpha + destGreen * invSrcAlpha : System.Math.Min(srcAlpha * (srcGreenTerm + destGreenTerm - alphaTerm) / srcGreen + srcGreen * invDestAlpha + destGreen * invSrcAlpha + 255, 0xffff)) >> 8));
+						destBlue = (byte)(((srcBlue == 0 || srcBlueTerm + destBlueTerm <= alphaTerm ? srcBlue * invDestAlpha + destBlue * invSrcAlpha : System.Math.Min(srcAlpha * (srcBlueTerm + destBlueTerm - alphaTerm) / srcBlue + srcBlue * invDestAlpha + destBlue * invSrcAlpha + 255, 0xffff)) >> 8));
 						destAlpha = (byte)(srcAlpha + destAlpha - (srcAlpha * destAlpha + 255 >> 8));
 						activeCancel[optionsHandle + 4 * i] = (byte)destRed;
 						activeCancel[optionsHandle + 4 * i + 1] = (byte)destGreen;
@@ -467,7 +467,7 @@ namespace SeldaZo
 						int destTerm = destGray * srcAlpha;
 						int srcTerm = srcGray * destAlpha;
 						int alphaTerm = srcAlpha * destAlpha;
-						destGray = (byte)(((srcTerm + destTerm <= alphaTerm ? srcGray * invDestAlpha + destGray * invSrcAlpha : srcAlpha * (srcTerm + destTerm - alphaTerm) / srcGray + srcGray * invDestAlpha + destGray * invSrcAlpha + 255) >> 8));
+						destGray = (byte)(((srcGray == 0 || srcTerm + destTerm <= alphaTerm ? srcGray * invDestAlpha + destGray * invSrcAlpha : System.Math.Min(srcAlpha * (srcTerm + destTerm - alphaTerm) / srcGray + srcGray * invDestAlpha + destGray * invSrcAlpha + 255, 0xffff)) >> 8));
 						// The alpha union is computed after the grey blend, because the grey
 						// formula needs the old destination alpha.
 						destAlpha = (byte)(srcAlpha + destAlpha - (srcAlpha * destAlpha + 255 >> 8));
@@ -509,7 +509,7 @@ namespace SeldaZo
 						int destTerm = destGray * srcAlpha;
 						int srcTerm = srcGray * destAlpha;
 						int alphaTerm = srcAlpha * destAlpha;
-						destGray = (byte)(((srcTerm + destTerm <= alphaTerm ? srcGray * invDestAlpha + destGray * invSrcAlpha : srcAlpha * (srcTerm + destTerm - alphaTerm) / srcGray + srcGray * invDestAlpha + destGray * invSrcAlpha + 255) >> 8));
+						destGray = (byte)(((srcGray == 0 || srcTerm + destTerm <= alphaTerm ? srcGray * invDestAlpha + destGray * invSrcAlpha : System.Math.Min(srcAlpha * (srcTerm + destTerm - alphaTerm) / srcGray + srcGray * invDestAlpha + destGray * invSrcAlpha + 255, 0xffff)) >> 8));
 						// The destination alpha is updated last, so the grey blend above still
 						// sees its previous value.
 						destAlpha = (byte)(srcAlpha + destAlpha - (srcAlpha * destAlpha + 255 >> 8));
