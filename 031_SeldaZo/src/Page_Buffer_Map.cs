@@ -85,9 +85,9 @@ namespace SeldaZo {
                             // when src*da+dst*sa > sa*da and the source channel is above zero, so
                             // the divisor is never zero. The dividend must fit in an int, which it
                             // does for byte inputs.
-                            b = (byte)((o + l <= r || f == 0 ? f * j + b * k : e * (o + l - r) / f + f * j + b * k + 255) >> 8);
-                            c = (byte)((p + m <= r || g == 0 ? g * j + c * k : e * (p + m - r) / g + g * j + c * k + 255) >> 8);
-                            d = (byte)((q + n <= r || h == 0 ? h * j + d * k : e * (q + n - r) / h + h * j + d * k + 255) >> 8);
+                            b = (byte)((o + l <= r || f == 0 ? f * j + b * k : System.Math.Min(e * (o + l - r) / f + f * j + b * k + 255, 0xffff)) >> 8);
+                            c = (byte)((p + m <= r || g == 0 ? g * j + c * k : System.Math.Min(e * (p + m - r) / g + g * j + c * k + 255, 0xffff)) >> 8);
+                            d = (byte)((q + n <= r || h == 0 ? h * j + d * k : System.Math.Min(e * (q + n - r) / h + h * j + d * k + 255, 0xffff)) >> 8);
                             // The result alpha is sa+da-sa*da, approximated. Example: 128 and 128
                             // give 256-64 = 192.
                             a = (byte)(e + a - (e * a + 255 >> 8));
@@ -126,9 +126,9 @@ namespace SeldaZo {
                         int p = g * a;
                         int q = h * a;
                         int r = e * a;
-                        b = (byte)((o + l <= r || f == 0 ? f * j + b * k : e * (o + l - r) / f + f * j + b * k + 255) >> 8);
-                        c = (byte)((p + m <= r || g == 0 ? g * j + c * k : e * (p + m - r) / g + g * j + c * k + 255) >> 8);
-                        d = (byte)((q + n <= r || h == 0 ? h * j + d * k : e * (q + n - r) / h + h * j + d * k + 255) >> 8);
+                        b = (byte)((o + l <= r || f == 0 ? f * j + b * k : System.Math.Min(e * (o + l - r) / f + f * j + b * k + 255, 0xffff)) >> 8);
+                        c = (byte)((p + m <= r || g == 0 ? g * j + c * k : System.Math.Min(e * (p + m - r) / g + g * j + c * k + 255, 0xffff)) >> 8);
+                        d = (byte)((q + n <= r || h == 0 ? h * j + d * k : System.Math.Min(e * (q + n - r) / h + h * j + d * k + 255, 0xffff)) >> 8);
                         a = (byte)(e + a - (e * a + 255 >> 8));
                         generator[currentManager + i] = (a << 24) + (b << 16) + (c << 8) + d;
                     }
@@ -165,9 +165,9 @@ namespace SeldaZo {
                             int p = g * a;
                             int q = h * a;
                             int r = e * a;
-                            b = (byte)((o + l <= r || f == 0 ? f * j + b * k : e * (o + l - r) / f + f * j + b * k + 255) >> 8);
-                            c = (byte)((p + m <= r || g == 0 ? g * j + c * k : e * (p + m - r) / g + g * j + c * k + 255) >> 8);
-                            d = (byte)((q + n <= r || h == 0 ? h * j + d * k : e * (q + n - r) / h + h * j + d * k + 255) >> 8);
+                            b = (byte)((o + l <= r || f == 0 ? f * j + b * k : System.Math.Min(e * (o + l - r) / f + f * j + b * k + 255, 0xffff)) >> 8);
+                            c = (byte)((p + m <= r || g == 0 ? g * j + c * k : System.Math.Min(e * (p + m - r) / g + g * j + c * k + 255, 0xffff)) >> 8);
+                            d = (byte)((q + n <= r || h == 0 ? h * j + d * k : System.Math.Min(e * (q + n - r) / h + h * j + d * k + 255, 0xffff)) >> 8);
                             a = (byte)(e + a - (e * a + 255 >> 8));
                             generator[currentManager + 4 * i] = b;
                             generator[currentManager + 4 * i + 1] = c;
@@ -206,9 +206,9 @@ namespace SeldaZo {
                         int p = g * a;
                         int q = h * a;
                         int r = e * a;
-                        b = (byte)((o + l <= r || f == 0 ? f * j + b * k : e * (o + l - r) / f + f * j + b * k + 255) >> 8);
-                        c = (byte)((p + m <= r || g == 0 ? g * j + c * k : e * (p + m - r) / g + g * j + c * k + 255) >> 8);
-                        d = (byte)((q + n <= r || h == 0 ? h * j + d * k : e * (q + n - r) / h + h * j + d * k + 255) >> 8);
+                        b = (byte)((o + l <= r || f == 0 ? f * j + b * k : System.Math.Min(e * (o + l - r) / f + f * j + b * k + 255, 0xffff)) >> 8);
+                        c = (byte)((p + m <= r || g == 0 ? g * j + c * k : System.Math.Min(e * (p + m - r) / g + g * j + c * k + 255, 0xffff)) >> 8);
+                        d = (byte)((q + n <= r || h == 0 ? h * j + d * k : System.Math.Min(e * (q + n - r) / h + h * j + d * k + 255, 0xffff)) >> 8);
                         a = (byte)(e + a - (e * a + 255 >> 8));
                         generator[currentManager + 4 * i] = b;
                         generator[currentManager + 4 * i + 1] = c;
@@ -389,7 +389,7 @@ namespace SeldaZo {
                             int h = b * c;
                             int i = d * a;
                             int j = c * a;
-                            b = (byte)((i + h <= j || d == 0 ? d * f + b * g : c * (i + h - j) / d + d * f + b * g + 255) >> 8);
+                            b = (byte)((i + h <= j || d == 0 ? d * f + b * g : System.Math.Min(c * (i + h - j) / d + d * f + b * g + 255, 0xffff)) >> 8);
                             a = (byte)(c + a - (c * a + 255 >> 8));
                             generator[currentManager + 2 * e] = b;
                             generator[currentManager + 2 * e + 1] = a;
@@ -421,7 +421,7 @@ namespace SeldaZo {
                         int h = b * c;
                         int i = d * a;
                         int j = c * a;
-                        b = (byte)((i + h <= j || d == 0 ? d * f + b * g : c * (i + h - j) / d + d * f + b * g + 255) >> 8);
+                        b = (byte)((i + h <= j || d == 0 ? d * f + b * g : System.Math.Min(c * (i + h - j) / d + d * f + b * g + 255, 0xffff)) >> 8);
                         a = (byte)(c + a - (c * a + 255 >> 8));
                         generator[currentManager + 2 * e] = b;
                         generator[currentManager + 2 * e + 1] = a;
