@@ -68,9 +68,9 @@ namespace SeldaZo
                         // * (excess) / src plus a +255 bias is added before the shift. The cast to
                         // byte keeps only the low 8 bits of the shifted sum. All products stay in
                         // int, because 255 * 255 fits easily.
-                        currentColorR = (byte)((kColorR == 0 || weightedR + scaledR <= alphaProduct ? kColorR * inverseDestAlpha + currentColorR * inverseSourceAlpha : kColorA * (weightedR + scaledR - alphaProduct) / kColorR + kColorR * inverseDestAlpha + currentColorR * inverseSourceAlpha + 255) >> 8);
-                        currentColorG = (byte)((kColorG == 0 || weightedG + scaledG <= alphaProduct ? kColorG * inverseDestAlpha + currentColorG * inverseSourceAlpha : kColorA * (weightedG + scaledG - alphaProduct) / kColorG + kColorG * inverseDestAlpha + currentColorG * inverseSourceAlpha + 255) >> 8);
-                        currentColorB = (byte)((kColorB == 0 || weightedB + scaledB <= alphaProduct ? kColorB * inverseDestAlpha + currentColorB * inverseSourceAlpha : kColorA * (weightedB + scaledB - alphaProduct) / kColorB + kColorB * inverseDestAlpha + currentColorB * inverseSourceAlpha + 255) >> 8);
+                        currentColorR = (byte)((kColorR == 0 || weightedR + scaledR <= alphaProduct ? kColorR * inverseDestAlpha + currentColorR * inverseSourceAlpha : System.Math.Min(kColorA * (weightedR + scaledR - alphaProduct) / kColorR + kColorR * inverseDestAlpha + currentColorR * inverseSourceAlpha + 255, 0xffff)) >> 8);
+                        currentColorG = (byte)((kColorG == 0 || weightedG + scaledG <= alphaProduct ? kColorG * inverseDestAlpha + currentColorG * inverseSourceAlpha : System.Math.Min(kColorA * (weightedG + scaledG - alphaProduct) / kColorG + kColorG * inverseDestAlpha + currentColorG * inverseSourceAlpha + 255, 0xffff)) >> 8);
+                        currentColorB = (byte)((kColorB == 0 || weightedB + scaledB <= alphaProduct ? kColorB * inverseDestAlpha + currentColorB * inverseSourceAlpha : System.Math.Min(kColorA * (weightedB + scaledB - alphaProduct) / kColorB + kColorB * inverseDestAlpha + currentColorB * inverseSourceAlpha + 255, 0xffff)) >> 8);
                         // New alpha is As + Ad - As * Ad / 255, rounded up the same way as the
                         // mask scaling. For example, As = 100 and Ad = 200 give 300 - ((20000 +
                         // 255) >> 8) = 300 - 79 = 221. This must run after the channels, because
@@ -126,9 +126,9 @@ namespace SeldaZo
                         int weightedG = kColorG * kBackgroundColor;
                         int weightedB = kColorB * kBackgroundColor;
                         int alphaProduct = kColorA * kBackgroundColor;
-                        currentColorR = (byte)((kColorR == 0 || weightedR + scaledR <= alphaProduct ? kColorR * inverseDestAlpha + currentColorR * inverseSourceAlpha : kColorA * (weightedR + scaledR - alphaProduct) / kColorR + kColorR * inverseDestAlpha + currentColorR * inverseSourceAlpha + 255) >> 8);
-                        currentColorG = (byte)((kColorG == 0 || weightedG + scaledG <= alphaProduct ? kColorG * inverseDestAlpha + currentColorG * inverseSourceAlpha : kColorA * (weightedG + scaledG - alphaProduct) / kColorG + kColorG * inverseDestAlpha + currentColorG * inverseSourceAlpha + 255) >> 8);
-                        currentColorB = (byte)((kColorB == 0 || weightedB + scaledB <= alphaProduct ? kColorB * inverseDestAlpha + currentColorB * inverseSourceAlpha : kColorA * (weightedB + scaledB - alphaProduct) / kColorB + kColorB * inverseDestAlpha + currentColorB * inverseSourceAlpha + 255) >> 8);
+                        currentColorR = (byte)((kColorR == 0 || weightedR + scaledR <= alphaProduct ? kColorR * inverseDestAlpha + currentColorR * inverseSourceAlpha : System.Math.Min(kColorA * (weightedR + scaledR - alphaProduct) / kColorR + kColorR * inverseDestAlpha + currentColorR * inverseSourceAlpha + 255, 0xffff)) >> 8);
+                        currentColorG = (byte)((kColorG == 0 || weightedG + scaledG <= alphaProduct ? kColorG * inverseDestAlpha + currentColorG * inverseSourceAlpha : System.Math.Min(kColorA * (weightedG + scaledG - alphaProduct) / kColorG + kColorG * inverseDestAlpha + currentColorG * inverseSourceAlpha + 255, 0xffff)) >> 8);
+                        currentColorB = (byte)((kColorB == 0 || weightedB + scaledB <= alphaProduct ? kColorB * inverseDestAlpha + currentColorB * inverseSourceAlpha : System.Math.Min(kColorA * (weightedB + scaledB - alphaProduct) / kColorB + kColorB * inverseDestAlpha + currentColorB * inverseSourceAlpha + 255, 0xffff)) >> 8);
                         kBackgroundColor = (byte)(kColorA + kBackgroundColor - (kColorA * kBackgroundColor + 255 >> 8));
                         destination[destinationOffset + i] = (kBackgroundColor << 24) + (currentColorR << 16) + (currentColorG << 8) + currentColorB;
                     }
@@ -180,9 +180,9 @@ namespace SeldaZo
                         int weightedG = kColorG * kBackgroundColor;
                         int weightedB = kColorB * kBackgroundColor;
                         int alphaProduct = kColorA * kBackgroundColor;
-                        currentColorR = (byte)((kColorR == 0 || weightedR + scaledR <= alphaProduct ? kColorR * inverseDestAlpha + currentColorR * inverseSourceAlpha : kColorA * (weightedR + scaledR - alphaProduct) / kColorR + kColorR * inverseDestAlpha + currentColorR * inverseSourceAlpha + 255) >> 8);
-                        currentColorG = (byte)((kColorG == 0 || weightedG + scaledG <= alphaProduct ? kColorG * inverseDestAlpha + currentColorG * inverseSourceAlpha : kColorA * (weightedG + scaledG - alphaProduct) / kColorG + kColorG * inverseDestAlpha + currentColorG * inverseSourceAlpha + 255) >> 8);
-                        currentColorB = (byte)((kColorB == 0 || weightedB + scaledB <= alphaProduct ? kColorB * inverseDestAlpha + currentColorB * inverseSourceAlpha : kColorA * (weightedB + scaledB - alphaProduct) / kColorB + kColorB * inverseDestAlpha + currentColorB * inverseSourceAlpha + 255) >> 8);
+                        currentColorR = (byte)((kColorR == 0 || weightedR + scaledR <= alphaProduct ? kColorR * inverseDestAlpha + currentColorR * inverseSourceAlpha : System.Math.Min(kColorA * (weightedR + scaledR - alphaProduct) / kColorR + kColorR * inverseDestAlpha + currentColorR * inverseSourceAlpha + 255, 0xffff)) >> 8);
+                        currentColorG = (byte)((kColorG == 0 || weightedG + scaledG <= alphaProduct ? kColorG * inverseDestAlpha + currentColorG * inverseSourceAlpha : System.Math.Min(kColorA * (weightedG + scaledG - alphaProduct) / kColorG + kColorG * inverseDestAlpha + currentColorG * inverseSourceAlpha + 255, 0xffff)) >> 8);
+                        currentColorB = (byte)((kColorB == 0 || weightedB + scaledB <= alphaProduct ? kColorB * inverseDestAlpha + currentColorB * inverseSourceAlpha : System.Math.Min(kColorA * (weightedB + scaledB - alphaProduct) / kColorB + kColorB * inverseDestAlpha + currentColorB * inverseSourceAlpha + 255, 0xffff)) >> 8);
                         kBackgroundColor = (byte)(kColorA + kBackgroundColor - (kColorA * kBackgroundColor + 255 >> 8));
                         destination[destinationOffset + 4 * i] = currentColorR;
                         destination[destinationOffset + 4 * i + 1] = currentColorG;
@@ -235,9 +235,9 @@ namespace SeldaZo
                         int weightedG = kColorG * kBackgroundColor;
                         int weightedB = kColorB * kBackgroundColor;
                         int alphaProduct = kColorA * kBackgroundColor;
-                        currentColorR = (byte)((kColorR == 0 || weightedR + scaledR <= alphaProduct ? kColorR * inverseDestAlpha + currentColorR * inverseSourceAlpha : kColorA * (weightedR + scaledR - alphaProduct) / kColorR + kColorR * inverseDestAlpha + currentColorR * inverseSourceAlpha + 255) >> 8);
-                        currentColorG = (byte)((kColorG == 0 || weightedG + scaledG <= alphaProduct ? kColorG * inverseDestAlpha + currentColorG * inverseSourceAlpha : kColorA * (weightedG + scaledG - alphaProduct) / kColorG + kColorG * inverseDestAlpha + currentColorG * inverseSourceAlpha + 255) >> 8);
-                        currentColorB = (byte)((kColorB == 0 || weightedB + scaledB <= alphaProduct ? kColorB * inverseDestAlpha + currentColorB * inverseSourceAlpha : kColorA * (weightedB + scaledB - alphaProduct) / kColorB + kColorB * inverseDestAlpha + currentColorB * inverseSourceAlpha + 255) >> 8);
+                        currentColorR = (byte)((kColorR == 0 || weightedR + scaledR <= alphaProduct ? kColorR * inverseDestAlpha + currentColorR * inverseSourceAlpha : System.Math.Min(kColorA * (weightedR + scaledR - alphaProduct) / kColorR + kColorR * inverseDestAlpha + currentColorR * inverseSourceAlpha + 255, 0xffff)) >> 8);
+                        currentColorG = (byte)((kColorG == 0 || weightedG + scaledG <= alphaProduct ? kColorG * inverseDestAlpha + currentColorG * inverseSourceAlpha : System.Math.Min(kColorA * (weightedG + scaledG - alphaProduct) / kColorG + kColorG * inverseDestAlpha + currentColorG * inverseSourceAlpha + 255, 0xffff)) >> 8);
+                        currentColorB = (byte)((kColorB == 0 || weightedB + scaledB <= alphaProduct ? kColorB * inverseDestAlpha + currentColorB * inverseSourceAlpha : System.Math.Min(kColorA * (weightedB + scaledB - alphaProduct) / kColorB + kColorB * inverseDestAlpha + currentColorB * inverseSourceAlpha + 255, 0xffff)) >> 8);
                         kBackgroundColor = (byte)(kColorA + kBackgroundColor - (kColorA * kBackgroundColor + 255 >> 8));
                         destination[destinationOffset + 4 * i] = currentColorR;
                         destination[destinationOffset + 4 * i + 1] = currentColorG;
@@ -486,7 +486,7 @@ namespace SeldaZo
                         int scaledGray = currentGray * kColorA;
                         int weightedGray = kColorGray * kBackgroundColor;
                         int alphaProduct = kColorA * kBackgroundColor;
-                        currentGray = (byte)((kColorGray == 0 || weightedGray + scaledGray <= alphaProduct ? kColorGray * inverseDestAlpha + currentGray * inverseSourceAlpha : kColorA * (weightedGray + scaledGray - alphaProduct) / kColorGray + kColorGray * inverseDestAlpha + currentGray * inverseSourceAlpha + 255) >> 8);
+                        currentGray = (byte)((kColorGray == 0 || weightedGray + scaledGray <= alphaProduct ? kColorGray * inverseDestAlpha + currentGray * inverseSourceAlpha : System.Math.Min(kColorA * (weightedGray + scaledGray - alphaProduct) / kColorGray + kColorGray * inverseDestAlpha + currentGray * inverseSourceAlpha + 255, 0xffff)) >> 8);
                         // Computed after the gray value because the gray blend needs the old
                         // destination alpha. For example, As = 255 and Ad = 0 give 255 + 0 - ((0 +
                         // 255) >> 8) = 254.
@@ -533,7 +533,7 @@ namespace SeldaZo
                         int scaledGray = currentGray * kColorA;
                         int weightedGray = kColorGray * kBackgroundColor;
                         int alphaProduct = kColorA * kBackgroundColor;
-                        currentGray = (byte)((kColorGray == 0 || weightedGray + scaledGray <= alphaProduct ? kColorGray * inverseDestAlpha + currentGray * inverseSourceAlpha : kColorA * (weightedGray + scaledGray - alphaProduct) / kColorGray + kColorGray * inverseDestAlpha + currentGray * inverseSourceAlpha + 255) >> 8);
+                        currentGray = (byte)((kColorGray == 0 || weightedGray + scaledGray <= alphaProduct ? kColorGray * inverseDestAlpha + currentGray * inverseSourceAlpha : System.Math.Min(kColorA * (weightedGray + scaledGray - alphaProduct) / kColorGray + kColorGray * inverseDestAlpha + currentGray * inverseSourceAlpha + 255, 0xffff)) >> 8);
                         kBackgroundColor = (byte)(kColorA + kBackgroundColor - (kColorA * kBackgroundColor + 255 >> 8));
                         destination[destinationOffset + 2 * i] = currentGray;
                         destination[destinationOffset + 2 * i + 1] = kBackgroundColor;
