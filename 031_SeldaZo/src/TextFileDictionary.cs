@@ -63,9 +63,9 @@ namespace SeldaZo
 						// non-overlapping terms remain. Otherwise the excess is scaled by Sa / Sc.
 						// The division by the source channel is reached only when that sum is
 						// above Sa*Da.
-						pin = (byte)((error + state <= repeat ? file * parent + pin * item : search * (error + state - repeat) / file + file * parent + pin * item + 255) >> 8);
-						inner = (byte)((count + root <= repeat ? name * parent + inner * item : search * (count + root - repeat) / name + name * parent + inner * item + 255) >> 8);
-						check = (byte)((length + lockValue <= repeat ? stringValue * parent + check * item : search * (length + lockValue - repeat) / stringValue + stringValue * parent + check * item + 255) >> 8);
+						pin = (byte)((file == 0 || error + state <= repeat ? file * parent + pin * item : System.Math.Min(search * (error + state - repeat) / file + file * parent + pin * item + 255, 0xffff)) >> 8);
+						inner = (byte)((name == 0 || count + root <= repeat ? name * parent + inner * item : System.Math.Min(search * (count + root - repeat) / name + name * parent + inner * item + 255, 0xffff)) >> 8);
+						check = (byte)((stringValue == 0 || length + lockValue <= repeat ? stringValue * parent + check * item : System.Math.Min(search * (length + lockValue - repeat) / stringValue + stringValue * parent + check * item + 255, 0xffff)) >> 8);
 						// Result alpha is Sa + Da - Sa*Da with rounding. For example, 128 and 128
 						// give 256 - ((16384 + 255) >> 8) = 256 - 64 = 192.
 						buttonHandler = (byte)((search + buttonHandler - ((search * buttonHandler + 255) >> 8)));
@@ -123,9 +123,9 @@ namespace SeldaZo
 
 						int repeat = search * buttonHandler;
 
-						pin = (byte)((error + state <= repeat ? file * parent + pin * item : search * (error + state - repeat) / file + file * parent + pin * item + 255) >> 8);
-						inner = (byte)((count + root <= repeat ? name * parent + inner * item : search * (count + root - repeat) / name + name * parent + inner * item + 255) >> 8);
-						check = (byte)((length + lockValue <= repeat ? stringValue * parent + check * item : search * (length + lockValue - repeat) / stringValue + stringValue * parent + check * item + 255) >> 8);
+						pin = (byte)((file == 0 || error + state <= repeat ? file * parent + pin * item : System.Math.Min(search * (error + state - repeat) / file + file * parent + pin * item + 255, 0xffff)) >> 8);
+						inner = (byte)((name == 0 || count + root <= repeat ? name * parent + inner * item : System.Math.Min(search * (count + root - repeat) / name + name * parent + inner * item + 255, 0xffff)) >> 8);
+						check = (byte)((stringValue == 0 || length + lockValue <= repeat ? stringValue * parent + check * item : System.Math.Min(search * (length + lockValue - repeat) / stringValue + stringValue * parent + check * item + 255, 0xffff)) >> 8);
 						buttonHandler = (byte)((search + buttonHandler - ((search * buttonHandler + 255) >> 8)));
 
 						valuesEnabled[optionsCollection + counter] = (buttonHandler << 24) + (pin << 16) + (inner << 8) + check;
@@ -177,9 +177,9 @@ namespace SeldaZo
 
 						int repeat = search * buttonHandler;
 
-						pin = (byte)((error + state <= repeat ? file * parent + pin * item : search * (error + state - repeat) / file + file * parent + pin * item + 255) >> 8);
-						inner = (byte)((count + root <= repeat ? name * parent + inner * item : search * (count + root - repeat) / name + name * parent + inner * item + 255) >> 8);
-						check = (byte)((length + lockValue <= repeat ? stringValue * parent + check * item : search * (length + lockValue - repeat) / stringValue + stringValue * parent + check * item + 255) >> 8);
+						pin = (byte)((file == 0 || error + state <= repeat ? file * parent + pin * item : System.Math.Min(search * (error + state - repeat) / file + file * parent + pin * item + 255, 0xffff)) >> 8);
+						inner = (byte)((name == 0 || count + root <= repeat ? name * parent + inner * item : System.Math.Min(search * (count + root - repeat) / name + name * parent + inner * item + 255, 0xffff)) >> 8);
+						check = (byte)((stringValue == 0 || length + lockValue <= repeat ? stringValue * parent + check * item : System.Math.Min(search * (length + lockValue - repeat) / stringValue + stringValue * parent + check * item + 255, 0xffff)) >> 8);
 						buttonHandler = (byte)((search + buttonHandler - ((search * buttonHandler + 255) >> 8)));
 
 						valuesEnabled[optionsCollection + (4 * counter)] = pin;
@@ -232,9 +232,9 @@ namespace SeldaZo
 
 						int repeat = search * buttonHandler;
 
-						pin = (byte)((error + state <= repeat ? file * parent + pin * item : search * (error + state - repeat) / file + file * parent + pin * item + 255) >> 8);
-						inner = (byte)((count + root <= repeat ? name * parent + inner * item : search * (count + root - repeat) / name + name * parent + inner * item + 255) >> 8);
-						check = (byte)((length + lockValue <= repeat ? stringValue * parent + check * item : search * (length + lockValue - repeat) / stringValue + stringValue * parent + check * item + 255) >> 8);
+						pin = (byte)((file == 0 || error + state <= repeat ? file * parent + pin * item : System.Math.Min(search * (error + state - repeat) / file + file * parent + pin * item + 255, 0xffff)) >> 8);
+						inner = (byte)((name == 0 || count + root <= repeat ? name * parent + inner * item : System.Math.Min(search * (count + root - repeat) / name + name * parent + inner * item + 255, 0xffff)) >> 8);
+						check = (byte)((stringValue == 0 || length + lockValue <= repeat ? stringValue * parent + check * item : System.Math.Min(search * (length + lockValue - repeat) / stringValue + stringValue * parent + check * item + 255, 0xffff)) >> 8);
 						buttonHandler = (byte)((search + buttonHandler - ((search * buttonHandler + 255) >> 8)));
 
 						valuesEnabled[optionsCollection + (4 * counter)] = pin;
@@ -481,7 +481,7 @@ namespace SeldaZo
 
 						// The destination alpha pin must stay unchanged until this line and the
 						// alpha line after it, because both read the old value.
-						buttonHandler = (byte)((root + state <= lockValue ? name * stringValue + buttonHandler * check : search * (root + state - lockValue) / name + name * stringValue + buttonHandler * check + 255) >> 8);
+						buttonHandler = (byte)((name == 0 || root + state <= lockValue ? name * stringValue + buttonHandler * check : System.Math.Min(search * (root + state - lockValue) / name + name * stringValue + buttonHandler * check + 255, 0xffff)) >> 8);
 
 						file = (byte)(search + pin - ((search * pin + 255) >> 8));
 
@@ -527,7 +527,7 @@ namespace SeldaZo
 						int root = name * buttonHandler;
 						int lockValue = search * buttonHandler;
 
-						pin = (byte)((root + state <= lockValue ? name * stringValue + pin * check : search * (root + state - lockValue) / name + name * stringValue + pin * check + 255) >> 8);
+						pin = (byte)((name == 0 || root + state <= lockValue ? name * stringValue + pin * check : System.Math.Min(search * (root + state - lockValue) / name + name * stringValue + pin * check + 255, 0xffff)) >> 8);
 						// Alpha is updated after the gray result, because that result needs the
 						// old destination alpha.
 						buttonHandler = (byte)(search + buttonHandler - ((search * buttonHandler + 255) >> 8));
