@@ -137,21 +137,20 @@ namespace SeldaZo
                         // Colour-dodge test: fg + bg <= ba2 means red_c*alpha_s + red_o*alpha_c <=
                         // alpha_c*alpha_s. When it holds, the result is only the two "uncovered"
                         // terms. Otherwise the dodge term alpha_c*(fg+bg-ba2)/red_c is added.
-                        // red_c is never 0 here: with red_c = 0 the left side is red_o*alpha_c,
-                        // which is at most alpha_c*alpha_s only if red_o <= alpha_s, as
-                        // premultiplied data keeps it. If the buffer breaks that rule, this
-                        // divides by zero.
-                        red_o = (byte)((fg + bg <= ba2
+                        // red_c is never 0 here: with red_c = 0 the test alone holds only if
+                        // red_o <= alpha_s, so a zero red_c takes the first branch, and the sum is
+                        // capped at 0xFFFF.
+                        red_o = (byte)((red_c == 0 || fg + bg <= ba2
                                 ? (red_c * tmpByte) + (red_o * br)
-                                : (alpha_c * (fg + bg - ba2) / red_c) + (red_c * tmpByte) + (red_o * br) + 255) >> 8);
+                                : System.Math.Min((alpha_c * (fg + bg - ba2) / red_c) + (red_c * tmpByte) + (red_o * br) + 255, 0xffff)) >> 8);
 
-                        green_o = (byte)((fb + bb <= ba2
+                        green_o = (byte)((green_c == 0 || fb + bb <= ba2
                                 ? (green_c * tmpByte) + (green_o * br)
-                                : (alpha_c * (fb + bb - ba2) / green_c) + (green_c * tmpByte) + (green_o * br) + 255) >> 8);
+                                : System.Math.Min((alpha_c * (fb + bb - ba2) / green_c) + (green_c * tmpByte) + (green_o * br) + 255, 0xffff)) >> 8);
 
-                        blue_o = (byte)((fba + bba <= ba2
+                        blue_o = (byte)((blue_c == 0 || fba + bba <= ba2
                                 ? (blue_c * tmpByte) + (blue_o * br)
-                                : (alpha_c * (fba + bba - ba2) / blue_c) + (blue_c * tmpByte) + (blue_o * br) + 255) >> 8);
+                                : System.Math.Min((alpha_c * (fba + bba - ba2) / blue_c) + (blue_c * tmpByte) + (blue_o * br) + 255, 0xffff)) >> 8);
 
                         // Union alpha a + b - a*b/255, rounded up by +255. For a = 255 and any b
                         // it gives 255, and for b = 0 it gives a, so the result stays within a
@@ -217,17 +216,17 @@ namespace SeldaZo
 
                         int ba = alpha_c * alpha_s;
 
-                        red_o = (byte)((fg + bg <= ba
+                        red_o = (byte)((red1_c == 0 || fg + bg <= ba
                                 ? (red1_c * tmpByte) + (red_o * br)
-                                : (alpha_c * (fg + bg - ba) / red1_c) + (red1_c * tmpByte) + (red_o * br) + 255) >> 8);
+                                : System.Math.Min((alpha_c * (fg + bg - ba) / red1_c) + (red1_c * tmpByte) + (red_o * br) + 255, 0xffff)) >> 8);
 
-                        green_o = (byte)((fb + bb <= ba
+                        green_o = (byte)((green1_c == 0 || fb + bb <= ba
                                 ? (green1_c * tmpByte) + (green_o * br)
-                                : (alpha_c * (fb + bb - ba) / green1_c) + (green1_c * tmpByte) + (green_o * br) + 255) >> 8);
+                                : System.Math.Min((alpha_c * (fb + bb - ba) / green1_c) + (green1_c * tmpByte) + (green_o * br) + 255, 0xffff)) >> 8);
 
-                        blue_o = (byte)((fba + bba <= ba
+                        blue_o = (byte)((blue1_c == 0 || fba + bba <= ba
                                 ? (blue1_c * tmpByte) + (blue_o * br)
-                                : (alpha_c * (fba + bba - ba) / blue1_c) + (blue1_c * tmpByte) + (blue_o * br) + 255) >> 8);
+                                : System.Math.Min((alpha_c * (fba + bba - ba) / blue1_c) + (blue1_c * tmpByte) + (blue_o * br) + 255, 0xffff)) >> 8);
 
                         alpha_s = (byte)(alpha_c + alpha_s - (((alpha_c * alpha_s) + 255) >> 8));
                         addressDisposed[parentSession + index] = (alpha_s << 24) + (red_o << 16) + (green_o << 8) + blue_o;
@@ -286,17 +285,17 @@ namespace SeldaZo
 
                         int ba2 = alpha_c * alpha_s;
 
-                        red_o = (byte)((fg + bg <= ba2
+                        red_o = (byte)((red_c == 0 || fg + bg <= ba2
                                 ? (red_c * tmpByte) + (red_o * br)
-                                : (alpha_c * (fg + bg - ba2) / red_c) + (red_c * tmpByte) + (red_o * br) + 255) >> 8);
+                                : System.Math.Min((alpha_c * (fg + bg - ba2) / red_c) + (red_c * tmpByte) + (red_o * br) + 255, 0xffff)) >> 8);
 
-                        green_o = (byte)((fb + bb <= ba2
+                        green_o = (byte)((green_c == 0 || fb + bb <= ba2
                                 ? (green_c * tmpByte) + (green_o * br)
-                                : (alpha_c * (fb + bb - ba2) / green_c) + (green_c * tmpByte) + (green_o * br) + 255) >> 8);
+                                : System.Math.Min((alpha_c * (fb + bb - ba2) / green_c) + (green_c * tmpByte) + (green_o * br) + 255, 0xffff)) >> 8);
 
-                        blue_o = (byte)((fba + bba <= ba2
+                        blue_o = (byte)((blue_c == 0 || fba + bba <= ba2
                                 ? (blue_c * tmpByte) + (blue_o * br)
-                                : (alpha_c * (fba + bba - ba2) / blue_c) + (blue_c * tmpByte) + (blue_o * br) + 255) >> 8);
+                                : System.Math.Min((alpha_c * (fba + bba - ba2) / blue_c) + (blue_c * tmpByte) + (blue_o * br) + 255, 0xffff)) >> 8);
 
                         alpha_s = (byte)(alpha_c + alpha_s - (((alpha_c * alpha_s) + 255) >> 8));
 
@@ -356,17 +355,17 @@ namespace SeldaZo
 
                         int ba = alpha_c * alpha_s;
 
-                        red_o = (byte)((fg + bg <= ba
+                        red_o = (byte)((red1_c == 0 || fg + bg <= ba
                                 ? (red1_c * tmpByte) + (red_o * br)
-                                : (alpha_c * (fg + bg - ba) / red1_c) + (red1_c * tmpByte) + (red_o * br) + 255) >> 8);
+                                : System.Math.Min((alpha_c * (fg + bg - ba) / red1_c) + (red1_c * tmpByte) + (red_o * br) + 255, 0xffff)) >> 8);
 
-                        green_o = (byte)((fb + bb <= ba
+                        green_o = (byte)((green1_c == 0 || fb + bb <= ba
                                 ? (green1_c * tmpByte) + (green_o * br)
-                                : (alpha_c * (fb + bb - ba) / green1_c) + (green1_c * tmpByte) + (green_o * br) + 255) >> 8);
+                                : System.Math.Min((alpha_c * (fb + bb - ba) / green1_c) + (green1_c * tmpByte) + (green_o * br) + 255, 0xffff)) >> 8);
 
-                        blue_o = (byte)((fba + bba <= ba
+                        blue_o = (byte)((blue1_c == 0 || fba + bba <= ba
                                 ? (blue1_c * tmpByte) + (blue_o * br)
-                                : (alpha_c * (fba + bba - ba) / blue1_c) + (blue1_c * tmpByte) + (blue_o * br) + 255) >> 8);
+                                : System.Math.Min((alpha_c * (fba + bba - ba) / blue1_c) + (blue1_c * tmpByte) + (blue_o * br) + 255, 0xffff)) >> 8);
 
                         alpha_s = (byte)(alpha_c + alpha_s - (((alpha_c * alpha_s) + 255) >> 8));
 
@@ -660,9 +659,9 @@ namespace SeldaZo
 
                         int ba = alpha_c * alpha_s;
 
-                        color_o = (byte)((fg + bg <= ba
+                        color_o = (byte)((color_c == 0 || fg + bg <= ba
                                 ? (color_c * tmpByte1) + (color_o * br)
-                                : (alpha_c * (fg + bg - ba) / color_c) + (color_c * tmpByte1) + (color_o * br) + 255) >> 8);
+                                : System.Math.Min((alpha_c * (fg + bg - ba) / color_c) + (color_c * tmpByte1) + (color_o * br) + 255, 0xffff)) >> 8);
 
                         alpha_s = (byte)(alpha_c + alpha_s - (((alpha_c * alpha_s) + 255) >> 8));
 
@@ -711,9 +710,9 @@ namespace SeldaZo
 
                         int ba = alpha_c * alpha_s;
 
-                        color_o = (byte)((fg + bg <= ba
+                        color_o = (byte)((color1_c == 0 || fg + bg <= ba
                                 ? (color1_c * tmpByte1) + (color_o * br)
-                                : (alpha_c * (fg + bg - ba) / color1_c) + (color1_c * tmpByte1) + (color_o * br) + 255) >> 8);
+                                : System.Math.Min((alpha_c * (fg + bg - ba) / color1_c) + (color1_c * tmpByte1) + (color_o * br) + 255, 0xffff)) >> 8);
 
                         alpha_s = (byte)(alpha_c + alpha_s - (((alpha_c * alpha_s) + 255) >> 8));
 
