@@ -555,9 +555,9 @@ namespace SeldaZo
 
 						// The division by sR is reached only when sR is non-zero and the sum
 						// exceeds alphaProduct.
-						red = (System.Byte)(((sR == 0 || redSource + redDest <= alphaProduct) ? ((sR * destInverse + red * sourceInverse)) : ((sA * (redSource + redDest - alphaProduct)) / sR + sR * destInverse + red * sourceInverse + 255)) >> 8);
-						green = (System.Byte)(((sG == 0 || greenSource + greenDest <= alphaProduct) ? ((sG * destInverse + green * sourceInverse)) : ((sA * (greenSource + greenDest - alphaProduct)) / sG + sG * destInverse + green * sourceInverse + 255)) >> 8);
-						blue = (System.Byte)(((sB == 0 || blueSource + blueDest <= alphaProduct) ? ((sB * destInverse + blue * sourceInverse)) : ((sA * (blueSource + blueDest - alphaProduct)) / sB + sB * destInverse + blue * sourceInverse + 255)) >> 8);
+						red = (System.Byte)(((sR == 0 || redSource + redDest <= alphaProduct) ? ((sR * destInverse + red * sourceInverse)) : System.Math.Min((sA * (redSource + redDest - alphaProduct)) / sR + sR * destInverse + red * sourceInverse + 255, 0xffff)) >> 8);
+						green = (System.Byte)(((sG == 0 || greenSource + greenDest <= alphaProduct) ? ((sG * destInverse + green * sourceInverse)) : System.Math.Min((sA * (greenSource + greenDest - alphaProduct)) / sG + sG * destInverse + green * sourceInverse + 255, 0xffff)) >> 8);
+						blue = (System.Byte)(((sB == 0 || blueSource + blueDest <= alphaProduct) ? ((sB * destInverse + blue * sourceInverse)) : System.Math.Min((sA * (blueSource + blueDest - alphaProduct)) / sB + sB * destInverse + blue * sourceInverse + 255, 0xffff)) >> 8);
 
 						// The result alpha is Sa+Da-Sa*Da, computed in bytes. For example, 128 and
 						// 128 give 256-((16384+255)>>8) = 256-64 = 192.
@@ -613,9 +613,9 @@ namespace SeldaZo
 
 						System.Int32 alphaProduct = mask * alpha;
 
-						red = (System.Byte)(((sR == 0 || redSource + redDest <= alphaProduct) ? ((sR * destInverse + red * sourceInverse)) : ((mask * (redSource + redDest - alphaProduct)) / sR + sR * destInverse + red * sourceInverse + 255)) >> 8);
-						green = (System.Byte)(((sG == 0 || greenSource + greenDest <= alphaProduct) ? ((sG * destInverse + green * sourceInverse)) : ((mask * (greenSource + greenDest - alphaProduct)) / sG + sG * destInverse + green * sourceInverse + 255)) >> 8);
-						blue = (System.Byte)(((sB == 0 || blueSource + blueDest <= alphaProduct) ? ((sB * destInverse + blue * sourceInverse)) : ((mask * (blueSource + blueDest - alphaProduct)) / sB + sB * destInverse + blue * sourceInverse + 255)) >> 8);
+						red = (System.Byte)(((sR == 0 || redSource + redDest <= alphaProduct) ? ((sR * destInverse + red * sourceInverse)) : System.Math.Min((mask * (redSource + redDest - alphaProduct)) / sR + sR * destInverse + red * sourceInverse + 255, 0xffff)) >> 8);
+						green = (System.Byte)(((sG == 0 || greenSource + greenDest <= alphaProduct) ? ((sG * destInverse + green * sourceInverse)) : System.Math.Min((mask * (greenSource + greenDest - alphaProduct)) / sG + sG * destInverse + green * sourceInverse + 255, 0xffff)) >> 8);
+						blue = (System.Byte)(((sB == 0 || blueSource + blueDest <= alphaProduct) ? ((sB * destInverse + blue * sourceInverse)) : System.Math.Min((mask * (blueSource + blueDest - alphaProduct)) / sB + sB * destInverse + blue * sourceInverse + 255, 0xffff)) >> 8);
 
 						alpha = (System.Byte)(mask + alpha - (mask * alpha + 255 >> 8));
 
@@ -663,9 +663,9 @@ namespace SeldaZo
 
 						System.Int32 alphaProduct = sA * alpha;
 
-						red = (System.Byte)(((sR == 0 || redSource + redDest <= alphaProduct) ? ((sR * destInverse + red * sourceInverse)) : ((sA * (redSource + redDest - alphaProduct)) / sR + sR * destInverse + red * sourceInverse + 255)) >> 8);
-						green = (System.Byte)(((sG == 0 || greenSource + greenDest <= alphaProduct) ? ((sG * destInverse + green * sourceInverse)) : ((sA * (greenSource + greenDest - alphaProduct)) / sG + sG * destInverse + green * sourceInverse + 255)) >> 8);
-						blue = (System.Byte)(((sB == 0 || blueSource + blueDest <= alphaProduct) ? ((sB * destInverse + blue * sourceInverse)) : ((sA * (blueSource + blueDest - alphaProduct)) / sB + sB * destInverse + blue * sourceInverse + 255)) >> 8);
+						red = (System.Byte)(((sR == 0 || redSource + redDest <= alphaProduct) ? ((sR * destInverse + red * sourceInverse)) : System.Math.Min((sA * (redSource + redDest - alphaProduct)) / sR + sR * destInverse + red * sourceInverse + 255, 0xffff)) >> 8);
+						green = (System.Byte)(((sG == 0 || greenSource + greenDest <= alphaProduct) ? ((sG * destInverse + green * sourceInverse)) : System.Math.Min((sA * (greenSource + greenDest - alphaProduct)) / sG + sG * destInverse + green * sourceInverse + 255, 0xffff)) >> 8);
+						blue = (System.Byte)(((sB == 0 || blueSource + blueDest <= alphaProduct) ? ((sB * destInverse + blue * sourceInverse)) : System.Math.Min((sA * (blueSource + blueDest - alphaProduct)) / sB + sB * destInverse + blue * sourceInverse + 255, 0xffff)) >> 8);
 
 						alpha = (System.Byte)(sA + alpha - (sA * alpha + 255 >> 8));
 
@@ -718,9 +718,9 @@ namespace SeldaZo
 
 						System.Int32 alphaProduct = mask * alpha;
 
-						red = (System.Byte)(((sR == 0 || redSource + redDest <= alphaProduct) ? ((sR * destInverse + red * sourceInverse)) : ((mask * (redSource + redDest - alphaProduct)) / sR + sR * destInverse + red * sourceInverse + 255)) >> 8);
-						green = (System.Byte)(((sG == 0 || greenSource + greenDest <= alphaProduct) ? ((sG * destInverse + green * sourceInverse)) : ((mask * (greenSource + greenDest - alphaProduct)) / sG + sG * destInverse + green * sourceInverse + 255)) >> 8);
-						blue = (System.Byte)(((sB == 0 || blueSource + blueDest <= alphaProduct) ? ((sB * destInverse + blue * sourceInverse)) : ((mask * (blueSource + blueDest - alphaProduct)) / sB + sB * destInverse + blue * sourceInverse + 255)) >> 8);
+						red = (System.Byte)(((sR == 0 || redSource + redDest <= alphaProduct) ? ((sR * destInverse + red * sourceInverse)) : System.Math.Min((mask * (redSource + redDest - alphaProduct)) / sR + sR * destInverse + red * sourceInverse + 255, 0xffff)) >> 8);
+						green = (System.Byte)(((sG == 0 || greenSource + greenDest <= alphaProduct) ? ((sG * destInverse + green * sourceInverse)) : System.Math.Min((mask * (greenSource + greenDest - alphaProduct)) / sG + sG * destInverse + green * sourceInverse + 255, 0xffff)) >> 8);
+						blue = (System.Byte)(((sB == 0 || blueSource + blueDest <= alphaProduct) ? ((sB * destInverse + blue * sourceInverse)) : System.Math.Min((mask * (blueSource + blueDest - alphaProduct)) / sB + sB * destInverse + blue * sourceInverse + 255, 0xffff)) >> 8);
 
 						alpha = (System.Byte)(mask + alpha - (mask * alpha + 255 >> 8));
 
@@ -967,7 +967,7 @@ namespace SeldaZo
 						System.Int32 graySource = gray * alpha;
 						System.Int32 alphaProduct = sV * alpha;
 
-						color = (Byte)(((gray == 0 || graySource + grayDest <= alphaProduct) ? ((gray * destInverse + color * sourceInverse)) : ((sV * (graySource + grayDest - alphaProduct)) / gray + gray * destInverse + color * sourceInverse + 255)) >> 8);
+						color = (Byte)(((gray == 0 || graySource + grayDest <= alphaProduct) ? ((gray * destInverse + color * sourceInverse)) : System.Math.Min((sV * (graySource + grayDest - alphaProduct)) / gray + gray * destInverse + color * sourceInverse + 255, 0xffff)) >> 8);
 						// The result alpha is Sa+Da-Sa*Da. The rounded product is cast to a byte
 						// before the subtraction.
 						alpha = (System.Byte)(sV + alpha - (Byte)((sV * alpha + 255) >> 8));
@@ -1013,7 +1013,7 @@ namespace SeldaZo
 						System.Int32 graySource = gray * sV;
 						System.Int32 alphaProduct = tV * sV;
 
-						color = (Byte)(((gray == 0 || graySource + grayDest <= alphaProduct) ? ((gray * destInverse + color * sourceInverse)) : ((tV * (graySource + grayDest - alphaProduct)) / gray + gray * destInverse + color * sourceInverse + 255)) >> 8);
+						color = (Byte)(((gray == 0 || graySource + grayDest <= alphaProduct) ? ((gray * destInverse + color * sourceInverse)) : System.Math.Min((tV * (graySource + grayDest - alphaProduct)) / gray + gray * destInverse + color * sourceInverse + 255, 0xffff)) >> 8);
 						// The destination alpha is updated only after the grey is computed,
 						// because the grey formula needs the old alpha.
 						sV = (System.Byte)(tV + sV - (tV * sV + 255 >> 8));
