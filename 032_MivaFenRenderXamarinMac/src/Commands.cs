@@ -194,9 +194,9 @@ internal class MethodSite : CommandAttribute
 					// srcAlpha*(excess)/src and a +0xff rounding bias are added first. The same
 					// three expressions recur in every overload below, so a change to one must be
 					// copied to all.
-					var pA = (byte)((((temp_r2 + temp_r1) <= temp_ta) ? ((srcRed * temp_a_invert) + (dstRed * temp_t_invert)) : ((srcAlpha * ((temp_r2 + temp_r1) - temp_ta)) / srcRed + (srcRed * temp_a_invert) + (dstRed * temp_t_invert) + 0xff)) >> 8);
-					var pB = (byte)((((temp_g2 + temp_g1) <= temp_ta) ? ((srcGreen * temp_a_invert) + (dstGreen * temp_t_invert)) : ((srcAlpha * ((temp_g2 + temp_g1) - temp_ta)) / srcGreen + (srcGreen * temp_a_invert) + (dstGreen * temp_t_invert) + 0xff)) >> 8);
-					var pC = (byte)((((temp_b2 + temp_b1) <= temp_ta) ? ((srcBlue * temp_a_invert) + (dstBlue * temp_t_invert)) : ((srcAlpha * ((temp_b2 + temp_b1) - temp_ta)) / srcBlue + (srcBlue * temp_a_invert) + (dstBlue * temp_t_invert) + 0xff)) >> 8);
+					var pA = (byte)(((srcRed == 0 || (temp_r2 + temp_r1) <= temp_ta) ? ((srcRed * temp_a_invert) + (dstRed * temp_t_invert)) : System.Math.Min((srcAlpha * ((temp_r2 + temp_r1) - temp_ta)) / srcRed + (srcRed * temp_a_invert) + (dstRed * temp_t_invert) + 0xff, 0xffff)) >> 8);
+					var pB = (byte)(((srcGreen == 0 || (temp_g2 + temp_g1) <= temp_ta) ? ((srcGreen * temp_a_invert) + (dstGreen * temp_t_invert)) : System.Math.Min((srcAlpha * ((temp_g2 + temp_g1) - temp_ta)) / srcGreen + (srcGreen * temp_a_invert) + (dstGreen * temp_t_invert) + 0xff, 0xffff)) >> 8);
+					var pC = (byte)(((srcBlue == 0 || (temp_b2 + temp_b1) <= temp_ta) ? ((srcBlue * temp_a_invert) + (dstBlue * temp_t_invert)) : System.Math.Min((srcAlpha * ((temp_b2 + temp_b1) - temp_ta)) / srcBlue + (srcBlue * temp_a_invert) + (dstBlue * temp_t_invert) + 0xff, 0xffff)) >> 8);
 					// Union of the two alphas. For example, 128 and 128 give
 					// 128+128-((16384+255)>>8) = 192.
 					var pD = (byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 0xff) >> 8));
@@ -251,9 +251,9 @@ internal class MethodSite : CommandAttribute
 
 					var temp_ta = (srcAlpha * dstAlpha);
 
-					var pA = (byte)((((temp_r2 + temp_r1) <= temp_ta) ? ((srcRed * temp_a_invert) + (dstRed * temp_t_invert)) : ((srcAlpha * ((temp_r2 + temp_r1) - temp_ta)) / srcRed + (srcRed * temp_a_invert) + (dstRed * temp_t_invert) + 0xff)) >> 8);
-					var pB = (byte)((((temp_g2 + temp_g1) <= temp_ta) ? ((srcGreen * temp_a_invert) + (dstGreen * temp_t_invert)) : ((srcAlpha * ((temp_g2 + temp_g1) - temp_ta)) / srcGreen + (srcGreen * temp_a_invert) + (dstGreen * temp_t_invert) + 0xff)) >> 8);
-					var pC = (byte)((((temp_b2 + temp_b1) <= temp_ta) ? ((srcBlue * temp_a_invert) + (dstBlue * temp_t_invert)) : ((srcAlpha * ((temp_b2 + temp_b1) - temp_ta)) / srcBlue + (srcBlue * temp_a_invert) + (dstBlue * temp_t_invert) + 0xff)) >> 8);
+					var pA = (byte)(((srcRed == 0 || (temp_r2 + temp_r1) <= temp_ta) ? ((srcRed * temp_a_invert) + (dstRed * temp_t_invert)) : System.Math.Min((srcAlpha * ((temp_r2 + temp_r1) - temp_ta)) / srcRed + (srcRed * temp_a_invert) + (dstRed * temp_t_invert) + 0xff, 0xffff)) >> 8);
+					var pB = (byte)(((srcGreen == 0 || (temp_g2 + temp_g1) <= temp_ta) ? ((srcGreen * temp_a_invert) + (dstGreen * temp_t_invert)) : System.Math.Min((srcAlpha * ((temp_g2 + temp_g1) - temp_ta)) / srcGreen + (srcGreen * temp_a_invert) + (dstGreen * temp_t_invert) + 0xff, 0xffff)) >> 8);
+					var pC = (byte)(((srcBlue == 0 || (temp_b2 + temp_b1) <= temp_ta) ? ((srcBlue * temp_a_invert) + (dstBlue * temp_t_invert)) : System.Math.Min((srcAlpha * ((temp_b2 + temp_b1) - temp_ta)) / srcBlue + (srcBlue * temp_a_invert) + (dstBlue * temp_t_invert) + 0xff, 0xffff)) >> 8);
 					var pD = (byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 0xff) >> 8));
 
 					destination[destinationOffset + i] = (pD << 24) | (pA << 16) | (pB << 8) | pC;
@@ -309,9 +309,9 @@ internal class MethodSite : CommandAttribute
 
 					var temp_ta = (srcAlpha * dstAlpha);
 
-					dstRed = (byte)((((temp_r2 + temp_r1) <= temp_ta) ? ((srcRed * temp_a_invert) + (dstRed * temp_t_invert)) : ((srcAlpha * ((temp_r2 + temp_r1) - temp_ta)) / srcRed + (srcRed * temp_a_invert) + (dstRed * temp_t_invert) + 0xff)) >> 8);
-					dstGreen = (byte)((((temp_g2 + temp_g1) <= temp_ta) ? ((srcGreen * temp_a_invert) + (dstGreen * temp_t_invert)) : ((srcAlpha * ((temp_g2 + temp_g1) - temp_ta)) / srcGreen + (srcGreen * temp_a_invert) + (dstGreen * temp_t_invert) + 0xff)) >> 8);
-					dstBlue = (byte)((((temp_b2 + temp_b1) <= temp_ta) ? ((srcBlue * temp_a_invert) + (dstBlue * temp_t_invert)) : ((srcAlpha * ((temp_b2 + temp_b1) - temp_ta)) / srcBlue + (srcBlue * temp_a_invert) + (dstBlue * temp_t_invert) + 0xff)) >> 8);
+					dstRed = (byte)(((srcRed == 0 || (temp_r2 + temp_r1) <= temp_ta) ? ((srcRed * temp_a_invert) + (dstRed * temp_t_invert)) : System.Math.Min((srcAlpha * ((temp_r2 + temp_r1) - temp_ta)) / srcRed + (srcRed * temp_a_invert) + (dstRed * temp_t_invert) + 0xff, 0xffff)) >> 8);
+					dstGreen = (byte)(((srcGreen == 0 || (temp_g2 + temp_g1) <= temp_ta) ? ((srcGreen * temp_a_invert) + (dstGreen * temp_t_invert)) : System.Math.Min((srcAlpha * ((temp_g2 + temp_g1) - temp_ta)) / srcGreen + (srcGreen * temp_a_invert) + (dstGreen * temp_t_invert) + 0xff, 0xffff)) >> 8);
+					dstBlue = (byte)(((srcBlue == 0 || (temp_b2 + temp_b1) <= temp_ta) ? ((srcBlue * temp_a_invert) + (dstBlue * temp_t_invert)) : System.Math.Min((srcAlpha * ((temp_b2 + temp_b1) - temp_ta)) / srcBlue + (srcBlue * temp_a_invert) + (dstBlue * temp_t_invert) + 0xff, 0xffff)) >> 8);
 					dstAlpha = (byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 0xff) >> 8));
 
 					destination[destinationOffset + i * 4] = dstRed;
@@ -367,9 +367,9 @@ internal class MethodSite : CommandAttribute
 
 					var temp_ta = (srcAlpha * dstAlpha);
 
-					dstRed = (byte)((((temp_r2 + temp_r1) <= temp_ta) ? ((srcRed * temp_a_invert) + (dstRed * temp_t_invert)) : ((srcAlpha * ((temp_r2 + temp_r1) - temp_ta)) / srcRed + (srcRed * temp_a_invert) + (dstRed * temp_t_invert) + 0xff)) >> 8);
-					dstGreen = (byte)((((temp_g2 + temp_g1) <= temp_ta) ? ((srcGreen * temp_a_invert) + (dstGreen * temp_t_invert)) : ((srcAlpha * ((temp_g2 + temp_g1) - temp_ta)) / srcGreen + (srcGreen * temp_a_invert) + (dstGreen * temp_t_invert) + 0xff)) >> 8);
-					dstBlue = (byte)((((temp_b2 + temp_b1) <= temp_ta) ? ((srcBlue * temp_a_invert) + (dstBlue * temp_t_invert)) : ((srcAlpha * ((temp_b2 + temp_b1) - temp_ta)) / srcBlue + (srcBlue * temp_a_invert) + (dstBlue * temp_t_invert) + 0xff)) >> 8);
+					dstRed = (byte)(((srcRed == 0 || (temp_r2 + temp_r1) <= temp_ta) ? ((srcRed * temp_a_invert) + (dstRed * temp_t_invert)) : System.Math.Min((srcAlpha * ((temp_r2 + temp_r1) - temp_ta)) / srcRed + (srcRed * temp_a_invert) + (dstRed * temp_t_invert) + 0xff, 0xffff)) >> 8);
+					dstGreen = (byte)(((srcGreen == 0 || (temp_g2 + temp_g1) <= temp_ta) ? ((srcGreen * temp_a_invert) + (dstGreen * temp_t_invert)) : System.Math.Min((srcAlpha * ((temp_g2 + temp_g1) - temp_ta)) / srcGreen + (srcGreen * temp_a_invert) + (dstGreen * temp_t_invert) + 0xff, 0xffff)) >> 8);
+					dstBlue = (byte)(((srcBlue == 0 || (temp_b2 + temp_b1) <= temp_ta) ? ((srcBlue * temp_a_invert) + (dstBlue * temp_t_invert)) : System.Math.Min((srcAlpha * ((temp_b2 + temp_b1) - temp_ta)) / srcBlue + (srcBlue * temp_a_invert) + (dstBlue * temp_t_invert) + 0xff, 0xffff)) >> 8);
 					dstAlpha = (byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 0xff) >> 8));
 
 					destination[destinationOffset + i * 4] = dstRed;
@@ -621,7 +621,7 @@ internal class MethodSite : CommandAttribute
 					var temp_r2 = (srcGray * dstAlpha);
 					var temp_ta = (srcAlpha * dstAlpha);
 
-					dstGray = (byte)((((temp_r2 + temp_r1) <= temp_ta) ? ((srcGray * temp_a_invert) + (dstGray * temp_t_invert)) : ((srcAlpha * ((temp_r2 + temp_r1) - temp_ta)) / srcGray + (srcGray * temp_a_invert) + (dstGray * temp_t_invert) + 0xff)) >> 8);
+					dstGray = (byte)(((srcGray == 0 || (temp_r2 + temp_r1) <= temp_ta) ? ((srcGray * temp_a_invert) + (dstGray * temp_t_invert)) : System.Math.Min((srcAlpha * ((temp_r2 + temp_r1) - temp_ta)) / srcGray + (srcGray * temp_a_invert) + (dstGray * temp_t_invert) + 0xff, 0xffff)) >> 8);
 					dstAlpha = (byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 0xff) >> 8));
 
 					destination[destinationOffset + i * 2] = dstGray;
@@ -662,7 +662,7 @@ internal class MethodSite : CommandAttribute
 					var temp_r2 = (srcGray * dstAlpha);
 					var temp_ta = (srcAlpha * dstAlpha);
 
-					dstGray = (byte)((((temp_r2 + temp_r1) <= temp_ta) ? ((srcGray * temp_a_invert) + (dstGray * temp_t_invert)) : ((srcAlpha * ((temp_r2 + temp_r1) - temp_ta)) / srcGray + (srcGray * temp_a_invert) + (dstGray * temp_t_invert) + 0xff)) >> 8);
+					dstGray = (byte)(((srcGray == 0 || (temp_r2 + temp_r1) <= temp_ta) ? ((srcGray * temp_a_invert) + (dstGray * temp_t_invert)) : System.Math.Min((srcAlpha * ((temp_r2 + temp_r1) - temp_ta)) / srcGray + (srcGray * temp_a_invert) + (dstGray * temp_t_invert) + 0xff, 0xffff)) >> 8);
 					dstAlpha = (byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 0xff) >> 8));
 
 					destination[destinationOffset + i * 2] = dstGray;
