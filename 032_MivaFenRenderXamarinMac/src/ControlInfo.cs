@@ -89,17 +89,17 @@ namespace MivaFen.Render.Xamarin.Mac
                         // are kept. Otherwise the excess, scaled by ab and divided by the source
                         // channel, is added to brighten the backdrop. The final + 255 >> 8 applies
                         // to the whole sum, so it rounds once and divides by about 255.
-                        ra = (byte)((((limitCount1 + string1) <= range)
+                        ra = (byte)(((rb == 0 || (limitCount1 + string1) <= range)
                                             ? rb * buttons + ra * frameToken
-                                            : ab * (limitCount1 + string1 - range) / rb + rb * buttons + ra * frameToken + 255) >> 8);
+                                            : System.Math.Min(ab * (limitCount1 + string1 - range) / rb + rb * buttons + ra * frameToken + 255, 0xffff)) >> 8);
 
-                        ga = (byte)(((state3 + languageCount2 <= range)
+                        ga = (byte)(((gb == 0 || state3 + languageCount2 <= range)
                                             ? gb * buttons + ga * frameToken
-                                            : ab * (state3 + languageCount2 - range) / gb + gb * buttons + ga * frameToken + 255) >> 8);
+                                            : System.Math.Min(ab * (state3 + languageCount2 - range) / gb + gb * buttons + ga * frameToken + 255, 0xffff)) >> 8);
 
-                        ba = (byte)((((cache3 + context3) <= range)
+                        ba = (byte)(((bb == 0 || (cache3 + context3) <= range)
                                             ? bb * buttons + ba * frameToken
-                                            : ab * (cache3 + context3 - range) / bb + bb * buttons + ba * frameToken + 255) >> 8);
+                                            : System.Math.Min(ab * (cache3 + context3 - range) / bb + bb * buttons + ba * frameToken + 255, 0xffff)) >> 8);
 
                         // The result alpha is the union of both alphas, a + b - a*b/255. For
                         // example, 128 over 255 gives 383 - 128 = 255, so an opaque backdrop stays
@@ -164,17 +164,17 @@ namespace MivaFen.Render.Xamarin.Mac
 
                         int rangestate = aa * ra;
 
-                        ga = (byte)((((intvalues1 + state3) <= rangestate)
+                        ga = (byte)(((rb == 0 || (intvalues1 + state3) <= rangestate)
                                             ? rb * sums + ga * objs
-                                            : aa * (intvalues1 + state3 - rangestate) / rb + rb * sums + ga * objs + 255) >> 8);
+                                            : System.Math.Min(aa * (intvalues1 + state3 - rangestate) / rb + rb * sums + ga * objs + 255, 0xffff)) >> 8);
 
-                        ba = (byte)((((obvalues2 + cache3) <= rangestate)
+                        ba = (byte)(((gb == 0 || (obvalues2 + cache3) <= rangestate)
                                             ? gb * sums + ba * objs
-                                            : aa * (obvalues2 + cache3 - rangestate) / gb + gb * sums + ba * objs + 255) >> 8);
+                                            : System.Math.Min(aa * (obvalues2 + cache3 - rangestate) / gb + gb * sums + ba * objs + 255, 0xffff)) >> 8);
 
-                        a = (byte)(((comvalues3 + range <= rangestate)
+                        a = (byte)(((bb == 0 || comvalues3 + range <= rangestate)
                                             ? bb * sums + a * objs
-                                            : aa * (comvalues3 + range - rangestate) / bb + bb * sums + a * objs + 255) >> 8);
+                                            : System.Math.Min(aa * (comvalues3 + range - rangestate) / bb + bb * sums + a * objs + 255, 0xffff)) >> 8);
 
                         ra = (byte)(aa + ra - ((aa * ra + 255) >> 8));
 
@@ -239,17 +239,17 @@ namespace MivaFen.Render.Xamarin.Mac
 
                         int rangestate = ab * aa;
 
-                        ra = (byte)(((wordnum2 + state3 <= rangestate)
+                        ra = (byte)(((rb == 0 || wordnum2 + state3 <= rangestate)
                                             ? rb * context + ra * cache
-                                            : ab * (wordnum2 + state3 - rangestate) / rb + rb * context + ra * cache + 255) >> 8);
+                                            : System.Math.Min(ab * (wordnum2 + state3 - rangestate) / rb + rb * context + ra * cache + 255, 0xffff)) >> 8);
 
-                        ga = (byte)(((wordnum3 + range <= rangestate)
+                        ga = (byte)(((gb == 0 || wordnum3 + range <= rangestate)
                                             ? gb * context + ga * cache
-                                            : ab * (wordnum3 + range - rangestate) / gb + gb * context + ga * cache + 255) >> 8);
+                                            : System.Math.Min(ab * (wordnum3 + range - rangestate) / gb + gb * context + ga * cache + 255, 0xffff)) >> 8);
 
-                        ba = (byte)(((wordnum4 + wordnum1 <= rangestate)
+                        ba = (byte)(((bb == 0 || wordnum4 + wordnum1 <= rangestate)
                                             ? bb * context + ba * cache
-                                            : ab * (wordnum4 + wordnum1 - rangestate) / bb + bb * context + ba * cache + 255) >> 8);
+                                            : System.Math.Min(ab * (wordnum4 + wordnum1 - rangestate) / bb + bb * context + ba * cache + 255, 0xffff)) >> 8);
 
                         // Alpha union, the same as in the packed overload.
                         aa = (byte)(ab + aa - ((ab * aa + 255) >> 8));
@@ -313,17 +313,17 @@ namespace MivaFen.Render.Xamarin.Mac
 
                         int wordstate = aa * a;
 
-                        ra = (byte)(((word1 + leftstate <= wordstate)
+                        ra = (byte)(((rb == 0 || word1 + leftstate <= wordstate)
                                     ? rb * leftcontext + ra * leftcache
-                                    : aa * (word1 + leftstate - wordstate) / rb + rb * leftcontext + ra * leftcache + 255) >> 8);
+                                    : System.Math.Min(aa * (word1 + leftstate - wordstate) / rb + rb * leftcontext + ra * leftcache + 255, 0xffff)) >> 8);
 
-                        ga = (byte)(((word2 + leftrange <= wordstate)
+                        ga = (byte)(((gb == 0 || word2 + leftrange <= wordstate)
                                     ? gb * leftcontext + ga * leftcache
-                                    : aa * (word2 + leftrange - wordstate) / gb + gb * leftcontext + ga * leftcache + 255) >> 8);
+                                    : System.Math.Min(aa * (word2 + leftrange - wordstate) / gb + gb * leftcontext + ga * leftcache + 255, 0xffff)) >> 8);
 
-                        ba = (byte)(((word3 + leftword <= wordstate)
+                        ba = (byte)(((bb == 0 || word3 + leftword <= wordstate)
                                     ? bb * leftcontext + ba * leftcache
-                                    : aa * (word3 + leftword - wordstate) / bb + bb * leftcontext + ba * leftcache + 255) >> 8);
+                                    : System.Math.Min(aa * (word3 + leftword - wordstate) / bb + bb * leftcontext + ba * leftcache + 255, 0xffff)) >> 8);
 
                         // Alpha union of the scaled source alpha and the destination alpha.
                         a = (byte)(aa + a - ((aa * a + 255) >> 8));
@@ -608,9 +608,9 @@ namespace MivaFen.Render.Xamarin.Mac
                         int varrang = rb * aa;
                         int varword = ab * aa;
 
-                        ra = (byte)(((varrang + varstate <= varword)
+                        ra = (byte)(((rb == 0 || varrang + varstate <= varword)
                                             ? rb * varcontext + ra * varcache
-                                            : ab * (varrang + varstate - varword) / rb + rb * varcontext + ra * varcache + 255) >> 8);
+                                            : System.Math.Min(ab * (varrang + varstate - varword) / rb + rb * varcontext + ra * varcache + 255, 0xffff)) >> 8);
 
                         // The alpha union is written back alongside the grey value.
                         aa = (byte)(ab + aa - ((ab * aa + 255) >> 8));
@@ -659,9 +659,9 @@ namespace MivaFen.Render.Xamarin.Mac
                         int int2 = rb * aa1;
                         int int3 = ab * aa1;
 
-                        ra = (byte)(((int2 + int1 <= int3)
+                        ra = (byte)(((rb == 0 || int2 + int1 <= int3)
                                             ? rb * aa2 + ra * aa3
-                                            : ab * (int2 + int1 - int3) / rb + rb * aa2 + ra * aa3 + 255) >> 8);
+                                            : System.Math.Min(ab * (int2 + int1 - int3) / rb + rb * aa2 + ra * aa3 + 255, 0xffff)) >> 8);
 
                         // Alpha union of the scaled constant alpha and the pixel alpha.
                         aa1 = (byte)(ab + aa1 - ((ab * aa1 + 255) >> 8));
