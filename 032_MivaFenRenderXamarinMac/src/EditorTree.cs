@@ -90,9 +90,9 @@ namespace MivaFen.Render.Xamarin.Mac
                 // If (src * dstA + dst * srcA) <= srcA * dstA, only the plain source-over terms
                 // are kept. Otherwise the burn term srcA * (sum - alphaTerm) / src is added. The
                 // whole sum plus 255 is then shifted right by 8 and truncated to a byte.
-                dstR = (byte)((srcRTerm + dstRTerm <= alphaTerm ? srcR * invDstA + dstR * invSrcA : srcA * (srcRTerm + dstRTerm - alphaTerm) / srcR + srcR * invDstA + dstR * invSrcA + 0xff) >> 8);
-                dstG = (byte)((srcGTerm + dstGTerm <= alphaTerm ? srcG * invDstA + dstG * invSrcA : srcA * (srcGTerm + dstGTerm - alphaTerm) / srcG + srcG * invDstA + dstG * invSrcA + 0xff) >> 8);
-                dstB = (byte)((srcBTerm + dstBTerm <= alphaTerm ? srcB * invDstA + dstB * invSrcA : srcA * (srcBTerm + dstBTerm - alphaTerm) / srcB + srcB * invDstA + dstB * invSrcA + 0xff) >> 8);
+                dstR = (byte)((srcR == 0 || srcRTerm + dstRTerm <= alphaTerm ? srcR * invDstA + dstR * invSrcA : System.Math.Min(srcA * (srcRTerm + dstRTerm - alphaTerm) / srcR + srcR * invDstA + dstR * invSrcA + 0xff, 0xffff)) >> 8);
+                dstG = (byte)((srcG == 0 || srcGTerm + dstGTerm <= alphaTerm ? srcG * invDstA + dstG * invSrcA : System.Math.Min(srcA * (srcGTerm + dstGTerm - alphaTerm) / srcG + srcG * invDstA + dstG * invSrcA + 0xff, 0xffff)) >> 8);
+                dstB = (byte)((srcB == 0 || srcBTerm + dstBTerm <= alphaTerm ? srcB * invDstA + dstB * invSrcA : System.Math.Min(srcA * (srcBTerm + dstBTerm - alphaTerm) / srcB + srcB * invDstA + dstB * invSrcA + 0xff, 0xffff)) >> 8);
 
                 // Union of the two alphas: a + b - a*b/255. For example, 128 and 128 give 128 +
                 // 128 - ((16384 + 255) >> 8) = 192.
@@ -170,9 +170,9 @@ namespace MivaFen.Render.Xamarin.Mac
 
                 alphaTerm = srcA * dstA;
 
-                dstR = (byte)((srcRTerm + dstRTerm <= alphaTerm ? srcR * invDstA + dstR * invSrcA : srcA * (srcRTerm + dstRTerm - alphaTerm) / srcR + srcR * invDstA + dstR * invSrcA + 0xff) >> 8);
-                dstG = (byte)((srcGTerm + dstGTerm <= alphaTerm ? srcG * invDstA + dstG * invSrcA : srcA * (srcGTerm + dstGTerm - alphaTerm) / srcG + srcG * invDstA + dstG * invSrcA + 0xff) >> 8);
-                dstB = (byte)((srcBTerm + dstBTerm <= alphaTerm ? srcB * invDstA + dstB * invSrcA : srcA * (srcBTerm + dstBTerm - alphaTerm) / srcB + srcB * invDstA + dstB * invSrcA + 0xff) >> 8);
+                dstR = (byte)((srcR == 0 || srcRTerm + dstRTerm <= alphaTerm ? srcR * invDstA + dstR * invSrcA : System.Math.Min(srcA * (srcRTerm + dstRTerm - alphaTerm) / srcR + srcR * invDstA + dstR * invSrcA + 0xff, 0xffff)) >> 8);
+                dstG = (byte)((srcG == 0 || srcGTerm + dstGTerm <= alphaTerm ? srcG * invDstA + dstG * invSrcA : System.Math.Min(srcA * (srcGTerm + dstGTerm - alphaTerm) / srcG + srcG * invDstA + dstG * invSrcA + 0xff, 0xffff)) >> 8);
+                dstB = (byte)((srcB == 0 || srcBTerm + dstBTerm <= alphaTerm ? srcB * invDstA + dstB * invSrcA : System.Math.Min(srcA * (srcBTerm + dstBTerm - alphaTerm) / srcB + srcB * invDstA + dstB * invSrcA + 0xff, 0xffff)) >> 8);
 
                 dstA = (byte)(srcA + dstA - (srcA * dstA + 0xff >> 8));
 
@@ -245,9 +245,9 @@ namespace MivaFen.Render.Xamarin.Mac
                 alphaTerm = srcA * dstA;
 
                 // Same burn formula as the packed-int overload, applied to byte channels.
-                dstR = (byte)((srcRTerm + dstRTerm <= alphaTerm ? srcR * invDstA + dstR * invSrcA : srcA * (srcRTerm + dstRTerm - alphaTerm) / srcR + srcR * invDstA + dstR * invSrcA + 0xff) >> 8);
-                dstG = (byte)((srcGTerm + dstGTerm <= alphaTerm ? srcG * invDstA + dstG * invSrcA : srcA * (srcGTerm + dstGTerm - alphaTerm) / srcG + srcG * invDstA + dstG * invSrcA + 0xff) >> 8);
-                dstB = (byte)((srcBTerm + dstBTerm <= alphaTerm ? srcB * invDstA + dstB * invSrcA : srcA * (srcBTerm + dstBTerm - alphaTerm) / srcB + srcB * invDstA + dstB * invSrcA + 0xff) >> 8);
+                dstR = (byte)((srcR == 0 || srcRTerm + dstRTerm <= alphaTerm ? srcR * invDstA + dstR * invSrcA : System.Math.Min(srcA * (srcRTerm + dstRTerm - alphaTerm) / srcR + srcR * invDstA + dstR * invSrcA + 0xff, 0xffff)) >> 8);
+                dstG = (byte)((srcG == 0 || srcGTerm + dstGTerm <= alphaTerm ? srcG * invDstA + dstG * invSrcA : System.Math.Min(srcA * (srcGTerm + dstGTerm - alphaTerm) / srcG + srcG * invDstA + dstG * invSrcA + 0xff, 0xffff)) >> 8);
+                dstB = (byte)((srcB == 0 || srcBTerm + dstBTerm <= alphaTerm ? srcB * invDstA + dstB * invSrcA : System.Math.Min(srcA * (srcBTerm + dstBTerm - alphaTerm) / srcB + srcB * invDstA + dstB * invSrcA + 0xff, 0xffff)) >> 8);
 
                 dstA = (byte)(srcA + dstA - (srcA * dstA + 0xff >> 8));
 
@@ -318,9 +318,9 @@ namespace MivaFen.Render.Xamarin.Mac
 
                 alphaTerm = srcA * dstA;
 
-                dstR = (byte)((srcRTerm + dstRTerm <= alphaTerm ? srcR * invDstA + dstR * invSrcA : srcA * (srcRTerm + dstRTerm - alphaTerm) / srcR + srcR * invDstA + dstR * invSrcA + 0xff) >> 8);
-                dstG = (byte)((srcGTerm + dstGTerm <= alphaTerm ? srcG * invDstA + dstG * invSrcA : srcA * (srcGTerm + dstGTerm - alphaTerm) / srcG + srcG * invDstA + dstG * invSrcA + 0xff) >> 8);
-                dstB = (byte)((srcBTerm + dstBTerm <= alphaTerm ? srcB * invDstA + dstB * invSrcA : srcA * (srcBTerm + dstBTerm - alphaTerm) / srcB + srcB * invDstA + dstB * invSrcA + 0xff) >> 8);
+                dstR = (byte)((srcR == 0 || srcRTerm + dstRTerm <= alphaTerm ? srcR * invDstA + dstR * invSrcA : System.Math.Min(srcA * (srcRTerm + dstRTerm - alphaTerm) / srcR + srcR * invDstA + dstR * invSrcA + 0xff, 0xffff)) >> 8);
+                dstG = (byte)((srcG == 0 || srcGTerm + dstGTerm <= alphaTerm ? srcG * invDstA + dstG * invSrcA : System.Math.Min(srcA * (srcGTerm + dstGTerm - alphaTerm) / srcG + srcG * invDstA + dstG * invSrcA + 0xff, 0xffff)) >> 8);
+                dstB = (byte)((srcB == 0 || srcBTerm + dstBTerm <= alphaTerm ? srcB * invDstA + dstB * invSrcA : System.Math.Min(srcA * (srcBTerm + dstBTerm - alphaTerm) / srcB + srcB * invDstA + dstB * invSrcA + 0xff, 0xffff)) >> 8);
 
                 dstA = (byte)(srcA + dstA - (srcA * dstA + 0xff >> 8));
 
@@ -631,7 +631,7 @@ namespace MivaFen.Render.Xamarin.Mac
                 srcTerm = srcGray * dstA;
                 alphaTerm = srcA * dstA;
 
-                dstGray = (byte)((srcTerm + dstTerm <= alphaTerm ? srcGray * invDstA + dstGray * invSrcA : srcA * (srcTerm + dstTerm - alphaTerm) / srcGray + srcGray * invDstA + dstGray * invSrcA + 0xff) >> 8);
+                dstGray = (byte)((srcGray == 0 || srcTerm + dstTerm <= alphaTerm ? srcGray * invDstA + dstGray * invSrcA : System.Math.Min(srcA * (srcTerm + dstTerm - alphaTerm) / srcGray + srcGray * invDstA + dstGray * invSrcA + 0xff, 0xffff)) >> 8);
 
                 // Alpha is updated only after the gray blend, because the blend must use the
                 // original dstA.
@@ -683,7 +683,7 @@ namespace MivaFen.Render.Xamarin.Mac
                 srcTerm = srcGray * dstA;
                 alphaTerm = srcA * dstA;
 
-                dstGray = (byte)((srcTerm + dstTerm <= alphaTerm ? srcGray * invDstA + dstGray * invSrcA : srcA * (srcTerm + dstTerm - alphaTerm) / srcGray + srcGray * invDstA + dstGray * invSrcA + 0xff) >> 8);
+                dstGray = (byte)((srcGray == 0 || srcTerm + dstTerm <= alphaTerm ? srcGray * invDstA + dstGray * invSrcA : System.Math.Min(srcA * (srcTerm + dstTerm - alphaTerm) / srcGray + srcGray * invDstA + dstGray * invSrcA + 0xff, 0xffff)) >> 8);
 
                 // Same union formula as the ARGB overloads. For example, 255 and any alpha gives
                 // 255.
