@@ -138,12 +138,12 @@ namespace MivaFen.Render.Xamarin.Mac
 						// two uncovered terms remain: s*(255-da) + d*(255-sa). Otherwise sa*(s*da
 						// + d*sa - sa*da)/s is added to those terms. The final >> 8 stands in for
 						// dividing by 255, and the +255 on this branch rounds up. The divide by s
-						// is reached only on the second branch. When channels never exceed their
-						// alpha, s = 0 makes the left side d*sa <= da*sa, so the first branch is
-						// taken. Every intermediate is at most about 255^3, which fits in an int.
-						destRed = (byte)(((srcRedScaled + destRedScaled <= bothAlpha) ? (srcRed * invDestAlpha + destRed * invSrcAlpha) : (srcAlpha * (srcRedScaled + destRedScaled - bothAlpha) / srcRed + srcRed * invDestAlpha + destRed * invSrcAlpha + 255)) >> 8);
-						destGreen = (byte)(((srcGreenScaled + destGreenScaled <= bothAlpha) ? (srcGreen * invDestAlpha + destGreen * invSrcAlpha) : (srcAlpha * (srcGreenScaled + destGreenScaled - bothAlpha) / srcGreen + srcGreen * invDestAlpha + destGreen * invSrcAlpha + 255)) >> 8);
-						destBlue = (byte)(((srcBlueScaled + destBlueScaled <= bothAlpha) ? (srcBlue * invDestAlpha + destBlue * invSrcAlpha) : (srcAlpha * (srcBlueScaled + destBlueScaled - bothAlpha) / srcBlue + srcBlue * invDestAlpha + destBlue * invSrcAlpha + 255)) >> 8);
+						// is reached only on the second branch, which s = 0 never takes, and that
+						// branch is capped at 0xFFFF. Every intermediate is at most about 255^3,
+						// which fits in an int.
+						destRed = (byte)(((srcRed == 0 || srcRedScaled + destRedScaled <= bothAlpha) ? (srcRed * invDestAlpha + destRed * invSrcAlpha) : System.Math.Min(srcAlpha * (srcRedScaled + destRedScaled - bothAlpha) / srcRed + srcRed * invDestAlpha + destRed * invSrcAlpha + 255, 0xffff)) >> 8);
+						destGreen = (byte)(((srcGreen == 0 || srcGreenScaled + destGreenScaled <= bothAlpha) ? (srcGreen * invDestAlpha + destGreen * invSrcAlpha) : System.Math.Min(srcAlpha * (srcGreenScaled + destGreenScaled - bothAlpha) / srcGreen + srcGreen * invDestAlpha + destGreen * invSrcAlpha + 255, 0xffff)) >> 8);
+						destBlue = (byte)(((srcBlue == 0 || srcBlueScaled + destBlueScaled <= bothAlpha) ? (srcBlue * invDestAlpha + destBlue * invSrcAlpha) : System.Math.Min(srcAlpha * (srcBlueScaled + destBlueScaled - bothAlpha) / srcBlue + srcBlue * invDestAlpha + destBlue * invSrcAlpha + 255, 0xffff)) >> 8);
 
 						// Alpha union, sa + da - sa*da/255, using the same >> 8 approximation. For
 						// example, sa = 128 and da = 128 give 128 + 128 - ((16384 + 255) >> 8) =
@@ -207,9 +207,9 @@ namespace MivaFen.Render.Xamarin.Mac
 
 						int bothAlpha = srcAlpha * destAlpha;
 
-						destRed = (byte)(((srcRedScaled + destRedScaled <= bothAlpha) ? (srcRed * invDestAlpha + destRed * invSrcAlpha) : (srcAlpha * (srcRedScaled + destRedScaled - bothAlpha) / srcRed + srcRed * invDestAlpha + destRed * invSrcAlpha + 255)) >> 8);
-						destGreen = (byte)(((srcGreenScaled + destGreenScaled <= bothAlpha) ? (srcGreen * invDestAlpha + destGreen * invSrcAlpha) : (srcAlpha * (srcGreenScaled + destGreenScaled - bothAlpha) / srcGreen + srcGreen * invDestAlpha + destGreen * invSrcAlpha + 255)) >> 8);
-						destBlue = (byte)(((srcBlueScaled + destBlueScaled <= bothAlpha) ? (srcBlue * invDestAlpha + destBlue * invSrcAlpha) : (srcAlpha * (srcBlueScaled + destBlueScaled - bothAlpha) / srcBlue + srcBlue * invDestAlpha + destBlue * invSrcAlpha + 255)) >> 8);
+						destRed = (byte)(((srcRed == 0 || srcRedScaled + destRedScaled <= bothAlpha) ? (srcRed * invDestAlpha + destRed * invSrcAlpha) : System.Math.Min(srcAlpha * (srcRedScaled + destRedScaled - bothAlpha) / srcRed + srcRed * invDestAlpha + destRed * invSrcAlpha + 255, 0xffff)) >> 8);
+						destGreen = (byte)(((srcGreen == 0 || srcGreenScaled + destGreenScaled <= bothAlpha) ? (srcGreen * invDestAlpha + destGreen * invSrcAlpha) : System.Math.Min(srcAlpha * (srcGreenScaled + destGreenScaled - bothAlpha) / srcGreen + srcGreen * invDestAlpha + destGreen * invSrcAlpha + 255, 0xffff)) >> 8);
+						destBlue = (byte)(((srcBlue == 0 || srcBlueScaled + destBlueScaled <= bothAlpha) ? (srcBlue * invDestAlpha + destBlue * invSrcAlpha) : System.Math.Min(srcAlpha * (srcBlueScaled + destBlueScaled - bothAlpha) / srcBlue + srcBlue * invDestAlpha + destBlue * invSrcAlpha + 255, 0xffff)) >> 8);
 
 						destAlpha = (byte)(srcAlpha + destAlpha - ((srcAlpha * destAlpha + 255) >> 8));
 
@@ -263,9 +263,9 @@ namespace MivaFen.Render.Xamarin.Mac
 
 						int bothAlpha = srcAlpha * destAlpha;
 
-						destRed = (byte)(((srcRedScaled + destRedScaled <= bothAlpha) ? (srcRed * invDestAlpha + destRed * invSrcAlpha) : (srcAlpha * (srcRedScaled + destRedScaled - bothAlpha) / srcRed + srcRed * invDestAlpha + destRed * invSrcAlpha + 255)) >> 8);
-						destGreen = (byte)(((srcGreenScaled + destGreenScaled <= bothAlpha) ? (srcGreen * invDestAlpha + destGreen * invSrcAlpha) : (srcAlpha * (srcGreenScaled + destGreenScaled - bothAlpha) / srcGreen + srcGreen * invDestAlpha + destGreen * invSrcAlpha + 255)) >> 8);
-						destBlue = (byte)(((srcBlueScaled + destBlueScaled <= bothAlpha) ? (srcBlue * invDestAlpha + destBlue * invSrcAlpha) : (srcAlpha * (srcBlueScaled + destBlueScaled - bothAlpha) / srcBlue + srcBlue * invDestAlpha + destBlue * invSrcAlpha + 255)) >> 8);
+						destRed = (byte)(((srcRed == 0 || srcRedScaled + destRedScaled <= bothAlpha) ? (srcRed * invDestAlpha + destRed * invSrcAlpha) : System.Math.Min(srcAlpha * (srcRedScaled + destRedScaled - bothAlpha) / srcRed + srcRed * invDestAlpha + destRed * invSrcAlpha + 255, 0xffff)) >> 8);
+						destGreen = (byte)(((srcGreen == 0 || srcGreenScaled + destGreenScaled <= bothAlpha) ? (srcGreen * invDestAlpha + destGreen * invSrcAlpha) : System.Math.Min(srcAlpha * (srcGreenScaled + destGreenScaled - bothAlpha) / srcGreen + srcGreen * invDestAlpha + destGreen * invSrcAlpha + 255, 0xffff)) >> 8);
+						destBlue = (byte)(((srcBlue == 0 || srcBlueScaled + destBlueScaled <= bothAlpha) ? (srcBlue * invDestAlpha + destBlue * invSrcAlpha) : System.Math.Min(srcAlpha * (srcBlueScaled + destBlueScaled - bothAlpha) / srcBlue + srcBlue * invDestAlpha + destBlue * invSrcAlpha + 255, 0xffff)) >> 8);
 
 						destAlpha = (byte)(srcAlpha + destAlpha - ((srcAlpha * destAlpha + 255) >> 8));
 
@@ -322,9 +322,9 @@ namespace MivaFen.Render.Xamarin.Mac
 
 						int bothAlpha = srcAlpha * destAlpha;
 
-						destRed = (byte)(((srcRedScaled + destRedScaled <= bothAlpha) ? (srcRed * invDestAlpha + destRed * invSrcAlpha) : (srcAlpha * (srcRedScaled + destRedScaled - bothAlpha) / srcRed + srcRed * invDestAlpha + destRed * invSrcAlpha + 255)) >> 8);
-						destGreen = (byte)(((srcGreenScaled + destGreenScaled <= bothAlpha) ? (srcGreen * invDestAlpha + destGreen * invSrcAlpha) : (srcAlpha * (srcGreenScaled + destGreenScaled - bothAlpha) / srcGreen + srcGreen * invDestAlpha + destGreen * invSrcAlpha + 255)) >> 8);
-						destBlue = (byte)(((srcBlueScaled + destBlueScaled <= bothAlpha) ? (srcBlue * invDestAlpha + destBlue * invSrcAlpha) : (srcAlpha * (srcBlueScaled + destBlueScaled - bothAlpha) / srcBlue + srcBlue * invDestAlpha + destBlue * invSrcAlpha + 255)) >> 8);
+						destRed = (byte)(((srcRed == 0 || srcRedScaled + destRedScaled <= bothAlpha) ? (srcRed * invDestAlpha + destRed * invSrcAlpha) : System.Math.Min(srcAlpha * (srcRedScaled + destRedScaled - bothAlpha) / srcRed + srcRed * invDestAlpha + destRed * invSrcAlpha + 255, 0xffff)) >> 8);
+						destGreen = (byte)(((srcGreen == 0 || srcGreenScaled + destGreenScaled <= bothAlpha) ? (srcGreen * invDestAlpha + destGreen * invSrcAlpha) : System.Math.Min(srcAlpha * (srcGreenScaled + destGreenScaled - bothAlpha) / srcGreen + srcGreen * invDestAlpha + destGreen * invSrcAlpha + 255, 0xffff)) >> 8);
+						destBlue = (byte)(((srcBlue == 0 || srcBlueScaled + destBlueScaled <= bothAlpha) ? (srcBlue * invDestAlpha + destBlue * invSrcAlpha) : System.Math.Min(srcAlpha * (srcBlueScaled + destBlueScaled - bothAlpha) / srcBlue + srcBlue * invDestAlpha + destBlue * invSrcAlpha + 255, 0xffff)) >> 8);
 
 						destAlpha = (byte)(srcAlpha + destAlpha - ((srcAlpha * destAlpha + 255) >> 8));
 
@@ -593,7 +593,7 @@ namespace MivaFen.Render.Xamarin.Mac
 						int srcGrayScaled = srcGray * destAlpha;
 						int bothAlpha = srcAlpha * destAlpha;
 
-						destGray = (byte)(((srcGrayScaled + destGrayScaled <= bothAlpha) ? (srcGray * invDestAlpha + destGray * invSrcAlpha) : (srcAlpha * (srcGrayScaled + destGrayScaled - bothAlpha) / srcGray + srcGray * invDestAlpha + destGray * invSrcAlpha + 255)) >> 8);
+						destGray = (byte)(((srcGray == 0 || srcGrayScaled + destGrayScaled <= bothAlpha) ? (srcGray * invDestAlpha + destGray * invSrcAlpha) : System.Math.Min(srcAlpha * (srcGrayScaled + destGrayScaled - bothAlpha) / srcGray + srcGray * invDestAlpha + destGray * invSrcAlpha + 255, 0xffff)) >> 8);
 						// The new alpha is computed after the grey value, because the grey formula
 						// must use the destination alpha from before the blend.
 						destAlpha = (byte)(srcAlpha + destAlpha - ((srcAlpha * destAlpha + 255) >> 8));
@@ -642,9 +642,9 @@ namespace MivaFen.Render.Xamarin.Mac
 						int bothAlpha = srcAlpha * destAlpha;
 
 						// Same burn rule as the colour routines, applied to the single grey
-						// channel. With s = 0 and grey not above its alpha, the first branch is
-						// taken, which avoids the divide.
-						destGray = (byte)(((srcGrayScaled + destGrayScaled <= bothAlpha) ? (srcGray * invDestAlpha + destGray * invSrcAlpha) : (srcAlpha * (srcGrayScaled + destGrayScaled - bothAlpha) / srcGray + srcGray * invDestAlpha + destGray * invSrcAlpha + 255)) >> 8);
+						// channel. With s = 0 the first branch is taken, which avoids the
+						// divide.
+						destGray = (byte)(((srcGray == 0 || srcGrayScaled + destGrayScaled <= bothAlpha) ? (srcGray * invDestAlpha + destGray * invSrcAlpha) : System.Math.Min(srcAlpha * (srcGrayScaled + destGrayScaled - bothAlpha) / srcGray + srcGray * invDestAlpha + destGray * invSrcAlpha + 255, 0xffff)) >> 8);
 						destAlpha = (byte)(srcAlpha + destAlpha - ((srcAlpha * destAlpha + 255) >> 8));
 
 						optionsDisposed[nextOptions + 2 * t] = destGray;
