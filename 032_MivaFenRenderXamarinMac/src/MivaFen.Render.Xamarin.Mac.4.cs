@@ -416,9 +416,9 @@ namespace MivaFen.Render.Xamarin.Mac
 						// shifted right by 8. The same expression repeats for green and blue, and
 						// in every other method of this class; the opaque-destination methods
 						// never reach the division with a zero channel and skip the zero test.
-						dstRed = (byte)((srcRed == 0 || srcRedScaled + dstRedScaled <= alphaProduct ? (srcRed * invDstAlpha + dstRed * invSrcAlpha) : (srcAlpha * (srcRedScaled + dstRedScaled - alphaProduct) / srcRed + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255)) >> 8);
-						dstGreen = (byte)((srcGreen == 0 || srcGreenScaled + dstGreenScaled <= alphaProduct ? (srcGreen * invDstAlpha + dstGreen * invSrcAlpha) : (srcAlpha * (srcGreenScaled + dstGreenScaled - alphaProduct) / srcGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255)) >> 8);
-						dstBlue = (byte)((srcBlue == 0 || srcBlueScaled + dstBlueScaled <= alphaProduct ? (srcBlue * invDstAlpha + dstBlue * invSrcAlpha) : (srcAlpha * (srcBlueScaled + dstBlueScaled - alphaProduct) / srcBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255)) >> 8);
+						dstRed = (byte)((srcRed == 0 || srcRedScaled + dstRedScaled <= alphaProduct ? (srcRed * invDstAlpha + dstRed * invSrcAlpha) : System.Math.Min(srcAlpha * (srcRedScaled + dstRedScaled - alphaProduct) / srcRed + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255, 0xffff)) >> 8);
+						dstGreen = (byte)((srcGreen == 0 || srcGreenScaled + dstGreenScaled <= alphaProduct ? (srcGreen * invDstAlpha + dstGreen * invSrcAlpha) : System.Math.Min(srcAlpha * (srcGreenScaled + dstGreenScaled - alphaProduct) / srcGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255, 0xffff)) >> 8);
+						dstBlue = (byte)((srcBlue == 0 || srcBlueScaled + dstBlueScaled <= alphaProduct ? (srcBlue * invDstAlpha + dstBlue * invSrcAlpha) : System.Math.Min(srcAlpha * (srcBlueScaled + dstBlueScaled - alphaProduct) / srcBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255, 0xffff)) >> 8);
 						// Result alpha is the union srcAlpha + dstAlpha - srcAlpha*dstAlpha/255 in
 						// integer form. For example, 128 and 128 give 128 + 128 - ((16384 + 255)
 						// >> 8) = 256 - 64 = 192.
@@ -459,9 +459,9 @@ namespace MivaFen.Render.Xamarin.Mac
 						int srcGreenScaled = srcGreen * dstAlpha;
 						int srcBlueScaled = srcBlue * dstAlpha;
 						int alphaProduct = srcAlpha * dstAlpha;
-						dstRed = (byte)((srcRed == 0 || srcRedScaled + dstRedScaled <= alphaProduct ? (srcRed * invDstAlpha + dstRed * invSrcAlpha) : (srcAlpha * (srcRedScaled + dstRedScaled - alphaProduct) / srcRed + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255)) >> 8);
-						dstGreen = (byte)((srcGreen == 0 || srcGreenScaled + dstGreenScaled <= alphaProduct ? (srcGreen * invDstAlpha + dstGreen * invSrcAlpha) : (srcAlpha * (srcGreenScaled + dstGreenScaled - alphaProduct) / srcGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255)) >> 8);
-						dstBlue = (byte)((srcBlue == 0 || srcBlueScaled + dstBlueScaled <= alphaProduct ? (srcBlue * invDstAlpha + dstBlue * invSrcAlpha) : (srcAlpha * (srcBlueScaled + dstBlueScaled - alphaProduct) / srcBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255)) >> 8);
+						dstRed = (byte)((srcRed == 0 || srcRedScaled + dstRedScaled <= alphaProduct ? (srcRed * invDstAlpha + dstRed * invSrcAlpha) : System.Math.Min(srcAlpha * (srcRedScaled + dstRedScaled - alphaProduct) / srcRed + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255, 0xffff)) >> 8);
+						dstGreen = (byte)((srcGreen == 0 || srcGreenScaled + dstGreenScaled <= alphaProduct ? (srcGreen * invDstAlpha + dstGreen * invSrcAlpha) : System.Math.Min(srcAlpha * (srcGreenScaled + dstGreenScaled - alphaProduct) / srcGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255, 0xffff)) >> 8);
+						dstBlue = (byte)((srcBlue == 0 || srcBlueScaled + dstBlueScaled <= alphaProduct ? (srcBlue * invDstAlpha + dstBlue * invSrcAlpha) : System.Math.Min(srcAlpha * (srcBlueScaled + dstBlueScaled - alphaProduct) / srcBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255, 0xffff)) >> 8);
 						dstAlpha = (byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 255) >> 8));
 						destination[destinationOffset + index] = (dstAlpha << 24) + (dstRed << 16) + (dstGreen << 8) + dstBlue;
 					}
@@ -497,9 +497,9 @@ namespace MivaFen.Render.Xamarin.Mac
 						int srcGreenScaled = srcGreen * dstAlpha;
 						int srcBlueScaled = srcBlue * dstAlpha;
 						int alphaProduct = srcAlpha * dstAlpha;
-						dstRed = (byte)((srcRed == 0 || srcRedScaled + dstRedScaled <= alphaProduct ? (srcRed * invDstAlpha + dstRed * invSrcAlpha) : (srcAlpha * (srcRedScaled + dstRedScaled - alphaProduct) / srcRed + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255)) >> 8);
-						dstGreen = (byte)((srcGreen == 0 || srcGreenScaled + dstGreenScaled <= alphaProduct ? (srcGreen * invDstAlpha + dstGreen * invSrcAlpha) : (srcAlpha * (srcGreenScaled + dstGreenScaled - alphaProduct) / srcGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255)) >> 8);
-						dstBlue = (byte)((srcBlue == 0 || srcBlueScaled + dstBlueScaled <= alphaProduct ? (srcBlue * invDstAlpha + dstBlue * invSrcAlpha) : (srcAlpha * (srcBlueScaled + dstBlueScaled - alphaProduct) / srcBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255)) >> 8);
+						dstRed = (byte)((srcRed == 0 || srcRedScaled + dstRedScaled <= alphaProduct ? (srcRed * invDstAlpha + dstRed * invSrcAlpha) : System.Math.Min(srcAlpha * (srcRedScaled + dstRedScaled - alphaProduct) / srcRed + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255, 0xffff)) >> 8);
+						dstGreen = (byte)((srcGreen == 0 || srcGreenScaled + dstGreenScaled <= alphaProduct ? (srcGreen * invDstAlpha + dstGreen * invSrcAlpha) : System.Math.Min(srcAlpha * (srcGreenScaled + dstGreenScaled - alphaProduct) / srcGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255, 0xffff)) >> 8);
+						dstBlue = (byte)((srcBlue == 0 || srcBlueScaled + dstBlueScaled <= alphaProduct ? (srcBlue * invDstAlpha + dstBlue * invSrcAlpha) : System.Math.Min(srcAlpha * (srcBlueScaled + dstBlueScaled - alphaProduct) / srcBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255, 0xffff)) >> 8);
 						dstAlpha = (byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 255) >> 8));
 						destination[destinationOffset + 4 * index] = dstRed;
 						destination[destinationOffset + 4 * index + 1] = dstGreen;
@@ -537,9 +537,9 @@ namespace MivaFen.Render.Xamarin.Mac
 						int srcGreenScaled = srcGreen * dstAlpha;
 						int srcBlueScaled = srcBlue * dstAlpha;
 						int alphaProduct = srcAlpha * dstAlpha;
-						dstRed = (byte)((srcRed == 0 || srcRedScaled + dstRedScaled <= alphaProduct ? (srcRed * invDstAlpha + dstRed * invSrcAlpha) : (srcAlpha * (srcRedScaled + dstRedScaled - alphaProduct) / srcRed + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255)) >> 8);
-						dstGreen = (byte)((srcGreen == 0 || srcGreenScaled + dstGreenScaled <= alphaProduct ? (srcGreen * invDstAlpha + dstGreen * invSrcAlpha) : (srcAlpha * (srcGreenScaled + dstGreenScaled - alphaProduct) / srcGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255)) >> 8);
-						dstBlue = (byte)((srcBlue == 0 || srcBlueScaled + dstBlueScaled <= alphaProduct ? (srcBlue * invDstAlpha + dstBlue * invSrcAlpha) : (srcAlpha * (srcBlueScaled + dstBlueScaled - alphaProduct) / srcBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255)) >> 8);
+						dstRed = (byte)((srcRed == 0 || srcRedScaled + dstRedScaled <= alphaProduct ? (srcRed * invDstAlpha + dstRed * invSrcAlpha) : System.Math.Min(srcAlpha * (srcRedScaled + dstRedScaled - alphaProduct) / srcRed + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255, 0xffff)) >> 8);
+						dstGreen = (byte)((srcGreen == 0 || srcGreenScaled + dstGreenScaled <= alphaProduct ? (srcGreen * invDstAlpha + dstGreen * invSrcAlpha) : System.Math.Min(srcAlpha * (srcGreenScaled + dstGreenScaled - alphaProduct) / srcGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255, 0xffff)) >> 8);
+						dstBlue = (byte)((srcBlue == 0 || srcBlueScaled + dstBlueScaled <= alphaProduct ? (srcBlue * invDstAlpha + dstBlue * invSrcAlpha) : System.Math.Min(srcAlpha * (srcBlueScaled + dstBlueScaled - alphaProduct) / srcBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255, 0xffff)) >> 8);
 						dstAlpha = (byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 255) >> 8));
 						destination[destinationOffset + 4 * index] = dstRed;
 						destination[destinationOffset + 4 * index + 1] = dstGreen;
@@ -720,7 +720,7 @@ namespace MivaFen.Render.Xamarin.Mac
 						int dstGrayScaled = dstGray * srcAlpha;
 						int srcGrayScaled = srcGray * dstAlpha;
 						int alphaProduct = srcAlpha * dstAlpha;
-						dstGray = (byte)((srcGray == 0 || srcGrayScaled + dstGrayScaled <= alphaProduct ? (srcGray * invDstAlpha + dstGray * invSrcAlpha) : (srcAlpha * (srcGrayScaled + dstGrayScaled - alphaProduct) / srcGray + srcGray * invDstAlpha + dstGray * invSrcAlpha + 255)) >> 8);
+						dstGray = (byte)((srcGray == 0 || srcGrayScaled + dstGrayScaled <= alphaProduct ? (srcGray * invDstAlpha + dstGray * invSrcAlpha) : System.Math.Min(srcAlpha * (srcGrayScaled + dstGrayScaled - alphaProduct) / srcGray + srcGray * invDstAlpha + dstGray * invSrcAlpha + 255, 0xffff)) >> 8);
 						dstAlpha = (byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 255) >> 8));
 						destination[destinationOffset + 2 * index] = dstGray;
 						destination[destinationOffset + 2 * index + 1] = dstAlpha;
@@ -754,7 +754,7 @@ namespace MivaFen.Render.Xamarin.Mac
 						int dstGrayScaled = dstGray * srcAlpha;
 						int srcGrayScaled = srcGray * dstAlpha;
 						int alphaProduct = srcAlpha * dstAlpha;
-						dstGray = (byte)((srcGray == 0 || srcGrayScaled + dstGrayScaled <= alphaProduct ? (srcGray * invDstAlpha + dstGray * invSrcAlpha) : (srcAlpha * (srcGrayScaled + dstGrayScaled - alphaProduct) / srcGray + srcGray * invDstAlpha + dstGray * invSrcAlpha + 255)) >> 8);
+						dstGray = (byte)((srcGray == 0 || srcGrayScaled + dstGrayScaled <= alphaProduct ? (srcGray * invDstAlpha + dstGray * invSrcAlpha) : System.Math.Min(srcAlpha * (srcGrayScaled + dstGrayScaled - alphaProduct) / srcGray + srcGray * invDstAlpha + dstGray * invSrcAlpha + 255, 0xffff)) >> 8);
 						dstAlpha = (byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 255) >> 8));
 						destination[destinationOffset + 2 * index] = dstGray;
 						destination[destinationOffset + 2 * index + 1] = dstAlpha;
