@@ -73,9 +73,9 @@ namespace MivaFen.Render.Xamarin.Mac
                         // excess is scaled by srcA and divided by the source channel, then 255 is
                         // added before the shift. A zero source channel takes the first form, so
                         // the divide never sees it.
-                        r0 = (byte)((((npm + mn) <= alpa || r == 0) ? ((((int)r * (int)ip) + ((int)r0 * (int)f))) : (((int)m * (((npm + mn) - alpa)) / (int)r) + (((int)r * (int)ip) + ((int)r0 * (int)f)) + 255)) >> 8);
-                        g0 = (byte)((((npr + pn) <= alpa || g == 0) ? ((((int)g * (int)ip) + ((int)g0 * (int)f))) : (((int)m * (((npr + pn) - alpa)) / (int)g) + (((int)g * (int)ip) + ((int)g0 * (int)f)) + 255)) >> 8);
-                        b0 = (byte)((((npg + qm) <= alpa || b == 0) ? ((((int)b * (int)ip) + ((int)b0 * (int)f))) : (((int)m * (((npg + qm) - alpa)) / (int)b) + (((int)b * (int)ip) + ((int)b0 * (int)f)) + 255)) >> 8);
+                        r0 = (byte)((((npm + mn) <= alpa || r == 0) ? ((((int)r * (int)ip) + ((int)r0 * (int)f))) : System.Math.Min(((int)m * (((npm + mn) - alpa)) / (int)r) + (((int)r * (int)ip) + ((int)r0 * (int)f)) + 255, 0xffff)) >> 8);
+                        g0 = (byte)((((npr + pn) <= alpa || g == 0) ? ((((int)g * (int)ip) + ((int)g0 * (int)f))) : System.Math.Min(((int)m * (((npr + pn) - alpa)) / (int)g) + (((int)g * (int)ip) + ((int)g0 * (int)f)) + 255, 0xffff)) >> 8);
+                        b0 = (byte)((((npg + qm) <= alpa || b == 0) ? ((((int)b * (int)ip) + ((int)b0 * (int)f))) : System.Math.Min(((int)m * (((npg + qm) - alpa)) / (int)b) + (((int)b * (int)ip) + ((int)b0 * (int)f)) + 255, 0xffff)) >> 8);
                         // Union alpha m + a0 - m*a0/255, in integers. Example: 128 and 128 give
                         // 256 - 64 = 192.
                         a0 = (byte)((int)m + (int)a0 - (((int)m * (int)a0) + 255 >> 8));
@@ -135,9 +135,9 @@ namespace MivaFen.Render.Xamarin.Mac
                         npr = (int)g * (int)a0;
                         npg = (int)b * (int)a0;
                         alpa = (int)f * (int)a0;
-                        r0 = (byte)((((npm + mn) <= alpa || r == 0) ? ((((int)r * (int)ip) + ((int)r0 * (int)m))) : (((int)f * (((npm + mn) - alpa)) / (int)r) + (((int)r * (int)ip) + ((int)r0 * (int)m)) + 255)) >> 8);
-                        g0 = (byte)((((npr + pn) <= alpa || g == 0) ? ((((int)g * (int)ip) + ((int)g0 * (int)m))) : (((int)f * (((npr + pn) - alpa)) / (int)g) + (((int)g * (int)ip) + ((int)g0 * (int)m)) + 255)) >> 8);
-                        b0 = (byte)((((npg + qm) <= alpa || b == 0) ? ((((int)b * (int)ip) + ((int)b0 * (int)m))) : (((int)f * (((npg + qm) - alpa)) / (int)b) + (((int)b * (int)ip) + ((int)b0 * (int)m)) + 255)) >> 8);
+                        r0 = (byte)((((npm + mn) <= alpa || r == 0) ? ((((int)r * (int)ip) + ((int)r0 * (int)m))) : System.Math.Min(((int)f * (((npm + mn) - alpa)) / (int)r) + (((int)r * (int)ip) + ((int)r0 * (int)m)) + 255, 0xffff)) >> 8);
+                        g0 = (byte)((((npr + pn) <= alpa || g == 0) ? ((((int)g * (int)ip) + ((int)g0 * (int)m))) : System.Math.Min(((int)f * (((npr + pn) - alpa)) / (int)g) + (((int)g * (int)ip) + ((int)g0 * (int)m)) + 255, 0xffff)) >> 8);
+                        b0 = (byte)((((npg + qm) <= alpa || b == 0) ? ((((int)b * (int)ip) + ((int)b0 * (int)m))) : System.Math.Min(((int)f * (((npg + qm) - alpa)) / (int)b) + (((int)b * (int)ip) + ((int)b0 * (int)m)) + 255, 0xffff)) >> 8);
                         a0 = (byte)((int)f + (int)a0 - (((int)f * (int)a0) + 255 >> 8));
                         addressInstance[queryHeader + i] = (a0 << 24) + (r0 << 16) + (g0 << 8) + b0;
                     }
@@ -194,9 +194,9 @@ namespace MivaFen.Render.Xamarin.Mac
                         npr = (int)g * (int)a0;
                         npg = (int)b * (int)a0;
                         alph = (int)m * (int)a0;
-                        r0 = (byte)((((npm + mn) <= alph || r == 0) ? ((((int)r * (int)ip) + ((int)r0 * (int)f))) : (((int)m * (((npm + mn) - alph)) / (int)r) + (((int)r * (int)ip) + ((int)r0 * (int)f)) + 255)) >> 8);
-                        g0 = (byte)((((npr + pn) <= alph || g == 0) ? ((((int)g * (int)ip) + ((int)g0 * (int)f))) : (((int)m * (((npr + pn) - alph)) / (int)g) + (((int)g * (int)ip) + ((int)g0 * (int)f)) + 255)) >> 8);
-                        b0 = (byte)((((npg + qm) <= alph || b == 0) ? ((((int)b * (int)ip) + ((int)b0 * (int)f))) : (((int)m * (((npg + qm) - alph)) / (int)b) + (((int)b * (int)ip) + ((int)b0 * (int)f)) + 255)) >> 8);
+                        r0 = (byte)((((npm + mn) <= alph || r == 0) ? ((((int)r * (int)ip) + ((int)r0 * (int)f))) : System.Math.Min(((int)m * (((npm + mn) - alph)) / (int)r) + (((int)r * (int)ip) + ((int)r0 * (int)f)) + 255, 0xffff)) >> 8);
+                        g0 = (byte)((((npr + pn) <= alph || g == 0) ? ((((int)g * (int)ip) + ((int)g0 * (int)f))) : System.Math.Min(((int)m * (((npr + pn) - alph)) / (int)g) + (((int)g * (int)ip) + ((int)g0 * (int)f)) + 255, 0xffff)) >> 8);
+                        b0 = (byte)((((npg + qm) <= alph || b == 0) ? ((((int)b * (int)ip) + ((int)b0 * (int)f))) : System.Math.Min(((int)m * (((npg + qm) - alph)) / (int)b) + (((int)b * (int)ip) + ((int)b0 * (int)f)) + 255, 0xffff)) >> 8);
                         a0 = (byte)((int)m + (int)a0 - (((int)m * (int)a0) + 255 >> 8));
                         addressInstance[queryHeader + (4 * i)] = r0;
                         addressInstance[queryHeader + (4 * i) + 1] = g0;
@@ -255,9 +255,9 @@ namespace MivaFen.Render.Xamarin.Mac
                         npr = (int)g * (int)a0;
                         npg = (int)b * (int)a0;
                         alph = (int)m * (int)a0;
-                        r0 = (byte)((((npm + mn) <= alph || r == 0) ? ((((int)r * (int)ip) + ((int)r0 * (int)f))) : (((int)m * (((npm + mn) - alph)) / (int)r) + (((int)r * (int)ip) + ((int)r0 * (int)f)) + 255)) >> 8);
-                        g0 = (byte)((((npr + pn) <= alph || g == 0) ? ((((int)g * (int)ip) + ((int)g0 * (int)f))) : (((int)m * (((npr + pn) - alph)) / (int)g) + (((int)g * (int)ip) + ((int)g0 * (int)f)) + 255)) >> 8);
-                        b0 = (byte)((((npg + qm) <= alph || b == 0) ? ((((int)b * (int)ip) + ((int)b0 * (int)f))) : (((int)m * (((npg + qm) - alph)) / (int)b) + (((int)b * (int)ip) + ((int)b0 * (int)f)) + 255)) >> 8);
+                        r0 = (byte)((((npm + mn) <= alph || r == 0) ? ((((int)r * (int)ip) + ((int)r0 * (int)f))) : System.Math.Min(((int)m * (((npm + mn) - alph)) / (int)r) + (((int)r * (int)ip) + ((int)r0 * (int)f)) + 255, 0xffff)) >> 8);
+                        g0 = (byte)((((npr + pn) <= alph || g == 0) ? ((((int)g * (int)ip) + ((int)g0 * (int)f))) : System.Math.Min(((int)m * (((npr + pn) - alph)) / (int)g) + (((int)g * (int)ip) + ((int)g0 * (int)f)) + 255, 0xffff)) >> 8);
+                        b0 = (byte)((((npg + qm) <= alph || b == 0) ? ((((int)b * (int)ip) + ((int)b0 * (int)f))) : System.Math.Min(((int)m * (((npg + qm) - alph)) / (int)b) + (((int)b * (int)ip) + ((int)b0 * (int)f)) + 255, 0xffff)) >> 8);
                         a0 = (byte)((int)m + (int)a0 - (((int)m * (int)a0) + 255 >> 8));
                         addressInstance[queryHeader + (4 * i)] = r0;
                         addressInstance[queryHeader + (4 * i) + 1] = g0;
@@ -386,7 +386,7 @@ namespace MivaFen.Render.Xamarin.Mac
                         mn = (int)m * (int)v;
                         npm = (int)a * (int)a0;
                         alph = (int)v * (int)a0;
-                        m = (byte)((((npm + mn) <= alph || a == 0) ? ((((int)a * (int)ip) + ((int)m * (int)f))) : (((int)v * (((npm + mn) - alph)) / (int)a) + (((int)a * (int)ip) + ((int)m * (int)f)) + 255)) >> 8);
+                        m = (byte)((((npm + mn) <= alph || a == 0) ? ((((int)a * (int)ip) + ((int)m * (int)f))) : System.Math.Min(((int)v * (((npm + mn) - alph)) / (int)a) + (((int)a * (int)ip) + ((int)m * (int)f)) + 255, 0xffff)) >> 8);
                         // Union of source coverage and destination alpha, rounded as in the colour
                         // paths.
                         a0 = (byte)((int)v + (int)a0 - (((int)v * (int)a0) + 255 >> 8));
@@ -427,7 +427,7 @@ namespace MivaFen.Render.Xamarin.Mac
                         mn = (int)m * (int)v;
                         npm = (int)a * (int)a0;
                         alph = (int)v * (int)a0;
-                        m = (byte)((((npm + mn) <= alph || a == 0) ? ((((int)a * (int)ip) + ((int)m * (int)f))) : (((int)v * (((npm + mn) - alph)) / (int)a) + (((int)a * (int)ip) + ((int)m * (int)f)) + 255)) >> 8);
+                        m = (byte)((((npm + mn) <= alph || a == 0) ? ((((int)a * (int)ip) + ((int)m * (int)f))) : System.Math.Min(((int)v * (((npm + mn) - alph)) / (int)a) + (((int)a * (int)ip) + ((int)m * (int)f)) + 255, 0xffff)) >> 8);
                         a0 = (byte)((int)v + (int)a0 - (((int)v * (int)a0) + 255 >> 8));
                         addressInstance[queryHeader + (2 * i)] = m;
                         addressInstance[queryHeader + (2 * i) + 1] = a0;
