@@ -64,9 +64,9 @@ namespace MivaFen.Render.Xamarin.Mac
 				// plus backdrop is above the product of the alphas, the dodge term and both "other
 				// alpha" terms are added, with +255 before >>8 to round up. Otherwise only the two
 				// non-overlap terms are kept.
-				num3 = (byte)((((num15 + num12 > num18) ? (num6 * (num15 + num12 - num18) / num7 + num7 * num10 + num3 * num11 + 255) : (num7 * num10 + num3 * num11)) >> 8));
-				num4 = (byte)((((num16 + num13 > num18) ? (num6 * (num16 + num13 - num18) / num8 + num8 * num10 + num4 * num11 + 255) : (num8 * num10 + num4 * num11)) >> 8));
-				num5 = (byte)((((num17 + num14 > num18) ? (num6 * (num17 + num14 - num18) / num9 + num9 * num10 + num5 * num11 + 255) : (num9 * num10 + num5 * num11)) >> 8));
+				num3 = (byte)((((num7 != 0 && num15 + num12 > num18) ? System.Math.Min(num6 * (num15 + num12 - num18) / num7 + num7 * num10 + num3 * num11 + 255, 0xffff) : (num7 * num10 + num3 * num11)) >> 8));
+				num4 = (byte)((((num8 != 0 && num16 + num13 > num18) ? System.Math.Min(num6 * (num16 + num13 - num18) / num8 + num8 * num10 + num4 * num11 + 255, 0xffff) : (num8 * num10 + num4 * num11)) >> 8));
+				num5 = (byte)((((num9 != 0 && num17 + num14 > num18) ? System.Math.Min(num6 * (num17 + num14 - num18) / num9 + num9 * num10 + num5 * num11 + 255, 0xffff) : (num9 * num10 + num5 * num11)) >> 8));
 				// Result alpha is the union of the two alphas. For example, 100 and 200 give 300 -
 				// ((20000+255)>>8) = 300 - 79 = 221.
 				num2 = (byte)(num6 + num2 - ((num6 * num2 + 255) >> 8));
@@ -117,9 +117,9 @@ namespace MivaFen.Render.Xamarin.Mac
 				int num15 = num7 * num2;
 				int num16 = num8 * num2;
 				int num17 = num5 * num2;
-				num3 = (byte)((((num14 + num11 > num17) ? (num5 * (num14 + num11 - num17) / num6 + num6 * num9 + num3 * num10 + 255) : (num6 * num9 + num3 * num10)) >> 8));
-				num4 = (byte)((((num15 + num12 > num17) ? (num5 * (num15 + num12 - num17) / num7 + num7 * num9 + num4 * num10 + 255) : (num7 * num9 + num4 * num10)) >> 8));
-				b = (byte)((((num16 + num13 > num17) ? (num5 * (num16 + num13 - num17) / num8 + num8 * num9 + b * num10 + 255) : (num8 * num9 + b * num10)) >> 8));
+				num3 = (byte)((((num6 != 0 && num14 + num11 > num17) ? System.Math.Min(num5 * (num14 + num11 - num17) / num6 + num6 * num9 + num3 * num10 + 255, 0xffff) : (num6 * num9 + num3 * num10)) >> 8));
+				num4 = (byte)((((num7 != 0 && num15 + num12 > num17) ? System.Math.Min(num5 * (num15 + num12 - num17) / num7 + num7 * num9 + num4 * num10 + 255, 0xffff) : (num7 * num9 + num4 * num10)) >> 8));
+				b = (byte)((((num8 != 0 && num16 + num13 > num17) ? System.Math.Min(num5 * (num16 + num13 - num17) / num8 + num8 * num9 + b * num10 + 255, 0xffff) : (num8 * num9 + b * num10)) >> 8));
 				num2 = (byte)(num5 + num2 - ((num5 * num2 + 255) >> 8));
 				activeOptions[parentFilter + num1] = (num2 << 24) | (num3 << 16) | (num4 << 8) | b;
 			}
@@ -171,9 +171,9 @@ namespace MivaFen.Render.Xamarin.Mac
 				int num16 = num7 * num2;
 				int num17 = num8 * num2;
 				int num18 = num9 * num2;
-				num3 = (byte)((((num15 + num12 > num18) ? (num9 * (num15 + num12 - num18) / num6 + num6 * num10 + num3 * num11 + 255) : (num6 * num10 + num3 * num11)) >> 8));
-				num4 = (byte)((((num16 + num13 > num18) ? (num9 * (num16 + num13 - num18) / num7 + num7 * num10 + num4 * num11 + 255) : (num7 * num10 + num4 * num11)) >> 8));
-				num5 = (byte)((((num17 + num14 > num18) ? (num9 * (num17 + num14 - num18) / num8 + num8 * num10 + num5 * num11 + 255) : (num8 * num10 + num5 * num11)) >> 8));
+				num3 = (byte)((((num6 != 0 && num15 + num12 > num18) ? System.Math.Min(num9 * (num15 + num12 - num18) / num6 + num6 * num10 + num3 * num11 + 255, 0xffff) : (num6 * num10 + num3 * num11)) >> 8));
+				num4 = (byte)((((num7 != 0 && num16 + num13 > num18) ? System.Math.Min(num9 * (num16 + num13 - num18) / num7 + num7 * num10 + num4 * num11 + 255, 0xffff) : (num7 * num10 + num4 * num11)) >> 8));
+				num5 = (byte)((((num8 != 0 && num17 + num14 > num18) ? System.Math.Min(num9 * (num17 + num14 - num18) / num8 + num8 * num10 + num5 * num11 + 255, 0xffff) : (num8 * num10 + num5 * num11)) >> 8));
 				num2 = (byte)(num9 + num2 - ((num9 * num2 + 255) >> 8));
 				activeOptions[parentFilter + 4 * num1] = num3;
 				activeOptions[parentFilter + 4 * num1 + 1] = num4;
@@ -222,9 +222,9 @@ namespace MivaFen.Render.Xamarin.Mac
 				int num15 = num7 * b;
 				int num16 = num8 * b;
 				int num17 = num5 * b;
-				num3 = (byte)((((num14 + num11 > num17) ? (num5 * (num14 + num11 - num17) / num6 + num6 * num9 + num3 * num10 + 255) : (num6 * num9 + num3 * num10)) >> 8));
-				num4 = (byte)((((num15 + num12 > num17) ? (num5 * (num15 + num12 - num17) / num7 + num7 * num9 + num4 * num10 + 255) : (num7 * num9 + num4 * num10)) >> 8));
-				num2 = (byte)((((num16 + num13 > num17) ? (num5 * (num16 + num13 - num17) / num8 + num8 * num9 + num2 * num10 + 255) : (num8 * num9 + num2 * num10)) >> 8));
+				num3 = (byte)((((num6 != 0 && num14 + num11 > num17) ? System.Math.Min(num5 * (num14 + num11 - num17) / num6 + num6 * num9 + num3 * num10 + 255, 0xffff) : (num6 * num9 + num3 * num10)) >> 8));
+				num4 = (byte)((((num7 != 0 && num15 + num12 > num17) ? System.Math.Min(num5 * (num15 + num12 - num17) / num7 + num7 * num9 + num4 * num10 + 255, 0xffff) : (num7 * num9 + num4 * num10)) >> 8));
+				num2 = (byte)((((num8 != 0 && num16 + num13 > num17) ? System.Math.Min(num5 * (num16 + num13 - num17) / num8 + num8 * num9 + num2 * num10 + 255, 0xffff) : (num8 * num9 + num2 * num10)) >> 8));
 				b = (byte)(num5 + b - ((num5 * b + 255) >> 8));
 				activeOptions[parentFilter + 4 * num1] = num3;
 				activeOptions[parentFilter + 4 * num1 + 1] = num4;
@@ -453,7 +453,7 @@ namespace MivaFen.Render.Xamarin.Mac
 				int num8 = num3 * num4;
 				int num9 = num5 * num2;
 				int num10 = num4 * num2;
-				num3 = (byte)((((num9 + num8 > num10) ? (num4 * (num9 + num8 - num10) / num5 + num5 * num6 + num3 * num7 + 255) : (num5 * num6 + num3 * num7)) >> 8));
+				num3 = (byte)((((num5 != 0 && num9 + num8 > num10) ? System.Math.Min(num4 * (num9 + num8 - num10) / num5 + num5 * num6 + num3 * num7 + 255, 0xffff) : (num5 * num6 + num3 * num7)) >> 8));
 				num2 = (byte)(num4 + num2 - ((num4 * num2 + 255) >> 8));
 				activeOptions[parentFilter + 2 * num1] = num3;
 				activeOptions[parentFilter + 2 * num1 + 1] = num2;
@@ -492,7 +492,7 @@ namespace MivaFen.Render.Xamarin.Mac
 				int num8 = num3 * num4;
 				int num9 = num5 * num2;
 				int num10 = num4 * num2;
-				num3 = (byte)((((num9 + num8 > num10) ? (num4 * (num9 + num8 - num10) / num5 + num5 * num6 + num3 * num7 + 255) : (num5 * num6 + num3 * num7)) >> 8));
+				num3 = (byte)((((num5 != 0 && num9 + num8 > num10) ? System.Math.Min(num4 * (num9 + num8 - num10) / num5 + num5 * num6 + num3 * num7 + 255, 0xffff) : (num5 * num6 + num3 * num7)) >> 8));
 				// Alpha union as in the other layouts, so the target's coverage never decreases.
 				num2 = (byte)(num4 + num2 - ((num4 * num2 + 255) >> 8));
 				activeOptions[parentFilter + 2 * num1] = num3;
