@@ -57,9 +57,9 @@ namespace MivaFen.Render.Xamarin.Mac
                         // adds the burned overlap and then rounds. The >>8 divides by 256, which
                         // approximates division by 255. The division by the source channel is only
                         // reached in the second branch.
-                        dstRed = (byte)(((srcRedTerm + dstRedTerm <= alphaTerm) ? (srcRed * invDstAlpha + dstRed * invSrcAlpha) : (srcAlpha * (srcRedTerm + dstRedTerm - alphaTerm) / srcRed + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255)) >> 8);
-                        dstGreen = (byte)(((srcGreenTerm + dstGreenTerm <= alphaTerm) ? (srcGreen * invDstAlpha + dstGreen * invSrcAlpha) : (srcAlpha * (srcGreenTerm + dstGreenTerm - alphaTerm) / srcGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255)) >> 8);
-                        dstBlue = (byte)(((srcBlueTerm + dstBlueTerm <= alphaTerm) ? (srcBlue * invDstAlpha + dstBlue * invSrcAlpha) : (srcAlpha * (srcBlueTerm + dstBlueTerm - alphaTerm) / srcBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255)) >> 8);
+                        dstRed = (byte)(((srcRed == 0 || srcRedTerm + dstRedTerm <= alphaTerm) ? (srcRed * invDstAlpha + dstRed * invSrcAlpha) : System.Math.Min(srcAlpha * (srcRedTerm + dstRedTerm - alphaTerm) / srcRed + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255, 0xffff)) >> 8);
+                        dstGreen = (byte)(((srcGreen == 0 || srcGreenTerm + dstGreenTerm <= alphaTerm) ? (srcGreen * invDstAlpha + dstGreen * invSrcAlpha) : System.Math.Min(srcAlpha * (srcGreenTerm + dstGreenTerm - alphaTerm) / srcGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255, 0xffff)) >> 8);
+                        dstBlue = (byte)(((srcBlue == 0 || srcBlueTerm + dstBlueTerm <= alphaTerm) ? (srcBlue * invDstAlpha + dstBlue * invSrcAlpha) : System.Math.Min(srcAlpha * (srcBlueTerm + dstBlueTerm - alphaTerm) / srcBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255, 0xffff)) >> 8);
                         // Union of the alphas: a + b - a*b/255, with rounding. For example, 200
                         // and 100 give 300 - ((20000+255)>>8) = 300 - 79 = 221.
                         dstAlpha = (byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 255) >> 8));
@@ -105,9 +105,9 @@ namespace MivaFen.Render.Xamarin.Mac
                         int srcGreenTerm = srcGreen * dstAlpha;
                         int srcBlueTerm = srcBlue * dstAlpha;
                         int alphaTerm = srcAlpha * dstAlpha;
-                        dstRed = (byte)(((srcRedTerm + dstRedTerm <= alphaTerm) ? (srcRed * invDstAlpha + dstRed * invSrcAlpha) : (srcAlpha * (srcRedTerm + dstRedTerm - alphaTerm) / srcRed + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255)) >> 8);
-                        dstGreen = (byte)(((srcGreenTerm + dstGreenTerm <= alphaTerm) ? (srcGreen * invDstAlpha + dstGreen * invSrcAlpha) : (srcAlpha * (srcGreenTerm + dstGreenTerm - alphaTerm) / srcGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255)) >> 8);
-                        dstBlue = (byte)(((srcBlueTerm + dstBlueTerm <= alphaTerm) ? (srcBlue * invDstAlpha + dstBlue * invSrcAlpha) : (srcAlpha * (srcBlueTerm + dstBlueTerm - alphaTerm) / srcBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255)) >> 8);
+                        dstRed = (byte)(((srcRed == 0 || srcRedTerm + dstRedTerm <= alphaTerm) ? (srcRed * invDstAlpha + dstRed * invSrcAlpha) : System.Math.Min(srcAlpha * (srcRedTerm + dstRedTerm - alphaTerm) / srcRed + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255, 0xffff)) >> 8);
+                        dstGreen = (byte)(((srcGreen == 0 || srcGreenTerm + dstGreenTerm <= alphaTerm) ? (srcGreen * invDstAlpha + dstGreen * invSrcAlpha) : System.Math.Min(srcAlpha * (srcGreenTerm + dstGreenTerm - alphaTerm) / srcGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255, 0xffff)) >> 8);
+                        dstBlue = (byte)(((srcBlue == 0 || srcBlueTerm + dstBlueTerm <= alphaTerm) ? (srcBlue * invDstAlpha + dstBlue * invSrcAlpha) : System.Math.Min(srcAlpha * (srcBlueTerm + dstBlueTerm - alphaTerm) / srcBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255, 0xffff)) >> 8);
                         dstAlpha = (byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 255) >> 8));
                         destination[destinationOffset + index] = (dstAlpha << 24) + (dstRed << 16) + (dstGreen << 8) + dstBlue;
                     }
@@ -149,9 +149,9 @@ namespace MivaFen.Render.Xamarin.Mac
                         int srcGreenTerm = srcGreen * dstAlpha;
                         int srcBlueTerm = srcBlue * dstAlpha;
                         int alphaTerm = srcAlpha * dstAlpha;
-                        dstRed = (byte)(((srcRedTerm + dstRedTerm <= alphaTerm) ? (srcRed * invDstAlpha + dstRed * invSrcAlpha) : (srcAlpha * (srcRedTerm + dstRedTerm - alphaTerm) / srcRed + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255)) >> 8);
-                        dstGreen = (byte)(((srcGreenTerm + dstGreenTerm <= alphaTerm) ? (srcGreen * invDstAlpha + dstGreen * invSrcAlpha) : (srcAlpha * (srcGreenTerm + dstGreenTerm - alphaTerm) / srcGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255)) >> 8);
-                        dstBlue = (byte)(((srcBlueTerm + dstBlueTerm <= alphaTerm) ? (srcBlue * invDstAlpha + dstBlue * invSrcAlpha) : (srcAlpha * (srcBlueTerm + dstBlueTerm - alphaTerm) / srcBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255)) >> 8);
+                        dstRed = (byte)(((srcRed == 0 || srcRedTerm + dstRedTerm <= alphaTerm) ? (srcRed * invDstAlpha + dstRed * invSrcAlpha) : System.Math.Min(srcAlpha * (srcRedTerm + dstRedTerm - alphaTerm) / srcRed + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255, 0xffff)) >> 8);
+                        dstGreen = (byte)(((srcGreen == 0 || srcGreenTerm + dstGreenTerm <= alphaTerm) ? (srcGreen * invDstAlpha + dstGreen * invSrcAlpha) : System.Math.Min(srcAlpha * (srcGreenTerm + dstGreenTerm - alphaTerm) / srcGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255, 0xffff)) >> 8);
+                        dstBlue = (byte)(((srcBlue == 0 || srcBlueTerm + dstBlueTerm <= alphaTerm) ? (srcBlue * invDstAlpha + dstBlue * invSrcAlpha) : System.Math.Min(srcAlpha * (srcBlueTerm + dstBlueTerm - alphaTerm) / srcBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255, 0xffff)) >> 8);
                         dstAlpha = (byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 255) >> 8));
                         destination[destinationOffset + 4 * index] = dstRed;
                         destination[destinationOffset + 4 * index + 1] = dstGreen;
@@ -195,9 +195,9 @@ namespace MivaFen.Render.Xamarin.Mac
                         int srcGreenTerm = srcGreen * dstAlpha;
                         int srcBlueTerm = srcBlue * dstAlpha;
                         int alphaTerm = srcAlpha * dstAlpha;
-                        dstRed = (byte)(((srcRedTerm + dstRedTerm <= alphaTerm) ? (srcRed * invDstAlpha + dstRed * invSrcAlpha) : (srcAlpha * (srcRedTerm + dstRedTerm - alphaTerm) / srcRed + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255)) >> 8);
-                        dstGreen = (byte)(((srcGreenTerm + dstGreenTerm <= alphaTerm) ? (srcGreen * invDstAlpha + dstGreen * invSrcAlpha) : (srcAlpha * (srcGreenTerm + dstGreenTerm - alphaTerm) / srcGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255)) >> 8);
-                        dstBlue = (byte)(((srcBlueTerm + dstBlueTerm <= alphaTerm) ? (srcBlue * invDstAlpha + dstBlue * invSrcAlpha) : (srcAlpha * (srcBlueTerm + dstBlueTerm - alphaTerm) / srcBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255)) >> 8);
+                        dstRed = (byte)(((srcRed == 0 || srcRedTerm + dstRedTerm <= alphaTerm) ? (srcRed * invDstAlpha + dstRed * invSrcAlpha) : System.Math.Min(srcAlpha * (srcRedTerm + dstRedTerm - alphaTerm) / srcRed + srcRed * invDstAlpha + dstRed * invSrcAlpha + 255, 0xffff)) >> 8);
+                        dstGreen = (byte)(((srcGreen == 0 || srcGreenTerm + dstGreenTerm <= alphaTerm) ? (srcGreen * invDstAlpha + dstGreen * invSrcAlpha) : System.Math.Min(srcAlpha * (srcGreenTerm + dstGreenTerm - alphaTerm) / srcGreen + srcGreen * invDstAlpha + dstGreen * invSrcAlpha + 255, 0xffff)) >> 8);
+                        dstBlue = (byte)(((srcBlue == 0 || srcBlueTerm + dstBlueTerm <= alphaTerm) ? (srcBlue * invDstAlpha + dstBlue * invSrcAlpha) : System.Math.Min(srcAlpha * (srcBlueTerm + dstBlueTerm - alphaTerm) / srcBlue + srcBlue * invDstAlpha + dstBlue * invSrcAlpha + 255, 0xffff)) >> 8);
                         dstAlpha = (byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 255) >> 8));
                         destination[destinationOffset + 4 * index] = dstRed;
                         destination[destinationOffset + 4 * index + 1] = dstGreen;
@@ -401,7 +401,7 @@ namespace MivaFen.Render.Xamarin.Mac
                         int dstGrayTerm = dstGray * srcAlpha;
                         int srcGrayTerm = srcGray * dstAlpha;
                         int alphaTerm = srcAlpha * dstAlpha;
-                        dstGray = (byte)(((srcGrayTerm + dstGrayTerm <= alphaTerm) ? (srcGray * invDstAlpha + dstGray * invSrcAlpha) : (srcAlpha * (srcGrayTerm + dstGrayTerm - alphaTerm) / srcGray + srcGray * invDstAlpha + dstGray * invSrcAlpha + 255)) >> 8);
+                        dstGray = (byte)(((srcGray == 0 || srcGrayTerm + dstGrayTerm <= alphaTerm) ? (srcGray * invDstAlpha + dstGray * invSrcAlpha) : System.Math.Min(srcAlpha * (srcGrayTerm + dstGrayTerm - alphaTerm) / srcGray + srcGray * invDstAlpha + dstGray * invSrcAlpha + 255, 0xffff)) >> 8);
                         dstAlpha = (byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 255) >> 8));
                         destination[destinationOffset + 2 * index] = dstGray;
                         destination[destinationOffset + 2 * index + 1] = dstAlpha;
@@ -439,7 +439,7 @@ namespace MivaFen.Render.Xamarin.Mac
                         int dstGrayTerm = dstGray * srcAlpha;
                         int srcGrayTerm = srcGray * dstAlpha;
                         int alphaTerm = srcAlpha * dstAlpha;
-                        dstGray = (byte)(((srcGrayTerm + dstGrayTerm <= alphaTerm) ? (srcGray * invDstAlpha + dstGray * invSrcAlpha) : (srcAlpha * (srcGrayTerm + dstGrayTerm - alphaTerm) / srcGray + srcGray * invDstAlpha + dstGray * invSrcAlpha + 255)) >> 8);
+                        dstGray = (byte)(((srcGray == 0 || srcGrayTerm + dstGrayTerm <= alphaTerm) ? (srcGray * invDstAlpha + dstGray * invSrcAlpha) : System.Math.Min(srcAlpha * (srcGrayTerm + dstGrayTerm - alphaTerm) / srcGray + srcGray * invDstAlpha + dstGray * invSrcAlpha + 255, 0xffff)) >> 8);
                         dstAlpha = (byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 255) >> 8));
                         destination[destinationOffset + 2 * index] = dstGray;
                         destination[destinationOffset + 2 * index + 1] = dstAlpha;
