@@ -112,11 +112,11 @@ namespace MivaFen.Render.Xamarin.Mac
 						int saDa = sa * da;
 						// When the sum stays at or under sa*da the burn term is zero and only the
 						// cross terms remain; otherwise the burn term divides by the source
-						// channel, which is nonzero here since a zero channel makes the sum at
-						// most saDa. Results are scaled by 256 and shifted down.
-						dr = (byte)(((srDa + drSa) <= saDa ? sr * invDa + dr * invSa : sa * (srDa + drSa - saDa) / sr + sr * invDa + dr * invSa + 255) >> 8);
-						dg = (byte)(((sgDa + dgSa) <= saDa ? sg * invDa + dg * invSa : sa * (sgDa + dgSa - saDa) / sg + sg * invDa + dg * invSa + 255) >> 8);
-						db = (byte)(((sbDa + dbSa) <= saDa ? sb * invDa + db * invSa : sa * (sbDa + dbSa - saDa) / sb + sb * invDa + db * invSa + 255) >> 8);
+						// channel, which is nonzero here since a zero channel takes the first
+						// branch. Results, capped at 0xFFFF, are scaled by 256 and shifted down.
+						dr = (byte)((sr == 0 || (srDa + drSa) <= saDa ? sr * invDa + dr * invSa : System.Math.Min(sa * (srDa + drSa - saDa) / sr + sr * invDa + dr * invSa + 255, 0xffff)) >> 8);
+						dg = (byte)((sg == 0 || (sgDa + dgSa) <= saDa ? sg * invDa + dg * invSa : System.Math.Min(sa * (sgDa + dgSa - saDa) / sg + sg * invDa + dg * invSa + 255, 0xffff)) >> 8);
+						db = (byte)((sb == 0 || (sbDa + dbSa) <= saDa ? sb * invDa + db * invSa : System.Math.Min(sa * (sbDa + dbSa - saDa) / sb + sb * invDa + db * invSa + 255, 0xffff)) >> 8);
 						// Result alpha is sa + da - sa*da/255 with upward rounding; 128 over 128
 						// gives 128 + 128 - 64 = 192.
 						da = (byte)(sa + da - ((sa * da + 255) >> 8));
@@ -161,9 +161,9 @@ namespace MivaFen.Render.Xamarin.Mac
 						int sgDa = sg * da;
 						int sbDa = sb * da;
 						int saDa = sa * da;
-						dr = (byte)(((srDa + drSa) <= saDa ? sr * invDa + dr * invSa : sa * (srDa + drSa - saDa) / sr + sr * invDa + dr * invSa + 255) >> 8);
-						dg = (byte)(((sgDa + dgSa) <= saDa ? sg * invDa + dg * invSa : sa * (sgDa + dgSa - saDa) / sg + sg * invDa + dg * invSa + 255) >> 8);
-						db = (byte)(((sbDa + dbSa) <= saDa ? sb * invDa + db * invSa : sa * (sbDa + dbSa - saDa) / sb + sb * invDa + db * invSa + 255) >> 8);
+						dr = (byte)((sr == 0 || (srDa + drSa) <= saDa ? sr * invDa + dr * invSa : System.Math.Min(sa * (srDa + drSa - saDa) / sr + sr * invDa + dr * invSa + 255, 0xffff)) >> 8);
+						dg = (byte)((sg == 0 || (sgDa + dgSa) <= saDa ? sg * invDa + dg * invSa : System.Math.Min(sa * (sgDa + dgSa - saDa) / sg + sg * invDa + dg * invSa + 255, 0xffff)) >> 8);
+						db = (byte)((sb == 0 || (sbDa + dbSa) <= saDa ? sb * invDa + db * invSa : System.Math.Min(sa * (sbDa + dbSa - saDa) / sb + sb * invDa + db * invSa + 255, 0xffff)) >> 8);
 						da = (byte)(sa + da - ((sa * da + 255) >> 8));
 						dest[destOffset + i] = (da << 24) + (dr << 16) + (dg << 8) + db;
 					}
@@ -203,9 +203,9 @@ namespace MivaFen.Render.Xamarin.Mac
 						int sgDa = sg * da;
 						int sbDa = sb * da;
 						int saDa = sa * da;
-						dr = (byte)(((srDa + drSa) <= saDa ? sr * invDa + dr * invSa : sa * (srDa + drSa - saDa) / sr + sr * invDa + dr * invSa + 255) >> 8);
-						dg = (byte)(((sgDa + dgSa) <= saDa ? sg * invDa + dg * invSa : sa * (sgDa + dgSa - saDa) / sg + sg * invDa + dg * invSa + 255) >> 8);
-						db = (byte)(((sbDa + dbSa) <= saDa ? sb * invDa + db * invSa : sa * (sbDa + dbSa - saDa) / sb + sb * invDa + db * invSa + 255) >> 8);
+						dr = (byte)((sr == 0 || (srDa + drSa) <= saDa ? sr * invDa + dr * invSa : System.Math.Min(sa * (srDa + drSa - saDa) / sr + sr * invDa + dr * invSa + 255, 0xffff)) >> 8);
+						dg = (byte)((sg == 0 || (sgDa + dgSa) <= saDa ? sg * invDa + dg * invSa : System.Math.Min(sa * (sgDa + dgSa - saDa) / sg + sg * invDa + dg * invSa + 255, 0xffff)) >> 8);
+						db = (byte)((sb == 0 || (sbDa + dbSa) <= saDa ? sb * invDa + db * invSa : System.Math.Min(sa * (sbDa + dbSa - saDa) / sb + sb * invDa + db * invSa + 255, 0xffff)) >> 8);
 						da = (byte)(sa + da - ((sa * da + 255) >> 8));
 						dest[destOffset + 4 * i] = dr;
 						dest[destOffset + 4 * i + 1] = dg;
@@ -245,9 +245,9 @@ namespace MivaFen.Render.Xamarin.Mac
 						int sgDa = sg * da;
 						int sbDa = sb * da;
 						int saDa = sa * da;
-						dr = (byte)(((srDa + drSa) <= saDa ? sr * invDa + dr * invSa : sa * (srDa + drSa - saDa) / sr + sr * invDa + dr * invSa + 255) >> 8);
-						dg = (byte)(((sgDa + dgSa) <= saDa ? sg * invDa + dg * invSa : sa * (sgDa + dgSa - saDa) / sg + sg * invDa + dg * invSa + 255) >> 8);
-						db = (byte)(((sbDa + dbSa) <= saDa ? sb * invDa + db * invSa : sa * (sbDa + dbSa - saDa) / sb + sb * invDa + db * invSa + 255) >> 8);
+						dr = (byte)((sr == 0 || (srDa + drSa) <= saDa ? sr * invDa + dr * invSa : System.Math.Min(sa * (srDa + drSa - saDa) / sr + sr * invDa + dr * invSa + 255, 0xffff)) >> 8);
+						dg = (byte)((sg == 0 || (sgDa + dgSa) <= saDa ? sg * invDa + dg * invSa : System.Math.Min(sa * (sgDa + dgSa - saDa) / sg + sg * invDa + dg * invSa + 255, 0xffff)) >> 8);
+						db = (byte)((sb == 0 || (sbDa + dbSa) <= saDa ? sb * invDa + db * invSa : System.Math.Min(sa * (sbDa + dbSa - saDa) / sb + sb * invDa + db * invSa + 255, 0xffff)) >> 8);
 						da = (byte)(sa + da - ((sa * da + 255) >> 8));
 						dest[destOffset + 4 * i] = dr;
 						dest[destOffset + 4 * i + 1] = dg;
@@ -436,7 +436,7 @@ namespace MivaFen.Render.Xamarin.Mac
 						int dcSa = dc * sa;
 						int scDa = sc * da;
 						int saDa = sa * da;
-						dc = (byte)(((scDa + dcSa) <= saDa ? sc * invDa + dc * invSa : sa * (scDa + dcSa - saDa) / sc + sc * invDa + dc * invSa + 255) >> 8);
+						dc = (byte)((sc == 0 || (scDa + dcSa) <= saDa ? sc * invDa + dc * invSa : System.Math.Min(sa * (scDa + dcSa - saDa) / sc + sc * invDa + dc * invSa + 255, 0xffff)) >> 8);
 						da = (byte)(sa + da - ((sa * da + 255) >> 8));
 						dest[destOffset + 2 * i] = dc;
 						dest[destOffset + 2 * i + 1] = da;
@@ -472,7 +472,7 @@ namespace MivaFen.Render.Xamarin.Mac
 						int dcSa = dc * sa;
 						int scDa = sc * da;
 						int saDa = sa * da;
-						dc = (byte)(((scDa + dcSa) <= saDa ? sc * invDa + dc * invSa : sa * (scDa + dcSa - saDa) / sc + sc * invDa + dc * invSa + 255) >> 8);
+						dc = (byte)((sc == 0 || (scDa + dcSa) <= saDa ? sc * invDa + dc * invSa : System.Math.Min(sa * (scDa + dcSa - saDa) / sc + sc * invDa + dc * invSa + 255, 0xffff)) >> 8);
 						da = (byte)(sa + da - ((sa * da + 255) >> 8));
 						dest[destOffset + 2 * i] = dc;
 						dest[destOffset + 2 * i + 1] = da;
