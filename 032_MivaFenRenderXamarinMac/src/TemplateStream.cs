@@ -601,19 +601,19 @@ namespace MivaFen.Render.Xamarin.Mac
                         b = (byte)(
                             (tbOut + tbIn <= alphaIn || tb == 0 ?
                                 tb * tInvAlpha + b * invAlpha :
-                                ta * (tbOut + tbIn - alphaIn) / tb + tb * tInvAlpha + b * invAlpha + 255)
+                                System.Math.Min(ta * (tbOut + tbIn - alphaIn) / tb + tb * tInvAlpha + b * invAlpha + 255, 0xffff))
                             >> 8);
 
                         g = (byte)(
                             (tgOut + tgIn <= alphaIn || tg == 0 ?
                                 tg * tInvAlpha + g * invAlpha :
-                                ta * (tgOut + tgIn - alphaIn) / tg + tg * tInvAlpha + g * invAlpha + 255)
+                                System.Math.Min(ta * (tgOut + tgIn - alphaIn) / tg + tg * tInvAlpha + g * invAlpha + 255, 0xffff))
                             >> 8);
 
                         r = (byte)(
                             (trOut + trIn <= alphaIn || tr == 0 ?
                                 tr * tInvAlpha + r * invAlpha :
-                                ta * (trOut + trIn - alphaIn) / tr + tr * tInvAlpha + r * invAlpha + 255)
+                                System.Math.Min(ta * (trOut + trIn - alphaIn) / tr + tr * tInvAlpha + r * invAlpha + 255, 0xffff))
                             >> 8);
 
                         // Alpha merges as ta + a - ta*a in integers. Example: ta = 128 and a = 128
@@ -675,19 +675,19 @@ namespace MivaFen.Render.Xamarin.Mac
                         b = (byte)(
                             (tbOut + tbIn <= alphaIn || tb == 0 ?
                                 tb * tInvAlpha + b * invAlpha :
-                                ta * (tbOut + tbIn - alphaIn) / tb + tb * tInvAlpha + b * invAlpha + 255)
+                                System.Math.Min(ta * (tbOut + tbIn - alphaIn) / tb + tb * tInvAlpha + b * invAlpha + 255, 0xffff))
                             >> 8);
 
                         g = (byte)(
                             (tgOut + tgIn <= alphaIn || tg == 0 ?
                                 tg * tInvAlpha + g * invAlpha :
-                                ta * (tgOut + tgIn - alphaIn) / tg + tg * tInvAlpha + g * invAlpha + 255)
+                                System.Math.Min(ta * (tgOut + tgIn - alphaIn) / tg + tg * tInvAlpha + g * invAlpha + 255, 0xffff))
                             >> 8);
 
                         r = (byte)(
                             (trOut + trIn <= alphaIn || tr == 0 ?
                                 tr * tInvAlpha + r * invAlpha :
-                                ta * (trOut + trIn - alphaIn) / tr + tr * tInvAlpha + r * invAlpha + 255)
+                                System.Math.Min(ta * (trOut + trIn - alphaIn) / tr + tr * tInvAlpha + r * invAlpha + 255, 0xffff))
                             >> 8);
 
                         a = (byte)(ta + a - (ta * a + 255 >> 8));
@@ -744,19 +744,19 @@ namespace MivaFen.Render.Xamarin.Mac
                         b = (byte)(
                             (tbOut + tbIn <= alphaIn || tb == 0 ?
                                 tb * tInvAlpha + b * invAlpha :
-                                ta * (tbOut + tbIn - alphaIn) / tb + tb * tInvAlpha + b * invAlpha + 255)
+                                System.Math.Min(ta * (tbOut + tbIn - alphaIn) / tb + tb * tInvAlpha + b * invAlpha + 255, 0xffff))
                             >> 8);
 
                         g = (byte)(
                             (tgOut + tgIn <= alphaIn || tg == 0 ?
                                 tg * tInvAlpha + g * invAlpha :
-                                ta * (tgOut + tgIn - alphaIn) / tg + tg * tInvAlpha + g * invAlpha + 255)
+                                System.Math.Min(ta * (tgOut + tgIn - alphaIn) / tg + tg * tInvAlpha + g * invAlpha + 255, 0xffff))
                             >> 8);
 
                         r = (byte)(
                             (trOut + trIn <= alphaIn || tr == 0 ?
                                 tr * tInvAlpha + r * invAlpha :
-                                ta * (trOut + trIn - alphaIn) / tr + tr * tInvAlpha + r * invAlpha + 255)
+                                System.Math.Min(ta * (trOut + trIn - alphaIn) / tr + tr * tInvAlpha + r * invAlpha + 255, 0xffff))
                             >> 8);
 
                         // The destination alpha merges as ta + a - ta*a before it is written back
@@ -817,19 +817,19 @@ namespace MivaFen.Render.Xamarin.Mac
                         b = (byte)(
                             (tbOut + tbIn <= alphaIn || tb == 0 ?
                                 tb * tInvAlpha + b * invAlpha :
-                                ta * (tbOut + tbIn - alphaIn) / tb + tb * tInvAlpha + b * invAlpha + 255)
+                                System.Math.Min(ta * (tbOut + tbIn - alphaIn) / tb + tb * tInvAlpha + b * invAlpha + 255, 0xffff))
                             >> 8);
 
                         g = (byte)(
                             (tgOut + tgIn <= alphaIn || tg == 0 ?
                                 tg * tInvAlpha + g * invAlpha :
-                                ta * (tgOut + tgIn - alphaIn) / tg + tg * tInvAlpha + g * invAlpha + 255)
+                                System.Math.Min(ta * (tgOut + tgIn - alphaIn) / tg + tg * tInvAlpha + g * invAlpha + 255, 0xffff))
                             >> 8);
 
                         r = (byte)(
                             (trOut + trIn <= alphaIn || tr == 0 ?
                                 tr * tInvAlpha + r * invAlpha :
-                                ta * (trOut + trIn - alphaIn) / tr + tr * tInvAlpha + r * invAlpha + 255)
+                                System.Math.Min(ta * (trOut + trIn - alphaIn) / tr + tr * tInvAlpha + r * invAlpha + 255, 0xffff))
                             >> 8);
 
                         a = (byte)(ta + a - (ta * a + 255 >> 8));
@@ -1121,7 +1121,7 @@ namespace MivaFen.Render.Xamarin.Mac
                         l = (byte)(
                             (taOut + lIn <= alphaIn || ta == 0 ?
                                 ta * tInvAlpha + l * invAlpha :
-                                talfa * (taOut + lIn - alphaIn) / ta + ta * tInvAlpha + l * invAlpha + 255)
+                                System.Math.Min(talfa * (taOut + lIn - alphaIn) / ta + ta * tInvAlpha + l * invAlpha + 255, 0xffff))
                             >> 8);
 
                         // The alpha is updated only after gray is computed, because the gray
@@ -1172,7 +1172,7 @@ namespace MivaFen.Render.Xamarin.Mac
                         l = (byte)(
                             (taOut + lIn <= alphaIn || ta == 0 ?
                                 ta * tInvAlpha + l * invAlpha :
-                                talfa * (taOut + lIn - alphaIn) / ta + ta * tInvAlpha + l * invAlpha + 255)
+                                System.Math.Min(talfa * (taOut + lIn - alphaIn) / ta + ta * tInvAlpha + l * invAlpha + 255, 0xffff))
                             >> 8);
 
                         // As in the array overload, the alpha is merged after gray so the gray
