@@ -65,9 +65,9 @@ namespace MivaFen.Render.Xamarin.Mac
                 // most the product of the alphas, the burn term is zero and only the complement
                 // terms remain; otherwise the burn term divides by the source channel. The result
                 // is rounded up and scaled back to a byte by >> 8.
-                Ra = (byte)((iaRa + _Ra <= Aaa ? r * ia + Ra * ib : a * (iaRa + _Ra - Aaa) / r + r * ia + Ra * ib + 255) >> 8);
-                Ga = (byte)((iaGa + _Ga <= Aaa ? g * ia + Ga * ib : a * (iaGa + _Ga - Aaa) / g + g * ia + Ga * ib + 255) >> 8);
-                Ba = (byte)((iaBa + _Ba <= Aaa ? b * ia + Ba * ib : a * (iaBa + _Ba - Aaa) / b + b * ia + Ba * ib + 255) >> 8);
+                Ra = (byte)((r == 0 || iaRa + _Ra <= Aaa ? r * ia + Ra * ib : System.Math.Min(a * (iaRa + _Ra - Aaa) / r + r * ia + Ra * ib + 255, 0xffff)) >> 8);
+                Ga = (byte)((g == 0 || iaGa + _Ga <= Aaa ? g * ia + Ga * ib : System.Math.Min(a * (iaGa + _Ga - Aaa) / g + g * ia + Ga * ib + 255, 0xffff)) >> 8);
+                Ba = (byte)((b == 0 || iaBa + _Ba <= Aaa ? b * ia + Ba * ib : System.Math.Min(a * (iaBa + _Ba - Aaa) / b + b * ia + Ba * ib + 255, 0xffff)) >> 8);
 
                 // integer alpha union a + Aa - a*Aa/255: 128 over 128 gives 128 + 128 - ((16384 +
                 // 255) >> 8) = 128 + 128 - 64 = 192.
@@ -122,9 +122,9 @@ namespace MivaFen.Render.Xamarin.Mac
 
                 int Aaa = a * Aa;
 
-                Ra = (byte)((iaRa + _Ra <= Aaa ? r * ia + Ra * ib : a * (iaRa + _Ra - Aaa) / r + r * ia + Ra * ib + 255) >> 8);
-                Ga = (byte)((iaGa + _Ga <= Aaa ? g * ia + Ga * ib : a * (iaGa + _Ga - Aaa) / g + g * ia + Ga * ib + 255) >> 8);
-                Ba = (byte)((iaBa + _Ba <= Aaa ? b * ia + Ba * ib : a * (iaBa + _Ba - Aaa) / b + b * ia + Ba * ib + 255) >> 8);
+                Ra = (byte)((r == 0 || iaRa + _Ra <= Aaa ? r * ia + Ra * ib : System.Math.Min(a * (iaRa + _Ra - Aaa) / r + r * ia + Ra * ib + 255, 0xffff)) >> 8);
+                Ga = (byte)((g == 0 || iaGa + _Ga <= Aaa ? g * ia + Ga * ib : System.Math.Min(a * (iaGa + _Ga - Aaa) / g + g * ia + Ga * ib + 255, 0xffff)) >> 8);
+                Ba = (byte)((b == 0 || iaBa + _Ba <= Aaa ? b * ia + Ba * ib : System.Math.Min(a * (iaBa + _Ba - Aaa) / b + b * ia + Ba * ib + 255, 0xffff)) >> 8);
 
                 Aa = (byte)(a + Aa - ((a * Aa + 255) >> 8));
 
@@ -175,9 +175,9 @@ namespace MivaFen.Render.Xamarin.Mac
 
                 int Aaa = a * Aa;
 
-                Ra = (byte)((iaRa + _Ra <= Aaa ? r * ia + Ra * ib : a * (iaRa + _Ra - Aaa) / r + r * ia + Ra * ib + 255) >> 8);
-                Ga = (byte)((iaGa + _Ga <= Aaa ? g * ia + Ga * ib : a * (iaGa + _Ga - Aaa) / g + g * ia + Ga * ib + 255) >> 8);
-                Ba = (byte)((iaBa + _Ba <= Aaa ? b * ia + Ba * ib : a * (iaBa + _Ba - Aaa) / b + b * ia + Ba * ib + 255) >> 8);
+                Ra = (byte)((r == 0 || iaRa + _Ra <= Aaa ? r * ia + Ra * ib : System.Math.Min(a * (iaRa + _Ra - Aaa) / r + r * ia + Ra * ib + 255, 0xffff)) >> 8);
+                Ga = (byte)((g == 0 || iaGa + _Ga <= Aaa ? g * ia + Ga * ib : System.Math.Min(a * (iaGa + _Ga - Aaa) / g + g * ia + Ga * ib + 255, 0xffff)) >> 8);
+                Ba = (byte)((b == 0 || iaBa + _Ba <= Aaa ? b * ia + Ba * ib : System.Math.Min(a * (iaBa + _Ba - Aaa) / b + b * ia + Ba * ib + 255, 0xffff)) >> 8);
 
                 Aa = (byte)(a + Aa - ((a * Aa + 255) >> 8));
 
@@ -233,9 +233,9 @@ namespace MivaFen.Render.Xamarin.Mac
 
                 int Aaa = a * Aa;
 
-                Ra = (byte)((iaRa + _Ra <= Aaa ? r * ia + Ra * ib : a * (iaRa + _Ra - Aaa) / r + r * ia + Ra * ib + 255) >> 8);
-                Ga = (byte)((iaGa + _Ga <= Aaa ? g * ia + Ga * ib : a * (iaGa + _Ga - Aaa) / g + g * ia + Ga * ib + 255) >> 8);
-                Ba = (byte)((iaBa + _Ba <= Aaa ? b * ia + Ba * ib : a * (iaBa + _Ba - Aaa) / b + b * ia + Ba * ib + 255) >> 8);
+                Ra = (byte)((r == 0 || iaRa + _Ra <= Aaa ? r * ia + Ra * ib : System.Math.Min(a * (iaRa + _Ra - Aaa) / r + r * ia + Ra * ib + 255, 0xffff)) >> 8);
+                Ga = (byte)((g == 0 || iaGa + _Ga <= Aaa ? g * ia + Ga * ib : System.Math.Min(a * (iaGa + _Ga - Aaa) / g + g * ia + Ga * ib + 255, 0xffff)) >> 8);
+                Ba = (byte)((b == 0 || iaBa + _Ba <= Aaa ? b * ia + Ba * ib : System.Math.Min(a * (iaBa + _Ba - Aaa) / b + b * ia + Ba * ib + 255, 0xffff)) >> 8);
 
                 Aa = (byte)(a + Aa - ((a * Aa + 255) >> 8));
 
@@ -497,7 +497,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
                 int Aaa = a * Aa_d;
 
-                Ra_s = (byte)((iaRa + _Ra <= Aaa ? r * ia + Ra_s * ib : a * (iaRa + _Ra - Aaa) / r + r * ia + Ra_s * ib + 255) >> 8);
+                Ra_s = (byte)((r == 0 || iaRa + _Ra <= Aaa ? r * ia + Ra_s * ib : System.Math.Min(a * (iaRa + _Ra - Aaa) / r + r * ia + Ra_s * ib + 255, 0xffff)) >> 8);
                 // the alpha is merged only after the gray channel, because the channel formula
                 // needs the old destination alpha.
                 Aa_d = (byte)(a + Aa_d - ((a * Aa_d + 255) >> 8));
@@ -547,7 +547,7 @@ namespace MivaFen.Render.Xamarin.Mac
 
                 int Aaa = a * Aa_d;
 
-                Ra_s = (byte)((iaRa + _Ra <= Aaa ? r * ia + Ra_s * ib : a * (iaRa + _Ra - Aaa) / r + r * ia + Ra_s * ib + 255) >> 8);
+                Ra_s = (byte)((r == 0 || iaRa + _Ra <= Aaa ? r * ia + Ra_s * ib : System.Math.Min(a * (iaRa + _Ra - Aaa) / r + r * ia + Ra_s * ib + 255, 0xffff)) >> 8);
                 Aa_d = (byte)(a + Aa_d - ((a * Aa_d + 255) >> 8));
 
                 managerMap[logCache + 2 * i] = Ra_s;
