@@ -57,9 +57,9 @@ namespace MivaFen.Render.Xamarin.Mac
                         // complement-weighted terms without the +255 rounding. Otherwise the
                         // overshoot is scaled by sa and divided by the source channel, then added.
                         // The final >>8 brings the sum back to a byte.
-                        variableColor = (byte)((r_src + r_dest <= d ? (urlCombo * a_dest) + (variableColor * a_src) : (categoryCombo * (r_src + r_dest - d) / urlCombo) + (urlCombo * a_dest) + (variableColor * a_src) + 255) >> 8);
-                        parentSize = (byte)((g_src + g_dest <= d ? (childHeader * a_dest) + (parentSize * a_src) : (categoryCombo * (g_src + g_dest - d) / childHeader) + (childHeader * a_dest) + (parentSize * a_src) + 255) >> 8);
-                        configJson = (byte)((b_src + b_dest <= d ? (activeHeader * a_dest) + (configJson * a_src) : (categoryCombo * (b_src + b_dest - d) / activeHeader) + (activeHeader * a_dest) + (configJson * a_src) + 255) >> 8);
+                        variableColor = (byte)((urlCombo == 0 || r_src + r_dest <= d ? (urlCombo * a_dest) + (variableColor * a_src) : System.Math.Min((categoryCombo * (r_src + r_dest - d) / urlCombo) + (urlCombo * a_dest) + (variableColor * a_src) + 255, 0xffff)) >> 8);
+                        parentSize = (byte)((childHeader == 0 || g_src + g_dest <= d ? (childHeader * a_dest) + (parentSize * a_src) : System.Math.Min((categoryCombo * (g_src + g_dest - d) / childHeader) + (childHeader * a_dest) + (parentSize * a_src) + 255, 0xffff)) >> 8);
+                        configJson = (byte)((activeHeader == 0 || b_src + b_dest <= d ? (activeHeader * a_dest) + (configJson * a_src) : System.Math.Min((categoryCombo * (b_src + b_dest - d) / activeHeader) + (activeHeader * a_dest) + (configJson * a_src) + 255, 0xffff)) >> 8);
                         // Alpha union: sa + da - sa*da/255, rounded. For example, 100 and 200 give
                         // 300 - (20255>>8) = 300 - 79 = 221, and 255 with 255 stays 255, so the
                         // result always fits a byte.
@@ -106,9 +106,9 @@ namespace MivaFen.Render.Xamarin.Mac
                         int r_dest = variableColor * nodeContent, g_dest = parentSize * nodeContent, b_dest = configJson * nodeContent;
                         int r_src = urlCombo * variableXml, g_src = childHeader * variableXml, b_src = activeHeader * variableXml;
                         int d = nodeContent * variableXml;
-                        variableColor = (byte)((r_src + r_dest <= d ? (urlCombo * a_dest) + (variableColor * a_src) : (nodeContent * (r_src + r_dest - d) / urlCombo) + (urlCombo * a_dest) + (variableColor * a_src) + 255) >> 8);
-                        parentSize = (byte)((g_src + g_dest <= d ? (childHeader * a_dest) + (parentSize * a_src) : (nodeContent * (g_src + g_dest - d) / childHeader) + (childHeader * a_dest) + (parentSize * a_src) + 255) >> 8);
-                        configJson = (byte)((b_src + b_dest <= d ? (activeHeader * a_dest) + (configJson * a_src) : (nodeContent * (b_src + b_dest - d) / activeHeader) + (activeHeader * a_dest) + (configJson * a_src) + 255) >> 8);
+                        variableColor = (byte)((urlCombo == 0 || r_src + r_dest <= d ? (urlCombo * a_dest) + (variableColor * a_src) : System.Math.Min((nodeContent * (r_src + r_dest - d) / urlCombo) + (urlCombo * a_dest) + (variableColor * a_src) + 255, 0xffff)) >> 8);
+                        parentSize = (byte)((childHeader == 0 || g_src + g_dest <= d ? (childHeader * a_dest) + (parentSize * a_src) : System.Math.Min((nodeContent * (g_src + g_dest - d) / childHeader) + (childHeader * a_dest) + (parentSize * a_src) + 255, 0xffff)) >> 8);
+                        configJson = (byte)((activeHeader == 0 || b_src + b_dest <= d ? (activeHeader * a_dest) + (configJson * a_src) : System.Math.Min((nodeContent * (b_src + b_dest - d) / activeHeader) + (activeHeader * a_dest) + (configJson * a_src) + 255, 0xffff)) >> 8);
                         variableXml = (byte)(nodeContent + variableXml - ((nodeContent * variableXml + 255) >> 8));
                         variableID[categoryHeader + variableImplementation] = ((variableXml << 24)) + ((variableColor << 16)) + ((parentSize << 8)) + configJson;
                     }
@@ -150,9 +150,9 @@ namespace MivaFen.Render.Xamarin.Mac
                         int r_dest = variableColor * categoryCombo, g_dest = parentSize * categoryCombo, b_dest = configJson * categoryCombo;
                         int r_src = urlCombo * variableXml, g_src = childHeader * variableXml, b_src = activeHeader * variableXml;
                         int d = categoryCombo * variableXml;
-                        variableColor = (byte)((r_src + r_dest <= d ? (urlCombo * a_dest) + (variableColor * a_src) : (categoryCombo * (r_src + r_dest - d) / urlCombo) + (urlCombo * a_dest) + (variableColor * a_src) + 255) >> 8);
-                        parentSize = (byte)((g_src + g_dest <= d ? (childHeader * a_dest) + (parentSize * a_src) : (categoryCombo * (g_src + g_dest - d) / childHeader) + (childHeader * a_dest) + (parentSize * a_src) + 255) >> 8);
-                        configJson = (byte)((b_src + b_dest <= d ? (activeHeader * a_dest) + (configJson * a_src) : (categoryCombo * (b_src + b_dest - d) / activeHeader) + (activeHeader * a_dest) + (configJson * a_src) + 255) >> 8);
+                        variableColor = (byte)((urlCombo == 0 || r_src + r_dest <= d ? (urlCombo * a_dest) + (variableColor * a_src) : System.Math.Min((categoryCombo * (r_src + r_dest - d) / urlCombo) + (urlCombo * a_dest) + (variableColor * a_src) + 255, 0xffff)) >> 8);
+                        parentSize = (byte)((childHeader == 0 || g_src + g_dest <= d ? (childHeader * a_dest) + (parentSize * a_src) : System.Math.Min((categoryCombo * (g_src + g_dest - d) / childHeader) + (childHeader * a_dest) + (parentSize * a_src) + 255, 0xffff)) >> 8);
+                        configJson = (byte)((activeHeader == 0 || b_src + b_dest <= d ? (activeHeader * a_dest) + (configJson * a_src) : System.Math.Min((categoryCombo * (b_src + b_dest - d) / activeHeader) + (activeHeader * a_dest) + (configJson * a_src) + 255, 0xffff)) >> 8);
                         variableXml = (byte)(categoryCombo + variableXml - ((categoryCombo * variableXml + 255) >> 8));
                         // The channels are written back in the same R, G, B, A order they were
                         // read in.
@@ -198,9 +198,9 @@ namespace MivaFen.Render.Xamarin.Mac
                         int r_dest = variableColor * categoryCombo, g_dest = parentSize * categoryCombo, b_dest = configJson * categoryCombo;
                         int r_src = urlCombo * variableXml, g_src = childHeader * variableXml, b_src = activeHeader * variableXml;
                         int d = categoryCombo * variableXml;
-                        variableColor = (byte)((r_src + r_dest <= d ? (urlCombo * a_dest) + (variableColor * a_src) : (categoryCombo * (r_src + r_dest - d) / urlCombo) + (urlCombo * a_dest) + (variableColor * a_src) + 255) >> 8);
-                        parentSize = (byte)((g_src + g_dest <= d ? (childHeader * a_dest) + (parentSize * a_src) : (categoryCombo * (g_src + g_dest - d) / childHeader) + (childHeader * a_dest) + (parentSize * a_src) + 255) >> 8);
-                        configJson = (byte)((b_src + b_dest <= d ? (activeHeader * a_dest) + (configJson * a_src) : (categoryCombo * (b_src + b_dest - d) / activeHeader) + (activeHeader * a_dest) + (configJson * a_src) + 255) >> 8);
+                        variableColor = (byte)((urlCombo == 0 || r_src + r_dest <= d ? (urlCombo * a_dest) + (variableColor * a_src) : System.Math.Min((categoryCombo * (r_src + r_dest - d) / urlCombo) + (urlCombo * a_dest) + (variableColor * a_src) + 255, 0xffff)) >> 8);
+                        parentSize = (byte)((childHeader == 0 || g_src + g_dest <= d ? (childHeader * a_dest) + (parentSize * a_src) : System.Math.Min((categoryCombo * (g_src + g_dest - d) / childHeader) + (childHeader * a_dest) + (parentSize * a_src) + 255, 0xffff)) >> 8);
+                        configJson = (byte)((activeHeader == 0 || b_src + b_dest <= d ? (activeHeader * a_dest) + (configJson * a_src) : System.Math.Min((categoryCombo * (b_src + b_dest - d) / activeHeader) + (activeHeader * a_dest) + (configJson * a_src) + 255, 0xffff)) >> 8);
                         variableXml = (byte)(categoryCombo + variableXml - ((categoryCombo * variableXml + 255) >> 8));
                         variableID[categoryHeader + 4 * variableImplementation] = variableColor;
                         variableID[categoryHeader + 4 * variableImplementation + 1] = parentSize;
@@ -404,7 +404,7 @@ namespace MivaFen.Render.Xamarin.Mac
                         int q_dest = parentSize * variableColor;
                         int q_src = categoryCombo * variableXml;
                         int d = variableColor * variableXml;
-                        parentSize = (byte)((q_src + q_dest <= d ? (categoryCombo * a_dest) + (parentSize * a_src) : (variableColor * (q_src + q_dest - d) / categoryCombo) + (categoryCombo * a_dest) + (parentSize * a_src) + 255) >> 8);
+                        parentSize = (byte)((categoryCombo == 0 || q_src + q_dest <= d ? (categoryCombo * a_dest) + (parentSize * a_src) : System.Math.Min((variableColor * (q_src + q_dest - d) / categoryCombo) + (categoryCombo * a_dest) + (parentSize * a_src) + 255, 0xffff)) >> 8);
                         // The alpha union is computed after the value, because the value formula
                         // needs the old destination alpha.
                         variableXml = (byte)((variableColor + variableXml) - ((variableColor * variableXml + 255) >> 8));
@@ -444,7 +444,7 @@ namespace MivaFen.Render.Xamarin.Mac
                         int q_dest = variableXml * categoryCombo;
                         int q_src = accessRootNode * variableColor;
                         int d = categoryCombo * variableColor;
-                        variableXml = (byte)((q_src + q_dest <= d ? (accessRootNode * a_dest) + (variableXml * a_src) : (categoryCombo * (q_src + q_dest - d) / accessRootNode) + (accessRootNode * a_dest) + (variableXml * a_src) + 255) >> 8);
+                        variableXml = (byte)((accessRootNode == 0 || q_src + q_dest <= d ? (accessRootNode * a_dest) + (variableXml * a_src) : System.Math.Min((categoryCombo * (q_src + q_dest - d) / accessRootNode) + (accessRootNode * a_dest) + (variableXml * a_src) + 255, 0xffff)) >> 8);
                         // The alpha union is computed after the value so that the combine still
                         // sees the destination's previous alpha.
                         variableColor = (byte)((categoryCombo + variableColor) - ((categoryCombo * variableColor + 255) >> 8));
