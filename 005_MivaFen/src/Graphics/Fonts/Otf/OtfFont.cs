@@ -882,12 +882,12 @@ namespace MivaFen.Graphics.Fonts.Otf
             double argument1 = 0.0;
             double argument2 = 0.0;
 
-            // The offset and scale carry over from one component to the next unless the next
-            // component sets its own. A component whose arguments are point numbers (bit 0x02
-            // clear) reuses the previous offset.
+            // The offset and scale are reset for each component. A component whose arguments are
+            // point numbers (bit 0x02 clear) gets no offset.
             for (int i = 0; i < compositeGlyphs.Count; i++)
             {
                 compositeGlyph = compositeGlyphs[i];
+                xScale = 1.0; scale01 = 0.0; scale10 = 0.0; yScale = 1.0; argument1 = 0.0; argument2 = 0.0;
                 if ((compositeGlyph.Flags & 0x02) == 0x02)//ARGS_ARE_XY_VALUES 
                 {
                     argument1 = compositeGlyph.Argument1;
