@@ -781,12 +781,12 @@ namespace MivaFen.Graphics.Fonts.Otf
 			double t_yScale = 1.0;
 			double t_argument1 = 0;
 			double t_argument2 = 0;
-			// Offsets and scales carry over from earlier components when a component sets none of
-			// its own. Only simple glyphs are drawn as components, so nested composites add
-			// nothing.
+			// Offsets and scales are reset for each component. Only simple glyphs are drawn as
+			// components, so nested composites add nothing.
 			for (int i = 0; i < t_glyphs.Count; i++)
 			{
 				t_glyph = t_glyphs[i];
+				t_xScale = 1.0; t_scale01 = 0; t_scale10 = 0; t_yScale = 1.0; t_argument1 = 0; t_argument2 = 0;
 				if ((t_glyph.Flags & 0x02) == 0x02)
 				{
 					t_argument1 = t_glyph.Argument1;
