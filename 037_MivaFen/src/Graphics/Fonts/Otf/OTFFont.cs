@@ -1125,11 +1125,12 @@ namespace MivaFen.Graphics.Fonts.Otf
             double oDx = 0.0d;
             double oDy = 0.0d;
 
-            // The matrix values are not reset between components. A scale or offset set by one
-            // component carries over to later components that do not set their own.
+            // The matrix values are reset for each component, so a component that sets no scale
+            // or offset uses the identity.
             for (int id = 0; id < composites.Count; id++)
             {
                 composite = composites[id];
+                mM11 = 1.0d; mM12 = 0.0d; mM21 = 0.0d; mM22 = 1.0d; oDx = 0.0d; oDy = 0.0d;
 
                 // Bit 1 means the arguments are x/y offsets. Without it, the arguments are point
                 // numbers and no offset is applied.
