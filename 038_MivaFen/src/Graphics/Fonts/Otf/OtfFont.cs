@@ -991,9 +991,10 @@ namespace MivaFen.Graphics.Fonts.Otf
 			for (int i = 0; i < components.Count; i++)
 			{
 				component = components[i];
+				xScale = 1; scale01 = 0; scale10 = 0; yScale = 1; argument1 = 0; argument2 = 0;
 
-				// Scale and offset values carry over from earlier components unless a later
-				// component sets its own, so their order changes the transform used.
+				// Scale and offset values are reset for each component, so a component that sets
+				// none of its own uses the identity.
 				if ((component.Flags & 0x02) == 0x02)
 				{
 					argument1 = component.Argument1;
