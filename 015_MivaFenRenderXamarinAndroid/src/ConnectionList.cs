@@ -460,6 +460,7 @@ namespace MivaFen.Render.Xamarin.Android
 			for (int index = 0; index < components.Count; index++)
 			{
 				component = components[index];
+				m11 = 1.0; m12 = 0.0; m21 = 0.0; m22 = 1.0; dx = 0.0; dy = 0.0;
 
 				componentGlyphIndex = component.GlyphIndex;
 				// Arguments are used as an x/y offset only when flag 0x02 is set.
