@@ -428,11 +428,12 @@ namespace MivaFen.Render.Xamarin.Android
             foreach (OtfCompositeGlyph subComponent in components)
             {
                 component = subComponent;
+                m11 = 1; m12 = 0; m21 = 0; m22 = 1; odx = 0; ody = 0;
 
                 component_glyph_index = component.GlyphIndex;
 
-                // m11, m12, m21, m22 and the offsets carry over from the previous component unless
-                // that component's flags set them again.
+                // m11, m12, m21, m22 and the offsets are reset for each component, so a component
+                // whose flags set none of them uses the identity.
                 if ((component.Flags & 0x02) == 0x02) // ARGS_ARE_XY_VALUES
                 {
                     odx = component.Argument1;
