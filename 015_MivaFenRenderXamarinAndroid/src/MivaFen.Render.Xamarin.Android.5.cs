@@ -644,15 +644,15 @@ namespace MivaFen.Render.Xamarin.Android
 			{
 				otfCompositeGlyph = list[i];
 				componentIndex = otfCompositeGlyph.GlyphIndex;
-				// With this flag the arguments are offsets. Without it dx and dy keep the previous
-				// component's values, because they are declared outside the loop.
+				m11 = 1.0; m12 = 0.0; m21 = 0.0; m22 = 1.0; dx = 0.0; dy = 0.0;
+				// With this flag the arguments are offsets. Without it dx and dy stay 0, as they
+				// are reset for each component.
 				if ((otfCompositeGlyph.Flags & 2u) == 2)
 				{
 					dx = otfCompositeGlyph.Argument1;
 					dy = otfCompositeGlyph.Argument2;
 				}
-				// Scale values also carry over between components unless a later component sets
-				// them again.
+				// Scale values are also reset for each component.
 				if ((otfCompositeGlyph.Flags & 8u) == 8 || (otfCompositeGlyph.Flags & 0x40) == 64)
 				{
 					m11 = otfCompositeGlyph.XScale;
