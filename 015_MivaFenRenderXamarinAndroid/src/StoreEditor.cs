@@ -333,6 +333,7 @@ namespace MivaFen.Render.Xamarin.Android
 				for (var i = 0; i < compositeGlyphs.Count; i++)
 				{
 					cg = compositeGlyphs[i];
+					xscale = 1.0; scale01 = 0.0; scale10 = 0.0; yscale = 1.0; argument1 = 0; argument2 = 0;
 
 					var ind = cg.GlyphIndex;
 
