@@ -498,9 +498,10 @@ namespace MivaFen.Render.Xamarin.Android
             {
                 component = components[i];
                 int componentIndex = component.GlyphIndex;
+                xScale = 1d; scale01 = 0d; scale10 = 0d; yScale = 1d; offsetX = 0d; offsetY = 0d;
 
-                // Offsets and scales carry over from earlier components unless a later one sets
-                // its own, because these locals live outside the loop.
+                // Offsets and scales are reset for each component, so a component that sets none
+                // of its own uses the identity.
                 if ((component.Flags & 2) == 2)
                 {
                     offsetX = component.Argument1;
