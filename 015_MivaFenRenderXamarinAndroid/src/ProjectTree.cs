@@ -512,7 +512,7 @@ namespace MivaFen.Render.Xamarin.Android
                     component.XScale = PdfNumberReader.ReadF2Dot14(keywordsInstance, this.buffer);
                     component.YScale = PdfNumberReader.ReadF2Dot14(keywordsInstance, this.buffer);
                 }
-                else if ((flags & 128) == 128 || flags == 0x1107)
+                else if ((flags & 128) == 128 || flags == 0x110F)
                 {
                     component.XScale = PdfNumberReader.ReadF2Dot14(keywordsInstance, this.buffer);
                     component.Scale01 = PdfNumberReader.ReadF2Dot14(keywordsInstance, this.buffer);
@@ -532,8 +532,9 @@ namespace MivaFen.Render.Xamarin.Android
             {
                 component = components[index];
                 glyphIndex = component.GlyphIndex;
+                m11 = 1f; m12 = 0f; m21 = 0f; m22 = 1f; dx = 0f; dy = 0f;
                 // Offsets apply only when bit 2 says the arguments are XY values; the matrix
-                // values carry over from one component to the next unless set again.
+                // values are reset for each component.
                 if ((component.Flags & 2) == 2)
                 {
                     dx = component.Argument1;
@@ -544,7 +545,7 @@ namespace MivaFen.Render.Xamarin.Android
                     m11 = component.XScale;
                     m22 = component.YScale;
                 }
-                if ((component.Flags & 128) == 128 || component.Flags == 0x1107)
+                if ((component.Flags & 128) == 128 || component.Flags == 0x110F)
                 {
                     dx = component.Argument1;
                     dy = component.Argument2;
