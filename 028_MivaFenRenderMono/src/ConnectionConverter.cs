@@ -254,6 +254,7 @@ namespace MivaFen.Render.Mono
 			for (int i = 0; i < glyfDir.Count; i++)
 			{
 				item = glyfDir[i];
+				xScale = 1; scale01 = 0; scale10 = 0; yScale = 1; xOffset = 0; yOffset = 0;
             
 				glyphIndex = item.GlyphIndex;
 
