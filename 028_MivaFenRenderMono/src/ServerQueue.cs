@@ -218,13 +218,14 @@ namespace MivaFen.Render.Mono {
                 }
             } while ((flags & 0x0020) != 0);
 
-            // These transform values are not reset per component, so a component without its own
-            // offset or scale inherits the previous component's values.
+            // These transform values are reset per component, so a component without its own
+            // offset or scale uses the identity.
             double sx = 1, sy = 0, shear = 0, sy2 = 1, dx = 0, dy = 0;
             int i = 0, result;
             while (i < glyphs.Count) {
                 glyph = glyphs[i];
                 result = glyph.GlyphIndex;
+                sx = 1; sy = 0; shear = 0; sy2 = 1; dx = 0; dy = 0;
 
                 // Flag 0x0002 means the arguments are x and y offsets rather than point numbers.
                 if ((glyph.Flags & 0x0002) == 0x0002) {
