@@ -276,9 +276,10 @@ namespace MivaFen.Render.Mono
 			{
 				compositeGlyph = compositeGlyphs[i];
 				int glyphIndex = compositeGlyph.GlyphIndex;
+				scaleX = 1; scale01 = 0; scale10 = 0; scaleY = 1; translateX = 0; translateY = 0;
 
-				// Scale and translation carry over from the previous component unless this
-				// component's flags set them again.
+				// Scale and translation are reset for each component, so a component whose flags
+				// set none of them uses the identity.
 				if ((compositeGlyph.Flags & 0x0002) == 0x0002)
 				{
 					translateX = compositeGlyph.Argument1;
