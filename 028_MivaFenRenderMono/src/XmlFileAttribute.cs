@@ -229,6 +229,7 @@ namespace MivaFen.Render.Mono
             {
                 colorHandle = handlerID[handlerID1];
                 ellipsisPosition = colorHandle.GlyphIndex;
+                versionDisposed = 1d; namesPosition2 = 0d; originPosition = 0d; reasonCurrent = 1d; userDataPosition = 0d; previousPosition = 0d;
                 if ((colorHandle.Flags & 0x02) == 0x02)
                 {
                     userDataPosition = colorHandle.Argument1;
