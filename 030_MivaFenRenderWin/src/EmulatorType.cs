@@ -225,6 +225,7 @@ namespace MivaFen.Render.Win
             {
                 otfCompositeGlyph = list[i];
                 int glyphIndex = otfCompositeGlyph.GlyphIndex;
+                xScale = 1.0; scale = 0.0; scale2 = 0.0; yScale = 1.0; offsetX = 0.0; offsetY = 0.0;
                 if ((otfCompositeGlyph.Flags & 2) == 2)
                 {
                     offsetX = (double)otfCompositeGlyph.Argument1;
