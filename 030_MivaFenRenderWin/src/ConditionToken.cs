@@ -261,8 +261,8 @@ namespace MivaFen.Render.Win
             }
             while ((flags & 32) != 0);
 
-            // These values are declared outside the loop, so a component that sets no offset or
-            // scale keeps the one from the component before it.
+            // These values are reset for each component, so a component that sets no offset or
+            // scale uses the identity.
             double scaleX = 1.0;
             double scale01 = 0.0;
             double scale10 = 0.0;
@@ -272,6 +272,7 @@ namespace MivaFen.Render.Win
             for (int index = 0; index < compositeGlyphList.Count; ++index)
             {
                 compositeGlyph = compositeGlyphList[index];
+                scaleX = 1.0; scale01 = 0.0; scale10 = 0.0; scaleY = 1.0; offsetX = 0.0; offsetY = 0.0;
                 // Bit 2 means the arguments are x and y offsets; without it, the arguments do not
                 // set the offset.
                 if ((compositeGlyph.Flags & 2) == 2)
