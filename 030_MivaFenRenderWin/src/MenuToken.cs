@@ -239,8 +239,8 @@ namespace MivaFen.Render.Win
 				}
 			}
 			while ((flags & 32) != 0);
-			// These values live outside the loop, so a component without scale or offset flags
-			// reuses the previous component's values.
+			// These values are reset for each component, so a component without scale or offset
+			// flags uses the identity.
 			double scaleX = 1.0;
 			double scale01 = 0.0;
 			double scale10 = 0.0;
@@ -251,6 +251,7 @@ namespace MivaFen.Render.Win
 			{
 				component = components[i];
 				int glyphIndex = component.GlyphIndex;
+				scaleX = 1.0; scale01 = 0.0; scale10 = 0.0; scaleY = 1.0; offsetX = 0.0; offsetY = 0.0;
 				if ((component.Flags & 2) == 2)
 				{
 					offsetX = (double)component.Argument1;
