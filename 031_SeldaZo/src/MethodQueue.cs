@@ -273,8 +273,8 @@ namespace SeldaZo
             }
             while ((flags & 0x20) != 0);
 
-            // These values carry over from one component to the next unless a later component's
-            // flags overwrite them.
+            // These values are reset for each component, so a component whose flags set none of
+            // them uses the identity.
             double xScale = 1;
             double scale = 0;
             double scale2 = 0;
@@ -286,6 +286,7 @@ namespace SeldaZo
             {
                 otfCompositeGlyph = list[i];
                 int glyphIndex = otfCompositeGlyph.GlyphIndex;
+                xScale = 1; scale = 0; scale2 = 0; yScale = 1; argument = 0; argument2 = 0;
                 // Bit 0x02 means the arguments are an X and Y offset.
                 if ((otfCompositeGlyph.Flags & 0x02) == 0x02)
                 {
