@@ -954,8 +954,8 @@ namespace MivaFen.Render.Xamarin.Mac
 			}
 			while ((componentFlags & 0x20) != 0);
 
-			// These values are declared outside the loop, so a component that sets no scale or
-			// offset reuses the last one set, starting from identity with no offset.
+			// These values are reset for each component, so a component that sets no scale or
+			// offset uses the identity with no offset.
 			double xScale = 1.0; double scale01 = 0.0; double scale10 = 0.0; double yScale = 1.0;
 
 			double offsetX = 0.0; double offsetY = 0.0;
@@ -965,6 +965,7 @@ namespace MivaFen.Render.Xamarin.Mac
 			for (int index = 0; index < components.Count; index++)
 			{
 				component = components[index];
+				xScale = 1.0; scale01 = 0.0; scale10 = 0.0; yScale = 1.0; offsetX = 0.0; offsetY = 0.0;
 
 				componentIndex = component.GlyphIndex;
 
