@@ -266,8 +266,8 @@ namespace MivaFen.Render.Xamarin.Mac
                 }
             }
             while ((flags & 32) != 0);
-            // The matrix values are declared outside the loop, so a component without its own
-            // offset or scale keeps the previous component's values.
+            // The matrix values are reset for each component, so a component without its own
+            // offset or scale uses the identity.
             double xx = 1.0;
             double xy = 0.0;
             double yx = 0.0;
@@ -278,6 +278,7 @@ namespace MivaFen.Render.Xamarin.Mac
             {
                 otfCompositeGlyph = list[i];
                 int glyphIndex = otfCompositeGlyph.GlyphIndex;
+                xx = 1.0; xy = 0.0; yx = 0.0; yy = 1.0; dx = 0.0; dy = 0.0;
 
                 // Bit 2 means the arguments are x/y offsets rather than point numbers.
                 if ((otfCompositeGlyph.Flags & 2) == 2)
