@@ -278,8 +278,7 @@ namespace SeldaZo
             double xOffset = 0;
             double yOffset = 0;
 
-            // Offset carries over from the previous component when the current one does not set
-            // it; scale starts from identity for each component.
+            // Offset and scale start from no offset and identity for each component.
             for(int n = 0; n < list.Count; n++)
             {
                 otfCompositeGlyph = list[n];
@@ -287,6 +286,8 @@ namespace SeldaZo
                 scale01 = 0;
                 scale10 = 0;
                 yScale = 1;
+                xOffset = 0;
+                yOffset = 0;
                 int glyphIndex = otfCompositeGlyph.GlyphIndex;
 
                 // ARGS_ARE_XY_VALUES (bit 1): the arguments are offsets. Point-matching arguments
