@@ -366,6 +366,12 @@ namespace MivaFen.Inspector
 			{
 				component = components[i];
 				int componentGlyph = component.managerInitialized;
+				scaleX = PaneManagerContextEditor.AttachDrive(1069559);
+				scale01 = PaneManagerContextEditor.AttachDrive(1069567);
+				scale10 = PaneManagerContextEditor.AttachDrive(1069575);
+				scaleY = PaneManagerContextEditor.AttachDrive(1069583);
+				offsetX = PaneManagerContextEditor.AttachDrive(1069591);
+				offsetY = PaneManagerContextEditor.AttachDrive(1069599);
 
 				if ((component.lineAvailable & PaneManagerContextEditor.SaveLine(1069611)) == PaneManagerContextEditor.SaveLine(1069615))
 				{
@@ -373,8 +379,8 @@ namespace MivaFen.Inspector
 					offsetY = component.lastPropStore;
 				}
 
-				// Values not supplied by a component keep what an earlier component set, because
-				// the six locals live outside the loop.
+				// The six locals are reset to their starting values for each component, so values
+				// a component does not supply do not keep what an earlier component set.
 				if ((component.lineAvailable & PaneManagerContextEditor.SaveLine(1069619)) == PaneManagerContextEditor.SaveLine(1069623) || (component.lineAvailable & PaneManagerContextEditor.SaveLine(1069627)) == PaneManagerContextEditor.SaveLine(1069631))
 				{
 					scaleX = component.childVariable;
