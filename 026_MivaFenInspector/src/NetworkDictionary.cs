@@ -666,9 +666,15 @@ namespace MivaFen.Inspector
             for (int i = PaneManagerContextEditor.SaveLine(1623243); i < lsParas.Count; i += PaneManagerContextEditor.SaveLine(1623291))
             {
                 curPara = lsParas[i];
+                baseLeft = PaneManagerContextEditor.AttachDrive(1623195);
+                baseRight = PaneManagerContextEditor.AttachDrive(1623203);
+                baseTop = PaneManagerContextEditor.AttachDrive(1623211);
+                baseBottom = PaneManagerContextEditor.AttachDrive(1623219);
+                leftMargin = PaneManagerContextEditor.AttachDrive(1623227);
+                rightMargin = PaneManagerContextEditor.AttachDrive(1623235);
 
-                // Placement values persist from one component to the next and are overwritten only
-                // by the fields that a component's flags say are present.
+                // Placement values start again from their starting values for each component and
+                // are overwritten only by the fields that the component's flags say are present.
                 if ((curPara.lineAvailable & PaneManagerContextEditor.SaveLine(1623247)) == PaneManagerContextEditor.SaveLine(1623251))
                 {
                     leftMargin = curPara.activeMessage;
