@@ -440,8 +440,8 @@ namespace MivaFen.Render.Xamarin.Android
             }
             while ((flag & MORE_COMPONENTS) != 0);
 
-            // These values live outside the part loop. A part without its own offset or scale
-            // flags keeps the values of the part before it.
+            // These values live outside the part loop and are reset for each part, so a part
+            // without its own offset or scale flags uses the identity.
             double xscale = 1;
             double xskew = 0;
             double yskew = 0;
@@ -454,6 +454,7 @@ namespace MivaFen.Render.Xamarin.Android
             for (j = 0; j < compositeGlyph.Count; j++)
             {
                 part = compositeGlyph[j];
+                xscale = 1; xskew = 0; yskew = 0; yscale = 1; px = 0; py = 0;
 
                 int glyphIndex = part.GlyphIndex;
 
