@@ -385,8 +385,7 @@ namespace MivaFen.Render.Xamarin.Android
 			}
 			while ((flags & OtfCompositedScale.MoreComposite) != 0);
 
-			// The offsets carry over from one component to the next when a later one sets none;
-			// scale and skew start from identity for each component.
+			// The offsets, scale and skew start from no offset and identity for each component.
 			double xScale = 1;
 			double scale01 = 0;
 			double scale10 = 0;
@@ -404,6 +403,8 @@ namespace MivaFen.Render.Xamarin.Android
 				scale01 = 0;
 				scale10 = 0;
 				yScale = 1;
+				argument1 = 0;
+				argument2 = 0;
 
 				if ((sGlyph.Flags & OtfCompositedScale.ArgsAreXy) == 2)
 				{
