@@ -818,13 +818,14 @@ namespace MivaFen.Graphics.Fonts.Otf
 
             double scaleX = 1, scaleXY = 0, scaleYX = 0, scaleY = 1, dx = 0, dy = 0;
             int i = 0;
-            // dx, dy and the scale values are declared outside the loop. A component that sets
-            // none of them reuses the previous component's values.
+            // dx, dy and the scale values are declared outside the loop and reset for each
+            // component, so a component that sets none of them uses the identity.
             while (i < glyphs.Count)
             {
                 component = glyphs[i];
+                scaleX = 1; scaleXY = 0; scaleYX = 0; scaleY = 1; dx = 0; dy = 0;
                 // Arguments are taken as an x/y offset only when flag bit 1 is set. Otherwise the
-                // offset remains as it was.
+                // offset stays 0.
                 if ((component.Flags & (1 << 1)) == 1 << 1)
                 {
                     dx = component.Argument1;
