@@ -370,6 +370,12 @@ namespace MivaFen.Inspector
             {
                 component = lstComponents[iIndex];
                 int objectIndex = component.firstContainer;
+                dScaleX = ConfigSetDomainLoader.DetachDirectory(1054814);
+                dScale01 = ConfigSetDomainLoader.DetachDirectory(1054822);
+                dScale10 = ConfigSetDomainLoader.DetachDirectory(1054830);
+                dScaleY = ConfigSetDomainLoader.DetachDirectory(1054838);
+                dOffsetX = ConfigSetDomainLoader.DetachDirectory(1054846);
+                dOffsetY = ConfigSetDomainLoader.DetachDirectory(1054854);
 
                 if ((component.logID & ConfigSetDomainLoader.ReplaceFile(1054866)) == ConfigSetDomainLoader.ReplaceFile(1054870))
                 {
