@@ -634,6 +634,7 @@ namespace Mivoza.Graphics.Uwp.Skia
                     points[1] = points[2];
                     points[2] = point2add;
                 }
+                ExtractResource(surface, alpha, points);
             }
         }
 
@@ -671,6 +672,7 @@ namespace Mivoza.Graphics.Uwp.Skia
                     points[1] = points[2];
                     points[2] = point2add;
                 }
+                ExtractResource(surface, alpha, points);
             }
         }
 
@@ -1371,6 +1373,7 @@ namespace Mivoza.Graphics.Uwp.Skia
                     points[1] = points[2];
                     points[2] = point2add;
                 }
+                ExtractResource(surface, alpha, points);
             }
         }
 
