@@ -686,6 +686,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
                     vertices[1] = vertices[2];
                     vertices[2] = vertex;
                 }
+                LoadConfig(colorHeader, idCount, vertices);
             }
         }
 
@@ -726,6 +727,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
                     vertices[1] = vertices[2];
                     vertices[2] = vertex;
                 }
+                LoadConfig(colorHeader, idCount, vertices);
             }
         }
 
@@ -1550,6 +1552,7 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
                     vertices[1] = vertices[2];
                     vertices[2] = vertex;
                 }
+                LoadConfig(colorHeader, idCount, vertices);
             }
         }
 
