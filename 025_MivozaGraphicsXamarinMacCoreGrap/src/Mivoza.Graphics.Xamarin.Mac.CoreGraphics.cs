@@ -610,8 +610,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			var vertex = new BookmarkSite[]{ new BookmarkSite (), new BookmarkSite (), new BookmarkSite () };
 			// Each vertex carries a flag. Flag 0 starts a new triangle from three fresh vertices.
 			// Flag 1 keeps vertices 1 and 2, and flag 2 keeps vertices 0 and 2; in both cases the
-			// new vertex then follows them. The vertices are read and rotated but never filled
-			// here.
+			// new vertex then follows them. Each triangle is filled as soon as it is complete.
 			while (!strips.ToggleForm) {
 				var y = new BookmarkSite ();
 				int type = strips.NavigateConnection (y, transform, conversionMode);
@@ -626,6 +625,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 					vertex [1] = vertex [2];
 					vertex [2] = y;
 				}
+				FillTriangle (surface, alpha, vertex);
 			}
 		}
 
@@ -650,6 +650,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 					vertex [1] = vertex [2];
 					vertex [2] = y;
 				}
+				FillTriangle (surface, alpha, vertex);
 			}
 		}
 
@@ -1270,6 +1271,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 					vertex [1] = vertex [2];
 					vertex [2] = y;
 				}
+				FillTriangle (surface, alpha, vertex);
 			}
 		}
 
