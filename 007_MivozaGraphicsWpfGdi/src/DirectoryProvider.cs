@@ -121,8 +121,8 @@ void ReadCoordinates(ref double x, ref double y)
         {
             // Maps the raw value linearly onto the Decode range. With 8 bits, 0 gives xMin and 255
             // gives xMax.
-            x = xMin + ((reader.ReadBits(bitsPerCoordinate) * (xMax - xMin)) / (coordinateMax));
-            y = yMin + ((reader.ReadBits(bitsPerCoordinate) * (yMax - yMin)) / (coordinateMax));
+            x = xMin + (((uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin)) / ((uint)coordinateMax));
+            y = yMin + (((uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin)) / ((uint)coordinateMax));
         }
 
  void ReadColor(ref double red, ref double green, ref double blue, int colorComponentCount)
