@@ -118,8 +118,8 @@ namespace Mivoza.Graphics.Wpf.Gdi
         {
             // Maps the raw value linearly into the Decode range, e.g. 8 bits with range 0..100
             // turns 255 into 100.
-            x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (double)coordinateMaxValue;
-            y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (double)coordinateMaxValue;
+            x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (double)(uint)coordinateMaxValue;
+            y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (double)(uint)coordinateMaxValue;
         }
 
         void ReadColor(ref double red, ref double green, ref double blue, int conversionMode)
