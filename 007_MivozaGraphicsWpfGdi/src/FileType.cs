@@ -107,10 +107,10 @@ namespace Mivoza.Graphics.Wpf.Gdi
 		private void ExitLine(ref double x, ref double y)
 		{
 			x = this._decodeXMin +
-				this._reader.ReadBits(this._bitsPerCoordinate) * (this._decodeXMax - this._decodeXMin) / this._coordinateMask;
+				(uint)this._reader.ReadBits(this._bitsPerCoordinate) * (this._decodeXMax - this._decodeXMin) / (uint)this._coordinateMask;
 
 			y = this._decodeYMin +
-				this._reader.ReadBits(this._bitsPerCoordinate) * (this._decodeYMax - this._decodeYMin) / this._coordinateMask;
+				(uint)this._reader.ReadBits(this._bitsPerCoordinate) * (this._decodeYMax - this._decodeYMin) / (uint)this._coordinateMask;
 		}
 
 		private void ExtractPath(ref double r, ref double g, ref double b, int colorComponentCount)
