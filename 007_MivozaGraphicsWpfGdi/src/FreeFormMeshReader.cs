@@ -104,8 +104,8 @@ namespace Mivoza.Graphics.Wpf.Gdi
         private void ReadCoordinates(ref double x, ref double y)
         {
             // For example, with xMin 0, xMax 100 and 8 bits, raw 51 gives 0 + 51 * 100 / 255 = 20.
-            x = xMin + reader.ReadBits(this.bitsPerCoordinate) * (xMax - xMin) / maxCoordinate;
-            y = yMin + reader.ReadBits(this.bitsPerCoordinate) * (yMax - yMin) / maxCoordinate;
+            x = xMin + (uint)reader.ReadBits(this.bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinate;
+            y = yMin + (uint)reader.ReadBits(this.bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinate;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int count)
