@@ -198,8 +198,8 @@ namespace Mivoza.Graphics.Wpf.Gdi
         {
             // Maps the raw value linearly onto [min, max]. With 8 bits, 0 gives xMin and 255 gives
             // xMax.
-            x = xMin + ((bitReader.ReadBits(bitsPerCoordinate) * (xMax - xMin)) / maxCoordinateValue);
-            y = yMin + ((bitReader.ReadBits(bitsPerCoordinate) * (yMax - yMin)) / maxCoordinateValue);
+            x = xMin + (((uint)bitReader.ReadBits(bitsPerCoordinate) * (xMax - xMin)) / maxCoordinateValue);
+            y = yMin + (((uint)bitReader.ReadBits(bitsPerCoordinate) * (yMax - yMin)) / maxCoordinateValue);
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int count)
