@@ -108,8 +108,8 @@ namespace Mivoza.Graphics.Wpf.Gdi
 		{
 			// Maps the raw value linearly onto the range; with 8 bits and 0..100, raw 255 gives
 			// 100.
-			x = xMin + (double)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (double)maxCoordinateValue;
-			y = yMin + (double)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (double)maxCoordinateValue;
+			x = xMin + (double)(uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (double)(uint)maxCoordinateValue;
+			y = yMin + (double)(uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (double)(uint)maxCoordinateValue;
 		}
 
 		private void ReadColor(ref double red, ref double green, ref double blue, int count)
