@@ -108,8 +108,8 @@ namespace Mivoza.Graphics.Wpf.Gdi
         private void ReadCoordinates(ref Double x, ref Double y)
         {
             // Linear map from 0..maxCoordinate onto xMin..xMax; with 8 bits, raw 255 gives xMax.
-            x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinate;
-            y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinate;
+            x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinate;
+            y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinate;
         }
 
         private void ReadColor(ref Double red, ref Double green, ref Double blue, Int32 count)
