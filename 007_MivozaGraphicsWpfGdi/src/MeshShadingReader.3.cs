@@ -105,8 +105,8 @@ namespace Mivoza.Graphics.Wpf.Gdi
 		{
 			// Linear mapping: with 8 bits, xMin 0 and xMax 100, raw 255 gives 100 and raw 0 gives
 			// 0.
-			x = xMin + reader.ReadBits(this.bitsPerCoordinate) * (xMax - xMin) / maxCoordinateValue;
-			y = yMin + reader.ReadBits(this.bitsPerCoordinate) * (yMax - yMin) / maxCoordinateValue;
+			x = xMin + (uint)reader.ReadBits(this.bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinateValue;
+			y = yMin + (uint)reader.ReadBits(this.bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinateValue;
 		}
 
 		private void ReadColor(ref double red, ref double green, ref double blue, int colorConversion)
