@@ -113,8 +113,8 @@ namespace Mivoza.Graphics.Wpf.Gdi
 		private void ReadCoordinates(ref double x, ref double y)
 		{
 			// Maps a raw value onto its Decode range; 8 bits, raw 255, range 0 to 100 gives 100.
-			x =  minX + this.reader.ReadBits(this.bitsPerCoordinate) * (maxX - minX) / this.maxCoordinateValue;
-			y =  minY + this.reader.ReadBits(this.bitsPerCoordinate) * (maxY - minY) / this.maxCoordinateValue;
+			x =  minX + (uint)this.reader.ReadBits(this.bitsPerCoordinate) * (maxX - minX) / (uint)this.maxCoordinateValue;
+			y =  minY + (uint)this.reader.ReadBits(this.bitsPerCoordinate) * (maxY - minY) / (uint)this.maxCoordinateValue;
 		}
 
 		private void ReadColor(ref double red,ref double green,ref double blue, int colorOptions)
