@@ -130,8 +130,8 @@ namespace Mivoza.Graphics.Wpf.Gdi
         {
             // This is a linear map: raw 0 gives minX and the raw maximum gives maxX. With 8 bits,
             // Decode [0 100] and raw 51, x is 20.
-            x = minX + reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / maxCoordinateValue;
-            y = minY + reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / maxCoordinateValue;
+            x = minX + (uint)reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / (uint)maxCoordinateValue;
+            y = minY + (uint)reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / (uint)maxCoordinateValue;
         }
         private void ReadColor(ref Double red, ref Double green, ref Double blue, Int32 colorCount)
         {
