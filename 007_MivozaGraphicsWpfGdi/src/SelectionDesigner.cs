@@ -109,8 +109,8 @@ namespace Mivoza.Graphics.Wpf.Gdi
 		{
 			// Maps the raw value linearly onto [min, max]. With 8 bits, 0 gives xMin and 255 gives
 			// xMax.
-			x = xMin + (double)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (double)coordinateMaxValue;
-			y = yMin + (double)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (double)coordinateMaxValue;
+			x = xMin + (double)(uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (double)(uint)coordinateMaxValue;
+			y = yMin + (double)(uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (double)(uint)coordinateMaxValue;
 		}
 
 		private void ReadColor(ref double red, ref double green, ref double blue, int count)
