@@ -94,8 +94,8 @@ namespace Mivoza.Graphics.Wpf.Gdi
         private void ReadCoordinates(ref double x, ref double y)
         {
             // Example: 8-bit x with Decode 0..100 and raw value 51 gives 51 * 100 / 255 = 20.
-            x = xMin + reader.ReadBits(this.bitsPerCoordinate) * (xMax - xMin) / maxCoordinate;
-            y = yMin + reader.ReadBits(this.bitsPerCoordinate) * (yMax - yMin) / maxCoordinate;
+            x = xMin + (uint)reader.ReadBits(this.bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinate;
+            y = yMin + (uint)reader.ReadBits(this.bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinate;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int count)
