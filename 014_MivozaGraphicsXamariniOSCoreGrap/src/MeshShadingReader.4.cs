@@ -125,8 +125,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
         {
             // Linear mapping from 0..maxCoordinate onto min..max. With 8 bits and x range 0 to
             // 100, raw 51 gives 20 and raw 255 gives 100.
-            x = xMin + (bitReader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinate);
-            y = yMin + (bitReader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinate);
+            x = xMin + ((uint)bitReader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinate);
+            y = yMin + ((uint)bitReader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinate);
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int count)
