@@ -67,8 +67,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 				this.componentCount = 1;
 			}
 
-			// A 32-bit shift would wrap in C#, so -1 is used instead. With that value the divide
-			// in ReadCoordinates gives a negative scale.
+			// A 32-bit shift would wrap in C#, so -1 is used instead. ReadCoordinates reads it
+			// unsigned, as 2^32 - 1.
 			this.maxCoordinate = (this.bitsPerCoordinate == 32) ? -1 : ((1 << this.bitsPerCoordinate) - 1);
 			this.maxComponent = (1 << this.bitsPerComponent) - 1;
 
@@ -106,8 +106,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
 		}
 		private void ReadCoordinates(ref double x, ref double y)
 		{
-			x = this.xMin + this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / this.maxCoordinate;
-			y = this.yMin + this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / this.maxCoordinate;
+			x = this.xMin + (uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / (uint)this.maxCoordinate;
+			y = this.yMin + (uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / (uint)this.maxCoordinate;
 		}
 		private void ReadColor(ref double red, ref double green, ref double blue, int colorComponentCount)
 		{
