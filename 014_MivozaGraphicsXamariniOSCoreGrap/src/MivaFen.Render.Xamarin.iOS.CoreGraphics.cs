@@ -465,8 +465,8 @@ namespace Mivoza.Graphics.Xamarin.iOS.CoreGraphics
         {
             // Linear mapping of the raw integer onto the Decode range: with 8 bits and x range
             // 0..100, a raw 51 gives 20.
-            x = xMin + (reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinate);
-            y = yMin + (reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinate);
+            x = xMin + ((uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinate);
+            y = yMin + ((uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinate);
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int count)
