@@ -92,8 +92,8 @@ namespace MivaFen.Render.Xamarin.Android
 		/// </summary>
 		private void ReadCoordinates(ref double x, ref double y)
 		{
-			x = xMin + bitReader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinateValue;
-			y = yMin + bitReader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinateValue;
+			x = xMin + (uint)bitReader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinateValue;
+			y = yMin + (uint)bitReader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinateValue;
 		}
 
 		/// <summary>
