@@ -114,8 +114,8 @@ namespace MivaFen.Render.Xamarin.Android
 		{
 			// Scales the raw bits into the Decode range. With 8 bits and x range 0..100, raw 255
 			// gives 100 and raw 51 gives 20.
-			x = xMin + ((reader.ReadBits(bitsPerCoordinate) * (xMax - xMin)) / maxCoordinateValue);
-			y = yMin + ((reader.ReadBits(bitsPerCoordinate) * (yMax - yMin)) / maxCoordinateValue);
+			x = xMin + (((uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin)) / (uint)maxCoordinateValue);
+			y = yMin + (((uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin)) / (uint)maxCoordinateValue);
 		}
 
 		private void ReadColor(ref double red, ref double green, ref double blue, int conversionCount)
