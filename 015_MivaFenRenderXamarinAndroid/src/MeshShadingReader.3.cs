@@ -109,8 +109,8 @@ namespace MivaFen.Render.Xamarin.Android
 			// Linear map from a raw integer to the Decode range: raw 0 gives xMin and raw
 			// maxCoordinateValue gives xMax.
 			x = this.xMin +
-						 this.reader.ReadBits(this.bitsPerCoordinate)*(this.xMax - this.xMin)/this.maxCoordinateValue;
-			y = this.yMin + this.reader.ReadBits(this.bitsPerCoordinate)*(this.yMax - this.yMin)/this.maxCoordinateValue;
+						 (uint)this.reader.ReadBits(this.bitsPerCoordinate)*(this.xMax - this.xMin)/(uint)this.maxCoordinateValue;
+			y = this.yMin + (uint)this.reader.ReadBits(this.bitsPerCoordinate)*(this.yMax - this.yMin)/(uint)this.maxCoordinateValue;
 		}
 
 		private void ReadColor(ref double red, ref double green, ref double blue, int colorComponentCount)
