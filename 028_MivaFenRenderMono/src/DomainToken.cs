@@ -114,8 +114,8 @@ namespace MivaFen.Render.Mono
 		{
 			// Maps the raw integer linearly onto the Decode range: with 8 bits, 255 reaches xMax
 			// and 0 reaches xMin.
-			x = xMin + reader.ReadBits(this.bitsPerCoordinate) * (xMax - xMin) / maxCoordinateValue;
-			y = yMin + reader.ReadBits(this.bitsPerCoordinate) * (yMax - yMin) / maxCoordinateValue;
+			x = xMin + (uint)reader.ReadBits(this.bitsPerCoordinate) * (xMax - xMin) / maxCoordinateValue;
+			y = yMin + (uint)reader.ReadBits(this.bitsPerCoordinate) * (yMax - yMin) / maxCoordinateValue;
 		}
 
 		private void ReadColor(ref double red, ref double green, ref double blue, int colorComponentCount)
