@@ -114,8 +114,8 @@ namespace MivaFen.Render.Win
 		{
 			// Maps the raw value linearly into the Decode range: with 8 bits, raw 255 gives xMax
 			// and raw 0 gives xMin.
-			x = this.xMin + (double)this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / (double)this.maxCoordinateValue;
-			y = this.yMin + (double)this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / (double)this.maxCoordinateValue;
+			x = this.xMin + (double)(uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / (double)this.maxCoordinateValue;
+			y = this.yMin + (double)(uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / (double)this.maxCoordinateValue;
 		}
 
 		private void ReadColor(ref double red, ref double green, ref double blue, int convertCount)
