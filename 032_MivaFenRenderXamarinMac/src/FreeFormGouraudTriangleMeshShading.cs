@@ -118,8 +118,8 @@ namespace MivaFen.Render.Xamarin.Mac
 		{
 			// Maps the raw integer linearly onto the decode range: with 8 bits, xMin 0 and xMax
 			// 100, raw 255 gives 100 and raw 51 gives 20.
-			x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinateValue;
-			y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinateValue;
+			x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinateValue;
+			y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinateValue;
 		}
 
 		private void ReadColor(ref double red, ref double green, ref double blue, int colorCount)
