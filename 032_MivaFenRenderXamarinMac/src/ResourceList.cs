@@ -113,8 +113,8 @@ namespace MivaFen.Render.Xamarin.Mac
         {
             // Maps the raw value linearly onto the Decode range: with 8 bits, 0 gives xMin, 255
             // gives xMax, 51 gives xMin + 0.2 * (xMax - xMin).
-            x = this.xMin + (this.bitReader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / this.maxCoordinateValue);
-            y = this.yMin + (this.bitReader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / this.maxCoordinateValue);
+            x = this.xMin + ((uint)this.bitReader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / (uint)this.maxCoordinateValue);
+            y = this.yMin + ((uint)this.bitReader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / (uint)this.maxCoordinateValue);
         }
 
         private void ReadColor(ref double r, ref double g, ref double b, int colorComponentCount)
