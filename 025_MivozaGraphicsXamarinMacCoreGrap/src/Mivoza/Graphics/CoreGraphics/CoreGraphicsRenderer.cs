@@ -631,13 +631,12 @@ namespace Mivoza.Graphics.CoreGraphics
             using (CGImage imr = new CGImage(shadingBackground.Width, shadingBackground.Height, 8, 32, shadingBackground.Width * 4, colorSpace, alphaInf, provider, null, true, CGColorRenderingIntent.Default))
             {
                 // The image is drawn with Y flipped at bbox.Y2, so buffer row 0 lands at the top
-                // of the box. The CTM is only partly restored afterwards (a translate back by -X1,
-                // -Y1, with no unflip), so the context keeps the flip and an offset after this
-                // call.
+                // of the box. The CTM changes are then reversed in the opposite order.
                 _target.TranslateCTM(bbox.X1, bbox.Y2);
                 _target.ScaleCTM(1, -1);
                 _target.DrawImage(new CGRect(0, 0, shadingBackground.Width, shadingBackground.Height), imr);
-                _target.TranslateCTM(-bbox.X1, -bbox.Y1);
+                _target.ScaleCTM(1, -1);
+                _target.TranslateCTM(-bbox.X1, -bbox.Y2);
             }
 
             shadingBackground.Unpin();
