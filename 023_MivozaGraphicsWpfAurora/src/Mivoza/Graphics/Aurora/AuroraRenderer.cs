@@ -166,10 +166,10 @@ namespace Mivoza.Graphics.Aurora
         [EditorBrowsable(EditorBrowsableState.Never)]
         public void Release()
         {
-            // The surface is unpinned before the objects built on its pinned memory are disposed.
-            surface.Unpin();
+            // The surface is unpinned after the objects built on its pinned memory are disposed.
             context.Dispose();
             targetSurface.Dispose();
+            surface.Unpin();
             pen.Dispose();
             solidColorBrush.Dispose();
             path.Dispose();
