@@ -155,9 +155,9 @@ namespace Mivoza.Graphics.Aurora
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
         public void Release()
         {
-            _backgroundPaint.Unpin();
             _graphics.Dispose();
             _visuals.Dispose();
+            _backgroundPaint.Unpin();
             _pen.Dispose();
             _brush.Dispose();
             _strokePath.Dispose();
