@@ -259,7 +259,7 @@ namespace MivaFen.Inspector {
         internal override byte[] EditBuilder(ServerContext lineAvailable, string managerInitialized, double[] activeMessage, bool lastPropStore) {
 
             // draws the characters with the default spacing
-            if (activeMessage == null || activeMessage.Length == 1) {
+            if (activeMessage == null || activeMessage.Length == 0) {
                 StringBuilder content = new StringBuilder(@"q ");
 
                 for (int i = 0; i < managerInitialized.Length; i++) {
