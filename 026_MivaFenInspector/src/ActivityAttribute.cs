@@ -126,7 +126,7 @@ namespace MivaFen.Inspector
         /// <summary>
         /// Assigns a number at most once per pass: a renumbering writer always takes the next
         /// number, otherwise the original number is kept unless it holds the special value. The
-        /// counter then advances by 4 or by 8.
+        /// counter advances by 4 for each number taken.
         /// </summary>
         internal virtual long CheckDisk(TextFileProvider writer, long nextNumber)
         {
@@ -143,7 +143,7 @@ namespace MivaFen.Inspector
                     if (this.originalNumber == PaneScopeAspectDesigner.HideSolution(2627012))
                     {
                         this.objectNumber = nextNumber;
-                        nextNumber += 8;
+                        nextNumber += 4;
                     }
                     else
                     {
